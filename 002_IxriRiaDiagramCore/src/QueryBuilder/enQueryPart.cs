@@ -1,0 +1,13 @@
+namespace IxriRia.Diagram.Core.QueryBuilder
+{
+    /// <summary>
+    /// The parts of a query that a builder can refer to.
+    /// </summary>
+    public enum enQueryPart
+    {
+        SelectPart,
+        GroupByPart,
+        OrderByPart,
+        WherePart
+    }
+}

@@ -1,0 +1,452 @@
+namespace IxriRia.Diagram.Core {
+    using System.Diagnostics;
+
+    /// <summary>
+    ///   지역화된 문자열 등을 찾기 위한 강력한 형식의 리소스 클래스입니다.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+    [DebuggerNonUserCode]
+    internal class Resource_kr {
+        private static global::System.Resources.ResourceManager resourceMan;
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Resource_kr() {
+        }
+
+        /// <summary>
+        ///   이 클래스에 사용한 캐시된 ResourceManager 인스턴스를 반환합니다.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("IxriRia.Diagram.Core.Resource_kr", typeof(Resource_kr).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   강력한 형식의 이 리소스 클래스를 사용하여 모든 리소스 조회에 대한 현재 스레드의 CurrentUICulture
+        ///   속성을 재정의합니다.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static string CalcField {
+            get {
+                return ResourceManager.GetString("CalcField", resourceCulture);
+            }
+        }
+        
+        internal static string CalcFieldList {
+            get {
+                return ResourceManager.GetString("CalcFieldList", resourceCulture);
+            }
+        }
+        
+        internal static string CalcFieldName {
+            get {
+                return ResourceManager.GetString("CalcFieldName", resourceCulture);
+            }
+        }
+        
+        internal static string Calculation {
+            get {
+                return ResourceManager.GetString("Calculation", resourceCulture);
+            }
+        }
+        
+        internal static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+        
+        internal static string Close {
+            get {
+                return ResourceManager.GetString("Close", resourceCulture);
+            }
+        }
+        
+        internal static string CNG_TBL {
+            get {
+                return ResourceManager.GetString("CNG_TBL", resourceCulture);
+            }
+        }
+        
+        internal static string CODE_LBL {
+            get {
+                return ResourceManager.GetString("CODE_LBL", resourceCulture);
+            }
+        }
+        
+        internal static string COM_LABEL_DESC {
+            get {
+                return ResourceManager.GetString("COM_LABEL_DESC", resourceCulture);
+            }
+        }
+        
+        internal static string COM_LABEL_NAME {
+            get {
+                return ResourceManager.GetString("COM_LABEL_NAME", resourceCulture);
+            }
+        }
+        
+        internal static string Contraint {
+            get {
+                return ResourceManager.GetString("Contraint", resourceCulture);
+            }
+        }
+        
+        internal static string Delete {
+            get {
+                return ResourceManager.GetString("Delete", resourceCulture);
+            }
+        }
+        
+        internal static string EnableGroupFunction {
+            get {
+                return ResourceManager.GetString("EnableGroupFunction", resourceCulture);
+            }
+        }
+        
+        internal static string GroupPanelText {
+            get {
+                return ResourceManager.GetString("GroupPanelText", resourceCulture);
+            }
+        }
+        
+        internal static string ImmeReg {
+            get {
+                return ResourceManager.GetString("ImmeReg", resourceCulture);
+            }
+        }
+        
+        internal static string Input {
+            get {
+                return ResourceManager.GetString("Input", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_001 {
+            get {
+                return ResourceManager.GetString("LANG_001", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_002 {
+            get {
+                return ResourceManager.GetString("LANG_002", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_003 {
+            get {
+                return ResourceManager.GetString("LANG_003", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_004 {
+            get {
+                return ResourceManager.GetString("LANG_004", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_005 {
+            get {
+                return ResourceManager.GetString("LANG_005", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_006 {
+            get {
+                return ResourceManager.GetString("LANG_006", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_007 {
+            get {
+                return ResourceManager.GetString("LANG_007", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_008 {
+            get {
+                return ResourceManager.GetString("LANG_008", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_009 {
+            get {
+                return ResourceManager.GetString("LANG_009", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_010 {
+            get {
+                return ResourceManager.GetString("LANG_010", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_011 {
+            get {
+                return ResourceManager.GetString("LANG_011", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_012 {
+            get {
+                return ResourceManager.GetString("LANG_012", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_013 {
+            get {
+                return ResourceManager.GetString("LANG_013", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_014 {
+            get {
+                return ResourceManager.GetString("LANG_014", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_015 {
+            get {
+                return ResourceManager.GetString("LANG_015", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_016 {
+            get {
+                return ResourceManager.GetString("LANG_016", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_017 {
+            get {
+                return ResourceManager.GetString("LANG_017", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_018 {
+            get {
+                return ResourceManager.GetString("LANG_018", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_019 {
+            get {
+                return ResourceManager.GetString("LANG_019", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_020 {
+            get {
+                return ResourceManager.GetString("LANG_020", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_021 {
+            get {
+                return ResourceManager.GetString("LANG_021", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_022 {
+            get {
+                return ResourceManager.GetString("LANG_022", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_023 {
+            get {
+                return ResourceManager.GetString("LANG_023", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_024 {
+            get {
+                return ResourceManager.GetString("LANG_024", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_025 {
+            get {
+                return ResourceManager.GetString("LANG_025", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_026 {
+            get {
+                return ResourceManager.GetString("LANG_026", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_027 {
+            get {
+                return ResourceManager.GetString("LANG_027", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_028 {
+            get {
+                return ResourceManager.GetString("LANG_028", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_029 {
+            get {
+                return ResourceManager.GetString("LANG_029", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_030 {
+            get {
+                return ResourceManager.GetString("LANG_030", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_031 {
+            get {
+                return ResourceManager.GetString("LANG_031", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_032 {
+            get {
+                return ResourceManager.GetString("LANG_032", resourceCulture);
+            }
+        }
+        
+        internal static string LANG_033 {
+            get {
+                return ResourceManager.GetString("LANG_033", resourceCulture);
+            }
+        }
+        
+        internal static string Modify {
+            get {
+                return ResourceManager.GetString("Modify", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_001 {
+            get {
+                return ResourceManager.GetString("MSG_001", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_002 {
+            get {
+                return ResourceManager.GetString("MSG_002", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_003 {
+            get {
+                return ResourceManager.GetString("MSG_003", resourceCulture);
+            }
+        }
+        
+        internal static string NoneTableCopy {
+            get {
+                return ResourceManager.GetString("NoneTableCopy", resourceCulture);
+            }
+        }
+        
+        internal static string OK {
+            get {
+                return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        internal static string OrderBy {
+            get {
+                return ResourceManager.GetString("OrderBy", resourceCulture);
+            }
+        }
+        
+        internal static string OrderColumn {
+            get {
+                return ResourceManager.GetString("OrderColumn", resourceCulture);
+            }
+        }
+        
+        internal static string Properties {
+            get {
+                return ResourceManager.GetString("Properties", resourceCulture);
+            }
+        }
+        
+        internal static string Registry {
+            get {
+                return ResourceManager.GetString("Registry", resourceCulture);
+            }
+        }
+        
+        internal static string SamLinkInfo {
+            get {
+                return ResourceManager.GetString("SamLinkInfo", resourceCulture);
+            }
+        }
+        
+        internal static string SamTableAlias {
+            get {
+                return ResourceManager.GetString("SamTableAlias", resourceCulture);
+            }
+        }
+        
+        internal static string Search {
+            get {
+                return ResourceManager.GetString("Search", resourceCulture);
+            }
+        }
+        
+        internal static string SettingWhere {
+            get {
+                return ResourceManager.GetString("SettingWhere", resourceCulture);
+            }
+        }
+        
+        internal static string TabConstraintList {
+            get {
+                return ResourceManager.GetString("TabConstraintList", resourceCulture);
+            }
+        }
+        
+        internal static string TabContraint {
+            get {
+                return ResourceManager.GetString("TabContraint", resourceCulture);
+            }
+        }
+        
+        internal static string TableCopy {
+            get {
+                return ResourceManager.GetString("TableCopy", resourceCulture);
+            }
+        }
+        
+        internal static string TableFieldRefresh {
+            get {
+                return ResourceManager.GetString("TableFieldRefresh", resourceCulture);
+            }
+        }
+        
+        internal static string TableWhere {
+            get {
+                return ResourceManager.GetString("TableWhere", resourceCulture);
+            }
+        }
+    }
+}

@@ -1,0 +1,43 @@
+#region System Imports
+using System.Collections.Generic;
+#endregion
+
+namespace IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel
+{
+	public enum enDataType
+	{
+		DT_NONE = 0,					// None
+		DT_META = 1,				// Metatdata
+		DT_QUERY = 2					// Query
+	}
+	
+	public enum enOutputType
+	{
+		/// <summary>
+		/// Zero is not "no output"; it falls back to the list layout.
+		/// </summary>
+		OT_NONE = 0,					// None: this takes default list type layout
+		OT_LIST = 1,					// List: parameter
+		OT_PIVOT = 2,				// Pivot: pivot table or 2d matrix 
+		OT_PIVOTLAYOUT = 3,	// Pivot Layout: Advanced CrossTab Viewer
+	}
+
+	public enum enPropertyType
+	{
+		/// <summary>
+		/// Starts at 1, so default(enPropertyType) matches no member.
+		/// </summary>
+		enDataType = 1,
+		enCode = 2,
+		enName = 3,
+		enQueryString = 4,
+		enBindQueryString = 5,
+		enDBMSCode = 6,
+		enDBMSName = 7,
+		enDBMSSID = 8,
+		enDBMSUID = 9,
+		enDBMSOID = 10,
+		enDBMSAuth = 11,
+		enDBMSType = 12
+	}
+}

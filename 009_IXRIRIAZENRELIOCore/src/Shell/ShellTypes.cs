@@ -1,0 +1,79 @@
+#region used namespaces
+#endregion
+
+namespace IXRIRIA.ZENRELIO.Core.Shell {
+	/// <summary>
+	/// enReportAuthority
+	/// </summary>
+	public enum enReportAuthority {
+		/// <summary>
+		/// Bits start at 2; value 1 is unused, so flags combine as in Refresh | Print = 36.
+		/// </summary>
+		None = 0,
+    	Edit =  2,
+    	Refresh = 4,
+    	SaveAs = 8,
+    	Export = 16,
+    	Print = 32,
+    	ExcelOption = 64,
+    	MetaOpen = 128,
+    	MetaSave = 256,
+    	MetaView = 512
+	}
+	
+	/// <summary>
+	/// Sequential codes, not flags; they cannot be combined.
+	/// </summary>
+	public enum enResourceType {
+		resNone = 0,
+		resFolder = 1,
+		resCategory = 2,
+		resMTX = 3,
+		resMTC = 4,
+		resMTM = 5,
+		resMTQ = 6, 	// @since 08.02.20
+    	resDept = 7 ,	// @since 08.05.26
+    	resGroup = 8 , 	// @since 08.05.27
+    	resUser = 9 , 	// @since 08.05.28
+    	resMTMV = 10,
+    	resConnection = 11,	// @since 08.09.08
+    	resMTW = 12,
+    	resFile = 13,
+    	resSX = 14,
+    	resST = 15
+    }
+	
+	/// <summary>
+	/// Each level is a bit, and the comments give cumulative sums: Write with Read is 3, all three
+	/// are 7.
+	/// </summary>
+	public enum enAuthorityType {
+		authNone = 0,
+    	authRead = 1,			// =>	1 : only access and download contents
+    	authWrite = 2,			// => 	3 : update and modify contents
+    	authCreate = 4,		// => 	7 : create new contents
+    }
+	
+	/// <summary>
+	/// Powers of two, so several namespaces combine into one mask.
+	/// </summary>
+	public enum enFolderNamespace {
+		nsRepository = 1,
+		nsRepositoryFolder = 2,
+		nsRepositoryCategory = 4,
+		nsRepositoryDeptment = 8,
+		nsRepositoryGroup = 16,
+		nsLocalDesktop = 32,
+		nsLocalMyComputer = 64,
+		nsLocalMydocument = 128,
+		nsRepositoryMydocument = 256,
+		nsRepositoryFavorite = 512,
+		nsHistory = 1024
+	}
+	
+	public enum enFileDialogType {
+		enNone = 0,
+		enOpen = 1,
+		enSave = 2,
+	}
+}

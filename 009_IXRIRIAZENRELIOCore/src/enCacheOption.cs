@@ -1,0 +1,25 @@
+#region System used namespace
+using System.Runtime.Serialization;
+#endregion
+
+namespace IXRIRIA.ZENRELIO.Core {
+	/// <summary>
+	/// enCacheOption
+	/// </summary>
+	public enum enCacheOption {
+		/// <summary>
+		/// EnumMember lets these names serialize through data contracts; renaming a member changes
+		/// the wire value.
+		/// </summary>
+		[EnumMember]
+		caNone,
+		[EnumMember]
+		caPrivate,
+		[EnumMember]
+		caNonePrivate,
+		[EnumMember]
+		caSheared,
+		[EnumMember]
+		caNoneShared
+	}
+}

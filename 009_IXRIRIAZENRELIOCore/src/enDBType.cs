@@ -1,0 +1,72 @@
+#region System used namespace
+#endregion
+
+namespace IXRIRIA.ZENRELIO.Core {
+	/// <summary>
+	/// enDBType
+	/// Oracle or Microsoft SQL DataBase System
+	/// </summary>
+	
+	public enum enDBType {
+		DBNONE = 0,
+		DBOracle = 1,
+		DBSQLServer = 2,
+		/// <summary>
+		/// Values are not sequential; sub-kinds of a family take two-digit codes (21, 22, 23, 28),
+		/// so never renumber, as stored codes depend on them.
+		/// </summary>
+		DBSQLServer2005 = 21,
+		DBAnalysisService = 22,
+		DBSQLServer2008 = 23,
+		DBSQLServer2008N = 28,
+		DBODBC = 3,
+		DBDB2 = 4,
+		DBConnection = 5,
+		DBMSAS = 6,
+		DBTeradata = 7,
+		DBUniSQL = 8,
+		DBSybaseIQ = 9,
+        /// <summary>
+        /// 91 groups with Sybase IQ (9) by its leading digit, like the SQL Server variants under 2.
+        /// </summary>
+        DBSybaseASE = 91,
+		DBSoha = 10,
+		DBTibero = 11,
+		DBAltibase = 13,
+		DBSAP_BW = 12,
+		DBMySQL = 14,
+		DBMaria = 15,
+		DBPostgreSQL = 31,
+		DBPostgreSQLEDB = 36,
+		DBVertica = 32,
+		DBCISCO = 33,
+		DBDBGreenplum = 34,
+		DBInfiniFlux = 35,
+		DBRedShift = 37,
+		DBNetezza = 40,
+		
+		DBInformix = 41,
+		DBAS400 = 42,
+		DBISAS = 43,
+		
+		DBHive = 50,
+		DBMonetDB = 51,
+		DBVectorwise = 52,
+		DBSplunk = 53,
+		DBApacheDrill = 54,
+		DBClouderaImpala = 55,
+		DBHive2 = 56,
+		DBIRIS = 57,
+		DBPresto = 58,
+		/// <summary>
+		/// DBHANA, DBSAPBW and later start at 92 even though DBSAP_BW is 12; both names exist with
+		/// separate codes.
+		/// </summary>
+		DBHANA = 92,
+		DBSAPBW = 93,
+        DBGoldilocks = 94,
+        DBHiRDB = 95,
+        DBSQream = 96,
+        DBTeraONE = 97,
+	}
+}

@@ -1,0 +1,28 @@
+using System.Runtime.Serialization;
+
+namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
+{
+    /// <summary>
+    /// Numeric values are part of the data contract, so existing members keep their numbers.
+    /// </summary>
+    [DataContract]
+    public enum enActionEvent
+    {
+        [EnumMember]
+        None = 0,
+        [EnumMember]
+        OpenDocumentComplete = 1,
+        [EnumMember]
+        BeforeRefreshData = 2,
+        [EnumMember]
+        RefreshDataComplete = 3,
+        [EnumMember]
+        SheetActivate = 4,
+        [EnumMember]
+        LButtonDoubleClick = 5,
+        [EnumMember]
+        LButtonClick = 6,
+        [EnumMember]
+        DataRefreshClick = 7,
+    }
+}

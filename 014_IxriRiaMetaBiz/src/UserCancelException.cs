@@ -1,0 +1,11 @@
+using System;
+
+namespace IxriRia.Meta.Biz
+{
+    public class UserCancelException: Exception
+    {
+        public UserCancelException(String msg):base(msg)
+        {
+        }
+    }
+}

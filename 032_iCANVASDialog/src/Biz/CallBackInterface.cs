@@ -1,0 +1,4 @@
+namespace iCANVAS.Dialog.Biz
+{
+    public delegate void CallBackFunction(AuthorityServiceArgs arg);    
+}

@@ -1,0 +1,7 @@
+namespace iCANVAS.Dialog.Biz
+{
+    public enum enumFileAuthority
+    {
+        read, write, readwrite
+    }
+}

@@ -1,0 +1,14 @@
+namespace iCanvasDesigner.Models.DataLoader
+{
+    /// <summary>
+    /// Column data kinds handled by the loader, implicitly valued from zero.
+    /// </summary>
+    public enum enDataType
+    {
+        String,
+
+        Number,
+
+        DateTime
+    }
+}

@@ -1,0 +1,6 @@
+namespace MatrixScriptEditor {
+    /// <summary>
+    /// A parameterless callback type with no return value.
+    /// </summary>
+    public delegate void SaveDelegate();
+}

@@ -1,0 +1,267 @@
+using System;
+using QueryBuilder.Diagram;
+using QB.Diagramming.Core;
+using System.Drawing;
+
+namespace QueryBuilder.Diagram.Info
+{
+	#region class: ClassShapeItemCollection
+    [Obsolete]
+	public class ClassShapeItemCollection : CollectionBase<ClassShapeItem>
+	{
+	}
+	#endregion
+
+	#region class: ClassShapeItem
+	public class ClassShapeItem
+	{
+		private string mText;
+		private Bitmap mIcon;
+
+		public string Text
+		{
+			get {return mText;}
+			set {mText = value;}
+		}
+
+		public Bitmap Icon
+		{
+			get {return mIcon;}
+			set {mIcon = value;}
+		}
+
+		public ClassShapeItem()
+		{
+		}
+
+		public ClassShapeItem(string text)
+		{
+			mText = text;
+		}
+
+		/// <summary>
+		/// Chains to the text constructor first, so the text is set before the icon; either
+		/// argument may be null.
+		/// </summary>
+		public ClassShapeItem(string text, Bitmap icon) : this(text)
+		{
+			mIcon = icon;
+		}
+    }
+    #endregion
+
+    #region class: ClassShapeEventArgs
+    public class ClassShapeEventArgs : EventArgs
+    {
+        private ClassShapeItem item = null;
+
+        public ClassShapeItem Item
+        {
+            get { return item; }
+            set { item = value; }
+        }
+
+        /// <summary>
+        /// The item is stored as given, with no null check, and can be replaced later through the
+        /// Item setter.
+        /// </summary>
+        public ClassShapeEventArgs(ClassShapeItem item)
+        {
+            this.item = item;
+        }
+    }
+    #endregion
+
+    #region enum: BodyType
+    public enum BodyType
+    {
+        List,
+        FreeText,
+        None,
+    }
+    #endregion
+
+
+    #region interface: IDiagramControl
+    public interface IDiagramControl
+    {
+        void NotifyOnJoinPropertyChanged();
+    }
+    #endregion
+
+    #region interface: IEntity
+    public interface IEntity
+    {
+        string TooltipText { get; set; }
+    }
+    #endregion
+    
+    #region interface: ITableFieldShape
+    public interface ITableFieldShape
+    {
+        LinkConnector LeftConnector { get;}
+        LinkConnector RightConnector { get;}
+        TableFieldInfo Info { get; }
+        TableShape ParentShape { get; }
+    }
+    #endregion
+
+    #region interface: ITableShape
+    public interface ITableShape
+    {
+        TableInfo Info { get; }
+    }
+    #endregion
+
+    #region enum: SwitchIconType
+    public enum SwitchIconType
+    {
+        UpDown,
+        PlusMinus,
+        CheckBox,
+    }
+    #endregion
+
+    #region enum: enCommandType
+    public enum enCommandType
+    {
+        Add,
+        Remove,
+    }
+    #endregion
+
+	#region enum: enConnectorPosition
+	public enum enConnectorPosition
+	{
+		left, right
+	}
+	#endregion
+    #region enum: enDataType
+    public enum enDataType
+    {
+        nchar,
+        nvarchar,
+        number,
+        date,
+        calc,
+    }
+    #endregion
+
+    #region enum: enDisplayOrder
+    public enum enDisplayOrder
+    {
+        dispName,
+        dispDescription,
+    }
+    #endregion
+
+    #region enum: enExecuteState
+	/// <summary>
+	/// Refresh and Refreshing sit after Loaded, so numeric comparisons against Loaded treat both
+	/// refresh states as later than a finished load.
+	/// </summary>
+	public enum enExecuteState
+	{
+		NoLoad,
+		Loading,
+		Loaded,
+		Refresh,
+        Refreshing,
+	}
+	#endregion
+
+    #region enum: enGroupFunc
+    /// <summary>
+    /// None is the first member and so the default value, meaning a column starts with no grouping
+    /// function.
+    /// </summary>
+    public enum enGroupFunc
+    {
+        None,
+        Sum,
+        Avg,
+        Count,
+        Max,
+        Min
+    }
+    #endregion
+
+
+	#region enum: enJoinType
+	/// <summary>
+	/// inner is the default value, so an unset join type reads as an inner join.
+	/// </summary>
+	public enum enJoinType
+	{
+		inner , leftOuter , rightOuter
+	}
+	#endregion
+
+	#region enum: enLinkConnectorPosition
+	public enum enLinkConnectorPosition
+	{
+		From, To
+	}
+	#endregion
+
+    #region enum: enMetaType
+    public enum enMetaType
+    {
+        None,
+        Table,
+        View,
+        Synonym,
+        Sequence,
+        MaterializedView,
+        ExtendTable,
+        ExtendColumn,
+        Schema,
+        Folder,
+        Column,
+
+        MetaSchemaTableFolder,
+        MetaSchemaViewFolder,
+        MetaSchemaSynomFolder,
+        CopyTable,
+
+        /// <summary>
+        /// Fixed at 33 rather than following CopyTable; members above it take their values from
+        /// position, so inserting or reordering them shifts those values but not this one.
+        /// </summary>
+        PublicSynonym = 33,
+    }
+
+    #endregion
+
+	#region enum: enOrderBy
+	public enum enOrderBy
+	{
+		ASC , DESC
+	}
+	#endregion
+
+    #region enum: enSchemaType
+    /// <summary>
+    /// Values are distinct powers of two, so they can be combined and tested as bit flags; a new
+    /// member needs the next free power (256) to stay distinct.
+    /// </summary>
+    public enum enSchemaType
+    {
+        constraintInfo = 1,
+        tableFieldInfo = 2,
+        tableInfo = 4,
+        schemaInfo = 8,
+        dataInfo = 16,
+        searchInfo = 32,
+        tableFieldInfoRefresh = 64,
+        constraintInfoRefresh = 128,
+    }
+    #endregion
+
+	#region enum: enTableType
+	public enum enTableType
+	{
+		table, view, synonym, mview , inlineview, all
+	}
+	#endregion
+}

@@ -1,0 +1,76 @@
+using System;
+using WELLATRO.Express.Pro.Util;
+using WELLATRO.Express.Pro.res;
+using WELLATRO.Express.Pro.Constants;
+using WELLATRO.Express.Pro.Exceptions;
+
+namespace WELLATRO.Express.Pro.Functions
+{
+	[Serializable]
+	public class SqrtFunction : Function
+	{
+
+		public SqrtFunction()
+		{
+		}
+
+		public override string Name
+		{
+			get { return "SQRT"; }
+		}
+
+		public override string Syntax
+		{
+			get { return "SQRT(number)"; }
+		}
+
+		public override string Description
+		{
+			get { return FunctionDescriptions.SqrtFunction; }
+		}
+
+		public override GroupType Group
+		{
+			get { return GroupType.MathAndStat; }
+		}
+		
+		public override Type GetReturnType(Type[] Types)
+		{
+			if (Types[0].Equals(typeof(decimal)))
+				return typeof(decimal);			
+
+			return typeof(double);
+		}
+
+		public override bool Validate(Type[] Types, out int InvalidArgument)
+		{
+			InvalidArgument = -1;
+			bool VAL = true;
+
+			// Accepts anything convertible to decimal or double, or an empty value.
+			if (!TypeConverter.CanConvert(Types[0], typeof(Decimal)) && !TypeConverter.CanConvert(Types[0], typeof(Double)) && !Types[0].Equals(typeof(System.DBNull)))
+			{
+				InvalidArgument = 0;
+				VAL = false;
+			}
+			return VAL;
+		}
+
+
+        public override object Evaluate(object[] Values)
+        {
+            double val = Convert.ToDouble(Values[0]);
+
+            // Negatives raise a formula error instead of returning NaN. Zero is allowed and gives
+            // 0.
+            if (val < 0)
+                throw new SqrtNegNumberException();
+
+            // The root is taken in double, so a decimal result has double precision.
+            if (Values[0].GetType().Equals(typeof(decimal)))
+                return Convert.ToDecimal(System.Math.Sqrt(val));
+            else
+                return System.Math.Sqrt(val);
+        }
+	}
+}

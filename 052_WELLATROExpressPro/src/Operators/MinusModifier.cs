@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+
+namespace WELLATRO.Express.Pro.Operators
+{
+    /// <summary>
+    /// Unary minus. Only decimal, long and double operands are accepted.
+    /// </summary>
+    [Serializable]
+    public class MinusModifier : Operator
+    {
+        /// <summary>
+        /// The constructor of the MinusModifier class
+        /// </summary>
+        public MinusModifier()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Returns the MinusModifier class type.
+        /// </summary>
+        /// <returns>OperatorType</returns>
+        internal override OperatorType GetOperatorType()
+        {
+            return OperatorType.minusModifier;
+        }
+        /// <summary>
+        /// Returns the name of the operator.
+        /// </summary>
+        /// <returns>Return the name of the operator</returns>
+        public override string Name
+        {
+            get { return "-"; }
+        }
+        /// <summary>
+        /// Specifies the number of arguments for the operator.
+        /// </summary>
+        /// <returns>Return the number of arguments for this minus modifier</returns>
+        public override byte OperandsSupported
+        {
+            get
+            {
+                return 1;
+            }
+        }
+		/// <summary>
+		/// Identify to the type of the resultant value based on the type of the argument.
+		/// </summary>
+		/// <param name="Types">The array contains the argument.</param>
+		/// <returns>Return the type of the argument</returns>
+		public override Type GetReturnType(Type[] Types) 
+		{
+			return Types[0];
+		}
+        /// <summary>
+        /// Returns the value of the minus modifier.
+        /// </summary>
+        /// <param name="Values">The values array contains the value of the argument.</param>
+        /// <returns>Returns value of the minus modifier</returns>
+        internal override object Evaluate(object[] Values)
+        {
+            // Values[0] must not be null, because GetType is called on it.
+            Type[] Types = new Type[] { Values[0].GetType() };
+            Type ReturnType = GetReturnType(Types);
+
+            // A long is widened to decimal before negation. So long.MinValue becomes
+            // 9223372036854775808m, which is above long.MaxValue, instead of overflowing.
+            if (ReturnType == typeof(decimal) || ReturnType == typeof(long))
+            {
+                return -Convert.ToDecimal(Values[0]);
+            }
+            else if (ReturnType == typeof(double))
+            {
+                return -Convert.ToDouble(Values[0]);
+            }
+            else
+            {
+                throw new Exceptions.InvalidArgumentException();
+            }
+        }
+        /// <summary>
+        /// Apply the MinusModifier operator as a polinom operator.
+        /// </summary>
+        /// <param name="aParams">List of PolinomLinear objects, length is 1.</param>
+        /// <returns>Calculated PolinomLinear").</returns>
+        public override PolynomLinear Linearize(List<PolynomLinear> aParams)
+        {
+            // Negates the argument polynomial in place and returns that same instance.
+            PolynomLinear oRes = aParams[0];
+            oRes.MinusModifierPolynom();
+            return oRes;
+        }
+    }
+}
