@@ -37,9 +37,9 @@ namespace iCANVAS.Dialog
         /// </summary>
         private BizObject mBizService = null;
         private RPCHelper mRCPHelper = null;
-        private TreeNode DefaultFolderNode = null;
-        private TreeNode TemplateFolderNode = null;
-        private TreeNode MyDocumentFolderNode = null;
+        private Node DefaultFolderNode = null;
+        private Node TemplateFolderNode = null;
+        private Node MyDocumentFolderNode = null;
         /// <summary>
         /// Id of a folder opened from the grid that is not yet in the tree. The next SubNodeRead or
         /// RefreshFolder reply that adds a node with this id selects it. Expanding, refreshing or
@@ -61,7 +61,7 @@ namespace iCANVAS.Dialog
         private DirectoryInfo mFileSearchRootFolder = null;
         private ObservableCollection<ReportNode> mFileSearchResult = null;
         private ReportServiceClient mReportServiceClient = null;
-        private TreeNode mLastSelectedNode = null;
+        private Node mLastSelectedNode = null;
         /// <summary>
         /// Key of the latest folder-list or search request. SubItemsRead and Search replies carry
         /// the key they were sent with and are ignored unless it still matches. A slow reply for a
@@ -82,9 +82,9 @@ namespace iCANVAS.Dialog
             FReportTree.Model.UseRefresh = true;
             FReportTree.Model.ShowExpander = true;
 
-            FReportTree.Model.OnRefreshClick += new EventHandler<TreeNodeEventArgs>(Model_OnRefreshClick);
-            FReportTree.Model.OnExpanded += new EventHandler<TreeNodeEventArgs>(Model_OnExpanded);
-            FReportTree.Model.OnNodeChanged += new EventHandler<TreeNodeEventArgs>(Model_OnNodeChanged);
+            FReportTree.Model.OnRefreshClick += new EventHandler<NodeEventArgs>(Model_OnRefreshClick);
+            FReportTree.Model.OnExpanded += new EventHandler<NodeEventArgs>(Model_OnExpanded);
+            FReportTree.Model.OnNodeChanged += new EventHandler<NodeEventArgs>(Model_OnNodeChanged);
             
             // The path bar shares the tree's model, so a selection in one shows in the other.
             FTreePathView.Model = FReportTree.Model;
@@ -232,7 +232,7 @@ namespace iCANVAS.Dialog
             }
         }
 
-        TreeNode getCurrentTreeNode()
+        Node getCurrentTreeNode()
         {
             // Falls back to the path bar's node when the tree has no current node.
             return FReportTree.CurrentNode == null ? FTreePathView.CurrentNode : FReportTree.CurrentNode;
@@ -253,7 +253,7 @@ namespace iCANVAS.Dialog
 
                 path.Paths = new List<string>();
 
-                TreeNode p = getCurrentTreeNode();
+                Node p = getCurrentTreeNode();
                 // The namespace of the returned file takes precedence over the current node's
                 // namespace.
                 if (DialogResultInfo != null) path.FolderNamespace = DialogResultInfo.FolderNameSpace;
@@ -261,7 +261,7 @@ namespace iCANVAS.Dialog
 
                 // The Parent chain is pushed and popped so that the ids go root first: node C
                 // under B under DEFAULT gives ["DEFAULT", B, C].
-                Stack<TreeNode> paths = new Stack<TreeNode>();
+                Stack<Node> paths = new Stack<Node>();
                 if (p != null)
                 {
                     for (; p != null; p = p.Parent)
@@ -310,7 +310,7 @@ namespace iCANVAS.Dialog
                 if (path != null && path.Paths != null)
                 {
                     FReportTree.Model.CollapsedAll();
-                    TreeNode findedNode = null;
+                    Node findedNode = null;
                     foreach (string id in path.Paths)
                     {
                         findedNode = FReportTree.Model.FindNode(id);
@@ -367,7 +367,7 @@ namespace iCANVAS.Dialog
                 MessageBox.Show(msg, MessageTitle, MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
-            TreeNode selectedFolderNode = null;
+            Node selectedFolderNode = null;
             ReportNode selectedReportNode = null;
 
             if (FReportList.Visibility == Visibility.Visible)
@@ -547,8 +547,8 @@ namespace iCANVAS.Dialog
         {
             try
             {
-                TreeNode myComputer = null;
-                TreeNode s = null;
+                Node myComputer = null;
+                Node s = null;
             //Editing Templates
                 if (DialogSetting.DialogType == enDialogType.New || (DialogSetting.DialogType == enDialogType.Save && DialogSetting.HasUserRole("D")))
                 {
@@ -608,7 +608,7 @@ namespace iCANVAS.Dialog
                         myComputer.ExecuteSubNodes = true;
                         try
                         {
-                            TreeNode subNode = null;
+                            Node subNode = null;
                             string str = null;
                             DirectoryInfo dInfo = null;
 
@@ -878,7 +878,7 @@ namespace iCANVAS.Dialog
                 mFileSearchFilterText = keyword;
                 if (!string.IsNullOrEmpty(keyword) && FTreePathView.CurrentNode != null)
                 {
-                    TreeNode currentFolderNode = FTreePathView.CurrentNode;
+                    Node currentFolderNode = FTreePathView.CurrentNode;
 
                     if (currentFolderNode.FolderNameSpace == enFolderNameSpace.nsLocalMyComputer)
                     {
@@ -1175,7 +1175,7 @@ namespace iCANVAS.Dialog
                 // the list is only cleared.
                 DialogSetting.ModuleCodes = result;
                 //		자동으로 보여지게하기
-                Model_OnNodeChanged(FReportTree, new TreeNodeEventArgs(mLastSelectedNode));
+                Model_OnNodeChanged(FReportTree, new NodeEventArgs(mLastSelectedNode));
             }
         }
 
@@ -1221,7 +1221,7 @@ namespace iCANVAS.Dialog
                     // The listed folder's tree node is expanded, and the matching child is
                     // selected if it is already loaded.
                     report.ParentNode.Expand();
-                    foreach (TreeNode node in report.ParentNode.Nodes)
+                    foreach (Node node in report.ParentNode.Nodes)
                     {
                         if (node.Id == report.FileCode)
                         {
@@ -1295,14 +1295,14 @@ namespace iCANVAS.Dialog
 
         #region Tree Event
         //Tree Node가 Loading 노드를 보유할 지 여부
-        private void makeLoadingNode(TreeNode pNode)
+        private void makeLoadingNode(Node pNode)
         {
             // A node whose children are already loaded is left as it is. Otherwise its children
             // are replaced by a single "..." placeholder with a unique id, so it keeps an expander
             // until the reply arrives. The search keyword is also cleared.
             if (pNode.ExecuteSubNodes) return;
             pNode.Clear();
-            TreeNode subNode = pNode.Add(Utility.GetUniqueKey("ND"), "...");
+            Node subNode = pNode.Add(Utility.GetUniqueKey("ND"), "...");
             subNode.ExpandImage = "REFRESH.png";
             subNode.CollapsedImage = "REFRESH.png";
             subNode.IsExpanded = true;
@@ -1311,7 +1311,7 @@ namespace iCANVAS.Dialog
             FKeyWord.Text = "";
         }
 
-        void Model_OnRefreshClick(object sender, TreeNodeEventArgs e)
+        void Model_OnRefreshClick(object sender, NodeEventArgs e)
         {
             mAutoSelectNodeId = null;
             if (e.Node.FolderNameSpace == enFolderNameSpace.nsLocalMyComputer)
@@ -1319,7 +1319,7 @@ namespace iCANVAS.Dialog
                 // Local folders are re-read from disk synchronously.
                 getSubFolders(e.Node.FolderCode, e.Node);
                 e.Node.Expand();
-                Model_OnNodeChanged(null, new TreeNodeEventArgs(e.Node));
+                Model_OnNodeChanged(null, new NodeEventArgs(e.Node));
                 FReportTree.Model.Update();
             }
             else if (!string.IsNullOrEmpty(e.Node.FolderCode))
@@ -1333,7 +1333,7 @@ namespace iCANVAS.Dialog
             }
         }
 
-        void Model_OnExpanded(object sender, TreeNodeEventArgs e)
+        void Model_OnExpanded(object sender, NodeEventArgs e)
         {
             mAutoSelectNodeId = null;
             if (e.Node.ExecuteSubNodes) return;
@@ -1347,7 +1347,7 @@ namespace iCANVAS.Dialog
             }
         }
 
-        void Model_OnNodeChanged(object sender, TreeNodeEventArgs e)
+        void Model_OnNodeChanged(object sender, NodeEventArgs e)
         {
 
             mAutoSelectNodeId = null;
@@ -1469,7 +1469,7 @@ namespace iCANVAS.Dialog
         /// Local nodes are filled synchronously from disk. Server nodes send a request, and its
         /// SubNodeRead reply fills them.
         /// </summary>
-        private void getSubFolders(string parentCode, TreeNode pNode)
+        private void getSubFolders(string parentCode, Node pNode)
         {
             if (pNode.FolderNameSpace == enFolderNameSpace.nsLocalMyComputer)
             {
@@ -1497,7 +1497,7 @@ namespace iCANVAS.Dialog
                         foreach (DirectoryInfo directoryInfo in directoryInfos)
                         {
                             if ((directoryInfo.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden) continue;
-                            TreeNode newNode = pNode.Add(directoryInfo.FullName, directoryInfo.Name);
+                            Node newNode = pNode.Add(directoryInfo.FullName, directoryInfo.Name);
                             newNode.ExpandImage = "FO.png";
                             newNode.CollapsedImage = "FC.png";
                             newNode.FolderCode = directoryInfo.FullName;
@@ -1522,7 +1522,7 @@ namespace iCANVAS.Dialog
         /// node is always marked loaded and expanded, even when AllFolderTable is null and its
         /// children are left unchanged.
         /// </summary>
-        public void getSubFolderList(TreeNode parent)
+        public void getSubFolderList(Node parent)
         {
             if (parent.FolderNameSpace == enFolderNameSpace.nsLocalMyComputer)
             {
@@ -1549,7 +1549,7 @@ namespace iCANVAS.Dialog
                         foreach (DirectoryInfo directoryInfo in directoryInfos)
                         {
                             if ((directoryInfo.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden) continue;
-                            TreeNode newNode = parent.Add(directoryInfo.FullName, directoryInfo.Name);
+                            Node newNode = parent.Add(directoryInfo.FullName, directoryInfo.Name);
                             newNode.ExpandImage = "FO.png";
                             newNode.CollapsedImage = "FC.png";
                             newNode.FolderCode = directoryInfo.FullName;
@@ -1575,7 +1575,7 @@ namespace iCANVAS.Dialog
                             {
                                 folderName = Convert.ToString(dr["FOLDER_NAME"]);
                             }
-                            TreeNode s = parent.Add(Utility.ToString(dr["FOLDER_CODE"], ""), folderName);
+                            Node s = parent.Add(Utility.ToString(dr["FOLDER_CODE"], ""), folderName);
                             s.FolderCode = Utility.ToString(dr["FOLDER_CODE"], "");
                             s.AuthorityNumber = Utility.ToInt(dr["AUTH_NO"], 0);
                             s.FolderNameSpace = parent.FolderNameSpace;
@@ -1607,11 +1607,11 @@ namespace iCANVAS.Dialog
                         {
                             case enBizJobType.RefreshFolder:
                             case enBizJobType.SubNodeRead:
-                                TreeNode Node = tag.BindingObject as TreeNode;
+                                Node Node = tag.BindingObject as Node;
                                 // Replaces the loading placeholder, or the old children on a
                                 // refresh, with the returned folders.
                                 Node.Clear();
-                                TreeNode autoSelectNode = null;
+                                Node autoSelectNode = null;
                                 foreach (DataRowView dr in e.DataTable.DefaultView)
                                 {
                                     string folderName = Convert.ToString(dr["FOLDER_NAME_LANG"]);
@@ -1619,7 +1619,7 @@ namespace iCANVAS.Dialog
                                     {
                                         folderName = Convert.ToString(dr["FOLDER_NAME"]);
                                     }
-                                    TreeNode s = Node.Add(Utility.ToString(dr["FOLDER_CODE"], ""), folderName);
+                                    Node s = Node.Add(Utility.ToString(dr["FOLDER_CODE"], ""), folderName);
                                     s.FolderCode = Utility.ToString(dr["FOLDER_CODE"], "");
                                     s.AuthorityNumber = Utility.ToInt(dr["AUTH_NO"], 0);
                                     s.FolderNameSpace = Node.FolderNameSpace;
@@ -1656,7 +1656,7 @@ namespace iCANVAS.Dialog
                                     {
 
                                         ReportNode newNode = new ReportNode(dr.Row);
-                                        newNode.ParentNode = tag.Node as TreeNode;
+                                        newNode.ParentNode = tag.Node as Node;
                                         items.Add(newNode);
                                     }
                                     FReportList.ItemsSource = null;
@@ -1684,9 +1684,9 @@ namespace iCANVAS.Dialog
                                     mFileSearchResult = new ObservableCollection<ReportNode>();
                                     string currentPath = "";
 
-                                    if (tag.Node is TreeNode)
+                                    if (tag.Node is Node)
                                     {
-                                        currentPath = mBizService.getFolderPath((tag.Node as TreeNode).Id);
+                                        currentPath = mBizService.getFolderPath((tag.Node as Node).Id);
                                     }
 
                                     foreach (DataRowView dr in e.DataTable.DefaultView)
@@ -1708,7 +1708,7 @@ namespace iCANVAS.Dialog
                                             if (!newNode.PathFolder.StartsWith(currentPath)) continue;
                                         }
 
-                                        newNode.FolderNameSpace = (tag.Node as TreeNode).FolderNameSpace;
+                                        newNode.FolderNameSpace = (tag.Node as Node).FolderNameSpace;
                                         mFileSearchResult.Add(newNode);
 
                                     }
@@ -1776,12 +1776,12 @@ namespace iCANVAS.Dialog
         /// Reloads a folder's subfolders, selects the folder and reloads its list. A null node is
         /// ignored.
         /// </summary>
-        private void RefreshNodeChildrens(TreeNode node)
+        private void RefreshNodeChildrens(Node node)
         {
             if (node == null) return;
-            Model_OnRefreshClick(null, new TreeNodeEventArgs(node));
+            Model_OnRefreshClick(null, new NodeEventArgs(node));
             FReportTree.Model.SelectNode(node);
-            Model_OnNodeChanged(null, new TreeNodeEventArgs(node));
+            Model_OnNodeChanged(null, new NodeEventArgs(node));
         }
 
         /// <summary>
@@ -1805,7 +1805,7 @@ namespace iCANVAS.Dialog
                 // folder has bit 4. Otherwise the menu is cancelled.
                 if (node == null)
                 {
-                    TreeNode currentNode = getCurrentTreeNode();
+                    Node currentNode = getCurrentTreeNode();
                     if (currentNode != null)
                     {
                         mnuRename.Visibility = Visibility.Hidden;
@@ -1954,7 +1954,7 @@ namespace iCANVAS.Dialog
                             // search view reruns the search.
                             if(FReportList.Visibility == Visibility.Visible)
                             {
-                                TreeNode currentNode = getCurrentTreeNode();
+                                Node currentNode = getCurrentTreeNode();
                                 if (currentNode == null) currentNode = node.ParentNode;
                                 RefreshNodeChildrens(currentNode);
                             }
@@ -2025,7 +2025,7 @@ namespace iCANVAS.Dialog
         {
             try
             {
-                TreeNode currentNode = getCurrentTreeNode();
+                Node currentNode = getCurrentTreeNode();
 
 				if (currentNode != null) {
 					int authNo = currentNode.AuthorityNumber;
@@ -2115,7 +2115,7 @@ namespace iCANVAS.Dialog
                             {
                                 if (FReportList.Visibility == Visibility.Visible)
                                 {
-                                    TreeNode currentNode = getCurrentTreeNode();
+                                    Node currentNode = getCurrentTreeNode();
                                     if (currentNode == null) currentNode = node.ParentNode;
                                     RefreshNodeChildrens(currentNode);
                                 }
@@ -2173,7 +2173,7 @@ namespace iCANVAS.Dialog
                     win.Owner = this;
                     if (win.ShowDialog() == true)
                     {
-                        TreeNode changeFolder = null;
+                        Node changeFolder = null;
                         // After a move, the root of the destination's namespace is reloaded: My
                         // Folder for nsRepositoryMydocument, Public Folders otherwise.
                         if (win.LastSelectedNode.FolderNameSpace == enFolderNameSpace.nsRepositoryMydocument) changeFolder = MyDocumentFolderNode;

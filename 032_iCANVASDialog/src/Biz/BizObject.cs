@@ -6,10 +6,7 @@ using System.Data;
 using System.Windows.Forms;
 
 using IXRIRIA.ZENRELIO.Core;
-using IXRIRIA.ZENRELIO.Core.Coordinate;
-using IXRIRIA.ZENRELIO.Core.Entity;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.Geometry;
 
 using iCANVAS.Common;
 

@@ -15,8 +15,8 @@ namespace iCANVAS.Dialog.Biz
     /// </summary>
     public class ReportNode : INotifyPropertyChanged
     {
-        // 부모 TreeNode
-        private TreeNode mParentNode;
+        // 부모 Node
+        private Node mParentNode;
 
         // Flyweight Pattern을 사용, 같은 종류의 파일인 경우 파일아이콘이미지 1개만 사용
         internal static Dictionary<string, BitmapSource> IconFiles;
@@ -496,7 +496,7 @@ namespace iCANVAS.Dialog.Biz
         /// <summary>
         /// 부모 노드 입니다.
         /// </summary>
-        public TreeNode ParentNode
+        public Node ParentNode
         {
             get { return mParentNode; }
             set

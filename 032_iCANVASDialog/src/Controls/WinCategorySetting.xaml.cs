@@ -125,15 +125,15 @@ namespace iCANVAS.Dialog.Controls {
                 FTree.Model.Clear();
 
                 //LIST
-                Dictionary<string, TreeNode> dic = new Dictionary<string, TreeNode>();
+                Dictionary<string, Node> dic = new Dictionary<string, Node>();
 
                 // Nodes are built in two passes because a child row may come before its parent
                 // row; parents are looked up by CODE once every row has been read.
-                TreeNode node, parentNode;
+                Node node, parentNode;
                 foreach (System.Data.DataRowView drv in arg.DataTable.DefaultView) {
 
                     //NODE
-                    node = new TreeNode(FTree.Model);
+                    node = new Node(FTree.Model);
 
                     //현재 폴더 코드
                     node.Id = Utility.ToString(drv["CODE"], "");
@@ -180,10 +180,10 @@ namespace iCANVAS.Dialog.Controls {
                 }
 
                 //상위를 찾지 못한 아이들을 임으로 담아논다.
-                Dictionary<string, TreeNode> subfolders = new Dictionary<string, TreeNode>();
+                Dictionary<string, Node> subfolders = new Dictionary<string, Node>();
 
                 //상위 폴더에 추가하기
-                foreach (TreeNode item in dic.Values) {
+                foreach (Node item in dic.Values) {
 
                     //상위 폴더 존재유무 검사후 추가
                     if (dic.ContainsKey(item.FolderCode)) {
@@ -274,8 +274,8 @@ namespace iCANVAS.Dialog.Controls {
             StringBuilder sb = new StringBuilder();
             // The checked nodes are read from the whole model, so a category stays included even
             // if its parent is unchecked.
-            List<TreeNode> CheckedList = FTree.Model.getCheckStatusNodes(true);
-            foreach (TreeNode node  in CheckedList) {
+            List<Node> CheckedList = FTree.Model.getCheckStatusNodes(true);
+            foreach (Node node  in CheckedList) {
                 // Each code is followed by the § separator, for example A§B§; with nothing checked
                 // an empty string is sent.
                 sb.AppendFormat("{0}{1}", node.Id, "§");

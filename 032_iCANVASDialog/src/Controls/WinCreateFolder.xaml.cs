@@ -23,7 +23,7 @@ namespace iCANVAS.Dialog.Controls
 		private ReportServiceClient mReportServiceClient = null;
 
 		#region ##### properties
-		public TreeControl.TreeNode CurrentNode { get; set; }
+		public TreeControl.Node CurrentNode { get; set; }
 		#endregion ##### properties
 
 		#region ##### WinCreateFolder
@@ -97,7 +97,7 @@ namespace iCANVAS.Dialog.Controls
 				if (this.CurrentNode.FolderNameSpace == enFolderNameSpace.nsLocalMyComputer)
 				{
 					string p = CurrentNode.FolderCode;
-					string folder = Path.Combine(p, this.FName.Text);
+					string folder = System.IO.Path.Combine(p, this.FName.Text);
 
 					DirectoryInfo dir = new DirectoryInfo(p);
 					DirectoryInfo[] dirs = dir.GetDirectories();

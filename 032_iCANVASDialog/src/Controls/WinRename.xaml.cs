@@ -110,7 +110,7 @@ namespace iCANVAS.Dialog.Controls
 					DirectoryInfo[] dirs = dir.GetDirectories();
 					FileInfo[] files = dir.GetFiles();
 
-					string oldpath = Path.Combine(rn.PathFolder, rn.OldFileName);
+					string oldpath = System.IO.Path.Combine(rn.PathFolder, rn.OldFileName);
 					// Holds the full paths of every sibling except the item being renamed, so
 					// keeping its own name never counts as a clash. Add throws if two entries
 					// share a path.
@@ -144,7 +144,7 @@ namespace iCANVAS.Dialog.Controls
 						// becomes "Report1", then "Report2".
 						while (true)
 						{
-							filename = Path.Combine(rn.PathFolder, fname);
+							filename = System.IO.Path.Combine(rn.PathFolder, fname);
 							if (clist.ContainsKey(filename))
 							{
 								cnt++;
@@ -187,7 +187,7 @@ namespace iCANVAS.Dialog.Controls
 
 						while (true)
 						{
-							filename = Path.Combine(rn.PathFolder, fname);
+							filename = System.IO.Path.Combine(rn.PathFolder, fname);
 							if (clist.ContainsKey(filename))
 							{
 								cnt++;

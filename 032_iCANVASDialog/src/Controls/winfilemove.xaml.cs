@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using IXRIRIA.MATRIX6.Core;
 using iCANVAS.Dialog.Biz;
 using iCANVAS.Dialog.Controls.TreeControl;
 
@@ -51,9 +50,9 @@ namespace iCANVAS.Dialog.Controls
             FTree.Model.CollapsedImage = "FC.png";
             FTree.Model.UseRefresh = true;
             FTree.Model.ShowExpander = true;
-            FTree.Model.OnRefreshClick += new EventHandler<TreeNodeEventArgs>(Model_OnRefreshClick);
-            FTree.Model.OnExpanded += new EventHandler<TreeNodeEventArgs>(Model_OnExpanded);
-            FTree.Model.OnNodeChanged += new EventHandler<TreeNodeEventArgs>(Model_OnNodeChanged);
+            FTree.Model.OnRefreshClick += new EventHandler<NodeEventArgs>(Model_OnRefreshClick);
+            FTree.Model.OnExpanded += new EventHandler<NodeEventArgs>(Model_OnExpanded);
+            FTree.Model.OnNodeChanged += new EventHandler<NodeEventArgs>(Model_OnNodeChanged);
 
             lblFileName.Text = ResourceManager.getLanguage("KEY_REPORT_NAME", "File Name");
             txtFileName.Text = SourceNode.FileName;
@@ -65,14 +64,14 @@ namespace iCANVAS.Dialog.Controls
         }
 
         public ReportNode SourceNode { get; set; }
-        public TreeNode LastSelectedNode { get; set; }
+        public Node LastSelectedNode { get; set; }
 
         private void init()
         {
             try
             {
-                TreeNode addedNode = null;
-                TreeNode folderBaseNode = null;
+                Node addedNode = null;
+                Node folderBaseNode = null;
                 // Root folders are only added for dialog types other than New; for New the tree
                 // stays empty and OK does nothing.
                 if (DialogSetting.DialogType != enDialogType.New)
@@ -148,14 +147,14 @@ namespace iCANVAS.Dialog.Controls
                         {
                             case enBizJobType.RefreshFolder:
                             case enBizJobType.SubNodeRead:
-                                TreeNode node = bt.BindingObject as TreeNode;
+                                Node node = bt.BindingObject as Node;
                                 // Existing children, including the "..." loading placeholder, are
                                 // cleared before the returned rows are added, so a refresh
                                 // replaces rather than appends.
                                 node.Clear();
                                 string folderName;
-                                TreeNode addedNode;
-                                TreeNode nodeSeleted = null;
+                                Node addedNode;
+                                Node nodeSeleted = null;
                                 foreach (DataRowView drv in e.DataTable.DefaultView)
                                 {
                                     string itemCode = drv["FOLDER_CODE"].ToString();
@@ -188,7 +187,7 @@ namespace iCANVAS.Dialog.Controls
             ));
         }
 
-        public void getSubFolderList(TreeNode parent)
+        public void getSubFolderList(Node parent)
         {
             // Without a cached folder table the parent is only marked loaded and expanded, with no
             // children added.
@@ -196,7 +195,7 @@ namespace iCANVAS.Dialog.Controls
             {
                 if (parent != null) parent.Clear();
                 string folderName;
-                TreeNode addedNode;
+                Node addedNode;
                 foreach (DataRowView drv in mBizService.AllFolderTable.DefaultView)
                 {
                     // Rows are matched on PARENT_FOLDER_CODE against the node Id, which is set to
@@ -292,7 +291,7 @@ namespace iCANVAS.Dialog.Controls
             ));
         }
 
-        private void Model_OnRefreshClick(object sender, TreeNodeEventArgs e)
+        private void Model_OnRefreshClick(object sender, NodeEventArgs e)
         {
             if (!string.IsNullOrEmpty(e.Node.FolderCode))
             {
@@ -307,7 +306,7 @@ namespace iCANVAS.Dialog.Controls
             }
         }
 
-        private void makeLoadingNode(TreeNode pNode)
+        private void makeLoadingNode(Node pNode)
         {
             // A node already loaded or loading keeps its children instead of being reset to a
             // placeholder.
@@ -315,7 +314,7 @@ namespace iCANVAS.Dialog.Controls
             pNode.Clear();
             // A unique key keeps the placeholder from clashing with real folder codes among the
             // children.
-            TreeNode loadingNode = pNode.Add(iCANVAS.Common.Utility.GetUniqueKey("ND"), "...");
+            Node loadingNode = pNode.Add(iCANVAS.Common.Utility.GetUniqueKey("ND"), "...");
             loadingNode.ExpandImage = "REFRESH.png";
             loadingNode.CollapsedImage = "REFRESH.png";
             loadingNode.IsExpanded = true;
@@ -323,7 +322,7 @@ namespace iCANVAS.Dialog.Controls
             pNode.Expand();
         }
 
-        private void Model_OnExpanded(object sender, TreeNodeEventArgs e)
+        private void Model_OnExpanded(object sender, NodeEventArgs e)
         {
             // Children are requested once per node; ExecuteSubNodes marks the node as already
             // loaded or loading, so later expands reuse the existing children.
@@ -343,7 +342,7 @@ namespace iCANVAS.Dialog.Controls
             }
         }
 
-        private void Model_OnNodeChanged(object sender, TreeNodeEventArgs e)
+        private void Model_OnNodeChanged(object sender, NodeEventArgs e)
         {
             if (e.Node == null) return;
             LastSelectedNode = e.Node;
@@ -356,7 +355,7 @@ namespace iCANVAS.Dialog.Controls
             }
         }
 
-        private void getSubFolders(string parentCode, TreeNode pNode)
+        private void getSubFolders(string parentCode, Node pNode)
         {
             mBizService.getSubFolderList(parentCode, new BizTag(enBizJobType.SubNodeRead, pNode, pNode));
         }

@@ -96,7 +96,7 @@ namespace iCANVAS.Module.ReportModel
                 }
                 // Editor and EditDate always reflect the current user and time of this save. The
                 // Editor and EditDate properties are not written.
-                writer.WriteAttributeString("Editor", ReportModel.AuthorityInfo.UserCode);
+                writer.WriteAttributeString("Editor", AuthorityInfo.UserCode);
                 writer.WriteAttributeString("EditDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             
                 writer.WriteAttributeString("Description", Description);

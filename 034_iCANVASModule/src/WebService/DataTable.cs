@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 
+using IXRIRIA.MATRIX6.DesignerModule.Model.CRUD;
+
 namespace iCANVAS.Module.WebService
 {
     public class DataTable

@@ -6,6 +6,8 @@ using System.Text;
 using IXRIRIA.ZENRELIO.Core;
 using iCANVAS.Common;
 
+using IXRIRIA.MATRIX6.DesignerModule.Model.CRUD;
+
 namespace iCANVAS.Module.WebService
 {
 	/// <summary>

@@ -5,6 +5,8 @@ using System.IO;
 using System.Xml;
 using iCANVAS.Common;
 
+using IXRIRIA.MATRIX6.DesignerModule.Model.CRUD;
+
 namespace iCANVAS.Module.WebService
 {
 	/// <summary>

@@ -467,7 +467,7 @@ namespace iCANVAS.Module.WebService
         /// yet. Text that belongs to the next table is handed back through data. It returns null
         /// once the stream has ended and nothing is left.
         /// </summary>
-        private DataTable createDataTable(Stream stream, ref string data, ref bool readAll)
+        private System.Data.DataTable createDataTable(Stream stream, ref string data, ref bool readAll)
         {
             // Numbers are parsed with "." as the decimal separator, whatever the client's culture
             // is. The catch below falls back to the current culture.
@@ -475,7 +475,7 @@ namespace iCANVAS.Module.WebService
             nInfo.NumberDecimalSeparator = ".";
             nInfo.NumberGroupSeparator = ",";
 
-            DataTable retVal = new DataTable();
+            System.Data.DataTable retVal = new System.Data.DataTable();
 
 
             int pos = -1;
@@ -592,10 +592,10 @@ namespace iCANVAS.Module.WebService
                         // IndexOutOfRange.
                         string[] columnCollection = readLine.Split(new string[] { CONST_COL_DELIMETER }, StringSplitOptions.None);
 
-                        DataRow dRow = retVal.NewRow();
+                        System.Data.DataRow dRow = retVal.NewRow();
                         for (int idx = 0; idx < retVal.Columns.Count; idx++)
                         {
-                            DataColumn dCol = retVal.Columns[idx];
+                            System.Data.DataColumn dCol = retVal.Columns[idx];
                             if (columnCollection[idx].Equals(CONST_NULL))
                             {
                                 dRow[idx] = null;
@@ -652,7 +652,7 @@ namespace iCANVAS.Module.WebService
                 // A fresh DataSet is built for every response. Failures are recorded in Success
                 // and Message instead of being thrown, so the tables parsed before the failure are
                 // kept.
-                asyncArgs.DataSet = new DataSet();
+                asyncArgs.DataSet = new System.Data.DataSet();
                 string data = "";
                 bool readAll = false;
                 responseStream.Seek(0, SeekOrigin.Begin);
@@ -660,7 +660,7 @@ namespace iCANVAS.Module.WebService
                 {
                     // Each call consumes one table. data carries text left over between tables,
                     // and readAll turns true once the block stream ends.
-                    DataTable tab = this.createDataTable(responseStream, ref data, ref readAll);
+                    System.Data.DataTable tab = this.createDataTable(responseStream, ref data, ref readAll);
                     if (tab != null) asyncArgs.DataSet.Tables.Add(tab);
                     else break;
                 }
@@ -691,7 +691,7 @@ namespace iCANVAS.Module.WebService
                 {
                     if (arg.DataSet != null)
                     {
-                        foreach (DataTable dTable in arg.DataSet.Tables)
+                        foreach (System.Data.DataTable dTable in arg.DataSet.Tables)
                         {
                             dTable.AcceptChanges();
                         }
@@ -754,7 +754,7 @@ namespace iCANVAS.Module.WebService
         public string Message { get; set; }
         public bool Canceled { get; set; }
         public string PostData { get; set; }
-        public DataSet DataSet { get; set; }
+        public System.Data.DataSet DataSet { get; set; }
         public Stream UploadStream { get; set; }
         public string SID { get; set; }
         public string EXT { get; set; }

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media.Imaging;
 
-namespace iCanvasDesigner.Component.Tree
+namespace iCANVAS.Dialog.Controls.TreeControl
 {
     public class Node : INotifyPropertyChanged
     {
@@ -19,6 +19,7 @@ namespace iCanvasDesigner.Component.Tree
             this.ExpandImage = model.ExpandImage;
             this.CollapsedImage = model.CollapsedImage;
             this.UseRefresh = model.UseRefresh;
+            this.image_path_root = model.ImagePathRoot;
         }
       
         public string Id { get; set; }
@@ -325,7 +326,7 @@ namespace iCanvasDesigner.Component.Tree
             }
         }
        
-        private const string image_path_root = "/iCanvasDesigner;component/Images/";
+        private readonly string image_path_root;
 
         public void setNodeImageName(string name)
         {
@@ -444,6 +445,14 @@ namespace iCanvasDesigner.Component.Tree
         }
 
         public virtual bool Editable { get; set; }
+
+        /// <summary>
+        /// Folder data the file dialog keeps on its tree nodes.
+        /// </summary>
+        public string FolderCode { get; set; }
+        public enFolderNameSpace FolderNameSpace { get; set; }
+        public int AuthorityNumber { get; set; }
+        public bool ExecuteSubNodes { get; set; }
 
         public virtual bool UseRefresh { get; set; }
 

@@ -1,6 +1,6 @@
 using System;
 
-namespace iCanvasDesigner.Component.Tree
+namespace iCANVAS.Dialog.Controls.TreeControl
 {
     public class NodeEventArgs : EventArgs
     {

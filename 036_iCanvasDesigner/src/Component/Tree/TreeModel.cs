@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace iCanvasDesigner.Component.Tree
+namespace iCANVAS.Dialog.Controls.TreeControl
 {
     public class TreeModel : IDisposable
     {
@@ -31,6 +31,10 @@ namespace iCanvasDesigner.Component.Tree
         /// 접혀있을때 보여줄 이미지
         /// </summary>
         public string CollapsedImage { get; set; }
+        /// <summary>
+        /// Pack URI folder of the node images; the file dialog's tree points it at its own assembly.
+        /// </summary>
+        public string ImagePathRoot { get; set; } = "/iCanvasDesigner;component/Images/";
         /// <summary>
         /// 확장이 가능할때 엑스팬더를 보여줄 껀지 여부.
         /// true 혹은 옛날 아키텍처에 의해서 ExpandImage, CollapsedImage가 모두 정의되어 있다면, 

@@ -1,4 +1,4 @@
-namespace iCanvasDesigner.Component.Tree
+namespace iCANVAS.Dialog.Controls.TreeControl
 {
     /// <summary>
     /// Node kinds for the designer tree. Members take implicit values by position, so inserting one

@@ -1,0 +1,7 @@
+namespace iCANVAS.Module.ReportModel
+{
+    public enum enMetaSQLExecuteType
+    {
+        Default
+    }
+}

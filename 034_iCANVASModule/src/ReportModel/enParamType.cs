@@ -1,0 +1,8 @@
+namespace iCANVAS.Module.ReportModel
+{
+    public enum enParamType
+    {
+        Numeric,
+        StringType
+    }
+}

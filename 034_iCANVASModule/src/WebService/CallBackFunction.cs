@@ -1,0 +1,7 @@
+namespace iCANVAS.Module.WebService
+{
+    /// <summary>
+    /// Called with the result of a WebServiceClient request.
+    /// </summary>
+    public delegate void CallBackFunction(WebServiceClientArgs arg);
+}
