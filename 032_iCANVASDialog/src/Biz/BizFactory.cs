@@ -28,24 +28,19 @@ namespace iCANVAS.Dialog.Biz
         /// <returns></returns>
         public static BizObject getBizObject(enDBType dbtype)
         {
+            // The ODBC/OleDB/Devart and version spellings are the same enDBType values as the
+            // product they belong to, so one case stands for each product.
             switch (dbtype)
             {
                 case enDBType.MSSQL: //MSSQL
                 case enDBType.SQLLite: //SQLLITE
-                case enDBType.MSSQLOleDB:
-                case enDBType.MSSQLODBC:
                 case enDBType.OLEDB:
                     return new BizObject();
                 case enDBType.Oracle:
-                case enDBType.OracleODBC:
-                case enDBType.OracleOleDB:
-                case enDBType.OracleDevart:
                     return new BizObject();
-                case enDBType.IBM_DB_211:
                 case enDBType.IBM_DB:
                     return new BizObject();
                 case enDBType.Infomix:
-                case enDBType.Infomix_11:
                     return new BizObject();
             }
 

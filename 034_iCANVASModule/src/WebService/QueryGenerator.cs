@@ -131,6 +131,14 @@ namespace iCANVAS.Module.WebService
 			return "";
 		}
 
+		/// <summary>
+		/// A deleted row keeps its values only in its original version.
+		/// </summary>
+		private static object getColumnValue(System.Data.DataRow row, string name)
+		{
+			return row.RowState == DataRowState.Deleted ? row[name, DataRowVersion.Original] : row[name];
+		}
+
 		private static string toSqlLiteral(string text)
 		{
 			return "'" + (text ?? "").Replace("'", "''") + "'";
@@ -158,9 +166,7 @@ namespace iCANVAS.Module.WebService
 			{
 				if (column.KeyType == enKeyType.Primary)
 				{
-					object colValue = row[column.Name];
-					// For a Deleted row, reading row[name] without DataRowVersion.Original throws
-					// in ADO.NET.
+					object colValue = getColumnValue(row, column.Name);
 					string value = getQueryValue(colValue, column, row.RowState);
 					if (where.Length == 0)
 						where.AppendFormat(" WHERE {0} = {1}", column.Name, value);
@@ -470,7 +476,7 @@ namespace iCANVAS.Module.WebService
 							{
 								// An indexer on an ADO.NET row returns DBNull, not null, so this
 								// check matches only what a null-valued cell gives back.
-								if (drRow[column.Name] == null)
+								if (getColumnValue(drRow, column.Name) == null)
 								{
 									return null;
 								}
@@ -503,7 +509,7 @@ namespace iCANVAS.Module.WebService
 						// then shows it as IsNull only when the column is NullAble.
 						if (drRow.Table.Columns.Contains(column.Name))
 						{
-							resultRow.Datas[idx] = getDataRowValue(drRow[column.Name], column);
+							resultRow.Datas[idx] = getDataRowValue(getColumnValue(drRow, column.Name), column);
 						}
 						else
 						{
@@ -562,7 +568,7 @@ namespace iCANVAS.Module.WebService
 					{
 						if (column.KeyType == enKeyType.Primary)
 						{
-							if (drRow[column.Name] == null)
+							if (getColumnValue(drRow, column.Name) == null)
 							{
 								hasNullKey = true;
 								break;
@@ -646,7 +652,7 @@ namespace iCANVAS.Module.WebService
 					{
 						if (column.KeyType == enKeyType.Primary)
 						{
-							if (drRow[column.Name] == null)
+							if (getColumnValue(drRow, column.Name) == null)
 							{
 								hasNullKey = true;
 								break;
