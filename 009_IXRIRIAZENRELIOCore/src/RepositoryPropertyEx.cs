@@ -1,3 +1,5 @@
+using IXRIRIA.ZENRELIO.Core.Data;
+
 namespace IXRIRIA.ZENRELIO.Core
 {
     /// <summary>

@@ -37,6 +37,9 @@ namespace IXRIRIA.ZENRELIO.Core {
 		logSQLExecuteStart = 190,
 		logSQLExecuteFail = 200,
 		logSQLExecuteEnd = 210,
-		logCRUD = 220				//User Access Log
+		logCRUD = 220,				//User Access Log
+		logFileUpload = logCreate,
+		logFileMove = logModify,
+		logFileDelete = logDelete
 	}
 }

@@ -7,9 +7,7 @@ using System.Data;
 using System.IO;
 using System.Threading;
 
-using IXRIRIA.ZENRELIO.Core.Javascript;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.DOM;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 namespace IXRIRIA.ZENRELIO.Core.Shell

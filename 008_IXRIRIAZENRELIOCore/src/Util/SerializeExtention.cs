@@ -11,7 +11,7 @@ namespace IXRIRIA.ZENRELIO.Core.Util
         /// MTXEncoder.ZipStream, so the whole serialized object is held in memory. Read it back
         /// with the same useZip value.
         /// </summary>
-        public static void SerializeXml<T>(T obj, Stream outStream, bool useZip = false)
+        public static void SerializeXml<T>(this T obj, Stream outStream, bool useZip = false)
         {
             DataContractSerializer xml = new DataContractSerializer(typeof(T));
             if (!useZip)
@@ -30,7 +30,7 @@ namespace IXRIRIA.ZENRELIO.Core.Util
         /// With useZip, returns default(T) (null for reference types) when MTXEncoder.UnzipStream
         /// reports false, rather than throwing.
         /// </summary>
-        public static T DeserializeXml<T>(Stream xml, bool useZip = false)
+        public static T DeserializeXml<T>(this Stream xml, bool useZip = false)
         {
             DataContractSerializer deserializer = new DataContractSerializer(typeof(T));
             if (!useZip)

@@ -7,6 +7,15 @@ namespace IXRIRIA.ZENRELIO.Core.Data
   public static class DataConverter
   {
     /// <summary>
+    /// ADO type codes the server sends for each column of a result.
+    /// </summary>
+    public enum enADOType
+    {
+      adTinyInt = 16, adInteger = 3, adBigInt = 20, adDouble = 5, adVarNumeric = 139,
+      adDate = 7, adDBTime = 134, adDBTimeStamp = 135
+    }
+
+    /// <summary>
     /// ADO의 Recordset으로 변경한다
     /// </summary>
     /// <param name="inTable"></param>

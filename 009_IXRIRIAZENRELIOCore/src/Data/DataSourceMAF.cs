@@ -6,7 +6,6 @@ using System.IO;
 using System.Web;
 using IXRIRIA.ZENRELIO.Core.Util;
 using System.Xml.Linq;
-using IXRIRIA.ZENRELIO.Core.Data.DataCommon.Result;
 
 namespace IXRIRIA.ZENRELIO.Core.Data
 {

@@ -4,9 +4,8 @@ using System.Data;
 
 namespace IXRIRIA.ZENRELIO.Core.Data
 {
-    public class ReservedSQLHelper
+    public partial class ReservedSQLHelper
     {
-        public const string RPTY_CONN = "MTXRPTY";
 
         /// <summary>
         /// 將字串值中的單引號轉義，以便放入 SQL 字串常值

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using IXRIRIA.ZENRELIO.Core.Meta.Repository;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 

@@ -28,42 +28,10 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
         /// 저장/불러오기 팝업창 Block 적용
         /// </summary>
         authBlockOpenDialog = 0x80,
+        Local = authLocalUpdate,
 
     }
 
-
-    [Flags()]
-    public enum enResourceType
-    {
-        resNone = 0,
-        resFolder = 1,
-        resMTX=2,
-        resMTM=4,
-        resMTC=8,
-        /// <summary>
-        /// reserved
-        /// </summary>
-        resMTV=0x10,
-        /// <summary>
-        /// 메모장 형식
-        /// </summary>
-        resMTW=0x20,                    
-        resFile=0x40,
-        
-        resReport=0x80,
-        /// <summary>
-        /// Central View
-        /// </summary>
-        resMTMV =0x100,
-        /// <summary>
-        /// Excel
-        /// </summary>
-        resSX = 512,
-        /// <summary>
-        /// MTS Report
-        /// </summary>
-        resST = 1024
-    }
 
     /// <summary>
     /// 파일 시스템 정보

@@ -44,17 +44,6 @@ namespace IXRIRIA.ZENRELIO.Core.Shell {
     }
 	
 	/// <summary>
-	/// Each level is a bit, and the comments give cumulative sums: Write with Read is 3, all three
-	/// are 7.
-	/// </summary>
-	public enum enAuthorityType {
-		authNone = 0,
-    	authRead = 1,			// =>	1 : only access and download contents
-    	authWrite = 2,			// => 	3 : update and modify contents
-    	authCreate = 4,		// => 	7 : create new contents
-    }
-	
-	/// <summary>
 	/// Powers of two, so several namespaces combine into one mask.
 	/// </summary>
 	public enum enFolderNamespace {
