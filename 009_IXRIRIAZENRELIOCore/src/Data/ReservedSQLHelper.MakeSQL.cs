@@ -1,16 +1,91 @@
-using System;
+using System.Text;
 
 namespace IXRIRIA.ZENRELIO.Core.Data
 {
     public partial class ReservedSQLHelper
     {
         /// <summary>
-        /// SQL of a reserved service code, built from Arguments (arg1..arg9 of ExecuteService).
-        /// Codes with no SQL here return an empty string and go to the server's service instead.
+        /// SQL of a repository service code (run on MTXRPTY), built from Arguments (arg1..arg9 of
+        /// ExecuteService). Values travel as parameters, as SendRepositoryLog sends them: each '?'
+        /// of a statement takes the next value appended after "&lt;@t@&gt;"; statements are joined
+        /// by "&lt;@r@&gt;". Codes with no SQL here return an empty string and go to the server's
+        /// service instead.
         /// </summary>
         public string MakeSQL(string serviceCode, enDBType dbType, string userCode)
         {
-            return string.Empty;
+            string now = GetDateFunction(dbType);
+            switch (serviceCode)
+            {
+                case "R025": // connections the user (arg1) may use
+                    return SQLHelper.getConnectionList(Arg(1), "");
+                case "R050": // the user's (arg1) authority rows on a report (arg2)
+                    return Statement("SELECT AUTHORITY_NO FROM MTX_AUTHORITY WHERE AUTH_OBJECT_CODE = ? " +
+                        " AND ((SUBJECT_CODE = 'U0' AND AUTH_SUBJECT_CODE = ?) " +
+                        "   OR (SUBJECT_CODE = 'G0' AND AUTH_SUBJECT_CODE IN (SELECT GROUP_CODE FROM MTX_GROUP_LINK WHERE USER_CODE = ?)) " +
+                        "   OR (SUBJECT_CODE = 'O0' AND AUTH_SUBJECT_CODE IN (SELECT ORG_CODE FROM MTX_USER WHERE USER_CODE = ?)))",
+                        Arg(2), Arg(1), Arg(1), Arg(1));
+                case "R060": // favourite connections of the user (arg1) under the tag (arg2); OP_CODE holds the DBMS code
+                    return Statement("SELECT T1.OP_CODE, T2.DBMS_CODE, T2.DBMS_ALIAS_NAME, T2.DBMS_SID, T2.PRODUCT_NO, T2.DBMS_OID, T2.DBMS_DESC " +
+                        " FROM MTX_USER_OPTION T1 INNER JOIN MTX_DBMS T2 ON T1.OP_CODE = T2.DBMS_CODE " +
+                        " WHERE T1.USER_CODE = ? AND T1.USER_OP_VALUE = ?", Arg(1), Arg(2));
+                case "R061": // register a favourite: user (arg1), DBMS code (arg2), tag (arg3)
+                    return Statement("DELETE FROM MTX_USER_OPTION WHERE USER_CODE = ? AND OP_CODE = ? AND USER_OP_VALUE = ?", Arg(1), Arg(2), Arg(3))
+                        + "<@r@>" + Statement("INSERT INTO MTX_USER_OPTION (USER_CODE, OP_CODE, USER_OP_VALUE) VALUES (?, ?, ?)", Arg(1), Arg(2), Arg(3));
+                case "R062": // delete a favourite
+                    return Statement("DELETE FROM MTX_USER_OPTION WHERE USER_CODE = ? AND OP_CODE = ? AND USER_OP_VALUE = ?", Arg(1), Arg(2), Arg(3));
+                case "R110": // languages of the dictionary
+                    return "SELECT LANG_CODE, LANG_NAME_COLUMN FROM MTX_LANG";
+                case "R200": // organisation tree; USER_CODE is set on the user's (arg1) own department
+                    return Statement("SELECT T1.ORG_CODE AS CODE, T1.ORG_NAME AS ITEM_NAME, T1.PARENT_ORG_CODE AS P_CODE, T2.USER_CODE " +
+                        " FROM MTX_ORG T1 LEFT OUTER JOIN MTX_USER T2 ON T1.ORG_CODE = T2.ORG_CODE AND T2.USER_CODE = ?", Arg(1));
+                case "R209": // storage used by the user's files
+                    return Statement("SELECT COALESCE(SUM(REPORT_SIZE), 0) AS USED_SIZE FROM MTX_REPORT WHERE OWNER_CODE = ?", userCode);
+                case "R210": // lock holder of a file (arg1)
+                    return Statement("SELECT T1.USER_CODE, T2.USER_NAME, T1.USER_IP, T1.LOCK_START_TM " +
+                        " FROM MTX_LOCK T1 LEFT OUTER JOIN MTX_USER T2 ON T1.USER_CODE = T2.USER_CODE WHERE T1.OBJECT_CODE = ?", Arg(1));
+                case "R211": // lock a file (arg1) for the user (arg2) at the address (arg3)
+                    return Statement("DELETE FROM MTX_LOCK WHERE OBJECT_CODE = ?", Arg(1))
+                        + "<@r@>" + Statement("INSERT INTO MTX_LOCK (OBJECT_CODE, USER_CODE, USER_IP, LOCK_START_TM) VALUES (?, ?, ?, " + now + ")", Arg(1), Arg(2), Arg(3));
+                case "R212": // unlock a file (arg1) held by the user (arg2)
+                    return Statement("DELETE FROM MTX_LOCK WHERE OBJECT_CODE = ? AND USER_CODE = ?", Arg(1), Arg(2));
+                case "R214": // create a folder: code, name, parent, user, address, module
+                    return Statement("INSERT INTO MTX_FOLDER (FOLDER_CODE, FOLDER_NAME, PARENT_FOLDER_CODE, OWNER_CODE, CREATE_DATE, MODIFY_DATE) VALUES (?, ?, ?, ?, " + now + ", " + now + ")",
+                            Arg(1), Arg(2), Arg(3), Arg(4))
+                        + "<@r@>" + Statement("INSERT INTO MTX_AUTHORITY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE, SUBJECT_CODE, OBJECT_CODE, AUTHORITY_NO, CREATE_DATE, MODIFY_DATE) VALUES (?, ?, 'U0', 'F0', 7, " + now + ", " + now + ")",
+                            Arg(4), Arg(1))
+                        + "<@r@>" + Log(now, enLogType.logCreate, Arg(6), Arg(4), Arg(5), Arg(1), Arg(2));
+                case "R215": // rename a folder or file: code, item type, old name, new name, user, address, module
+                    string update = Arg(2) == "resFolder"
+                        ? Statement("UPDATE MTX_FOLDER SET FOLDER_NAME = ?, MODIFY_DATE = " + now + " WHERE FOLDER_CODE = ?", Arg(4), Arg(1))
+                        : Statement("UPDATE MTX_REPORT SET REPORT_NAME = ?, MODIFY_CODE = ?, MODIFY_DATE = " + now + " WHERE REPORT_CODE = ?", Arg(4), Arg(5), Arg(1));
+                    return update + "<@r@>" + Log(now, enLogType.logModify, Arg(7), Arg(5), Arg(6), Arg(1), Arg(4));
+                case "R300": // product (enDBType) of a connection code (arg1)
+                    return Statement("SELECT PRODUCT_NO FROM MTX_DBMS WHERE DBMS_CODE = ?", Arg(1));
+                case "R600": // variables of a report (arg1)
+                    return Statement("SELECT PARAM_NAME FROM MTX_REPORT_PARAM WHERE REPORT_CODE = ? ORDER BY PARAM_SEQ", Arg(1));
+                case "R700": // script of a module (arg1)
+                    return Statement("SELECT SCRIPT_TEXT FROM MTX_SCRIPT WHERE MODULE_CODE = ?", Arg(1));
+                default:
+                    return string.Empty;
+            }
+        }
+
+        private string Arg(int number)
+        {
+            return number <= Arguments.Count ? Arguments[number - 1] ?? "" : "";
+        }
+
+        private static string Statement(string sql, params string[] values)
+        {
+            var sb = new StringBuilder(sql);
+            foreach (string value in values) sb.Append("<@t@>").Append(value);
+            return sb.ToString();
+        }
+
+        private static string Log(string now, enLogType logType, string module, string user, string ipAddress, string attribute1, string attribute2)
+        {
+            return Statement("INSERT INTO MTX_LOG (MODULE_NAME, LOGTYPE_CODE, USER_CODE, USER_IPADDR, LOG_TIME, LOG_ATTRIBUTE1, LOG_ATTRIBUTE2) VALUES (?, ?, ?, ?, " + now + ", ?, ?)",
+                module, ((int)logType).ToString(), user, ipAddress, attribute1, attribute2);
         }
     }
 }
