@@ -52,6 +52,7 @@ namespace DevExpress.XtraBars
                 if (dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right) dock.Width = bar.PreferredSize.Width;
                 else dock.Height = bar.PreferredSize.Height;
             }
+            foreach (BarDockControl dock in DockControls) dock.Visible = dock.Controls.Count > 0;
         }
 
         private static DockStyle ToDock(BarDockStyle style)
@@ -109,7 +110,7 @@ namespace DevExpress.XtraBars
     /// <summary>An item of the bars; what is set on it shows on each of its links (tool strip items).</summary>
     public abstract class BarItem : Component
     {
-        private readonly List<ToolStripItem> links = new List<ToolStripItem>();
+        protected readonly List<ToolStripItem> links = new List<ToolStripItem>();
         private string caption, hint;
         private bool enabled = true;
         private int imageIndex = -1;
@@ -159,6 +160,13 @@ namespace DevExpress.XtraBars
         private StringAlignment textAlignment;
         public StringAlignment TextAlignment { get { return textAlignment; } set { textAlignment = value; Update(); } }
         protected override ToolStripItem NewLink() { return new ToolStripLabel(); }
+        protected override void Update()
+        {
+            base.Update();
+            ContentAlignment align = textAlignment == StringAlignment.Center ? ContentAlignment.MiddleCenter
+                : textAlignment == StringAlignment.Far ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft;
+            foreach (ToolStripItem link in links) link.TextAlign = align;
+        }
     }
 
     /// <summary>An editor on a bar: a text box.</summary>

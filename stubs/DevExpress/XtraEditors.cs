@@ -159,8 +159,8 @@ namespace DevExpress.XtraEditors.Controls
 
     public class EditorButton
     {
-        public EditorButton(ButtonPredefines kind) { Kind = kind; }
-        public ButtonPredefines Kind { get; private set; }
+        /// <summary>The drop-down button; the combo box draws its own.</summary>
+        public EditorButton(ButtonPredefines kind) { }
     }
 
     public enum PopupCloseMode { Normal, Cancel }

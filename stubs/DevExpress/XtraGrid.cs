@@ -211,7 +211,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// </summary>
     public class GridView : BaseView
     {
-        public const int InvalidRowHandle = int.MinValue;
+        private const int InvalidRowHandle = int.MinValue;
         private ScrollVisibility horzScrollVisibility = ScrollVisibility.Auto;
         private DrawFocusRectStyle focusRectStyle = DrawFocusRectStyle.RowFocus;
 
@@ -339,7 +339,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (GridControl == null) return info;
             DataGridView.HitTestInfo hit = GridControl.HitTest(pt.X, pt.Y);
             if (hit.ColumnIndex >= 0) info.Column = GridColumn.Of(GridControl.Columns[hit.ColumnIndex]);
-            info.RowHandle = hit.RowIndex;
             if (hit.Type == DataGridViewHitTestType.Cell) info.HitTest = GridHitTest.RowCell;
             else if (hit.Type == DataGridViewHitTestType.ColumnHeader) info.HitTest = GridHitTest.Column;
             return info;
@@ -481,6 +480,5 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     {
         public GridHitTest HitTest { get; internal set; }
         public GridColumn Column { get; internal set; }
-        public int RowHandle { get; internal set; }
     }
 }

@@ -33,7 +33,7 @@ namespace DevExpress.XtraTab
             base.OnSelectedIndexChanged(e);
             XtraTabPage page = SelectedTabPage;
             if (page == previousPage) return;
-            var args = new TabPageChangedEventArgs(previousPage, page);
+            var args = new TabPageChangedEventArgs(page);
             previousPage = page;
             SelectedPageChanged?.Invoke(this, args);
         }
@@ -70,8 +70,7 @@ namespace DevExpress.XtraTab
 
     public class TabPageChangedEventArgs : EventArgs
     {
-        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
-        public XtraTabPage PrevPage { get; private set; }
+        public TabPageChangedEventArgs(XtraTabPage page) { Page = page; }
         public XtraTabPage Page { get; private set; }
     }
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);

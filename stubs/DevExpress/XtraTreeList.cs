@@ -161,7 +161,11 @@ namespace DevExpress.XtraTreeList
         {
             nodesById.Remove(node.Id);
             Selection.Remove(node);
-            if (node == focusedNode) ChangeFocus(SelectedNode == null ? null : (TreeListNode)SelectedNode.Tag);
+            if (node == focusedNode)
+            {
+                TreeListNode next = SelectedNode == null ? null : SelectedNode.Tag as TreeListNode;
+                ChangeFocus(next != null && next.View != null && next.TreeList == this ? next : null);
+            }
             foreach (TreeListNode child in node.Nodes) Forget(child);
         }
 
@@ -219,10 +223,10 @@ namespace DevExpress.XtraTreeList
             TreeNode view = node.View;
             if (view == null) return;
             view.Text = string.Join(" | ", Columns.Visible.Select(c => node.GetDisplayText(c)));
-            var select = new GetSelectImageEventArgs(node, node == focusedNode, node == focusedNode ? node.SelectImageIndex : node.ImageIndex);
+            var select = new GetSelectImageEventArgs(node, node == focusedNode ? node.SelectImageIndex : node.ImageIndex);
             GetSelectImage?.Invoke(this, select);
             view.ImageIndex = view.SelectedImageIndex = select.NodeImageIndex;
-            var state = new GetStateImageEventArgs(node, node.StateImageIndex);
+            var state = new GetStateImageEventArgs(node, -1);
             GetStateImage?.Invoke(this, state);
             view.StateImageIndex = state.NodeImageIndex;
             var appearance = new AppearanceObject();
@@ -260,7 +264,7 @@ namespace DevExpress.XtraTreeList
             focusedNode = node;
             if (old != null) RefreshNode(old);
             if (node != null) RefreshNode(node);
-            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, node));
+            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(node));
         }
 
         internal void OnSelectionChanged(IEnumerable<TreeListNode> changed)
@@ -483,8 +487,7 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
-        public TreeListNode OldNode { get; private set; }
+        public FocusedNodeChangedEventArgs(TreeListNode node) : base(node) { }
     }
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
 
@@ -497,8 +500,7 @@ namespace DevExpress.XtraTreeList
 
     public class GetSelectImageEventArgs : GetStateImageEventArgs
     {
-        public GetSelectImageEventArgs(TreeListNode node, bool focusedNode, int imageIndex) : base(node, imageIndex) { FocusedNode = focusedNode; }
-        public bool FocusedNode { get; private set; }
+        public GetSelectImageEventArgs(TreeListNode node, int imageIndex) : base(node, imageIndex) { }
     }
     public delegate void GetSelectImageEventHandler(object sender, GetSelectImageEventArgs e);
 
@@ -527,7 +529,7 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedColumnChangedEventArgs : EventArgs
     {
-        public FocusedColumnChangedEventArgs(TreeListColumn oldColumn, TreeListColumn column) { Column = column; }
+        public FocusedColumnChangedEventArgs(TreeListColumn column) { Column = column; }
         public TreeListColumn Column { get; private set; }
     }
 }
@@ -539,7 +541,7 @@ namespace DevExpress.XtraTreeList.Nodes
     {
         private object[] values;
         private bool expanded, visible = true;
-        private int imageIndex = -1, selectImageIndex = -1, stateImageIndex = -1;
+        private int imageIndex = -1, selectImageIndex = -1;
 
         internal TreeListNode(int id, object[] values)
         {
@@ -548,7 +550,7 @@ namespace DevExpress.XtraTreeList.Nodes
             Nodes = new TreeListNodes(null, this);
         }
 
-        public int Id { get; private set; }
+        internal int Id { get; private set; }
         public object Tag { get; set; }
         public TreeListNodes Nodes { get; private set; }
         public TreeListNode ParentNode { get { return Owner == null ? null : Owner.ParentNode; } }
@@ -597,7 +599,6 @@ namespace DevExpress.XtraTreeList.Nodes
 
         public int ImageIndex { get { return imageIndex; } set { imageIndex = value; Refresh(); } }
         public int SelectImageIndex { get { return selectImageIndex; } set { selectImageIndex = value; Refresh(); } }
-        public int StateImageIndex { get { return stateImageIndex; } set { stateImageIndex = value; Refresh(); } }
 
         /// <summary>The value of a column, given as the column, its index or its field name.</summary>
         public object GetValue(object columnID)
@@ -642,8 +643,8 @@ namespace DevExpress.XtraTreeList.Nodes
         private readonly TreeList treeList;
         internal TreeListNodes(TreeList treeList, TreeListNode parentNode) { this.treeList = treeList; ParentNode = parentNode; }
 
-        public TreeListNode ParentNode { get; private set; }
-        public TreeList TreeList { get { return treeList ?? (ParentNode == null ? null : ParentNode.TreeList); } }
+        internal TreeListNode ParentNode { get; private set; }
+        internal TreeList TreeList { get { return treeList ?? (ParentNode == null ? null : ParentNode.TreeList); } }
         public int Count { get { return nodes.Count; } }
         public TreeListNode this[int index] { get { return nodes[index]; } }
 
@@ -689,7 +690,7 @@ namespace DevExpress.XtraTreeList.Columns
         public TreeListColumn() { OptionsColumn = new TreeListOptionsColumn(); Width = 75; MinWidth = 20; }
 
         internal TreeListColumnCollection Owner { get; set; }
-        public int AbsoluteIndex { get { return Owner == null ? -1 : Owner.IndexOf(this); } }
+        internal int AbsoluteIndex { get { return Owner == null ? -1 : Owner.IndexOf(this); } }
         public string Name { get; set; }
         public string Caption { get { return caption; } set { caption = value; Changed(); } }
         public string FieldName { get { return fieldName; } set { fieldName = value; Changed(); } }
