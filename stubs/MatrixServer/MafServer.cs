@@ -1,0 +1,132 @@
+// Stand-in for the MATRIX server (not in the repository): an HTTP server on 127.0.0.1 that answers the
+// servlets the clients call (*.maf). Servlets are looked up by name, and inside the query servlet the
+// services by their SID; later parts add their own entries to Servlets and Services.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Threading;
+using IXRIRIA.ZENRELIO.Core;
+using IXRIRIA.ZENRELIO.Core.Data;
+
+namespace MatrixServer
+{
+    public class MafServer : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+
+        /// <summary>Servlet name (last segment of the path) to handler; any other name is the query servlet.</summary>
+        public Dictionary<string, Action<MafRequest>> Servlets { get; } = new Dictionary<string, Action<MafRequest>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>SID posted to the query servlet to handler; without one of these the post runs its SQL.</summary>
+        public Dictionary<string, Action<MafRequest>> Services { get; } = new Dictionary<string, Action<MafRequest>>(StringComparer.OrdinalIgnoreCase);
+
+        public ConcurrentDictionary<string, string> Sessions { get; } = new ConcurrentDictionary<string, string>();
+
+        public Repository Repository { get; private set; }
+        public string FilePath { get; private set; }
+        public int Port { get; private set; }
+
+        /// <summary>Sent in the MATRIX header of every reply; the client reads it with RepositoryProperty.ParseMafHeader.</summary>
+        public string MafHeader { get; set; }
+
+        public MafServer(int port, string repositoryConnection, string filePath)
+        {
+            Port = port;
+            FilePath = filePath;
+            Repository = new Repository(repositoryConnection);
+            MafHeader = string.Format("DBType={0}", (int)enDBType.DBMaria);
+            listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+
+            var query = new QueryServlet(this);
+            var files = new FileServlet(this);
+            Servlets["Login.maf"] = Login;
+            Servlets["Safer.maf"] = LicenseCheck;
+            Servlets["Upload.maf"] = files.Upload;
+            Servlets["Download.maf"] = files.Download;
+            Services["#003"] = Login;
+            Services["#009"] = query.Cancel;
+            Services["#M02"] = query.SchemaList;
+            Services["#M03"] = query.TableList;
+            Services["#M05"] = query.KeyList;
+            Services["#M09"] = query.ColumnList;
+            Servlets[""] = query.Run;
+        }
+
+        public void Start()
+        {
+            listener.Start();
+            var thread = new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    try
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        ThreadPool.QueueUserWorkItem(_ => Serve(context));
+                    }
+                    catch (HttpListenerException) { }
+                    catch (ObjectDisposedException) { }
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
+
+        void Serve(HttpListenerContext context)
+        {
+            try
+            {
+                var request = new MafRequest(this, context);
+                string name = Path.GetFileName(context.Request.Url.AbsolutePath);
+                Action<MafRequest> handler;
+                if (!Servlets.TryGetValue(name, out handler)) handler = Servlets[""];
+                try
+                {
+                    handler(request);
+                }
+                catch (Exception x)
+                {
+                    request.Output.SetLength(0);
+                    if (request.TextReply) request.Write("<@e@>" + x.Message);
+                    else request.Blocks.WriteError(x.Message);
+                }
+                context.Response.Headers["MATRIX"] = MafHeader;
+                context.Response.ContentLength64 = request.Output.Length;
+                request.Output.WriteTo(context.Response.OutputStream);
+            }
+            catch (Exception x)
+            {
+                Console.Error.WriteLine(x);
+            }
+            finally
+            {
+                context.Response.Close();
+            }
+        }
+
+        /// <summary>SID=#003: opens a session and hands its cookie back.</summary>
+        void Login(MafRequest request)
+        {
+            string session = Guid.NewGuid().ToString("N").ToUpper();
+            Sessions[session] = request.Decrypt("UID") ?? "";
+            request.Context.Response.AppendCookie(new Cookie("JSESSIONID", session, "/"));
+        }
+
+        /// <summary>
+        /// The licence servlet refuses every serial: the reply is "FAILCODE!ERR03006" (invalid licence),
+        /// encrypted with the per-call key the client sent as serialid, as the client decrypts it.
+        /// </summary>
+        void LicenseCheck(MafRequest request)
+        {
+            string key = request.Decrypt("serialid");
+            request.Blocks.WriteBlock(MTXEncoder.Encrypt(enEncodeType.encSEED, "FAILCODE!ERR03006", key));
+        }
+    }
+}
