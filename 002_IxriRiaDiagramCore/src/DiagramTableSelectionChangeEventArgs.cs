@@ -1,7 +1,7 @@
 using System;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 
-namespace IxriRia.Diagram.Core
+namespace QueryBuilder.Diagram.Core
 {
     /// <summary>
     /// Carries the selected table shape. The setter is public, so any handler can replace it.

@@ -1,4 +1,4 @@
-namespace IxriRia.Diagram.Core
+namespace QueryBuilder.Diagram.Core
 {
     /// <summary>
 	/// Standard Windows icons. Values should be compatible with values in <see cref="System.Windows.Forms.MessageBoxIcon"/>

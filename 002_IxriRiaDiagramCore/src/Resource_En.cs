@@ -1,4 +1,4 @@
-namespace IxriRia.Diagram.Core {
+namespace QueryBuilder.Diagram.Core {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>

@@ -1,8 +1,8 @@
 using System;
 
-using IxriRia.Diagram.Info;  
+using QueryBuilder.Diagram.Info;  
 
-namespace IxriRia.Diagram.Core
+namespace QueryBuilder.Diagram.Core
 {
     public class SearchResultInfo
     {

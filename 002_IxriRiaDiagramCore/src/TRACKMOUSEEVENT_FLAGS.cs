@@ -1,4 +1,4 @@
-namespace IxriRia.Diagram.Core
+namespace QueryBuilder.Diagram.Core
 {	
 	/// <summary>
 	/// Flag values for the Win32 TrackMouseEvent call. The values can be combined.

@@ -1,4 +1,4 @@
-namespace IxriRia.Diagram.Core
+namespace QueryBuilder.Diagram.Core
 {
     /// <summary>
 	/// Possible TipPosition values.

@@ -1,9 +1,9 @@
-using Netron.Diagramming.Core;
+using QB.Diagramming.Core;
 using System.Windows.Forms;
-using IxriRia.Diagram.Info;
-using IxriRia.Diagram.Core;
+using QueryBuilder.Diagram.Info;
+using QueryBuilder.Diagram.Core;
 
-namespace IxriRia.Diagram.Core
+namespace QueryBuilder.Diagram.Core
 {
     /// <summary>
     /// Tool that shows an entity's tooltip text when the user clicks on the diagram.

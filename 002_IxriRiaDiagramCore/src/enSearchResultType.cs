@@ -1,4 +1,4 @@
-namespace IxriRia.Diagram.Core
+namespace QueryBuilder.Diagram.Core
 {
 	/// <summary>
 	/// Determines the type of a search result
@@ -12,6 +12,7 @@ namespace IxriRia.Diagram.Core
 		/// <summary>
 		/// The result is a field.
 		/// </summary>		
-		Field
+		Field,
+		MetaItem
 	}
 }

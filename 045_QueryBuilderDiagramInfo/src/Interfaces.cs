@@ -78,6 +78,7 @@ namespace QueryBuilder.Diagram.Info
         List,
         FreeText,
         None,
+        Normal = List,
     }
     #endregion
 
@@ -127,6 +128,8 @@ namespace QueryBuilder.Diagram.Info
     {
         Add,
         Remove,
+        Delete = Remove,
+        DELETE = Remove,
     }
     #endregion
 
@@ -144,6 +147,14 @@ namespace QueryBuilder.Diagram.Info
         number,
         date,
         calc,
+        Table,
+        Double,
+        Enum,
+        Number = number,
+        String = nchar,
+        Date = date,
+        Calculation = calc,
+        Formula = calc,
     }
     #endregion
 
@@ -152,6 +163,7 @@ namespace QueryBuilder.Diagram.Info
     {
         dispName,
         dispDescription,
+        byOriginOrder = dispName,
     }
     #endregion
 
@@ -167,6 +179,9 @@ namespace QueryBuilder.Diagram.Info
 		Loaded,
 		Refresh,
         Refreshing,
+        Definition = Loaded,
+        Road = Refresh,
+        ReRead = Refreshing,
 	}
 	#endregion
 
@@ -182,7 +197,9 @@ namespace QueryBuilder.Diagram.Info
         Avg,
         Count,
         Max,
-        Min
+        Min,
+        Average = Avg,
+        Summary = Sum,
     }
     #endregion
 
@@ -193,7 +210,10 @@ namespace QueryBuilder.Diagram.Info
 	/// </summary>
 	public enum enJoinType
 	{
-		inner , leftOuter , rightOuter
+		inner , leftOuter , rightOuter,
+		Inner = inner, InnerJoin = inner,
+		Left = leftOuter, LeftOuter = leftOuter,
+		Right = rightOuter, RightOuter = rightOuter,
 	}
 	#endregion
 
@@ -229,6 +249,9 @@ namespace QueryBuilder.Diagram.Info
         /// position, so inserting or reordering them shifts those values but not this one.
         /// </summary>
         PublicSynonym = 33,
+        Query,
+        VirtualTable,
+        File,
     }
 
     #endregion

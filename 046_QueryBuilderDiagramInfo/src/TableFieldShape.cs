@@ -586,6 +586,16 @@ namespace QueryBuilder.Diagram.Info
         public override void WriteXml(XmlWriter writer)
         {
         }
+
+        public override System.Xml.Schema.XmlSchema GetSchema()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        public override void ReadXml(XmlReader reader)
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
         #endregion
 
     }

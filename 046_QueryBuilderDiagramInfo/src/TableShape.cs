@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using QueryBuilder.Diagram.Com;
 
 namespace QueryBuilder.Diagram.Info
 {

@@ -12,9 +12,9 @@ using System.Data;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Xml;
-using ActiproSoftware.SyntaxEditor;
 
 using QB.Diagramming.Core;
+using View = QB.Diagramming.Core.View;
 using QueryBuilder.Diagram.Info;
 using IXRIRIA.ZENRELIO.Core;
 
@@ -236,7 +236,7 @@ namespace QueryBuilder.Diagram.Core
         {
             this.dataLoader = null;
             this.visibleCalc = false;
-            this.dbType = enDBType.MSSQL;
+            this.dbType = enDBType.DBSQLServer;
             this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
             this.SetStyle(ControlStyles.DoubleBuffer, true);
             this.SetStyle(ControlStyles.UserPaint, true);
@@ -1677,6 +1677,12 @@ namespace QueryBuilder.Diagram.Core
         private void mView_OnCursorChange(object sender, CursorEventArgs e)
         {
             this.Cursor = e.Cursor;
+        }
+
+        private void View_OnBackColorChange(object sender, ColorEventArgs e)
+        {
+            if (this.Document != null) this.Document.Model.CurrentPage.Ambience.BackgroundColor = e.Color;
+            base.Invalidate();
         }
 
         #endregion Required Event Methods

@@ -43,6 +43,10 @@ namespace QueryBuilder.Diagram.Core
         }
 
 
+        public QueryHelper()
+        {
+        }
+
         public QueryHelper(DiagramDocument doc)
         {
             // mSID stays null on this path, which disables schema-name substitution in

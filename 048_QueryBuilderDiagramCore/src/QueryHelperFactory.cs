@@ -1,4 +1,3 @@
-using IXRIRIA.ZENRELIO.Core.WELRATRA_Data;
 using IXRIRIA.ZENRELIO.Core;
 
 namespace QueryBuilder.Diagram.Core

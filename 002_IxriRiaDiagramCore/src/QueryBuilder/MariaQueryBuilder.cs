@@ -1,13 +1,13 @@
 using System;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 
-namespace IxriRia.Diagram.Core.QueryBuilder
+namespace QueryBuilder.Diagram.Core
 {
     /// <summary>
     /// MariaDB dialect of the query builder; it supplies the SQL fragments for tables, columns and
     /// join conditions that the base BuildQuery assembles.
     /// </summary>
-    public class MariaQueryBuilder : IxriRia.Diagram.Core.QueryBuilder.QueryBuilder
+    public class MariaQueryBuilder : QueryHelper
     {
         public MariaQueryBuilder()
         {
@@ -178,7 +178,7 @@ namespace IxriRia.Diagram.Core.QueryBuilder
         /// 연결조건 쿼리를 리턴한다.
         /// </summary>
         /// <param name="lnk"> 연결선 정보</param>
-        public override string getOnQuery(LinkInfo lnk)
+        public override string getOnQuery(LinkInfo lnk, bool reverse)
         {
             string query = "";
 

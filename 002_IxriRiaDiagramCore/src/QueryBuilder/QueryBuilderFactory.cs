@@ -1,23 +1,22 @@
-using MatrixCoreLib;
+using IXRIRIA.ZENRELIO.Core;
 
-namespace IxriRia.Diagram.Core.QueryBuilder
+namespace QueryBuilder.Diagram.Core
 {
     /// <summary>
     /// Chooses the SQL generator for the given database type.
     /// </summary>
     public static class QueryBuilderFactory
     {
-        public static QueryBuilder getQueryBuilder(enDBType dbType)
+        public static QueryHelper getQueryBuilder(enDBType dbType)
         {
             switch (dbType)
             {
-                // Both MariaDB values use the same builder. Every other type falls back to the
-                // base QueryBuilder.
-                case enDBType.MariaDB:
-                case enDBType.MariaDB10:
+                // MariaDB uses its own builder. Every other type falls back to the base
+                // QueryHelper.
+                case enDBType.DBMaria:
                     return new MariaQueryBuilder();
                 default:
-                    return new QueryBuilder();
+                    return new QueryHelper();
             }
         }
     }

@@ -1,6 +1,6 @@
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 
-namespace IxriRia.Diagram.Core.QueryBuilder
+namespace QueryBuilder.Diagram.Core
 {
 	/// <summary>
 	/// TableJoinItem  class

@@ -1,7 +1,7 @@
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 using System;
 
-namespace IxriRia.Diagram.Core.QueryBuilder
+namespace QueryBuilder.Diagram.Core
 {
     public class TableJoinpathFinder
     {

@@ -1,4 +1,4 @@
-namespace IxriRia.Diagram.Core.QueryBuilder
+namespace QueryBuilder.Diagram.Core
 {
     /// <summary>
     /// The parts of a query that a builder can refer to.
