@@ -92,7 +92,7 @@ namespace iCANVAS.Dialog.Biz
             oStringBuilder.AppendLine(" FROM MTX_GROUP ");
 
             mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString()
-                                                     , new AuthorityServiceArgs(callback));
+                                                     , new AuthorityServiceArgs(callback), 0);
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace iCANVAS.Dialog.Biz
             var oArgs = new AuthorityServiceArgs(callback);
             oArgs.Tag = tag;
 
-            mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString(), oArgs);
+            mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString(), oArgs, 0);
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace iCANVAS.Dialog.Biz
             var oArgs = new AuthorityServiceArgs(callback);
             oArgs.Tag = tag;
 
-            mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString(), oArgs);
+            mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString(), oArgs, 0);
         }
 
         /// <summary>
@@ -330,7 +330,7 @@ namespace iCANVAS.Dialog.Biz
 
             var oArgs = new AuthorityServiceArgs(callback);
 
-            mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString(), oArgs);
+            mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString(), oArgs, 0);
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace iCANVAS.Dialog.Biz
 
             var oArgs = new AuthorityServiceArgs(callback);
 
-            mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString(), oArgs);
+            mConnection.Execute(BizFactory.MTXRPTY, oStringBuilder.ToString(), oArgs, 0);
         }
     }
 

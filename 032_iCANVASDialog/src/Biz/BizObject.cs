@@ -77,14 +77,14 @@ namespace iCANVAS.Dialog.Biz
 
             string sql = getSubFolderListSQL(null, autority);
 
-            mConnection.Execute("MTXRPTY", sql, new BizTag(enBizJobType.AllTableSelect));
+            mConnection.Execute("MTXRPTY", sql, new BizTag(enBizJobType.AllTableSelect), 0);
 
             if (!DialogSetting.HasRepositoryOptions)
             {
-                mConnection.Execute("MTXRPTY", "SELECT OPTION_CODE, OPTION_VALUE FROM MTX_OPTION", new BizTag(enBizJobType.ReadServerOptions));
+                mConnection.Execute("MTXRPTY", "SELECT OPTION_CODE, OPTION_VALUE FROM MTX_OPTION", new BizTag(enBizJobType.ReadServerOptions), 0);
             }
 
-            mConnection.Execute("MTXRPTY", getDefaultFolderAuthoritySQL(), new BizTag(enBizJobType.ReadDefaultFolderAuthority));
+            mConnection.Execute("MTXRPTY", getDefaultFolderAuthoritySQL(), new BizTag(enBizJobType.ReadDefaultFolderAuthority), 0);
         }
 
         void mConnection_ExecuteCompleted(object sender, IXRIRIA.ZENRELIO.Core.Data.RequestArgs e)
@@ -263,14 +263,14 @@ namespace iCANVAS.Dialog.Biz
 
                 string sql = getSubFolderListSQL(parentFolderCode, enumFileAuthority.readwrite);
 
-                mConnection.Execute("MTXRPTY", sql, tag);
+                mConnection.Execute("MTXRPTY", sql, tag, 0);
 
             }
             else
             {
                 string sql = getSubFolderListSQL(parentFolderCode, enumFileAuthority.readwrite);
 
-                mConnection.Execute("MTXRPTY", sql, tag);
+                mConnection.Execute("MTXRPTY", sql, tag, 0);
             }
         }
 
@@ -306,7 +306,7 @@ namespace iCANVAS.Dialog.Biz
 
                 string sql = getSubFolderListSQL(parentFolderCode);
 
-                mConnection.Execute("MTXRPTY", sql, tag);
+                mConnection.Execute("MTXRPTY", sql, tag, 0);
             }
 
         }
@@ -422,7 +422,7 @@ namespace iCANVAS.Dialog.Biz
         {
             string sql = getFolderItemsSQL(parentFolderCode);
 
-            mConnection.Execute("MTXRPTY", sql, tag);
+            mConnection.Execute("MTXRPTY", sql, tag, 0);
         }
 
         public virtual string getFolderItemsSQL(string parentFolderCode)
