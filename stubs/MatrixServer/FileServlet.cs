@@ -118,7 +118,7 @@ namespace MatrixServer
             Repository.Execute(RPTY, "DELETE FROM MTX_AUTHORITY WHERE AUTH_OBJECT_CODE = ?", code);
         }
 
-        void DeleteFile(string code)
+        public void DeleteFile(string code)
         {
             foreach (DataRow row in Repository.Query(RPTY, "SELECT REPORT_PATH FROM MTX_REPORT WHERE REPORT_CODE = ?", code).Rows)
                 File.Delete(FullPath(row[0].ToString()));

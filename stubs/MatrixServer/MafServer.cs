@@ -45,6 +45,11 @@ namespace MatrixServer
             Servlets["Safer.maf"] = LicenseCheck;
             Servlets["Upload.maf"] = files.Upload;
             Servlets["Download.maf"] = files.Download;
+            var canvas = new CanvasServlet(this, files);
+            Servlets["DataSet.maf"] = canvas.DataSet;
+            Servlets["SimpleSSO.maf"] = canvas.SimpleSSO;
+            Servlets["Studio.maf"] = canvas.Studio;
+            Servlets["updateSession.jsp"] = canvas.UpdateSession;
             Services["#003"] = Login;
             Services["#009"] = query.Cancel;
             Services["#M02"] = query.SchemaList;
