@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Runtime.InteropServices;
 using iCANVAS.Common;
 using IXRIRIA.ZENRELIO.Core.Util;
 
@@ -13,9 +12,6 @@ namespace iCANVAS.Dialog
     public class RPCHelper
     {
         private const string BROWSER_PROCESS_NAME = "iCANVAS.WebBrowser";
-
-        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
-        private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, ref WinAPI.COPYDATASTRUCT lParam);
 
         /// <summary>
         /// Raised when the browser reports that it closed.
@@ -37,7 +33,7 @@ namespace iCANVAS.Dialog
                 foreach (Process p in Process.GetProcessesByName(BROWSER_PROCESS_NAME))
                 {
                     if (p.MainWindowHandle != IntPtr.Zero)
-                        SendMessage(p.MainWindowHandle, WinAPI.WM_COPYDATA, IntPtr.Zero, ref data);
+                        WinAPI.SendMessage(p.MainWindowHandle, WinAPI.WM_COPYDATA, 0, ref data);
                 }
             }
             catch (Exception ex)
