@@ -50,13 +50,13 @@ namespace DevExpress.Utils
     public class ToolTipControlInfo
     {
         public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
-        public object Object { get; private set; }
-        public string Text { get; private set; }
+        internal object Object { get; private set; }
+        internal string Text { get; private set; }
     }
 
     public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
     {
-        public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point position) { SelectedControl = control; ControlMousePosition = position; }
+        internal ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point position) { SelectedControl = control; ControlMousePosition = position; }
         public Control SelectedControl { get; private set; }
         public Point ControlMousePosition { get; private set; }
         public ToolTipControlInfo Info { get; set; }

@@ -75,13 +75,12 @@ namespace DevExpress.XtraEditors
     {
     }
 
-    /// <summary>A one-line text editor; EditValue is its text.</summary>
+    /// <summary>A one-line text editor; EditValueChanged is raised when its text changes.</summary>
     public class TextEdit : TextBox
     {
         public TextEdit() { Properties = new RepositoryItemTextEdit(); }
         public RepositoryItemTextEdit Properties { get; private set; }
         public event EventHandler EditValueChanged;
-        public object EditValue { get { return Text; } set { Text = Convert.ToString(value); } }
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
@@ -144,14 +143,14 @@ namespace DevExpress.XtraEditors.Controls
         public static Localizer Active { get; set; }
     }
 
-    /// <summary>An entry of an image combo box: the text shown, the value it stands for and its image.</summary>
+    /// <summary>An entry of an image combo box: the text shown and the value it stands for.</summary>
     public class ImageComboBoxItem
     {
-        public ImageComboBoxItem(string description, object value) : this(description, value, -1) { }
-        public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
-        public string Description { get; set; }
-        public object Value { get; set; }
-        public int ImageIndex { get; set; }
+        public ImageComboBoxItem(string description, object value) { Description = description; Value = value; }
+        /// <summary>The image is not shown by the plain combo box.</summary>
+        public ImageComboBoxItem(string description, object value, int imageIndex) : this(description, value) { }
+        internal string Description { get; private set; }
+        internal object Value { get; private set; }
         public override string ToString() { return Description; }
     }
 
@@ -167,7 +166,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public class ClosedEventArgs : EventArgs
     {
-        public ClosedEventArgs(PopupCloseMode closeMode) { CloseMode = closeMode; }
+        internal ClosedEventArgs(PopupCloseMode closeMode) { CloseMode = closeMode; }
         public PopupCloseMode CloseMode { get; private set; }
     }
 
@@ -182,7 +181,7 @@ namespace DevExpress.XtraEditors.Controls
     /// <summary>A list that tells its editor when it changes, so the editor shows the new items.</summary>
     public class EditorItemCollection<T> : Collection<T>
     {
-        public event EventHandler Changed;
+        internal event EventHandler Changed;
         public void AddRange(T[] items) { foreach (T item in items) Items.Add(item); OnChanged(); }
         protected override void InsertItem(int index, T item) { base.InsertItem(index, item); OnChanged(); }
         protected override void RemoveItem(int index) { base.RemoveItem(index); OnChanged(); }
@@ -193,7 +192,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public class ImageComboBoxItemCollection : EditorItemCollection<ImageComboBoxItem>
     {
-        public int IndexOfValue(object value)
+        internal int IndexOfValue(object value)
         {
             for (int i = 0; i < Count; i++) if (Equals(this[i].Value, value)) return i;
             return -1;

@@ -144,7 +144,6 @@ namespace DevExpress.XtraGrid.Columns
             get { return view.GridControl == null ? Enumerable.Empty<DataGridViewColumn>() : view.GridControl.Columns.Cast<DataGridViewColumn>(); }
         }
 
-        public int Count { get { return Source.Count(); } }
         public GridColumn this[int index] { get { return GridColumn.Of(Source.ElementAt(index)); } }
         /// <summary>The column bound to the field; null when there is none.</summary>
         public GridColumn this[string fieldName]
@@ -190,10 +189,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class CellValueChangedEventArgs : EventArgs
     {
-        public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
+        internal CellValueChangedEventArgs(int rowHandle, GridColumn column) { RowHandle = rowHandle; Column = column; }
         public int RowHandle { get; private set; }
         public GridColumn Column { get; private set; }
-        public object Value { get; private set; }
     }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 }
@@ -298,14 +296,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             return IsValidRow(rowHandle) && column != null ? GridControl.Rows[rowHandle].Cells[column.Column.Index].Value : null;
         }
 
-        public object GetRowCellValue(int rowHandle, string fieldName) { return GetRowCellValue(rowHandle, Columns[fieldName]); }
+        private object GetRowCellValue(int rowHandle, string fieldName) { return GetRowCellValue(rowHandle, Columns[fieldName]); }
         public object GetFocusedRowCellValue(GridColumn column) { return GetRowCellValue(FocusedRowHandle, column); }
         public object GetFocusedRowCellValue(string fieldName) { return GetRowCellValue(FocusedRowHandle, fieldName); }
 
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
             if (!IsValidRow(rowHandle) || column == null) return;
-            var args = new CellValueChangedEventArgs(rowHandle, column, value);
+            var args = new CellValueChangedEventArgs(rowHandle, column);
             CellValueChanging?.Invoke(this, args);
             GridControl.Rows[rowHandle].Cells[column.Column.Index].Value = value ?? DBNull.Value;
             CellValueChanged?.Invoke(this, args);

@@ -70,7 +70,7 @@ namespace DevExpress.XtraTab
 
     public class TabPageChangedEventArgs : EventArgs
     {
-        public TabPageChangedEventArgs(XtraTabPage page) { Page = page; }
+        internal TabPageChangedEventArgs(XtraTabPage page) { Page = page; }
         public XtraTabPage Page { get; private set; }
     }
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);

@@ -20,7 +20,7 @@ namespace DevExpress.XtraTreeList
     /// <summary>
     /// A tree with columns: a TreeView whose nodes are TreeListNodes holding a value per column. Each node
     /// shows the display texts of the visible columns; its image, colours and font come from the
-    /// GetSelectImage, GetStateImage and NodeCellStyle events and the format conditions. Several nodes may be
+    /// GetSelectImage and NodeCellStyle events and the format conditions. Several nodes may be
     /// selected (Ctrl and Shift clicks); the focused node is the TreeView's selected node. With DragNodes, a
     /// node dropped on another becomes its last child, then AfterDragNode is raised.
     /// </summary>
@@ -71,7 +71,6 @@ namespace DevExpress.XtraTreeList
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event GetSelectImageEventHandler GetSelectImage;
-        public event GetStateImageEventHandler GetStateImage;
         public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event CellValueChangedEventHandler CellValueChanged;
         public event BeforeDragNodeEventHandler BeforeDragNode;
@@ -226,13 +225,10 @@ namespace DevExpress.XtraTreeList
             var select = new GetSelectImageEventArgs(node, node == focusedNode ? node.SelectImageIndex : node.ImageIndex);
             GetSelectImage?.Invoke(this, select);
             view.ImageIndex = view.SelectedImageIndex = select.NodeImageIndex;
-            var state = new GetStateImageEventArgs(node, -1);
-            GetStateImage?.Invoke(this, state);
-            view.StateImageIndex = state.NodeImageIndex;
             var appearance = new AppearanceObject();
             foreach (StyleFormatCondition condition in FormatConditions)
                 if (condition.Matches(node)) Merge(appearance, condition.Appearance);
-            var style = new GetCustomNodeCellStyleEventArgs(node, Columns.Visible.FirstOrDefault(), appearance);
+            var style = new GetCustomNodeCellStyleEventArgs(node, appearance);
             NodeCellStyle?.Invoke(this, style);
             bool selected = Selection.Contains(node) && node != focusedNode;
             view.BackColor = selected ? SystemColors.Highlight : appearance.Options.UseBackColor ? appearance.BackColor : Color.Empty;
@@ -407,7 +403,6 @@ namespace DevExpress.XtraTreeList
         public bool DragNodes { get { return dragNodes; } set { dragNodes = value; owner.ApplyOptions(); } }
         public bool AllowExpandOnDblClick { get; set; } = true;
         public bool AutoChangeParent { get; set; } = true;
-        public bool AutoPopulateColumns { get; set; } = true;
         public bool EnableFiltering { get; set; }
         public bool ImmediateEditor { get; set; } = true;
         public bool KeepSelectedOnClick { get; set; } = true;
@@ -480,41 +475,39 @@ namespace DevExpress.XtraTreeList
 
     public class NodeEventArgs : EventArgs
     {
-        public NodeEventArgs(TreeListNode node) { Node = node; }
+        internal NodeEventArgs(TreeListNode node) { Node = node; }
         public TreeListNode Node { get; private set; }
     }
     public delegate void NodeEventHandler(object sender, NodeEventArgs e);
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode node) : base(node) { }
+        internal FocusedNodeChangedEventArgs(TreeListNode node) : base(node) { }
     }
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
 
     public class GetStateImageEventArgs : NodeEventArgs
     {
-        public GetStateImageEventArgs(TreeListNode node, int imageIndex) : base(node) { NodeImageIndex = imageIndex; }
+        internal GetStateImageEventArgs(TreeListNode node, int imageIndex) : base(node) { NodeImageIndex = imageIndex; }
         public int NodeImageIndex { get; set; }
     }
-    public delegate void GetStateImageEventHandler(object sender, GetStateImageEventArgs e);
 
     public class GetSelectImageEventArgs : GetStateImageEventArgs
     {
-        public GetSelectImageEventArgs(TreeListNode node, int imageIndex) : base(node, imageIndex) { }
+        internal GetSelectImageEventArgs(TreeListNode node, int imageIndex) : base(node, imageIndex) { }
     }
     public delegate void GetSelectImageEventHandler(object sender, GetSelectImageEventArgs e);
 
     public class GetCustomNodeCellStyleEventArgs : NodeEventArgs
     {
-        public GetCustomNodeCellStyleEventArgs(TreeListNode node, TreeListColumn column, AppearanceObject appearance) : base(node) { Column = column; Appearance = appearance; }
-        public TreeListColumn Column { get; private set; }
+        internal GetCustomNodeCellStyleEventArgs(TreeListNode node, AppearanceObject appearance) : base(node) { Appearance = appearance; }
         public AppearanceObject Appearance { get; private set; }
     }
     public delegate void GetCustomNodeCellStyleEventHandler(object sender, GetCustomNodeCellStyleEventArgs e);
 
     public class CellValueChangedEventArgs : NodeEventArgs
     {
-        public CellValueChangedEventArgs(TreeListNode node, TreeListColumn column, object value) : base(node) { Column = column; Value = value; }
+        internal CellValueChangedEventArgs(TreeListNode node, TreeListColumn column, object value) : base(node) { Column = column; Value = value; }
         public TreeListColumn Column { get; private set; }
         public object Value { get; private set; }
     }
@@ -522,14 +515,14 @@ namespace DevExpress.XtraTreeList
 
     public class BeforeDragNodeEventArgs : NodeEventArgs
     {
-        public BeforeDragNodeEventArgs(TreeListNode node) : base(node) { CanDrag = true; }
+        internal BeforeDragNodeEventArgs(TreeListNode node) : base(node) { CanDrag = true; }
         public bool CanDrag { get; set; }
     }
     public delegate void BeforeDragNodeEventHandler(object sender, BeforeDragNodeEventArgs e);
 
     public class FocusedColumnChangedEventArgs : EventArgs
     {
-        public FocusedColumnChangedEventArgs(TreeListColumn column) { Column = column; }
+        internal FocusedColumnChangedEventArgs(TreeListColumn column) { Column = column; }
         public TreeListColumn Column { get; private set; }
     }
 }
@@ -714,7 +707,6 @@ namespace DevExpress.XtraTreeList.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowMove { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
     }
 
     public class TreeListColumnCollection : IEnumerable<TreeListColumn>
@@ -723,9 +715,7 @@ namespace DevExpress.XtraTreeList.Columns
         internal TreeListColumnCollection(TreeList treeList) { TreeList = treeList; }
 
         internal TreeList TreeList { get; private set; }
-        public int Count { get { return columns.Count; } }
-        public TreeListColumn this[int index] { get { return columns[index]; } }
-        public TreeListColumn this[string fieldName] { get { return columns.FirstOrDefault(c => c.FieldName == fieldName) ?? columns.FirstOrDefault(c => c.Name == fieldName); } }
+        internal TreeListColumn this[string fieldName] { get { return columns.FirstOrDefault(c => c.FieldName == fieldName) ?? columns.FirstOrDefault(c => c.Name == fieldName); } }
         internal IEnumerable<TreeListColumn> Visible { get { return columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex); } }
         internal int IndexOf(TreeListColumn column) { return columns.IndexOf(column); }
 
@@ -788,8 +778,8 @@ namespace DevExpress.XtraTreeList.ViewInfo
     public class TreeListCellToolTipInfo
     {
         public TreeListCellToolTipInfo(TreeListNode node, TreeListColumn column, object cell) { Node = node; Column = column; }
-        public TreeListNode Node { get; private set; }
-        public TreeListColumn Column { get; private set; }
+        internal TreeListNode Node { get; private set; }
+        internal TreeListColumn Column { get; private set; }
         public override bool Equals(object obj) { var o = obj as TreeListCellToolTipInfo; return o != null && o.Node == Node && o.Column == Column; }
         public override int GetHashCode() { return Node == null ? 0 : Node.Id; }
     }
