@@ -212,6 +212,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         private const int InvalidRowHandle = int.MinValue;
         private ScrollVisibility horzScrollVisibility = ScrollVisibility.Auto;
         private DrawFocusRectStyle focusRectStyle = DrawFocusRectStyle.RowFocus;
+        private IBindingList boundList;
+        private int pendingFocus = -1;
 
         public GridView()
         {
@@ -248,9 +250,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public int FocusedRowHandle
         {
-            get { return GridControl == null || GridControl.CurrentCell == null ? InvalidRowHandle : GridControl.CurrentCell.RowIndex; }
+            get
+            {
+                if (pendingFocus >= 0 && IsValidRow(pendingFocus)) FocusedRowHandle = pendingFocus;
+                return GridControl == null || GridControl.CurrentCell == null ? InvalidRowHandle : GridControl.CurrentCell.RowIndex;
+            }
             set
             {
+                pendingFocus = -1;
                 if (GridControl == null) return;
                 if (!IsValidRow(value)) { GridControl.CurrentCell = null; return; }
                 DataGridViewCell cell = GridControl.Rows[value].Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
@@ -353,7 +360,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.KeyDown += Grid_KeyDown;
             grid.SelectionChanged += Grid_SelectionChanged;
             grid.DataBindingComplete += Grid_DataBindingComplete;
-            grid.RowsAdded += Grid_RowsAdded;
+            grid.DataSourceChanged += Grid_DataSourceChanged;
+            Grid_DataSourceChanged(grid, EventArgs.Empty);
             Apply();
         }
 
@@ -366,7 +374,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.KeyDown -= Grid_KeyDown;
             grid.SelectionChanged -= Grid_SelectionChanged;
             grid.DataBindingComplete -= Grid_DataBindingComplete;
-            grid.RowsAdded -= Grid_RowsAdded;
+            grid.DataSourceChanged -= Grid_DataSourceChanged;
+            Grid_DataSourceChanged(null, EventArgs.Empty);
         }
 
         private bool IsMain(object grid) { return ((GridControl)grid).MainView == this; }
@@ -378,11 +387,21 @@ namespace DevExpress.XtraGrid.Views.Grid
         private void Grid_SelectionChanged(object sender, EventArgs e) { if (IsMain(sender)) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs()); }
         private void Grid_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e) { if (IsMain(sender)) Apply(); }
 
-        /// <summary>With AutoFocusNewRow, a row added to the data takes the focus.</summary>
-        private void Grid_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e)
+        /// <summary>Follows the list the grid is bound to (a DataTable's default view).</summary>
+        private void Grid_DataSourceChanged(object sender, EventArgs e)
         {
-            if (IsMain(sender) && OptionsNavigation.AutoFocusNewRow && ((GridControl)sender).Rows.Count > 0)
-                FocusedRowHandle = e.RowIndex + e.RowCount - 1;
+            if (boundList != null) boundList.ListChanged -= BoundList_ListChanged;
+            object source = sender == null ? null : ((GridControl)sender).DataSource;
+            boundList = source is IListSource listSource ? listSource.GetList() as IBindingList : source as IBindingList;
+            if (boundList != null) boundList.ListChanged += BoundList_ListChanged;
+        }
+
+        /// <summary>With AutoFocusNewRow, a row added to the data takes the focus once the grid shows it.</summary>
+        private void BoundList_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType != ListChangedType.ItemAdded || !OptionsNavigation.AutoFocusNewRow || GridControl == null || GridControl.MainView != this) return;
+            pendingFocus = e.NewIndex;
+            if (IsValidRow(pendingFocus)) FocusedRowHandle = pendingFocus;
         }
 
         internal void Apply()
