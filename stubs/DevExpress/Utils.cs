@@ -91,13 +91,20 @@ namespace DevExpress.Utils
         {
             if (control == null || !served.Add(control)) return;
             control.MouseMove += Control_MouseMove;
-            control.MouseLeave += (s, e) => { activeObject = null; tip.Hide((Control)s); };
+            control.MouseLeave += Control_MouseLeave;
         }
 
         internal void Release(Control control)
         {
             if (control == null || !served.Remove(control)) return;
             control.MouseMove -= Control_MouseMove;
+            control.MouseLeave -= Control_MouseLeave;
+        }
+
+        private void Control_MouseLeave(object sender, EventArgs e)
+        {
+            activeObject = null;
+            tip.Hide((Control)sender);
         }
 
         private void Control_MouseMove(object sender, MouseEventArgs e)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 
@@ -47,12 +48,17 @@ namespace DevExpress.XtraBars
                 bar.Build(Images);
                 BarDockControl dock = DockControls.Find(d => d.Dock == ToDock(bar.DockStyle));
                 if (dock == null) continue;
-                bar.Dock = dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right ? DockStyle.Fill : DockStyle.Top;
+                bool vertical = dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right;
+                bar.Dock = vertical ? DockStyle.Left : DockStyle.Top;
+                if (vertical) bar.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
                 dock.Controls.Add(bar);
-                if (dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right) dock.Width = bar.PreferredSize.Width;
-                else dock.Height = bar.PreferredSize.Height;
             }
-            foreach (BarDockControl dock in DockControls) dock.Visible = dock.Controls.Count > 0;
+            foreach (BarDockControl dock in DockControls)
+            {
+                dock.Visible = dock.Controls.Count > 0;
+                if (dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right) dock.Width = dock.Controls.Cast<Control>().Sum(c => c.PreferredSize.Width);
+                else dock.Height = dock.Controls.Cast<Control>().Sum(c => c.PreferredSize.Height);
+            }
         }
 
         private static DockStyle ToDock(BarDockStyle style)

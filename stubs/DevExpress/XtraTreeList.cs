@@ -131,6 +131,13 @@ namespace DevExpress.XtraTreeList
         public void ClearNodes() { Nodes.Clear(); }
         public void BeginUnboundLoad() { BeginUpdate(); }
         public void EndUnboundLoad() { EndUpdate(); }
+
+        /// <summary>Ends a batch of changes; every node is asked again for its image and style.</summary>
+        public new void EndUpdate()
+        {
+            RefreshAllNodes();
+            base.EndUpdate();
+        }
         public void BeginInit() { }
         public void EndInit() { RefreshAllNodes(); }
 
@@ -533,6 +540,7 @@ namespace DevExpress.XtraTreeList.Nodes
     public class TreeListNode
     {
         private object[] values;
+        private object tag;
         private bool expanded, visible = true;
         private int imageIndex = -1, selectImageIndex = -1;
 
@@ -544,7 +552,8 @@ namespace DevExpress.XtraTreeList.Nodes
         }
 
         internal int Id { get; private set; }
-        public object Tag { get; set; }
+        /// <summary>The caller's object; the node's image and style are asked for again when it is set.</summary>
+        public object Tag { get { return tag; } set { tag = value; Refresh(); } }
         public TreeListNodes Nodes { get; private set; }
         public TreeListNode ParentNode { get { return Owner == null ? null : Owner.ParentNode; } }
         public TreeList TreeList { get { return Owner == null ? null : Owner.TreeList; } }
