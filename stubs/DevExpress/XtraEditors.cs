@@ -62,8 +62,10 @@ namespace DevExpress.XtraEditors
     {
     }
 
-    public class SplitContainerControl : SplitContainer
+    public class SplitContainerControl : SplitContainer, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public int SplitterPosition { get { return SplitterDistance; } set { SplitterDistance = value; } }
     }
 
@@ -71,8 +73,10 @@ namespace DevExpress.XtraEditors
     {
     }
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     /// <summary>A one-line text editor; EditValueChanged is raised when its text changes.</summary>
