@@ -8,11 +8,11 @@ using System.Text;
 
 namespace ActiproSoftware.SyntaxEditor
 {
-    public enum LineTerminator { CarriageReturnNewline, Newline, Platform, Unicode }
+    public enum LineTerminator { CarriageReturnNewline, CarriageReturnLineFeed = CarriageReturnNewline, Newline, Platform, Unicode }
 
     public enum OutliningMode { None, Manual, Automatic }
 
-    public enum DocumentModificationType { Typing, Paste, Replace, Custom }
+    public enum DocumentModificationType { Insert }
 
     public class DocumentOutlining
     {
@@ -135,6 +135,7 @@ namespace ActiproSoftware.SyntaxEditor
         {
             undo.Push(change);
             redo.Clear();
+            document.OnStateChanged();
         }
 
         public void Undo()
@@ -143,6 +144,7 @@ namespace ActiproSoftware.SyntaxEditor
             var change = undo.Pop();
             document.Apply(change.Offset, change.InsertedText.Length, change.DeletedText, null);
             redo.Push(change);
+            document.OnStateChanged();
         }
 
         public void Redo()
@@ -151,6 +153,7 @@ namespace ActiproSoftware.SyntaxEditor
             var change = redo.Pop();
             document.Apply(change.Offset, change.DeletedText.Length, change.InsertedText, null);
             undo.Push(change);
+            document.OnStateChanged();
         }
     }
 
@@ -218,6 +221,9 @@ namespace ActiproSoftware.SyntaxEditor
         public TextStream GetTextStream(int offset) => new TextStream(this, offset);
 
         public void AppendText(string value) => Replace(text.Length, 0, value, null);
+
+        /// <summary>The modification type callers give InsertText.</summary>
+        public static DocumentModificationType InsertTextModificationType => DocumentModificationType.Insert;
 
         public bool InsertText(DocumentModificationType type, int offset, string value)
         {

@@ -36,6 +36,7 @@ namespace ActiproSoftware.SyntaxEditor
 
         public int StartOffset => editor.SelectionStart;
         public int EndOffset => editor.SelectionStart + editor.SelectionLength;
+        public bool IsZeroLength => editor.SelectionLength == 0;
 
         public TextRange TextRange
         {
@@ -109,9 +110,13 @@ namespace ActiproSoftware.SyntaxEditor
             SelectedText = "";
         }
 
+        /// <summary>Pastes the clipboard's text, as the editor's PasteDragDrop handlers leave it.</summary>
         public void PasteFromClipboard()
         {
-            if (CanPaste) SelectedText = Clipboard.GetText();
+            if (!CanPaste) return;
+            var args = new PasteDragDropEventArgs(Clipboard.GetText());
+            editor.OnPasteDragDrop(args);
+            SelectedText = args.Text;
         }
 
         /// <summary>Deletes the selection, or the character after the caret.</summary>
@@ -314,9 +319,11 @@ namespace ActiproSoftware.SyntaxEditor
         internal EditorViewMouseEventArgs(MouseEventArgs e, HitTestResult hitTestResult)
             : base(e.Button, e.Clicks, e.X, e.Y, e.Delta)
         {
+            MouseEventArgs = e;
             HitTestResult = hitTestResult;
         }
 
+        public MouseEventArgs MouseEventArgs { get; }
         public HitTestResult HitTestResult { get; }
         /// <summary>Set by a mouse-down handler to keep the editor from moving the caret to the click.</summary>
         public bool Cancel { get; set; }
@@ -325,6 +332,23 @@ namespace ActiproSoftware.SyntaxEditor
     }
 
     public delegate void EditorViewMouseEventHandler(object sender, EditorViewMouseEventArgs e);
+
+    public class SelectionEventArgs : EventArgs { }
+
+    public delegate void SelectionEventHandler(object sender, SelectionEventArgs e);
+
+    public class PasteDragDropEventArgs : EventArgs
+    {
+        internal PasteDragDropEventArgs(string text)
+        {
+            Text = text;
+        }
+
+        /// <summary>The text to be pasted; a handler may change it.</summary>
+        public string Text { get; set; }
+    }
+
+    public delegate void PasteDragDropEventHandler(object sender, PasteDragDropEventArgs e);
 
     public class KeyTypingEventArgs : System.ComponentModel.CancelEventArgs
     {

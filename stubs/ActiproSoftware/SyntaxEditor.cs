@@ -6,10 +6,16 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.Windows.Forms;
 
 namespace ActiproSoftware.SyntaxEditor
 {
+    public class PrintSettings
+    {
+        public string DocumentTitle { get; set; }
+    }
+
     public class SyntaxEditor : RichTextBox
     {
         private Document document;
@@ -36,6 +42,10 @@ namespace ActiproSoftware.SyntaxEditor
         public event EditorViewMouseEventHandler ViewMouseHover;
         public event EventHandler DocumentModifiedChanged;
         public event DocumentModificationEventHandler DocumentTextChanged;
+        /// <summary>Raised when undo or redo may have become possible or impossible.</summary>
+        public event EventHandler DocumentUndoRedoStateChanged;
+        public event PasteDragDropEventHandler PasteDragDrop;
+        public event SelectionEventHandler SelectionChanged;
 
         public Caret Caret { get; }
         public EditorView SelectedView { get; }
@@ -44,6 +54,7 @@ namespace ActiproSoftware.SyntaxEditor
         public bool BracketHighlightingVisible { get; set; }
         public bool BracketHighlightingInclusive { get; set; }
         public bool LineNumberMarginVisible { get; set; }
+        public PrintSettings PrintSettings { get; } = new PrintSettings();
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public Document Document
@@ -63,6 +74,8 @@ namespace ActiproSoftware.SyntaxEditor
                 OnDocumentStateChanged(document, EventArgs.Empty);
             }
         }
+
+        internal void OnPasteDragDrop(PasteDragDropEventArgs e) => PasteDragDrop?.Invoke(this, e);
 
         internal void OnIntelliPromptMemberListClosed(CancelEventArgs e) => IntelliPromptMemberListClosed?.Invoke(this, e);
 
@@ -97,6 +110,7 @@ namespace ActiproSoftware.SyntaxEditor
                 wasModified = document.Modified;
                 DocumentModifiedChanged?.Invoke(this, EventArgs.Empty);
             }
+            DocumentUndoRedoStateChanged?.Invoke(this, EventArgs.Empty);
             if (!writing) DrawSpanIndicators();
         }
 
@@ -133,6 +147,12 @@ namespace ActiproSoftware.SyntaxEditor
             if (trigger != null) TriggerActivated?.Invoke(this, new TriggerEventArgs(trigger));
         }
 
+        protected override void OnSelectionChanged(EventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (!writing) SelectionChanged?.Invoke(this, new SelectionEventArgs());
+        }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             if (!document.ReadOnly && !char.IsControl(e.KeyChar))
@@ -157,12 +177,38 @@ namespace ActiproSoftware.SyntaxEditor
                 if (!document.ReadOnly) document.UndoRedo.Undo();
                 return true;
             }
+            if (keyData == (Keys.Control | Keys.V) || keyData == (Keys.Shift | Keys.Insert))
+            {
+                SelectedView.PasteFromClipboard();
+                return true;
+            }
             if (keyData == (Keys.Control | Keys.Y))
             {
                 if (!document.ReadOnly) document.UndoRedo.Redo();
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>Prints the document's lines, after a print dialog when showDialog is set.</summary>
+        public void Print(bool showDialog)
+        {
+            using (var print = new PrintDocument { DocumentName = PrintSettings.DocumentTitle })
+            {
+                if (showDialog)
+                    using (var dialog = new PrintDialog { Document = print })
+                        if (dialog.ShowDialog(this) != DialogResult.OK) return;
+                int next = 0;
+                print.PrintPage += (s, e) =>
+                {
+                    float y = e.MarginBounds.Top, height = Font.GetHeight(e.Graphics);
+                    var lines = document.Lines;
+                    for (; next < lines.Count && y + height <= e.MarginBounds.Bottom; next++, y += height)
+                        e.Graphics.DrawString(lines[next].Text.Replace("\t", "    "), Font, Brushes.Black, e.MarginBounds.Left, y);
+                    e.HasMorePages = next < lines.Count;
+                };
+                print.Print();
+            }
         }
 
         private EditorViewMouseEventArgs HitTest(MouseEventArgs e)
