@@ -78,6 +78,9 @@ namespace ActiproSoftware.SyntaxEditor
             Point caret = editor.GetPositionFromCharIndex(Math.Min(offset, Math.Max(0, editor.TextLength - 1)));
             window.Location = editor.PointToScreen(new Point(caret.X, caret.Y + editor.Font.Height + 2));
             window.Show();
+            // The editor keeps the keyboard: the list follows its typing and keys.
+            editor.FindForm()?.Activate();
+            editor.Focus();
             SelectTypedWord();
         }
 
@@ -141,6 +144,7 @@ namespace ActiproSoftware.SyntaxEditor
             int caret = Math.Max(editor.Caret.Offset, startOffset);
             editor.ReplaceRange(new TextRange(startOffset, caret), pre + item.PostText);
             editor.Select(startOffset + pre.Length, 0);
+            editor.Focus();
             Close(item);
         }
 

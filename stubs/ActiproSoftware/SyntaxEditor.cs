@@ -155,7 +155,7 @@ namespace ActiproSoftware.SyntaxEditor
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            if (!document.ReadOnly && !char.IsControl(e.KeyChar))
+            if (!document.ReadOnly)
             {
                 var typing = new KeyTypingEventArgs(e.KeyChar);
                 KeyTyping?.Invoke(this, typing);
@@ -164,7 +164,7 @@ namespace ActiproSoftware.SyntaxEditor
                     e.Handled = true;
                     return;
                 }
-                typedChar = e.KeyChar;
+                if (!char.IsControl(e.KeyChar)) typedChar = e.KeyChar;
             }
             base.OnKeyPress(e);
         }

@@ -187,7 +187,8 @@ namespace ActiproSoftware.SyntaxEditor
                     var groups = scope.ChildNodes.OfType<XmlElement>().Select(ReadGroup).ToList();
                     var start = groups.FirstOrDefault(g => g.Type == "StartScope");
                     var end = groups.FirstOrDefault(g => g.Type == "EndScope");
-                    if (start != null && end != null) state.Scopes.Add(new[] { start, end });
+                    // A scope without an end lasts until a scope around it ends.
+                    if (start != null) state.Scopes.Add(new[] { start, end });
                 }
                 foreach (XmlElement group in Child(stateElement, "PatternGroups")?.ChildNodes.OfType<XmlElement>() ?? Enumerable.Empty<XmlElement>())
                     state.Patterns.Add(ReadGroup(group));
@@ -200,7 +201,7 @@ namespace ActiproSoftware.SyntaxEditor
                 state.Children = state.ChildKeys.Where(states.ContainsKey).Select(k => states[k]).ToList();
                 // A scope that a plain delimiter opens and the end of the line closes is the line comment.
                 foreach (var scope in state.Scopes)
-                    if (LineCommentDelimiter == null && scope[0].Explicit != null && scope[1].Source == Expand("{LineTerminatorMacro}"))
+                    if (LineCommentDelimiter == null && scope[0].Explicit != null && scope[1]?.Source == Expand("{LineTerminatorMacro}"))
                         LineCommentDelimiter = scope[0].Explicit;
             }
             foreach (XmlElement trigger in Children(Child(root, "Triggers"), "KeyPressTrigger"))
@@ -272,19 +273,27 @@ namespace ActiproSoftware.SyntaxEditor
                     tokens.Add(new DynamicToken(m.Index, m.Length, "DefaultToken", 0, "DefaultState"));
                 return tokens;
             }
-            var stack = new Stack<Tuple<LexState, PatternGroup>>();
-            LexState state = defaultState;
-            PatternGroup end = null;
+            // The open scopes, innermost last: each state with the pattern that ends it (null: ended by an outer one).
+            var open = new List<Tuple<LexState, PatternGroup>> { Tuple.Create(defaultState, (PatternGroup)null) };
             int pos = 0;
             while (pos < text.Length)
             {
-                int length = end == null ? 0 : end.Match(text, pos);
+                LexState state = open[open.Count - 1].Item1;
+                int length = 0;
+                for (int k = open.Count - 1; k > 0; k--)
+                {
+                    PatternGroup end = open[k].Item2;
+                    if (end == null) continue;
+                    length = end.Match(text, pos);
+                    if (length > 0)
+                    {
+                        tokens.Add(new DynamicToken(pos, length, end.TokenKey, Id(end.TokenKey), open[k].Item1.Key));
+                        open.RemoveRange(k, open.Count - k);
+                    }
+                    break;
+                }
                 if (length > 0)
                 {
-                    tokens.Add(new DynamicToken(pos, length, end.TokenKey, Id(end.TokenKey), state.Key));
-                    var outer = stack.Pop();
-                    state = outer.Item1;
-                    end = outer.Item2;
                     pos += length;
                     continue;
                 }
@@ -315,12 +324,7 @@ namespace ActiproSoftware.SyntaxEditor
                 }
                 tokens.Add(new DynamicToken(pos, length, best.TokenKey, Id(best.TokenKey), (bestChild ?? state).Key));
                 pos += length;
-                if (bestChild != null)
-                {
-                    stack.Push(Tuple.Create(state, end));
-                    state = bestChild;
-                    end = bestEnd;
-                }
+                if (bestChild != null) open.Add(Tuple.Create(bestChild, bestEnd));
             }
             return tokens;
         }
