@@ -8,9 +8,9 @@ using System.Text;
 
 namespace ActiproSoftware.SyntaxEditor
 {
-    public enum LineTerminator { CarriageReturnNewline, CarriageReturnLineFeed = CarriageReturnNewline, Newline, Platform, Unicode }
+    public enum LineTerminator { CarriageReturnNewline, CarriageReturnLineFeed = CarriageReturnNewline, Platform, Unicode }
 
-    public enum OutliningMode { None, Manual, Automatic }
+    public enum OutliningMode { Manual, Automatic }
 
     public enum DocumentModificationType { Insert }
 
@@ -28,9 +28,9 @@ namespace ActiproSoftware.SyntaxEditor
             InsertedText = insertedText;
         }
 
-        public int Offset { get; }
-        public string DeletedText { get; }
-        public string InsertedText { get; }
+        internal int Offset { get; }
+        internal string DeletedText { get; }
+        internal string InsertedText { get; }
         internal object Source { get; set; }
     }
 
@@ -39,10 +39,6 @@ namespace ActiproSoftware.SyntaxEditor
     /// <summary>A range of offsets; EndOffset may lie before StartOffset when the range was made backwards.</summary>
     public struct TextRange
     {
-        public static readonly TextRange Deleted = new TextRange(-1, -1);
-
-        public TextRange(int offset) : this(offset, offset) { }
-
         public TextRange(int startOffset, int endOffset)
         {
             StartOffset = startOffset;
@@ -55,9 +51,8 @@ namespace ActiproSoftware.SyntaxEditor
         public int LastOffset => Math.Max(StartOffset, EndOffset);
         public int Length => EndOffset - StartOffset;
         public int AbsoluteLength => Math.Abs(Length);
-        public bool IsDeleted => StartOffset < 0;
 
-        public bool OverlapsWith(TextRange other) =>
+        internal bool OverlapsWith(TextRange other) =>
             FirstOffset < other.LastOffset && other.FirstOffset < LastOffset
             || AbsoluteLength == 0 && other.FirstOffset <= FirstOffset && FirstOffset < other.LastOffset;
     }
@@ -105,7 +100,7 @@ namespace ActiproSoftware.SyntaxEditor
         public DocumentLine this[int index] => lines[index];
 
         /// <summary>The index of the line that holds the offset.</summary>
-        public int IndexOf(int offset)
+        internal int IndexOf(int offset)
         {
             for (int i = 0; i < lines.Count; i++)
                 if (offset <= lines[i].EndOffset) return i;
@@ -216,8 +211,8 @@ namespace ActiproSoftware.SyntaxEditor
         internal void OnStateChanged() => StateChanged?.Invoke(this, EventArgs.Empty);
 
         public string GetSubstring(int offset, int length) => text.Substring(offset, length);
-        public string GetSubstring(TextRange range) => text.Substring(range.FirstOffset, range.AbsoluteLength);
-        public string GetTokenText(IToken token) => text.Substring(token.StartOffset, token.Length);
+        internal string GetSubstring(TextRange range) => text.Substring(range.FirstOffset, range.AbsoluteLength);
+        public string GetTokenText(IToken token) => text.Substring(token.StartOffset, token.EndOffset - token.StartOffset);
         public TextStream GetTextStream(int offset) => new TextStream(this, offset);
 
         public void AppendText(string value) => Replace(text.Length, 0, value, null);
@@ -247,7 +242,7 @@ namespace ActiproSoftware.SyntaxEditor
         {
             string terminator = lineTerminator == LineTerminator.CarriageReturnNewline ? "\r\n"
                 : lineTerminator == LineTerminator.Platform ? Environment.NewLine
-                : lineTerminator == LineTerminator.Unicode ? "\u2028" : "\n";
+                : "\u2028";
             File.WriteAllText(path, text.Replace("\n", terminator), Encoding.UTF8);
             Filename = path;
             Modified = false;

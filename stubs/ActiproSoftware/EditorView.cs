@@ -1,8 +1,6 @@
 // Stand-in for the WinForms syntax editor (version 4 API): the editor's view of its document, with the selection,
 // the caret, clipboard and line commands, and find/replace. Every edit goes through the document, so it can be undone.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -18,11 +16,7 @@ namespace ActiproSoftware.SyntaxEditor
             this.editor = editor;
         }
 
-        public int Offset
-        {
-            get { return editor.SelectionStart + editor.SelectionLength; }
-            set { editor.Select(value, 0); }
-        }
+        public int Offset => editor.SelectionStart + editor.SelectionLength;
     }
 
     public class Selection
@@ -34,8 +28,8 @@ namespace ActiproSoftware.SyntaxEditor
             this.editor = editor;
         }
 
-        public int StartOffset => editor.SelectionStart;
-        public int EndOffset => editor.SelectionStart + editor.SelectionLength;
+        private int StartOffset => editor.SelectionStart;
+        private int EndOffset => editor.SelectionStart + editor.SelectionLength;
         public bool IsZeroLength => editor.SelectionLength == 0;
 
         public TextRange TextRange
@@ -186,15 +180,9 @@ namespace ActiproSoftware.SyntaxEditor
             editor.ReplaceRange(block, text);
             Selection.SelectRange(new TextRange(block.StartOffset, block.StartOffset + text.Length));
         }
-
-        public IToken GetCurrentToken()
-        {
-            var tokens = Document.Tokens;
-            return tokens.Count == 0 ? null : tokens[tokens.IndexOf(editor.Caret.Offset)];
-        }
     }
 
-    public enum FindReplaceSearchType { Normal, RegularExpression, Wildcard }
+    public enum FindReplaceSearchType { Normal, RegularExpression }
 
     public class FindReplaceOptions
     {
@@ -202,7 +190,6 @@ namespace ActiproSoftware.SyntaxEditor
         public string ReplaceText { get; set; } = "";
         public bool MatchCase { get; set; }
         public bool MatchWholeWord { get; set; }
-        public bool SearchUp { get; set; }
         /// <summary>Limits ReplaceAll to the selection.</summary>
         public bool SearchInSelection { get; set; }
         public FindReplaceSearchType SearchType { get; set; }
@@ -210,9 +197,7 @@ namespace ActiproSoftware.SyntaxEditor
         internal Regex ToRegex()
         {
             if (string.IsNullOrEmpty(FindText)) throw new ArgumentException("The text to find is empty.");
-            string pattern = SearchType == FindReplaceSearchType.RegularExpression ? FindText
-                : SearchType == FindReplaceSearchType.Wildcard ? Regex.Escape(FindText).Replace(@"\*", ".*?").Replace(@"\?", ".")
-                : Regex.Escape(FindText);
+            string pattern = SearchType == FindReplaceSearchType.RegularExpression ? FindText : Regex.Escape(FindText);
             if (MatchWholeWord) pattern = @"(?<!\w)(?:" + pattern + @")(?!\w)";
             return new Regex(pattern, (MatchCase ? RegexOptions.None : RegexOptions.IgnoreCase) | RegexOptions.Multiline);
         }
@@ -221,26 +206,12 @@ namespace ActiproSoftware.SyntaxEditor
             SearchType == FindReplaceSearchType.RegularExpression ? match.Result(ReplaceText ?? "") : ReplaceText ?? "";
     }
 
-    public class FindReplaceResult
+    /// <summary>The matches a find or replace command found.</summary>
+    public class FindReplaceResultSet
     {
-        internal FindReplaceResult(TextRange range)
-        {
-            TextRange = range;
-        }
+        internal void Add(int offset, int length) => Count++;
 
-        public TextRange TextRange { get; }
-    }
-
-    public class FindReplaceResultSet : IEnumerable<FindReplaceResult>
-    {
-        private readonly List<FindReplaceResult> results = new List<FindReplaceResult>();
-
-        internal void Add(int offset, int length) => results.Add(new FindReplaceResult(new TextRange(offset, offset + length)));
-
-        public int Count => results.Count;
-        public FindReplaceResult this[int index] => results[index];
-        public IEnumerator<FindReplaceResult> GetEnumerator() => results.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => results.GetEnumerator();
+        public int Count { get; private set; }
     }
 
     public class FindReplace
@@ -252,16 +223,14 @@ namespace ActiproSoftware.SyntaxEditor
             this.editor = editor;
         }
 
-        /// <summary>Selects the next match after the selection (before it when searching up), wrapping at the document's end.</summary>
+        /// <summary>Selects the next match after the selection, wrapping at the document's end.</summary>
         public FindReplaceResultSet Find(FindReplaceOptions options)
         {
             var result = new FindReplaceResultSet();
             var matches = options.ToRegex().Matches(editor.Document.Text).Cast<Match>().Where(m => m.Length > 0).ToList();
             var range = editor.SelectedView.Selection.TextRange;
-            Match match = options.SearchUp
-                ? matches.LastOrDefault(m => m.Index + m.Length <= range.FirstOffset && m.Index < range.FirstOffset) ?? matches.LastOrDefault()
-                : matches.FirstOrDefault(m => m.Index >= range.LastOffset && !(m.Index == range.FirstOffset && m.Length == range.AbsoluteLength))
-                  ?? matches.FirstOrDefault();
+            Match match = matches.FirstOrDefault(m => m.Index >= range.LastOffset && !(m.Index == range.FirstOffset && m.Length == range.AbsoluteLength))
+                ?? matches.FirstOrDefault();
             if (match != null)
             {
                 editor.SelectedView.Selection.SelectRange(new TextRange(match.Index, match.Index + match.Length));
@@ -309,7 +278,7 @@ namespace ActiproSoftware.SyntaxEditor
             Token = token;
         }
 
-        public int Offset { get; }
+        internal int Offset { get; }
         /// <summary>The token under the mouse, or null.</summary>
         public IToken Token { get; }
     }
@@ -327,8 +296,6 @@ namespace ActiproSoftware.SyntaxEditor
         public HitTestResult HitTestResult { get; }
         /// <summary>Set by a mouse-down handler to keep the editor from moving the caret to the click.</summary>
         public bool Cancel { get; set; }
-        /// <summary>Set by a hover handler to show a tool tip.</summary>
-        public string ToolTipText { get; set; }
     }
 
     public delegate void EditorViewMouseEventHandler(object sender, EditorViewMouseEventArgs e);

@@ -13,13 +13,6 @@ namespace ActiproSoftware.SyntaxEditor
 {
     public class IntelliPromptMemberListItem
     {
-        public IntelliPromptMemberListItem(string text, int imageIndex) : this(text, imageIndex, null) { }
-
-        public IntelliPromptMemberListItem(string text, int imageIndex, string description) : this(text, imageIndex, description, null, null) { }
-
-        public IntelliPromptMemberListItem(string text, int imageIndex, string description, string preText, string postText)
-            : this(text, imageIndex, description, preText, postText, null) { }
-
         public IntelliPromptMemberListItem(string text, int imageIndex, string description, string preText, string postText, object tag)
         {
             Text = text;
@@ -30,14 +23,14 @@ namespace ActiproSoftware.SyntaxEditor
             Tag = tag;
         }
 
-        public string Text { get; set; }
-        public int ImageIndex { get; set; }
-        public string Description { get; set; }
+        public string Text { get; }
+        public int ImageIndex { get; }
+        public string Description { get; }
         /// <summary>Written before the caret when the item is chosen; the item's Text when empty.</summary>
-        public string PreText { get; set; }
+        public string PreText { get; }
         /// <summary>Written after the caret when the item is chosen.</summary>
-        public string PostText { get; set; }
-        public object Tag { get; set; }
+        public string PostText { get; }
+        public object Tag { get; }
 
         public override string ToString() => Text;
     }
@@ -54,19 +47,14 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         public bool HideOnParentFormDeactivate { get; set; }
-        public bool Visible => window != null && window.Visible;
-        public IntelliPromptMemberListItem SelectedItem => Visible ? window.List.SelectedItem as IntelliPromptMemberListItem : null;
-
-        public void AddRange(IntelliPromptMemberListItem[] items)
-        {
-            foreach (var item in items) Add(item);
-        }
+        internal bool Visible => window != null && window.Visible;
+        private IntelliPromptMemberListItem SelectedItem => Visible ? window.List.SelectedItem as IntelliPromptMemberListItem : null;
 
         /// <summary>Shows the list for the word that starts at the caret.</summary>
         public void Show() => Show(editor.Caret.Offset, 0);
 
         /// <summary>Shows the list; the chosen item replaces the text from offset to the caret.</summary>
-        public void Show(int offset, int length)
+        internal void Show(int offset, int length)
         {
             if (Count == 0) return;
             startOffset = offset;
@@ -84,17 +72,7 @@ namespace ActiproSoftware.SyntaxEditor
             SelectTypedWord();
         }
 
-        /// <summary>Chooses at once the single item that the word from offset starts; else shows the list.</summary>
-        public void CompleteWord(int offset, int length)
-        {
-            string word = editor.Document.GetSubstring(offset, length);
-            var matches = this.Where(i => i.Text.StartsWith(word, StringComparison.OrdinalIgnoreCase)).ToList();
-            startOffset = offset;
-            if (matches.Count == 1) Commit(matches[0]);
-            else Show(offset, length);
-        }
-
-        public void Abort() => Close(null);
+        internal void Abort() => Close(null);
 
         /// <summary>Follows the typing: the item that starts with the typed word is selected; leaving the word closes the list.</summary>
         internal void OnTextTyped()
@@ -185,22 +163,15 @@ namespace ActiproSoftware.SyntaxEditor
             this.editor = editor;
         }
 
-        public bool Visible { get; private set; }
-
         protected void ShowText(int offset, string markup)
         {
             string text = Regex.Replace(Regex.Replace(markup ?? "", @"<br\s*/?>", "\n", RegexOptions.IgnoreCase), "<[^>]*>", "");
             text = text.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&amp;", "&");
             Point at = editor.GetPositionFromCharIndex(Math.Min(offset, Math.Max(0, editor.TextLength - 1)));
             toolTip.Show(text, editor, at.X, at.Y + editor.Font.Height + 2);
-            Visible = true;
         }
 
-        public void Hide()
-        {
-            toolTip.Hide(editor);
-            Visible = false;
-        }
+        public void Hide() => toolTip.Hide(editor);
     }
 
     public class IntelliPromptParameterInfo : IntelliPromptToolTip
@@ -209,11 +180,11 @@ namespace ActiproSoftware.SyntaxEditor
 
         /// <summary>One markup text per overload.</summary>
         public StringCollection Info { get; } = new StringCollection();
-        public int SelectedIndex { get; set; }
 
+        /// <summary>Shows the overloads' texts, one a line.</summary>
         public void Show(int offset)
         {
-            if (Info.Count > 0) ShowText(offset, Info[Math.Max(0, Math.Min(SelectedIndex, Info.Count - 1))]);
+            if (Info.Count > 0) ShowText(offset, string.Join("<br/>", Info.Cast<string>()));
         }
     }
 

@@ -14,8 +14,8 @@ namespace ActiproSoftware.SyntaxEditor
             Color = color;
         }
 
-        public string Name { get; set; }
-        public Color Color { get; set; }
+        public string Name { get; }
+        internal Color Color { get; }
     }
 
     public class WaveLineSpanIndicator : SpanIndicator
@@ -34,8 +34,8 @@ namespace ActiproSoftware.SyntaxEditor
             DisplayPriority = displayPriority;
         }
 
-        public string Key { get; }
-        public int DisplayPriority { get; }
+        internal string Key { get; }
+        internal int DisplayPriority { get; }
 
         public bool OverlapsWith(TextRange range) => Indicators.Any(i => i.Value.OverlapsWith(range));
 

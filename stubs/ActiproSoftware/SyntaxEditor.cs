@@ -7,6 +7,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ActiproSoftware.SyntaxEditor
@@ -232,7 +233,6 @@ namespace ActiproSoftware.SyntaxEditor
             base.OnMouseHover(e);
             var args = HitTest(new MouseEventArgs(Control.MouseButtons, 0, PointToClient(Cursor.Position).X, PointToClient(Cursor.Position).Y, 0));
             ViewMouseHover?.Invoke(this, args);
-            if (args.ToolTipText != null) IntelliPrompt.QuickInfo.Show(args.HitTestResult.Offset, args.ToolTipText);
         }
 
         private bool indicatorsDrawn;
@@ -251,7 +251,7 @@ namespace ActiproSoftware.SyntaxEditor
                 SelectAll();
                 SelectionColor = ForeColor;
                 SelectionFont = Font;
-                foreach (var layer in document.SpanIndicatorLayers.Layers)
+                foreach (var layer in document.SpanIndicatorLayers.Layers.OrderBy(l => l.DisplayPriority))
                     foreach (var indicator in layer.Indicators)
                     {
                         var range = indicator.Value;

@@ -16,33 +16,26 @@ namespace ActiproSoftware.SyntaxEditor
     {
         int StartOffset { get; }
         int EndOffset { get; }
-        int Length { get; }
         /// <summary>The token key the language definition names (e.g. "IdentifierToken").</summary>
         string Key { get; }
-        int ID { get; }
-        TextRange TextRange { get; }
-        /// <summary>The key of the lexical state the token lies in.</summary>
-        string LexicalStateKey { get; }
     }
 
     internal class DynamicToken : IToken
     {
-        public DynamicToken(int startOffset, int length, string key, int id, string stateKey)
+        public DynamicToken(int startOffset, int length, string key, string stateKey)
         {
             StartOffset = startOffset;
             Length = length;
             Key = key;
-            ID = id;
             LexicalStateKey = stateKey;
         }
 
         public int StartOffset { get; }
-        public int Length { get; internal set; }
+        public int Length { get; set; }
         public int EndOffset => StartOffset + Length;
         public string Key { get; }
-        public int ID { get; }
+        /// <summary>The key of the lexical state the token lies in.</summary>
         public string LexicalStateKey { get; }
-        public TextRange TextRange => new TextRange(StartOffset, EndOffset);
     }
 
     public class TokenCollection : IEnumerable<IToken>
@@ -58,7 +51,7 @@ namespace ActiproSoftware.SyntaxEditor
         public IToken this[int index] => tokens[index];
 
         /// <summary>The index of the token holding the offset; the last token for an offset at the document end.</summary>
-        public int IndexOf(int offset)
+        internal int IndexOf(int offset)
         {
             for (int i = 0; i < tokens.Count; i++)
                 if (offset < tokens[i].EndOffset) return i;
@@ -80,7 +73,7 @@ namespace ActiproSoftware.SyntaxEditor
             Offset = offset;
         }
 
-        public int Offset { get; set; }
+        private int Offset { get; set; }
         public int TokenIndex => document.Tokens.IndexOf(Offset);
         public IToken Token => TokenIndex < 0 ? null : document.Tokens[TokenIndex];
         public string TokenText => Token == null ? "" : document.GetTokenText(Token);
@@ -110,7 +103,7 @@ namespace ActiproSoftware.SyntaxEditor
 
     public abstract class SyntaxLanguage
     {
-        public string Key { get; set; }
+        public string Key { get; internal set; }
         public string LineCommentDelimiter { get; set; }
 
         internal abstract List<IToken> Tokenize(string text);
@@ -137,7 +130,6 @@ namespace ActiproSoftware.SyntaxEditor
 
         private readonly Dictionary<string, string> macros = new Dictionary<string, string>(builtInMacros);
         private readonly Dictionary<string, LexState> states = new Dictionary<string, LexState>();
-        private readonly Dictionary<string, int> tokenIds = new Dictionary<string, int>();
         private readonly List<Trigger> triggers = new List<Trigger>();
         private LexState defaultState;
 
@@ -194,7 +186,6 @@ namespace ActiproSoftware.SyntaxEditor
                     state.Patterns.Add(ReadGroup(group));
                 foreach (XmlElement child in Children(Child(stateElement, "ChildStates"), "ChildState"))
                     state.ChildKeys.Add(child.GetAttribute("Key"));
-                Id(state.TokenKey);
             }
             foreach (var state in states.Values)
             {
@@ -214,12 +205,6 @@ namespace ActiproSoftware.SyntaxEditor
             }
         }
 
-        private int Id(string tokenKey)
-        {
-            if (!tokenIds.TryGetValue(tokenKey, out int id)) tokenIds[tokenKey] = id = tokenIds.Count + 1;
-            return id;
-        }
-
         private string Expand(string pattern)
         {
             for (int pass = 0; pass < 3; pass++)
@@ -232,7 +217,6 @@ namespace ActiproSoftware.SyntaxEditor
         {
             var group = new PatternGroup { Type = element.GetAttribute("Type"), TokenKey = element.GetAttribute("TokenKey") };
             if (group.TokenKey.Length == 0) group.TokenKey = "DefaultToken";
-            Id(group.TokenKey);
             string value = element.GetAttribute("PatternValue");
             var alternatives = new List<string>();
             if (element.LocalName == "ExplicitPatternGroup")
@@ -270,7 +254,7 @@ namespace ActiproSoftware.SyntaxEditor
             {
                 // No definition: runs of word characters, runs of white space and single other characters.
                 foreach (Match m in Regex.Matches(text, @"\w+|[^\S\n]+|\n|[^\w\s]"))
-                    tokens.Add(new DynamicToken(m.Index, m.Length, "DefaultToken", 0, "DefaultState"));
+                    tokens.Add(new DynamicToken(m.Index, m.Length, "DefaultToken", "DefaultState"));
                 return tokens;
             }
             // The open scopes, innermost last: each state with the pattern that ends it (null: ended by an outer one).
@@ -287,7 +271,7 @@ namespace ActiproSoftware.SyntaxEditor
                     length = end.Match(text, pos);
                     if (length > 0)
                     {
-                        tokens.Add(new DynamicToken(pos, length, end.TokenKey, Id(end.TokenKey), open[k].Item1.Key));
+                        tokens.Add(new DynamicToken(pos, length, end.TokenKey, open[k].Item1.Key));
                         open.RemoveRange(k, open.Count - k);
                     }
                     break;
@@ -318,11 +302,11 @@ namespace ActiproSoftware.SyntaxEditor
                     if (last != null && last.EndOffset == pos && last.Key == state.TokenKey && last.LexicalStateKey == state.Key)
                         last.Length++;
                     else
-                        tokens.Add(new DynamicToken(pos, 1, state.TokenKey, Id(state.TokenKey), state.Key));
+                        tokens.Add(new DynamicToken(pos, 1, state.TokenKey, state.Key));
                     pos++;
                     continue;
                 }
-                tokens.Add(new DynamicToken(pos, length, best.TokenKey, Id(best.TokenKey), (bestChild ?? state).Key));
+                tokens.Add(new DynamicToken(pos, length, best.TokenKey, (bestChild ?? state).Key));
                 pos += length;
                 if (bestChild != null) open.Add(Tuple.Create(bestChild, bestEnd));
             }
@@ -333,7 +317,7 @@ namespace ActiproSoftware.SyntaxEditor
         {
             var trigger = triggers.FirstOrDefault(t => t.Character == character);
             if (trigger == null || trigger.ValidStates.Count == 0) return trigger;
-            var token = document.Tokens.Count == 0 ? null : document.Tokens[document.Tokens.IndexOf(offset)];
+            var token = document.Tokens.Count == 0 ? null : document.Tokens[document.Tokens.IndexOf(offset)] as DynamicToken;
             return token != null && trigger.ValidStates.Contains(token.LexicalStateKey) ? trigger : null;
         }
 
