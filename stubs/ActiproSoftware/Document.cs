@@ -1,5 +1,5 @@
 // Stand-in for the WinForms syntax editor (version 4 API): the document model. The text is held with "\n" line
-// terminators; every change goes through Replace, which records it for undo/redo and tells the editors showing it.
+// terminators; every change, typed or made through the document, is recorded for undo/redo and shown by its editors.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -50,14 +50,11 @@ namespace ActiproSoftware.SyntaxEditor
         internal bool Visible => window != null && window.Visible;
         private IntelliPromptMemberListItem SelectedItem => Visible ? window.List.SelectedItem as IntelliPromptMemberListItem : null;
 
-        /// <summary>Shows the list for the word that starts at the caret.</summary>
-        public void Show() => Show(editor.Caret.Offset, 0);
-
-        /// <summary>Shows the list; the chosen item replaces the text from offset to the caret.</summary>
-        internal void Show(int offset, int length)
+        /// <summary>Shows the list for the word that starts at the caret; the chosen item replaces what is typed from there.</summary>
+        public void Show()
         {
             if (Count == 0) return;
-            startOffset = offset;
+            int offset = startOffset = editor.Caret.Offset;
             if (window == null || window.IsDisposed) window = new MemberListWindow(this);
             window.List.BeginUpdate();
             window.List.Items.Clear();

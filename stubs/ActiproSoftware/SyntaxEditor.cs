@@ -20,8 +20,12 @@ namespace ActiproSoftware.SyntaxEditor
     public class SyntaxEditor : RichTextBox
     {
         private Document document;
+        /// <summary>Set while the box is written from the document, so its change events are not taken as typing.</summary>
         private bool writing;
+        /// <summary>The character of the last key press, until the box has taken it.</summary>
         private char typedChar;
+        private bool wasModified;
+        private bool indicatorsDrawn;
 
         public SyntaxEditor()
         {
@@ -100,8 +104,6 @@ namespace ActiproSoftware.SyntaxEditor
             }
             finally { writing = false; }
         }
-
-        private bool wasModified;
 
         private void OnDocumentStateChanged(object sender, EventArgs e)
         {
@@ -231,11 +233,10 @@ namespace ActiproSoftware.SyntaxEditor
         protected override void OnMouseHover(EventArgs e)
         {
             base.OnMouseHover(e);
-            var args = HitTest(new MouseEventArgs(Control.MouseButtons, 0, PointToClient(Cursor.Position).X, PointToClient(Cursor.Position).Y, 0));
+            Point at = PointToClient(Cursor.Position);
+            var args = HitTest(new MouseEventArgs(Control.MouseButtons, 0, at.X, at.Y, 0));
             ViewMouseHover?.Invoke(this, args);
         }
-
-        private bool indicatorsDrawn;
 
         private void DrawSpanIndicators()
         {

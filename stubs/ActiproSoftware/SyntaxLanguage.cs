@@ -1,7 +1,7 @@
 // Stand-in for the WinForms syntax editor (version 4 API): syntax languages and tokens. DynamicSyntaxLanguage reads
 // the XML language definitions the code ships (states, scopes, explicit and regex pattern groups, macros, key-press
-// triggers) and cuts the text into tokens of the words and patterns they list. Child-language transitions are not
-// followed, and highlighting styles are read but not drawn.
+// triggers) and cuts the text into tokens of the words and patterns they list. Child-language transitions (StateTransition)
+// are not followed, and highlighting styles are not read: the editor does not colour.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -103,8 +103,9 @@ namespace ActiproSoftware.SyntaxEditor
 
     public abstract class SyntaxLanguage
     {
-        public string Key { get; internal set; }
-        public string LineCommentDelimiter { get; set; }
+        internal string Key { get; set; }
+        /// <summary>What CommentLines puts before a line: the delimiter of the definition's line-comment scope.</summary>
+        public string LineCommentDelimiter { get; internal set; }
 
         internal abstract List<IToken> Tokenize(string text);
 
