@@ -4,8 +4,9 @@ using System.Collections.ObjectModel;
 namespace QueryBuilder.Diagram.Info
 {
     /// <summary>
-    /// A list of model items that can also be looked up by Code. The string indexer returns null
-    /// when no item has the code; codes need not be unique, the first match wins.
+    /// A list of model items keyed by Code: adding an item whose code is already held does nothing,
+    /// and the string indexer returns null when no item has the code. Items without a code are
+    /// always added.
     /// </summary>
     [Serializable]
     public class InfoCollectionBase<T> : Collection<T> where T : InfoBase
@@ -17,6 +18,12 @@ namespace QueryBuilder.Diagram.Info
                 int index = IndexOfKey(code);
                 return index < 0 ? null : this[index];
             }
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            if (item != null && item.Code != null && Contains(item.Code)) return;
+            base.InsertItem(index, item);
         }
 
         public bool Contains(string code)

@@ -157,9 +157,8 @@ namespace QueryBuilder.Diagram.Core
                                 tableShape				= mTargetElements[i] as TableShape;
                                 r						= tableShape.Rectangle;
 
-                                // Checked fields are unchecked on both the shape and the info
-                                // before the shapes are disposed, so neither stays checked once
-                                // the table is gone.
+                                // Checked fields are unchecked on both the shape and the info,
+                                // so neither stays checked once the table is gone.
                                 foreach(TableFieldInfo fieldInfo in tableShape.Info.Fields)
                                 {
                                     if (fieldInfo.Shape != null)
@@ -169,7 +168,6 @@ namespace QueryBuilder.Diagram.Core
                                             fieldInfo.Shape.setChecked(false);
                                             fieldInfo.Checked			= false;
                                         }
-                                        fieldInfo.Shape.Dispose();
                                     }
                                 }
 
@@ -183,12 +181,11 @@ namespace QueryBuilder.Diagram.Core
                                     tableShape.Info.Links.Clear();
                                 }
 
-                                // The shape leaves the model and the document, and is disposed
-                                // only after its fields and links are gone.
+                                // The shape leaves the model and the document after its fields
+                                // and links. It is kept whole, not disposed, so Undo can put it
+                                // back.
                                 Controller.Model.RemoveShape(tableShape);
                                 diagramControl.Document.Tables.Remove(tableShape.Info);
-
-                                tableShape.Dispose();
                             }
                             else if (mTargetElements[i] is LinkConnection)
                             {

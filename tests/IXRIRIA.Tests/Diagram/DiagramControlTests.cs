@@ -1,0 +1,79 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using QueryBuilder.Diagram.Core;
+using QueryBuilder.Diagram.Info;
+using Xunit;
+
+namespace IXRIRIA.Tests.Diagram
+{
+    [Collection("Diagram")]
+    public class DiagramControlTests
+    {
+        [Fact]
+        public void TablesAreAddedLinkedRemovedAndTheRemovalIsUndone()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "DEPT_ID", "NAME", "EMP_ID");
+            TableInfo dept = Tables.Table("DEPT", "DEPT_ID", "DNAME");
+            diagram.AddTable(emp, new Point(40, 40));
+            diagram.AddTable(dept, new Point(400, 40));
+            Assert.Equal(2, diagram.Document.Tables.Count);
+            Assert.Equal(2, diagram.Document.Model.CurrentPage.Shapes.Count);
+
+            LinkInfo link = diagram.AddLink(emp.Fields["HR.EMP.NAME"], dept.Fields["HR.DEPT.DNAME"], enJoinType.LeftOuter, false);
+            Assert.NotNull(link);
+            // The key fields of the same name are joined too, with the join type of the dragged link.
+            Assert.Equal(2, diagram.Document.Links.Count);
+            Assert.Contains(diagram.Document.Links, l => l.FromFieldCode == "HR.EMP.DEPT_ID" && l.ToFieldCode == "HR.DEPT.DEPT_ID" && l.JoinType == enJoinType.leftOuter);
+            // DEPT lies to the right, so the line runs from the right side of EMP to the left side of DEPT.
+            Assert.Same(emp.Fields["HR.EMP.NAME"].Shape.RightConnector, link.Connection.From.AttachedTo);
+            Assert.Same(dept.Fields["HR.DEPT.DNAME"].Shape.LeftConnector, link.Connection.To.AttachedTo);
+
+            diagram.RemoveTable(dept);
+            Assert.Single(diagram.Document.Tables);
+            Assert.Empty(diagram.Document.Links);
+            Assert.Empty(emp.Links);
+
+            diagram.Controller.UndoManager.Undo();
+            Assert.Equal(2, diagram.Document.Tables.Count);
+            Assert.Equal(2, diagram.Document.Links.Count);
+            Assert.Same(dept.Shape, diagram.Document.Model.CurrentPage.Shapes[1]);
+            diagram.Controller.UndoManager.Redo();
+            Assert.Single(diagram.Document.Tables);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void TheDiagramXmlOpensAgainAfterANewDocument()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "EMP_ID", "DEPT_NO", "NAME");
+            TableInfo dept = Tables.Table("DEPT", "DEPT_ID", "DNAME");
+            diagram.AddTable(emp, new Point(40, 40));
+            diagram.AddTable(dept, new Point(400, 60));
+            diagram.AddLink(emp.Fields["HR.EMP.DEPT_NO"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.RightOuter, true, false);
+            emp.Fields["HR.EMP.NAME"].Shape.Checked = true;
+            diagram.Document.SQLSyntaxType = enSQLSyntaxType.ANSI;
+            string xml = diagram.Document.GetXmlString();
+
+            diagram.NewDocument();
+            Assert.Empty(diagram.Document.Tables);
+            Assert.Empty(diagram.Document.Model.Paintables);
+
+            diagram.OpenDocumentByXML(xml);
+            Assert.Equal(new[] { "HR.EMP", "HR.DEPT" }, diagram.Document.Tables.Select(t => t.Code));
+            TableInfo opened = diagram.Document.Tables["HR.EMP"];
+            Assert.True(opened.Fields["HR.EMP.NAME"].Checked);
+            Assert.Equal(new Point(40, 40), opened.Shape.Rectangle.Location);
+            LinkInfo link = Assert.Single(diagram.Document.Links);
+            Assert.Equal(enJoinType.rightOuter, link.JoinType);
+            Assert.Same(opened.Fields["HR.EMP.DEPT_NO"], link.From);
+            Assert.Contains(link.Connection, diagram.Document.Model.Paintables);
+            Assert.Equal(enSQLSyntaxType.ANSI, diagram.Document.SQLSyntaxType);
+            form.Dispose();
+        }
+    }
+}

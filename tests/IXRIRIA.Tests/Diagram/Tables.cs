@@ -1,0 +1,35 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using QueryBuilder.Diagram.Core;
+using QueryBuilder.Diagram.Info;
+
+namespace IXRIRIA.Tests.Diagram
+{
+    /// <summary>Tables as the schema tree hands them to the diagram, and a diagram on a shown form.</summary>
+    static class Tables
+    {
+        public static TableInfo Table(string name, string key, params string[] fields)
+        {
+            TableInfo table = new TableInfo { Code = "HR." + name, Name = name, Owner = "HR", Description = name.ToLower(), Type = enMetaType.Table, TableType = enTableType.table };
+            foreach (string name2 in new[] { key }.Concat(fields))
+            {
+                TableFieldInfo field = new TableFieldInfo(table.Code + "." + name2, name2) { Description = name2.ToLower(), PhysicalCode = name2, DataType = enDataType.nchar };
+                if (name2 == key) field.KeyPosition = 1;
+                table.AddField(field);
+                if (name2 == key) table.KeyFields.Add(field);
+            }
+            return table;
+        }
+
+        public static DiagramControl ShowDiagram(out Form form)
+        {
+            form = new Form { ClientSize = new Size(900, 600) };
+            DiagramControl diagram = new DiagramControl { Dock = DockStyle.Fill, Version = "3.1" };
+            form.Controls.Add(diagram);
+            form.Show();
+            Application.DoEvents();
+            return diagram;
+        }
+    }
+}
