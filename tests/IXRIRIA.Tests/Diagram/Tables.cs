@@ -11,7 +11,7 @@ namespace IXRIRIA.Tests.Diagram
     {
         public static TableInfo Table(string name, string key, params string[] fields)
         {
-            TableInfo table = new TableInfo { Code = "HR." + name, Name = name, Owner = "HR", Description = name.ToLower(), Type = enMetaType.Table, TableType = enTableType.table };
+            TableInfo table = new TableInfo { Code = "HR." + name, Name = name, Owner = "HR", Description = name.ToLower(), PhysicalCode = "HR." + name, Type = enMetaType.Table, TableType = enTableType.table };
             foreach (string name2 in new[] { key }.Concat(fields))
             {
                 TableFieldInfo field = new TableFieldInfo(table.Code + "." + name2, name2) { Description = name2.ToLower(), PhysicalCode = name2, DataType = enDataType.nchar };
