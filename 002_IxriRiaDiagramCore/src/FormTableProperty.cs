@@ -1,6 +1,6 @@
-namespace IxriRia.Diagram.Core
+namespace QueryBuilder.Diagram.Core
 {
-    using IxriRia.Diagram.Info;
+    using QueryBuilder.Diagram.Info;
     using DevExpress.Data;
     using DevExpress.Utils;
     using DevExpress.XtraEditors;
@@ -8,11 +8,10 @@ namespace IxriRia.Diagram.Core
     using DevExpress.XtraEditors.Repository;
     using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
-    using DevExpress.XtraGrid.Repository;
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
     using DevExpress.XtraTab;
-    using Netron.Diagramming.Core;
+    using QB.Diagramming.Core;
     using System;
     using System.ComponentModel;
     using System.Data;
@@ -81,13 +80,13 @@ namespace IxriRia.Diagram.Core
                                             "TO_FIELD_CODE", 
                                             "SORT_KEY"
                                         };
-        private IxriRia.Diagram.Info.TableShape tableShape;
+        private QueryBuilder.Diagram.Info.TableShape tableShape;
         private DiagramControl diagramControl;
-        private IxriRia.Diagram.Info.InfoCollectionBase<IxriRia.Diagram.Info.TableInfo> tables;
-        private IxriRia.Diagram.Info.LinkInfo currentLinkInfo = null;
+        private QueryBuilder.Diagram.Info.InfoCollectionBase<QueryBuilder.Diagram.Info.TableInfo> tables;
+        private QueryBuilder.Diagram.Info.LinkInfo currentLinkInfo = null;
         #endregion
 
-        public FormTableProperty(DiagramControl diagramControl, IxriRia.Diagram.Info.TableShape tableShape, InfoCollectionBase<TableInfo> tables, bool isWhereTab)
+        public FormTableProperty(DiagramControl diagramControl, QueryBuilder.Diagram.Info.TableShape tableShape, InfoCollectionBase<TableInfo> tables, bool isWhereTab)
         {
             InitializeComponent();
 
@@ -207,11 +206,11 @@ namespace IxriRia.Diagram.Core
                           // JOIN_TYPE empty.
                           switch (link.JoinType)
                           {
-                                case IxriRia.Diagram.Info.enJoinType.inner:
+                                case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     dr["JOIN_TYPE"] = "inner"; break;
-                                case IxriRia.Diagram.Info.enJoinType.rightOuter:
+                                case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
                                   dr["JOIN_TYPE"] = "rightOuter"; break;
-                                case IxriRia.Diagram.Info.enJoinType.leftOuter:
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                   dr["JOIN_TYPE"] = "leftOuter"; break;
                             }
                           dr["FROM_TABLE_CODE"] = link.To.Parent.Code;
@@ -263,7 +262,7 @@ namespace IxriRia.Diagram.Core
                     foreach (TableFieldInfo col in t.Fields)
                     {
                         // Fields of type bools are left out of the filter column list.
-                        if (col.DataType != IxriRia.Diagram.Info.enDataType.bools)
+                        if (col.DataType != QueryBuilder.Diagram.Info.enDataType.bools)
                         {
                             DataRow dr = dt2.NewRow();
                             dr[0] = col.Code;
@@ -307,7 +306,7 @@ namespace IxriRia.Diagram.Core
 
             // Each join type item has its enum name as both text and value, so Enum.Parse can read
             // the value back.
-            foreach (string name in Enum.GetNames(typeof(IxriRia.Diagram.Info.enJoinType)))
+            foreach (string name in Enum.GetNames(typeof(QueryBuilder.Diagram.Info.enJoinType)))
             {
                 cboJoinType.Properties.Items.Add(new ImageComboBoxItem(name, name));
             }
@@ -423,19 +422,19 @@ namespace IxriRia.Diagram.Core
 
         private void btnContraintReg_Click(object sender, EventArgs e)
         {
-            if (listPrimaryKeyField.SelectedItem is IxriRia.Diagram.Info.TableFieldInfo && listForeginKeyField.SelectedItem is IxriRia.Diagram.Info.TableFieldInfo)
+            if (listPrimaryKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo && listForeginKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo)
             {
                 string joinType = Convert.ToString(cboJoinType.EditValue);
                 
                 // EditValue holds an enum name taken from Enum.GetNames, so Parse succeeds. An
                 // empty value would make Parse throw.
-                IxriRia.Diagram.Info.enJoinType type = ((IxriRia.Diagram.Info.enJoinType)Enum.Parse(typeof(IxriRia.Diagram.Info.enJoinType), joinType));
-                IxriRia.Diagram.Info.TableFieldInfo primaryKeyField = listPrimaryKeyField.SelectedItem as IxriRia.Diagram.Info.TableFieldInfo;
-                IxriRia.Diagram.Info.TableFieldInfo foreignKeyField = listForeginKeyField.SelectedItem as IxriRia.Diagram.Info.TableFieldInfo;
+                QueryBuilder.Diagram.Info.enJoinType type = ((QueryBuilder.Diagram.Info.enJoinType)Enum.Parse(typeof(QueryBuilder.Diagram.Info.enJoinType), joinType));
+                QueryBuilder.Diagram.Info.TableFieldInfo primaryKeyField = listPrimaryKeyField.SelectedItem as QueryBuilder.Diagram.Info.TableFieldInfo;
+                QueryBuilder.Diagram.Info.TableFieldInfo foreignKeyField = listForeginKeyField.SelectedItem as QueryBuilder.Diagram.Info.TableFieldInfo;
 
                 // A null result means the same link already exists; in that case the other branch
                 // shows a message.
-                IxriRia.Diagram.Info.LinkInfo linkInfo = diagramControl.AddLink(primaryKeyField, foreignKeyField, type, true);
+                QueryBuilder.Diagram.Info.LinkInfo linkInfo = diagramControl.AddLink(primaryKeyField, foreignKeyField, type, true);
                 if (linkInfo != null)
                 {
                     tableShape.UpdateLinks();
@@ -461,13 +460,13 @@ namespace IxriRia.Diagram.Core
                 
 				for (int i = 0; i < tables[tableShape.Info.Code].Links.Count; i++)
                 {
-                    IxriRia.Diagram.Info.LinkInfo link = tables[tableShape.Info.Code].Links[i];
+                    QueryBuilder.Diagram.Info.LinkInfo link = tables[tableShape.Info.Code].Links[i];
                     
 					if (link.Code.Equals(linkCode))
                     {
                         // The delete is registered with the undo manager and then run through
                         // Redo, so both the action and its undo use the same command.
-                        TableCommand command = new TableCommand(diagramControl.Controller, IxriRia.Diagram.Info.enCommandType.DeleteLink, link.Connection, Point.Empty);
+                        TableCommand command = new TableCommand(diagramControl.Controller, QueryBuilder.Diagram.Info.enCommandType.Remove, new object[] { link.Connection }, Point.Empty);
                         diagramControl.Controller.UndoManager.AddUndoCommand(command); 
                         command.Redo();
                          
@@ -607,7 +606,7 @@ namespace IxriRia.Diagram.Core
             fnSelectLinkInfo(null);
         }
 
-        private void fnSelectLinkInfo(IxriRia.Diagram.Info.TableFieldInfo toInfo)
+        private void fnSelectLinkInfo(QueryBuilder.Diagram.Info.TableFieldInfo toInfo)
         {
             if (toInfo != null)
             {
@@ -690,11 +689,11 @@ namespace IxriRia.Diagram.Core
 
                             switch (linFo.JoinType)
                             {
-                                case IxriRia.Diagram.Info.enJoinType.inner:
+                                case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     cboJoinType.EditValue = "inner"; break;
-                                case IxriRia.Diagram.Info.enJoinType.rightOuter:
+                                case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
                                     cboJoinType.EditValue = "rightOuter"; break;
-                                case IxriRia.Diagram.Info.enJoinType.leftOuter:
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                     cboJoinType.EditValue = "leftOuter"; break;
                             }
                             foreach (TableInfo tableinfo in cbxForeignKeyTables.Properties.Items)
@@ -733,19 +732,19 @@ namespace IxriRia.Diagram.Core
             try
             {
                 if (grdViewContraintList.GetSelectedRows().Length < 1) return;
-                if (listPrimaryKeyField.SelectedItem is IxriRia.Diagram.Info.TableFieldInfo && listForeginKeyField.SelectedItem is IxriRia.Diagram.Info.TableFieldInfo)
+                if (listPrimaryKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo && listForeginKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo)
                 {
                     string joinType = Convert.ToString(cboJoinType.EditValue);
-                    IxriRia.Diagram.Info.TableFieldInfo primaryKeyField = listPrimaryKeyField.SelectedItem as IxriRia.Diagram.Info.TableFieldInfo;
-                    IxriRia.Diagram.Info.TableFieldInfo foreignKeyField = listForeginKeyField.SelectedItem as IxriRia.Diagram.Info.TableFieldInfo;
+                    QueryBuilder.Diagram.Info.TableFieldInfo primaryKeyField = listPrimaryKeyField.SelectedItem as QueryBuilder.Diagram.Info.TableFieldInfo;
+                    QueryBuilder.Diagram.Info.TableFieldInfo foreignKeyField = listForeginKeyField.SelectedItem as QueryBuilder.Diagram.Info.TableFieldInfo;
                     string fromTableCode = Convert.ToString(grdViewContraintList.GetDataRow(grdViewContraintList.GetSelectedRows()[0])["FROM_TABLE_CODE"]);
                     string toTableCode = Convert.ToString(grdViewContraintList.GetDataRow(grdViewContraintList.GetSelectedRows()[0])["TO_TABLE_CODE"]);
 
-                    enJoinType type = ((IxriRia.Diagram.Info.enJoinType)Enum.Parse(typeof(IxriRia.Diagram.Info.enJoinType), joinType));
+                    enJoinType type = ((QueryBuilder.Diagram.Info.enJoinType)Enum.Parse(typeof(QueryBuilder.Diagram.Info.enJoinType), joinType));
 
                     for (int i = 0; i < tableShape.Info.Links.Count; i++)
                     {
-                        IxriRia.Diagram.Info.LinkInfo linkInfo = tableShape.Info.Links[i];
+                        QueryBuilder.Diagram.Info.LinkInfo linkInfo = tableShape.Info.Links[i];
                         // Every link between the two tables, in either direction, takes the new
                         // join type.
                         if ((linkInfo.FromTableCode == fromTableCode && linkInfo.ToTableCode == toTableCode)
@@ -753,29 +752,29 @@ namespace IxriRia.Diagram.Core
                         {
                             switch (type)
                             {
-                                case IxriRia.Diagram.Info.enJoinType.inner:
+                                case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     linkInfo.JoinType = type;
                                     break;
-                                case IxriRia.Diagram.Info.enJoinType.rightOuter:
+                                case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
                                     // Outer join direction is relative to the row's FROM table. A
                                     // link stored the other way round gets the opposite outer
                                     // type, so the join means the same thing.
                                     if (linkInfo.FromTableCode == fromTableCode)
-                                        linkInfo.JoinType = IxriRia.Diagram.Info.enJoinType.rightOuter;
+                                        linkInfo.JoinType = QueryBuilder.Diagram.Info.enJoinType.rightOuter;
                                     else
-                                        linkInfo.JoinType = IxriRia.Diagram.Info.enJoinType.leftOuter;
+                                        linkInfo.JoinType = QueryBuilder.Diagram.Info.enJoinType.leftOuter;
                                     break;
-                                case IxriRia.Diagram.Info.enJoinType.leftOuter:
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                     if (linkInfo.FromTableCode == fromTableCode)
-                                        linkInfo.JoinType = IxriRia.Diagram.Info.enJoinType.leftOuter;
+                                        linkInfo.JoinType = QueryBuilder.Diagram.Info.enJoinType.leftOuter;
                                     else
-                                        linkInfo.JoinType = IxriRia.Diagram.Info.enJoinType.rightOuter;
+                                        linkInfo.JoinType = QueryBuilder.Diagram.Info.enJoinType.rightOuter;
                                     break;
                             }
                             // The operator is changed only on links that use the selected
                             // foreign-key field on either end.
-                            if (linkInfo.ToFieldCode == ((IxriRia.Diagram.Info.InfoBase)foreignKeyField).Code ||
-                                linkInfo.FromFieldCode == ((IxriRia.Diagram.Info.InfoBase)foreignKeyField).Code)
+                            if (linkInfo.ToFieldCode == ((QueryBuilder.Diagram.Info.InfoBase)foreignKeyField).Code ||
+                                linkInfo.FromFieldCode == ((QueryBuilder.Diagram.Info.InfoBase)foreignKeyField).Code)
                             {
                                         linkInfo.Operator = (string)cboKeyOperator.EditValue;
                             }
@@ -836,11 +835,11 @@ namespace IxriRia.Diagram.Core
                             dr["TO_FIELD_NAME"] = link.From.ToString();
                             switch (link.JoinType)
                             {
-                                case IxriRia.Diagram.Info.enJoinType.inner:
+                                case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     dr["JOIN_TYPE"] = "inner"; break;
-                                case IxriRia.Diagram.Info.enJoinType.rightOuter:
+                                case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
                                     dr["JOIN_TYPE"] = "rightOuter"; break;
-                                case IxriRia.Diagram.Info.enJoinType.leftOuter:
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                     dr["JOIN_TYPE"] = "leftOuter"; break;
                             }
                             dr["FROM_TABLE_CODE"] = link.To.Parent.Code;
@@ -868,7 +867,7 @@ namespace IxriRia.Diagram.Core
         {
             if (grdViewContraintList.GetSelectedRows().Length < 1) return;
             string joinType = Convert.ToString(cboJoinType.EditValue);
-            IxriRia.Diagram.Info.enJoinType type = ((IxriRia.Diagram.Info.enJoinType)Enum.Parse(typeof(IxriRia.Diagram.Info.enJoinType), joinType));
+            QueryBuilder.Diagram.Info.enJoinType type = ((QueryBuilder.Diagram.Info.enJoinType)Enum.Parse(typeof(QueryBuilder.Diagram.Info.enJoinType), joinType));
 
             // Edit is done as delete plus add: the old link is removed with an undoable command,
             // then a new one is built from the current editors.
@@ -877,11 +876,11 @@ namespace IxriRia.Diagram.Core
             #region 지우기
             for (int i = 0; i < tables[tableShape.Info.Code].Links.Count; i++)
             {
-                IxriRia.Diagram.Info.LinkInfo link = tables[tableShape.Info.Code].Links[i];
+                QueryBuilder.Diagram.Info.LinkInfo link = tables[tableShape.Info.Code].Links[i];
 
                 if (link.Code.Equals(LinkCode))
                 {
-                    TableCommand command = new TableCommand(diagramControl.Controller, IxriRia.Diagram.Info.enCommandType.DeleteLink, link.Connection, Point.Empty);
+                    TableCommand command = new TableCommand(diagramControl.Controller, QueryBuilder.Diagram.Info.enCommandType.Remove, new object[] { link.Connection }, Point.Empty);
                     diagramControl.Controller.UndoManager.AddUndoCommand(command);
                     command.Redo();
 
@@ -895,13 +894,13 @@ namespace IxriRia.Diagram.Core
             #endregion
 
             #region 추가
-            if (listPrimaryKeyField.SelectedItem is IxriRia.Diagram.Info.TableFieldInfo && listForeginKeyField.SelectedItem is IxriRia.Diagram.Info.TableFieldInfo)
+            if (listPrimaryKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo && listForeginKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo)
             {
-                IxriRia.Diagram.Info.TableFieldInfo primaryKeyField = listPrimaryKeyField.SelectedItem as IxriRia.Diagram.Info.TableFieldInfo;
-                IxriRia.Diagram.Info.TableFieldInfo foreignKeyField = listForeginKeyField.SelectedItem as IxriRia.Diagram.Info.TableFieldInfo;
+                QueryBuilder.Diagram.Info.TableFieldInfo primaryKeyField = listPrimaryKeyField.SelectedItem as QueryBuilder.Diagram.Info.TableFieldInfo;
+                QueryBuilder.Diagram.Info.TableFieldInfo foreignKeyField = listForeginKeyField.SelectedItem as QueryBuilder.Diagram.Info.TableFieldInfo;
 
                 // The extra false argument is passed only on this edit path.
-                IxriRia.Diagram.Info.LinkInfo info = diagramControl.AddLink(primaryKeyField, foreignKeyField, type, true, false);
+                QueryBuilder.Diagram.Info.LinkInfo info = diagramControl.AddLink(primaryKeyField, foreignKeyField, type, true, false);
 
                 if (info != null)
                 {

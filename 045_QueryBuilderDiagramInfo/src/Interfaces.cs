@@ -150,6 +150,7 @@ namespace QueryBuilder.Diagram.Info
         Table,
         Double,
         Enum,
+        bools,
         Number = number,
         String = nchar,
         Date = date,
@@ -252,6 +253,7 @@ namespace QueryBuilder.Diagram.Info
         Query,
         VirtualTable,
         File,
+        Reports,
     }
 
     #endregion
