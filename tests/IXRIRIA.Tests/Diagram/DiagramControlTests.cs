@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
 using QueryBuilder.Diagram.Core;
@@ -73,6 +75,39 @@ namespace IXRIRIA.Tests.Diagram
             Assert.Same(opened.Fields["HR.EMP.DEPT_NO"], link.From);
             Assert.Contains(link.Connection, diagram.Document.Model.Paintables);
             Assert.Equal(enSQLSyntaxType.ANSI, diagram.Document.SQLSyntaxType);
+            form.Dispose();
+        }
+
+        static void Send(Control control, string handler, EventArgs e)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+        }
+
+        [Fact]
+        public void TheMouseChecksAFieldAndSelectsATableThatDeleteRemovesAndCtrlZBringsBack()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "EMP_ID", "NAME");
+            diagram.AddTable(emp, new Point(40, 40));
+            TableFieldInfo changed = null;
+            diagram.OnFieldStateChange += (s, e) => changed = e.TableFields[0];
+            TableShape selected = null;
+            diagram.OnSelectionChanged += (s, e) => selected = e.Table;
+
+            Point box = emp.Fields["HR.EMP.NAME"].Shape.CheckBoxIcon.Rectangle.Location;
+            box.Offset(4, 4);
+            Send(diagram, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
+            Assert.True(emp.Fields["HR.EMP.NAME"].Checked);
+            Assert.Same(emp.Fields["HR.EMP.NAME"], changed);
+            Assert.Same(emp.Shape, selected);
+
+            Send(diagram, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+            Assert.Empty(diagram.Document.Tables);
+            Assert.Empty(diagram.Document.Model.Paintables);
+            Send(diagram, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.Z));
+            Assert.Same(emp, Assert.Single(diagram.Document.Tables));
+            Assert.Contains(emp.Shape, diagram.Document.Model.Paintables);
             form.Dispose();
         }
     }
