@@ -152,6 +152,14 @@ namespace QueryBuilder.Diagram.Info
         Enum,
         bools,
         Number = number,
+        Numeric = number,
+        Numerical = number,
+        Measure = number,
+        MeasureCalc = calc,
+        Dimension = nchar,
+        Period = date,
+        DateTime = date,
+        DateTiem = date,
         String = nchar,
         Date = date,
         Calculation = calc,
@@ -254,6 +262,12 @@ namespace QueryBuilder.Diagram.Info
         VirtualTable,
         File,
         Reports,
+        Field,
+        View_Ex,
+        Table_Ex,
+        SubView,
+        PrivateSynonym,
+        Synonym_Public = PublicSynonym,
     }
 
     #endregion
@@ -261,7 +275,8 @@ namespace QueryBuilder.Diagram.Info
 	#region enum: enOrderBy
 	public enum enOrderBy
 	{
-		ASC , DESC
+		ASC , DESC , NoSort,
+		Asc = ASC, Desc = DESC, None = NoSort,
 	}
 	#endregion
 
@@ -286,7 +301,12 @@ namespace QueryBuilder.Diagram.Info
 	#region enum: enTableType
 	public enum enTableType
 	{
-		table, view, synonym, mview , inlineview, all
+		table, view, synonym, mview , inlineview, all,
+		FUNCTION, MDV, System, Dataview, Unknow, Query,
+		Table = table, TABLE = table, Standard = table,
+		View = view, VIEW = view,
+		Synonym = synonym, SYNONYM = synonym,
+		MATERIALIZED_VIEW = mview, Subquery = inlineview,
 	}
 	#endregion
 }
