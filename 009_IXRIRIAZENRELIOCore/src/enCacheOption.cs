@@ -20,6 +20,9 @@ namespace IXRIRIA.ZENRELIO.Core {
 		[EnumMember]
 		caSheared,
 		[EnumMember]
-		caNoneShared
+		caNoneShared		,
+		// Spellings other parts use.
+		None = caNone, none = caNone, NONE = caNone, NoCache = caNone, NotUse = caNone, Default = caNone,
+		UseCache = caPrivate
 	}
 }

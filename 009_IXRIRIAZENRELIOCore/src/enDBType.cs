@@ -68,5 +68,18 @@ namespace IXRIRIA.ZENRELIO.Core {
         DBHiRDB = 95,
         DBSQream = 96,
         DBTeraONE = 97,
+		// Spellings other parts use.
+		Default = DBNONE, UNDEFINED = DBNONE,
+		Oracle = DBOracle, ORACLE = DBOracle, Oralce = DBOracle, DB_ORACLE = DBOracle,
+		OracleDevart = DBOracle, OracleODBC = DBOracle, OracleOleDB = DBOracle,
+		MSSQL = DBSQLServer, DB_MSSQL = DBSQLServer, MSSQLODBC = DBSQLServer, MSSQLOleDB = DBSQLServer, SQLSERVER2000 = DBSQLServer,
+		MSSQL_2008 = DBSQLServer2008, SQLSERVER2008 = DBSQLServer2008,
+		DB2 = DBDB2, IBM_DB = DBDB2, IBM_DB_211 = DBDB2, DB2_400 = DBAS400,
+		INFORMIX = DBInformix, Infomix = DBInformix, Infomix_11 = DBInformix,
+		MySQL = DBMySQL, MYSQL = DBMySQL,
+		MARIA = DBMaria, MARIADB = DBMaria, MariaDB = DBMaria, MariaDB10 = DBMaria,
+		POSTGRESQL = DBPostgreSQL, POSTGRESS = DBPostgreSQL,
+		SYBASE = DBSybaseASE,
+		TIBERO = DBTibero,
 	}
 }

@@ -67,5 +67,11 @@ namespace IXRIRIA.ZENRELIO.Core {
 		/// New codes must keep increasing past 294 so existing numeric values stay stable.
 		/// </summary>
 		errCalendarFromTo = 294,
+		// Spellings other parts use.
+		Success = errNone, SUCCESS = errNone, Succeed = errNone, OK = errNone, Normal = errNone, none = errNone,
+		NO_ERROR = errNone, ERROR_SUCCESS = errNone, enNOERROR = errNone,
+		SizeOver = errLimitBytes,
+		RPTException278 = errNotFountSheet,
+		AlreadyExist = errIsBusy,
 	};
 }

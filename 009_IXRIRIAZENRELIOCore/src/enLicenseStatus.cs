@@ -16,5 +16,13 @@ namespace IXRIRIA.ZENRELIO.Core {
 		licOverCount = 4,	// 正規ユーザーの数を超えた場合
 		licInvalid = 5,	// ライセンスの値が不正
 		licIllegal = 6,	// ライセンスの値が不正
+		// Spellings other parts use.
+		None = licNone,
+		TrialLicensed = licTrial,
+		Expired = licExpired,
+		Licensed = licRegistered,
+		OverRepositoryUser = licOverCount,
+		OverViewerUser = licOverCount,
+		InValidLicense = licInvalid,
 	}
 }

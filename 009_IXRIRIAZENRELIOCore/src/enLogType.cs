@@ -40,6 +40,14 @@ namespace IXRIRIA.ZENRELIO.Core {
 		logCRUD = 220,				//User Access Log
 		logFileUpload = logCreate,
 		logFileMove = logModify,
-		logFileDelete = logDelete
+		logFileDelete = logDelete,
+		// Spellings other parts use.
+		ReportOpenRequest = logReportOpen,
+		ReportOpenError = logReportOpenError,
+		PrintPreview = logPrintPreview,
+		RefreshData = logDataRefresh,
+		RefreshDataComplete = logDataRefreshEnd,
+		Execute = logSQLExecuteStart,
+		Query = logSQLExecuteStart
 	}
 }

@@ -26,5 +26,10 @@ namespace IXRIRIA.ZENRELIO.Core {
 		/// </summary>
 		modbelveLia  = 12,				//belvelia exe(shell)
 		modiSHARE	= 13,				//ishare exe(shell)
+		// Spellings other parts use: the designer side of a part reports as the report designer,
+		// its viewer side as the report viewer.
+		Designer = modReportDesigner, DesignerDataSet = modReportDesigner, IBDesigner = modReportDesigner,
+		SQLEditor = modReportDesigner, Query = modReportDesigner,
+		MS_Excel = modReportViewer, ExcelIntegrate = modReportViewer, IBViewer = modReportViewer,
 	}
 }

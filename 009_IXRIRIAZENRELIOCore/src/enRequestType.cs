@@ -31,5 +31,13 @@ namespace IXRIRIA.ZENRELIO.Core {
 		reqLicenseCheck = 13,
 		reqSQLSyntaxCheck = 14,	//SQL Syntax Checking for QueryService Type
 		reqMETAService = 15,
+		// Spellings other parts use.
+		Select = reqExecute, SELECT = reqExecute, Query = reqExecute, DataQuery = reqExecute, RetrieveDB = reqExecute,
+		Update = reqExecuteDML, ExecuteDML = reqExecuteDML,
+		DownloadFile = reqDownloadFile,
+		ResourceFilePost = reqUploadFile,
+		QuerySyntaxCheck = reqSQLSyntaxCheck, SQLSYNTAXCHECK = reqSQLSyntaxCheck,
+		Post = reqPost, Da = reqPost, Aq = reqPost, FORM_DATA = reqPost, KEYVALUE = reqPost, TYPE_APPLICATION_FORMURLENCORD = reqPost,
+		UserDefined = reqPost, Page = reqPost, Raw = reqPost, XML = reqPost, Auto = reqPost,
 	}
 }

@@ -12,6 +12,7 @@ namespace IXRIRIA.ZENRELIO.Core {
 		None = 0,
     	FileStrem = 1,
     	NewDelimiter = 2,
-    	ADORecordset = 4
+    	ADORecordset = 4,
+		NONE = None
 	}
 }

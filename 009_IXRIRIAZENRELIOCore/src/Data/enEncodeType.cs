@@ -23,6 +23,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 		encMD5 = 128,
 		encBase64 = 256,
 		encCRC32 = 512,
-		encSHA512 = 1024
+		encSHA512 = 1024,
+		Base64 = encBase64
 	}
 }
