@@ -1022,7 +1022,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 MTXTrace.WriteLog(ModuleName, MTXTrace.enDebugType.DBG, String.Format("SendPost HttpBehaviour : URL {0} Data : [{1}]", serverURL, postData));
                 var sp = args.Request.ServicePoint;
                 var prop = sp.GetType().GetProperty("HttpBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                prop.SetValue(sp, (byte)0, null);
+                prop?.SetValue(sp, (byte)0, null);
 
                 args.Request.ServicePoint.Expect100Continue = false; // 2013.08.29
                 args.Request.Method = "POST";
@@ -1362,7 +1362,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             var sp = req.Request.ServicePoint;
             var prop = sp.GetType().GetProperty("HttpBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            prop.SetValue(sp, (byte)0, null);
+            prop?.SetValue(sp, (byte)0, null);
             req.Request.ServicePoint.Expect100Continue = false; // 2013.08.29
 
             req.Request.CookieContainer = Cookies;
@@ -1550,7 +1550,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             var sp = req.Request.ServicePoint;
             var prop = sp.GetType().GetProperty("HttpBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            prop.SetValue(sp, (byte)0, null);
+            prop?.SetValue(sp, (byte)0, null);
             req.Request.ServicePoint.Expect100Continue = false; // 2013.08.29
 
             req.Request.CookieContainer = Cookies;
@@ -1626,7 +1626,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             var sp = req.Request.ServicePoint;
             var prop = sp.GetType().GetProperty("HttpBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            prop.SetValue(sp, (byte)0, null);
+            prop?.SetValue(sp, (byte)0, null);
             req.Request.ServicePoint.Expect100Continue = false; // 2013.08.29
 
             req.Request.CookieContainer = Cookies;
@@ -1701,7 +1701,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             var sp = req.Request.ServicePoint;
             var prop = sp.GetType().GetProperty("HttpBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            prop.SetValue(sp, (byte)0, null);
+            prop?.SetValue(sp, (byte)0, null);
             req.Request.ServicePoint.Expect100Continue = false; // 2013.08.29
 
             req.Request.CookieContainer = Cookies;
@@ -1779,7 +1779,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             var sp = req.Request.ServicePoint;
             var prop = sp.GetType().GetProperty("HttpBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            prop.SetValue(sp, (byte)0, null);
+            prop?.SetValue(sp, (byte)0, null);
             req.Request.ServicePoint.Expect100Continue = false; // 2013.08.29
 
             req.Request.CookieContainer = Cookies;
@@ -1839,7 +1839,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
                 var sp = req.Request.ServicePoint;
                 var prop = sp.GetType().GetProperty("HttpBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                prop.SetValue(sp, (byte)0, null);
+                prop?.SetValue(sp, (byte)0, null);
                 req.Request.ServicePoint.Expect100Continue = false; // 2013.08.29
 
                 req.Request.CookieContainer = Cookies;
