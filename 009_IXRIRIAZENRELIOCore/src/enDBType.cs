@@ -81,5 +81,7 @@ namespace IXRIRIA.ZENRELIO.Core {
 		POSTGRESQL = DBPostgreSQL, POSTGRESS = DBPostgreSQL,
 		SYBASE = DBSybaseASE,
 		TIBERO = DBTibero,
+		// Kinds the iCANVAS parts name that no member above stands for (each its own value, as they share switches with the others).
+		SQLLite = 60, OLEDB = 61, MTXDB = 62, Base64 = 63, KINGBASE8 = 64, Bin4JDB = 65,
 	}
 }

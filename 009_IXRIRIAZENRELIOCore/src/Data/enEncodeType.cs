@@ -24,6 +24,9 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 		encBase64 = 256,
 		encCRC32 = 512,
 		encSHA512 = 1024,
-		Base64 = encBase64
+		Base64 = encBase64,
+		BASE64 = encBase64, SHA512 = encSHA512,
+		// The file dialog's field encryption (iCANVAS.Dialog BizFactory), the server protocol's SEED.
+		mtw = encSEED
 	}
 }
