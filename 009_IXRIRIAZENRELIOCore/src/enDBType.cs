@@ -72,8 +72,8 @@ namespace IXRIRIA.ZENRELIO.Core {
 		Default = DBNONE, UNDEFINED = DBNONE,
 		Oracle = DBOracle, ORACLE = DBOracle, Oralce = DBOracle, DB_ORACLE = DBOracle,
 		OracleDevart = DBOracle, OracleODBC = DBOracle, OracleOleDB = DBOracle,
-		MSSQL = DBSQLServer, DB_MSSQL = DBSQLServer, MSSQLODBC = DBSQLServer, MSSQLOleDB = DBSQLServer, SQLSERVER2000 = DBSQLServer,
-		MSSQL_2008 = DBSQLServer2008, SQLSERVER2008 = DBSQLServer2008,
+		MSSQL = DBSQLServer, DB_MSSQL = DBSQLServer, MSSQLODBC = DBSQLServer, MSSQLOleDB = DBSQLServer,
+		SQLSERVER2008 = DBSQLServer2008, MSSQL_2008 = DBSQLServer2008N,
 		DB2 = DBDB2, IBM_DB = DBDB2, IBM_DB_211 = DBDB2, DB2_400 = DBAS400,
 		INFORMIX = DBInformix, Infomix = DBInformix, Infomix_11 = DBInformix,
 		MySQL = DBMySQL, MYSQL = DBMySQL,
@@ -83,5 +83,7 @@ namespace IXRIRIA.ZENRELIO.Core {
 		TIBERO = DBTibero,
 		// Kinds the iCANVAS parts name that no member above stands for (each its own value, as they share switches with the others).
 		SQLLite = 60, OLEDB = 61, MTXDB = 62, Base64 = 63, KINGBASE8 = 64, Bin4JDB = 65,
+		// The same for 040's script generator, whose switch keeps these apart from MSSQL and SQLSERVER2008.
+		CUBRID = 66, CASSANDRA = 67, SQLSERVER2000 = 68,
 	}
 }
