@@ -23,6 +23,10 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 		encMD5 = 128,
 		encBase64 = 256,
 		encCRC32 = 512,
-		encSHA512 = 1024
+		encSHA512 = 1024,
+		Base64 = encBase64,
+		BASE64 = encBase64, SHA512 = encSHA512,
+		// The file dialog's field encryption (iCANVAS.Dialog BizFactory), the server protocol's SEED.
+		mtw = encSEED
 	}
 }
