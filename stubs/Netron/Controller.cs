@@ -36,9 +36,6 @@ namespace QB.Diagramming.Core
         private readonly Stack<ICommand> mUndo = new Stack<ICommand>();
         private readonly Stack<ICommand> mRedo = new Stack<ICommand>();
 
-        public bool CanUndo { get { return mUndo.Count > 0; } }
-        public bool CanRedo { get { return mRedo.Count > 0; } }
-
         public void AddUndoCommand(ICommand command)
         {
             mUndo.Push(command);

@@ -389,11 +389,10 @@ namespace QB.Diagramming.Core
                 g.DrawRectangle(pen, Rectangle);
         }
 
-        /// <summary>The grip under p (here the corner), or Point.Empty.</summary>
+        /// <summary>The grip under p; the frame has none, so always Point.Empty.</summary>
         public virtual Point Hit(Point p)
         {
-            Rectangle grip = new Rectangle(Rectangle.Right - 4, Rectangle.Bottom - 4, 8, 8);
-            return grip.Contains(p) ? new Point(1, 1) : Point.Empty;
+            return Point.Empty;
         }
     }
 }

@@ -70,8 +70,6 @@ namespace QB.Diagramming.Core
     {
         public virtual Bitmap Icon { get; set; }
 
-        public event EventHandler OnClick;
-
         public override void Paint(Graphics g)
         {
             if (Visible && Icon != null) g.DrawImage(Icon, mRectangle);
@@ -79,9 +77,7 @@ namespace QB.Diagramming.Core
 
         public override bool MouseDown(MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Left || !mRectangle.Contains(e.Location)) return false;
-            if (OnClick != null) OnClick(this, EventArgs.Empty);
-            return true;
+            return e.Button == MouseButtons.Left && mRectangle.Contains(e.Location);
         }
     }
 
