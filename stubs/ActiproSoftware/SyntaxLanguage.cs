@@ -1,7 +1,7 @@
 // Stand-in for the WinForms syntax editor (version 4 API): syntax languages and tokens. DynamicSyntaxLanguage reads
 // the XML language definitions the code ships (states, scopes, explicit and regex pattern groups, macros, key-press
-// triggers) and cuts the text into tokens of the words and patterns they list. Child-language transitions are not
-// followed, and highlighting styles are read but not drawn.
+// triggers) and cuts the text into tokens of the words and patterns they list. Child-language transitions (StateTransition)
+// are not followed, and highlighting styles are not read: the editor does not colour.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,33 +16,26 @@ namespace ActiproSoftware.SyntaxEditor
     {
         int StartOffset { get; }
         int EndOffset { get; }
-        int Length { get; }
         /// <summary>The token key the language definition names (e.g. "IdentifierToken").</summary>
         string Key { get; }
-        int ID { get; }
-        TextRange TextRange { get; }
-        /// <summary>The key of the lexical state the token lies in.</summary>
-        string LexicalStateKey { get; }
     }
 
     internal class DynamicToken : IToken
     {
-        public DynamicToken(int startOffset, int length, string key, int id, string stateKey)
+        public DynamicToken(int startOffset, int length, string key, string stateKey)
         {
             StartOffset = startOffset;
             Length = length;
             Key = key;
-            ID = id;
             LexicalStateKey = stateKey;
         }
 
         public int StartOffset { get; }
-        public int Length { get; internal set; }
+        public int Length { get; set; }
         public int EndOffset => StartOffset + Length;
         public string Key { get; }
-        public int ID { get; }
+        /// <summary>The key of the lexical state the token lies in.</summary>
         public string LexicalStateKey { get; }
-        public TextRange TextRange => new TextRange(StartOffset, EndOffset);
     }
 
     public class TokenCollection : IEnumerable<IToken>
@@ -58,7 +51,7 @@ namespace ActiproSoftware.SyntaxEditor
         public IToken this[int index] => tokens[index];
 
         /// <summary>The index of the token holding the offset; the last token for an offset at the document end.</summary>
-        public int IndexOf(int offset)
+        internal int IndexOf(int offset)
         {
             for (int i = 0; i < tokens.Count; i++)
                 if (offset < tokens[i].EndOffset) return i;
@@ -80,7 +73,7 @@ namespace ActiproSoftware.SyntaxEditor
             Offset = offset;
         }
 
-        public int Offset { get; set; }
+        private int Offset { get; set; }
         public int TokenIndex => document.Tokens.IndexOf(Offset);
         public IToken Token => TokenIndex < 0 ? null : document.Tokens[TokenIndex];
         public string TokenText => Token == null ? "" : document.GetTokenText(Token);
@@ -110,8 +103,9 @@ namespace ActiproSoftware.SyntaxEditor
 
     public abstract class SyntaxLanguage
     {
-        public string Key { get; set; }
-        public string LineCommentDelimiter { get; set; }
+        internal string Key { get; set; }
+        /// <summary>What CommentLines puts before a line: the delimiter of the definition's line-comment scope.</summary>
+        public string LineCommentDelimiter { get; internal set; }
 
         internal abstract List<IToken> Tokenize(string text);
 
@@ -137,7 +131,6 @@ namespace ActiproSoftware.SyntaxEditor
 
         private readonly Dictionary<string, string> macros = new Dictionary<string, string>(builtInMacros);
         private readonly Dictionary<string, LexState> states = new Dictionary<string, LexState>();
-        private readonly Dictionary<string, int> tokenIds = new Dictionary<string, int>();
         private readonly List<Trigger> triggers = new List<Trigger>();
         private LexState defaultState;
 
@@ -187,20 +180,20 @@ namespace ActiproSoftware.SyntaxEditor
                     var groups = scope.ChildNodes.OfType<XmlElement>().Select(ReadGroup).ToList();
                     var start = groups.FirstOrDefault(g => g.Type == "StartScope");
                     var end = groups.FirstOrDefault(g => g.Type == "EndScope");
-                    if (start != null && end != null) state.Scopes.Add(new[] { start, end });
+                    // A scope without an end lasts until a scope around it ends.
+                    if (start != null) state.Scopes.Add(new[] { start, end });
                 }
                 foreach (XmlElement group in Child(stateElement, "PatternGroups")?.ChildNodes.OfType<XmlElement>() ?? Enumerable.Empty<XmlElement>())
                     state.Patterns.Add(ReadGroup(group));
                 foreach (XmlElement child in Children(Child(stateElement, "ChildStates"), "ChildState"))
                     state.ChildKeys.Add(child.GetAttribute("Key"));
-                Id(state.TokenKey);
             }
             foreach (var state in states.Values)
             {
                 state.Children = state.ChildKeys.Where(states.ContainsKey).Select(k => states[k]).ToList();
                 // A scope that a plain delimiter opens and the end of the line closes is the line comment.
                 foreach (var scope in state.Scopes)
-                    if (LineCommentDelimiter == null && scope[0].Explicit != null && scope[1].Source == Expand("{LineTerminatorMacro}"))
+                    if (LineCommentDelimiter == null && scope[0].Explicit != null && scope[1]?.Source == Expand("{LineTerminatorMacro}"))
                         LineCommentDelimiter = scope[0].Explicit;
             }
             foreach (XmlElement trigger in Children(Child(root, "Triggers"), "KeyPressTrigger"))
@@ -211,12 +204,6 @@ namespace ActiproSoftware.SyntaxEditor
                     .Select(e => e.GetAttribute("State")).ToList();
                 triggers.Add(new Trigger(trigger.GetAttribute("Key"), character[0], valid));
             }
-        }
-
-        private int Id(string tokenKey)
-        {
-            if (!tokenIds.TryGetValue(tokenKey, out int id)) tokenIds[tokenKey] = id = tokenIds.Count + 1;
-            return id;
         }
 
         private string Expand(string pattern)
@@ -231,7 +218,6 @@ namespace ActiproSoftware.SyntaxEditor
         {
             var group = new PatternGroup { Type = element.GetAttribute("Type"), TokenKey = element.GetAttribute("TokenKey") };
             if (group.TokenKey.Length == 0) group.TokenKey = "DefaultToken";
-            Id(group.TokenKey);
             string value = element.GetAttribute("PatternValue");
             var alternatives = new List<string>();
             if (element.LocalName == "ExplicitPatternGroup")
@@ -269,22 +255,30 @@ namespace ActiproSoftware.SyntaxEditor
             {
                 // No definition: runs of word characters, runs of white space and single other characters.
                 foreach (Match m in Regex.Matches(text, @"\w+|[^\S\n]+|\n|[^\w\s]"))
-                    tokens.Add(new DynamicToken(m.Index, m.Length, "DefaultToken", 0, "DefaultState"));
+                    tokens.Add(new DynamicToken(m.Index, m.Length, "DefaultToken", "DefaultState"));
                 return tokens;
             }
-            var stack = new Stack<Tuple<LexState, PatternGroup>>();
-            LexState state = defaultState;
-            PatternGroup end = null;
+            // The open scopes, innermost last: each state with the pattern that ends it (null: ended by an outer one).
+            var open = new List<Tuple<LexState, PatternGroup>> { Tuple.Create(defaultState, (PatternGroup)null) };
             int pos = 0;
             while (pos < text.Length)
             {
-                int length = end == null ? 0 : end.Match(text, pos);
+                LexState state = open[open.Count - 1].Item1;
+                int length = 0;
+                for (int k = open.Count - 1; k > 0; k--)
+                {
+                    PatternGroup end = open[k].Item2;
+                    if (end == null) continue;
+                    length = end.Match(text, pos);
+                    if (length > 0)
+                    {
+                        tokens.Add(new DynamicToken(pos, length, end.TokenKey, open[k].Item1.Key));
+                        open.RemoveRange(k, open.Count - k);
+                    }
+                    break;
+                }
                 if (length > 0)
                 {
-                    tokens.Add(new DynamicToken(pos, length, end.TokenKey, Id(end.TokenKey), state.Key));
-                    var outer = stack.Pop();
-                    state = outer.Item1;
-                    end = outer.Item2;
                     pos += length;
                     continue;
                 }
@@ -309,18 +303,13 @@ namespace ActiproSoftware.SyntaxEditor
                     if (last != null && last.EndOffset == pos && last.Key == state.TokenKey && last.LexicalStateKey == state.Key)
                         last.Length++;
                     else
-                        tokens.Add(new DynamicToken(pos, 1, state.TokenKey, Id(state.TokenKey), state.Key));
+                        tokens.Add(new DynamicToken(pos, 1, state.TokenKey, state.Key));
                     pos++;
                     continue;
                 }
-                tokens.Add(new DynamicToken(pos, length, best.TokenKey, Id(best.TokenKey), (bestChild ?? state).Key));
+                tokens.Add(new DynamicToken(pos, length, best.TokenKey, (bestChild ?? state).Key));
                 pos += length;
-                if (bestChild != null)
-                {
-                    stack.Push(Tuple.Create(state, end));
-                    state = bestChild;
-                    end = bestEnd;
-                }
+                if (bestChild != null) open.Add(Tuple.Create(bestChild, bestEnd));
             }
             return tokens;
         }
@@ -329,7 +318,7 @@ namespace ActiproSoftware.SyntaxEditor
         {
             var trigger = triggers.FirstOrDefault(t => t.Character == character);
             if (trigger == null || trigger.ValidStates.Count == 0) return trigger;
-            var token = document.Tokens.Count == 0 ? null : document.Tokens[document.Tokens.IndexOf(offset)];
+            var token = document.Tokens.Count == 0 ? null : document.Tokens[document.Tokens.IndexOf(offset)] as DynamicToken;
             return token != null && trigger.ValidStates.Contains(token.LexicalStateKey) ? trigger : null;
         }
 

@@ -144,7 +144,6 @@ namespace DevExpress.XtraGrid.Columns
             get { return view.GridControl == null ? Enumerable.Empty<DataGridViewColumn>() : view.GridControl.Columns.Cast<DataGridViewColumn>(); }
         }
 
-        public int Count { get { return Source.Count(); } }
         public GridColumn this[int index] { get { return GridColumn.Of(Source.ElementAt(index)); } }
         /// <summary>The column bound to the field; null when there is none.</summary>
         public GridColumn this[string fieldName]
@@ -190,10 +189,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class CellValueChangedEventArgs : EventArgs
     {
-        public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
+        internal CellValueChangedEventArgs(int rowHandle, GridColumn column) { RowHandle = rowHandle; Column = column; }
         public int RowHandle { get; private set; }
         public GridColumn Column { get; private set; }
-        public object Value { get; private set; }
     }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 }
@@ -214,6 +212,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         private const int InvalidRowHandle = int.MinValue;
         private ScrollVisibility horzScrollVisibility = ScrollVisibility.Auto;
         private DrawFocusRectStyle focusRectStyle = DrawFocusRectStyle.RowFocus;
+        private IBindingList boundList;
+        private int pendingFocus = -1;
 
         public GridView()
         {
@@ -250,9 +250,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public int FocusedRowHandle
         {
-            get { return GridControl == null || GridControl.CurrentCell == null ? InvalidRowHandle : GridControl.CurrentCell.RowIndex; }
+            get
+            {
+                if (pendingFocus >= 0 && IsValidRow(pendingFocus)) FocusedRowHandle = pendingFocus;
+                return GridControl == null || GridControl.CurrentCell == null ? InvalidRowHandle : GridControl.CurrentCell.RowIndex;
+            }
             set
             {
+                pendingFocus = -1;
                 if (GridControl == null) return;
                 if (!IsValidRow(value)) { GridControl.CurrentCell = null; return; }
                 DataGridViewCell cell = GridControl.Rows[value].Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
@@ -298,14 +303,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             return IsValidRow(rowHandle) && column != null ? GridControl.Rows[rowHandle].Cells[column.Column.Index].Value : null;
         }
 
-        public object GetRowCellValue(int rowHandle, string fieldName) { return GetRowCellValue(rowHandle, Columns[fieldName]); }
+        private object GetRowCellValue(int rowHandle, string fieldName) { return GetRowCellValue(rowHandle, Columns[fieldName]); }
         public object GetFocusedRowCellValue(GridColumn column) { return GetRowCellValue(FocusedRowHandle, column); }
         public object GetFocusedRowCellValue(string fieldName) { return GetRowCellValue(FocusedRowHandle, fieldName); }
 
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
             if (!IsValidRow(rowHandle) || column == null) return;
-            var args = new CellValueChangedEventArgs(rowHandle, column, value);
+            var args = new CellValueChangedEventArgs(rowHandle, column);
             CellValueChanging?.Invoke(this, args);
             GridControl.Rows[rowHandle].Cells[column.Column.Index].Value = value ?? DBNull.Value;
             CellValueChanged?.Invoke(this, args);
@@ -355,7 +360,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.KeyDown += Grid_KeyDown;
             grid.SelectionChanged += Grid_SelectionChanged;
             grid.DataBindingComplete += Grid_DataBindingComplete;
-            grid.RowsAdded += Grid_RowsAdded;
+            grid.DataSourceChanged += Grid_DataSourceChanged;
+            Grid_DataSourceChanged(grid, EventArgs.Empty);
             Apply();
         }
 
@@ -368,7 +374,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.KeyDown -= Grid_KeyDown;
             grid.SelectionChanged -= Grid_SelectionChanged;
             grid.DataBindingComplete -= Grid_DataBindingComplete;
-            grid.RowsAdded -= Grid_RowsAdded;
+            grid.DataSourceChanged -= Grid_DataSourceChanged;
+            Grid_DataSourceChanged(null, EventArgs.Empty);
         }
 
         private bool IsMain(object grid) { return ((GridControl)grid).MainView == this; }
@@ -380,11 +387,21 @@ namespace DevExpress.XtraGrid.Views.Grid
         private void Grid_SelectionChanged(object sender, EventArgs e) { if (IsMain(sender)) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs()); }
         private void Grid_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e) { if (IsMain(sender)) Apply(); }
 
-        /// <summary>With AutoFocusNewRow, a row added to the data takes the focus.</summary>
-        private void Grid_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e)
+        /// <summary>Follows the list the grid is bound to (a DataTable's default view).</summary>
+        private void Grid_DataSourceChanged(object sender, EventArgs e)
         {
-            if (IsMain(sender) && OptionsNavigation.AutoFocusNewRow && ((GridControl)sender).Rows.Count > 0)
-                FocusedRowHandle = e.RowIndex + e.RowCount - 1;
+            if (boundList != null) boundList.ListChanged -= BoundList_ListChanged;
+            object source = sender == null ? null : ((GridControl)sender).DataSource;
+            boundList = source is IListSource listSource ? listSource.GetList() as IBindingList : source as IBindingList;
+            if (boundList != null) boundList.ListChanged += BoundList_ListChanged;
+        }
+
+        /// <summary>With AutoFocusNewRow, a row added to the data takes the focus once the grid shows it.</summary>
+        private void BoundList_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType != ListChangedType.ItemAdded || !OptionsNavigation.AutoFocusNewRow || GridControl == null || GridControl.MainView != this) return;
+            pendingFocus = e.NewIndex;
+            if (IsValidRow(pendingFocus)) FocusedRowHandle = pendingFocus;
         }
 
         internal void Apply()
