@@ -236,7 +236,7 @@ namespace QueryBuilder.Diagram.Core
         {
             this.dataLoader = null;
             this.visibleCalc = false;
-            this.dbType = enDBType.DBSQLServer;
+            this.dbType = enDBType.MSSQL;
             this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
             this.SetStyle(ControlStyles.DoubleBuffer, true);
             this.SetStyle(ControlStyles.UserPaint, true);

@@ -11,9 +11,9 @@ namespace QueryBuilder.Diagram.Core
         {
             switch (dbType)
             {
-                // MariaDB uses its own builder. Every other type falls back to the base
-                // QueryHelper.
-                case enDBType.DBMaria:
+                // MariaDB (MariaDB10 is the same value) uses its own builder. Every other
+                // type falls back to the base QueryHelper.
+                case enDBType.MariaDB:
                     return new MariaQueryBuilder();
                 default:
                     return new QueryHelper();
