@@ -12,12 +12,12 @@ namespace IXRIRIA.Tests.Diagram
         public static TableInfo Table(string name, string key, params string[] fields)
         {
             TableInfo table = new TableInfo { Code = "HR." + name, Name = name, Owner = "HR", Description = name.ToLower(), PhysicalCode = "HR." + name, Type = enMetaType.Table, TableType = enTableType.table };
-            foreach (string name2 in new[] { key }.Concat(fields))
+            foreach (string fieldName in new[] { key }.Concat(fields))
             {
-                TableFieldInfo field = new TableFieldInfo(table.Code + "." + name2, name2) { Description = name2.ToLower(), PhysicalCode = name2, DataType = enDataType.nchar };
-                if (name2 == key) field.KeyPosition = 1;
+                TableFieldInfo field = new TableFieldInfo(table.Code + "." + fieldName, fieldName) { Description = fieldName.ToLower(), PhysicalCode = fieldName, DataType = enDataType.nchar };
+                if (fieldName == key) field.KeyPosition = 1;
                 table.AddField(field);
-                if (name2 == key) table.KeyFields.Add(field);
+                if (fieldName == key) table.KeyFields.Add(field);
             }
             return table;
         }
