@@ -8,7 +8,10 @@ namespace IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel
 	{
 		DT_NONE = 0,					// None
 		DT_META = 1,				// Metatdata
-		DT_QUERY = 2					// Query
+		DT_QUERY = 2,					// Query
+		// Spellings 006 uses.
+		Meta = DT_META,
+		Query = DT_QUERY
 	}
 	
 	public enum enOutputType
