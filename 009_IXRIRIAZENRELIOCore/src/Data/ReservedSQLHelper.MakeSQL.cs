@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace IXRIRIA.ZENRELIO.Core.Data
@@ -38,6 +40,14 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 case "R200": // organisation tree; USER_CODE is set on the user's (arg1) own department
                     return Statement("SELECT T1.ORG_CODE AS CODE, T1.ORG_NAME AS ITEM_NAME, T1.PARENT_ORG_CODE AS P_CODE, T2.USER_CODE " +
                         " FROM MTX_ORG T1 LEFT OUTER JOIN MTX_USER T2 ON T1.ORG_CODE = T2.ORG_CODE AND T2.USER_CODE = ?", Arg(1));
+                case "R204": // sub-folders of a folder (arg3) that the user (arg1, departments arg2) may see
+                    return ShellItems("F.PARENT_FOLDER_CODE = ?", null, Arg(3));
+                case "R205": // one folder or file (arg3)
+                    return ShellItems("F.FOLDER_CODE = ?", "R.REPORT_CODE = ?", Arg(3));
+                case "R206": // the top folders
+                    return ShellItems("COALESCE(F.PARENT_FOLDER_CODE, '') = ''", null, null);
+                case "R207": // folders and files in a folder (arg3; empty for the top)
+                    return ShellItems("COALESCE(F.PARENT_FOLDER_CODE, '') = ?", "COALESCE(R.FOLDER_CODE, '') = ?", Arg(3));
                 case "R209": // storage used by the user's files
                     return Statement("SELECT COALESCE(SUM(REPORT_SIZE), 0) AS USED_SIZE FROM MTX_REPORT WHERE OWNER_CODE = ?", userCode);
                 case "R210": // lock holder of a file (arg1)
@@ -68,6 +78,48 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 default:
                     return string.Empty;
             }
+        }
+
+        /// <summary>
+        /// Folders and files as ShellModel reads them, one row per right the user holds on the
+        /// item: given to the user (arg1), to one of the user's groups, or to one of the departments
+        /// in arg2 (ShellModel's quoted list such as '','O1','O2', each code sent as a parameter).
+        /// </summary>
+        private string ShellItems(string folderWhere, string fileWhere, string whereValue)
+        {
+            var sql = new StringBuilder();
+            var values = new List<string>();
+            if (folderWhere != null)
+            {
+                sql.Append("SELECT F.FOLDER_CODE AS OBJECT_CODE, F.FOLDER_NAME AS OBJECT_NAME, F.FOLDER_DESC AS DESCRIPTION, F.OWNER_CODE, U.USER_NAME AS OWNER_NAME, ")
+                   .Append(" F.PARENT_FOLDER_CODE AS PARENT_CODE, A.AUTHORITY_NO AS AUTH_NO, F.CREATE_DATE, F.MODIFY_DATE, 0 AS OBJECT_SIZE, F.FOLDER_NAME AS OBJECT_PATH, 'FOLDER' AS OBJECT_TYPE ")
+                   .Append(" FROM MTX_FOLDER F LEFT OUTER JOIN MTX_USER U ON F.OWNER_CODE = U.USER_CODE ")
+                   .Append(" INNER JOIN MTX_AUTHORITY A ON A.AUTH_OBJECT_CODE = F.FOLDER_CODE AND ").Append(AuthoritySubjects(values))
+                   .Append(" WHERE ").Append(folderWhere);
+                if (folderWhere.Contains("?")) values.Add(whereValue);
+            }
+            if (fileWhere != null)
+            {
+                sql.Append(" UNION ALL ")
+                   .Append("SELECT R.REPORT_CODE AS OBJECT_CODE, R.REPORT_NAME AS OBJECT_NAME, R.REPORT_DESC AS DESCRIPTION, R.OWNER_CODE, U.USER_NAME AS OWNER_NAME, ")
+                   .Append(" R.FOLDER_CODE AS PARENT_CODE, A.AUTHORITY_NO AS AUTH_NO, R.CREATE_DATE, R.MODIFY_DATE, R.REPORT_SIZE AS OBJECT_SIZE, R.REPORT_PATH AS OBJECT_PATH, R.MODULE_CODE AS OBJECT_TYPE ")
+                   .Append(" FROM MTX_REPORT R LEFT OUTER JOIN MTX_USER U ON R.OWNER_CODE = U.USER_CODE ")
+                   .Append(" INNER JOIN MTX_AUTHORITY A ON A.AUTH_OBJECT_CODE = R.REPORT_CODE AND ").Append(AuthoritySubjects(values))
+                   .Append(" WHERE ").Append(fileWhere);
+                values.Add(whereValue);
+            }
+            return Statement(sql.ToString(), values.ToArray());
+        }
+
+        private string AuthoritySubjects(List<string> values)
+        {
+            string[] departments = Arg(2).Split(',').Select(code => code.Trim().Trim('\'')).ToArray();
+            values.Add(Arg(1));
+            values.Add(Arg(1));
+            values.AddRange(departments);
+            return "((A.SUBJECT_CODE = 'U0' AND A.AUTH_SUBJECT_CODE = ?) " +
+                " OR (A.SUBJECT_CODE = 'G0' AND A.AUTH_SUBJECT_CODE IN (SELECT GROUP_CODE FROM MTX_GROUP_LINK WHERE USER_CODE = ?)) " +
+                " OR (A.SUBJECT_CODE = 'O0' AND A.AUTH_SUBJECT_CODE IN (" + string.Join(", ", departments.Select(code => "?").ToArray()) + ")))";
         }
 
         private string Arg(int number)

@@ -26,6 +26,12 @@ namespace IXRIRIA.Tests.Core
                 + " FROM MTX_LOCK T1 LEFT OUTER JOIN MTX_USER T2 ON T1.USER_CODE = T2.USER_CODE WHERE T1.OBJECT_CODE = ?<@t@>DOC'1",
                 helper.MakeSQL("R210", enDBType.DBMaria, "admin"));
             Assert.Equal("", helper.MakeSQL("S001", enDBType.DBMaria, "admin"));
+
+            // ShellModel's quoted department list becomes one parameter per department.
+            var shell = new ReservedSQLHelper();
+            shell.Arguments.AddRange(new[] { "u1", "'','O2'", "F1" });
+            string sql = shell.MakeSQL("R204", enDBType.DBMaria, "u1");
+            Assert.EndsWith("IN (?, ?))) WHERE F.PARENT_FOLDER_CODE = ?<@t@>u1<@t@>u1<@t@><@t@>O2<@t@>F1", sql);
         }
     }
 }
