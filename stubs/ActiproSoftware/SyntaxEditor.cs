@@ -6,15 +6,26 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ActiproSoftware.SyntaxEditor
 {
+    public class PrintSettings
+    {
+        public string DocumentTitle { get; set; }
+    }
+
     public class SyntaxEditor : RichTextBox
     {
         private Document document;
+        /// <summary>Set while the box is written from the document, so its change events are not taken as typing.</summary>
         private bool writing;
+        /// <summary>The character of the last key press, until the box has taken it.</summary>
         private char typedChar;
+        private bool wasModified;
+        private bool indicatorsDrawn;
 
         public SyntaxEditor()
         {
@@ -36,6 +47,10 @@ namespace ActiproSoftware.SyntaxEditor
         public event EditorViewMouseEventHandler ViewMouseHover;
         public event EventHandler DocumentModifiedChanged;
         public event DocumentModificationEventHandler DocumentTextChanged;
+        /// <summary>Raised when undo or redo may have become possible or impossible.</summary>
+        public event EventHandler DocumentUndoRedoStateChanged;
+        public event PasteDragDropEventHandler PasteDragDrop;
+        public event SelectionEventHandler SelectionChanged;
 
         public Caret Caret { get; }
         public EditorView SelectedView { get; }
@@ -44,6 +59,7 @@ namespace ActiproSoftware.SyntaxEditor
         public bool BracketHighlightingVisible { get; set; }
         public bool BracketHighlightingInclusive { get; set; }
         public bool LineNumberMarginVisible { get; set; }
+        public PrintSettings PrintSettings { get; } = new PrintSettings();
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public Document Document
@@ -63,6 +79,8 @@ namespace ActiproSoftware.SyntaxEditor
                 OnDocumentStateChanged(document, EventArgs.Empty);
             }
         }
+
+        internal void OnPasteDragDrop(PasteDragDropEventArgs e) => PasteDragDrop?.Invoke(this, e);
 
         internal void OnIntelliPromptMemberListClosed(CancelEventArgs e) => IntelliPromptMemberListClosed?.Invoke(this, e);
 
@@ -87,8 +105,6 @@ namespace ActiproSoftware.SyntaxEditor
             finally { writing = false; }
         }
 
-        private bool wasModified;
-
         private void OnDocumentStateChanged(object sender, EventArgs e)
         {
             base.ReadOnly = document.ReadOnly;
@@ -97,6 +113,7 @@ namespace ActiproSoftware.SyntaxEditor
                 wasModified = document.Modified;
                 DocumentModifiedChanged?.Invoke(this, EventArgs.Empty);
             }
+            DocumentUndoRedoStateChanged?.Invoke(this, EventArgs.Empty);
             if (!writing) DrawSpanIndicators();
         }
 
@@ -133,9 +150,15 @@ namespace ActiproSoftware.SyntaxEditor
             if (trigger != null) TriggerActivated?.Invoke(this, new TriggerEventArgs(trigger));
         }
 
+        protected override void OnSelectionChanged(EventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (!writing) SelectionChanged?.Invoke(this, new SelectionEventArgs());
+        }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            if (!document.ReadOnly && !char.IsControl(e.KeyChar))
+            if (!document.ReadOnly)
             {
                 var typing = new KeyTypingEventArgs(e.KeyChar);
                 KeyTyping?.Invoke(this, typing);
@@ -144,7 +167,7 @@ namespace ActiproSoftware.SyntaxEditor
                     e.Handled = true;
                     return;
                 }
-                typedChar = e.KeyChar;
+                if (!char.IsControl(e.KeyChar)) typedChar = e.KeyChar;
             }
             base.OnKeyPress(e);
         }
@@ -157,12 +180,38 @@ namespace ActiproSoftware.SyntaxEditor
                 if (!document.ReadOnly) document.UndoRedo.Undo();
                 return true;
             }
+            if (keyData == (Keys.Control | Keys.V) || keyData == (Keys.Shift | Keys.Insert))
+            {
+                SelectedView.PasteFromClipboard();
+                return true;
+            }
             if (keyData == (Keys.Control | Keys.Y))
             {
                 if (!document.ReadOnly) document.UndoRedo.Redo();
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>Prints the document's lines, after a print dialog when showDialog is set.</summary>
+        public void Print(bool showDialog)
+        {
+            using (var print = new PrintDocument { DocumentName = PrintSettings.DocumentTitle })
+            {
+                if (showDialog)
+                    using (var dialog = new PrintDialog { Document = print })
+                        if (dialog.ShowDialog(this) != DialogResult.OK) return;
+                int next = 0;
+                print.PrintPage += (s, e) =>
+                {
+                    float y = e.MarginBounds.Top, height = Font.GetHeight(e.Graphics);
+                    var lines = document.Lines;
+                    for (; next < lines.Count && y + height <= e.MarginBounds.Bottom; next++, y += height)
+                        e.Graphics.DrawString(lines[next].Text.Replace("\t", "    "), Font, Brushes.Black, e.MarginBounds.Left, y);
+                    e.HasMorePages = next < lines.Count;
+                };
+                print.Print();
+            }
         }
 
         private EditorViewMouseEventArgs HitTest(MouseEventArgs e)
@@ -184,12 +233,10 @@ namespace ActiproSoftware.SyntaxEditor
         protected override void OnMouseHover(EventArgs e)
         {
             base.OnMouseHover(e);
-            var args = HitTest(new MouseEventArgs(Control.MouseButtons, 0, PointToClient(Cursor.Position).X, PointToClient(Cursor.Position).Y, 0));
+            Point at = PointToClient(Cursor.Position);
+            var args = HitTest(new MouseEventArgs(Control.MouseButtons, 0, at.X, at.Y, 0));
             ViewMouseHover?.Invoke(this, args);
-            if (args.ToolTipText != null) IntelliPrompt.QuickInfo.Show(args.HitTestResult.Offset, args.ToolTipText);
         }
-
-        private bool indicatorsDrawn;
 
         private void DrawSpanIndicators()
         {
@@ -205,7 +252,7 @@ namespace ActiproSoftware.SyntaxEditor
                 SelectAll();
                 SelectionColor = ForeColor;
                 SelectionFont = Font;
-                foreach (var layer in document.SpanIndicatorLayers.Layers)
+                foreach (var layer in document.SpanIndicatorLayers.Layers.OrderBy(l => l.DisplayPriority))
                     foreach (var indicator in layer.Indicators)
                     {
                         var range = indicator.Value;
