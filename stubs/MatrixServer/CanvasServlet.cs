@@ -247,8 +247,9 @@ namespace MatrixServer
 
         /// <summary>
         /// Studio.maf, cname=service.SaveReportMultipart: stores the report XML of inputxml as report
-        /// ReportInfo/@ReportCode (module SD) in folder ReportInfo/@FolderCode. The reply is {"retcode":"0"},
-        /// or {"retcode":"1","message":...} when it is refused.
+        /// ReportInfo/@ReportCode (module SD) in folder ReportInfo/@FolderCode, its file at
+        /// ReportInfo/@SavePath. The reply is {"retcode":"0"}, or {"retcode":"1","message":...} when it
+        /// is refused.
         /// </summary>
         public void Studio(MafRequest request)
         {
@@ -264,7 +265,7 @@ namespace MatrixServer
                 request.Write("{\"retcode\":\"1\",\"message\":\"ReportCode and FolderCode are required\"}");
                 return;
             }
-            string path = "/" + folder + "/" + code + ".mtsd";
+            string path = "/" + info.GetAttribute("SavePath");
             byte[] data = Encoding.UTF8.GetBytes(request["inputxml"]);
             Directory.CreateDirectory(Path.GetDirectoryName(FullPath(path)));
             File.WriteAllBytes(FullPath(path), data);
