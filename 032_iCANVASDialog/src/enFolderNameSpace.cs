@@ -20,6 +20,10 @@ namespace iCANVAS.Dialog
         /// 그리드에서 마이도큐먼스 안의 폴더로(256) 보여지도록
         /// </summary>
         nsRepositoryMydocument = 256,   
+        // The spellings the designer (036) uses.
+        Report = nsRepository,
+        File = nsLocalMyComputer,
+        Private = nsRepositoryMydocument,
         
     }
 }
