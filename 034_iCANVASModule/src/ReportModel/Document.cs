@@ -5,6 +5,8 @@ using System.Xml;
 
 namespace iCANVAS.Module.ReportModel
 {
+    using Common = iCANVAS.Common;
+
     /// <summary>
     /// 문서 객체
     /// </summary>
@@ -335,6 +337,8 @@ namespace iCANVAS.Module.ReportModel
 
 namespace iCANVAS.Module.ReportModel
 {
+    using Common = iCANVAS.Common;
+
     /// <summary>
     /// 조건식
     /// </summary>
@@ -462,6 +466,8 @@ namespace iCANVAS.Module.ReportModel
 
 namespace iCANVAS.Module.ReportModel
 {
+    using Common = iCANVAS.Common;
+
     /// <summary>
     /// 데이타 오브젝트
     /// </summary>

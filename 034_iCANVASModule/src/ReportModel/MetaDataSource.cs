@@ -5,6 +5,8 @@ using System.Xml;
 
 namespace iCANVAS.Module.ReportModel
 {
+    using Common = iCANVAS.Common;
+
     /// <summary>
     /// Holds an optional template source, the condition-set controls and the ordinary sources.
     /// Everything is written under one MetaDataSources element.
@@ -127,6 +129,8 @@ namespace iCANVAS.Module.ReportModel
 
 namespace iCANVAS.Module.ReportModel
 {
+    using Common = iCANVAS.Common;
+
     /// <summary>
     /// 메타정보 객체(테이블, 엔티티라고 생각하자)
     /// </summary>
@@ -357,6 +361,8 @@ namespace iCANVAS.Module.ReportModel
 
 namespace iCANVAS.Module.ReportModel
 {
+    using Common = iCANVAS.Common;
+
     public class MetaFilterControlItem
     {
         public MetaFilterControlItem()
@@ -501,6 +507,8 @@ namespace iCANVAS.Module.ReportModel
 
 namespace iCANVAS.Module.ReportModel
 {
+    using Common = iCANVAS.Common;
+
     /// <summary>
     /// Meta 정보 객체
     /// </summary>

@@ -3,6 +3,8 @@ using System.Xml;
 
 namespace iCANVAS.Module.ReportModel
 {
+    using Common = iCANVAS.Common;
+
     /// <summary>
     /// 분석 정보
     /// </summary>
