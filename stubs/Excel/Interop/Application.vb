@@ -9,6 +9,7 @@ Imports Microsoft.Office.Core
 Namespace Microsoft.Office.Interop.Excel
 
     Public Class ApplicationClass
+        Inherits HandleNames
         Implements Application
 
         Private ReadOnly _workbooks As WorkbooksClass
@@ -78,7 +79,14 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
-        Public ReadOnly Property Range(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range Implements _Application.Range
+        ''' <summary>For late-bound callers that pass one address (typed callers use Application.Range[...]).</summary>
+        Public ReadOnly Property Range(Cell1 As Object) As Range
+            Get
+                Return GetRange(Cell1)
+            End Get
+        End Property
+
+        Friend ReadOnly Property GetRange(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range Implements _Application.Range
             Get
                 Dim text = TryCast(Cell1, String)
                 If text IsNot Nothing AndAlso IsMissing(Cell2) Then
@@ -147,7 +155,14 @@ Namespace Microsoft.Office.Interop.Excel
         Public ReadOnly Property LanguageSettings As LanguageSettings = New LanguageSettingsClass() Implements _Application.LanguageSettings
         Public Property Version As String = "16.0" Implements _Application.Version
         ''' <summary>There is no Excel window under this stand-in; a host example may set the handle of its own.</summary>
-        Public Property Hwnd As Integer Implements _Application.Hwnd
+        Public Shadows Property Hwnd As Integer Implements _Application.Hwnd
+            Get
+                Return HandleValue
+            End Get
+            Set(value As Integer)
+                HandleValue = value
+            End Set
+        End Property
         Public ReadOnly Property Name As String = "Microsoft Excel" Implements _Application.Name
 
         Public ReadOnly Property CalculationState As XlCalculationState Implements _Application.CalculationState

@@ -260,25 +260,25 @@ Namespace Microsoft.Office.Interop.Excel
             Return list.Item(index)
         End Function
 
-        Public ReadOnly Property DataFields(Optional Index As Object = Nothing) As Object Implements PivotTable.DataFields
+        Friend ReadOnly Property GetDataFields(Optional Index As Object = Nothing) As Object Implements PivotTable.DataFields
             Get
                 Return FieldsOrItem(XlPivotFieldOrientation.xlDataField, Index)
             End Get
         End Property
 
-        Public ReadOnly Property RowFields(Optional Index As Object = Nothing) As Object Implements PivotTable.RowFields
+        Friend ReadOnly Property GetRowFields(Optional Index As Object = Nothing) As Object Implements PivotTable.RowFields
             Get
                 Return FieldsOrItem(XlPivotFieldOrientation.xlRowField, Index)
             End Get
         End Property
 
-        Public ReadOnly Property ColumnFields(Optional Index As Object = Nothing) As Object Implements PivotTable.ColumnFields
+        Friend ReadOnly Property GetColumnFields(Optional Index As Object = Nothing) As Object Implements PivotTable.ColumnFields
             Get
                 Return FieldsOrItem(XlPivotFieldOrientation.xlColumnField, Index)
             End Get
         End Property
 
-        Public ReadOnly Property PageFields(Optional Index As Object = Nothing) As Object Implements PivotTable.PageFields
+        Friend ReadOnly Property GetPageFields(Optional Index As Object = Nothing) As Object Implements PivotTable.PageFields
             Get
                 Return FieldsOrItem(XlPivotFieldOrientation.xlPageField, Index)
             End Get

@@ -108,16 +108,16 @@ Namespace Microsoft.Office.Interop.Excel
 
         Default Public Property _Default(RowIndex As Object, Optional ColumnIndex As Object = Nothing) As Object Implements Range._Default
             Get
-                Return Item(RowIndex, ColumnIndex)
+                Return GetItem(RowIndex, ColumnIndex)
             End Get
             Set(value As Object)
-                Item(RowIndex, ColumnIndex) = value
+                GetItem(RowIndex, ColumnIndex) = value
             End Set
         End Property
 
         ''' <summary>Cells(row, column) counts from the top left cell and may reach outside the range; one index walks the
         ''' cells row by row (or the rows / columns of Range.Rows / Range.Columns).</summary>
-        Public Property Item(RowIndex As Object, Optional ColumnIndex As Object = Nothing) As Object Implements Range.Item
+        Friend Property GetItem(RowIndex As Object, Optional ColumnIndex As Object = Nothing) As Object Implements Range.Item
             Get
                 If Not IsMissing(ColumnIndex) Then
                     Dim c = If(TypeOf ColumnIndex Is String, ColumnNumber(CStr(ColumnIndex)), CInt(ColumnIndex))
@@ -134,11 +134,11 @@ Namespace Microsoft.Office.Interop.Excel
                 Return Sheet.Area(r, col, r, col)
             End Get
             Set(value As Object)
-                DirectCast(Item(RowIndex, ColumnIndex), RangeClass).Value2 = value
+                DirectCast(GetItem(RowIndex, ColumnIndex), RangeClass).Value2 = value
             End Set
         End Property
 
-        Public ReadOnly Property Offset(Optional RowOffset As Object = Nothing, Optional ColumnOffset As Object = Nothing) As Range Implements Range.Offset
+        Friend ReadOnly Property GetOffset(Optional RowOffset As Object = Nothing, Optional ColumnOffset As Object = Nothing) As Range Implements Range.Offset
             Get
                 Dim dr = ArgOr(Of Integer)(RowOffset, 0), dc = ArgOr(Of Integer)(ColumnOffset, 0)
                 If Row1 + dr < 1 OrElse Col1 + dc < 1 OrElse Row2 + dr > MaxRows OrElse Col2 + dc > MaxColumns Then Throw New COMException("Application-defined or object-defined error")
@@ -146,7 +146,7 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
-        Public ReadOnly Property Resize(Optional RowSize As Object = Nothing, Optional ColumnSize As Object = Nothing) As Range Implements Range.Resize
+        Friend ReadOnly Property GetResize(Optional RowSize As Object = Nothing, Optional ColumnSize As Object = Nothing) As Range Implements Range.Resize
             Get
                 Dim rows = ArgOr(Of Integer)(RowSize, RowCount), cols = ArgOr(Of Integer)(ColumnSize, ColumnCount)
                 If rows < 1 OrElse cols < 1 Then Throw New COMException("Application-defined or object-defined error")
@@ -155,15 +155,15 @@ Namespace Microsoft.Office.Interop.Excel
         End Property
 
         ''' <summary>An address relative to this range's top left cell.</summary>
-        Public ReadOnly Property Range(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range Implements Range.Range
+        Friend ReadOnly Property GetRange(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range Implements Range.Range
             Get
-                Dim a = DirectCast(Sheet.Range(Cell1, Cell2), RangeClass)
+                Dim a = DirectCast(Sheet.GetRange(Cell1, Cell2), RangeClass)
                 Return Sheet.Area(a.Row1 + Row1 - 1, a.Col1 + Col1 - 1, a.Row2 + Row1 - 1, a.Col2 + Col1 - 1)
             End Get
         End Property
 
         ''' <summary>Ctrl+arrow from the top left cell: to the end of the filled block, or to the next filled cell, or to the sheet's edge.</summary>
-        Public ReadOnly Property [End](Direction As XlDirection) As Range Implements Range.End
+        Friend ReadOnly Property GetEnd(Direction As XlDirection) As Range Implements Range.End
             Get
                 Dim dr = 0, dc = 0
                 Select Case Direction
@@ -194,7 +194,7 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
-        Public ReadOnly Property Address(Optional RowAbsolute As Object = Nothing, Optional ColumnAbsolute As Object = Nothing, Optional ReferenceStyle As XlReferenceStyle = XlReferenceStyle.xlA1, Optional External As Object = Nothing, Optional RelativeTo As Object = Nothing) As String Implements Range.Address
+        Friend ReadOnly Property GetAddress(Optional RowAbsolute As Object = Nothing, Optional ColumnAbsolute As Object = Nothing, Optional ReferenceStyle As XlReferenceStyle = XlReferenceStyle.xlA1, Optional External As Object = Nothing, Optional RelativeTo As Object = Nothing) As String Implements Range.Address
             Get
                 Dim parts As New List(Of String)
                 For Each a In AreaList
@@ -206,14 +206,14 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
-        Public ReadOnly Property AddressLocal(Optional RowAbsolute As Object = Nothing, Optional ColumnAbsolute As Object = Nothing, Optional ReferenceStyle As XlReferenceStyle = XlReferenceStyle.xlA1, Optional External As Object = Nothing, Optional RelativeTo As Object = Nothing) As String Implements Range.AddressLocal
+        Friend ReadOnly Property GetAddressLocal(Optional RowAbsolute As Object = Nothing, Optional ColumnAbsolute As Object = Nothing, Optional ReferenceStyle As XlReferenceStyle = XlReferenceStyle.xlA1, Optional External As Object = Nothing, Optional RelativeTo As Object = Nothing) As String Implements Range.AddressLocal
             Get
-                Return Address(RowAbsolute, ColumnAbsolute, ReferenceStyle, External, RelativeTo)
+                Return GetAddress(RowAbsolute, ColumnAbsolute, ReferenceStyle, External, RelativeTo)
             End Get
         End Property
 
         ''' <summary>One cell gives its value; several give a 1-based two-dimensional array, as in Excel.</summary>
-        Public Property Value(Optional RangeValueDataType As Object = Nothing) As Object Implements Range.Value
+        Friend Property GetValue(Optional RangeValueDataType As Object = Nothing) As Object Implements Range.Value
             Get
                 If Row1 = Row2 AndAlso Col1 = Col2 Then
                     Dim c = Sheet.GetCell(Row1, Col1, False)
@@ -273,10 +273,27 @@ Namespace Microsoft.Office.Interop.Excel
             End If
         End Sub
 
+        ''' <summary>The absolute A1 address, for late-bound callers (typed callers use Range.Address[...]).</summary>
+        Public ReadOnly Property Address As String
+            Get
+                Return GetAddress()
+            End Get
+        End Property
+
+        ''' <summary>The value, for late-bound callers (typed callers use Range.Value[...]).</summary>
+        Public Property Value As Object
+            Get
+                Return GetValue()
+            End Get
+            Set(value As Object)
+                GetValue() = value
+            End Set
+        End Property
+
         ''' <summary>As Value, with dates as their serial numbers.</summary>
         Public Property Value2 As Object Implements Range.Value2
             Get
-                Dim v = Value()
+                Dim v = GetValue()
                 If TypeOf v Is Date Then Return DirectCast(v, Date).ToOADate()
                 Dim arr = TryCast(v, Array)
                 If arr IsNot Nothing Then
@@ -290,7 +307,7 @@ Namespace Microsoft.Office.Interop.Excel
                 Return v
             End Get
             Set(value As Object)
-                Me.Value() = value
+                GetValue() = value
             End Set
         End Property
 
@@ -301,7 +318,7 @@ Namespace Microsoft.Office.Interop.Excel
                 Return If(c.Formula, Convert.ToString(c.Value, CultureInfo.InvariantCulture))
             End Get
             Set(value As Object)
-                Me.Value() = value
+                GetValue() = value
             End Set
         End Property
 
@@ -406,17 +423,17 @@ Namespace Microsoft.Office.Interop.Excel
         ''' <summary>The defined name that refers to exactly this range.</summary>
         Public Property Name As Object Implements Range.Name
             Get
-                Dim target = "=" & Address(True, True, XlReferenceStyle.xlA1, True)
+                Dim target = "=" & GetAddress(True, True, XlReferenceStyle.xlA1, True)
                 For Each names In New NamesClass() {DirectCast(Sheet.Names, NamesClass), DirectCast(Sheet.Book.Names, NamesClass)}
                     For Each n As NameClass In names
                         If String.Equals(CStr(n.RefersTo).Replace("'", ""), target.Replace("'", ""), StringComparison.OrdinalIgnoreCase) OrElse
-                           String.Equals(CStr(n.RefersTo).Replace("'", ""), ("=" & Sheet.Name & "!" & Address()).Replace("'", ""), StringComparison.OrdinalIgnoreCase) Then Return n
+                           String.Equals(CStr(n.RefersTo).Replace("'", ""), ("=" & Sheet.Name & "!" & GetAddress()).Replace("'", ""), StringComparison.OrdinalIgnoreCase) Then Return n
                     Next
                 Next
                 Throw New COMException("The range has no name.")
             End Get
             Set(value As Object)
-                Sheet.Book.Names.Add(CStr(value), "=" & Sheet.Name & "!" & Address())
+                Sheet.Book.Names.Add(CStr(value), "=" & Sheet.Name & "!" & GetAddress())
             End Set
         End Property
 
@@ -744,9 +761,18 @@ Namespace Microsoft.Office.Interop.Excel
             Return Sheet.Area(pick.Key, pick.Value, pick.Key, pick.Value)
         End Function
 
-        ''' <summary>Turns the sheet's filter on for this range's region, or off when it is on (Excel's AutoFilter without criteria).</summary>
-        Public Function AutoFilter(Optional Field As Object = Nothing, Optional Criteria1 As Object = Nothing) As Object
-            If Sheet.AutoFilterMode AndAlso IsMissing(Field) Then
+        ''' <summary>Turns the sheet's filter on for this range's region, or off when it is on (Excel's AutoFilter without criteria).
+        ''' Late-bound callers pass no argument or one, hence the overloads.</summary>
+        Public Function AutoFilter() As Object
+            Return AutoFilter(Nothing, Nothing)
+        End Function
+
+        Public Function AutoFilter(Field As Object) As Object
+            Return AutoFilter(Field, Nothing)
+        End Function
+
+        Public Function AutoFilter(Field As Object, Criteria1 As Object) As Object
+            If Sheet.AutoFilterMode AndAlso Not IsNumeric(Field) Then
                 Sheet.SetAutoFilter(Nothing)
             Else
                 Sheet.SetAutoFilter(If(Row1 = Row2 AndAlso Col1 = Col2, DirectCast(CurrentRegion, RangeClass), Me))

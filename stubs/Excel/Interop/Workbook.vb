@@ -343,11 +343,11 @@ Namespace Microsoft.Office.Interop.Excel
 
         Default Public ReadOnly Property _Default(Index As Object) As Object Implements Sheets._Default
             Get
-                Return Item(Index)
+                Return GetItem(Index)
             End Get
         End Property
 
-        Public ReadOnly Property Item(Index As Object) As Object Implements Sheets.Item
+        Friend ReadOnly Property GetItem(Index As Object) As Object Implements Sheets.Item
             Get
                 If TypeOf Index Is String Then
                     Dim ws = _wb.FindSheet(CStr(Index))
@@ -425,7 +425,7 @@ Namespace Microsoft.Office.Interop.Excel
         Public Function Add(Optional Name As Object = Nothing, Optional RefersTo As Object = Nothing, Optional Visible As Object = Nothing, Optional MacroType As Object = Nothing, Optional ShortcutKey As Object = Nothing, Optional Category As Object = Nothing, Optional NameLocal As Object = Nothing, Optional RefersToLocal As Object = Nothing, Optional CategoryLocal As Object = Nothing, Optional RefersToR1C1 As Object = Nothing, Optional RefersToR1C1Local As Object = Nothing) As Name Implements Names.Add
             Dim text = CStr(If(IsMissing(Name), NameLocal, Name))
             Dim target = If(IsMissing(RefersTo), RefersToLocal, RefersTo)
-            If TypeOf target Is RangeClass Then target = "=" & DirectCast(target, RangeClass).Address(True, True, XlReferenceStyle.xlA1, True)
+            If TypeOf target Is RangeClass Then target = "=" & DirectCast(target, RangeClass).GetAddress(True, True, XlReferenceStyle.xlA1, True)
             Dim n = Find(text)
             If n Is Nothing Then
                 n = New NameClass(_wb, Me, If(_sheet Is Nothing, text, _sheet.Name & "!" & text))
@@ -531,6 +531,7 @@ Namespace Microsoft.Office.Interop.Excel
 
     ''' <summary>A workbook window and its view settings.</summary>
     Public Class WindowClass
+        Inherits HandleNames
         Implements Window
 
         Private ReadOnly _wb As WorkbookClass
@@ -564,6 +565,11 @@ Namespace Microsoft.Office.Interop.Excel
                 Return _wb.ActiveSheetObject
             End Get
         End Property
+
+        ''' <summary>The workbook windows live in the application's window.</summary>
+        Protected Overrides Function Handle() As Integer
+            Return _wb.App.Hwnd
+        End Function
 
         Public ReadOnly Property Index As Integer Implements Window.Index
             Get

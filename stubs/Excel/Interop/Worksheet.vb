@@ -193,7 +193,7 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
-        Public ReadOnly Property Range(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range Implements _Worksheet.Range
+        Friend ReadOnly Property GetRange(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range Implements _Worksheet.Range
             Get
                 Dim first = If(TypeOf Cell1 Is RangeClass, DirectCast(Cell1, RangeClass), RangeAt(CStr(Cell1)))
                 If IsMissing(Cell2) Then Return first
@@ -330,6 +330,11 @@ Namespace Microsoft.Office.Interop.Excel
             Dim s = New ShapeClass(Me, MsoShapeType.msoTextBox) With {.Name = "TextBox " & (Items.Count + 1), .Left = Left, .Top = Top, .Width = Width, .Height = Height}
             Items.Add(s)
             Return s
+        End Function
+
+        ''' <summary>For late-bound callers that pass the orientation as a number.</summary>
+        Public Function AddTextbox(Orientation As Integer, Left As Single, Top As Single, Width As Single, Height As Single) As Shape
+            Return AddTextbox(CType(Orientation, MsoTextOrientation), Left, Top, Width, Height)
         End Function
 
         Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
