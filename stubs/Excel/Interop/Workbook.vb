@@ -1,6 +1,6 @@
 ' Stand-in for the Excel host: workbooks, their sheets, names and windows, kept in memory.
-' Workbooks saved under a path are kept by this process under that path, so opening the path again
-' reads back what was saved; files are not written in an Excel format.
+' A saved workbook is written to its file (XlFile) and kept whole by this process under its path, so
+' opening the path again in this process gives back formats and names too.
 Imports System.Collections.Generic
 Imports System.IO
 Imports System.Runtime.InteropServices
@@ -69,7 +69,7 @@ Namespace Microsoft.Office.Interop.Excel
         End Function
 
         Public Function Open(Filename As String, Optional UpdateLinks As Object = Nothing, Optional [ReadOnly] As Object = Nothing, Optional Format As Object = Nothing, Optional Password As Object = Nothing, Optional WriteResPassword As Object = Nothing, Optional IgnoreReadOnlyRecommended As Object = Nothing, Optional Origin As Object = Nothing, Optional Delimiter As Object = Nothing, Optional Editable As Object = Nothing, Optional Notify As Object = Nothing, Optional Converter As Object = Nothing, Optional AddToMru As Object = Nothing, Optional Local As Object = Nothing, Optional CorruptLoad As Object = Nothing) As Workbook Implements Workbooks.Open
-            Dim full = System.IO.Path.GetFullPath(Filename)
+            Dim full = FullPath(Filename)
             For Each open In Items
                 If String.Equals(open.FullName, full, StringComparison.OrdinalIgnoreCase) Then
                     _app.Activate(open)
@@ -88,13 +88,13 @@ Namespace Microsoft.Office.Interop.Excel
             Return wb
         End Function
 
-        ''' <summary>A copy of the workbook saved under the path in this process, else an empty workbook.</summary>
+        ''' <summary>A copy of the workbook saved under the path in this process, else the file's sheets, else an empty workbook.</summary>
         Private Function LoadFrom(full As String) As WorkbookClass
             Dim saved As WorkbookClass = Nothing
             Dim wb = New WorkbookClass(_app, "", "")
-            If WorkbooksClass.Saved.TryGetValue(System.IO.Path.GetFullPath(full), saved) Then
+            If WorkbooksClass.Saved.TryGetValue(FullPath(full), saved) Then
                 saved.CopyContentTo(wb)
-            Else
+            ElseIf Not (File.Exists(full) AndAlso TryRead(full, wb)) Then
                 wb.AddSheet(Nothing)
             End If
             Return wb
@@ -272,7 +272,7 @@ Namespace Microsoft.Office.Interop.Excel
 
         Public Sub SaveAs(Optional Filename As Object = Nothing, Optional FileFormat As Object = Nothing, Optional Password As Object = Nothing, Optional WriteResPassword As Object = Nothing, Optional ReadOnlyRecommended As Object = Nothing, Optional CreateBackup As Object = Nothing, Optional AccessMode As XlSaveAsAccessMode = XlSaveAsAccessMode.xlNoChange, Optional ConflictResolution As Object = Nothing, Optional AddToMru As Object = Nothing, Optional TextCodepage As Object = Nothing, Optional TextVisualLayout As Object = Nothing, Optional Local As Object = Nothing) Implements _Workbook.SaveAs
             If _app.OnWorkbookBeforeSave(Me, True) Then Return
-            Dim full = System.IO.Path.GetFullPath(If(IsMissing(Filename), FullName, CStr(Filename)))
+            Dim full = FullPath(If(IsMissing(Filename), FullName, CStr(Filename)))
             If Not IsMissing(FileFormat) Then Me.FileFormat = CType(FileFormat, XlFileFormat)
             If Not IsMissing(Password) Then Me.Password = CStr(Password)
             SetName(System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full))
@@ -281,13 +281,14 @@ Namespace Microsoft.Office.Interop.Excel
         End Sub
 
         Public Sub SaveCopyAs(Optional Filename As Object = Nothing) Implements _Workbook.SaveCopyAs
-            Store(System.IO.Path.GetFullPath(CStr(Filename)))
+            Store(FullPath(CStr(Filename)))
         End Sub
 
         Private Sub Store(full As String)
             Dim copy = New WorkbookClass(_app, System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full))
             CopyContentTo(copy)
-            WorkbooksClass.Saved(System.IO.Path.GetFullPath(full)) = copy
+            WorkbooksClass.Saved(FullPath(full)) = copy
+            Write(Me, full)
         End Sub
 
         ''' <summary>There is no VBA project in this host: Auto_Open and Auto_Close macros do not exist.</summary>
