@@ -240,6 +240,10 @@ Namespace Microsoft.Office.Interop.Excel
             AutoFilterMode = target IsNot Nothing
         End Sub
 
+        ''' <summary>The manual page breaks; this host lays out no pages, so there are no automatic ones.</summary>
+        Public ReadOnly Property HPageBreaks As New PageBreaksClass()
+        Public ReadOnly Property VPageBreaks As New PageBreaksClass()
+
         Public Property AutoFilterMode As Boolean Implements _Worksheet.AutoFilterMode
         Public Property DisplayPageBreaks As Boolean Implements _Worksheet.DisplayPageBreaks
 
@@ -298,6 +302,33 @@ Namespace Microsoft.Office.Interop.Excel
             If IsMissing(Index) Then Return PivotTableList
             Return PivotTableList.Item(Index)
         End Function
+    End Class
+
+    ''' <summary>Page breaks (HPageBreaks / VPageBreaks), read late-bound: Count and [i].Location.</summary>
+    Public Class PageBreaksClass
+        Implements IEnumerable
+
+        Friend ReadOnly Items As New List(Of PageBreakClass)
+
+        Public ReadOnly Property Count As Integer
+            Get
+                Return Items.Count
+            End Get
+        End Property
+
+        Default Public ReadOnly Property Item(Index As Integer) As PageBreakClass
+            Get
+                Return Items(Index - 1)
+            End Get
+        End Property
+
+        Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
+            Return Items.GetEnumerator()
+        End Function
+    End Class
+
+    Public Class PageBreakClass
+        Public Property Location As Range
     End Class
 
     Public Class ShapesClass

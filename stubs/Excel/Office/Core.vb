@@ -77,9 +77,20 @@ Namespace Microsoft.Office.Core
         Property [Object] As Object
     End Interface
 
+    ''' <summary>Late-bound callers look add-ins up as "item" as well as "Item"; reflection tells the two apart,
+    ''' and a VB class cannot hold both, so the lower-case spelling lives in this base class.</summary>
+    Public MustInherit Class COMAddInsLookup
+        Public Function item(Index As Object) As COMAddIn
+            Return Find(Index)
+        End Function
+
+        Protected MustOverride Function Find(Index As Object) As COMAddIn
+    End Class
+
     ''' <summary>The add-ins loaded in this host. A host example registers an add-in object under its ProgId,
     ''' as Excel does when it loads the add-in from the registry.</summary>
     Public Class COMAddInsClass
+        Inherits COMAddInsLookup
         Implements COMAddIns
         Private ReadOnly _items As New List(Of COMAddIn)
         Public ReadOnly Property Count As Integer Implements COMAddIns.Count
@@ -87,7 +98,11 @@ Namespace Microsoft.Office.Core
                 Return _items.Count
             End Get
         End Property
-        Public Function Item(ByRef Index As Object) As COMAddIn Implements COMAddIns.Item
+        Public Shadows Function Item(ByRef Index As Object) As COMAddIn Implements COMAddIns.Item
+            Return Find(Index)
+        End Function
+
+        Protected Overrides Function Find(Index As Object) As COMAddIn
             If TypeOf Index Is String Then
                 For Each a In _items
                     If String.Equals(a.ProgId, CStr(Index), StringComparison.OrdinalIgnoreCase) Then Return a
