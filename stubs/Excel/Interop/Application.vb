@@ -120,6 +120,13 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
+        ''' <summary>For late-bound callers that ask for one sheet, as IDispatch allows (Sheets("name")).</summary>
+        Public ReadOnly Property Sheets(Index As Object) As Object
+            Get
+                Return _activeWorkbook.Sheets(Index)
+            End Get
+        End Property
+
         Public ReadOnly Property Worksheets As Sheets Implements _Application.Worksheets
             Get
                 Return _activeWorkbook.Worksheets

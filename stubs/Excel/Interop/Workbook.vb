@@ -398,7 +398,12 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
-        Public Function Item(Optional Index As Object = Nothing, Optional IndexLocal As Object = Nothing, Optional RefersTo As Object = Nothing) As Name Implements Names.Item
+        ''' <summary>For late-bound callers that pass the name only (typed callers use Names.Item).</summary>
+        Public Function Item(Index As Object) As Name
+            Return GetItem(Index)
+        End Function
+
+        Friend Function GetItem(Optional Index As Object = Nothing, Optional IndexLocal As Object = Nothing, Optional RefersTo As Object = Nothing) As Name Implements Names.Item
             Dim key = If(IsMissing(Index), IndexLocal, Index)
             If TypeOf key Is String Then
                 Dim found = Find(CStr(key))
