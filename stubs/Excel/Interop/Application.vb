@@ -309,9 +309,15 @@ Namespace Microsoft.Office.Interop.Excel
             If EnableEvents Then RaiseEvent SheetSelectionChange(target.Sheet, target)
         End Sub
 
-        Friend Sub OnWorkbookOpen(wb As WorkbookClass, isNew As Boolean)
+        ''' <summary>A workbook was added or opened: it is the active workbook while the open event runs, then it is activated.</summary>
+        Friend Sub Opened(wb As WorkbookClass, isNew As Boolean)
+            Dim old = _activeWorkbook
+            _activeWorkbook = wb
             If Not EnableEvents Then Return
             If isNew Then RaiseEvent NewWorkbook(wb) Else RaiseEvent WorkbookOpen(wb)
+            If old IsNot Nothing Then RaiseEvent WorkbookDeactivate(old)
+            RaiseEvent WorkbookActivate(wb)
+            RaiseEvent WindowActivate(wb, wb.Windows(1))
         End Sub
 
         Friend Function OnWorkbookBeforeClose(wb As WorkbookClass) As Boolean

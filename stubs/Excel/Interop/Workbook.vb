@@ -63,8 +63,7 @@ Namespace Microsoft.Office.Interop.Excel
                 wb.AddSheet(Nothing)
             End If
             Items.Add(wb)
-            _app.Activate(wb)
-            _app.OnWorkbookOpen(wb, True)
+            _app.Opened(wb, True)
             Return wb
         End Function
 
@@ -83,8 +82,7 @@ Namespace Microsoft.Office.Interop.Excel
             wb.SetName(System.IO.Path.GetFileName(full), System.IO.Path.GetDirectoryName(full))
             wb.IsReadOnly = ArgOr(Of Boolean)([ReadOnly], False)
             Items.Add(wb)
-            _app.Activate(wb)
-            _app.OnWorkbookOpen(wb, False)
+            _app.Opened(wb, False)
             Return wb
         End Function
 
