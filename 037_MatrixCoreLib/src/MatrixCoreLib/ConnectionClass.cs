@@ -1,0 +1,269 @@
+// The native MATRIX core client's Connection coclass, written as a managed class (COM activation of the
+// native DLL is not possible here): it speaks the server protocol through IXRIRIA.ZENRELIO.Core's
+// DataSourceBase and raises OnExecuteComplete with the reply (an ADODB Recordset, the DML answer, or the
+// error text with a non-zero wParam) for each request, as the native client does.
+using System;
+using System.IO;
+using System.Threading;
+using Core = IXRIRIA.ZENRELIO.Core;
+using IXRIRIA.ZENRELIO.Core.Data;
+
+namespace MatrixCoreLib
+{
+    public interface IConnection
+    {
+        bool Opened { get; }
+        RepositoryProperty RepositoryProperty { get; }
+        bool DisplayAlert { get; set; }
+        bool IsDebugMode { get; set; }
+        int DebugLevel { get; set; }
+        string LogfilePath { get; set; }
+        int Open(string Server);
+        int Login(string userID, string password, enModuleType moduleType, enEncodeType encodeType, object tag, bool async);
+        int Connect(string connectionCode, object tag);
+        int Execute(string connectionCode, string sqlText, object tag, int maxRecordCount = 0);
+        int ExecuteService(string serviceCode, object tag, string arg1 = "", string arg2 = "", string arg3 = "", string arg4 = "", string arg5 = "", string arg6 = "", string arg7 = "", string arg8 = "", string arg9 = "");
+        int ExecuteDML(string connectionCode, string sqlText, object tag, enResponseType responseType);
+        int SendRepositoryLog(enModuleType moduleType, enLogType logType, string logAttribute1 = "", string logAttribute2 = "", string logAttribute3 = "");
+        int LogWrite(enModuleType moduleType, string logText, int DebugLevel = 1);
+        string GetUniqueKey(string prefix);
+        stErrorInfo GetLastError();
+        void WaitForResponse();
+        int Cancel(int serviceCode, bool wait);
+        int CancelAll();
+        void Close();
+    }
+
+    public interface IRepositoryProperty
+    {
+        enDBType DBType { get; }
+    }
+
+    public class ConnectionClass : Connection
+    {
+        /// <summary>What travels as the Core request's tag: the caller's tag and the kind of request.</summary>
+        class Request
+        {
+            public enRequestType Type;
+            public object Tag;
+        }
+
+        class Repository : RepositoryProperty
+        {
+            public enDBType DBType { get; set; }
+        }
+
+        [ThreadStatic]
+        static bool raising;
+        static int uniqueKey;
+
+        readonly object sync = new object();
+        readonly ManualResetEvent idle = new ManualResetEvent(true);
+        DataSourceBase source;
+        int running;
+        stErrorInfo lastError;
+
+        public event _IConnectionEvents_OnExecuteCompleteEventHandler OnExecuteComplete;
+        public event _IConnectionEvents_OnStatusChangeEventHandler OnStatusChange;
+
+        public bool DisplayAlert { get; set; }
+        public bool IsDebugMode { get; set; }
+        public int DebugLevel { get; set; }
+        public string LogfilePath { get; set; }
+
+        public bool Opened
+        {
+            get { return source != null && source.Opened; }
+        }
+
+        public RepositoryProperty RepositoryProperty
+        {
+            get { return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)source.RepositoryInfo.DBType }; }
+        }
+
+        /// <summary>Opens the server (its session login when this process has none yet) and waits for it.</summary>
+        public int Open(string Server)
+        {
+            lastError = new stErrorInfo();
+            source = DataSourceFactory.getConnection(Server);
+            source.IsDebugMode = IsDebugMode;
+            source.ExecuteCompleted += Source_ExecuteCompleted;
+            using (var session = new ManualResetEvent(DataSourceBase.Cookies != null))
+            {
+                source.GetSessionComplete += (s, e) => session.Set();
+                source.Open(Server);
+                if (!session.WaitOne(30000) || DataSourceBase.Cookies.GetCookies(new Uri(Server)).Count == 0)
+                    return Fail(enErrorCode.errHttpSessionInitFail, "No session from " + Server);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// The server knows the user by the UID of each post: the login is logged in the repository and
+        /// completes with OnExecuteComplete(reqLogin).
+        /// </summary>
+        public int Login(string userID, string password, enModuleType moduleType, enEncodeType encodeType, object tag, bool async)
+        {
+            if (!Opened)
+                return Fail(enErrorCode.errServerNotOpened, "The server is not opened.");
+            source.UserCode = userID;
+            SendRepositoryLog(moduleType, enLogType.logLogin, userID);
+            return Send(enRequestType.reqLogin, tag, request => ThreadPool.QueueUserWorkItem(_ => Complete(request, 0, null)));
+        }
+
+        /// <summary>The server opens the DBMS of a connection code with each request: nothing to send.</summary>
+        public int Connect(string connectionCode, object tag)
+        {
+            return Opened ? 0 : Fail(enErrorCode.errServerNotOpened, "The server is not opened.");
+        }
+
+        public int Execute(string connectionCode, string sqlText, object tag, int maxRecordCount = 0)
+        {
+            return Send(enRequestType.reqExecute, tag, request => source.Execute(connectionCode, sqlText, request, maxRecordCount));
+        }
+
+        public int Execute(string connectionCode, string sqlText, object tag, enQueryModeConstants queryMode)
+        {
+            return Execute(connectionCode, sqlText, tag, 0);
+        }
+
+        /// <summary>A numbered service: the repository's reserved SQL (Rxxx) or the server's catalogue services (Sxxx).</summary>
+        public int ExecuteService(string serviceCode, object tag, string arg1 = "", string arg2 = "", string arg3 = "", string arg4 = "", string arg5 = "", string arg6 = "", string arg7 = "", string arg8 = "", string arg9 = "")
+        {
+            return Send(enRequestType.reqExecuteService, tag, request => source.ExecuteService(serviceCode, request, source.RepositoryInfo.DBType, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9));
+        }
+
+        public int ExecuteDML(string connectionCode, string sqlText, object tag, enResponseType responseType)
+        {
+            return Send(enRequestType.reqExecuteDML, tag, request => source.ExecuteDML(connectionCode, sqlText, request));
+        }
+
+        public int SendRepositoryLog(enModuleType moduleType, enLogType logType, string logAttribute1 = "", string logAttribute2 = "", string logAttribute3 = "")
+        {
+            if (!Opened)
+                return Fail(enErrorCode.errServerNotOpened, "The server is not opened.");
+            source.SendRepositoryLog((Core.enModuleType)(int)moduleType, (Core.enLogType)(int)logType, logAttribute1 ?? "", logAttribute2 ?? "", logAttribute3 ?? "");
+            return 0;
+        }
+
+        /// <summary>Appends the text to the log file (LogfilePath) when its level is within DebugLevel.</summary>
+        public int LogWrite(enModuleType moduleType, string logText, int DebugLevel = 1)
+        {
+            if (string.IsNullOrEmpty(LogfilePath) || DebugLevel > this.DebugLevel)
+                return 0;
+            lock (sync)
+                File.AppendAllText(LogfilePath, string.Format("{0:yyyy-MM-dd HH:mm:ss} [{1}] {2}{3}", DateTime.Now, moduleType, logText, Environment.NewLine));
+            return 0;
+        }
+
+        public int LogWrite(enModuleType moduleType, string logText, Enum level)
+        {
+            return LogWrite(moduleType, logText, 1);
+        }
+
+        public string GetUniqueKey(string prefix)
+        {
+            return string.Format("{0}{1:yyyyMMddHHmmss}{2:D6}", prefix, DateTime.Now, Interlocked.Increment(ref uniqueKey));
+        }
+
+        public stErrorInfo GetLastError()
+        {
+            return lastError;
+        }
+
+        /// <summary>Waits until every request sent has been answered and its OnExecuteComplete handled.</summary>
+        public void WaitForResponse()
+        {
+            if (!raising)
+                idle.WaitOne();
+        }
+
+        public int Cancel(int serviceCode, bool wait)
+        {
+            return CancelAll();
+        }
+
+        public int CancelAll()
+        {
+            if (source != null)
+                source.Cancel();
+            return 0;
+        }
+
+        public void Close()
+        {
+            if (source == null)
+                return;
+            source.Close();
+            source.Opened = false;
+        }
+
+        int Fail(enErrorCode code, string message)
+        {
+            lastError = new stErrorInfo { ErrorCode = code, ErrorMessage = message };
+            return -1;
+        }
+
+        /// <summary>Starts a request; its number is the service code the callers keep.</summary>
+        int Send(enRequestType type, object tag, Action<Request> post)
+        {
+            if (!Opened)
+                return Fail(enErrorCode.errServerNotOpened, "The server is not opened.");
+            lastError = new stErrorInfo();
+            lock (sync)
+                if (running++ == 0)
+                    idle.Reset();
+            try
+            {
+                post(new Request { Type = type, Tag = tag });
+            }
+            catch (Exception x)
+            {
+                Finished();
+                return Fail(enErrorCode.errHttpSendRequestFail, x.Message);
+            }
+            return Interlocked.Increment(ref uniqueKey);
+        }
+
+        void Source_ExecuteCompleted(object sender, RequestArgs e)
+        {
+            var request = e.Tag as Request;
+            if (request == null)
+                return;
+            int wParam = 0;
+            object lParam;
+            if (e.Status.Code != Core.enErrorCode.errNone)
+            {
+                lastError = new stErrorInfo { ErrorCode = (enErrorCode)(int)e.Status.Code, ErrorMessage = e.Status.ErrorMessage };
+                wParam = (int)e.Status.Code;
+                lParam = e.Status.ErrorMessage;
+            }
+            else
+                lParam = e.Stream != null ? (object)e.ADORecordSet : e.ResponseData;
+            Complete(request, wParam, lParam);
+        }
+
+        void Complete(Request request, int wParam, object lParam)
+        {
+            try
+            {
+                raising = true;
+                var handler = OnExecuteComplete;
+                if (handler != null)
+                    handler(request.Type, request.Tag, wParam, lParam);
+            }
+            finally
+            {
+                raising = false;
+                Finished();
+            }
+        }
+
+        void Finished()
+        {
+            lock (sync)
+                if (--running == 0)
+                    idle.Set();
+        }
+    }
+}
