@@ -191,6 +191,8 @@ namespace QueryBuilder.Diagram.Info
         Definition = Loaded,
         Road = Refresh,
         ReRead = Refreshing,
+        // The spellings 003 (IxriRia.Diagram.DataLoader) uses.
+        Initial = NoLoad, Executing = Loading, Complete = Loaded, NeedRefresh = Refresh,
 	}
 	#endregion
 
@@ -268,6 +270,11 @@ namespace QueryBuilder.Diagram.Info
         SubView,
         PrivateSynonym,
         Synonym_Public = PublicSynonym,
+        // The spellings 003 (IxriRia.Diagram.DataLoader) uses; the kinds not listed above get values of their own.
+        INFO_TYPE_TABLE = Table, INFO_TYPE_VIEW = View, INFO_TYPE_SYNONYM = Synonym, INFO_TYPE_SYNONYM_PUBLIC = PublicSynonym,
+        INFO_TYPE_MATERIALIZEDVIEW = MaterializedView, INFO_TYPE_SCHEMA = Schema, INFO_TYPE_FOLDER = Folder,
+        INFO_TYPE_COLUMN = Column, INFO_TYPE_COPY = CopyTable, INFO_TYPE_TABLE_REMOTE = Query,
+        INFO_TYPE_DOMAIN_LINK = 50, INFO_TYPE_EVENT, INFO_TYPE_FUN, INFO_TYPE_GROUP, INFO_TYPE_PROC, INFO_TYPE_USER,
     }
 
     #endregion
@@ -295,6 +302,10 @@ namespace QueryBuilder.Diagram.Info
         searchInfo = 32,
         tableFieldInfoRefresh = 64,
         constraintInfoRefresh = 128,
+        // The spellings 003 (IxriRia.Diagram.DataLoader) uses.
+        SCHEMATYPE_CONSTRAINTFIELD = constraintInfo, SCHEMATYPE_TABLEFIELD = tableFieldInfo, SCHEMATYPE_TABLE = tableInfo,
+        SCHEMATYPE_SCHEMA = schemaInfo, SCHEMATYPE_DATA = dataInfo, SCHEMATYPE_SEARCHTABLE = searchInfo,
+        SCHEMATYPE_TABLEFIELD_REFRESH = tableFieldInfoRefresh, SCHEMATYPE_CONSTRAINTFIELD_REFRESH = constraintInfoRefresh,
     }
     #endregion
 
