@@ -163,6 +163,20 @@ namespace MatrixCoreLib
         DBVectorwise = 0x34,
         DBHANA = 0x5c,
         DBSAPBW = 0x5d
+        ,
+        // The spellings the callers use (003, 013, 014); products 037 does not list get values of their own.
+        DBSERVER_ORACLE = DBOracle, Oracle = DBOracle, DBTYPE_ORACLE = DBOracle, DB_ORACLE11 = 101,
+        MSSQL = DBSQLServer, DBTYPE_MSSQLSERVER = DBSQLServer, MSSQL2005 = DBSQLServer2005, MSSQL2008 = DBSQLServer2008,
+        DB2 = DBDB2, DBTYPE_DB2 = DBDB2, DBTYPE_DB2Z = 102, AS400 = DBAS400, DBTYPE_DB2AS = DBAS400,
+        SybaseIQ85 = DBSybaseIQ, Sybaseaseiqlinux = DBSybaseASE, DBTYPE_SYBASE = DBSybaseASE,
+        UniSQLNet = DBUniSQL, Teradata = DBTeradata, DBTYPE_TERADATA = DBTeradata,
+        DA_EXINFORMIX = DBInformix, DBTYPE_IDS = DBInformix,
+        MY_SQL = DBMySQL, DBTYPE_MySQL = DBMySQL, dbMySQL = DBMySQL, MY_MARIA = DBMaria,
+        DB_TIBERO = DBTibero, dbTibero4 = DBTibero, dbTibero5 = 110,
+        POSTGRESQL = DBPostgreSQL, DBTYPE_POSTGRESQL = DBPostgreSQL, dbPostgreSQL = DBPostgreSQL,
+        dbSAPHana = DBHANA, DBTYPE_HIVE = DBHive, DBTYPE_GREENPLUM = 34,
+        DBTYPE_GBase = 103, DBTYPE_OCEANBASE = 104, DBTYPE_DM = 105, DBTYPE_WEBS = 106, DBTYPE_CACHE = 107,
+        DBTYPE_CLICKHOUSE = 108, DBTYPE_KYLIN = 109, dbQubeDB = 111, dbEAPDB = 112
     }
 
     [Guid("C1558780-3A2E-4582-B3BA-D682C534C6C7")]
@@ -196,7 +210,8 @@ namespace MatrixCoreLib
         encUTF8 = 8,
         encANSI = 0x10,
         encADTG = 0x20,
-        encXML = 0x40
+        encXML = 0x40,
+        tepSHA256 = 0x80
     }
 
     /// <summary>
@@ -248,7 +263,8 @@ namespace MatrixCoreLib
         errComError = 0x121,
         errUnknown = 290,
         errLimitSize = 0x123,
-        errUserLock = 0x124
+        errUserLock = 0x124,
+        enNOERROR = errNone
     }
 
     [Guid("D4063B5C-9D2F-4B4F-A9F4-DFC005D3219F")]
@@ -330,7 +346,11 @@ namespace MatrixCoreLib
         logDBConnected = 180,
         logSQLExecuteStart = 190,
         logSQLExecuteFail = 200,
-        logSQLExecuteEnd = 210
+        logSQLExecuteEnd = 210,
+        // The callers' spellings: work and SQL logs are execute starts, errors are execute failures.
+        EXEC_START = logSQLExecuteStart, EXEC_OK = logSQLExecuteEnd, EXEC_NG = logSQLExecuteFail,
+        loggingWorkLog = logSQLExecuteStart, elProcessSQL = logSQLExecuteStart, Query = logSQLExecuteStart, SQLTEXT = logSQLExecuteStart,
+        loggingError = logSQLExecuteFail, elErrorTrace = logSQLExecuteFail, Error = logSQLExecuteFail, SQLERROR = logSQLExecuteFail
     }
 
     [Guid("09ACA322-2D64-4E71-A98F-447F8F925112")]
@@ -355,7 +375,8 @@ namespace MatrixCoreLib
         modSchemaAdmin = 7,
         modControlSheet = 8,
         modWebDesigner = 9,
-        modRefreshComponent = 10
+        modRefreshComponent = 10,
+        enModuleTypeDictionary = modMetaDesigner
     }
 
     [Guid("5D8B429D-785A-4C4B-ACC8-9949BF20CC90")]
@@ -403,7 +424,9 @@ namespace MatrixCoreLib
         reqUploadFile = 9,
         reqRefresh = 10,
         reqPost = 11,
-        reqQueryDBInfo = 12
+        reqQueryDBInfo = 12,
+        repRequestValue = reqExecute, Select = reqExecute, ExecuteRecordSet = reqExecute, DBMS_EXECUTE = reqExecute, enRequestDirect = reqExecute,
+        repCommandService = reqExecuteService, repExecuteNonQuery = reqExecuteDML
     }
 
     /// <summary>
@@ -433,7 +456,8 @@ namespace MatrixCoreLib
         resNumber = 0,
         resRecordset = 1,
         resString = 2,
-        resFile = 3
+        resFile = 3,
+        repResponseValue = resNumber, repResponseNone = 4
     }
 
     [Guid("723653CB-68B3-4D1B-9F92-B50A2FD521A0")]
@@ -441,7 +465,10 @@ namespace MatrixCoreLib
     {
         loadPhysical = 0,
         loadLogical = 1,
-        loadComposit = 2
+        loadComposit = 2,
+        // The schema explorers load the physical catalogue through the server's services.
+        ESCHEMEMETHOD_WEBSERVICE = loadPhysical, enSchemaWithRolePrefix = loadPhysical,
+        ESCHEMEMETHOD_DIRECTIONCONNECTION = loadLogical, ESCHEMEMETHOD_DIRECTDBCONNECTION = loadComposit
     }
 
     [Guid("94C815E7-E388-41B1-9501-FD0C42FAA9C5")]

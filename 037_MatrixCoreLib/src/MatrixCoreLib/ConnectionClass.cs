@@ -12,6 +12,8 @@ namespace MatrixCoreLib
 {
     public interface IConnection
     {
+        event _IConnectionEvents_OnExecuteCompleteEventHandler OnExecuteComplete;
+        event _IConnectionEvents_OnStatusChangeEventHandler OnStatusChange;
         bool Opened { get; }
         RepositoryProperty RepositoryProperty { get; }
         bool DisplayAlert { get; set; }
