@@ -4,9 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 
-using Netron.Diagramming.Core;
+using QB.Diagramming.Core;
 
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 
 using MatrixCoreLib;
 using ADODB;
@@ -47,6 +47,15 @@ namespace IxriRia.Diagram.DataLoader
         #endregion
 
         #region 清除DataLoader产生的数据
+        /// <summary>
+        /// Releases the connection (its completions no longer reach this loader) and the loaded data.
+        /// </summary>
+        public void Close()
+        {
+            ActiveConnection = null;
+            ClearData();
+        }
+
         /// <summary>
         /// 清除DataLoader产生的数据
         /// </summary>
@@ -158,6 +167,12 @@ namespace IxriRia.Diagram.DataLoader
         public MatrixCoreLib.Connection ActiveConnection
         {
             get { return this.mConn; }
+            set
+            {
+                if (this.mConn != null) this.mConn.OnExecuteComplete -= Conn_OnExecuteComplete;
+                this.mConn = value;
+                if (this.mConn != null) this.mConn.OnExecuteComplete += Conn_OnExecuteComplete;
+            }
         }
         #endregion
 
@@ -1482,7 +1497,7 @@ namespace IxriRia.Diagram.DataLoader
                 // A tag of this exact runtime type, matched by full type name, is answered at once
                 // with a constraint-typed completion instead of waiting for the load in progress.
                 // Renaming or moving that type silently switches this off.
-                if ((tag != null) && tag.GetType().ToString().Equals("IxriRia.Diagram.Core.DataLoaderParamInfo"))
+                if ((tag != null) && tag.GetType().ToString().Equals("QueryBuilder.Diagram.Core.DataLoaderParamInfo"))
                 {
                     SchemaArgs schemaArgs = new SchemaArgs();
                     schemaArgs.SchemaType = enSchemaType.SCHEMATYPE_CONSTRAINTFIELD;
@@ -1882,7 +1897,7 @@ namespace IxriRia.Diagram.DataLoader
                     fieldInfo.DataTypeDesc = System.Convert.ToString(rs.Fields["DATA_TYPE_DESC"].Value);
 
                     string dataType = System.Convert.ToString(rs.Fields["DATA_TYPE"].Value);
-                    fieldInfo.DataType = Diagram.Info.Converter.getDataType(dataType);
+                    fieldInfo.DataType = TableFieldInfo.getDataType(dataType);
                     fieldInfo.Position = (long)System.Convert.ToInt32(rs.Fields["POSITION"].Value);
 
                     // Length, scale and precision are copied only when the provider returns them
@@ -2001,7 +2016,7 @@ namespace IxriRia.Diagram.DataLoader
                 {
                     for (int i = ti.Fields.Count - 1; i >= 0; i--)
                     {
-                        if (ti.Fields[i].DataType != enDataType.DATA_STRING)
+                        if (ti.Fields[i].DataType != enDataType.String)
                             ti.RemoveFields(ti.Fields[i]);
                     }
                 }
@@ -2046,7 +2061,7 @@ namespace IxriRia.Diagram.DataLoader
                     fieldInfo.DataTypeDesc = System.Convert.ToString(rs.Fields["DATA_TYPE_DESC"].Value);
 
                     string dataType = System.Convert.ToString(rs.Fields["DATA_TYPE"].Value);
-                    fieldInfo.DataType = Diagram.Info.Converter.getDataType(dataType);
+                    fieldInfo.DataType = TableFieldInfo.getDataType(dataType);
 
                     // Position is taken only when the provider returns an int. Otherwise it is 0.
                     if (rs.Fields["POSITION"].Value is int)

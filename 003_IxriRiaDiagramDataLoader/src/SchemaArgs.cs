@@ -10,8 +10,8 @@ namespace IxriRia.Diagram.DataLoader
     public object tag;
     public object paramTag;
 
-    public IxriRia.Diagram.Info.enSchemaType SchemaType;
-    public IxriRia.Diagram.Info.enTableType TableType;
+    public QueryBuilder.Diagram.Info.enSchemaType SchemaType;
+    public QueryBuilder.Diagram.Info.enTableType TableType;
 
     public int ErrorCode;
     public string ErrorMessage;

@@ -16,7 +16,6 @@ using IxriRia.Meta.Localize;
 using IxriRia.Meta.Util;
 
 using DevExpress.Utils;
-using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
 

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 using System.Drawing;
 using System.Threading;
 using IxriRia.Meta.Const;
-using IxriRia.Diagram.Core;
+using QueryBuilder.Diagram.Core;
 
 namespace IxriRia.Meta.Config
 {

@@ -1,0 +1,72 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace IxriRia.Meta.Base
+{
+    /// <summary>BaseItems in the order they were added, found by their key (Id).</summary>
+    [Serializable]
+    public class BaseItemCollection : IEnumerable
+    {
+        private readonly List<BaseItem> FItems = new List<BaseItem>();
+        private readonly Dictionary<string, BaseItem> FKeys = new Dictionary<string, BaseItem>();
+
+        public int Count
+        {
+            get { return FItems.Count; }
+        }
+
+        public BaseItem this[string key]
+        {
+            get { return FKeys[key]; }
+        }
+
+        public BaseItem this[int index]
+        {
+            get { return FItems[index]; }
+        }
+
+        public void Add(BaseItem item)
+        {
+            FKeys.Add(item.Id, item);
+            FItems.Add(item);
+        }
+
+        /// <summary>An item holding a value (Name) under its key.</summary>
+        public void Add(string key, string value)
+        {
+            Add(new BaseItem(key, value));
+        }
+
+        public void Add(string key)
+        {
+            Add(new BaseItem(key));
+        }
+
+        public bool ContainsKey(string key)
+        {
+            return key != null && FKeys.ContainsKey(key);
+        }
+
+        public void RemoveKey(string key)
+        {
+            BaseItem item;
+            if (key != null && FKeys.TryGetValue(key, out item))
+            {
+                FKeys.Remove(key);
+                FItems.Remove(item);
+            }
+        }
+
+        public void Clear()
+        {
+            FItems.Clear();
+            FKeys.Clear();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return FItems.GetEnumerator();
+        }
+    }
+}
