@@ -1249,7 +1249,7 @@ namespace MCV
                 WorkSheet sheet = Document.getWorkSheet(sheetName);
                 if (sheet == null)
                 {
-                    sheet = Document.AddWorkSheet(sheetName, sheetName);
+                    sheet = Document.AddWorkSheet(sheetName, sheetName, true);
                 }
                 else
                 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 using MCV.Model;
-using MCV.Container;
 
 
 namespace MCV.Controls

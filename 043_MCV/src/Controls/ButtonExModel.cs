@@ -2,7 +2,6 @@ using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Collection;
 using MCV.Common;
-using MCV.Common.Document;
 using MCV.MATRIX;
 using MCV.Model;
 using MCV.Model.Converter;

@@ -9,7 +9,6 @@ using MCV.Common;
 using MCV.Model;
 using MCV.Model.Converter;
 using MCV.MATRIX;
-using MCV.Utilities;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 namespace MCV.Controls

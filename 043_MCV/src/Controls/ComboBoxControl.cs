@@ -3,20 +3,18 @@ using System;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Data;
-using System.Web.UI;
 
 using MCV.Model;
+using enDataSourceType = MCV.Model.enDataSourceType;
 using MCV.Common;
 using MCV.Collection;
 using MCV.Controls.UserControls;
-using MCV.Image;
 using MCV.MATRIX;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 
-using IXRIRIA.MATRIX.WorkSheetHost;
 
 namespace MCV.Controls
 {
@@ -126,7 +124,7 @@ namespace MCV.Controls
             // Dispatcher.
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (e.Status.Code != enResultCode.SUCCESS)
+                if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                 {
                     // A cancelled request is not an error and is not logged.
                     if (e.Status.IsCanceled == false)

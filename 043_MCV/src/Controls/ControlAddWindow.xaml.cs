@@ -12,7 +12,6 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Interop;
-using Xceed.Wpf.Toolkit;
 
 namespace MCV.Controls
 {

@@ -11,6 +11,7 @@ using MCV.Common;
 using System.Drawing.Design;
 using System.ComponentModel;
 using MCV.Model.Converter;
+using MCV.Collection;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 namespace MCV.Controls

@@ -1,5 +1,4 @@
 using IXRIRIA.Control.UserControls;
-using IXRIRIA.Control.UserControls.PopUpControl;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Collection;
 using MCV.Common;

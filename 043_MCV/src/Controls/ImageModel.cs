@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using IXRIRIA.ZENRELIO.Core.RDServer;
 using IXRIRIA.ZENRELIO.Core.Data;
 using System.Xml.Serialization;
 using MCV.Model;

@@ -1,13 +1,9 @@
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using MahApps.Metro;
-using MatSetting;
 using MCV.Collection;
 using MCV.Common;
-using MCV.LanguageRule;
 using MCV.MATRIX;
 using MCV.Model;
 using MCV.Model.Converter;
-using MCV.Product;
 using System;
 using System.ComponentModel;
 using System.Data.OleDb;

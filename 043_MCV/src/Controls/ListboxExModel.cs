@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MCV.Model;
-using MCV.Model.Excel;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Drawing.Design;

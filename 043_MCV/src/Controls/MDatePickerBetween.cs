@@ -4,24 +4,14 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 using IXRIRIA.Control.UserControls;
-using IXRIRIA.ZENRELIO.Core.Control;
-using IXRIRIA.ZENRELIO.Core.MLanguage;
-using IXRIRIA.ZENRELIO.Core.Office.Base;
-using IXRIRIA.ZENRELIO.Core.Office.Spreadsheet;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.MATRIX.UserControls.ExcelTab;
 using MCV.Common;
-using MCV.Safe.Services;
-using MCV.Charts;
 using MCV.Collection;
 using MCV.Controls.UserControls;
 using MCV.MATRIX;
 using MCV.Model;
 using MCV.Model.Converter;
 using MCV.Properties;
-using MCV.Services;
-using MCV.Userconditions;
-using Xceed.Wpf.Toolkit.Primitives;
 
 
 namespace MCV.Controls

@@ -1,7 +1,5 @@
 using IXRIRIA.Control.UserControls;
-using IXRIRIA.Control.UserControls.PopUpControl;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.MatrixMVC.Controls;
 using MCV.Common;
 using MCV.Collection;
 using MCV.MATRIX;

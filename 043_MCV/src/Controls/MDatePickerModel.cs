@@ -7,20 +7,11 @@ using System.Text;
 using System.Xml.Serialization;
 
 using IXRIRIA.Control.UserControls;
-using IXRIRIA.MATRIX.UserControls.ExcelTab;
-using IXRIRIA.ZENRELIO.Core.Control;
-using IXRIRIA.ZENRELIO.Core.MLanguage;
-using IXRIRIA.ZENRELIO.Core.Office.Base;
-using IXRIRIA.ZENRELIO.Core.Office.Spreadsheet;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.Macro;
-using MCV.Charts;
 using MCV.Collection;
 using MCV.Common;
 using MCV.MATRIX;
 using MCV.Model;
-using MCV.Services;
-using MCV.Userconditions;
 using MCV.Model.Converter;
 namespace MCV.Controls
 {

@@ -6,20 +6,12 @@ using System.Windows;
 using System.Windows.Media;
 using System.Xml.Serialization;
 using IXRIRIA.Control.UserControls;
-using IXRIRIA.MATRIX.UserControls.ExcelTab;
-using IXRIRIA.ZENRELIO.Core.Control;
-using IXRIRIA.ZENRELIO.Core.MLanguage;
-using IXRIRIA.ZENRELIO.Core.Office.Base;
-using IXRIRIA.ZENRELIO.Core.Office.Spreadsheet;
 using IXRIRIA.ZENRELIO.Core.Util;
-using MCV.Charts;
 using MCV.Collection;
 using MCV.Common;
 using MCV.MATRIX;
 using MCV.Model;
 using MCV.Model.Converter;
-using MCV.Services;
-using MCV.Userconditions;
 
 namespace MCV.Controls
 {

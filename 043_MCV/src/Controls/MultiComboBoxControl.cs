@@ -1,4 +1,5 @@
 using MCV.Model;
+using enDataSourceType = MCV.Model.enDataSourceType;
 using System;
 using System.Data;
 using System.Windows;
@@ -70,7 +71,7 @@ namespace MCV.Controls
         {
             if (success)
             {
-                this.mConnection.Execute(ds.ConnectionCode, ds.SQL, this, 0L, default(enCacheOption), enDBType.Meta);
+                this.mConnection.Execute(ds.ConnectionCode, ds.SQL, this, 0L, default(enCacheOption), enDBType.Default);
             }
         }
 
@@ -96,7 +97,7 @@ namespace MCV.Controls
             // through the Dispatcher. Cancelled requests are not logged as errors.
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (e.Status.Code != RequestStatusCode.Success)
+                if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                 {
                     if (!e.Status.IsCanceled)
                         MTXTrace.WriteLog(Common.LogManager.ModuleName, MTXTrace.enDebugType.Error, "Connection_ExecuteError!! : " + e.Status.ErrorMessage);

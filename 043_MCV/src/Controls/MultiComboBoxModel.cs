@@ -11,10 +11,7 @@ using MCV.Collection;
 using MCV.Common;
 using MCV.Model;
 using MCV.Model.Converter;
-using MCV.Model.DSO;
 using MCV.MATRIX;
-using MCV.Utilities;
-using MCV.Manager;
 using IXRIRIA.ZENRELIO.Core.Util;
 using System.Windows.Interop;
 

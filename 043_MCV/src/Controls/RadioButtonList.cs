@@ -35,7 +35,7 @@ namespace MCV.Controls
         public RadioButtonList(BaseControlModel model):this()
         {
             // The model is kept only when this check passes; otherwise Model stays null.
-            if (model != null && model is RadioButtonModel)
+            if (model != null && model is RadioButtonListModel)
             {
                 mModel = model as RadioButtonListModel;
             }

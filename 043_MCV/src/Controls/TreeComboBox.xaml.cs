@@ -7,8 +7,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
-using MCV.Controls.Base;
-using MCV.Controls.ComboTextBox;
 using MCV.Controls.TreeView;
 using MCV.Model;
 
@@ -608,7 +606,7 @@ namespace MCV.Controls
 
             mConnection.Execute(ds.ConnectionCode, ds.SQL,
                 this, 0, IXRIRIA.ZENRELIO.Core.enCacheOption.NoCache,
-                IXRIRIA.ZENRELIO.Core.enDBType.MATRIX);
+                IXRIRIA.ZENRELIO.Core.enDBType.Default);
         }
 
         public void ExecuteAllItems()
@@ -632,7 +630,7 @@ namespace MCV.Controls
             // before the model is touched.
             this.Dispatcher.BeginInvoke(new System.Action(() =>
             {
-                if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enResultCode.SUCCESS)
+                if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                 {
                     // A cancelled request is dropped silently. Other failures are only logged, and
                     // the empty table stays.

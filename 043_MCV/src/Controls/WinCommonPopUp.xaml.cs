@@ -12,7 +12,6 @@ using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
 using MCV.Common;
-using MCV.Biz;
 using System.Windows.Forms;
 using MCV.Model;
 
@@ -296,7 +295,7 @@ namespace MCV.Controls
             {
                 if (e.Tag == null) return;
 
-                if (e.Status.Code != ConnectionStatusCode.Success)
+                if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                 {
                     DataGrid.DataSource = null;
                     LogManager.WriteLog(enDebugType.Error, "WinCommonPopup", e.Status.ErrorMessage);

@@ -10,7 +10,7 @@ using System.Globalization;
 using System.Windows.Media.Effects;
 using System.Threading;
 
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using MCV.Model;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Common;
@@ -23,8 +23,8 @@ namespace MCV.Controls
 		YearDatePickerBetweenModel		mModel;
 
 		TextBlock						_tbDate;
-		Microsoft.Windows.Controls.Calendar	CalenderFrom;
-		Microsoft.Windows.Controls.Calendar	CalenderTo;
+		System.Windows.Controls.Calendar	CalenderFrom;
+		System.Windows.Controls.Calendar	CalenderTo;
 
 		#region Properties
 		#endregion
@@ -96,8 +96,8 @@ namespace MCV.Controls
 				// before the calendars render.
 				this.Language = System.Windows.Markup.XmlLanguage.GetLanguage(OptionSetting.LanguageCode);
 
-				CalenderFrom				= (Microsoft.Windows.Controls.Calendar)YearBetWeenDatePicker.Template.FindName("CalendarFrom", YearBetWeenDatePicker);
-				CalenderTo					= (Microsoft.Windows.Controls.Calendar)YearBetWeenDatePicker.Template.FindName("CalendarTo", YearBetWeenDatePicker);
+				CalenderFrom				= (System.Windows.Controls.Calendar)YearBetWeenDatePicker.Template.FindName("CalendarFrom", YearBetWeenDatePicker);
+				CalenderTo					= (System.Windows.Controls.Calendar)YearBetWeenDatePicker.Template.FindName("CalendarTo", YearBetWeenDatePicker);
 
 				_tbDate						= (TextBlock)YearBetWeenDatePicker.Template.FindName("tbDate", YearBetWeenDatePicker);
 
@@ -429,19 +429,19 @@ namespace MCV.Controls
 		}
 
 		#region popup line move
-		private void Calendar_DisplayModeChanged(object sender, Microsoft.Windows.Controls.CalendarModeChangedEventArgs e)
+		private void Calendar_DisplayModeChanged(object sender, System.Windows.Controls.CalendarModeChangedEventArgs e)
 		{
 			try
 			{
-				Microsoft.Windows.Controls.Calendar cal = sender as Microsoft.Windows.Controls.Calendar;
+				System.Windows.Controls.Calendar cal = sender as System.Windows.Controls.Calendar;
 				if (cal != null)
 				{
 					// Picking a year in Decade mode drills down to Year mode. Switching back keeps
 					// the calendars year-only. The year that was drilled into becomes the
 					// selection, which fires SelectedDatesChanged.
-					if (cal.DisplayMode == Microsoft.Windows.Controls.CalendarMode.Year)
+					if (cal.DisplayMode == System.Windows.Controls.CalendarMode.Year)
 					{
-						cal.DisplayMode = Microsoft.Windows.Controls.CalendarMode.Decade;
+						cal.DisplayMode = System.Windows.Controls.CalendarMode.Decade;
 						cal.SelectedDate = cal.DisplayDate;
 					}
 				}
@@ -456,7 +456,7 @@ namespace MCV.Controls
 		{
 			try
 			{
-				Microsoft.Windows.Controls.Calendar cal = sender as Microsoft.Windows.Controls.Calendar;
+				System.Windows.Controls.Calendar cal = sender as System.Windows.Controls.Calendar;
 				System.Windows.Controls.Button button = e.OriginalSource as System.Windows.Controls.Button;
 
 				if (button == null && cal != null)
@@ -516,7 +516,7 @@ namespace MCV.Controls
 		{
 			try
 			{
-				Microsoft.Windows.Controls.Calendar Calender = sender as Microsoft.Windows.Controls.Calendar;
+				System.Windows.Controls.Calendar Calender = sender as System.Windows.Controls.Calendar;
 
 				// Keeps the To year no earlier than the From year. For example, picking From 2020
 				// while To is 2015 moves To to 2020.
@@ -543,7 +543,7 @@ namespace MCV.Controls
 		{
 			try
 			{
-				Microsoft.Windows.Controls.Calendar Calender = sender as Microsoft.Windows.Controls.Calendar;
+				System.Windows.Controls.Calendar Calender = sender as System.Windows.Controls.Calendar;
 
 				this.EndYear = Calender.SelectedDate.Value.Year.ToString();
 
@@ -707,7 +707,7 @@ namespace MCV.Controls
 			// A toolkit CalendarItem can keep mouse capture after a click inside the popup.
 			// Releasing it here lets the next click reach other elements. A release over the To
 			// calendar then commits both years, the same way the OK image does.
-			if (Mouse.Captured is Microsoft.Windows.Controls.Primitives.CalendarItem)
+			if (Mouse.Captured is System.Windows.Controls.Primitives.CalendarItem)
 			{
 				Mouse.Capture(null);
 

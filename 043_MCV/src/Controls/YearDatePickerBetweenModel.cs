@@ -3,7 +3,6 @@ using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Model;
 using System.Drawing;
 using System.ComponentModel;
-using MCV.Behavior;
 using System.Xml.Serialization;
 using System.Windows.Media;
 using MCV.Common;

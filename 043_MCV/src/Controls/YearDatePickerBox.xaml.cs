@@ -13,7 +13,7 @@ using TextBox = System.Windows.Controls.TextBox;
 using System.Windows.Media;
 using System.Threading;
 using System.Globalization;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 
 namespace MCV.Controls
 {
@@ -23,7 +23,7 @@ namespace MCV.Controls
         /// Part of the popup template, so it stays null until Popup_Initialized finds it; members
         /// that use it check for null or sit inside a catch.
         /// </summary>
-        private Microsoft.Windows.Controls.Calendar YearCalendar;
+        private System.Windows.Controls.Calendar YearCalendar;
         YearDatePickerModel mModel;
 
         public BaseControlModel Model
@@ -90,7 +90,7 @@ namespace MCV.Controls
                 // Setting the control language makes the decade calendar show localized text.
                 Language = XmlLanguage.GetLanguage(OptionSetting.LanguageCode);
 
-                YearCalendar = (Microsoft.Windows.Controls.Calendar)YearDatePicker.Template.FindName("YearCalendar", YearDatePicker);
+                YearCalendar = (System.Windows.Controls.Calendar)YearDatePicker.Template.FindName("YearCalendar", YearDatePicker);
 
                 if (YearCalendar != null)
                 {
@@ -98,7 +98,7 @@ namespace MCV.Controls
                     YearCalendar.Resources.Add(typeof(TextBlock), FindResource("CalendarTextBlockStyle"));
 
                     // Decade mode means each click picks one year, not a month or day.
-                    YearCalendar.DisplayMode = Microsoft.Windows.Controls.CalendarMode.Decade;
+                    YearCalendar.DisplayMode = System.Windows.Controls.CalendarMode.Decade;
                     YearCalendar.DisplayDate = DateTime.Now;
 
                     // A year set before the popup existed is applied now that the calendar exists.
@@ -279,16 +279,16 @@ namespace MCV.Controls
                 MTXTrace.WriteLog(LogManager.ModuleName, MTXTrace.enDebugType.Error, ex.ToString());
             }
         }
-        private void Calendar1_DisplayModeChanged(object sender, Microsoft.Windows.Controls.CalendarModeChangedEventArgs e)
+        private void Calendar1_DisplayModeChanged(object sender, System.Windows.Controls.CalendarModeChangedEventArgs e)
         {
             try
             {
-                if (YearCalendar.DisplayMode == Microsoft.Windows.Controls.CalendarMode.Year)
+                if (YearCalendar.DisplayMode == System.Windows.Controls.CalendarMode.Year)
                 {
                     // Clicking a year moves the calendar down to Year mode; this forces it back to
                     // Decade and takes the shown year as the selection, so a year click acts as a
                     // pick.
-                    YearCalendar.DisplayMode = Microsoft.Windows.Controls.CalendarMode.Decade;
+                    YearCalendar.DisplayMode = System.Windows.Controls.CalendarMode.Decade;
                     YearCalendar.SelectedDate = YearCalendar.DisplayDate;
                 }
             }
@@ -324,7 +324,7 @@ namespace MCV.Controls
         {
             base.OnPreviewMouseUp(e);
             // If a CalendarItem has captured the mouse, relase the mouse
-            if (Mouse.Captured is Microsoft.Windows.Controls.Primitives.CalendarItem)
+            if (Mouse.Captured is System.Windows.Controls.Primitives.CalendarItem)
             {
                 // Releasing capture lets the next click reach other controls; the dropdown closes
                 // only when the mouse is still over the calendar.

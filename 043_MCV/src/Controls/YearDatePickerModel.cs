@@ -1,13 +1,9 @@
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.Excel;
-using IXRIRIA.ZENRELIO.Core.RDServer;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Common;
 using MCV.Controls;
 using MCV.Model;
 using MCV.Model.Converter;
-using MCV.MSOffice.Main;
-using MCViewer.ViewModels;
 using System;
 using System.ComponentModel;
 using System.Drawing;

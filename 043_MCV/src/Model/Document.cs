@@ -44,6 +44,7 @@ namespace MCV.Model
      XmlInclude(typeof(MCV.Controls.MaskBoxModel)),
      XmlInclude(typeof(MCV.Controls.MaskBoxExModel)),
 		XmlInclude(typeof(MCV.Controls.RichTextBoxExModel)),
+		XmlInclude(typeof(MCV.Controls.CommonPopupModel)),
      XmlInclude(typeof(DataSourceControlModel)),
 		XmlInclude(typeof(MCV.Controls.TreeComboBoxModel)),
 		XmlInclude(typeof(MCV.Controls.PickListModel)),

@@ -1,9 +1,7 @@
-using IXRIRIA.ZENRELIO.Core.Exchange.ECAPVScene;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Collection;
 using MCV.Common;
 using MCV.Model.Converter;
-using MCV.UndoRedo;
 using MCV.UndoRedo.Actions;
 using System;
 using System.Collections.Generic;
@@ -48,6 +46,7 @@ namespace MCV.Model
     [XmlInclude(typeof(Controls.MaskBoxModel))]
     [XmlInclude(typeof(Controls.MaskBoxExModel))]
     [XmlInclude(typeof(Controls.RichTextBoxExModel))]
+    [XmlInclude(typeof(Controls.CommonPopupModel))]
     [XmlInclude(typeof(DataSourceControlModel))]
     [XmlInclude(typeof(Controls.TreeComboBoxModel))]
     [XmlInclude(typeof(Controls.PickListModel))]

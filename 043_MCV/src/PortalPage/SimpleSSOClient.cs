@@ -5,6 +5,7 @@ using System.IO;
 
 using MCV.Common;
 using MCV.Model;
+using IXRIRIA.ZENRELIO.Core.Util;
 using System.Configuration;
 using System.Security.Cryptography;
 

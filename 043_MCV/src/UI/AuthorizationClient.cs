@@ -77,7 +77,7 @@ namespace MCV.UI
                 DataSourceBase mConnection = new DataSourceBase();
                 mConnection.ExecuteCompleted += (s, e) =>
                     {
-                        if (e.Status.Code != Common.eRESULT.NORMAL)
+                        if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                         {
                             MTXTrace.WriteLog(LogManager.ModuleName, MTXTrace.enDebugType.ERROR, "AuthorizationClient.Error : " + e.Status.ErrorMessage);
                             // On failure, controls keep the false value set while the list was
@@ -185,7 +185,7 @@ namespace MCV.UI
                 DataSourceBase mConnection = new DataSourceBase();
                 mConnection.ExecuteCompleted += (s, e) =>
                 {
-                    if (e.Status.Code != Common.eRESULT.NORMAL)
+                    if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                     {
                         MTXTrace.WriteLog(LogManager.ModuleName, MTXTrace.enDebugType.ERROR, "AuthorizationClient.Error : " + e.Status.ErrorMessage);
                         // On failure no event is raised, so the main window keeps whatever state
@@ -237,7 +237,7 @@ namespace MCV.UI
                 return;
             }
 
-            if (e.Status.Code != Common.eRESULT.NORMAL)
+            if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
             {
                 MTXTrace.WriteLog(LogManager.ModuleName, MTXTrace.enDebugType.ERROR, "AuthorizationClient.Error : " + e.Status.ErrorMessage);
                 mAuthorityControls = null;

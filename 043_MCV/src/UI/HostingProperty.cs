@@ -1,4 +1,5 @@
 using MCV.Model;
+using MCV.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;

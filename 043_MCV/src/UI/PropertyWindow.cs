@@ -1,4 +1,5 @@
 using MCV.Model;
+using MCV.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -66,7 +67,7 @@ namespace MCV.UI
                     // Moves selection to the first row that has a property descriptor, which skips
                     // category rows. First throws when no row qualifies, and the catch then leaves
                     // the combo unchanged.
-                    GridItem item = propertyGrid1.EnumerateAllItems().First(x => x.PropertyDescriptor != null);
+                    GridItem item = propertyGrid1.WPFEnumerateAllItems().First(x => x.PropertyDescriptor != null);
                     item.Select();
 
                     // The combo shows a name only for a single selection. The cast expects a

@@ -1,11 +1,11 @@
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
-using MCV.Biz;
 using MCV.Common;
 using MCV.Controls;
 using MCV.MATRIX;
 using MCV.Model;
+using enDataSourceType = MCV.Model.enDataSourceType;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -432,7 +432,7 @@ namespace MCV.UI
                         if (e.Tag is RefreshItem)
                         {
                             item = e.Tag as RefreshItem;
-                            if (e.Status.Code != enErrDefine.NORMAL)
+                            if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                             {
                                 // A cancelled request leaves the item's state as it is, e.g.
                                 // Canceled from Cancel(), and only errors are logged and recorded.
@@ -549,7 +549,7 @@ namespace MCV.UI
                 if (e.Tag is RefreshItem)
                 {
                     RefreshItem item = e.Tag as RefreshItem;
-                    if (e.Status.Code != enErrDefine.NORMAL)
+                    if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                     {
                         if (!e.Status.IsCanceled)
                         {

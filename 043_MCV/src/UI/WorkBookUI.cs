@@ -632,7 +632,7 @@ namespace MCV.UI
         /// <param name="tag">回调函数参数值</param>
         /// <param name="action">回调函数</param>
         /// <returns>返回处理结果</returns>
-        public bool UpdateDataSource(DataSource ds, object tag, DataSourceFillDelegate action)
+        public bool UpdateDataSource(IDataSource ds, object tag, DataSourceFillDelegate action)
         {
             if (ControlHost != null)
             {

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using MCViewer;
 using MCV.Model;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Common;

@@ -1,8 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Windows.Controls;
-using Microsoft.Windows.Controls.Primitives;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 namespace MCV.Controls.DatePicker

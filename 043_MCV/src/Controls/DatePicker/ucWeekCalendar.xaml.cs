@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using MCV.Controls.UserControls;
 using IXRIRIA.ZENRELIO.Core.Util;
 
@@ -58,7 +58,7 @@ namespace MCV.Controls.DatePicker
         {
             try
             {
-                var calendar = sender as Microsoft.Windows.Controls.Calendar;
+                var calendar = sender as System.Windows.Controls.Calendar;
                 // A cleared selection makes Value throw. The catch logs it and nothing is raised.
                 var currentDate = calendar.SelectedDate.Value;
                 // A date-only copy taken before the Sunday shift. Its year is the one that gets
@@ -80,7 +80,7 @@ namespace MCV.Controls.DatePicker
                 this.CalendarSeletedChange(viewValue, value);
                 // Selecting a different date raises SelectedDatesChanged again, so this handler
                 // runs once more for the Monday.
-                this.WeekCalendar.SelectedDate = this.GetSundayOfFirstWeek(currentDate).AddDays(1);
+                this.WeekCalendar.SelectedDate = GetSundayOfFirstWeek(currentDate).AddDays(1);
 
                 //延遲變更SelectWeek避免畫面更新延遲
                 System.Timers.Timer nTimer = new System.Timers.Timer(300);

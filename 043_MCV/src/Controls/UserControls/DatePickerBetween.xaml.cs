@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 
 using System.Windows.Controls.Primitives;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using IXRIRIA.Control.UserControls;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
@@ -16,11 +16,10 @@ using System.Windows.Resources;
 using System.Windows.Markup;
 using System.Threading;
 using System.Globalization;
-using MCV.Common.Utils;
-using Calendar = Microsoft.Windows.Controls.Calendar;
-using CalendarMode = Microsoft.Windows.Controls.CalendarMode;
-using CalendarModeChangedEventArgs = Microsoft.Windows.Controls.CalendarModeChangedEventArgs;
-using CalendarItem = Microsoft.Windows.Controls.Primitives.CalendarItem;
+using Calendar = System.Windows.Controls.Calendar;
+using CalendarMode = System.Windows.Controls.CalendarMode;
+using CalendarModeChangedEventArgs = System.Windows.Controls.CalendarModeChangedEventArgs;
+using CalendarItem = System.Windows.Controls.Primitives.CalendarItem;
 
 namespace MCV.Controls.UserControls
 {

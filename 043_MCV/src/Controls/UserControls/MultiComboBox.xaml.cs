@@ -13,7 +13,6 @@ using System.Windows.Media;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
 using System.Windows.Threading;
-using MCV.Systems.FilterWnd;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using System.Collections.ObjectModel;

@@ -33,7 +33,7 @@ namespace MCV.Model.Converter
                 ctl.SelectionMode = SelectionMode.One;
                 ctl.SelectedValueChanged += OnListBoxSelectedValueChanged;
 
-                ctl.BorderStyle = BorderStyle.None;
+                ctl.BorderStyle = System.Windows.Forms.BorderStyle.None;
                 ctl.ValueMember = "Key";
                 ctl.DisplayMember = "Value";
 

@@ -33,7 +33,7 @@ namespace MCV.Model.Converter
                 // Any selection change closes the drop-down, so picking an item commits
                 // immediately.
                 ListBox.SelectedValueChanged += new EventHandler(OnListBoxSelectedValueChanged);
-                ListBox.BorderStyle = BorderStyle.None;
+                ListBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
                 ListBox.ValueMember = "Key";
                 ListBox.DisplayMember = "Value";
 

@@ -32,7 +32,7 @@ namespace MCV.Model.Converter
                 ListBox ListBox = new ListBox();
                 ListBox.SelectionMode = SelectionMode.One;
                 ListBox.SelectedValueChanged += new EventHandler(OnListBoxSelectedValueChanged);
-                ListBox.BorderStyle = BorderStyle.None;
+                ListBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
                 ListBox.ValueMember = "Key";
                 ListBox.DisplayMember = "Value";
 

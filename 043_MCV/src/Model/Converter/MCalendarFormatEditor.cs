@@ -11,7 +11,6 @@ using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
 using MCV.Common;
-using MCV.Control;
 using MCV.Collection;
 
 
@@ -76,7 +75,7 @@ namespace MCV.Model.Converter
                 // Selecting an item closes the drop-down at once, so a single click commits the
                 // choice.
                 listBox.SelectedValueChanged += OnListBoxSelectedValueChanged;
-                listBox.BorderStyle = BorderStyle.None;
+                listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
                 listBox.ValueMember = "Key";
                 listBox.DisplayMember = "Value";
 

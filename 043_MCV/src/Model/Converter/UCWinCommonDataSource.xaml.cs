@@ -14,7 +14,6 @@ using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
-using MCV.Biz;
 using MCV.Common;
 using MCV.Collection;
 
@@ -319,7 +318,7 @@ namespace MCV.Model.Converter
             // dispatcher.
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (e.Status.Code != enTransactionStatusCode.Success)
+                if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                 {
                     MTXTrace.WriteLog(MCV.Common.LogManager.ModuleName,
                                              MTXTrace.enDebugType.ERROR, "WinCommonDataSource_ExecuteError!! : " + e.Status.ErrorMessage);

@@ -11,7 +11,6 @@ using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
 using MCV.Common;
-using MCV.Control;
 using MCV.Collection;
 
 namespace MCV.Model.Converter
@@ -42,7 +41,7 @@ namespace MCV.Model.Converter
                 listBox.SelectionMode = SelectionMode.One;
                 // Closing on selection makes one click commit the choice.
                 listBox.SelectedValueChanged += OnListBoxSelectedValueChanged;
-                listBox.BorderStyle = BorderStyle.None;
+                listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
                 listBox.ValueMember = "Key";
                 listBox.DisplayMember = "Value";
 

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using MCV.Collection;
-using MCV.Container;
 
 namespace MCV.Model.Converter
 {

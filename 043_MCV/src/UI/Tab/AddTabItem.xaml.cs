@@ -25,8 +25,8 @@ namespace MCV.UI.Tab
             {
                 Model.AddWorkSheet("", "",true);
                 // The static active sheet code and name are reset only after AddWorkSheet returns.
-                MCV.UI.ucDesigner.ActiveSheetCode = "";
-                MCV.UI.ucDesigner.ActiveSheetName = "";
+                MCV.ucDesigner.ActiveSheetCode = "";
+                MCV.ucDesigner.ActiveSheetName = "";
             }
         }
 

@@ -8,15 +8,15 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Controls;
 using MCV.Model;
 using MCV.Common;
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using Calendar = Microsoft.Windows.Controls.Calendar;
-using CalendarMode = Microsoft.Windows.Controls.CalendarMode;
-using CalendarModeChangedEventArgs = Microsoft.Windows.Controls.CalendarModeChangedEventArgs;
+using Calendar = System.Windows.Controls.Calendar;
+using CalendarMode = System.Windows.Controls.CalendarMode;
+using CalendarModeChangedEventArgs = System.Windows.Controls.CalendarModeChangedEventArgs;
 
 #endregion using
 
@@ -71,7 +71,7 @@ namespace IXRIRIA.Control.UserControls
             // The calendar sits inside the combo box's popup template, so it can only be found
             // once the popup is initialized. Until then Calendar is null, and SetDate, SetMindate
             // and SetMaxdate leave the calendar alone.
-            this.Calendar = (Microsoft.Windows.Controls.Calendar)GetControl("Calendar1");
+            this.Calendar = (System.Windows.Controls.Calendar)GetControl("Calendar1");
             this.Calendar.DisplayModeChanged += new EventHandler<CalendarModeChangedEventArgs>(ChangeDisplayMode);
 
             if (DateType == enumMode.YM)
@@ -464,7 +464,7 @@ namespace IXRIRIA.Control.UserControls
             base.OnPreviewMouseUp(e);
             // After a click, the calendar item can keep mouse capture. Releasing it lets the next
             // click reach other controls.
-            if (Mouse.Captured is Microsoft.Windows.Controls.Primitives.CalendarItem)
+            if (Mouse.Captured is System.Windows.Controls.Primitives.CalendarItem)
             {
                 Mouse.Capture(null);
             }

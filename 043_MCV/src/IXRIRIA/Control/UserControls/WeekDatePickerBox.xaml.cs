@@ -93,7 +93,7 @@ namespace IXRIRIA.Control.UserControls
         {
         }
 
-        private void ChangeDisplayMode(object sender, Microsoft.Windows.Controls.CalendarModeChangedEventArgs arg)
+        private void ChangeDisplayMode(object sender, System.Windows.Controls.CalendarModeChangedEventArgs arg)
         {
         }
 
@@ -145,7 +145,7 @@ namespace IXRIRIA.Control.UserControls
                 if (Calendar != null)
                 {
                     // The calendar always reopens in month view at the stored date.
-                    this.Calendar.WeekCalendar.DisplayMode = Microsoft.Windows.Controls.CalendarMode.Month;
+                    this.Calendar.WeekCalendar.DisplayMode = System.Windows.Controls.CalendarMode.Month;
                     this.Calendar.SetDate(SelectedDate, this.DisplayFormat);
                 }
                 LanguageManager.SetLanguage(OptionSetting.LanguageCode);
