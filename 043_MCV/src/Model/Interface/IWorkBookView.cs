@@ -21,8 +21,6 @@ namespace MCV.Model
 
         object propertyWPFWindow { get; set; }
 
-        string getRangeValue(string initCell);
-
         void setRangeValue(string name, string value);
 
         void ControlValueChanged(BaseControlModel control);
@@ -44,8 +42,6 @@ namespace MCV.Model
         DataTable getListFillRange(string range);
 
         DataTable getPivotFieldItems(string fieldName, bool enableAll);
-
-        void setPivotFieldValue(string fieldName, string fieldValue);
 
         List<string> getWorkSheetNames();
 
