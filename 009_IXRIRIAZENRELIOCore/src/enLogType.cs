@@ -37,6 +37,17 @@ namespace IXRIRIA.ZENRELIO.Core {
 		logSQLExecuteStart = 190,
 		logSQLExecuteFail = 200,
 		logSQLExecuteEnd = 210,
-		logCRUD = 220				//User Access Log
+		logCRUD = 220,				//User Access Log
+		logFileUpload = logCreate,
+		logFileMove = logModify,
+		logFileDelete = logDelete,
+		// Spellings other parts use.
+		ReportOpenRequest = logReportOpen,
+		ReportOpenError = logReportOpenError,
+		PrintPreview = logPrintPreview,
+		RefreshData = logDataRefresh,
+		RefreshDataComplete = logDataRefreshEnd,
+		Execute = logSQLExecuteStart,
+		Query = logSQLExecuteStart
 	}
 }

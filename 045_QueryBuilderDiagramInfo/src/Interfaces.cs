@@ -78,6 +78,7 @@ namespace QueryBuilder.Diagram.Info
         List,
         FreeText,
         None,
+        Normal = List,
     }
     #endregion
 
@@ -127,6 +128,8 @@ namespace QueryBuilder.Diagram.Info
     {
         Add,
         Remove,
+        Delete = Remove,
+        DELETE = Remove,
     }
     #endregion
 
@@ -144,6 +147,23 @@ namespace QueryBuilder.Diagram.Info
         number,
         date,
         calc,
+        Table,
+        Double,
+        Enum,
+        bools,
+        Number = number,
+        Numeric = number,
+        Numerical = number,
+        Measure = number,
+        MeasureCalc = calc,
+        Dimension = nchar,
+        Period = date,
+        DateTime = date,
+        DateTiem = date,
+        String = nchar,
+        Date = date,
+        Calculation = calc,
+        Formula = calc,
     }
     #endregion
 
@@ -152,6 +172,7 @@ namespace QueryBuilder.Diagram.Info
     {
         dispName,
         dispDescription,
+        byOriginOrder = dispName,
     }
     #endregion
 
@@ -167,6 +188,9 @@ namespace QueryBuilder.Diagram.Info
 		Loaded,
 		Refresh,
         Refreshing,
+        Definition = Loaded,
+        Road = Refresh,
+        ReRead = Refreshing,
 	}
 	#endregion
 
@@ -182,7 +206,9 @@ namespace QueryBuilder.Diagram.Info
         Avg,
         Count,
         Max,
-        Min
+        Min,
+        Average = Avg,
+        Summary = Sum,
     }
     #endregion
 
@@ -193,7 +219,10 @@ namespace QueryBuilder.Diagram.Info
 	/// </summary>
 	public enum enJoinType
 	{
-		inner , leftOuter , rightOuter
+		inner , leftOuter , rightOuter,
+		Inner = inner, InnerJoin = inner,
+		Left = leftOuter, LeftOuter = leftOuter,
+		Right = rightOuter, RightOuter = rightOuter,
 	}
 	#endregion
 
@@ -229,6 +258,16 @@ namespace QueryBuilder.Diagram.Info
         /// position, so inserting or reordering them shifts those values but not this one.
         /// </summary>
         PublicSynonym = 33,
+        Query,
+        VirtualTable,
+        File,
+        Reports,
+        Field,
+        View_Ex,
+        Table_Ex,
+        SubView,
+        PrivateSynonym,
+        Synonym_Public = PublicSynonym,
     }
 
     #endregion
@@ -236,7 +275,8 @@ namespace QueryBuilder.Diagram.Info
 	#region enum: enOrderBy
 	public enum enOrderBy
 	{
-		ASC , DESC
+		ASC , DESC , NoSort,
+		Asc = ASC, Desc = DESC, None = NoSort,
 	}
 	#endregion
 
@@ -261,7 +301,12 @@ namespace QueryBuilder.Diagram.Info
 	#region enum: enTableType
 	public enum enTableType
 	{
-		table, view, synonym, mview , inlineview, all
+		table, view, synonym, mview , inlineview, all,
+		FUNCTION, MDV, System, Dataview, Unknow, Query,
+		Table = table, TABLE = table, Standard = table,
+		View = view, VIEW = view,
+		Synonym = synonym, SYNONYM = synonym,
+		MATERIALIZED_VIEW = mview, Subquery = inlineview,
 	}
 	#endregion
 }

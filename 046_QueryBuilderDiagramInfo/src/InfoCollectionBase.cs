@@ -1,0 +1,49 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace QueryBuilder.Diagram.Info
+{
+    /// <summary>
+    /// A list of model items keyed by Code: adding an item whose code is already held does nothing,
+    /// and the string indexer returns null when no item has the code. Items without a code are
+    /// always added.
+    /// </summary>
+    [Serializable]
+    public class InfoCollectionBase<T> : Collection<T> where T : InfoBase
+    {
+        public T this[string code]
+        {
+            get
+            {
+                int index = IndexOfKey(code);
+                return index < 0 ? null : this[index];
+            }
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            if (item != null && item.Code != null && Contains(item.Code)) return;
+            base.InsertItem(index, item);
+        }
+
+        public bool Contains(string code)
+        {
+            return IndexOfKey(code) >= 0;
+        }
+
+        public void RemoveKey(string code)
+        {
+            int index = IndexOfKey(code);
+            if (index >= 0) RemoveAt(index);
+        }
+
+        private int IndexOfKey(string code)
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                if (this[i] != null && this[i].Code == code) return i;
+            }
+            return -1;
+        }
+    }
+}
