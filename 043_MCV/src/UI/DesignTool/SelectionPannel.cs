@@ -307,6 +307,10 @@ namespace MCV.UI.DesignTool
                     Children.Add(mArea);
                     mArea.UpdateRectangle(mStart, mStart);
                 }
+                foreach (BaseControlModel model in mSelected)
+                {
+                    model.BackupControlSize();
+                }
                 mDragging = true;
                 CaptureMouse();
             }
