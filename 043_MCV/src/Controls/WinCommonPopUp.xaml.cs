@@ -199,7 +199,7 @@ namespace MCV.Controls
             // runs later against the DBMS code it returns.
             mConnection.Execute("MTXRPTY",
                                 DataBaseFactory.Create(mDocument.Setting.DBType).getSQLModelQuery(SQLCode),
-                                "INIT");
+                                "INIT", 0);
         }
 
         private void FCheckAll_Unchecked(object sender, RoutedEventArgs e)
@@ -469,9 +469,9 @@ namespace MCV.Controls
 
                 var sqlbind = mDocument.WorkBookView.ControlHost.getBindSQL(sql);
 
-                // Searches time out after 10000, in whatever unit Execute takes, and the result
-                // comes back with tag "DATA".
-                mConnection.Execute(this.mDBMS_CODE, sqlbind, "DATA", timeout:10000);
+                // The result comes back with tag "DATA" (the data client takes no per-request
+                // timeout).
+                mConnection.Execute(this.mDBMS_CODE, sqlbind, "DATA", 0);
 
                 LogManager.WriteLog(MCV.Common.enDebugType.SQL, "WinCommonPopUp.Execute", "\n\n" + sql + "\n\n");
                 LogManager.WriteLog(MCV.Common.enDebugType.SQL, "WinCommonPopUp.Execute", "\n\n" + sqlbind + "\n\n");

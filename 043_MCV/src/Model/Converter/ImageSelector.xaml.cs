@@ -269,7 +269,7 @@ namespace MCV.Model.Converter
 
         private void doFilter()
         {
-            mConnection.Execute("MTXRPTY", getImageListSQL(txtSearch.Text), this);
+            mConnection.Execute("MTXRPTY", getImageListSQL(txtSearch.Text), this, 0);
         }
 
         void mConnection_ExecuteCompleted(object sender, RequestArgs e)

@@ -257,7 +257,7 @@ namespace MCV.Model.Converter
                 // Requests the full model (SQL text, connection and columns) of the chosen server
                 // query; it is handled under "GETMODEL".
                 string sql = DataBaseFactory.Create(mDocument.Setting.DBType).getSQLModelQuery(mSelectedSQLCode);
-                mConnection.Execute("MTXRPTY", sql, "GETMODEL");
+                mConnection.Execute("MTXRPTY", sql, "GETMODEL", 0);
             }
         }
 
@@ -267,7 +267,7 @@ namespace MCV.Model.Converter
         void doFilterServer()
         {
             mConnection.Execute("MTXRPTY",
-                DataBaseFactory.Create(mDocument.Setting.DBType).getCommonDataSourceListSQL(txtSearchServer.Text), "LIST");
+                DataBaseFactory.Create(mDocument.Setting.DBType).getCommonDataSourceListSQL(txtSearchServer.Text), "LIST", 0);
         }
 
         /// <summary>
