@@ -1,4 +1,7 @@
 using System;
+using QueryParamItem = IxriRia.Meta.Util.QueryParamItem;
+using SQLParsor = IxriRia.Meta.Util.SQLParsor;
+using enQueryParamType = IxriRia.Meta.Util.enQueryParamType;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
