@@ -282,6 +282,14 @@ namespace IxriRia.Meta.Util
 
         }
 
+        /// <summary>Binds the given parameters (by key) into sql, as ExecuteSQL does with a dictionary.</summary>
+        public static string getExecuteSQL(string sql, List<QueryParamItem> items)
+        {
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            foreach (QueryParamItem item in items) values[item.Key] = item.Value;
+            return ExecuteSQL(sql, values);
+        }
+
         public static string ExecuteSQL(string sql, Dictionary<string, string> paramValues)
         {
             string ret;
