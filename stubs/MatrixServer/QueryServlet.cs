@@ -19,7 +19,8 @@ namespace MatrixServer
         Repository Repository { get { return server.Repository; } }
 
         /// <summary>
-        /// A post whose SID names a service goes to it; otherwise sqlText runs on the connection code,
+        /// A post whose SID names a service goes to it; otherwise sqlText (a statement, with the values
+        /// of its ? markers each after "&lt;@t@&gt;") runs on the connection code,
         /// as DML (ExecuteDML=1, reply "&lt;@s@&gt;count") or as a query (reply: schema and rows), paged by
         /// paging=page|size or cut at MaxRecord. A failure is answered with the error marker.
         /// </summary>
@@ -50,7 +51,9 @@ namespace MatrixServer
                 max = long.Parse(pageSize[1]);
                 skip = Math.Max(0, long.Parse(pageSize[0]) - 1) * max;
             }
-            request.Blocks.WriteTable(Repository.Query(connection, sql, request["hashcode"], skip, max));
+            object[] values;
+            sql = Repository.Statement(sql ?? "", out values);
+            request.Blocks.WriteTable(Repository.Query(connection, sql, request["hashcode"], skip, max, values));
         }
 
         /// <summary>SID=#009 comes with the post of the request to stop.</summary>

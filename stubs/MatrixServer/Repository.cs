@@ -98,9 +98,10 @@ namespace MatrixServer
             {
                 foreach (string statement in sqlText.Split(new[] { "<@r@>" }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    string[] parts = statement.Split(new[] { "<@t@>" }, StringSplitOptions.None);
-                    if (string.IsNullOrWhiteSpace(parts[0])) continue;
-                    using (MySqlCommand command = Command(connection, parts[0], parts.Skip(1).ToArray()))
+                    object[] values;
+                    string sql = Statement(statement, out values);
+                    if (string.IsNullOrWhiteSpace(sql)) continue;
+                    using (MySqlCommand command = Command(connection, sql, values))
                     {
                         command.Transaction = transaction;
                         count += command.ExecuteNonQuery();
@@ -109,6 +110,14 @@ namespace MatrixServer
                 transaction.Commit();
             }
             return count;
+        }
+
+        /// <summary>A statement as the client sends it: its text, then the values of its ? markers, each after "&lt;@t@&gt;".</summary>
+        public static string Statement(string statement, out object[] values)
+        {
+            string[] parts = statement.Split(new[] { "<@t@>" }, StringSplitOptions.None);
+            values = parts.Skip(1).ToArray();
+            return parts[0];
         }
 
         public int Execute(string connectionCode, string sql, params object[] values)
