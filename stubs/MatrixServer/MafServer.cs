@@ -36,7 +36,7 @@ namespace MatrixServer
             Port = port;
             FilePath = filePath;
             Repository = new Repository(repositoryConnection);
-            MafHeader = string.Format("DBType={0};SchemaType={1};MAFVersion=6", enDBType.DBMaria, enSchemaMethod.loadPhysical);
+            MafHeader = string.Format("DBType={0};SchemaType={1};MAFVersion=6", (int)enDBType.DBMaria, (int)enSchemaMethod.loadPhysical);
             listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
 
             var query = new QueryServlet(this);
