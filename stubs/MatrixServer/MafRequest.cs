@@ -68,7 +68,7 @@ namespace MatrixServer
             Output.Write(data, 0, data.Length);
         }
 
-        public MafWriter Blocks { get { return new MafWriter(Output); } }
+        public MafWriter Blocks { get { return new MafWriter(Output, Form["isNewDelimiter"] == "true"); } }
 
         void ReadMultipart(byte[] body, byte[] boundary)
         {

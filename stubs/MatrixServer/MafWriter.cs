@@ -16,10 +16,14 @@ namespace MatrixServer
         const int RowsPerBlock = 500;
 
         readonly Stream output;
+        readonly string row, field;
 
-        public MafWriter(Stream output)
+        /// <summary>newDelimiter: the client asked for chr(30) and chr(31) instead of "&lt;@r@&gt;" and "&lt;@t@&gt;" (isNewDelimiter=true).</summary>
+        public MafWriter(Stream output, bool newDelimiter = false)
         {
             this.output = output;
+            row = newDelimiter ? "\u001e" : "<@r@>";
+            field = newDelimiter ? "\u001f" : "<@t@>";
         }
 
         public void WriteBlock(string text)
@@ -40,14 +44,16 @@ namespace MatrixServer
         }
 
         /// <summary>
-        /// The schema goes in a block of its own ending with "end-of-schema", since StreamMAF parses
-        /// rows only from later reads; every row block ends on a record terminator.
+        /// The schema (name, ADO type and size of each column) goes in a block of its own ending with
+        /// "end-of-schema", since StreamMAF parses rows only from later reads; every row block ends on a
+        /// record terminator.
         /// </summary>
         public void WriteTable(DataTable table)
         {
             var schema = new StringBuilder("<@s@>");
             foreach (DataColumn col in table.Columns)
-                schema.AppendFormat("{0}<@t@>{1}<@t@>{2}<@r@>", col.ExtendedProperties["name"] ?? col.ColumnName, AdoType(col), col.MaxLength < 0 ? 0 : col.MaxLength);
+                schema.Append(col.ExtendedProperties["name"] ?? col.ColumnName).Append(field).Append(AdoType(col)).Append(field)
+                      .Append(col.ExtendedProperties["size"] ?? 0).Append(row);
             schema.Append("end-of-schema");
             WriteBlock(schema.ToString());
 
@@ -57,10 +63,10 @@ namespace MatrixServer
                 object[] values = table.Rows[i].ItemArray;
                 for (int j = 0; j < values.Length; j++)
                 {
-                    if (0 < j) rows.Append("<@t@>");
+                    if (0 < j) rows.Append(field);
                     rows.Append(Format(values[j]));
                 }
-                rows.Append("<@r@>");
+                rows.Append(row);
                 if ((i + 1) % RowsPerBlock == 0 || i == table.Rows.Count - 1)
                 {
                     WriteBlock(rows.ToString());

@@ -47,8 +47,8 @@ namespace MatrixServer
 
         /// <summary>
         /// Reads at most max rows (0: all) after skipping skip rows. Each column's Caption keeps the
-        /// database type name, so a DATE column can be told from a DATETIME one, and its "name" property
-        /// the name the database gave, repeats included.
+        /// database type name, so a DATE column can be told from a DATETIME one; its "name" property
+        /// keeps the name the database gave, repeats included, and "size" the column size.
         /// </summary>
         public DataTable Query(string connectionCode, string sql, string hashcode, long skip, long max, params object[] values)
         {
@@ -61,11 +61,13 @@ namespace MatrixServer
                     using (MySqlDataReader reader = command.ExecuteReader())
                     {
                         var table = new DataTable("MATRIX_TABLE");
+                        DataTable schema = reader.GetSchemaTable();
                         for (int i = 0; i < reader.FieldCount; i++)
                         {
                             DataColumn col = table.Columns.Add(Unique(table, reader.GetName(i)), reader.GetFieldType(i));
                             col.Caption = reader.GetDataTypeName(i);
                             col.ExtendedProperties["name"] = reader.GetName(i);
+                            col.ExtendedProperties["size"] = schema.Rows[i]["ColumnSize"] is DBNull ? 0 : schema.Rows[i]["ColumnSize"];
                         }
                         for (long n = 0; reader.Read() && (max <= 0 || n < skip + max); n++)
                         {

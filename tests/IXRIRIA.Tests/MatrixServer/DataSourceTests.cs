@@ -69,6 +69,17 @@ namespace IXRIRIA.Tests.MatrixServer
         }
 
         [Fact]
+        public void ExecuteWithTheNewDelimiterOptionReadsTheSameRows()
+        {
+            DataSourceBase conn = server.Connect();
+            conn.StreamOption = (int)enStreamOption.NewDelimiter;
+            RequestArgs e = Completed(conn, () => conn.Execute("SALES", "SELECT NAME, AMT FROM ORDERS WHERE ID IN (1, 2) ORDER BY ID", null, 0));
+
+            Assert.Equal(new object[] { "한글 name", 12.5 }, e.DataTable.Rows[0].ItemArray);
+            Assert.Equal(new object[] { DBNull.Value, 1.0 }, e.DataTable.Rows[1].ItemArray);
+        }
+
+        [Fact]
         public void GetDataTableWaitsForTheRows()
         {
             DataTable table = server.Connect().GetDataTable("MTXRPTY", "SELECT USER_NAME FROM MTX_USER WHERE USER_CODE = 'admin'", 20000);
