@@ -1,4 +1,7 @@
 using System;
+using QueryParamItem = IxriRia.Meta.Util.QueryParamItem;
+using SQLParsor = IxriRia.Meta.Util.SQLParsor;
+using enQueryParamType = IxriRia.Meta.Util.enQueryParamType;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,7 +15,6 @@ using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
 using MCV.Common;
-using MCV.Biz;
 using System.Windows.Forms;
 using MCV.Model;
 
@@ -200,7 +202,7 @@ namespace MCV.Controls
             // runs later against the DBMS code it returns.
             mConnection.Execute("MTXRPTY",
                                 DataBaseFactory.Create(mDocument.Setting.DBType).getSQLModelQuery(SQLCode),
-                                "INIT");
+                                "INIT", 0);
         }
 
         private void FCheckAll_Unchecked(object sender, RoutedEventArgs e)
@@ -296,7 +298,7 @@ namespace MCV.Controls
             {
                 if (e.Tag == null) return;
 
-                if (e.Status.Code != ConnectionStatusCode.Success)
+                if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                 {
                     DataGrid.DataSource = null;
                     LogManager.WriteLog(enDebugType.Error, "WinCommonPopup", e.Status.ErrorMessage);
@@ -470,9 +472,9 @@ namespace MCV.Controls
 
                 var sqlbind = mDocument.WorkBookView.ControlHost.getBindSQL(sql);
 
-                // Searches time out after 10000, in whatever unit Execute takes, and the result
-                // comes back with tag "DATA".
-                mConnection.Execute(this.mDBMS_CODE, sqlbind, "DATA", timeout:10000);
+                // The result comes back with tag "DATA" (the data client takes no per-request
+                // timeout).
+                mConnection.Execute(this.mDBMS_CODE, sqlbind, "DATA", 0);
 
                 LogManager.WriteLog(MCV.Common.enDebugType.SQL, "WinCommonPopUp.Execute", "\n\n" + sql + "\n\n");
                 LogManager.WriteLog(MCV.Common.enDebugType.SQL, "WinCommonPopUp.Execute", "\n\n" + sqlbind + "\n\n");
