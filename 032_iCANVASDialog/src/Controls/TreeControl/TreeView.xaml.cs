@@ -71,7 +71,7 @@ namespace iCANVAS.Dialog.Controls.TreeControl
         private void CheckIcon_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             Node node = (sender as FrameworkElement).DataContext as Node;
-            if (node != null && Model.UseCheckBox) Model.NotifyOnNodeCheckStatusChangeBefore(node);
+            if (node != null) Model.NotifyOnNodeCheckStatusChangeBefore(node);
         }
 
         private void Refresh_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
