@@ -12,5 +12,13 @@ namespace IXRIRIA.ZENRELIO.Core {
 		loadPhysical = 0,
 		loadLogical = 1,
 		loadComposit = 2,
+		// The spellings the query builder (028, 049) uses: the physical lists of the DBMS (JDBC agent),
+		// the repository's meta objects, and meta tables with physical columns.
+		MATRIXJDBC = loadPhysical,
+		IXRIRIA = loadLogical,
+		MATRIXExtension = loadComposit,
+		ByLinkServer = loadPhysical,
+		ByMatrixService = loadLogical,
+		ByMatrixDynamic = loadComposit,
 	}
 }
