@@ -26,6 +26,12 @@ namespace QueryBuilder.Diagram.Info
             base.InsertItem(index, item);
         }
 
+        /// <summary>Adds the item under the code it is keyed by (its Code), unless that code is held.</summary>
+        public void Add(string code, T item)
+        {
+            if (!Contains(code)) Add(item);
+        }
+
         public bool Contains(string code)
         {
             return IndexOfKey(code) >= 0;

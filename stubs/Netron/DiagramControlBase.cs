@@ -17,6 +17,11 @@ namespace QB.Diagramming.Core
         public string Path { get; private set; }
     }
 
+    public enum CanvasBackgroundTypes
+    {
+        Default
+    }
+
     /// <summary>A scrollable surface that the view paints and the controller drives.</summary>
     public class DiagramControlBase : ScrollableControl, IDiagramControl
     {
@@ -50,6 +55,24 @@ namespace QB.Diagramming.Core
         }
 
         public CollectionBase<IDiagramEntity> SelectedItems { get { return Selection.SelectedItems; } }
+
+        /// <summary>The canvas is painted in the page's background colour, whatever the type.</summary>
+        public CanvasBackgroundTypes BackgroundType { get; set; }
+
+        /// <summary>Whether the user may draw connections between connectors; this controller draws none.</summary>
+        public bool EnableAddConnection { get; set; }
+
+        public bool ShowPage
+        {
+            get { return View != null && View.ShowPage; }
+            set { if (View != null) View.ShowPage = value; }
+        }
+
+        public bool ShowRulers
+        {
+            get { return View != null && View.ShowRulers; }
+            set { if (View != null) View.ShowRulers = value; }
+        }
 
         public event EventHandler OnNewDiagram;
         public event EventHandler<FileEventArgs> OnOpeningDiagram;
