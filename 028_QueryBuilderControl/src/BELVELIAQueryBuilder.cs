@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using ActiproSoftware.SyntaxEditor;
-using QueryBuilderControl.DiagramControl;
 
 namespace QueryBuilderControl
 {
@@ -83,6 +82,6 @@ namespace QueryBuilderControl
     /// </summary>
     public enum enExecuteTagType
     {
-        SchemaRead, TablesRead, FilterTables, AttributesRead, AttributesReadPhysical, AttributesReadPhysicalPK, DataPreView, ReadUserOption, WriteUserOption
+        SchemaRead, TablesRead, FilterTables, AttributesRead, AttributesReadPhysical, AttributesReadPhysicalPK, DataPreView, ReadUserOption, WriteUserOption, ConnectionInfo, ReadMetaLinks
     }
 }
