@@ -94,7 +94,7 @@ namespace MatrixServer
         /// <summary>#M05 (S022): the primary key columns of table ojcode in schema sqlparam OWNER:.</summary>
         public void KeyList(MafRequest request)
         {
-            Reply(request, @"SELECT TABLE_SCHEMA AS OWNER, TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION AS PK_POSITION
+            Reply(request, @"SELECT TABLE_SCHEMA AS OWNER, TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION AS POSITION
                              FROM information_schema.KEY_COLUMN_USAGE
                              WHERE CONSTRAINT_NAME = 'PRIMARY' AND TABLE_SCHEMA = ? AND TABLE_NAME = ? ORDER BY ORDINAL_POSITION",
                   Param(request, "OWNER"), request["ojcode"]);

@@ -12,6 +12,51 @@ CREATE TABLE MTX_DBMS (
     SERVER_CODE      VARCHAR(50)
 );
 
+-- Product names of the enDBType numbers (PRODUCT_NO of MTX_DBMS).
+CREATE TABLE MTX_PRODUCT (
+    PRODUCT_NO    INT          NOT NULL PRIMARY KEY,
+    PRODUCT_NAME  VARCHAR(200)
+);
+
+-- Portal options by code and creating user (the query builder keeps its options under QB_USER_OPTION).
+CREATE TABLE MTX_PORTAL_OPTION (
+    OP_CODE           VARCHAR(50)  NOT NULL,
+    OP_DEFAULT_VALUE  VARCHAR(200),
+    OP_VALUE          VARCHAR(4000),
+    CREATE_CODE       VARCHAR(50)
+);
+
+-- Meta objects of the DBMS: TYPE_NO 8 schema, 1/6 table, 2/5 view, 3/33 synonym; ENTITY_LOGICALNAME is the table name.
+CREATE TABLE MTX_META_OBJECT (
+    ENTITY_CODE         VARCHAR(200) NOT NULL PRIMARY KEY,
+    TYPE_NO             INT,
+    SCHEMA_NAME         VARCHAR(200),
+    DBMS_SID            VARCHAR(200),
+    DBMS_CODE           VARCHAR(50),
+    ENTITY_SOURCE       VARCHAR(200),
+    ENTITY_LOGICALNAME  VARCHAR(200),
+    ENTITY_COMMENTS     VARCHAR(1000)
+);
+
+-- Rights on meta objects, by user (U0), group (G0) or organisation (O0).
+CREATE TABLE MTX_META_AUTHORITY (
+    AUTH_SUBJECT_CODE  VARCHAR(50)  NOT NULL,
+    AUTH_OBJECT_CODE   VARCHAR(200) NOT NULL,
+    SUBJECT_CODE       VARCHAR(2),
+    AUTHORITY_NO       INT,
+    PRIMARY KEY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE)
+);
+
+-- A schema of one DBMS shown as a schema of another.
+CREATE TABLE MTX_META_LINK (
+    DBMS_SID        VARCHAR(200),
+    SCHEMA_NAME     VARCHAR(200),
+    OWNER_NAME      VARCHAR(200),
+    TO_DBMS_SID     VARCHAR(200),
+    TO_SCHEMA_NAME  VARCHAR(200),
+    TO_OWNER_NAME   VARCHAR(200)
+);
+
 CREATE TABLE MTX_USER (
     USER_CODE   VARCHAR(50)  NOT NULL PRIMARY KEY,
     USER_NAME   VARCHAR(200),
