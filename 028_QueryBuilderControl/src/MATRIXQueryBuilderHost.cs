@@ -45,11 +45,23 @@ namespace QueryBuilderControl {
         {
         }
 
+        /// <summary>The connection every builder this host shows works on.</summary>
+        public ConnectionSetting ConnectionSetting { get; set; }
+
+        /// <summary>Raised when the shown builder's OK is clicked, with its SQL and diagram XML.</summary>
+        public event EventHandler<OnQueryBuilderSaveEventArgs> OnQueryBuilderSaveClick;
+
         private void createForm()
         {
             if (mMainForm == null)
             {
                 mMainForm = new MainForm();
+                // The builder connects with the host's setting and hands its save on to the host.
+                if (ConnectionSetting != null) mMainForm.ConnectionSetting = ConnectionSetting;
+                mMainForm.OnQueryBuilderSaveClick += (sender, e) =>
+                {
+                    if (OnQueryBuilderSaveClick != null) OnQueryBuilderSaveClick(this, e);
+                };
             }
         }
 
