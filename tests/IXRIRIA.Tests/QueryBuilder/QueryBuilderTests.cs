@@ -1,0 +1,182 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using IXRIRIA.Tests.MatrixServer;
+using IXRIRIA.ZENRELIO.Core;
+using QueryBuilder.Diagram.Core;
+using QueryBuilder.Diagram.Info;
+using QueryBuilderControl;
+using Xunit;
+
+namespace IXRIRIA.Tests.QueryBuilder
+{
+    /// <summary>The query builder's jobs, through the window the hosts open, against the server stand-in's SALES connection.</summary>
+    [Collection("Diagram")]
+    public class QueryBuilderTests : IClassFixture<MatrixServerFixture>
+    {
+        readonly MatrixServerFixture server;
+
+        public QueryBuilderTests(MatrixServerFixture server)
+        {
+            this.server = server;
+        }
+
+        static string Flat(string sql)
+        {
+            return Regex.Replace(sql, @"\s+", " ").Trim();
+        }
+
+        [Fact]
+        public void TheSchemaTreeListsSchemasTablesAndColumnsWithTheirKeys()
+        {
+            MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
+            SchemaNode orders = Builder.Table(form, server, "ORDERS");
+            Builder.Click(Builder.Tree(form), orders);
+
+            Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, orders.Nodes.Cast<SchemaNode>().Select(n => n.Text));
+            Assert.Equal(new[] { 1, -1, -1, -1 }, orders.Nodes.Cast<SchemaNode>().Select(n => n.PrimaryKeySeq));
+            Assert.Equal(new[] { "Measure", "Dimension", "Measure", "Period" }, orders.Nodes.Cast<SchemaNode>().Select(n => n.Category.ToString()));
+            Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, orders.TableInfo.Fields.Select(f => f.Name));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void TheFilterShowsTheMatchingTablesOfTheRepositoryInTheSearchTree()
+        {
+            server.Run(server.Database, string.Format(@"INSERT IGNORE INTO MTX_META_OBJECT (ENTITY_CODE, TYPE_NO, SCHEMA_NAME, DBMS_SID, DBMS_CODE, ENTITY_SOURCE, ENTITY_LOGICALNAME, ENTITY_COMMENTS)
+                VALUES ('E_ORDERS', 1, 'SALESDB', '{0}', 'SALES', 'ORDERS', 'ORDERS', 'order lines'), ('E_CUSTOMERS', 1, 'SALESDB', '{0}', 'SALES', 'CUSTOMERS', 'CUSTOMERS', '');
+                INSERT IGNORE INTO MTX_META_AUTHORITY VALUES ('admin', 'E_ORDERS', 'U0', 1), ('admin', 'E_CUSTOMERS', 'U0', 1);", server.SalesDatabase));
+            MainForm form = Builder.Show(server, enSchemaMethod.IXRIRIA);
+            TreeView search = Builder.Get<TreeView>(form.Builder, "treeSchemaSearchView");
+            Builder.Get<TextBox>(form.Builder, "txtKeyword").Text = "ORD";
+            Builder.Get<Button>(form.Builder, "btnFilter").PerformClick();
+            Builder.WaitFor(() => search.Nodes.Count == 1 && search.Nodes[0].Nodes.Count > 0);
+
+            Assert.True(search.Visible);
+            Assert.False(Builder.Tree(form).Visible);
+            SchemaNode tables = Builder.Node(Builder.Node(search.Nodes[0].Nodes, "SALESDB").Nodes, "Tables");
+            SchemaNode orders = Assert.Single(tables.Nodes.Cast<SchemaNode>());
+            Assert.Equal("ORDERS (order lines)", orders.Text);
+            Assert.Equal("ORDERS", orders.TableInfo.Name);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void AQueryIsBuiltFromTheDiagramWithSortGroupAndOptions()
+        {
+            MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
+            TableInfo orders = Builder.AddTable(form, server, "ORDERS");
+            Builder.Check(orders, "NAME");
+            Builder.Check(orders, "AMT");
+            Assert.Equal(string.Format("SELECT T1.NAME AS NAME ,T1.AMT AS AMT FROM {0}.ORDERS T1", server.SalesDatabase), Flat(Builder.SQL(form)));
+
+            TabControl top = Builder.Get<TabControl>(form.Builder, "tabTopBuilder");
+            top.SelectedIndex = 2;
+            Builder.Get<TreeView>(Builder.Get<object>(form.Builder, "FSortSetting"), "treeAvaliable").Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "NAME").Checked = true;
+            top.SelectedIndex = 3;
+            object grouping = Builder.Get<object>(form.Builder, "FGroupBySetting");
+            Builder.Get<TreeView>(grouping, "treeAvaliable").Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "AMT").Checked = true;
+            DataGridView groups = Builder.Get<DataGridView>(grouping, "GridSelected");
+            groups.Rows[0].Cells[groups.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == "GROUP_TYPE").Index].Value = "SUM";
+            top.SelectedIndex = 4;
+            Builder.Raise(Builder.Get<CheckBox>(Builder.Get<object>(form.Builder, "FOptionSetting"), "chkAddSchemaName"), "OnClick", System.EventArgs.Empty);
+
+            Assert.Equal("SELECT T1.NAME AS NAME ,SUM(T1.AMT) AS AMT FROM ORDERS T1 GROUP BY T1.NAME ORDER BY T1.NAME ASC", Flat(Builder.SQL(form)));
+            Assert.Equal(Builder.SQL(form), form.Builder.getQuery());
+            form.Dispose();
+        }
+
+        [Fact]
+        public void TheDataPageShowsAtMostMaxRecordRowsOfTheQuery()
+        {
+            MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
+            form.ConnectionSetting.MAX_RECORD = 1;
+            TableInfo orders = Builder.AddTable(form, server, "ORDERS");
+            Builder.Check(orders, "ID");
+            Builder.Check(orders, "AMT");
+            DataGridView grid = Builder.Get<DataGridView>(form.Builder, "FDataView");
+            Builder.Get<TabControl>(form.Builder, "tabBottomOutput").SelectedIndex = 1;
+            Builder.WaitFor(() => grid.Columns.Count == 2);
+
+            Assert.Equal(new[] { "ID", "AMT" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+            DataRowView row = (DataRowView)Assert.Single(grid.Rows.Cast<DataGridViewRow>()).DataBoundItem;
+            Assert.Equal(1, System.Convert.ToInt32(row["ID"]));
+            Assert.Equal(12.5m, System.Convert.ToDecimal(row["AMT"]));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void TheDiagramIsSavedAsAFileOpenedAgainAndHandedOnAsXml()
+        {
+            MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
+            TableInfo orders = Builder.AddTable(form, server, "ORDERS");
+            Builder.Check(orders, "NAME");
+            string sql = form.Builder.getQuery();
+            string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".mqb");
+
+            Builder.AnswerFileDialog(file);
+            form.Builder.SaveAs();
+            Assert.True(File.Exists(file));
+            Assert.Equal(Path.GetFileName(file), form.Builder.getChangeFileName());
+            form.Builder.NewFile();
+            Assert.Equal("", form.Builder.getQuery());
+            Builder.AnswerFileDialog(file);
+            form.Builder.OpenFile();
+            Assert.Equal(sql, form.Builder.getQuery());
+            Builder.Check(Builder.Get<DiagramControl>(form.Builder, "mDiagramControl").Document.Tables[0], "AMT");
+            form.Builder.Save();
+            string xml = form.Builder.getDiagramXML();
+            form.Dispose();
+
+            MainForm other = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
+            other.setDiagramXML(File.ReadAllText(file));
+            Assert.Contains("T1.AMT", other.Builder.getQuery());
+            other.setDiagramXML(xml);
+            Assert.Equal(xml, other.Builder.getDiagramXML());
+            other.Dispose();
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void TheUserOptionsAreReadFromAndSavedToThePortalOptions()
+        {
+            server.Run(server.Database, "INSERT INTO MTX_PORTAL_OPTION (OP_CODE, OP_VALUE, CREATE_CODE) VALUES ('QB_USER_OPTION', 'syntax=0,alias=0,useschema=0,usequot=0,grouped=0,autolink=1,aliaslen=17', 'optuser')");
+            MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC, "optuser");
+            DiagramControl diagram = Builder.Get<DiagramControl>(form.Builder, "mDiagramControl");
+            Builder.WaitFor(() => diagram.Document.MaxColumnAliasLength == 17);
+            Assert.False(diagram.Document.UseSchemaNameInSQL);
+
+            TabControl top = Builder.Get<TabControl>(form.Builder, "tabTopBuilder");
+            top.SelectedIndex = 4;
+            Builder.Raise(Builder.Get<CheckBox>(Builder.Get<object>(form.Builder, "FOptionSetting"), "chkAddSchemaName"), "OnClick", System.EventArgs.Empty);
+            top.SelectedIndex = 0;
+            string saved = null;
+            Builder.WaitFor(() => (saved = server.Connect().GetDataTable("MTXRPTY", "SELECT OP_VALUE FROM MTX_PORTAL_OPTION WHERE CREATE_CODE = 'optuser'", 20000).Rows[0][0].ToString()).Contains("useschema=1"));
+            Assert.Equal("syntax=0,alias=0,useschema=1,usequot=0,grouped=0,autolink=1,aliaslen=17", saved);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void OkHandsTheHostTheQueryAndTheDiagramXml()
+        {
+            ConnectionSetting.SchemaServiceType = enSchemaMethod.MATRIXJDBC;
+            MATRIXQueryBuilderHost host = new MATRIXQueryBuilderHost();
+            host.ConnectionSetting = new ConnectionSetting { DBMSCODE = "SALES", DBMSSID = server.SalesDatabase, DBMSNAME = "SALES", DBType = enDBType.DBMaria };
+            host.ConnectionSetting.RepositoryProperty.ServerURL = server.ServerURL;
+            host.ConnectionSetting.RepositoryProperty.UserID = "admin";
+            OnQueryBuilderSaveEventArgs saved = null;
+            host.OnQueryBuilderSaveClick += (s, e) => saved = e;
+            host.Show();
+            MainForm form = Application.OpenForms.OfType<MainForm>().Last();
+            Builder.Check(Builder.AddTable(form, server, "ORDERS"), "NAME");
+
+            Builder.All(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            Assert.Equal(form.Builder.getQuery(), saved.SQL);
+            Assert.Contains("T1.NAME", saved.SQL);
+            Assert.Equal(form.Builder.getDiagramXML(), saved.DiagramXML);
+            host.Close();
+        }
+    }
+}
