@@ -57,12 +57,6 @@ namespace QueryBuilderControl
             set { FMain.ConnectionSetting = value; }
         }
 
-        /// <summary>The builder inside the window.</summary>
-        public UIMain Builder
-        {
-            get { return FMain; }
-        }
-
         public void setDiagramXML(string xml)
         {
             FMain.setDiagramXML(xml);

@@ -39,6 +39,12 @@ namespace IXRIRIA.Tests.QueryBuilder
             }
         }
 
+        /// <summary>The builder inside the window.</summary>
+        public static UIMain Main(MainForm form)
+        {
+            return Get<UIMain>(form, "FMain");
+        }
+
         public static T Get<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
@@ -51,7 +57,7 @@ namespace IXRIRIA.Tests.QueryBuilder
 
         public static TreeView Tree(MainForm form)
         {
-            return Get<TreeView>(form.Builder, "treeSchemaView");
+            return Get<TreeView>(Builder.Main(form), "treeSchemaView");
         }
 
         public static SchemaNode Node(TreeNodeCollection nodes, string text)
@@ -109,7 +115,7 @@ namespace IXRIRIA.Tests.QueryBuilder
         public static TableInfo AddTable(MainForm form, MatrixServerFixture server, string name)
         {
             DoubleClick(Tree(form), Table(form, server, name));
-            DiagramControl diagram = Get<DiagramControl>(form.Builder, "mDiagramControl");
+            DiagramControl diagram = Get<DiagramControl>(Builder.Main(form), "mDiagramControl");
             WaitFor(() => diagram.Document.Tables.Count == 1);
             return diagram.Document.Tables[0];
         }
@@ -122,7 +128,7 @@ namespace IXRIRIA.Tests.QueryBuilder
 
         public static string SQL(MainForm form)
         {
-            object view = Get<object>(form.Builder, "FQueryPreview");
+            object view = Get<object>(Builder.Main(form), "FQueryPreview");
             return (string)view.GetType().GetProperty("SQL").GetValue(view);
         }
     }

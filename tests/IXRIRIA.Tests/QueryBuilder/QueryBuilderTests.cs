@@ -49,9 +49,9 @@ namespace IXRIRIA.Tests.QueryBuilder
                 VALUES ('E_ORDERS', 1, 'SALESDB', '{0}', 'SALES', 'ORDERS', 'ORDERS', 'order lines'), ('E_CUSTOMERS', 1, 'SALESDB', '{0}', 'SALES', 'CUSTOMERS', 'CUSTOMERS', '');
                 INSERT IGNORE INTO MTX_META_AUTHORITY VALUES ('admin', 'E_ORDERS', 'U0', 1), ('admin', 'E_CUSTOMERS', 'U0', 1);", server.SalesDatabase));
             MainForm form = Builder.Show(server, enSchemaMethod.IXRIRIA);
-            TreeView search = Builder.Get<TreeView>(form.Builder, "treeSchemaSearchView");
-            Builder.Get<TextBox>(form.Builder, "txtKeyword").Text = "ORD";
-            Builder.Get<Button>(form.Builder, "btnFilter").PerformClick();
+            TreeView search = Builder.Get<TreeView>(Builder.Main(form), "treeSchemaSearchView");
+            Builder.Get<TextBox>(Builder.Main(form), "txtKeyword").Text = "ORD";
+            Builder.Get<Button>(Builder.Main(form), "btnFilter").PerformClick();
             Builder.WaitFor(() => search.Nodes.Count == 1 && search.Nodes[0].Nodes.Count > 0);
 
             Assert.True(search.Visible);
@@ -72,19 +72,19 @@ namespace IXRIRIA.Tests.QueryBuilder
             Builder.Check(orders, "AMT");
             Assert.Equal(string.Format("SELECT T1.NAME AS NAME ,T1.AMT AS AMT FROM {0}.ORDERS T1", server.SalesDatabase), Flat(Builder.SQL(form)));
 
-            TabControl top = Builder.Get<TabControl>(form.Builder, "tabTopBuilder");
+            TabControl top = Builder.Get<TabControl>(Builder.Main(form), "tabTopBuilder");
             top.SelectedIndex = 2;
-            Builder.Get<TreeView>(Builder.Get<object>(form.Builder, "FSortSetting"), "treeAvaliable").Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "NAME").Checked = true;
+            Builder.Get<TreeView>(Builder.Get<object>(Builder.Main(form), "FSortSetting"), "treeAvaliable").Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "NAME").Checked = true;
             top.SelectedIndex = 3;
-            object grouping = Builder.Get<object>(form.Builder, "FGroupBySetting");
+            object grouping = Builder.Get<object>(Builder.Main(form), "FGroupBySetting");
             Builder.Get<TreeView>(grouping, "treeAvaliable").Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "AMT").Checked = true;
             DataGridView groups = Builder.Get<DataGridView>(grouping, "GridSelected");
             groups.Rows[0].Cells[groups.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == "GROUP_TYPE").Index].Value = "SUM";
             top.SelectedIndex = 4;
-            Builder.Raise(Builder.Get<CheckBox>(Builder.Get<object>(form.Builder, "FOptionSetting"), "chkAddSchemaName"), "OnClick", System.EventArgs.Empty);
+            Builder.Raise(Builder.Get<CheckBox>(Builder.Get<object>(Builder.Main(form), "FOptionSetting"), "chkAddSchemaName"), "OnClick", System.EventArgs.Empty);
 
             Assert.Equal("SELECT T1.NAME AS NAME ,SUM(T1.AMT) AS AMT FROM ORDERS T1 GROUP BY T1.NAME ORDER BY T1.NAME ASC", Flat(Builder.SQL(form)));
-            Assert.Equal(Builder.SQL(form), form.Builder.getQuery());
+            Assert.Equal(Builder.SQL(form), Builder.Main(form).getQuery());
             form.Dispose();
         }
 
@@ -96,8 +96,8 @@ namespace IXRIRIA.Tests.QueryBuilder
             TableInfo orders = Builder.AddTable(form, server, "ORDERS");
             Builder.Check(orders, "ID");
             Builder.Check(orders, "AMT");
-            DataGridView grid = Builder.Get<DataGridView>(form.Builder, "FDataView");
-            Builder.Get<TabControl>(form.Builder, "tabBottomOutput").SelectedIndex = 1;
+            DataGridView grid = Builder.Get<DataGridView>(Builder.Main(form), "FDataView");
+            Builder.Get<TabControl>(Builder.Main(form), "tabBottomOutput").SelectedIndex = 1;
             Builder.WaitFor(() => grid.Columns.Count == 2);
 
             Assert.Equal(new[] { "ID", "AMT" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
@@ -113,28 +113,28 @@ namespace IXRIRIA.Tests.QueryBuilder
             MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
             TableInfo orders = Builder.AddTable(form, server, "ORDERS");
             Builder.Check(orders, "NAME");
-            string sql = form.Builder.getQuery();
+            string sql = Builder.Main(form).getQuery();
             string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".mqb");
 
             Builder.AnswerFileDialog(file);
-            form.Builder.SaveAs();
+            Builder.Main(form).SaveAs();
             Assert.True(File.Exists(file));
-            Assert.Equal(Path.GetFileName(file), form.Builder.getChangeFileName());
-            form.Builder.NewFile();
-            Assert.Equal("", form.Builder.getQuery());
+            Assert.Equal(Path.GetFileName(file), Builder.Main(form).getChangeFileName());
+            Builder.Main(form).NewFile();
+            Assert.Equal("", Builder.Main(form).getQuery());
             Builder.AnswerFileDialog(file);
-            form.Builder.OpenFile();
-            Assert.Equal(sql, form.Builder.getQuery());
-            Builder.Check(Builder.Get<DiagramControl>(form.Builder, "mDiagramControl").Document.Tables[0], "AMT");
-            form.Builder.Save();
-            string xml = form.Builder.getDiagramXML();
+            Builder.Main(form).OpenFile();
+            Assert.Equal(sql, Builder.Main(form).getQuery());
+            Builder.Check(Builder.Get<DiagramControl>(Builder.Main(form), "mDiagramControl").Document.Tables[0], "AMT");
+            Builder.Main(form).Save();
+            string xml = Builder.Main(form).getDiagramXML();
             form.Dispose();
 
             MainForm other = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
             other.setDiagramXML(File.ReadAllText(file));
-            Assert.Contains("T1.AMT", other.Builder.getQuery());
+            Assert.Contains("T1.AMT", Builder.Main(other).getQuery());
             other.setDiagramXML(xml);
-            Assert.Equal(xml, other.Builder.getDiagramXML());
+            Assert.Equal(xml, Builder.Main(other).getDiagramXML());
             other.Dispose();
             File.Delete(file);
         }
@@ -144,13 +144,13 @@ namespace IXRIRIA.Tests.QueryBuilder
         {
             server.Run(server.Database, "INSERT INTO MTX_PORTAL_OPTION (OP_CODE, OP_VALUE, CREATE_CODE) VALUES ('QB_USER_OPTION', 'syntax=0,alias=0,useschema=0,usequot=0,grouped=0,autolink=1,aliaslen=17', 'optuser')");
             MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC, "optuser");
-            DiagramControl diagram = Builder.Get<DiagramControl>(form.Builder, "mDiagramControl");
+            DiagramControl diagram = Builder.Get<DiagramControl>(Builder.Main(form), "mDiagramControl");
             Builder.WaitFor(() => diagram.Document.MaxColumnAliasLength == 17);
             Assert.False(diagram.Document.UseSchemaNameInSQL);
 
-            TabControl top = Builder.Get<TabControl>(form.Builder, "tabTopBuilder");
+            TabControl top = Builder.Get<TabControl>(Builder.Main(form), "tabTopBuilder");
             top.SelectedIndex = 4;
-            Builder.Raise(Builder.Get<CheckBox>(Builder.Get<object>(form.Builder, "FOptionSetting"), "chkAddSchemaName"), "OnClick", System.EventArgs.Empty);
+            Builder.Raise(Builder.Get<CheckBox>(Builder.Get<object>(Builder.Main(form), "FOptionSetting"), "chkAddSchemaName"), "OnClick", System.EventArgs.Empty);
             top.SelectedIndex = 0;
             string saved = null;
             Builder.WaitFor(() => (saved = server.Connect().GetDataTable("MTXRPTY", "SELECT OP_VALUE FROM MTX_PORTAL_OPTION WHERE CREATE_CODE = 'optuser'", 20000).Rows[0][0].ToString()).Contains("useschema=1"));
@@ -173,9 +173,9 @@ namespace IXRIRIA.Tests.QueryBuilder
             Builder.Check(Builder.AddTable(form, server, "ORDERS"), "NAME");
 
             Builder.All(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
-            Assert.Equal(form.Builder.getQuery(), saved.SQL);
+            Assert.Equal(Builder.Main(form).getQuery(), saved.SQL);
             Assert.Contains("T1.NAME", saved.SQL);
-            Assert.Equal(form.Builder.getDiagramXML(), saved.DiagramXML);
+            Assert.Equal(Builder.Main(form).getDiagramXML(), saved.DiagramXML);
             host.Close();
         }
     }
