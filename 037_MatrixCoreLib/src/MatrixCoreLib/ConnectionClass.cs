@@ -34,11 +34,17 @@ namespace MatrixCoreLib
         int Cancel(int serviceCode, bool wait);
         int CancelAll();
         void Close();
+        string GetLastErrorMessage();
+        object GetLastRecordset();
+        int UploadFile(string uploadURL, string fileName, string newName, string folderName, int flag);
+        int DownloadFile(string downloadURL, string fileName, int flag);
     }
 
     public interface IRepositoryProperty
     {
         enDBType DBType { get; }
+        string UploadURL { get; }
+        string DownloadURL { get; }
     }
 
     public class ConnectionClass : Connection
@@ -48,11 +54,14 @@ namespace MatrixCoreLib
         {
             public enRequestType Type;
             public object Tag;
+            public Stream File;
         }
 
         class Repository : RepositoryProperty
         {
             public enDBType DBType { get; set; }
+            public string UploadURL { get; set; }
+            public string DownloadURL { get; set; }
         }
 
         [ThreadStatic]
@@ -64,6 +73,7 @@ namespace MatrixCoreLib
         DataSourceBase source;
         int running;
         stErrorInfo lastError;
+        object lastRecordset;
 
         public event _IConnectionEvents_OnExecuteCompleteEventHandler OnExecuteComplete;
         public event _IConnectionEvents_OnStatusChangeEventHandler OnStatusChange;
@@ -80,7 +90,12 @@ namespace MatrixCoreLib
 
         public RepositoryProperty RepositoryProperty
         {
-            get { return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)source.RepositoryInfo.DBType }; }
+            get
+            {
+                // The file servlets sit beside the query servlet the connection was opened on.
+                string servlets = source == null ? "" : source.ServerURL.Substring(0, source.ServerURL.LastIndexOf('/') + 1);
+                return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)source.RepositoryInfo.DBType, UploadURL = servlets + "Upload.maf", DownloadURL = servlets + "Download.maf" };
+            }
         }
 
         /// <summary>Opens the server (its session login when this process has none yet) and waits for it.</summary>
@@ -200,6 +215,38 @@ namespace MatrixCoreLib
             source.Opened = false;
         }
 
+        public string GetLastErrorMessage()
+        {
+            return lastError.ErrorMessage ?? "";
+        }
+
+        /// <summary>The recordset of the last query answered.</summary>
+        public object GetLastRecordset()
+        {
+            return lastRecordset;
+        }
+
+        /// <summary>Uploads a local file to the server's file folder as folderName/newName.</summary>
+        public int UploadFile(string uploadURL, string fileName, string newName, string folderName, int flag)
+        {
+            return Send(enRequestType.reqUploadFile, null, request =>
+            {
+                request.File = File.OpenRead(fileName);
+                source.UploadURL = uploadURL;
+                source.UploadFile(folderName, newName, request.File, request);
+            });
+        }
+
+        /// <summary>Downloads a server file (downloadURL names it) to a local file.</summary>
+        public int DownloadFile(string downloadURL, string fileName, int flag)
+        {
+            return Send(enRequestType.reqDownloadFile, null, request =>
+            {
+                request.File = File.Create(fileName);
+                source.DownloadFile(downloadURL, request.File, request);
+            });
+        }
+
         int Fail(enErrorCode code, string message)
         {
             lastError = new stErrorInfo { ErrorCode = code, ErrorMessage = message };
@@ -242,6 +289,10 @@ namespace MatrixCoreLib
             }
             else
                 lParam = e.Stream != null ? (object)e.ADORecordSet : e.ResponseData;
+            if (request.File != null)
+                request.File.Dispose();
+            else if (e.Stream != null)
+                lastRecordset = lParam;
             Complete(request, wParam, lParam);
         }
 
