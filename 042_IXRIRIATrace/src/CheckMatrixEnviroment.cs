@@ -10,20 +10,13 @@ using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using Excel = Excel2002.Interop.Excel;
+using PeldeVia.Check.Model;
 
 
 
 namespace IXRIRIA.Trace
 {
-    /// <summary>
-    /// Carries one progress line to OnStatusChange subscribers; Type holds a typeCheck name, ENV
-    /// for progress and ERR for a failure, and handlers tell the two apart by this text.
-    /// </summary>
-    public class CheckEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-        public string Type { get; set; }
-    }
+    // CheckEventArgs (Message, Type) stands as PeldeVia.Check.Model.CheckEventArgs, with 030's members.
     /// <summary>
     /// Runs the readiness checks in a fixed order and reports every step through OnStatusChange. No
     /// check throws to the caller except through the event itself; OnStatusChange is invoked
@@ -434,7 +427,7 @@ namespace IXRIRIA.Trace
 
             try
             {
-                MatrixCoreLib.Connection dam = new MatrixCoreLib.Connection();
+                MatrixCoreLib.Connection dam = new MatrixCoreLib.ConnectionClass();
                 dam.DisplayAlert = false;
                 dam.Open(this.ServerURL);
                 dam.WaitForResponse();

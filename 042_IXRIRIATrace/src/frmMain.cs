@@ -7,6 +7,9 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using MatrixCoreLib;
+using PeldeVia.Check;
+using PeldeVia.Check.Model;
+using System.Management;
 using System.Globalization;
 
 namespace IXRIRIA.Trace {
@@ -22,12 +25,41 @@ namespace IXRIRIA.Trace {
 
         Dictionary<string, StringBuilder> mStockTextList = new Dictionary<string, StringBuilder>();
 
+        /// <summary>The language of the texts: the login dialog's choice, else the command line's.</summary>
+        public static string LangCode { get; set; }
+        /// <summary>The font family frmBrowser and frmDetail switch their controls to; empty keeps the designer fonts.</summary>
+        public static new string DefaultFont { get; set; }
+        /// <summary>The server the checks run against, as chosen in the login dialog.</summary>
+        public static string ChkServerVal { get; set; }
+
+        private PipeServer mPipeServer;
+        private CheckController mCheckController;
+
+        /// <summary>The physical memory of this machine in MB (WMI), 0 where it cannot be read.</summary>
+        public static int GetPhysicalMemory() {
+            try {
+                foreach (ManagementObject item in new ManagementObjectSearcher("Select TotalPhysicalMemory from Win32_ComputerSystem").Get()) {
+                    return (int)(Convert.ToInt64(item["TotalPhysicalMemory"]) / (1024 * 1024));
+                }
+            } catch { }
+            return 0;
+        }
+
         public frmMain() {
             InitializeComponent();
             this.mConfigHelper = new ConfigHelper();
+            ResourceHelper.LoadDocument(LangCode);
+            this.mnuMain.Items.Add(new ToolStripMenuItem("Check", null, mnuCheck_Click));
+            this.mnuMain.Items.Add(new ToolStripMenuItem("Server SQL", null, mnuServerSQL_Click));
 
             this.lstvOutput.KeyUp += new KeyEventHandler(lstvOutput_KeyUp);
             DebugMonitor.OnOutputDebugString += new OnOutputDebugStringHandler(DebugMonitor_OnOutputDebugString);
+            // The traces 008's PipeTrace sends come through the same queue as the debug output.
+            mPipeServer = new PipeServer();
+            mPipeServer.OnMessage += delegate(object sender, PipeServerEventArgs e) {
+                DebugMonitor_OnOutputDebugString(0, e.Message);
+            };
+            mPipeServer.Start();
             this.mnuCheckSystem.Visible = false;
             try {
                 DebugMonitor.Start();
@@ -597,6 +629,39 @@ namespace IXRIRIA.Trace {
         }
 
         /// <summary>
+        /// Runs the check plug-ins (CheckController) against the server of the login dialog; each
+        /// report becomes a "CHECK" row, and the result document is in CheckController.resultXML.
+        /// </summary>
+        private void mnuCheck_Click(object sender, EventArgs e) {
+            if (mCheckController != null) {
+                mCheckController.Stop();
+            }
+            mCheckController = new CheckController(ChkServerVal, this.Handle);
+            mCheckController.main = this;
+            mCheckController.Mode = enTraceMode.Check;
+            mCheckController.OnStatusChange += delegate(object s, CheckEventArgs args) {
+                this.Invoke(new MethodInvoker(delegate() { chkEnv_OnStatusChange(s, args); }));
+            };
+            mCheckController.CheckStart();
+        }
+
+        /// <summary>
+        /// Shows the server's SQL log (Studio.maf, service.GetSqlLogService) in the Server tab.
+        /// </summary>
+        private void mnuServerSQL_Click(object sender, EventArgs e) {
+            ServerSQLLogReader reader = new ServerSQLLogReader();
+            reader.ServiceURL = this.tbxServiceURL.Text;
+            reader.OnGetSQLClosed += delegate(object s, GetSQLEventArgs args) {
+                this.BeginInvoke(new MethodInvoker(delegate() {
+                    tabMain.SelectedIndex = 1;
+                    lblCurrentLogFile.Text = "SQL";
+                    tbxServerLogContent.Text = args.Result ? args.Item.logstr : args.Item.retMsg;
+                }));
+            };
+            reader.ReadServerSQL();
+        }
+
+        /// <summary>
         /// Builds a small modal prompt. The entered text is written back to value even when the
         /// user cancels.
         /// </summary>
@@ -843,25 +908,12 @@ namespace IXRIRIA.Trace {
             // The monitor is stopped after the form is torn down, so no more messages are received
             // once the form is disposed.
             DebugMonitor.Stop();
+            if (disposing) {
+                mPipeServer.Stop();
+                if (mCheckController != null) mCheckController.Stop();
+            }
         }
     }
 
-    public class QueueItem {
-        int mPId;
-        public int PId {
-            set { this.mPId = value; }
-            get { return this.mPId; }
-        }
-
-        string mMessage;
-        public string Message {
-            set { this.mMessage = value; }
-            get { return this.mMessage; }
-        }
-
-        public QueueItem(int pId, string message) {
-            this.PId = pId;
-            this.Message = message;
-        }
-    }
+    // QueueItem is built from 030's copy (030_PeldeVia/src/IXRIRIA/Trace/frmMain.cs).
 }

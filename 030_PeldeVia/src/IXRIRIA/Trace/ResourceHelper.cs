@@ -41,6 +41,7 @@ namespace IXRIRIA.Trace
                 {
                     String result = sr.ReadToEnd();
                     DeSerializeXML(result);
+                    IXRIRIA.MATRIX.MultiLanguagePack.LanguageManager.SetLanguage(Document.Locale.ToString());
                 }
             }
         }

@@ -241,10 +241,10 @@ namespace IXRIRIA.Trace {
         void _broker_OnCommand(PeldeVia.Check.Model.CommandArgs args) {
             resultArgs = args;
             switch (args.Command) {
-                case PeldeVia.Check.Model.enChkCommand.cmdLoadComplete:
+                case enChkCommand.cmdLoadComplete:
                     RaiseOnCommandCompleted(this, args);
                     break;
-                case PeldeVia.Check.Model.enChkCommand.cmdClose:
+                case enChkCommand.cmdClose:
                     break;
             }
         }
@@ -284,7 +284,7 @@ namespace IXRIRIA.Trace {
             string strToken = "";
             try {
                 // 1.SSO TOKEN API URL
-                string strUri = string.Format("{0}/servlet/SimpleSSO.maf?userId={1}", baseUrl, HttpUtility.UrlEncode(MTXEncoder.Encrypt(enEncodeType.encSEED, userCode)));
+                string strUri = string.Format("{0}/servlet/SimpleSSO.maf?userId={1}", baseUrl, HttpUtility.UrlEncode(IXRIRIA.ZENRELIO.Core.Data.MTXEncoder.Encrypt(IXRIRIA.ZENRELIO.Core.Data.enEncodeType.encSEED, userCode)));
                 // 2. 요청 오브젝트 생성
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strUri);
                 request.UserAgent = "MatrixCore3.0 WinHTTP";

@@ -1,4 +1,4 @@
-namespace PeldeVia.Check.CheckTask
+namespace PeldeVia.Check
 {
     using System;
     using System.Collections.Generic;

@@ -6,9 +6,6 @@ using Microsoft.Win32;
 using System.IO;
 using System.Management;
 
-using IXRIRIA.MATRIX.LIC_KEY_Tools;
-using IXRIRIA.MATRIX.LIC_Check;
-using IXRIRIA.MATRIX.RTE_Update;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.Trace;
 using PeldeVia.Common;

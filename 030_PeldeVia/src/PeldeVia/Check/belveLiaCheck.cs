@@ -9,7 +9,6 @@ using Microsoft.Win32;
 using PeldeVia.Common;
 using PeldeVia.Check.Model;
 using IXRIRIA.Trace;
-using ExtractZipFile;
 using MultiLanguagePack = IXRIRIA.MATRIX.MultiLanguagePack;
 
 namespace PeldeVia.Check

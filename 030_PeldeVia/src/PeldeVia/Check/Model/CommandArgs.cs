@@ -8,6 +8,10 @@ namespace PeldeVia.Check.Model
     /// </summary>
     public class CommandArgs : EventArgs
     {
+        public CommandArgs()
+        {
+        }
+
         public CommandArgs(enChkCommand command, string code, string message)
         {
             Command = command;
