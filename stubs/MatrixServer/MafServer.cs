@@ -28,6 +28,11 @@ namespace MatrixServer
         public string FilePath { get; private set; }
         public int Port { get; private set; }
 
+        /// <summary>The server's log folder (LOGVIEW, the SQL log); by default "logs" in the file folder.</summary>
+        public string LogPath { get; set; }
+
+        public LogServlet Logs { get; private set; }
+
         /// <summary>Sent in the MATRIX header of every reply; the client reads it with RepositoryProperty.ParseMafHeader.</summary>
         public string MafHeader { get; set; }
 
@@ -41,6 +46,8 @@ namespace MatrixServer
 
             var query = new QueryServlet(this);
             var files = new FileServlet(this);
+            LogPath = Path.Combine(filePath, "logs");
+            Logs = new LogServlet(this);
             Servlets["Login.maf"] = Login;
             Servlets["Safer.maf"] = LicenseCheck;
             Servlets["Upload.maf"] = files.Upload;
@@ -52,6 +59,8 @@ namespace MatrixServer
             Services["#M05"] = query.KeyList;
             Services["#M09"] = query.ColumnList;
             Servlets[""] = query.Run;
+            Servlets["DataSet.maf"] = request => Logs.DataSet(request, query.Run);
+            Servlets["Studio.maf"] = Logs.Studio;
         }
 
         public void Start()

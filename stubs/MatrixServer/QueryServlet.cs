@@ -36,6 +36,7 @@ namespace MatrixServer
 
             string sql = request.Decrypt("sqlText");
             string connection = request["Connection"];
+            server.Logs.WriteSql(connection, sql);
             if (request["ExecuteDML"] == "1")
             {
                 request.Blocks.WriteBlock("<@s@>" + Repository.ExecuteText(connection, sql));
