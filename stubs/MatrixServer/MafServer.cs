@@ -53,9 +53,7 @@ namespace MatrixServer
             Servlets["Upload.maf"] = files.Upload;
             Servlets["Download.maf"] = files.Download;
             var canvas = new CanvasServlet(this, files);
-            Servlets["DataSet.maf"] = canvas.DataSet;
             Servlets["SimpleSSO.maf"] = canvas.SimpleSSO;
-            Servlets["Studio.maf"] = canvas.Studio;
             Servlets["updateSession.jsp"] = canvas.UpdateSession;
             Services["#003"] = Login;
             Services["#009"] = query.Cancel;
@@ -64,8 +62,8 @@ namespace MatrixServer
             Services["#M05"] = query.KeyList;
             Services["#M09"] = query.ColumnList;
             Servlets[""] = query.Run;
-            Servlets["DataSet.maf"] = request => Logs.DataSet(request, query.Run);
-            Servlets["Studio.maf"] = Logs.Studio;
+            Servlets["DataSet.maf"] = request => Logs.DataSet(request, canvas.DataSet);
+            Servlets["Studio.maf"] = request => (request["cname"] == "service.GetSqlLogService" ? Logs.Studio : (Action<MafRequest>)canvas.Studio)(request);
         }
 
         public void Start()
