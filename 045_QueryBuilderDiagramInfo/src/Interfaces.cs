@@ -275,6 +275,8 @@ namespace QueryBuilder.Diagram.Info
         INFO_TYPE_MATERIALIZEDVIEW = MaterializedView, INFO_TYPE_SCHEMA = Schema, INFO_TYPE_FOLDER = Folder,
         INFO_TYPE_COLUMN = Column, INFO_TYPE_COPY = CopyTable, INFO_TYPE_TABLE_REMOTE = Query,
         INFO_TYPE_DOMAIN_LINK = 50, INFO_TYPE_EVENT, INFO_TYPE_FUN, INFO_TYPE_GROUP, INFO_TYPE_PROC, INFO_TYPE_USER,
+        // The spellings 014 (IxriRia.Meta.Biz) uses.
+        mtTable = Table, mtSynonym = Synonym, mtStVirtual = VirtualTable, mtTableSchema = Schema, mtDatabase = 56,
     }
 
     #endregion
