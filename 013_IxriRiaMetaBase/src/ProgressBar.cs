@@ -72,11 +72,12 @@ namespace IxriRia.Meta.Base
             if (FForm != null) FForm.Hide();
         }
 
-        /// <summary>Shows the text of a resource key (STATUS_*).</summary>
-        public void SetProgressStatus(string key)
+        /// <summary>Shows the text of a resource key (STATUS_*), formatted with the arguments given.</summary>
+        public void SetProgressStatus(string key, params object[] args)
         {
             Window.Text = MsgBox.MSG_TITLE_INFO;
-            FStatus.Text = FGlobal.ReourceHelper.GetString(key, key);
+            string text = FGlobal.ReourceHelper.GetString(key, key);
+            FStatus.Text = args.Length == 0 ? text : string.Format(text, args);
             Application.DoEvents();
         }
 

@@ -4,7 +4,7 @@ using System.Data;
 using IxriRia.Meta.Base;
 using IxriRia.Meta.Const;
 using IxriRia.Meta.Util;
-using Netron.Diagramming.Core;
+using QB.Diagramming.Core;
 using MatrixCoreLib;
 
 namespace IxriRia.Meta.Biz

@@ -4,13 +4,8 @@ using ADODB;
 using IxriRia.Meta.Base;
 using IxriRia.Meta.Const;
 using MatrixCoreLib;
-using IxriRia.Meta.Biz.Metadata;
-using IxriRia.Meta.Biz.History;
-using IxriRia.Meta.Controller;
 using System.Data;
-using IxriRia.Diagram.DF;
-using IxriRia.Diagram.Info;
-using Netron.Diagramming.Core.Attributes;
+using QueryBuilder.Diagram.Info;
 
 
 namespace IxriRia.Meta.Biz

@@ -5,9 +5,10 @@ using System.Collections.Generic;
 
 using IxriRia.Meta.Const;
 using IxriRia.Meta.Base;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 using IxriRia.Meta.Doc;
 using IxriRia.Meta.Util;
+using MatrixCoreLib;
 
 namespace IxriRia.Meta.Biz
 {

@@ -9,7 +9,7 @@ using IxriRia.Meta.Const;
 using IxriRia.Meta.Doc;
 
 using IxriRia.Meta.Util;
-using Netron.Diagramming.Core;
+using QB.Diagramming.Core;
 
 using MatrixCoreLib;
 
@@ -75,6 +75,22 @@ namespace IxriRia.Meta.Biz
                 System.Threading.Thread.Sleep(100);
             }
         }
+        /// <summary>
+        /// Starts receiving the core connection's completions (before the requests are sent).
+        /// </summary>
+        public void BeginTrans()
+        {
+            FGlobal.CoreConnection.OnExecuteComplete += CoreConnection_OnExecuteComplete;
+        }
+
+        /// <summary>
+        /// Stops receiving the core connection's completions.
+        /// </summary>
+        public void EndTrans()
+        {
+            FGlobal.CoreConnection.OnExecuteComplete -= CoreConnection_OnExecuteComplete;
+        }
+
         /// <summary>
         /// 현재 처리 중인 요청을 취소시킨다.
         /// </summary>

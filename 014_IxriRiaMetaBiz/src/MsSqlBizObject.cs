@@ -43,7 +43,7 @@ namespace IxriRia.Meta.Biz
 		/// Reads the column rows of one entity from the repository, ordered by ATTR_SEQ. Failures
 		/// are reported through ServiceCode and ErrorMessage, never thrown to the caller.
 		/// </summary>
-		public override ReturnPacket GetLogicalSchemaColumnInfo(BaseGlobal global,IxriRia.Meta.Base.SchemaPacket sPacket)
+		public override ReturnPacket GetLogicalSchemaColumnInfo(BaseGlobal global,IxriRia.Meta.Biz.SchemaPacket sPacket)
 		{
 			ReturnPacket oReturnPacket = new ReturnPacket();
 

@@ -23,7 +23,7 @@ namespace IxriRia.Meta.Biz
 			return "NOW()";
 		}
 
-		public override ReturnPacket GetLogicalSchemaColumnInfo(BaseGlobal global,IxriRia.Meta.Base.SchemaPacket sPacket)
+		public override ReturnPacket GetLogicalSchemaColumnInfo(BaseGlobal global,IxriRia.Meta.Biz.SchemaPacket sPacket)
 		{
 			ReturnPacket oReturnPacket = new ReturnPacket();
 

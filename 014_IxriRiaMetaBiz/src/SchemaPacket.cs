@@ -1,7 +1,7 @@
 using System;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 using IxriRia.Meta.Doc;
-using IxriRia.Diagram.Core;
+using QueryBuilder.Diagram.Core;
 using IxriRia.Meta.Const;
 using IxriRia.Meta.Base;
 

@@ -3,7 +3,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Data;
-using IxriRia.Diagram.Core;
+using QueryBuilder.Diagram.Core;
 
 namespace IxriRia.Meta.Doc
 {

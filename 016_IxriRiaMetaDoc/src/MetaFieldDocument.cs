@@ -250,7 +250,7 @@ namespace IxriRia.Meta.Doc
                     }
                 }
             }
-            catch (Exception e) { IxriRia.Meta.Util.LogManager.WriteLog("MetaFieldDocument.getFieldsFromFormula()", e); }
+            catch (Exception e) { IxriRia.Meta.Util.Logger.GetInstance().WriteLog(null, "MetaFieldDocument.getFieldsFromFormula()", "", e); }
             return createinfo;
         }
 

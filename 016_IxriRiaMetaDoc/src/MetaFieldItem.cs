@@ -3,7 +3,7 @@ namespace IxriRia.Meta.Doc
 	using System;
 	using System.Xml.Serialization;
 
-	using IxriRia.Diagram.Info;
+	using QueryBuilder.Diagram.Info;
 
 	using IxriRia.Meta.Const;
 	using IxriRia.Meta.Base;
@@ -83,7 +83,7 @@ namespace IxriRia.Meta.Doc
 			// Setting DataType always overwrites SummaryType: MAX for DateTimeField, COUNT for
 			// every other type. A SummaryType set earlier is lost.
 			set{ FDataType = value;
-				if( value == enDataType.DateTimeField)
+				if( value == enDataType.DateTime)
 					FSummaryType = enMetaSummaryType.MAX;
 				else
 					FSummaryType = enMetaSummaryType.COUNT;

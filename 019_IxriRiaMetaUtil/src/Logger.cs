@@ -19,6 +19,16 @@ namespace IxriRia.Meta.Util
                 isError ? "ERR" : "DBG", sender == null ? "" : sender.GetType().Name, method, message, DateTime.Now));
         }
 
+        public void WriteLog(object sender, string method, string message)
+        {
+            WriteLog(sender, method, message, false);
+        }
+
+        public void WriteLog(string method, string message)
+        {
+            WriteLog(null, method, message, false);
+        }
+
         public void WriteLog(object sender, string method, string message, Exception ex)
         {
             WriteLog(sender, method, message + " " + ex, true);

@@ -10,4 +10,9 @@ namespace MatrixCoreLib
     {
         Information = 0
     }
+
+    public enum enLogWriteMethod
+    {
+        IOWRITE = 0
+    }
 }
