@@ -95,9 +95,17 @@ namespace IxriRia.Meta.Biz
                         // the new DataTable, so Dispose still has a COM object to release.
                         packet.ReturnRecordSet = (ADODB.Recordset)lParam;
                         packet.ReturnDataTable = new DataTable();
-                        System.Data.OleDb.OleDbDataAdapter Adapter = new System.Data.OleDb.OleDbDataAdapter();
-                        Adapter.Fill(packet.ReturnDataTable, packet.ReturnRecordSet);
-                        Adapter = null;
+                        // OleDbDataAdapter.Fill(DataTable, ADODB recordset) needs ADO's COM objects; the
+                        // rows are copied from the recordset's fields instead.
+                        foreach (ADODB.Field field in packet.ReturnRecordSet.Fields)
+                            packet.ReturnDataTable.Columns.Add(field.Name);
+                        for (packet.ReturnRecordSet.MoveFirst(); !packet.ReturnRecordSet.EOF; packet.ReturnRecordSet.MoveNext())
+                        {
+                            DataRow row = packet.ReturnDataTable.NewRow();
+                            foreach (ADODB.Field field in packet.ReturnRecordSet.Fields)
+                                row[field.Name] = field.Value;
+                            packet.ReturnDataTable.Rows.Add(row);
+                        }
                         break;
                     case ReturnValueType.RecordSet:
                         packet.ReturnRecordSet = (ADODB.Recordset)lParam;

@@ -32,6 +32,78 @@ namespace IxriRia.Meta.Biz
         }
         bool IsEnd;
         bool IsLogin;
+        BizObject FBiz;
+
+        public SSO(BaseGlobal global)
+        {
+            FGlobal = global;
+            FGlobal.CoreConnection.OnExecuteComplete += CoreConnection_OnExecuteComplete;
+        }
+
+        /// <summary>
+        /// The login's completion, then the replies to the look-ups it starts one after the other: meta
+        /// links (the connections' SIDs are mapped through them), connections, DBMS list, the user's roles
+        /// and the server options, whose reply ends the login. A failed step ends it unsuccessfully.
+        /// </summary>
+        private void CoreConnection_OnExecuteComplete(enRequestType code, object tag, int wParam, object lParam)
+        {
+            if (IsEnd)
+                return;
+            if (code == enRequestType.reqLogin)
+            {
+                if (wParam != 0) { IsEnd = true; return; }
+                stUserInfo userInfo = FGlobal.UserInfo;
+                userInfo.User.code = FUserName;
+                FGlobal.UserInfo = userInfo;
+                FBiz = BizFactory.GetBizObject(FGlobal);
+                Request(FPacketMetaLinkInfo = FBiz.getMetaLinkInfo(FGlobal, false));
+            }
+            else if (Received(FPacketMetaLinkInfo, code, tag, wParam, lParam))
+            {
+                FGlobal.MetaLinkTable = FPacketMetaLinkInfo.ReturnDataTable;
+                Request(FPacketConnectionInfo = FBiz.GetConnectionInfo(FGlobal));
+            }
+            else if (Received(FPacketConnectionInfo, code, tag, wParam, lParam))
+            {
+                FConnectionList = FPacketConnectionInfo.ReturnDataTable;
+                FGlobal.ConnectionList = FConnectionList;
+                Request(FPacketDBList = FBiz.GetDBMSList(FGlobal));
+            }
+            else if (Received(FPacketDBList, code, tag, wParam, lParam))
+            {
+                FDBMSList = FPacketDBList.ReturnDataTable;
+                FGlobal.DBMSList = FDBMSList;
+                Request(FUserRoll = FBiz.getUserRoll(FGlobal));
+            }
+            else if (Received(FUserRoll, code, tag, wParam, lParam))
+            {
+                FGlobal.setUserRole(FUserRoll.ReturnDataTable);
+                Request(FServerOptions = FBiz.getServerOptions(FGlobal));
+            }
+            else if (Received(FServerOptions, code, tag, wParam, lParam))
+            {
+                FGlobal.setServerOptions(FServerOptions.ReturnDataTable);
+                IsLogin = true;
+                IsEnd = true;
+            }
+        }
+
+        private void Request(ReturnPacket packet)
+        {
+            if (!string.IsNullOrEmpty(packet.ErrorMessage))
+                IsEnd = true;
+        }
+
+        /// <summary>Whether the reply is the one the packet waits for; a failed reply ends the login.</summary>
+        private bool Received(ReturnPacket packet, enRequestType code, object tag, int wParam, object lParam)
+        {
+            if (packet == null || packet.ReturnDataTable != null)
+                return false;
+            BizReturnType type = BizFactory.GetReturnPacket(code, tag, wParam, lParam, packet, FGlobal);
+            if (type == BizReturnType.ReviceNG)
+                IsEnd = true;
+            return type == BizReturnType.ReciveOK;
+        }
         public Boolean Login(string[] args)
         {
             if (args.Length >= 1)

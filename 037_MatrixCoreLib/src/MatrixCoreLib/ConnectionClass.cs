@@ -1,10 +1,12 @@
 // The native MATRIX core client's Connection coclass, written as a managed class (COM activation of the
 // native DLL is not possible here): it speaks the server protocol through IXRIRIA.ZENRELIO.Core's
 // DataSourceBase and raises OnExecuteComplete with the reply (an ADODB Recordset, the DML answer, or the
-// error text with a non-zero wParam) for each request, as the native client does.
+// error text with a non-zero wParam) for each request, as the native client does: on the thread that
+// opened the connection, while it pumps its messages (Application.DoEvents, WaitForResponse).
 using System;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Core = IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 
@@ -62,6 +64,8 @@ namespace MatrixCoreLib
         readonly object sync = new object();
         readonly ManualResetEvent idle = new ManualResetEvent(true);
         DataSourceBase source;
+        SynchronizationContext owner;
+        Thread ownerThread;
         int running;
         stErrorInfo lastError;
 
@@ -87,6 +91,8 @@ namespace MatrixCoreLib
         public int Open(string Server)
         {
             lastError = new stErrorInfo();
+            ownerThread = Thread.CurrentThread;
+            owner = SynchronizationContext.Current as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext();
             source = DataSourceFactory.getConnection(Server);
             source.IsDebugMode = IsDebugMode;
             source.ExecuteCompleted += Source_ExecuteCompleted;
@@ -176,8 +182,13 @@ namespace MatrixCoreLib
         /// <summary>Waits until every request sent has been answered and its OnExecuteComplete handled.</summary>
         public void WaitForResponse()
         {
-            if (!raising)
+            if (raising)
+                return;
+            if (Thread.CurrentThread != ownerThread)
                 idle.WaitOne();
+            else
+                while (!idle.WaitOne(10))
+                    Application.DoEvents();
         }
 
         public int Cancel(int serviceCode, bool wait)
@@ -246,6 +257,11 @@ namespace MatrixCoreLib
         }
 
         void Complete(Request request, int wParam, object lParam)
+        {
+            owner.Post(_ => Raise(request, wParam, lParam), null);
+        }
+
+        void Raise(Request request, int wParam, object lParam)
         {
             try
             {
