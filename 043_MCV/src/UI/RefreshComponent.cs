@@ -1,12 +1,15 @@
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
-using MCV.Biz;
 using MCV.Common;
 using MCV.Controls;
 using MCV.MATRIX;
 using MCV.Model;
+using enDataSourceType = MCV.Model.enDataSourceType;
 using System;
+using QueryParamItem = IxriRia.Meta.Util.QueryParamItem;
+using SQLParsor = IxriRia.Meta.Util.SQLParsor;
+using enQueryParamType = IxriRia.Meta.Util.enQueryParamType;
 using System.Collections.Generic;
 using System.Data;
 using System.Threading;
@@ -432,7 +435,7 @@ namespace MCV.UI
                         if (e.Tag is RefreshItem)
                         {
                             item = e.Tag as RefreshItem;
-                            if (e.Status.Code != enErrDefine.NORMAL)
+                            if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                             {
                                 // A cancelled request leaves the item's state as it is, e.g.
                                 // Canceled from Cancel(), and only errors are logged and recorded.
@@ -549,7 +552,7 @@ namespace MCV.UI
                 if (e.Tag is RefreshItem)
                 {
                     RefreshItem item = e.Tag as RefreshItem;
-                    if (e.Status.Code != enErrDefine.NORMAL)
+                    if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                     {
                         if (!e.Status.IsCanceled)
                         {
