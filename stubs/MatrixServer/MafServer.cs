@@ -51,6 +51,8 @@ namespace MatrixServer
             Services["#M03"] = query.TableList;
             Services["#M05"] = query.KeyList;
             Services["#M09"] = query.ColumnList;
+            Services["#024"] = query.SqlLoaderAppend;
+            Services["#025"] = query.SqlLoaderRun;
             Servlets[""] = query.Run;
         }
 

@@ -1,8 +1,9 @@
 // Stand-in for the MATRIX server (not in the repository): the query servlet (Webquery.maf, DataSet.maf,
 // Agentquery.maf, ...). It runs the posted SQL, cancels a running request, and answers the agent's
-// schema, table, column and key lists from MariaDB's information_schema.
+// schema, table, column and key lists from MariaDB's information_schema, and runs the SQL loader files (#024/#025).
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 
 namespace MatrixServer
@@ -101,6 +102,24 @@ namespace MatrixServer
                              FROM information_schema.KEY_COLUMN_USAGE
                              WHERE CONSTRAINT_NAME = 'PRIMARY' AND TABLE_SCHEMA = ? AND TABLE_NAME = ? ORDER BY ORDINAL_POSITION",
                   Param(request, "OWNER"), request["ojcode"]);
+        }
+
+        /// <summary>#024: appends the statements in sqlText to the SQL loader file attr3 (under the file folder).</summary>
+        public void SqlLoaderAppend(MafRequest request)
+        {
+            string path = Path.Combine(server.FilePath, request["attr3"]);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.AppendAllText(path, request.Decrypt("sqlText") ?? "");
+            request.Blocks.WriteBlock("<@s@>0");
+        }
+
+        /// <summary>#025: runs the statements of the SQL loader file attr3 on the connection in one transaction, then drops the file.</summary>
+        public void SqlLoaderRun(MafRequest request)
+        {
+            string path = Path.Combine(server.FilePath, request["attr3"]);
+            int count = File.Exists(path) ? Repository.ExecuteText(request["Connection"], File.ReadAllText(path)) : 0;
+            File.Delete(path);
+            request.Blocks.WriteBlock("<@s@>" + count);
         }
 
         void Reply(MafRequest request, string sql, params object[] values)
