@@ -135,9 +135,19 @@ namespace MatrixCoreLib
             return Execute(connectionCode, sqlText, tag, 0);
         }
 
-        /// <summary>A numbered service: the repository's reserved SQL (Rxxx) or the server's catalogue services (Sxxx).</summary>
+        /// <summary>
+        /// A numbered service: the repository's reserved SQL (Rxxx), the server's catalogue services (Sxxx), or
+        /// a server service (#xxx) posted with its SID: the connection code (arg1), SQL text (arg2, encrypted
+        /// as Execute sends it) and two attributes (arg3, arg4), answered as a DML post is.
+        /// </summary>
         public int ExecuteService(string serviceCode, object tag, string arg1 = "", string arg2 = "", string arg3 = "", string arg4 = "", string arg5 = "", string arg6 = "", string arg7 = "", string arg8 = "", string arg9 = "")
         {
+            if (serviceCode.StartsWith("#"))
+                return Send(enRequestType.reqExecuteService, tag, request => source.BeginPost(source.ServerURL,
+                    string.Format("SID={0}&Connection={1}&UID={2}&sqlText={3}&attr2={4}&attr3={5}&hashcode={6}", Uri.EscapeDataString(serviceCode), Uri.EscapeDataString(arg1),
+                        Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, source.UserCode)), Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, arg2)),
+                        Uri.EscapeDataString(arg3), Uri.EscapeDataString(arg4), Guid.NewGuid().ToString("N")),
+                    Core.enRequestType.reqExecuteDML, request));
             return Send(enRequestType.reqExecuteService, tag, request => source.ExecuteService(serviceCode, request, source.RepositoryInfo.DBType, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9));
         }
 
