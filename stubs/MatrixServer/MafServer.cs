@@ -61,6 +61,8 @@ namespace MatrixServer
             Services["#M03"] = query.TableList;
             Services["#M05"] = query.KeyList;
             Services["#M09"] = query.ColumnList;
+            Services["#024"] = query.SqlLoaderAppend;
+            Services["#025"] = query.SqlLoaderRun;
             Servlets[""] = query.Run;
             Servlets["DataSet.maf"] = request => Logs.DataSet(request, canvas.DataSet);
             Servlets["Studio.maf"] = request => (request["cname"] == "service.GetSqlLogService" ? Logs.Studio : (Action<MafRequest>)canvas.Studio)(request);
