@@ -10,6 +10,10 @@ namespace IXRIRIA.ZENRELIO.Core {
 		/// Composite loading is the third mode beyond the physical and logical ones.
 		/// </summary>
 		loadPhysical = 0,
+		// The spellings of 040's SCHEMATYPE setting ("0", "1", "2").
+		SchemaQuery = 0,
+		Schema = 1,
+		SchemaExecute = 2,
 		loadLogical = 1,
 		loadComposit = 2,
 	}
