@@ -107,7 +107,7 @@ namespace MatrixReportEditor
             }
         }
 
-        private static string ProgramFilesx86()
+        internal static string ProgramFilesx86()
         {
             if (8 == IntPtr.Size
                 || (!String.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432"))))

@@ -6,45 +6,6 @@ namespace MatrixReportEditor
     using System.Collections.Generic;
     using System.Collections.Specialized;
 
-    //Token类型
-    public enum enTokenType
-    {
-        Operator,
-		Variable,
-    }
-	//Token类
-    public class Token
-    {
-        public int Level;
-		public enTokenType Type;
-		public string Name;
-        public List<string> Params;
-
-        /// <summary>
-        /// Exact, case-sensitive match against the names folded in from the bracket that follows
-        /// this token.
-        /// </summary>
-        public bool ContainVariableInParam(string name)
-        {
-            if (this.Params != null)
-            {
-                foreach (string o in Params)
-                {
-                    if (o.Equals(name)) return true;
-                }
-            }
-            return false;
-        }
-
-        public Token(string name, enTokenType type, int level)
-        {
-            this.Params = null;
-            this.Level = level;
-            this.Name = name;
-            this.Type = type;
-        }
-    }
-
     [ComVisible(false)]
     public class JScriptParser : IScriptParser
     {

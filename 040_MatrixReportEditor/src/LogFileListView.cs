@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using MatrixReportEditor.Common;
+using IXRIRIA.Trace;
 
 namespace MatrixReportEditor
 {
@@ -88,7 +89,7 @@ namespace MatrixReportEditor
                 if (_ContextMenuLogTag == null) return;
 
                 ServerLogReader au = new ServerLogReader();
-                au.SaveServerLog(_ContextMenuLogTag, ServiceURL);
+                au.SaveServerLog(this, _ContextMenuLogTag, ServiceURL);
                 au = null;
 			}
 			catch (System.Exception)
@@ -106,7 +107,7 @@ namespace MatrixReportEditor
 				}
 				
 				ServerLogReader au = new ServerLogReader();
-				string result = au.DeleteServerLog(_ContextMenuLogTag, ServiceURL);
+				string result = au.DeleteServerLog(this, _ContextMenuLogTag, ServiceURL);
 				// The node is removed and the event raised only when the reply is exactly
 				// "<@OK@>". Any other reply leaves the tree unchanged.
 				if ("<@OK@>".Equals(result))
@@ -144,7 +145,7 @@ namespace MatrixReportEditor
                 }
 
                 ServerLogReader au = new ServerLogReader();
-                string alFile = au.ReadFileText(ServiceURL, 2000, tag);
+                string alFile = au.ReadFileText(this, ServiceURL, 2000, tag);
                 au = null;
 
                 if (OnLogTextReadCompleted != null)
@@ -228,25 +229,6 @@ namespace MatrixReportEditor
             this.ResumeLayout(false);
         }
 
-    }
-
-    /// <summary>
-    /// Values are fixed at construction.
-    /// </summary>
-    public class LogModelNode
-    {
-        public LogModelNode(string name, string type, string path, string server)
-        {
-            Name = name;
-            Type = type;
-            Path = path;
-            Server = server;
-        }
-
-        public string Name { get; private set; }
-        public string Type { get; private set; }
-        public string Path { get; private set; }
-        public string Server { get; private set; }
     }
 
     public class LogTextViewEventArgs : EventArgs

@@ -106,7 +106,7 @@ namespace MatrixReportEditor {
 			this.tpSources = new System.Windows.Forms.TabPage();
 			this.FSIDE_BAR = new System.Windows.Forms.Panel();
 			this.FEventListView = new MatrixReportEditor.EventListView();
-			this.FSchemaView = new MatrixReportEditor.UIDBSchemaViewEx();
+			this.FSchemaView = new MatrixReportEditor.UIDBSchemaView();
 			this.splitterSources = new System.Windows.Forms.Splitter();
 			this.tableReportTree = new System.Windows.Forms.TableLayoutPanel();
 			this.FReportTree = new MatrixReportEditor.ReportTreeView();
@@ -867,8 +867,6 @@ namespace MatrixReportEditor {
 			// 
 			// FSchemaView
 			// 
-			this.FSchemaView.ConnectionSetting = null;
-			this.FSchemaView.DataLoader = null;
 			this.FSchemaView.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.FSchemaView.Location = new System.Drawing.Point(0, 0);
 			this.FSchemaView.Name = "FSchemaView";
@@ -1134,7 +1132,7 @@ namespace MatrixReportEditor {
 		private System.Windows.Forms.ToolStripDropDownButton tsNew;
 		private System.Windows.Forms.ToolStripMenuItem tsNewDataSource;
 		private System.Windows.Forms.ToolStripMenuItem tsNewServerScript;
-		private UIDBSchemaViewEx FSchemaView;
+		private UIDBSchemaView FSchemaView;
 		private System.Windows.Forms.Panel FSIDE_BAR;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem3;
 		private System.Windows.Forms.ToolStripMenuItem mnuFormatToJScript;

@@ -246,11 +246,11 @@ namespace MatrixReportEditor {
 		/// </summary>
 		private void fnLoadAPI() {
 			if (String.IsNullOrEmpty(mCLIENT_API_URL)) {
-				LogManager.WriteLog(enDebugType.Error, "fnLoadAPI", "CLIENT_API_URL Is Empty");
+				LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Error, "fnLoadAPI", "CLIENT_API_URL Is Empty");
 				return;
 			}
 			if (String.IsNullOrEmpty(mSERVER_API_URL)) {
-				LogManager.WriteLog(enDebugType.Error, "fnLoadAPI", "SERVER_API_URL Is Empty");
+				LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Error, "fnLoadAPI", "SERVER_API_URL Is Empty");
 				return;
 			}
 			ClientAPI = new APIDocument();
@@ -1345,7 +1345,7 @@ namespace MatrixReportEditor {
 			try {
                 //ProgramFilesx86
                 //先判斷路徑是否存在
-                path = System.IO.Path.Combine(FormHelp.ProgramFilesx86(), "IXRIRIA");
+                path = System.IO.Path.Combine(ConfigReader.ProgramFilesx86(), "IXRIRIA");
                                 path = System.IO.Path.Combine(path , "Bin");
                                 path = System.IO.Path.Combine(path, "Excel_Export_Helper.xlsm");
                 // An existing helper file is opened as it is and not rewritten, so a copy the user

@@ -13,6 +13,7 @@ using IXRIRIA.ZENRELIO.Core.Data;
 
 
 using QueryBuilderControl;
+using MessageBoxEx = MatrixReportEditor.Common.MessageBoxEx;
 using MatrixReportEditor.Common;
 
 namespace MatrixReportEditor
@@ -1265,7 +1266,7 @@ this.Editor.Document.Lines[i].TextRange;
                 else if ("1".Equals(sSchemaType)) ConnectionSetting.SchemaServiceType = enSchemaMethod.Schema;
                 else if ("2".Equals(sSchemaType)) ConnectionSetting.SchemaServiceType = enSchemaMethod.SchemaExecute;
                 else ConnectionSetting.SchemaServiceType = enSchemaMethod.SchemaQuery;
-                MatrixReportEditor.Common.LogManager.WriteLog("" + "QueryView.QueryBuilderControl.ConnectionSetting.SchemaServiceType = " + ConnectionSetting.SchemaServiceType); 
+                LogManager.WriteLog("" + "QueryView.QueryBuilderControl.ConnectionSetting.SchemaServiceType = " + ConnectionSetting.SchemaServiceType); 
 
                 // Saving in the builder replaces the whole SQL text, and it keeps the diagram XML
                 // so the next opening restores the diagram.

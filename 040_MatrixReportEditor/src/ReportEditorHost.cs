@@ -588,22 +588,22 @@ namespace MatrixReportEditor
             switch (type)
             {
                 case 0:
-                    LogManager.WriteLog(enDebugType.env, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.env, key, value);
                     break;
                 case 1:
-                    LogManager.WriteLog(enDebugType.Performance, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Performance, key, value);
                     break;
                 case 2:
-                    LogManager.WriteLog(enDebugType.Error, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Error, key, value);
                     break;
                 case 4:
-                    LogManager.WriteLog(enDebugType.SQL, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.SQL, key, value);
                     break;
                 case 5:
-                    LogManager.WriteLog(enDebugType.ServerSQL, mUserCode, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.ServerSQL, mUserCode, key, value);
                     break;
                 default:
-                    LogManager.WriteLog(enDebugType.Debug, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Debug, key, value);
                     break;
             }
 

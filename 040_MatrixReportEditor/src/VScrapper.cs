@@ -22,6 +22,9 @@ namespace MatrixReportEditor
     public class Class : ISupoortPromptMemberListService
     {
         #region attributes
+        // Event argument lists built by FillPropptMemberList: "type name,..." and "name,...".
+        private string Params;
+        private string Params3;
         private string msName;
         [XmlAttribute()]
         /// <summary>

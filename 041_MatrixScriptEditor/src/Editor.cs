@@ -8,7 +8,6 @@ using System.Security.Permissions;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using ActiproSoftware.Shared;
 using ActiproSoftware.SyntaxEditor;
 using System.Drawing;
 
@@ -356,19 +355,19 @@ namespace MatrixScriptEditor
             switch (type)
             {
                 case 0:
-                    LogManager.WriteLog(enDebugType.env, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.env, key, value);
                     break;
                 case 1:
-                    LogManager.WriteLog(enDebugType.Performance, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Performance, key, value);
                     break;
                 case 2:
-                    LogManager.WriteLog(enDebugType.Error, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Error, key, value);
                     break;
                 case 4:
-                    LogManager.WriteLog(enDebugType.SQL, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.SQL, key, value);
                     break;
                 default:
-                    LogManager.WriteLog(enDebugType.Debug, key, value);
+                    LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Debug, key, value);
                     break;
             }
         }

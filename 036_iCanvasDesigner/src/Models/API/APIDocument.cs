@@ -590,6 +590,54 @@ namespace iCanvasDesigner.Models.API
         }
 
         /// <summary>
+        /// The folder of the API XML last loaded by URL (the URL up to its last "/"); class API files
+        /// of custom controls are looked up beside it.
+        /// </summary>
+        [XmlIgnore]
+        public string API_ROOT_PATH { get; set; }
+
+        /// <summary>
+        /// Loads the API catalogue from the URL (an http address or a local file) and the report
+        /// document XML into DocumentModel. A failure is logged and leaves the catalogue as it was.
+        /// </summary>
+        public virtual void LoadDocument(string url, string data)
+        {
+            try
+            {
+                API_ROOT_PATH = url.Substring(0, url.LastIndexOf("/"));
+                string xml = WebClient.ReadServerXML(url);
+                if (!string.IsNullOrEmpty(xml)) this.DeSerializeXML(xml);
+            }
+            catch (Exception ex)
+            {
+                iCANVAS.Common.LogManager.WriteLog("APIDocument.LoadDocument(" + url + ")", ex);
+            }
+            ParseCanvasDocument(data);
+        }
+
+        /// <summary>Reads the report document XML into a new DocumentModel.</summary>
+        public void ParseCanvasDocument(string xml)
+        {
+            this.DocumentModel = new DocumentModel();
+            if (!string.IsNullOrEmpty(xml)) this.DocumentModel.DeSerialization(xml);
+        }
+
+        [XmlIgnore]
+        public List<ControlElement> ControlList { get { return this.DocumentModel == null ? null : this.DocumentModel.ControlList; } }
+
+        /// <summary>The document's client script.</summary>
+        [XmlIgnore]
+        public string JScript { get { return this.DocumentModel == null ? null : this.DocumentModel.JScript; } }
+
+        /// <summary>Occurs when the user asks for the document to be read again from the host.</summary>
+        public event EventHandler<EventArgs> OnReloadDocument;
+
+        public void NotifyReloadDocument()
+        {
+            if (OnReloadDocument != null) OnReloadDocument(this, new EventArgs());
+        }
+
+        /// <summary>
         /// Notifies that event selected.
         /// </summary>
         public void NotifyEventSelect(Event evt)
