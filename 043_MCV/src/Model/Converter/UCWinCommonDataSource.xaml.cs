@@ -14,7 +14,6 @@ using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
-using MCV.Biz;
 using MCV.Common;
 using MCV.Collection;
 
@@ -258,7 +257,7 @@ namespace MCV.Model.Converter
                 // Requests the full model (SQL text, connection and columns) of the chosen server
                 // query; it is handled under "GETMODEL".
                 string sql = DataBaseFactory.Create(mDocument.Setting.DBType).getSQLModelQuery(mSelectedSQLCode);
-                mConnection.Execute("MTXRPTY", sql, "GETMODEL");
+                mConnection.Execute("MTXRPTY", sql, "GETMODEL", 0);
             }
         }
 
@@ -268,7 +267,7 @@ namespace MCV.Model.Converter
         void doFilterServer()
         {
             mConnection.Execute("MTXRPTY",
-                DataBaseFactory.Create(mDocument.Setting.DBType).getCommonDataSourceListSQL(txtSearchServer.Text), "LIST");
+                DataBaseFactory.Create(mDocument.Setting.DBType).getCommonDataSourceListSQL(txtSearchServer.Text), "LIST", 0);
         }
 
         /// <summary>
@@ -319,7 +318,7 @@ namespace MCV.Model.Converter
             // dispatcher.
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (e.Status.Code != enTransactionStatusCode.Success)
+                if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                 {
                     MTXTrace.WriteLog(MCV.Common.LogManager.ModuleName,
                                              MTXTrace.enDebugType.ERROR, "WinCommonDataSource_ExecuteError!! : " + e.Status.ErrorMessage);
