@@ -28,6 +28,11 @@ namespace MatrixServer
         public string FilePath { get; private set; }
         public int Port { get; private set; }
 
+        /// <summary>The server's log folder (LOGVIEW, the SQL log); by default "logs" in the file folder.</summary>
+        public string LogPath { get; set; }
+
+        public LogServlet Logs { get; private set; }
+
         /// <summary>Sent in the MATRIX header of every reply; the client reads it with RepositoryProperty.ParseMafHeader.</summary>
         public string MafHeader { get; set; }
 
@@ -41,10 +46,17 @@ namespace MatrixServer
 
             var query = new QueryServlet(this);
             var files = new FileServlet(this);
+            LogPath = Path.Combine(filePath, "logs");
+            Logs = new LogServlet(this);
             Servlets["Login.maf"] = Login;
             Servlets["Safer.maf"] = LicenseCheck;
             Servlets["Upload.maf"] = files.Upload;
             Servlets["Download.maf"] = files.Download;
+            var canvas = new CanvasServlet(this, files);
+            Servlets["DataSet.maf"] = canvas.DataSet;
+            Servlets["SimpleSSO.maf"] = canvas.SimpleSSO;
+            Servlets["Studio.maf"] = canvas.Studio;
+            Servlets["updateSession.jsp"] = canvas.UpdateSession;
             Services["#003"] = Login;
             Services["#009"] = query.Cancel;
             Services["#M02"] = query.SchemaList;
@@ -52,6 +64,8 @@ namespace MatrixServer
             Services["#M05"] = query.KeyList;
             Services["#M09"] = query.ColumnList;
             Servlets[""] = query.Run;
+            Servlets["DataSet.maf"] = request => Logs.DataSet(request, query.Run);
+            Servlets["Studio.maf"] = Logs.Studio;
         }
 
         public void Start()
