@@ -23,6 +23,6 @@ namespace IXRIRIA.ZENRELIO.Core {
 		caNoneShared		,
 		// Spellings other parts use.
 		None = caNone, none = caNone, NONE = caNone, NoCache = caNone, NotUse = caNone, Default = caNone,
-		UseCache = caPrivate
+		UseCache = caPrivate, CacheOnly = caPrivate
 	}
 }

@@ -9,6 +9,7 @@ namespace IXRIRIA.ZENRELIO.Core {
 	
 	public enum enDBType {
 		DBNONE = 0,
+		BASE = DBNONE,
 		DBOracle = 1,
 		DBSQLServer = 2,
 		/// <summary>

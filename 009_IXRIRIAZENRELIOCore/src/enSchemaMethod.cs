@@ -12,5 +12,13 @@ namespace IXRIRIA.ZENRELIO.Core {
 		loadPhysical = 0,
 		loadLogical = 1,
 		loadComposit = 2,
+		// The spellings the WPF query editor (023, 024) uses: schemas of the DBMS through its library, or
+		// held in the repository (another DBMS's catalogue, or a document store's).
+		USE_LIB = loadPhysical,
+		USE_ANOTHER_DBMS = loadLogical,
+		SQL_MONGO = loadComposit,
+		NONE = loadPhysical,
+		ONLYDB = loadLogical,
+		WITHTABLE = loadComposit,
 	}
 }

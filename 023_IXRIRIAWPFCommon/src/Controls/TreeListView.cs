@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace IXRIRIA.WPF.Common.Controls
+{
+    /// <summary>
+    /// A tree whose items are TreeListViewItems (LevelToIndentConverter indents them by Level).
+    /// </summary>
+    public class TreeListView : TreeView
+    {
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new TreeListViewItem();
+        }
+
+        protected override bool IsItemItsOwnContainerOverride(object item)
+        {
+            return item is TreeListViewItem;
+        }
+    }
+}

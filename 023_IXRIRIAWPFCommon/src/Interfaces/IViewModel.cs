@@ -1,0 +1,7 @@
+namespace IXRIRIA.WPF.Common.Interfaces
+{
+    public interface IViewModel
+    {
+        IModel Model { get; set; }
+    }
+}
