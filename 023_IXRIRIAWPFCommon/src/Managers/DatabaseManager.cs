@@ -5,6 +5,7 @@ using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.WPF.Common.Views;
+using IXRIRIA.WPF.Common.Views.SubForms;
 using IXRIRIA.WPF.Common.Others;
 using IXRIRIA.WPF.Common.Models;
 using System.Text;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using IXRIRIA.ZENRELIO.Core;
-using IXRIRIA.ZENRELIO.Core.Managers;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.WPF.Common.Managers;
 using IXRIRIA.WPF.Common.Others;

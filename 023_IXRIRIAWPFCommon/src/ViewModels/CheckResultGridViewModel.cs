@@ -13,8 +13,6 @@ using IXRIRIA.WPF.Common.Managers;
 using IXRIRIA.WPF.Common.Others;
 using IXRIRIA.WPF.Common.Views;
 using IXRIRIA.WPF.Common.Interfaces;
-using IXRIRIA.ZENRELIO.Core.Igx.Igxe;
-using IXRIRIA.ZENRELIO.Core.Igx.Common;
 
 namespace IXRIRIA.WPF.Common.ViewModels
 {

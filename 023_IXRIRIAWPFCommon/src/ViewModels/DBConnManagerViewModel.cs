@@ -9,14 +9,12 @@ using System.ComponentModel;
 using System.Data;
 
 using IXRIRIA.WPF.Common.Views;
+using IXRIRIA.WPF.Common.Views.SubForms;
 using IXRIRIA.WPF.Common.Models;
 using IXRIRIA.WPF.Common.Managers;
 using IXRIRIA.WPF.Common.Others;
 
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.Igx.Smtr;
-using IXRIRIA.ZENRELIO.Core.Igx.Igxe;
-using IXRIRIA.ZENRELIO.Core.Igx.Common;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 namespace IXRIRIA.WPF.Common.ViewModels
@@ -269,7 +267,7 @@ namespace IXRIRIA.WPF.Common.ViewModels
 		{
 			Application.Current.Dispatcher.BeginInvoke(new Action(() =>
 			{
-				if (args.Status.Code != enumStatusCode.OK)
+				if (args.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.OK)
 				{
 					MessageBoxShower.ShowMessageBox(args.Status.ErrorMessage, MessageBoxButton.OK);
 				}
@@ -328,7 +326,7 @@ namespace IXRIRIA.WPF.Common.ViewModels
 		{
 			Application.Current.Dispatcher.BeginInvoke(new Action(() =>
 			{
-				if (args.Status.Code != enumStatusCode.OK)
+				if (args.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.OK)
 				{
 					MessageBoxShower.ShowMessageBox(args.Status.ErrorMessage, MessageBoxButton.OK);
 				}
@@ -388,7 +386,7 @@ namespace IXRIRIA.WPF.Common.ViewModels
 		{
 			Application.Current.Dispatcher.BeginInvoke(new Action(() =>
 			{
-				if (args.Status.Code != enumStatusCode.OK)
+				if (args.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.OK)
 				{
 					MessageBoxShower.ShowMessageBox(args.Status.ErrorMessage, MessageBoxButton.OK);
 				}
@@ -420,7 +418,7 @@ namespace IXRIRIA.WPF.Common.ViewModels
 		{
 			Application.Current.Dispatcher.BeginInvoke(new Action(() =>
 			{
-				if (args.Status.Code != enumStatusCode.OK)
+				if (args.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.OK)
 				{
 					MessageBoxShower.ShowMessageBox(args.Status.ErrorMessage, MessageBoxButton.OK);
 				}

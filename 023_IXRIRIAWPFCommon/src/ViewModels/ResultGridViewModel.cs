@@ -11,8 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.WPF.Common.EventArg;
-using IXRIRIA.WPF.Common.EventHandlers;
 using IXRIRIA.WPF.Common.Interfaces;
 using IXRIRIA.WPF.Common.Managers;
 using IXRIRIA.WPF.Common.Models;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using IXRIRIA.WPF.Common.Interfaces;
 using IXRIRIA.WPF.Common.ViewModels; 
 using System.Windows;
-using IXRIRIA.WPF.Common.Implements;
 using IXRIRIA.ZENRELIO.Core.Data;
 using System.Data;
 using IXRIRIA.WPF.Common.Models;

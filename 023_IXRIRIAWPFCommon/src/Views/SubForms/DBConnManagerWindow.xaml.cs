@@ -56,12 +56,11 @@ namespace IXRIRIA.WPF.Common.Views.SubForms
                 headers.Add(string.Empty);
                 widths.Add(30);
             }
-            foreach (CheckResultGridView grid in new[] { TotalGridView, FavoriteGridView })
+            foreach (ResultGridView grid in new[] { TotalGridView, FavoriteGridView })
             {
-                grid.UseTotalCheckBox = false;
                 grid.SetColumns(columns.ToArray(), headers.ToArray(), widths.ToArray());
                 if (useFavorite)
-                    grid.SetCellTemplate(CheckResultGridView.CHECK_COLUMN_NAME, columns.Count - 1, typeof(Image));
+                    grid.SetCellTemplate(CheckResultGridView.CHECK_COLUMN_NAME, columns.Count - 1, typeof(GridButtonImage));
             }
             DatabaseManager.Instance.SelectDBList(this, ViewModel.CompletedSelectDBList);
         }
@@ -77,7 +76,7 @@ namespace IXRIRIA.WPF.Common.Views.SubForms
         /// </summary>
         private void ClickOnFavoriteButton(object sender, MouseButtonEventArgs e)
         {
-            Image image = e.OriginalSource as Image;
+            GridButtonImage image = e.OriginalSource as GridButtonImage;
             DataRowView row = image == null ? null : image.DataContext as DataRowView;
             if (row == null)
                 return;
