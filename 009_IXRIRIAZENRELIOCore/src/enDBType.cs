@@ -84,6 +84,8 @@ namespace IXRIRIA.ZENRELIO.Core {
 		TIBERO = DBTibero,
 		// Kinds the iCANVAS parts name that no member above stands for (each its own value, as they share switches with the others).
 		SQLLite = 60, OLEDB = 61, MTXDB = 62, Base64 = 63, KINGBASE8 = 64, Bin4JDB = 65,
+		// The iBIG query service (queries sent as XML to iBIGServiceURL), as the WPF query editor names it.
+		QueryBigQuery = 98,
 		// The same for 040's script generator, whose switch keeps these apart from MSSQL and SQLSERVER2008.
 		CUBRID = 66, CASSANDRA = 67, SQLSERVER2000 = 68,
 	}

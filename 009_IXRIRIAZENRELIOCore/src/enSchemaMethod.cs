@@ -20,5 +20,7 @@ namespace IXRIRIA.ZENRELIO.Core {
 		NONE = loadPhysical,
 		ONLYDB = loadLogical,
 		WITHTABLE = loadComposit,
+		// Schemas read from the host's data source XML instead of the server.
+		XML = 3,
 	}
 }
