@@ -1,4 +1,4 @@
-namespace IXRIRIA.WPF.Common.Controls
+namespace IXRIRIA.WPF.Common.Views
 {
     /// <summary>
     /// The header of a schema tree item: the object's name, code, description and kind.

@@ -1,4 +1,4 @@
-namespace IXRIRIA.WPF.Common.Controls
+namespace IXRIRIA.WPF.Common.Views
 {
     /// <summary>
     /// The kind of node a schema tree item stands for.

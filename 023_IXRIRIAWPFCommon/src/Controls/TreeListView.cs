@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace IXRIRIA.WPF.Common.Controls
+namespace IXRIRIA.WPF.Common.Views
 {
     /// <summary>
     /// A tree whose items are TreeListViewItems (LevelToIndentConverter indents them by Level).

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace IXRIRIA.WPF.Common.Controls
+namespace IXRIRIA.WPF.Common.Views
 {
     /// <summary>
     /// An item of a TreeListView; Level is its depth in the tree (0 at the root).

@@ -10,6 +10,7 @@ namespace IXRIRIA.WPF.Common.Enumerations
         SQL,
         EXCEL,
         LISTPLAY,
+        OLAPPLAY,
         PlayFull,
         PlayInsert,
         PlayPartial,

@@ -1,4 +1,4 @@
-using IXRIRIA.WPF.Common.Controls;
+using IXRIRIA.WPF.Common.Views;
 
 namespace IXRIRIA.WPF.Common.Views
 {

@@ -7,5 +7,10 @@ namespace IXRIRIA.WPF.QueryEditor.Enumerations
     {
         iSTUDIO,
         belveLia,
+        COMMON,
+        QRY,
+        // Spellings of the play commands: the designer (belveLia) and the engine (iSTUDIO).
+        Normal = belveLia,
+        Engine = iSTUDIO,
     }
 }

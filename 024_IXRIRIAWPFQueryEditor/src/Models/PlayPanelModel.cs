@@ -1,5 +1,4 @@
 using IXRIRIA.WPF.Common.Enumerations;
-using IXRIRIA.WPF.Common.Events;
 using IXRIRIA.WPF.Common.Interfaces;
 using IXRIRIA.WPF.Common.ViewModels;
 using IXRIRIA.WPF.QueryEditor.Interfaces;

@@ -8,6 +8,7 @@ using IXRIRIA.WPF.QueryEditor.Interfaces;
 using IXRIRIA.ZENRELIO.Core;
 
 using IXRIRIA.WPF.Common;
+using IXRIRIA.WPF.Common.Models;
 
 using ActiproSoftware.SyntaxEditor;
 

@@ -273,7 +273,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// DelegateCommand itself. TreeDiagram is refreshed only through
         /// RefreshToolBarStatusForUnRedo, and NextFind is never refreshed here.
         /// </summary>
-        public void RefreshCommandStatus(object control)
+        public void RefreshCommandStatus(object control = null)
         {
             this.RefreshToolBarStatusForUnRedo(control);
             this.CutEditorCommand.CanExecute(control);
@@ -290,14 +290,14 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             this.SearchEditorCommand.CanExecute(control);
         }
 
-        public void RefreshToolBarStatusForUnRedo(object control)
+        public void RefreshToolBarStatusForUnRedo(object control = null)
         {
             this.UndoEditorCommand.CanExecute(control);
             this.RedoEditorCommand.CanExecute(control);
             this.TreeDiagramEditorCommand.CanExecute(control);
         }
 
-        public void UndoEditor(object param)
+        public void UndoEditor(object param = null)
         {
             // There is no CanUndo check here. It relies on CanUndoEditor having disabled the
             // command first.
@@ -316,7 +316,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             return ret;
         }
 
-        public void RedoEditor(object param)
+        public void RedoEditor(object param = null)
         {
             EditorManager.Instance.Editor.Document.UndoRedo.Redo();
         }
@@ -330,7 +330,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             return ret;
         }
 
-        public void CutEditor(object param)
+        public void CutEditor(object param = null)
         {
             // With an empty selection, the whole current line is cut instead.
             if (!EditorManager.Instance.Editor.SelectedView.Selection.IsZeroLength)
@@ -348,7 +348,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         }
 
 
-        public void CopyEditor(object param)
+        public void CopyEditor(object param = null)
         {
             // With an empty selection, the current line's text is put on the system clipboard
             // directly, bypassing the editor's own copy. This replaces any existing clipboard
@@ -366,7 +366,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         }
 
 
-        public void PasteEditor(object param)
+        public void PasteEditor(object param = null)
         {
             EditorManager.Instance.Editor.SelectedView.PasteFromClipboard();
 
@@ -383,7 +383,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         }
 
 
-        public void DeleteEditor(object param)
+        public void DeleteEditor(object param = null)
         {
             // When the view reports that nothing can be deleted, the current line is deleted
             // instead.
@@ -412,7 +412,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         }
 
 
-        public void PillarsAddEditor(object param)
+        public void PillarsAddEditor(object param = null)
         {
             EditorManager.Instance.Editor.SelectedView.CommentLines();
         }
@@ -424,7 +424,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         }
 
 
-        public void PillarsDelEditor(object param)
+        public void PillarsDelEditor(object param = null)
         {
             EditorManager.Instance.Editor.SelectedView.UncommentLines();
         }
@@ -460,7 +460,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         }
 
 
-        public void BigEditor(object param)
+        public void BigEditor(object param = null)
         {
             EditorManager.Instance.Editor.SelectedView.ChangeCharacterCasing(System.Windows.Forms.CharacterCasing.Upper);
         }
@@ -479,7 +479,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         }
 
 
-        public void SmallEditor(object param)
+        public void SmallEditor(object param = null)
         {
             EditorManager.Instance.Editor.SelectedView.ChangeCharacterCasing(System.Windows.Forms.CharacterCasing.Lower);
         }
@@ -495,7 +495,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             return ret;
         }
 
-        public void TreeDiagramEditor(object param)
+        public void TreeDiagramEditor(object param = null)
         {
             // Without a schema the toggle does nothing, and the check state stays as it was.
             if (EditorManager.Instance.UseSchema)
@@ -535,7 +535,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             window.Icon = BitmapFrame.Create(new Uri("pack://application:,,/IXRIRIA.WPF.Common;component/Icons/logo.ico", UriKind.RelativeOrAbsolute));
         }
 
-        public void SearchEditor(object param)
+        public void SearchEditor(object param = null)
         {
             // No search window opens while a modal dialog is shown. Otherwise each call creates a
             // new modeless window, so repeated calls can leave several open.
@@ -559,7 +559,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             return EditorManager.Instance.IsEnabled;
         }
 
-        public void NextFindEditor(object param)
+        public void NextFindEditor(object param = null)
         {
             try
             {

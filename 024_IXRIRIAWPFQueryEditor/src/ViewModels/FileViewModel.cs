@@ -6,7 +6,7 @@ using IXRIRIA.WPF.Common.Models;
 using IXRIRIA.WPF.Common.Others;
 using IXRIRIA.WPF.Common.ViewModels;
 using IXRIRIA.WPF.Common.Views;
-using IXRIRIA.WPF.QueryEditor.Commons;
+using IXRIRIA.WPF.Common.Views.SubForms;
 using IXRIRIA.WPF.QueryEditor.Managers;
 using IXRIRIA.WPF.QueryEditor.Models;
 using IXRIRIA.WPF.QueryEditor.Others;
@@ -230,7 +230,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// ICommand 상태 Refresh
         /// </summary>
         /// <param name="control">활성화된 SyntaxEditor 컨트롤</param>
-        public void RefreshCommandStatus(object control)
+        public void RefreshCommandStatus(object control = null)
         {
             // CanExecute results are discarded, so this only evaluates the predicates and raises
             // no CanExecuteChanged.
@@ -302,7 +302,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// DB 정보 Connect
         /// </summary>
         /// <param name="param">Parameter</param>
-        public void DBConnectEditor(object param)
+        public void DBConnectEditor(object param = null)
         {
             // Deferred to the dispatcher so the dialog opens after the current menu click
             // finishes; exceptions inside are logged here, not returned to the caller.
@@ -422,7 +422,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// 새로운 editor 추가
         /// </summary>
         /// <param name="param">Parameter</param>
-        public void NewEditor(object param)
+        public void NewEditor(object param = null)
         {
             // In single-tab mode New does nothing.
             if (!EditorManager.Instance.IsSingleTab)
@@ -458,7 +458,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// 파일 저장
         /// </summary>
         /// <param name="param">Parameter</param>
-        public void SaveEditor(object param)
+        public void SaveEditor(object param = null)
         {
             // Repeats the CanExecute check because the command can also be invoked directly.
             if (EditorManager.Instance.IsEnabled)

@@ -1,6 +1,6 @@
 using IXRIRIA.WPF.Common.Models;
 using IXRIRIA.WPF.Common.ViewModels;
-using IXRIRIA.WPF.QueryEditor.Commons;
+using IXRIRIA.WPF.Common.Others;
 using IXRIRIA.WPF.QueryEditor.Managers;
 using IXRIRIA.WPF.QueryEditor.Models;
 using IXRIRIA.WPF.QueryEditor.Views.SubForms;
@@ -169,7 +169,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// ICommand 상태 Refresh
         /// </summary>
         /// <param name="control">활성화된 SyntaxEditor 컨트롤</param>
-        public void RefreshCommandStatus(object control)
+        public void RefreshCommandStatus(object control = null)
         {
             // Results are ignored; this only evaluates the predicates.
             SearchEditorCommand.CanExecute(control);

@@ -254,7 +254,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
                         int errorCode = 0;
                         QueryExecutedEventArgs args;
                         // 오류 발생
-                        if (e.Status.Code != enRetCode.RET_SUCCESS)
+                        if (e.Status.Code != enErrorCode.SUCCESS)
                         {
                             // 서버 연결 끊기
                             if (connection != null)
@@ -426,7 +426,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
                 QueryEditorTabItem targetTabItem = tagData.SelectedItem as QueryEditorTabItem;
 
                 // 오류 발생
-                if (e.Status.Code != enRetCode.RET_SUCCESS)
+                if (e.Status.Code != enErrorCode.SUCCESS)
                 {
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {

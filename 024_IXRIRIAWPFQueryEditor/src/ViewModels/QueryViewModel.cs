@@ -716,7 +716,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         }
         #endregion
 
-        public void RefreshCommandStatus(Object control)
+        public void RefreshCommandStatus(Object control = null)
         {
             this.RefreshToolBarStatusForPlayStop(control);
 
@@ -1047,7 +1047,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             }
         }
 
-        public void DataPrevEditor(Object param)
+        public void DataPrevEditor(Object param = null)
         {
             try
             {
@@ -1449,7 +1449,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             return EditorManager.Instance.Editor.Document.GetTokenText(EditorManager.Instance.Editor.Document.Tokens[tokenIndex]).Trim().ToUpper();
         }
 
-        public void AttributeDetailViewEditor(Object param)
+        public void AttributeDetailViewEditor(Object param = null)
         {
             try
             {

@@ -19,13 +19,11 @@ using IXRIRIA.WPF.Common.Others;
 
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.I18N;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 using IXRIRIA.WPF.QueryEditor.Managers;
 using IXRIRIA.WPF.QueryEditor.Others;
-using IXRIRIA.WPF.QueryEditor.Services;
-using IXRIRIA.WPF.QueryEditor.Others.Connection;
+using IXRIRIA.WPF.QueryEditor.Models;
 using IXRIRIA.WPF.QueryEditor.Views;
 #endregion
 
@@ -611,7 +609,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             {
                 try
                 {
-                    if (args.Status.Code != enResultStatus.SUCCESS)
+                    if (args.Status.Code != enErrorCode.SUCCESS)
                     {
                         DatabaseManager.Instance.CloseConnection();
 
@@ -713,7 +711,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// <param name="args">RequestArgs</param>
         public void CompletedFolderChildListBind(object sender, RequestArgs args)
         {
-            if (args.Status.Code != enResultStatus.SUCCESS)
+            if (args.Status.Code != enErrorCode.SUCCESS)
             {
                 MessageBoxShower.ShowMessageBox(args.Status.ErrorMessage, MessageBoxButton.OK);
                 DatabaseManager.Instance.CloseConnection();
@@ -788,7 +786,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// <param name="args">RequestArgs</param>
         public void CompletedAttributeListBind(object sender, RequestArgs args)
         {
-            if (args.Status.Code != enResultStatus.SUCCESS)
+            if (args.Status.Code != enErrorCode.SUCCESS)
             {
                 MessageBoxShower.ShowMessageBox(args.Status.ErrorMessage, MessageBoxButton.OK);
                 DatabaseManager.Instance.CloseConnection();
@@ -871,7 +869,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         /// <param name="args">RequestArgs</param>
         public void CompletedPKAttributeListBind(object sender, RequestArgs args)
         {
-            if (args.Status.Code != enResultStatus.SUCCESS)
+            if (args.Status.Code != enErrorCode.SUCCESS)
             {
                 MessageBoxShower.ShowMessageBox(args.Status.ErrorMessage, MessageBoxButton.OK);
                 DatabaseManager.Instance.CloseConnection();
@@ -937,7 +935,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
                 // success.
                 EditorManager.Instance.SchemaPanel.btnSearch.IsEnabled = true;
 
-                if (args.Status.Code != enResultStatus.SUCCESS)
+                if (args.Status.Code != enErrorCode.SUCCESS)
                 {
                     MessageBoxShower.ShowMessageBox(args.Status.ErrorMessage, MessageBoxButton.OK);
                     DatabaseManager.Instance.CloseConnection();

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using IXRIRIA.WPF.Common.Enumerations;
 using IXRIRIA.WPF.Common.Interfaces;
 using IXRIRIA.WPF.Common.Models;
-using IXRIRIA.WPF.Common.Resources;
 using IXRIRIA.WPF.QueryEditor.ViewModels;
 
 namespace IXRIRIA.WPF.QueryEditor.Views
@@ -11,7 +10,7 @@ namespace IXRIRIA.WPF.QueryEditor.Views
     /// <summary>
     /// Interaction logic for PlayPanel.xaml
     /// </summary>
-    public partial class PlayPanel : ILanguageControl
+    public partial class PlayPanel : StackPanel, ILanguageControl
     {
         /// <summary>
         /// The view model comes from the XAML resource keyed "viewModel", so it exists only after

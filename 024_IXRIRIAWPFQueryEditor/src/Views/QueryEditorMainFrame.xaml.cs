@@ -11,7 +11,6 @@ using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.WPF.Common.Arguments;
-using IXRIRIA.WPF.Common.Controls;
 using IXRIRIA.WPF.Common.Enumerations;
 using IXRIRIA.WPF.Common.Interfaces;
 using IXRIRIA.WPF.Common.Managers;

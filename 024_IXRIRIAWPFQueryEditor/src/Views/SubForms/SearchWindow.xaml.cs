@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using IXRIRIA.WPF.Common.Interfaces;
 using IXRIRIA.WPF.Common.Models;
-using IXRIRIA.WPF.Common.Utils;
 using IXRIRIA.WPF.QueryEditor.ViewModels;
 
 namespace IXRIRIA.WPF.QueryEditor.Views.SubForms
