@@ -24,5 +24,15 @@ namespace IXRIRIA.ZENRELIO.Core {
 		ByLinkServer = loadPhysical,
 		ByMatrixService = loadLogical,
 		ByMatrixDynamic = loadComposit,
+		// The spellings the WPF query editor (023, 024) uses: schemas of the DBMS through its library, or
+		// held in the repository (another DBMS's catalogue, or a document store's).
+		USE_LIB = loadPhysical,
+		USE_ANOTHER_DBMS = loadLogical,
+		SQL_MONGO = loadComposit,
+		NONE = loadPhysical,
+		ONLYDB = loadLogical,
+		WITHTABLE = loadComposit,
+		// Schemas read from the host's data source XML instead of the server.
+		XML = 3,
 	}
 }
