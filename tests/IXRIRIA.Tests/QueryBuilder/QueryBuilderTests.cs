@@ -28,6 +28,17 @@ namespace IXRIRIA.Tests.QueryBuilder
             return Regex.Replace(sql, @"\s+", " ").Trim();
         }
 
+        /// <summary>The query builder option row of the user optuser, read from the repository database.</summary>
+        string SavedOption()
+        {
+            using (var connection = new MySqlConnector.MySqlConnection(MatrixServerFixture.Account + ";Database=" + server.Database))
+            {
+                connection.Open();
+                using (var command = new MySqlConnector.MySqlCommand("SELECT OP_VALUE FROM MTX_PORTAL_OPTION WHERE OP_CODE = 'QB_USER_OPTION' AND CREATE_CODE = 'optuser'", connection))
+                    return System.Convert.ToString(command.ExecuteScalar());
+            }
+        }
+
         [Fact]
         public void TheSchemaTreeListsSchemasTablesAndColumnsWithTheirKeys()
         {
@@ -153,7 +164,7 @@ namespace IXRIRIA.Tests.QueryBuilder
             Builder.Raise(Builder.Get<CheckBox>(Builder.Get<object>(Builder.Main(form), "FOptionSetting"), "chkAddSchemaName"), "OnClick", System.EventArgs.Empty);
             top.SelectedIndex = 0;
             string saved = null;
-            Builder.WaitFor(() => (saved = server.Connect().GetDataTable("MTXRPTY", "SELECT OP_VALUE FROM MTX_PORTAL_OPTION WHERE CREATE_CODE = 'optuser'", 20000).Rows[0][0].ToString()).Contains("useschema=1"));
+            Builder.WaitFor(() => (saved = SavedOption()).Contains("useschema=1"));
             Assert.Equal("syntax=0,alias=0,useschema=1,usequot=0,grouped=0,autolink=1,aliaslen=17", saved);
             form.Dispose();
         }
