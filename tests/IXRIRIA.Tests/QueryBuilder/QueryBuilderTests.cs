@@ -58,7 +58,7 @@ namespace IXRIRIA.Tests.QueryBuilder
         {
             server.Run(server.Database, string.Format(@"INSERT IGNORE INTO MTX_META_OBJECT (ENTITY_CODE, TYPE_NO, SCHEMA_NAME, DBMS_SID, DBMS_CODE, ENTITY_SOURCE, ENTITY_LOGICALNAME, ENTITY_COMMENTS)
                 VALUES ('E_ORDERS', 1, 'SALESDB', '{0}', 'SALES', 'ORDERS', 'ORDERS', 'order lines'), ('E_CUSTOMERS', 1, 'SALESDB', '{0}', 'SALES', 'CUSTOMERS', 'CUSTOMERS', '');
-                INSERT IGNORE INTO MTX_META_AUTHORITY VALUES ('admin', 'E_ORDERS', 'U0', 1), ('admin', 'E_CUSTOMERS', 'U0', 1);", server.SalesDatabase));
+                INSERT IGNORE INTO MTX_META_AUTHORITY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE, SUBJECT_CODE, AUTHORITY_NO) VALUES ('admin', 'E_ORDERS', 'U0', 1), ('admin', 'E_CUSTOMERS', 'U0', 1);", server.SalesDatabase));
             MainForm form = Builder.Show(server, enSchemaMethod.IXRIRIA);
             TreeView search = Builder.Get<TreeView>(Builder.Main(form), "treeSchemaSearchView");
             Builder.Get<TextBox>(Builder.Main(form), "txtKeyword").Text = "ORD";
