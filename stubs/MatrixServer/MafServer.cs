@@ -53,9 +53,7 @@ namespace MatrixServer
             Servlets["Upload.maf"] = files.Upload;
             Servlets["Download.maf"] = files.Download;
             var canvas = new CanvasServlet(this, files);
-            Servlets["DataSet.maf"] = canvas.DataSet;
             Servlets["SimpleSSO.maf"] = canvas.SimpleSSO;
-            Servlets["Studio.maf"] = canvas.Studio;
             Servlets["updateSession.jsp"] = canvas.UpdateSession;
             Services["#003"] = Login;
             Services["#009"] = query.Cancel;
@@ -64,8 +62,13 @@ namespace MatrixServer
             Services["#M05"] = query.KeyList;
             Services["#M09"] = query.ColumnList;
             Servlets[""] = query.Run;
-            Servlets["DataSet.maf"] = request => Logs.DataSet(request, query.Run);
-            Servlets["Studio.maf"] = Logs.Studio;
+            // DataSet.maf: LOGVIEW here, the file dialog's and the designer's work types in CanvasServlet, any other post the query.
+            Servlets["DataSet.maf"] = request => Logs.DataSet(request, canvas.DataSet);
+            Servlets["Studio.maf"] = request =>
+            {
+                if (request["cname"] == "service.SaveReportMultipart") canvas.Studio(request);
+                else Logs.Studio(request);
+            };
         }
 
         public void Start()
