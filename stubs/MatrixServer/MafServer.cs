@@ -61,14 +61,11 @@ namespace MatrixServer
             Services["#M03"] = query.TableList;
             Services["#M05"] = query.KeyList;
             Services["#M09"] = query.ColumnList;
+            Services["#024"] = query.SqlLoaderAppend;
+            Services["#025"] = query.SqlLoaderRun;
             Servlets[""] = query.Run;
-            // DataSet.maf: LOGVIEW here, the file dialog's and the designer's work types in CanvasServlet, any other post the query.
             Servlets["DataSet.maf"] = request => Logs.DataSet(request, canvas.DataSet);
-            Servlets["Studio.maf"] = request =>
-            {
-                if (request["cname"] == "service.SaveReportMultipart") canvas.Studio(request);
-                else Logs.Studio(request);
-            };
+            Servlets["Studio.maf"] = request => (request["cname"] == "service.GetSqlLogService" ? Logs.Studio : (Action<MafRequest>)canvas.Studio)(request);
         }
 
         public void Start()
