@@ -6,12 +6,11 @@ namespace MatrixCoreLib
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// COM coclass for the licence component. ComImport means the CLR creates it through the
-    /// registered class GUID, so the native component must be registered on the machine or
-    /// construction fails. The member order and DispIds are part of the binary contract, so keep
-    /// them matching the type library.
+    /// The licence component, created as a managed object (the native COM server cannot be activated
+    /// here); its methods remain the native component's, which is not present, so none of them answers.
+    /// The member order and DispIds are part of the binary contract, so keep them matching the type library.
     /// </summary>
-    [ComImport, Guid("86212FE9-84E3-4A63-9E67-2949EA6F4E9F"), ComSourceInterfaces("MatrixCoreLib._ILicenseComponentEvents\0\0"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [Guid("86212FE9-84E3-4A63-9E67-2949EA6F4E9F"), ComSourceInterfaces("MatrixCoreLib._ILicenseComponentEvents\0\0"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class LicenseComponentClass : _ILicenseComponentEvents_Event, LicenseComponent, ILicenseComponent
     {
         /// <summary>

@@ -4,7 +4,9 @@
 // error text with a non-zero wParam) for each request, as the native client does: on the thread that
 // opened the connection, while it pumps its messages (Application.DoEvents, WaitForResponse).
 using System;
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Core = IXRIRIA.ZENRELIO.Core;
@@ -84,7 +86,7 @@ namespace MatrixCoreLib
 
         public RepositoryProperty RepositoryProperty
         {
-            get { return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)source.RepositoryInfo.DBType }; }
+            get { return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)(source.RepositoryInfo != null ? source.RepositoryInfo.DBType : source.RepositoryDBType) }; }
         }
 
         /// <summary>Opens the server (its session login when this process has none yet) and waits for it.</summary>
@@ -100,9 +102,10 @@ namespace MatrixCoreLib
             {
                 source.GetSessionComplete += (s, e) => session.Set();
                 source.Open(Server);
-                if (!session.WaitOne(30000) || DataSourceBase.Cookies.GetCookies(new Uri(Server)).Count == 0)
+                if (!session.WaitOne(30000))
                     return Fail(enErrorCode.errHttpSessionInitFail, "No session from " + Server);
             }
+            source.RepositoryDBType = source.GetRepositoryDBInfo();
             return 0;
         }
 
@@ -148,7 +151,7 @@ namespace MatrixCoreLib
                         Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, source.UserCode)), Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, arg2)),
                         Uri.EscapeDataString(arg3), Uri.EscapeDataString(arg4), Guid.NewGuid().ToString("N")),
                     Core.enRequestType.reqExecuteDML, request));
-            return Send(enRequestType.reqExecuteService, tag, request => source.ExecuteService(serviceCode, request, source.RepositoryInfo.DBType, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9));
+            return Send(enRequestType.reqExecuteService, tag, request => source.ExecuteService(serviceCode, request, source.RepositoryDBType, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9));
         }
 
         public int ExecuteDML(string connectionCode, string sqlText, object tag, enResponseType responseType)
@@ -262,7 +265,7 @@ namespace MatrixCoreLib
                 lParam = e.Status.ErrorMessage;
             }
             else
-                lParam = e.Stream != null ? (object)e.ADORecordSet : e.ResponseData;
+                lParam = e.Stream != null && e.DataTable != null ? ToRecordset(e.DataTable) : (object)e.ResponseData;
             Complete(request, wParam, lParam);
         }
 
@@ -285,6 +288,24 @@ namespace MatrixCoreLib
                 raising = false;
                 Finished();
             }
+        }
+
+        /// <summary>
+        /// The reply's rows as an ADO recordset (the ADODB stand-in; Core's DataConverter creates ADO's COM
+        /// class, which cannot be activated here), with the ADO types Core gives each column.
+        /// </summary>
+        static ADODB.Recordset ToRecordset(DataTable table)
+        {
+            var recordset = new ADOR.Recordset { CursorLocation = ADOR.CursorLocationEnum.adUseClient };
+            foreach (DataColumn column in table.Columns)
+                recordset.Fields.Append(column.ColumnName, DataConverter.TranslateType(column.DataType), column.MaxLength,
+                    column.AllowDBNull ? ADOR.FieldAttributeEnum.adFldIsNullable : ADOR.FieldAttributeEnum.adFldUnspecified, null);
+            recordset.Open(Type.Missing, Type.Missing, ADOR.CursorTypeEnum.adOpenStatic, ADOR.LockTypeEnum.adLockOptimistic, 0);
+            object[] names = table.Columns.Cast<DataColumn>().Select(c => (object)c.ColumnName).ToArray();
+            foreach (DataRow row in table.Rows)
+                recordset.AddNew(names, row.ItemArray);
+            recordset.MoveFirst();
+            return recordset;
         }
 
         void Finished()
