@@ -95,10 +95,10 @@ namespace MatrixServer
                   Param(request, "OWNER"), request["ojcode"]);
         }
 
-        /// <summary>#M05 (S022): the primary key columns of table ojcode in schema sqlparam OWNER:.</summary>
+        /// <summary>#M05 (S022): the primary key columns of table ojcode in schema sqlparam OWNER:, with their key position (PK_POSITION, which the clients read as POSITION).</summary>
         public void KeyList(MafRequest request)
         {
-            Reply(request, @"SELECT TABLE_SCHEMA AS OWNER, TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION AS PK_POSITION
+            Reply(request, @"SELECT TABLE_SCHEMA AS OWNER, TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION AS PK_POSITION, ORDINAL_POSITION AS POSITION
                              FROM information_schema.KEY_COLUMN_USAGE
                              WHERE CONSTRAINT_NAME = 'PRIMARY' AND TABLE_SCHEMA = ? AND TABLE_NAME = ? ORDER BY ORDINAL_POSITION",
                   Param(request, "OWNER"), request["ojcode"]);
