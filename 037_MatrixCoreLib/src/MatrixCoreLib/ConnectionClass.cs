@@ -66,7 +66,7 @@ namespace MatrixCoreLib
         readonly object sync = new object();
         readonly ManualResetEvent idle = new ManualResetEvent(true);
         DataSourceBase source;
-        SynchronizationContext owner;
+        Control owner;
         Thread ownerThread;
         int running;
         stErrorInfo lastError;
@@ -94,7 +94,8 @@ namespace MatrixCoreLib
         {
             lastError = new stErrorInfo();
             ownerThread = Thread.CurrentThread;
-            owner = SynchronizationContext.Current as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext();
+            owner = new Control();
+            owner.CreateControl();
             source = DataSourceFactory.getConnection(Server);
             source.IsDebugMode = IsDebugMode;
             source.ExecuteCompleted += Source_ExecuteCompleted;
@@ -271,7 +272,7 @@ namespace MatrixCoreLib
 
         void Complete(Request request, int wParam, object lParam)
         {
-            owner.Post(_ => Raise(request, wParam, lParam), null);
+            owner.BeginInvoke(new Action(() => Raise(request, wParam, lParam)));
         }
 
         void Raise(Request request, int wParam, object lParam)

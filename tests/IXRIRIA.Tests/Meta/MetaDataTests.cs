@@ -89,5 +89,56 @@ namespace IXRIRIA.Tests.Meta
             ReturnPacket packet = Wait(global, () => biz.ExecuteDataTable(global, "SALES", "SELECT NAME FROM ORDERS WHERE ID = 1", 0));
             Assert.Equal(new[] { "한글 name" }, Column(packet.ReturnDataTable, "NAME"));
         }
+    
+        [Fact]
+        public void PhysicalSchemaAndTableListsComeFromTheDBMSCatalogue()
+        {
+            BaseGlobal global = Login();
+            BizObject biz = BizFactory.GetBizObject(global);
+
+            ReturnPacket schemas = Wait(global, () => biz.GetPhyicalSchemaList(global, "SALES"));
+            Assert.Contains(server.SalesDatabase, Column(schemas.ReturnDataTable, "SCHEMA_NAME"));
+            ReturnPacket tables = Wait(global, () => biz.getPhysicalTableList(global, "SALES", "SALES_SID", "S1", "S1", "TABLE", "", true));
+            Assert.Equal(new[] { "ORDERS" }, Column(tables.ReturnDataTable, "TABLE_NAME"));
+        }
+
+        [Fact]
+        public void LogicalSchemaListsItsEntitiesAndTheirColumns()
+        {
+            server.Run(server.Database, "INSERT INTO MTX_META_ATTR (ATTR_CODE, ENTITY_CODE, TYPE_NO, ATTR_NAME, ATTR_SEQ, ATTR_KEY_YESNO, ATTR_KEY_SEQ, ATTR_TYPE) VALUES ('A2', 'ENT1', 10, 'NAME', 2, 'N', NULL, 'VARCHAR'), ('A1', 'ENT1', 7, 'ID', 1, 'Y', 1, 'INT')");
+            BaseGlobal global = Login();
+            BizObject biz = BizFactory.GetBizObject(global);
+
+            ReturnPacket items = Wait(global, () => biz.GetLogicalItemList(global, new SchemaPacket { EntityCode = "SCH1" }));
+            Assert.Equal(new[] { "Orders" }, Column(items.ReturnDataTable, "ENTITY_LOGICALNAME"));
+            ReturnPacket columns = Wait(global, () => biz.GetLogicalSchemaColumnInfo(global, new SchemaPacket { EntityCode = "ENT1" }));
+            Assert.Equal(new[] { "ID", "NAME" }, Column(columns.ReturnDataTable, "ATTR_NAME"));
+            Assert.Equal(new[] { "1", "" }, Column(columns.ReturnDataTable, "ATTR_KEY_SEQ"));
+        }
+
+        [Fact]
+        public void UpdateColumnInfoWritesThePhysicalColumnsAsAttributes()
+        {
+            BaseGlobal global = Login();
+            BizObject biz = BizFactory.GetBizObject(global);
+
+            ReturnPacket packet = biz.UpdateColumnInfo(global, "SALES", "S1", "S1.ORDERS", "SALES_SID.ENT1", QueryBuilder.Diagram.Info.enMetaType.mtTable, null, true);
+            Assert.True(string.IsNullOrEmpty(packet.ErrorMessage), packet.ErrorMessage);
+            DataTable attrs = server.Connect().GetDataTable("MTXRPTY", "SELECT ATTR_NAME, ATTR_KEY_YESNO FROM MTX_META_ATTR ORDER BY ATTR_SEQ", 20000);
+            Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, Column(attrs, "ATTR_NAME"));
+            Assert.Equal(new[] { "Y", "N", "N", "N" }, Column(attrs, "ATTR_KEY_YESNO"));
+        }
+
+        [Fact]
+        public void AuthorityAndOrganisationListsNameTheirSubjects()
+        {
+            BaseGlobal global = Login();
+            BizObject biz = BizFactory.GetBizObject(global);
+
+            ReturnPacket authorities = Wait(global, () => biz.GetAuthorityList(global, "ENT1"));
+            Assert.Equal(new[] { "Meta managers" }, Column(authorities.ReturnDataTable, "SUBJECT_NAME"));
+            ReturnPacket members = Wait(global, () => biz.GetDeptChildrens(global, "D1", null));
+            Assert.Equal(new[] { "admin" }, Column(members.ReturnDataTable, "CODE"));
+        }
     }
 }
