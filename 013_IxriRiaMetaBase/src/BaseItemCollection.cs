@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace IxriRia.Meta.Base
 {
-    /// <summary>BaseItems in the order they were added, found by their key (Id).</summary>
+    /// <summary>BaseItems in the order they were added, found by their key (Id); written to XML as a list.</summary>
     [Serializable]
-    public class BaseItemCollection : IEnumerable
+    public class BaseItemCollection : IEnumerable<BaseItem>
     {
         private readonly List<BaseItem> FItems = new List<BaseItem>();
         private readonly Dictionary<string, BaseItem> FKeys = new Dictionary<string, BaseItem>();
@@ -64,7 +64,12 @@ namespace IxriRia.Meta.Base
             FKeys.Clear();
         }
 
-        public IEnumerator GetEnumerator()
+        public IEnumerator<BaseItem> GetEnumerator()
+        {
+            return FItems.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
         {
             return FItems.GetEnumerator();
         }

@@ -52,12 +52,16 @@ namespace IxriRia.Meta.Const
         DES,
     }
 
+    /// <summary>Only the default (0) that MetaFieldItem starts with is named; the document XML writes it.</summary>
     public enum enMetaAfterRollUpType
     {
+        None = 0,
     }
 
+    /// <summary>Only the default (0) that MetaFieldItem starts with is named; the document XML writes it.</summary>
     public enum enMetaPeriodRollUpType
     {
+        None = 0,
     }
 
     public enum enDiagramFieldType

@@ -9,6 +9,7 @@ using Xunit;
 namespace IXRIRIA.Tests.Meta
 {
     /// <summary>The metadata designer's data jobs, logged in through SSO against the server stand-in.</summary>
+    [Collection("Meta designer config")]
     public class MetaDataTests : IClassFixture<MatrixServerFixture>
     {
         readonly MatrixServerFixture server;
