@@ -3,7 +3,8 @@
 // server API catalogue into the server stand-in's file folder (served by its Download.maf under
 // <base>/Common/ClientBin, so the log view finds <base>/servlet/DataSet.maf), hands the editor a report
 // document with a button, a client script, a server script and a data source, shows it, and prints the
-// document XML that OnSaved hands back. Run as the README says:
+// document XML (getDocument) when the window closes. OnSaved reaches a page's script function through
+// IDispatch; a managed callback has no such member, so under Mono the call ends there. Run as the README says:
 //   ReportEditorHostExample.exe <server base, e.g. http://127.0.0.1:7070/matrix> <the server's --files folder> <user> <connection code>
 using System;
 using System.Collections.Generic;
@@ -21,6 +22,7 @@ public static class ReportEditorHostExample
         ReportEditorHost host = Open(args[0], args[1], args[2], args[3]);
         host.attachEventListener("OnSaved", new SavedCallback());
         Application.Run(Application.OpenForms[0]);
+        Console.WriteLine(host.getDocument());
     }
 
     /// <summary>The page's part: the host with its URLs and document, shown, with the API catalogues read.</summary>
@@ -42,7 +44,7 @@ public static class ReportEditorHostExample
         return host;
     }
 
-    /// <summary>Called as a page's script function is: through its default member.</summary>
+    /// <summary>Stands for the page's script function, which the host calls through its default member (DISPID 0).</summary>
     [DefaultMember("Call")]
     public class SavedCallback
     {
