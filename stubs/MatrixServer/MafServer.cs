@@ -53,9 +53,7 @@ namespace MatrixServer
             Servlets["Upload.maf"] = files.Upload;
             Servlets["Download.maf"] = files.Download;
             var canvas = new CanvasServlet(this, files);
-            Servlets["DataSet.maf"] = canvas.DataSet;
             Servlets["SimpleSSO.maf"] = canvas.SimpleSSO;
-            Servlets["Studio.maf"] = canvas.Studio;
             Servlets["updateSession.jsp"] = canvas.UpdateSession;
             Services["#003"] = Login;
             Services["#009"] = query.Cancel;
@@ -63,9 +61,11 @@ namespace MatrixServer
             Services["#M03"] = query.TableList;
             Services["#M05"] = query.KeyList;
             Services["#M09"] = query.ColumnList;
+            Services["#024"] = query.SqlLoaderAppend;
+            Services["#025"] = query.SqlLoaderRun;
             Servlets[""] = query.Run;
-            Servlets["DataSet.maf"] = request => Logs.DataSet(request, query.Run);
-            Servlets["Studio.maf"] = Logs.Studio;
+            Servlets["DataSet.maf"] = request => Logs.DataSet(request, canvas.DataSet);
+            Servlets["Studio.maf"] = request => (request["cname"] == "service.GetSqlLogService" ? Logs.Studio : (Action<MafRequest>)canvas.Studio)(request);
         }
 
         public void Start()

@@ -1,10 +1,12 @@
 // The native MATRIX core client's Connection coclass, written as a managed class (COM activation of the
 // native DLL is not possible here): it speaks the server protocol through IXRIRIA.ZENRELIO.Core's
 // DataSourceBase and raises OnExecuteComplete with the reply (an ADODB Recordset, the DML answer, or the
-// error text with a non-zero wParam) for each request, as the native client does.
+// error text with a non-zero wParam) for each request, as the native client does: on the thread that
+// opened the connection, while it pumps its messages (Application.DoEvents, WaitForResponse).
 using System;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Core = IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 
@@ -71,6 +73,8 @@ namespace MatrixCoreLib
         readonly object sync = new object();
         readonly ManualResetEvent idle = new ManualResetEvent(true);
         DataSourceBase source;
+        SynchronizationContext owner;
+        Thread ownerThread;
         int running;
         stErrorInfo lastError;
         object lastRecordset;
@@ -102,6 +106,8 @@ namespace MatrixCoreLib
         public int Open(string Server)
         {
             lastError = new stErrorInfo();
+            ownerThread = Thread.CurrentThread;
+            owner = SynchronizationContext.Current as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext();
             source = DataSourceFactory.getConnection(Server);
             source.IsDebugMode = IsDebugMode;
             source.ExecuteCompleted += Source_ExecuteCompleted;
@@ -144,9 +150,19 @@ namespace MatrixCoreLib
             return Execute(connectionCode, sqlText, tag, 0);
         }
 
-        /// <summary>A numbered service: the repository's reserved SQL (Rxxx) or the server's catalogue services (Sxxx).</summary>
+        /// <summary>
+        /// A numbered service: the repository's reserved SQL (Rxxx), the server's catalogue services (Sxxx), or
+        /// a server service (#xxx) posted with its SID: the connection code (arg1), SQL text (arg2, encrypted
+        /// as Execute sends it) and two attributes (arg3, arg4), answered as a DML post is.
+        /// </summary>
         public int ExecuteService(string serviceCode, object tag, string arg1 = "", string arg2 = "", string arg3 = "", string arg4 = "", string arg5 = "", string arg6 = "", string arg7 = "", string arg8 = "", string arg9 = "")
         {
+            if (serviceCode.StartsWith("#"))
+                return Send(enRequestType.reqExecuteService, tag, request => source.BeginPost(source.ServerURL,
+                    string.Format("SID={0}&Connection={1}&UID={2}&sqlText={3}&attr2={4}&attr3={5}&hashcode={6}", Uri.EscapeDataString(serviceCode), Uri.EscapeDataString(arg1),
+                        Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, source.UserCode)), Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, arg2)),
+                        Uri.EscapeDataString(arg3), Uri.EscapeDataString(arg4), Guid.NewGuid().ToString("N")),
+                    Core.enRequestType.reqExecuteDML, request));
             return Send(enRequestType.reqExecuteService, tag, request => source.ExecuteService(serviceCode, request, source.RepositoryInfo.DBType, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9));
         }
 
@@ -191,8 +207,13 @@ namespace MatrixCoreLib
         /// <summary>Waits until every request sent has been answered and its OnExecuteComplete handled.</summary>
         public void WaitForResponse()
         {
-            if (!raising)
+            if (raising)
+                return;
+            if (Thread.CurrentThread != ownerThread)
                 idle.WaitOne();
+            else
+                while (!idle.WaitOne(10))
+                    Application.DoEvents();
         }
 
         public int Cancel(int serviceCode, bool wait)
@@ -297,6 +318,11 @@ namespace MatrixCoreLib
         }
 
         void Complete(Request request, int wParam, object lParam)
+        {
+            owner.Post(_ => Raise(request, wParam, lParam), null);
+        }
+
+        void Raise(Request request, int wParam, object lParam)
         {
             try
             {
