@@ -63,31 +63,6 @@ CREATE TABLE MTX_META_LINK (
     TO_OWNER_NAME   VARCHAR(200)
 );
 
--- The meta object tree: each object under its parent (the report editor's schema view: schema 8 > folder > table).
-CREATE TABLE MTX_META_RELATION (
-    ENTITY_CODE    VARCHAR(200) NOT NULL,
-    P_ENTITY_CODE  VARCHAR(200) NOT NULL,
-    PRIMARY KEY (ENTITY_CODE, P_ENTITY_CODE)
-);
-
--- Columns of the meta tables, in ATTR_SEQ order; ATTR_KEY_YESNO 'Y' marks a key column.
-CREATE TABLE MTX_META_ATTR (
-    ATTR_CODE       VARCHAR(200) NOT NULL PRIMARY KEY,
-    ENTITY_CODE     VARCHAR(200) NOT NULL,
-    ATTR_SOURCE     VARCHAR(200),
-    TYPE_NO         INT,
-    ATTR_NAME       VARCHAR(200),
-    ATTR_SEQ        INT,
-    ATTR_KEY_SEQ    INT,
-    ATTR_KEY_YESNO  CHAR(1),
-    ATTR_TYPE       VARCHAR(100),
-    ATTR_LENGTH     INT,
-    ATTR_PRECISION  INT,
-    ATTR_SCALE      INT,
-    ATTR_COMMENTS   VARCHAR(1000),
-    ATTR_ISNULL     CHAR(1)
-);
-
 CREATE TABLE MTX_USER (
     USER_CODE   VARCHAR(50)  NOT NULL PRIMARY KEY,
     USER_NAME   VARCHAR(200),

@@ -135,7 +135,7 @@ namespace IXRIRIA.Tests.Editors
         {
             server.Run(server.Database, string.Format(@"INSERT IGNORE INTO MTX_META_OBJECT (ENTITY_CODE, TYPE_NO, SCHEMA_NAME, DBMS_SID, ENTITY_LOGICALNAME) VALUES ('ED_S', 8, 'shop', '{0}', 'shop'), ('ED_T', 1, 'shop', '{0}', 'ORDERS');
                 INSERT IGNORE INTO MTX_META_RELATION VALUES ('ED_S', 'ROOT'), ('ED_T', 'ED_S');
-                INSERT IGNORE INTO MTX_META_AUTHORITY VALUES ('admin', 'ED_S', 'U0', 1), ('admin', 'ED_T', 'U0', 1);
+                INSERT IGNORE INTO MTX_META_AUTHORITY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE, SUBJECT_CODE, AUTHORITY_NO) VALUES ('admin', 'ED_S', 'U0', 1), ('admin', 'ED_T', 'U0', 1);
                 INSERT IGNORE INTO MTX_META_ATTR (ATTR_CODE, ENTITY_CODE, ATTR_NAME, ATTR_SEQ, ATTR_TYPE, ATTR_COMMENTS) VALUES ('ED_T.ID', 'ED_T', 'ID', 1, 'INT', ' id'), ('ED_T.NAME', 'ED_T', 'NAME', 2, 'VARCHAR', '');", server.SalesDatabase));
             UIDBSchemaView schemas = Builder.Get<UIDBSchemaView>(form, "FSchemaView");
             Builder.WaitFor(() => schemas.DataLoader.LoadedConnectionList);
