@@ -22,5 +22,9 @@ namespace IXRIRIA.ZENRELIO.Core {
 		WITHTABLE = loadComposit,
 		// Schemas read from the host's data source XML instead of the server.
 		XML = 3,
+		// The dataset manager's (006) spellings.
+		TYPE_NONE = loadPhysical,
+		TYPE_NOMAL = loadLogical,
+		ALL = loadComposit,
 	}
 }

@@ -27,6 +27,8 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 		Base64 = encBase64,
 		BASE64 = encBase64, SHA512 = encSHA512,
 		// The file dialog's field encryption (iCANVAS.Dialog BizFactory), the server protocol's SEED.
-		mtw = encSEED
+		mtw = encSEED,
+		// The dataset manager's (006) query log.
+		CompressBase64 = encBase64
 	}
 }

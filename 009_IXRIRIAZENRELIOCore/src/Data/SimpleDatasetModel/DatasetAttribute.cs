@@ -11,7 +11,14 @@ namespace IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel
 		DT_QUERY = 2,					// Query
 		// Spellings 006 uses.
 		Meta = DT_META,
-		Query = DT_QUERY
+		Query = DT_QUERY,
+		// The dataset manager's (006) names: a query dataset is a fact table with an editor tab, a meta
+		// dataset a dimension; datasets of other modules keep their own kinds.
+		FACT = DT_QUERY,
+		DIMENSION = DT_META,
+		Dataset = 3,
+		KDSCard = 4,
+		Client = 5
 	}
 	
 	public enum enOutputType
@@ -23,6 +30,9 @@ namespace IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel
 		OT_LIST = 1,					// List: parameter
 		OT_PIVOT = 2,				// Pivot: pivot table or 2d matrix 
 		OT_PIVOTLAYOUT = 3,	// Pivot Layout: Advanced CrossTab Viewer
+		// The dataset manager's (006) names: an Excel list table, or a query table written as data only.
+		Table = OT_LIST,
+		Query = 4,
 	}
 
 	public enum enPropertyType
