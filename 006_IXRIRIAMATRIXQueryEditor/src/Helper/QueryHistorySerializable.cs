@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
+using IXRIRIA.MATRIX.QueryEditor.Model;
 
 namespace IXRIRIA.MATRIX.QueryEditor.Helper
 {

@@ -9,6 +9,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.ActiproSyntaxEditor
 	using ActiproSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implementation;
 	using ActiproSoftware.Windows.Media;
 	using IXRIRIA.MATRIX.QueryEditor.ViewModels;
+	using Model = IXRIRIA.MATRIX.QueryEditor.ViewModels.Model;
 
     public class TableCompletionProvider : CompletionProviderBase
     {

@@ -152,7 +152,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Forms
                 {
                     try
                     {
-                        if (e.Status.Code != enResultCode.SUCCESS) { return; }
+                        if (e.Status.Code != enErrorCode.SUCCESS) { return; }
 
                         var data_table = e.DataTable;
 

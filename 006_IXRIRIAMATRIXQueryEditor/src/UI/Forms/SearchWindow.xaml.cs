@@ -3,9 +3,7 @@ using ActiproSoftware.Text;
 using System.Windows;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.SyntaxEditor;
-using ActiproSoftware.Windows.Data;
 
-using ActiproSoftware.Windows.Controls.SyntaxEditor.Primitives;
 using System.Windows.Controls.Primitives;
 
 using System.Windows.Threading;

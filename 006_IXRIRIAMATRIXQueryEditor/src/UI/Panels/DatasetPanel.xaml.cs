@@ -14,9 +14,8 @@ using System.ComponentModel;
 using IXRIRIA.MATRIX.QueryEditor.ViewModels;
 
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.Data.SimpleRepositoryModel;
 using IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel;
-using IXRIRIA.ZENRELIO.Core.Data.SimpleParameterModel;
+using SimpleDatasetModel = IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel;
 using IXRIRIA.MATRIX.QueryEditor.UI.Forms;
 using IXRIRIA.MATRIX.QueryEditor.Helper;
 using IXRIRIA.MATRIX.MultiLanguagePack;

@@ -14,7 +14,6 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Panels
     using IXRIRIA.ZENRELIO.Core.Common;
     using IXRIRIA.ZENRELIO.Core.Data;
     using IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel;
-    using IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetInfoBlockModel;
     using IXRIRIA.MATRIX.QueryEditor.ViewModels;
 
     /// Interaction logic for EditorPanel.xaml

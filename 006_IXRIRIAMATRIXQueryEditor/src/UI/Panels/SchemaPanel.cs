@@ -994,7 +994,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Panels
                 {
                     try
                     {
-                        if (args.Status.Code != StatusCode.OK)
+                        if (args.Status.Code != enErrorCode.OK)
                         {
                             MTXTrace.WriteLog(Constant.MODULE_NAME, MTXTrace.enDebugType.ERROR, 
                                 string.Format("SchemaPanel::LoadSchemaList::DataSourceBase.ExecuteCompleted::{0}", args.Status.ErrorMessage));
@@ -1126,7 +1126,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Panels
                 string strUseType = string.Empty;
 
                 enSchemaMethod schemaType = ViewModel.DBRepositoryProperty.SchemaType;
-                enNodeType tableType = enNodeType.TABLE;
+                enNodeType tableType = enNodeType.Table;
 
                 if (string.IsNullOrEmpty(schemaName))
                     strSchemaName = ViewModel.SelectedSchema;
@@ -1143,7 +1143,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Panels
                 {
                     try
                     {
-                        if (args.Status.Code != StatusCode.OK)
+                        if (args.Status.Code != enErrorCode.OK)
                         {
                             MTXTrace.WriteLog(Constant.MODULE_NAME, MTXTrace.enDebugType.ERROR, 
                                 string.Format("SchemaPanel::LoadSchemaObject::DataSourceBase.ExecuteCompleted::{0}", args.Status.ErrorMessage));
@@ -1245,14 +1245,14 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Panels
                     {
                         case "Tables":
                             strUseType = "Table";
-                            tableType = enNodeType.TABLE;
+                            tableType = enNodeType.Table;
                             break;
                         case "Views":
                             strUseType = "View";
-                            tableType = enNodeType.VIEW;
+                            tableType = enNodeType.View;
                             break;
                         case "Synonyms":
-                            tableType = enNodeType.SYNONYM;
+                            tableType = enNodeType.Synonym;
                             break;
                     }
 
@@ -1541,7 +1541,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Panels
                 {
                     try
                     {
-                        if (args.Status.Code != StatusCode.OK)
+                        if (args.Status.Code != enErrorCode.OK)
                         {
                             MTXTrace.WriteLog(Constant.MODULE_NAME, MTXTrace.enDebugType.ERROR, 
                                 string.Format("SchemaPanel::SearchSchemaObject::DataSourceBase.ExecuteCompleted::{0}", args.Status.ErrorMessage));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using IXRIRIA.WPF.Common.ViewModels;
 
 namespace IXRIRIA.MATRIX.QueryEditor.ViewModels.Model
 {
