@@ -142,15 +142,7 @@ namespace IXRIRIA.WPF.QueryEditor.Managers
         /// </summary>
         public bool IsShowModalDialog
         {
-            get
-            {
-                if (Application.Current == null)
-                    return false;
-                foreach (Window window in Application.Current.Windows)
-                    if (window.IsVisible && ComponentDispatcher.IsThreadModal)
-                        return true;
-                return false;
-            }
+            get { return ComponentDispatcher.IsThreadModal; }
         }
         #endregion
 
