@@ -98,7 +98,15 @@ namespace IXRIRIA.WPF.QueryEditor.Managers
         public TreeContextMenu TreeContextMenu { get; set; }
         public StatusBarItem QueryStatusBar { get; set; }
         public MainForm QueryBulderForm { get; set; }
-        public QueryStatus QueryStatus { get; set; }
+        /// <summary>
+        /// The state of the selected tab's query (its view model's Status: the run sets EXECUTE, the
+        /// tab's result handler FinishedQueryExecution or QueryExecutionError); Ready without a query tab.
+        /// </summary>
+        public QueryStatus QueryStatus
+        {
+            get { return SelectedTabItem == null ? QueryStatus.Ready : SelectedTabItem.ViewModel.Status; }
+            set { if (SelectedTabItem != null) SelectedTabItem.ViewModel.Status = value; }
+        }
         public bool IsTextUpdate { get; set; }
         public int CurrentTabIndex { get; set; }
         public int TabIndexForLog { get; set; }
