@@ -123,7 +123,7 @@ namespace IXRIRIA.Tests.Meta
             BaseGlobal global = Login();
             BizObject biz = BizFactory.GetBizObject(global);
 
-            ReturnPacket packet = biz.UpdateColumnInfo(global, "SALES", "S1", "S1.ORDERS", "SALES_SID.ENT1", QueryBuilder.Diagram.Info.enMetaType.mtTable, null, true);
+            ReturnPacket packet = biz.UpdateColumnInfo(global, "SALES", "S1", "S1.ORDERS", "SALES_SID.ENT1", global::QueryBuilder.Diagram.Info.enMetaType.mtTable, null, true);
             Assert.True(string.IsNullOrEmpty(packet.ErrorMessage), packet.ErrorMessage);
             DataTable attrs = server.Connect().GetDataTable("MTXRPTY", "SELECT ATTR_NAME, ATTR_KEY_YESNO FROM MTX_META_ATTR ORDER BY ATTR_SEQ", 20000);
             Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, Column(attrs, "ATTR_NAME"));

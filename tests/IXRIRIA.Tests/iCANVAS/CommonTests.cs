@@ -48,7 +48,7 @@ namespace IXRIRIA.Tests.iCANVAS
         public void LogManagerSplitsLongLinesIntoKeyedPieces()
         {
             Lines lines = new Lines();
-            Trace.Listeners.Add(lines);
+            System.Diagnostics.Trace.Listeners.Add(lines);
             try
             {
                 LogManager.WriteLog(enDebugType.SQL, "Query", new string('x', 8000));
@@ -56,7 +56,7 @@ namespace IXRIRIA.Tests.iCANVAS
             }
             finally
             {
-                Trace.Listeners.Remove(lines);
+                System.Diagnostics.Trace.Listeners.Remove(lines);
             }
             List<string> pieces = lines.Written.FindAll(l => l.StartsWith("<@S@>"));
             string key = pieces[0].Substring(0, pieces[0].IndexOf("<@E@>") + 5);
