@@ -73,16 +73,59 @@ namespace IXRIRIA.WPF.QueryEditor.Managers
         public bool UseFavoriteDB { get; set; }
         public bool IsSingleTab { get; set; }
         public string MenuHeaderText { get; set; }
-        public string DataSourceCode { get; set; }
         #endregion
 
-        #region Connected DBMS
-        public string DBMSName { get; set; }
-        public string DBMSCODE { get; set; }
-        public string DBMSOID { get; set; }
-        public string DBMSSID { get; set; }
-        public enDBType DBType { get; set; }
-        public string SelectedSchemaName { get; set; }
+        #region Connected DBMS (each query tab keeps its own; these are the selected tab's)
+        private string dbmsName, dbmsCode, dbmsOID, dbmsSID, selectedSchemaName, dataSourceCode;
+        private enDBType dbType;
+
+        public string DBMSName
+        {
+            get { return SelectedTabItem == null ? dbmsName : SelectedTabItem.ViewModel.DBMSName; }
+            set { dbmsName = value; if (SelectedTabItem != null) SelectedTabItem.ViewModel.DBMSName = value; }
+        }
+
+        public string DBMSCODE
+        {
+            get { return SelectedTabItem == null ? dbmsCode : SelectedTabItem.ViewModel.DBMSCode; }
+            set { dbmsCode = value; if (SelectedTabItem != null) SelectedTabItem.ViewModel.DBMSCode = value; }
+        }
+
+        public string DBMSOID
+        {
+            get { return SelectedTabItem == null ? dbmsOID : SelectedTabItem.ViewModel.DBMSOID; }
+            set { dbmsOID = value; if (SelectedTabItem != null) SelectedTabItem.ViewModel.DBMSOID = value; }
+        }
+
+        public string DBMSSID
+        {
+            get { return SelectedTabItem == null ? dbmsSID : SelectedTabItem.ViewModel.DBMSSID; }
+            set { dbmsSID = value; if (SelectedTabItem != null) SelectedTabItem.ViewModel.DBMSSID = value; }
+        }
+
+        public enDBType DBType
+        {
+            get { return SelectedTabItem == null ? dbType : SelectedTabItem.ViewModel.DBType; }
+            set { dbType = value; if (SelectedTabItem != null) SelectedTabItem.ViewModel.DBType = value; }
+        }
+
+        public string SelectedSchemaName
+        {
+            get { return SelectedTabItem == null ? selectedSchemaName : SelectedTabItem.ViewModel.SelectedSchemaName; }
+            set { selectedSchemaName = value; if (SelectedTabItem != null) SelectedTabItem.ViewModel.SelectedSchemaName = value; }
+        }
+
+        public string DataSourceCode
+        {
+            get { return SelectedTabItem == null ? dataSourceCode : SelectedTabItem.ViewModel.DataSourceCode; }
+            set { dataSourceCode = value; if (SelectedTabItem != null) SelectedTabItem.ViewModel.DataSourceCode = value; }
+        }
+
+        /// <summary>The completion list of the selected tab's tables (null without a query tab).</summary>
+        public List<IntelliPromptMemberListItem> TableList
+        {
+            get { return SelectedTabItem == null ? null : SelectedTabItem.ViewModel.TableList; }
+        }
         #endregion
 
         #region Texts of the language file
@@ -111,7 +154,6 @@ namespace IXRIRIA.WPF.QueryEditor.Managers
         public int CurrentTabIndex { get; set; }
         public int TabIndexForLog { get; set; }
         public FindReplaceOptions FrOptions { get; } = new FindReplaceOptions();
-        public List<IntelliPromptMemberListItem> TableList { get; } = new List<IntelliPromptMemberListItem>();
         public List<string> MatrixDataSourceNameList { get; } = new List<string>();
 
         public TabControl MainTabControl
