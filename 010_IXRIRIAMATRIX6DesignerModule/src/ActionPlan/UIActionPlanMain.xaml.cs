@@ -2,13 +2,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
 {
     #region using
 
-    using IXRIRIA.MATRIX.Binder;
-    using IXRIRIA.MATRIX.Common;
     using IXRIRIA.MATRIX.MultiLanguagePack;
-    using IXRIRIA.MATRIX.UserProperty.Forms;
     using IXRIRIA.ZENRELIO.Core.Util;
     using IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan;
-    using IXRIRIA.MATRIX6.DesignerModule.Excel.ActionPlan;
     using IXRIRIA.MATRIX6.DesignerModule.Model;
     using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
     using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan.Elements;

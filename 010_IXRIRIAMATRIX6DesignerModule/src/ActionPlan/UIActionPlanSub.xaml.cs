@@ -5,14 +5,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan;
-using IXRIRIA.MATRIX6.WorkFlowCore.Common;
 using System.Security.Cryptography;
 using IXRIRIA.MATRIX6.WorkFlowCore.ActivityDesigner;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.WorkFlowCore.Model;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Cell;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
 namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
 {

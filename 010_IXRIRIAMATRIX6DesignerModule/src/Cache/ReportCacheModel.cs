@@ -9,8 +9,6 @@ using System.Xml;
 
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.MATRIX6.DesignerModule.Services.OuterBook;
-using IXRIRIA.MATRIX6.DesignerModule.Core;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.Cache
 {

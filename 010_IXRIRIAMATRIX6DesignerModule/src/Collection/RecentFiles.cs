@@ -11,7 +11,6 @@ using IXRIRIA.ZENRELIO.Core.Util;
 using Microsoft.Win32;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.MATRIX6.DesignerModule.Services.OuterBook;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.Collection
 {

@@ -4,7 +4,6 @@ using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.CommonUI;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using WELLATRO.Express.Common;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

@@ -13,7 +13,6 @@ using System.Windows.Threading;
 using System.Windows.Forms.Integration;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.MATRIX6.DesignerModule.Services.OuterBook;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
 {

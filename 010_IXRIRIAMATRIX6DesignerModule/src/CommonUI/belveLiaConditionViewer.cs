@@ -8,12 +8,9 @@ using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
-using DAL;
 using MCV.MATRIX;
 using MCV.Model;
 using Microsoft.Win32;
-using WELLATRO.Express.Pro.Core.Model;
-using PROPERTY = MCViewer.MATRIXConditionViewer;
 using System.Windows;
 using System.Windows.Forms;
 

@@ -6,7 +6,6 @@ using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using Newtonsoft.Json.Linq;
-using Microsoft.Windows.Controls;
 using System.Threading;
 using System.IO;
 using System.Runtime.InteropServices;

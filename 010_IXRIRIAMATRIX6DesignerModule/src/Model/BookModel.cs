@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.Util.WinAPI;
 
 using MCV;
 using MCV.MATRIX;

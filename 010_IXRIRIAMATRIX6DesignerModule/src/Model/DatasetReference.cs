@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-using MCViewer.Common;
-using IXRIRIA.WPF.QueryEditor;
-using IXRIRIA.WPF.QueryEditor.Collection;
 using IXRIRIA.ZENRELIO.Core.Util;
 using System.Drawing.Design;
 

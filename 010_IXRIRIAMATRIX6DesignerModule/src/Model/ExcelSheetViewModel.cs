@@ -1,13 +1,6 @@
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.XF;
 using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA;
-using IXRIRIA.MATRIX6.DesignerModule.View;
-using IXRIRIA.MATRIX6.Designer.Common;
-using IXRIRIA.WPF.Common;
-using IXRIRIA.WPF.Common.View;
-using iCANVAS.MALE.Model;
-using iCANVAS.Modeler;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
 using System;

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Data.Odbc;
 
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.ManagedProvider;
 
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Collection;
 using Microsoft.Office.Interop.Excel;
 using IXRIRIA.MATRIX6.DesignerModule.Views;
-using IXRIRIA.MATRIX6.Core.Controls.Progress;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.Model
 {

@@ -7,15 +7,7 @@ using System.Windows;
 using IXRIRIA.MATRIX6.DesignerModule.Collection;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.Core.DataAccess;
-using IXRIRIA.MATRIX6.Core.Common;
-using IXRIRIA.MATRIX6.Core.Adapter;
-using IXRIRIA.MATRIX6.Core.DataAccess.ManagedProvider;
-using IXRIRIA.MATRIX6.Core.Manager;
-using IXRIRIA.ZENRELIO.Core.ManagedProvider.ViewModel;
 
-using IXRIRIA.WPF.QueryEditor;
-using IXRIRIA.WPF.QueryEditor.Collection;
 using IXRIRIA.MATRIX6.DesignerModule.Views;
 using IXRIRIA.ZENRELIO.Core.Util;
 

@@ -1,7 +1,6 @@
 using System;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.Security;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using System.Threading;

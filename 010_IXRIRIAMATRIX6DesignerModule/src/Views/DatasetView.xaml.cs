@@ -5,7 +5,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Navigation;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.WpfControls;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 

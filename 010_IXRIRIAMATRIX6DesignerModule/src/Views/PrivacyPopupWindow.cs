@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using MCViewer.Controls;
 using Newtonsoft.Json.Linq;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Plugin;

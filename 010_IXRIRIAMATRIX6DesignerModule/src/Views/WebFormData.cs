@@ -1,14 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using IXRIRIA.MATRIX6.DesignerModule.DataModels;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
-using IXRIRIA.MATRIX6.DesignerModule.Models;
 using IXRIRIA.MATRIX6.DesignerModule.Views;
-using IXRIRIA.MATRIX6.DesignerModule.Views.Controls;
-using IXRIRIA.MATRIX6.WorkFlow.Managers;
-using IXRIRIA.MATRIX6.WorkFlow.Objects;
-using IXRIRIA.WPF.Common.Views.Commands;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.Views
 {

@@ -1,6 +1,3 @@
-using IXRIRIA.MATRIX6.DesignerModule.Security;
-using IXRIRIA.MATRIX6.DesignerModule.Sheets;
-using IXRIRIA.MATRIX6.DesignerModule.UIModel;
 using System;
 
 using System.Windows;
@@ -8,10 +5,8 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
-using IXRIRIA.Log.PC;
 using System.Windows.Controls.Primitives;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.MATRIX6.DesignerModule.Sheets.View;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan
 {

@@ -3,11 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
-using IXRIRIA.MATRIX6.DesignerModule.UIModel;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.Log.PC;
-using IXRIRIA.MATRIX6.DesignerModule.Sheets;
-using IXRIRIA.MATRIX6.DesignerModule.Sheets.View;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan
 {

@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
-using IXRIRIA.MATRIX6.DesignerModule.UIModel;
-using IXRIRIA.Log.PC;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan

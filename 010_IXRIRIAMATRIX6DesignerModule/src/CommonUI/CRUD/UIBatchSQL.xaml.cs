@@ -3,7 +3,6 @@ using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Model.CRUD;
-using iCanvasDialog;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

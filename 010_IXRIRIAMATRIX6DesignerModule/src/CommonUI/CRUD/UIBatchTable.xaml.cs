@@ -10,9 +10,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Model.CRUD;
 using System.Collections.ObjectModel;
 using System.Collections;
 using System.Data;
-using IXRIRIA.MATRIX.ControlHelper;
 using Newtonsoft.Json;
-using IXRIRIA.MATRIX.Core;
 using System.Windows.Input;
 
 

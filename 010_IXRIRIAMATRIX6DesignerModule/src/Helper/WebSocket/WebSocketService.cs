@@ -1,10 +1,8 @@
 using System.Security.Principal;
-using IXRIRIA.ZENRELIO.Core.Security;
 using System.Security.Cryptography;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.DesignerModule.Model.WebSocket;
 using iCANVAS.Dialog;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.ZENRELIO.Core.Util;
@@ -12,15 +10,10 @@ using System.Web;
 using Microsoft.Win32;
 using IXRIRIA.MATRIX6.DesignerModule;
 using IXRIRIA.MATRIX6.DesignerModule.Collection;
-using IXRIRIA.ZENRELIO.Core.Base;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
-using IXRIRIA.ZENRELIO.Security;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using Newtonsoft.Json.Linq;
-using IXRIRIA.MATRIX6.DesignerModule.Services.OuterBook;
 
-using IXRIRIA.MATRIX6.DesignerModule.Services.Resource;
-using IXRIRIA.ZENRELIO.Core.Security.DsignSecure;
 using System.Windows.Threading;
 using System.Windows;
 using IXRIRIA.MATRIX6.DesignerModule.CommonUI;

@@ -1,7 +1,6 @@
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.MATRIX6.DesignerModule.Services.OuterBook;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket
 {

@@ -9,7 +9,6 @@ using Microsoft.Office.Interop.Excel;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.MATRIX6.DesignerModule.View.ActionPlan;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
 

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using Microsoft.Office.Interop.Excel;
-using IXRIRIA.MATRIX6.DesignerModule.View.ActionPlan;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Controls;
-using IXRIRIA.MATRIX6.Core.Model.iMETA;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
 {

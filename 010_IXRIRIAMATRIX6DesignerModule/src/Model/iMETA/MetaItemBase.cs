@@ -6,8 +6,6 @@ using System.ComponentModel;
 using System.Xml;
 using Microsoft.Win32;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
-using IXRIRIA.MATRIX6.Core.Meta.Interface;
-using IXRIRIA.MATRIX6.DesignerModule.iCanvasService;
 using System.Runtime.Serialization;
 using System.Windows;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Activities;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.Extensions;
 using System.ComponentModel;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using System.Activities.Presentation.Model;

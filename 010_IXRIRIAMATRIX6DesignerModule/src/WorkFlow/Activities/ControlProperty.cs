@@ -27,9 +27,7 @@ using System.Windows.Media.Media3D;
 using System.Windows.Shell;
 using System.Xml.Serialization;
 using System.Runtime.Remoting;
-using IXRIRIA.MATRIX6.WorkFlowCore.ViewModels;
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using IXRIRIA.ZENRELIO.Core.Extensions;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.WorkFlowCore.Activities;
 

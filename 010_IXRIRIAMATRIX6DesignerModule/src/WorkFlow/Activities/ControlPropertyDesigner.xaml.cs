@@ -8,7 +8,6 @@ using IXRIRIA.MATRIX6.WorkFlowCore.Activities;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MCV.Model;
-using IXRIRIA.MATRIX6.WorkFlowCore.ViewModels;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
 {

@@ -18,7 +18,6 @@ using System.Activities.Expressions;
 using System.Activities.Statements;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
-using IXRIRIA.MATRIX6.WorkFlowCore.WorkFlowUtil;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
 {

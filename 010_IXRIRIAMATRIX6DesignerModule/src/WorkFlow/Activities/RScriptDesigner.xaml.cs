@@ -4,7 +4,6 @@ using IXRIRIA.MATRIX.MultiLanguagePack;
 using System.Activities.Presentation;
 using IXRIRIA.MATRIX6.DesignerModule.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
-using IXRIRIA.MATRIX6.DesignerModule.ActionPlan.GetCellArgs;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities

@@ -1,8 +1,6 @@
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.ReportEngine.COMTable.Model;
 using System;
 using System.Activities;
-using System.Windows.Design.PropertyEditing;
 using System.Windows;
 using System.Windows.Controls;
 

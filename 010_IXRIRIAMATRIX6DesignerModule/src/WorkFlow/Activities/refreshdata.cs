@@ -10,7 +10,6 @@ using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
-using IXRIRIA.MATRIX6.DesignerModule.Utillities;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
 using IXRIRIA.ZENRELIO.Core.Util;

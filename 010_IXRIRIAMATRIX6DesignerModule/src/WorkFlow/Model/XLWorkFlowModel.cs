@@ -11,28 +11,20 @@ using System.Activities.Presentation.Services;
 using System.Activities.Presentation.View;
 using System.Activities.Presentation.Hosting;
 using System.Windows;
-using mtxWorkflowDesigner;
 
 using Microsoft.Office.Interop.Excel;
 using MCV.Model;
 using MCV.Collection;
 
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using IXRIRIA.MATRIX6.DesignerModule.Data;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.DesignerModule.View;
-using IXRIRIA.MATRIX6.DesignerModule.ViewModels;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
-using IXRIRIA.MATRIX6.DesignerModule.ViewModels.CRUD;
-using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.View;
 using IXRIRIA.MATRIX6.DesignerModule.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Model.CRUD;
-using IXRIRIA.MATRIX6.DesignerModule.View.CRUD;
 using IXRIRIA.ZENRELIO.Core;
-using IXRIRIA.ZENRELIO.WebSockets.WebSockets;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
 {

@@ -1,7 +1,5 @@
-using iCANVAS.Framework.PropertyGrid;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
-using IXRIRIA.MATRIX6.DesignerModule.ViewModel.CRUD;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
 {

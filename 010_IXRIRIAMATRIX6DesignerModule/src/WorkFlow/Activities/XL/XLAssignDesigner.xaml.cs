@@ -5,7 +5,6 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
     using IXRIRIA.ZENRELIO.Core.Util;
     using IXRIRIA.MATRIX6.DesignerModule.ActionPlan;
     using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities;
-    using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Designer;
     using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
     using IXRIRIA.MATRIX6.WorkFlowCore;
     using Microsoft.Office.Interop.Excel;

@@ -6,9 +6,7 @@ using System.ComponentModel;
 
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.MATRIX6.DesignerModule.MatrixObjects.Model;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
-using MC.Activities;
 using ExcelApp = Microsoft.Office.Interop.Excel;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL

@@ -7,7 +7,6 @@ using System.Activities.Presentation;
 
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.MATRIX6.DesignerModule.MatrixObjects.Model;
 using IXRIRIA.MATRIX6.DesignerModule.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
 using Excel = Microsoft.Office.Interop.Excel;

@@ -3,13 +3,10 @@ using System.Activities;
 using System.Activities.Presentation;
 using System.Activities.Presentation.Metadata;
 using System.ComponentModel;
-using MC.Activities;
 
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
-using IXRIRIA.MATRIX6.DesignerModule.MatrixObjects.Model;
-using IXRIRIA.MATRIX6.DesignerModule.MatrixObjects.Report;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
 {

@@ -7,9 +7,6 @@ using System.Activities.Presentation;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
-using IXRIRIA.MATRIX6.DesignerModule.MatrixObjects.Model;
-using IXRIRIA.MATRIX6.DesignerModule.ActionPlan.PlanSelect;
-using IXRIRIA.MATRIX6.DesignerModule.MatrixObjects.Report;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL

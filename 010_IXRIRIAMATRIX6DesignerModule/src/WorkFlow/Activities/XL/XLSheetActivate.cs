@@ -3,11 +3,9 @@ using System.Activities;
 using System.Activities.Presentation;
 using System.Activities.Presentation.Metadata;
 using System.ComponentModel;
-using MC.Activities;
 
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using IXRIRIA.MATRIX6.DesignerModule.MatrixObjects.Model;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
 using ExcelApp = Microsoft.Office.Interop.Excel;
 

@@ -7,7 +7,6 @@ using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
-using IXRIRIA.MATRIX6.DesignerModule.MatrixObjects.Model;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
 {

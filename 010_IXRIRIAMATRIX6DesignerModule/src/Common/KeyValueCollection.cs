@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+
+namespace IXRIRIA.MATRIX6.DesignerModule.Common
+{
+    /// <summary>
+    /// Key/value items in insertion order, found by key.
+    /// </summary>
+    [Serializable]
+    public class KeyValueCollection : List<KeyValueItem>
+    {
+        public KeyValueItem Add(string key, string value)
+        {
+            KeyValueItem item = new KeyValueItem(key, value);
+            Add(item);
+            return item;
+        }
+
+        public KeyValueItem this[string key]
+        {
+            get
+            {
+                int index = IndexOf(key);
+                return index < 0 ? null : this[index];
+            }
+        }
+
+        public int IndexOf(string key)
+        {
+            return FindIndex(item => item != null && item.Key == key);
+        }
+
+        public bool ContainsKey(string key)
+        {
+            return IndexOf(key) >= 0;
+        }
+
+        public bool RemoveKey(string key)
+        {
+            int index = IndexOf(key);
+            if (index < 0) return false;
+            RemoveAt(index);
+            return true;
+        }
+    }
+}

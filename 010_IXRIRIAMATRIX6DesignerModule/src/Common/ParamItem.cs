@@ -1,0 +1,16 @@
+using System;
+
+namespace IXRIRIA.MATRIX6.DesignerModule.Common
+{
+    /// <summary>
+    /// A named variable (global or control parameter) of a session.
+    /// </summary>
+    [Serializable]
+    [System.Runtime.InteropServices.ComVisible(true)]
+    public class ParamItem
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
+        public bool IsGlobal { get; set; }
+    }
+}
