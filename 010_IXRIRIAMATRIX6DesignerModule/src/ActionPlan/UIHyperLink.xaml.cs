@@ -12,7 +12,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
         /// Receives the helper process's commands (OnOpen, OnLoad, OnClose) once the HTML file
         /// dialog path has set its CurrentPluginModel.
         /// </summary>
-        private CommonUI.frmMessageReceiver _receiver;
+        private Common.frmMessageReceiver _receiver;
 
         /// <summary>
         /// Must be set before the search button is clicked. If it is null, btnSearchReport_Click
@@ -28,8 +28,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
             {
                 InitializeComponent();
                 initControl();
-                _receiver = new CommonUI.frmMessageReceiver();
-                _receiver.OnExecuteCommand += new CommonUI.frmMessageReceiver.OnExecuteCommandDel(receiver_OnExecuteCommand);
+                _receiver = new Common.frmMessageReceiver();
+                _receiver.OnExecuteCommand += new Common.frmMessageReceiver.OnExecuteCommandDel(receiver_OnExecuteCommand);
 
                 btnAdd.Content = MultiLanguagePack.LanguageManager.lblAdd;
                 btnDel.Content = MultiLanguagePack.LanguageManager.Menu_Delete;
@@ -328,13 +328,13 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                 {
                     bool newProcess = true;
                     // newProcess is passed by ref, and the callee decides its final value.
-                    Model.PluginModel pmodel = Common.Util.GetPluginModel(this.Property, (int)this._receiver.Handle, this.Handle, 820, 600, ref newProcess);
+                    Plugin.PluginModel pmodel = Common.Util.GetPluginModel(this.Property, (int)this._receiver.Handle, this.Handle, 820, 600, ref newProcess);
                     this._receiver.CurrentPluginModel = pmodel;
 
                     // The title is set before serializing, so it is carried in the xml sent with
                     // ShowOpenDialog.
                     pmodel.Title = MultiLanguagePack.LanguageManager.lblButtonOpen;
-                    string xml = Util.Global.SerializeXML<Model.PluginModel>(pmodel);
+                    string xml = Util.Global.SerializeXML<Plugin.PluginModel>(pmodel);
                     pmodel.OnLoad += (int handle) =>
                     {
                         try
@@ -350,7 +350,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
 
                             // The helper's handle is kept both statically and on this model, so
                             // later SendCommand calls reach it.
-                            Model.PluginModel.HostMsgHandle = pmodel.HostHandle = handle;
+                            Plugin.PluginModel.HostMsgHandle = pmodel.HostHandle = handle;
                             string filter = MultiLanguagePack.LanguageManager.lblSaveFileFilter;
                             int guidType = 0;
                             int iconFile = 322;
@@ -372,7 +372,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                     // receiver's handle.
                     if (newProcess)
                     {
-                        pmodel.HostHandle = Model.PluginModel.HostMsgHandle;
+                        pmodel.HostHandle = Plugin.PluginModel.HostMsgHandle;
                         int selfHandle = this.Handle;
                         pmodel.SendCommand("ReUseProcess", new object[] { selfHandle, _receiver.Handle });
                     }

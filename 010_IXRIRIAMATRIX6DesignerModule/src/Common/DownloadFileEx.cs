@@ -130,7 +130,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
 
             AUDExportReportArgs arg_export = null;
             AUDSaveAsReportArgs arg_saveAs = null;
-            DownloadWindow dlWin = null;
+            CommonUI.DownloadWindow dlWin = null;
             DataSourceBase dlConn = null;
 
             FileStream fStream = null;
@@ -236,7 +236,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
                 }
 
                 dlConn = _property.GetConnection(String.Empty);
-                dlWin = new DownloadWindow(orgDlwinStyle);
+                dlWin = new CommonUI.DownloadWindow(orgDlwinStyle);
 
                 dlWin.Owner = _owner;
                 dlWin.FileName = fileName;
@@ -327,7 +327,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
         /// Runs on the connection's thread and marshals to the window's dispatcher. Unknown status
         /// text leaves the state at Prepare, which no case handles, so the update is ignored.
         /// </summary>
-        private static void DownloadStatusChange(StatusEventArgs args, DownloadWindow dlWin)
+        private static void DownloadStatusChange(StatusEventArgs args, CommonUI.DownloadWindow dlWin)
         {
             try
             {
@@ -370,7 +370,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
         /// Acts only on DownloadCompleted; any other status is ignored. The file stream is closed
         /// before the window reacts, so the file is complete when it is shown or opened.
         /// </summary>
-        private static void DownloadComplete(RequestArgs args, DownloadWindow dlWin, FileStream fStream)
+        private static void DownloadComplete(RequestArgs args, CommonUI.DownloadWindow dlWin, FileStream fStream)
         {
             try
             {

@@ -16,6 +16,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
             return item;
         }
 
+        /// <summary>Adds the item unless its key is already there (then false).</summary>
+        public new bool Add(KeyValueItem item)
+        {
+            if (item != null && ContainsKey(item.Key)) return false;
+            base.Add(item);
+            return true;
+        }
+
         public KeyValueItem this[string key]
         {
             get
