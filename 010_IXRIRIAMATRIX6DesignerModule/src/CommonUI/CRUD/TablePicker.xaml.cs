@@ -246,7 +246,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 			// list.
 			this.Dispatcher.BeginInvoke(new Action(() =>
 				{
-					if (e.Status.Code != enAlertPart.AP_OK) return;
+					if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone) return;
 
 					if (this.FConnection == e.Tag)
 					{

@@ -212,7 +212,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
                 {
                     this.Dispatcher.BeginInvoke((Action)(() =>
                     {
-                        if (args.Status.Code != enStatusCode.Success)
+                        if (args.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                         {
                         }
                         else if (FConnection == args.Tag)

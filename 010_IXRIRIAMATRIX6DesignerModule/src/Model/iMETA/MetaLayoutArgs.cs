@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Xml;
+
+namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
+{
+    /// <summary>
+    /// The layout of a meta view dataset: its items by view (page, column, row, data, filter,
+    /// single, hidden, selected, variables), the filter tree, the SQL and the layout XML it was
+    /// read from (MetaItemLoader.LoadLayoutInfo). A merge document is read as MergeLayoutArgs.
+    /// </summary>
+    [ComVisible(true)]
+    public class MetaLayoutArgs
+    {
+        public MetaItemCollection PageItems { get; set; }
+        public MetaItemCollection ColumnItems { get; set; }
+        public MetaItemCollection RowItems { get; set; }
+        public MetaItemCollection DataItems { get; set; }
+        public MetaItemCollection FilterItems { get; set; }
+        public MetaItemCollection SingleItems { get; set; }
+        public MetaItemCollection HiddenItems { get; set; }
+        public MetaItemCollection SelectedItems { get; set; }
+        public MetaItemCollection SelectedItemsAll { get; set; }
+        public MetaItemCollection VariableItems { get; set; }
+        /// <summary>Every filter item (operators and conditions) in document order.</summary>
+        public MetaItemCollection AllFilterItems { get; set; }
+        /// <summary>Descriptions by language code of the items read.</summary>
+        public Dictionary<string, string> LanguageCodes { get; set; }
+        public MetaItemBase UserDefineItemRoot { get; set; }
+        /// <summary>The layouts of the views a merge document joins.</summary>
+        public List<MetaLayoutArgs> Views { get; set; }
+
+        public string MetaCode { get; set; }
+        public string SourceName { get; set; }
+        public string ConnectionCode { get; set; }
+        public bool DistinctRecord { get; set; }
+        public enSelectType SelectType { get; set; }
+        public string HavingOperator { get; set; }
+        public string ViewerVersion { get; set; }
+        public string SQLText { get; set; }
+        public string OutputDocumentXML { get; set; }
+        public string LayoutInfoXML { get; set; }
+        public enMetaViewType MetaViewType { get; set; }
+        /// <summary>True when attribute items go into the row/column/page lists as well.</summary>
+        public bool IncludeAttribute { get; set; }
+
+        public MetaLayoutArgs()
+        {
+            PageItems = new MetaItemCollection();
+            ColumnItems = new MetaItemCollection();
+            RowItems = new MetaItemCollection();
+            DataItems = new MetaItemCollection();
+            FilterItems = new MetaItemCollection();
+            SingleItems = new MetaItemCollection();
+            HiddenItems = new MetaItemCollection();
+            SelectedItems = new MetaItemCollection();
+            SelectedItemsAll = new MetaItemCollection();
+            VariableItems = new MetaItemCollection();
+            AllFilterItems = new MetaItemCollection();
+            LanguageCodes = new Dictionary<string, string>();
+            Views = new List<MetaLayoutArgs>();
+        }
+
+        /// <summary>Reads a layout document (a merge document as MergeLayoutArgs).</summary>
+        public static MetaLayoutArgs Deserialize(string layoutInfoXML)
+        {
+            if (string.IsNullOrEmpty(layoutInfoXML)) return null;
+            if (MetaItemLoader.IsMergeMetaViewDocument(layoutInfoXML))
+            {
+                var merge = new MergeLayoutArgs { MetaViewType = enMetaViewType.viewMerge };
+                MetaItemLoader.LoadLayoutInfo(layoutInfoXML, merge);
+                merge.GetMergeInfo(layoutInfoXML);
+                return merge;
+            }
+            return MetaItemLoader.LoadLayoutInfo(layoutInfoXML, new MetaLayoutArgs());
+        }
+
+        /// <summary>Adds every descendant of item (depth first) to items.</summary>
+        public static void GetAllChilds(MetaItemBase item, MetaItemCollection items)
+        {
+            if (item == null || item.Childs == null) return;
+            foreach (MetaItemBase child in item.Childs)
+            {
+                items.Add(child);
+                GetAllChilds(child, items);
+            }
+        }
+
+        /// <summary>
+        /// The layout as XML in the form LoadLayoutInfo reads: the layout it was read from, or,
+        /// with useSQL, written anew from the items with the SQL text.
+        /// </summary>
+        public virtual string Serialize(bool useSQL = false)
+        {
+            if (!useSQL && !string.IsNullOrEmpty(LayoutInfoXML)) return LayoutInfoXML;
+
+            var output = new StringBuilder();
+            var settings = new XmlWriterSettings { Encoding = new UTF8Encoding(false), ConformanceLevel = ConformanceLevel.Document, Indent = true };
+            using (XmlWriter writer = XmlWriter.Create(output, settings))
+            {
+                writer.WriteStartElement("MetaViewLayout");
+                writer.WriteStartElement("MetaItemLayoutInfo");
+                writer.WriteAttributeString("sourceCode", MetaCode ?? "");
+                writer.WriteAttributeString("DistinctRecord", DistinctRecord ? "1" : "0");
+                if (!string.IsNullOrEmpty(HavingOperator)) writer.WriteAttributeString("HavingOperator", HavingOperator);
+                if (!string.IsNullOrEmpty(ViewerVersion)) writer.WriteAttributeString("ViewerVersion", ViewerVersion);
+
+                WriteItems(writer, enSelectItemViewType.viewPage, PageItems);
+                WriteItems(writer, enSelectItemViewType.viewColumn, ColumnItems);
+                WriteItems(writer, enSelectItemViewType.viewRow, RowItems);
+                WriteItems(writer, enSelectItemViewType.viewData, DataItems);
+                WriteItems(writer, enSelectItemViewType.viewSingle, SingleItems);
+                WriteItems(writer, enSelectItemViewType.viewHidden, HiddenItems);
+                WriteItems(writer, enSelectItemViewType.viewSelect, SelectedItems);
+                WriteItems(writer, enSelectItemViewType.viewSelectAll, SelectedItemsAll);
+                WriteItems(writer, enSelectItemViewType.viewVariable, VariableItems);
+
+                writer.WriteStartElement("FilteredItems");
+                foreach (MetaItemBase item in AllFilterItems) item.Serialize(writer);
+                writer.WriteEndElement();
+
+                if (useSQL)
+                {
+                    writer.WriteStartElement("SQLInfo");
+                    writer.WriteAttributeString("SQLText", SQLText ?? "");
+                    writer.WriteEndElement();
+                }
+                if (!string.IsNullOrEmpty(OutputDocumentXML))
+                {
+                    writer.WriteStartElement("OutputDocumentXML");
+                    writer.WriteRaw(OutputDocumentXML);
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+                writer.WriteEndElement();
+            }
+            return output.ToString();
+        }
+
+        private static void WriteItems(XmlWriter writer, enSelectItemViewType view, MetaItemCollection items)
+        {
+            if (items == null || items.Count == 0) return;
+            writer.WriteStartElement("SelectedItems");
+            // LoadLayoutInfo reads controlType as the view number plus one.
+            writer.WriteAttributeString("controlType", ((int)view + 1).ToString());
+            foreach (MetaItemBase item in items) item.Serialize(writer);
+            writer.WriteEndElement();
+        }
+    }
+}
