@@ -90,7 +90,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan
             }
             catch (Exception ex)
             {
-                MTXTrace.WriteLog(Common.ApplicationName, MTXTrace.enDebugType.Error, ex.ToString());
+                MTXTrace.WriteLog(MTXCoreConstants.LOG_KEY_DesignerModule, MTXTrace.enDebugType.Error, ex.ToString());
             }
         }
 
@@ -161,7 +161,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan
             }
             catch (Exception ex)
             {
-                MTXTrace.WriteLog(Common.ApplicationName, MTXTrace.enDebugType.Error, ex.ToString());
+                MTXTrace.WriteLog(MTXCoreConstants.LOG_KEY_DesignerModule, MTXTrace.enDebugType.Error, ex.ToString());
             }
 
         }
@@ -190,7 +190,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan
             }
             catch (Exception ex)
             {
-                MTXTrace.WriteLog(Common.ApplicationName, MTXTrace.enDebugType.Error, ex.ToString());
+                MTXTrace.WriteLog(MTXCoreConstants.LOG_KEY_DesignerModule, MTXTrace.enDebugType.Error, ex.ToString());
             }
         }
 
@@ -215,7 +215,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan
             }
             catch (Exception ex)
             {
-                MTXTrace.WriteLog(Common.ApplicationName, MTXTrace.enDebugType.Error, ex.ToString());
+                MTXTrace.WriteLog(MTXCoreConstants.LOG_KEY_DesignerModule, MTXTrace.enDebugType.Error, ex.ToString());
             }
 
             return false;

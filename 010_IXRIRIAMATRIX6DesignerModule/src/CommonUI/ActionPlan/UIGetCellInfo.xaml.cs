@@ -48,7 +48,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan
         }
             catch (Exception ex)
             {
-                MTXTrace.WriteLog(Common.ApplicationName, MTXTrace.enDebugType.Error, ex.ToString());
+                MTXTrace.WriteLog(MTXCoreConstants.LOG_KEY_DesignerModule, MTXTrace.enDebugType.Error, ex.ToString());
             }
         }
 

@@ -494,18 +494,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 
                 var depObj = (DependencyObject)e.OriginalSource;
 
-                while (depObj != null && !(depObj is Microsoft.Windows.Controls.DataGridCell))
+                while (depObj != null && !(depObj is System.Windows.Controls.DataGridCell))
                 {
                     depObj = System.Windows.Media.VisualTreeHelper.GetParent(depObj);
                 }
 
                 if (depObj == null) return;
-                if (depObj is Microsoft.Windows.Controls.DataGridCell)
+                if (depObj is System.Windows.Controls.DataGridCell)
                 {
-                    var cell = depObj as Microsoft.Windows.Controls.DataGridCell;
+                    var cell = depObj as System.Windows.Controls.DataGridCell;
 
                     cell.Focus();
-                    while (depObj != null && !(depObj is Microsoft.Windows.Controls.DataGridRow))
+                    while (depObj != null && !(depObj is System.Windows.Controls.DataGridRow))
                     {
                         depObj = System.Windows.Media.VisualTreeHelper.GetParent(depObj);
                     }
@@ -524,7 +524,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
         /// Only rows that already have a container are returned. With no ItemsSource, a single null
         /// is yielded.
         /// </summary>
-        public IEnumerable<Microsoft.Windows.Controls.DataGridRow> GetDataGridRows(Microsoft.Windows.Controls.DataGrid grid)
+        public IEnumerable<System.Windows.Controls.DataGridRow> GetDataGridRows(System.Windows.Controls.DataGrid grid)
         {
             var itemsSource = grid.ItemsSource as IEnumerable;
             if (null == itemsSource)
@@ -534,7 +534,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
             }
             foreach (var item in itemsSource)
             {
-                var row = grid.ItemContainerGenerator.ContainerFromItem(item) as Microsoft.Windows.Controls.DataGridRow;
+                var row = grid.ItemContainerGenerator.ContainerFromItem(item) as System.Windows.Controls.DataGridRow;
                 if (null != row) yield return row;
             }
         }
