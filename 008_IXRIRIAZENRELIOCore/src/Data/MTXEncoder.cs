@@ -43,6 +43,19 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     byteValue  = Encoding.UTF8.GetBytes(value);
                     sReturn    = Convert.ToBase64String(byteValue);
                 }
+                else if(encodeType == enEncodeType.AES)
+                {
+                    using (var aes = CreateAes(seedKey))
+                    using (var enc = aes.CreateEncryptor())
+                    {
+                        byteValue = Encoding.UTF8.GetBytes(value);
+                        sReturn   = Convert.ToBase64String(enc.TransformFinalBlock(byteValue, 0, byteValue.Length));
+                    }
+                }
+                else if(encodeType == enEncodeType.Xor)
+                {
+                    sReturn    = Convert.ToBase64String(XorKey(Encoding.UTF8.GetBytes(value), seedKey));
+                }
                 else
                     throw new NotImplementedException();
             }
@@ -94,6 +107,19 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     byteValue  = Convert.FromBase64String(value);
                     sReturn    = Encoding.UTF8.GetString(byteValue);
                 }
+                else if(encodeType == enEncodeType.AES)
+                {
+                    using (var aes = CreateAes(seedKey))
+                    using (var dec = aes.CreateDecryptor())
+                    {
+                        byteValue = Convert.FromBase64String(value);
+                        sReturn   = Encoding.UTF8.GetString(dec.TransformFinalBlock(byteValue, 0, byteValue.Length));
+                    }
+                }
+                else if(encodeType == enEncodeType.Xor)
+                {
+                    sReturn    = Encoding.UTF8.GetString(XorKey(Convert.FromBase64String(value), seedKey));
+                }
                 else
                     throw new NotImplementedException();
             }
@@ -102,6 +128,28 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             }
 
             return sReturn;
+        }
+
+        /// <summary>AES-128, ECB, PKCS7, keyed with the first 16 bytes of the seed key.</summary>
+        private static System.Security.Cryptography.Aes CreateAes(string seedKey)
+        {
+            var aes = System.Security.Cryptography.Aes.Create();
+            byte[] key = new byte[16];
+            byte[] given = Encoding.UTF8.GetBytes(seedKey);
+            Array.Copy(given, key, Math.Min(given.Length, key.Length));
+            aes.Key = key;
+            aes.Mode = System.Security.Cryptography.CipherMode.ECB;
+            aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+            return aes;
+        }
+
+        /// <summary>Each byte XOR the seed key's bytes in turn (the same call undoes it).</summary>
+        private static byte[] XorKey(byte[] data, string seedKey)
+        {
+            byte[] key = Encoding.UTF8.GetBytes(seedKey);
+            byte[] result = new byte[data.Length];
+            for (int i = 0; i < data.Length; i++) result[i] = (byte)(data[i] ^ key[i % key.Length]);
+            return result;
         }
 
         /// <summary>

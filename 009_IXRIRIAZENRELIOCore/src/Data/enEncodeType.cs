@@ -27,6 +27,12 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 		Base64 = encBase64,
 		BASE64 = encBase64, SHA512 = encSHA512,
 		// The file dialog's field encryption (iCANVAS.Dialog BizFactory), the server protocol's SEED.
-		mtw = encSEED
+		mtw = encSEED,
+		// The spellings the designer module (010) and its siblings use.
+		secode = encSEED,
+		HMAC_SHA512 = 2048,	// keyed hash (DoHashEx)
+		AES = 4096,			// AES-128 with the seed key, Base64 text
+		AES128 = AES,
+		Xor = 8192			// bytes XOR the seed key, Base64 text
 	}
 }
