@@ -1,3 +1,4 @@
+using System.Activities.Presentation.Model;
 using System.Globalization;
 
 namespace IXRIRIA.MATRIX6.WorkFlowCore.Activities
@@ -15,6 +16,13 @@ namespace IXRIRIA.MATRIX6.WorkFlowCore.Activities
                 || value is long || value is ulong || value is float || value is double || value is decimal) return true;
             double d;
             return double.TryParse(System.Convert.ToString(value), NumberStyles.Any, CultureInfo.CurrentCulture, out d);
+        }
+    
+        /// <summary>The computed value of the item's property name (null when it has none).</summary>
+        public static object GetPropertyValue(this ModelItem item, string name)
+        {
+            ModelProperty property = item == null ? null : item.Properties[name];
+            return property == null ? null : property.ComputedValue;
         }
     }
 }

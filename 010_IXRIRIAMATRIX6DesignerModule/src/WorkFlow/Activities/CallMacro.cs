@@ -1,4 +1,5 @@
 using System;
+using IXRIRIA.ZENRELIO.Core.Extensions;
 using System.Activities;
 using IXRIRIA.ZENRELIO.Core.Util;
 using System.ComponentModel;

@@ -1,4 +1,5 @@
 using System;
+using IXRIRIA.ZENRELIO.Core.Extensions;
 
 using System.Activities;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
