@@ -1,10 +1,12 @@
 // The native MATRIX core client's Connection coclass, written as a managed class (COM activation of the
 // native DLL is not possible here): it speaks the server protocol through IXRIRIA.ZENRELIO.Core's
 // DataSourceBase and raises OnExecuteComplete with the reply (an ADODB Recordset, the DML answer, or the
-// error text with a non-zero wParam) for each request, as the native client does.
+// error text with a non-zero wParam) for each request, as the native client does: on the thread that
+// opened the connection, while it pumps its messages (Application.DoEvents, WaitForResponse).
 using System;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Core = IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 
@@ -34,11 +36,17 @@ namespace MatrixCoreLib
         int Cancel(int serviceCode, bool wait);
         int CancelAll();
         void Close();
+        string GetLastErrorMessage();
+        object GetLastRecordset();
+        int UploadFile(string uploadURL, string fileName, string newName, string folderName, int flag);
+        int DownloadFile(string downloadURL, string fileName, int flag);
     }
 
     public interface IRepositoryProperty
     {
         enDBType DBType { get; }
+        string UploadURL { get; }
+        string DownloadURL { get; }
     }
 
     public class ConnectionClass : Connection
@@ -48,11 +56,14 @@ namespace MatrixCoreLib
         {
             public enRequestType Type;
             public object Tag;
+            public Stream File;
         }
 
         class Repository : RepositoryProperty
         {
             public enDBType DBType { get; set; }
+            public string UploadURL { get; set; }
+            public string DownloadURL { get; set; }
         }
 
         [ThreadStatic]
@@ -62,8 +73,11 @@ namespace MatrixCoreLib
         readonly object sync = new object();
         readonly ManualResetEvent idle = new ManualResetEvent(true);
         DataSourceBase source;
+        SynchronizationContext owner;
+        Thread ownerThread;
         int running;
         stErrorInfo lastError;
+        object lastRecordset;
 
         public event _IConnectionEvents_OnExecuteCompleteEventHandler OnExecuteComplete;
         public event _IConnectionEvents_OnStatusChangeEventHandler OnStatusChange;
@@ -80,13 +94,20 @@ namespace MatrixCoreLib
 
         public RepositoryProperty RepositoryProperty
         {
-            get { return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)source.RepositoryInfo.DBType }; }
+            get
+            {
+                // The file servlets sit beside the query servlet the connection was opened on.
+                string servlets = source == null ? "" : source.ServerURL.Substring(0, source.ServerURL.LastIndexOf('/') + 1);
+                return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)source.RepositoryInfo.DBType, UploadURL = servlets + "Upload.maf", DownloadURL = servlets + "Download.maf" };
+            }
         }
 
         /// <summary>Opens the server (its session login when this process has none yet) and waits for it.</summary>
         public int Open(string Server)
         {
             lastError = new stErrorInfo();
+            ownerThread = Thread.CurrentThread;
+            owner = SynchronizationContext.Current as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext();
             source = DataSourceFactory.getConnection(Server);
             source.IsDebugMode = IsDebugMode;
             source.ExecuteCompleted += Source_ExecuteCompleted;
@@ -129,9 +150,19 @@ namespace MatrixCoreLib
             return Execute(connectionCode, sqlText, tag, 0);
         }
 
-        /// <summary>A numbered service: the repository's reserved SQL (Rxxx) or the server's catalogue services (Sxxx).</summary>
+        /// <summary>
+        /// A numbered service: the repository's reserved SQL (Rxxx), the server's catalogue services (Sxxx), or
+        /// a server service (#xxx) posted with its SID: the connection code (arg1), SQL text (arg2, encrypted
+        /// as Execute sends it) and two attributes (arg3, arg4), answered as a DML post is.
+        /// </summary>
         public int ExecuteService(string serviceCode, object tag, string arg1 = "", string arg2 = "", string arg3 = "", string arg4 = "", string arg5 = "", string arg6 = "", string arg7 = "", string arg8 = "", string arg9 = "")
         {
+            if (serviceCode.StartsWith("#"))
+                return Send(enRequestType.reqExecuteService, tag, request => source.BeginPost(source.ServerURL,
+                    string.Format("SID={0}&Connection={1}&UID={2}&sqlText={3}&attr2={4}&attr3={5}&hashcode={6}", Uri.EscapeDataString(serviceCode), Uri.EscapeDataString(arg1),
+                        Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, source.UserCode)), Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, arg2)),
+                        Uri.EscapeDataString(arg3), Uri.EscapeDataString(arg4), Guid.NewGuid().ToString("N")),
+                    Core.enRequestType.reqExecuteDML, request));
             return Send(enRequestType.reqExecuteService, tag, request => source.ExecuteService(serviceCode, request, source.RepositoryInfo.DBType, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9));
         }
 
@@ -176,8 +207,13 @@ namespace MatrixCoreLib
         /// <summary>Waits until every request sent has been answered and its OnExecuteComplete handled.</summary>
         public void WaitForResponse()
         {
-            if (!raising)
+            if (raising)
+                return;
+            if (Thread.CurrentThread != ownerThread)
                 idle.WaitOne();
+            else
+                while (!idle.WaitOne(10))
+                    Application.DoEvents();
         }
 
         public int Cancel(int serviceCode, bool wait)
@@ -198,6 +234,38 @@ namespace MatrixCoreLib
                 return;
             source.Close();
             source.Opened = false;
+        }
+
+        public string GetLastErrorMessage()
+        {
+            return lastError.ErrorMessage ?? "";
+        }
+
+        /// <summary>The recordset of the last query answered.</summary>
+        public object GetLastRecordset()
+        {
+            return lastRecordset;
+        }
+
+        /// <summary>Uploads a local file to the server's file folder as folderName/newName.</summary>
+        public int UploadFile(string uploadURL, string fileName, string newName, string folderName, int flag)
+        {
+            return Send(enRequestType.reqUploadFile, null, request =>
+            {
+                request.File = File.OpenRead(fileName);
+                source.UploadURL = uploadURL;
+                source.UploadFile(folderName, newName, request.File, request);
+            });
+        }
+
+        /// <summary>Downloads a server file (downloadURL names it) to a local file.</summary>
+        public int DownloadFile(string downloadURL, string fileName, int flag)
+        {
+            return Send(enRequestType.reqDownloadFile, null, request =>
+            {
+                request.File = File.Create(fileName);
+                source.DownloadFile(downloadURL, request.File, request);
+            });
         }
 
         int Fail(enErrorCode code, string message)
@@ -242,10 +310,19 @@ namespace MatrixCoreLib
             }
             else
                 lParam = e.Stream != null ? (object)e.ADORecordSet : e.ResponseData;
+            if (request.File != null)
+                request.File.Dispose();
+            else if (e.Stream != null)
+                lastRecordset = lParam;
             Complete(request, wParam, lParam);
         }
 
         void Complete(Request request, int wParam, object lParam)
+        {
+            owner.Post(_ => Raise(request, wParam, lParam), null);
+        }
+
+        void Raise(Request request, int wParam, object lParam)
         {
             try
             {
