@@ -411,13 +411,13 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
                                                 // 60-second wait; without a default browser name the
                                                 // lookup is skipped.
                                                 Process.Start(dlWin.FilePath);
-                                                string defaultBrowserProcess = Util.HelperUtil.GetDefaultBrowserProcessName();
+                                                string defaultBrowserProcess = DesignerModule.Util.HelperUtil.GetDefaultBrowserProcessName();
                                                 if (String.IsNullOrEmpty(defaultBrowserProcess))
                                                     return;
 
                                                 System.Threading.ManualResetEvent waitHandle = new System.Threading.ManualResetEvent(false);
                                                 waitHandle.WaitOne(60000);
-                                                p = Util.HelperUtil.FindBrowserTabForName(defaultBrowserProcess, dlWin.FileName);
+                                                p = DesignerModule.Util.HelperUtil.FindBrowserTabForName(defaultBrowserProcess, dlWin.FileName);
 
                                                 break;
                                             default:

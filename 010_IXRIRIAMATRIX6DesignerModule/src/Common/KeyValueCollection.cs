@@ -16,6 +16,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
             return item;
         }
 
+        /// <summary>Adds the key with itself as the value.</summary>
+        public KeyValueItem Add(string key)
+        {
+            return Add(key, key);
+        }
+
         /// <summary>Adds the item unless its key is already there (then false).</summary>
         public new bool Add(KeyValueItem item)
         {

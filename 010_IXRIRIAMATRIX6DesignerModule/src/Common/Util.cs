@@ -1,4 +1,5 @@
 using System;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -663,7 +664,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
             if(conn != null)
             {
                 evt = new System.Threading.AutoResetEvent(false);
-                conn.StreamOption = enStreamOption.NONE;//app.agent 구조에서는 binarycontent를 넘기지 않음
+                conn.StreamOption = (int)enStreamOption.NONE;//app.agent 구조에서는 binarycontent를 넘기지 않음
                 conn.ExecuteCompleted += (s, ar) =>
                 {
                     if (ar.Request.CookieContainer == null)

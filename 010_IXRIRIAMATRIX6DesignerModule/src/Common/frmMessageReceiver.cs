@@ -1,4 +1,5 @@
 using System;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

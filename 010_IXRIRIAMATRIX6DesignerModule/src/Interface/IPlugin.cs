@@ -96,6 +96,6 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Interface
         /// Free-form command channel: the command name and an untyped parameter array are
         /// interpreted by the receiver.
         /// </summary>
-        void SendCommand(string command, object[] param);
+        void SendCommand(string command, params object[] param);
     }
 }

@@ -111,7 +111,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Plugin
             if ( OnClose != null )
                 OnClose();
         }
-        public void SendCommand(string command, object[] param)
+        public void SendCommand(string command, params object[] param)
         {
             // 프로세스간 통신을 하기 위한 오브젝트 생성 
 

@@ -18,7 +18,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 
     public interface IPacketColumnListSupport
     {
-        List<DataColumn> getPacketColumns();
+        List<System.Data.DataColumn> getPacketColumns();
     }
 
 }

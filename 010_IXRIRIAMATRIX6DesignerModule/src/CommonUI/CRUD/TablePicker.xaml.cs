@@ -102,7 +102,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 								EntityCode = e.Node.DataRow["ENTITY_CODE"].ToString();
 								string sql = getMetaAttrList(EntityCode);
 
-								mConnection.Execute(MTXRPTY, sql, this);
+								mConnection.Execute(MTXRPTY, sql, this, 0);
 
 								TableName = string.Format("{0}.{1}" ,e.Node.DataRow["P_ENTITY_CODE"], e.Node.DataRow["ENTITY_NAME"]);
 							}
@@ -216,7 +216,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 				//메타스키마 검색SQL
 				mConnection = CreateConnection();
 				mConnection.ExecuteCompleted += new EventHandler<RequestArgs>(mConnection_ExecuteCompleted);
-				mConnection.Execute(MTXRPTY, getDBMSListForMetaSchema(UserCode, Depts), this.FConnection);
+				mConnection.Execute(MTXRPTY, getDBMSListForMetaSchema(UserCode, Depts), this.FConnection, 0);
 			}
 			catch (Exception ex)
 			{
@@ -300,7 +300,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 										this.ConnectionCode = Convert.ToString(e.DataTable.Rows[0]["DBMS_CODE"]);
 
 									string sql = getSchemaList(dbmsSid, UserCode, Depts);
-									mConnection.Execute(MTXRPTY, sql, FSchemaList);
+									mConnection.Execute(MTXRPTY, sql, FSchemaList, 0);
 								}
 							}
 						}
@@ -392,7 +392,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 						if (!string.IsNullOrEmpty(dbmsSid))
 						{
 							string sql = getSchemaList(dbmsSid, UserCode, Depts);
-							mConnection.Execute(MTXRPTY, sql, this.FSchemaList);
+							mConnection.Execute(MTXRPTY, sql, this.FSchemaList, 0);
 						}
 						// ConnectionCode follows the selected row even when its DBMS_SID is empty
 						// and no tree is requested.
@@ -570,7 +570,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 				{
 					string sql = getMetaAttrList(EntityCode);
 
-					mConnection.Execute(MTXRPTY, sql, this);
+					mConnection.Execute(MTXRPTY, sql, this, 0);
 				}
 
 			}

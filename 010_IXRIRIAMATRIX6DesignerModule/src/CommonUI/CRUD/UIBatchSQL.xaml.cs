@@ -242,7 +242,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
                     }));
                 });
 
-                Source.Execute(ExecuteInfo.Mtxrpty, getDBMSListForMetaSchema(ExecuteInfo.UserCode, ExecuteInfo.Depts), FConnection);
+                Source.Execute(ExecuteInfo.Mtxrpty, getDBMSListForMetaSchema(ExecuteInfo.UserCode, ExecuteInfo.Depts), FConnection, 0);
 
             }
             catch (Exception ex)

@@ -62,6 +62,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
             return Events == null ? null : Events.FirstOrDefault(e => e != null && eventType.IsInstanceOfType(e));
         }
 
+        /// <summary>A copy of the element with copies of its child list (the events are shared).</summary>
+        public ActionElementBase Clone()
+        {
+            var copy = (ActionElementBase)MemberwiseClone();
+            copy.Childs = new ObservableCollection<ActionElementBase>(Childs);
+            return copy;
+        }
+
         public override string ToString()
         {
             return Name;

@@ -13,7 +13,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
     /// parameters (serialised), Execute runs it on the workbook of the view model.
     /// </summary>
     [DataContract]
-    public abstract class ActionItem : INotifyPropertyChanged, ICloneable
+    public abstract class ActionItem : INotifyPropertyChanged, ICloneable, IDisposable
     {
         private bool _isFocus;
         private bool _editMode;
@@ -55,7 +55,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
 
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>Raised with the book's file arguments when the action has run.</summary>
-        public event Action<ActionItem, object> OnExecuteComplete;
+        public event EventHandler<MatrixFileArgs> OnExecuteComplete;
 
         protected ActionItem()
         {
@@ -69,6 +69,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
 
         public virtual void Cancel()
         {
+        }
+
+        /// <summary>Lets go of the Excel objects the action holds (the handlers of its completion).</summary>
+        public virtual void Dispose()
+        {
+            OnExecuteComplete = null;
         }
 
         public virtual object Clone()
@@ -86,7 +92,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         {
         }
 
-        protected void RaiseOnExecuteComplete(object args)
+        protected void RaiseOnExecuteComplete(MatrixFileArgs args)
         {
             OnExecuteComplete?.Invoke(this, args);
         }

@@ -18,6 +18,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
     public class SheetElement : ActionElementBase
     {
         public SheetElement(string id, string name) : base(id, name, enElementType.Sheet, new SheetActivateEvent()) { }
+
+        /// <summary>The sheet of the open book (not saved).</summary>
+        public Microsoft.Office.Interop.Excel.Worksheet Object { get; set; }
     }
 
     [DataContract]
@@ -30,6 +33,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
     public class NameElement : ActionElementBase
     {
         public NameElement(string id, string name) : base(id, name, enElementType.Name, new LButtonClickEvent(), new DoubleClickEvent()) { }
+
+        /// <summary>The name of the open book (not saved).</summary>
+        public Microsoft.Office.Interop.Excel.Name Object { get; set; }
     }
 
     [DataContract]
@@ -59,10 +65,25 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         }
     }
 
-    /// <summary>The element the action list view edits (the actions of one event).</summary>
-    [DataContract]
-    public class ActionPlanItemElement : ActionElementBase
+    /// <summary>The actions of the event the action list view edits.</summary>
+    public class ActionPlanItemElement
     {
-        public ActionPlanItemElement(string name) : base(name, name, enElementType.None) { }
+        public string Name { get; set; }
+        public System.Collections.ObjectModel.ObservableCollection<ActionItem> ActionItemList { get; set; }
+
+        public ActionPlanItemElement(string name)
+        {
+            Name = name;
+        }
+
+        public void AddAction(ActionItem action)
+        {
+            ActionItemList.Add(action);
+        }
+
+        public void RemoveAction(ActionItem action)
+        {
+            ActionItemList.Remove(action);
+        }
     }
 }

@@ -35,10 +35,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
         public bool HideByFilter { get; set; }
         public bool HideCheckBox { get; set; }
 
-        public int Depth
-        {
-            get { return ParentNode == null || ParentNode.ParentNode == null ? 0 : ParentNode.Depth + 1; }
-        }
+        public int Depth { get; set; }
 
         public bool HasChildrens
         {
@@ -104,13 +101,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
             return HasColumn(column) ? DataRow[column] : null;
         }
 
+        public string getValue()
+        {
+            return Value;
+        }
+
         public string getValue(string column)
         {
             return Convert.ToString(getData(column));
         }
 
         /// <summary>Gives node and all its descendants the check state.</summary>
-        public void UpdateChildCheckState(TreeViewNode node, bool isChecked)
+        public void UpdateChildCheckState(TreeViewNode node, bool? isChecked)
         {
             node.Checked = isChecked;
             if (node.Childrens == null) return;
