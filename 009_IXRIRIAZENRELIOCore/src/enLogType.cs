@@ -48,6 +48,7 @@ namespace IXRIRIA.ZENRELIO.Core {
 		RefreshData = logDataRefresh,
 		RefreshDataComplete = logDataRefreshEnd,
 		Execute = logSQLExecuteStart,
-		Query = logSQLExecuteStart
+		Query = logSQLExecuteStart,
+		FormDesigner = logReportOpen
 	}
 }

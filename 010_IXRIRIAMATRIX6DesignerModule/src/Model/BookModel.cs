@@ -125,7 +125,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         public IntPtr hWnd { get; set; }
 
         [DataMember]
-        public Win32Rect rcNormal = new Win32Rect();
+        public WinAPI.Win32Rect rcNormal = new WinAPI.Win32Rect();
 
         public bool IsAttached { get; set; }
 

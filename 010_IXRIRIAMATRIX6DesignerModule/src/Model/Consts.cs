@@ -110,6 +110,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         InProcessPopup = 32768,
         AutoAppSetting = 65536,
         EnableEvent = 131072,
+        AbilityToEditCommonUtility = 262144,
     }
 
     /// <summary>

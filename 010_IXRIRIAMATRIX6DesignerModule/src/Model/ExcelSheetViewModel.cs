@@ -4,6 +4,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
 using System;
+using IXRIRIA.MATRIX6.ExcelModule.Model;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,5 @@
 using System;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 using System.Activities;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using System.ComponentModel;

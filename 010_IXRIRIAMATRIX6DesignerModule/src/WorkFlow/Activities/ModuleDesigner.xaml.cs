@@ -4,6 +4,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Views;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
 using Microsoft.Office.Interop.Excel;
 using System;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 using System.Collections.Generic;
 using System.Windows;
 using Name = Microsoft.Office.Interop.Excel.Name;
