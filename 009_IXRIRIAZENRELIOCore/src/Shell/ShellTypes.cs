@@ -40,7 +40,14 @@ namespace IXRIRIA.ZENRELIO.Core.Shell {
     	resMTW = 12,
     	resFile = 13,
     	resSX = 14,
-    	resST = 15
+    	resST = 15,
+    	// The spellings of the designer module (010) and the browser (053): the module codes D0, SX, ST
+    	// (ShellItem.GetItemTypeFromModuleCode) and a web page (a URL item).
+    	Report = resMTX,
+    	NSuiteReport = resSX,
+    	ReportBuilder = resST,
+    	Web = 16,
+    	WebPage = Web
     }
 	
 	/// <summary>
