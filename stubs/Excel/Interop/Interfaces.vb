@@ -532,7 +532,7 @@ Namespace Microsoft.Office.Interop.Excel
         <Dynamic> ReadOnly Property Parent As <Dynamic> Object
         Property Name As String
         Property Caption As String
-        ReadOnly Property SourceName As Object
+        <Dynamic> ReadOnly Property SourceName As <Dynamic> Object
         Property Orientation As XlPivotFieldOrientation
         Property [Function] As XlConsolidationFunction
         <Dynamic> Property Position As <Dynamic> Object
