@@ -69,7 +69,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
             this.PostData = _postdata;
             this.FileName = _fileName.Replace(':', '-');
             this.FileExt = _fileExt;
-            this.ViewModel = new DownloadFileViewModel();
+            this.ViewModel = new DownloadFileViewModel(DownloadWindowStyle.SaveStyle);
         }
 
         private void MetroWindow_Loaded(object sender, RoutedEventArgs e)
@@ -314,7 +314,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
             {
                 Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
              
-                saveFileDialog.Title = LanguageManager.lblSave;
+                saveFileDialog.Title = LanguageManager.lblSaveAs;
                 saveFileDialog.FileName = ViewModel.FileName;
 
                 switch (ViewModel.FileExt)

@@ -70,7 +70,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Interface
         /// <param name="hParent"></param>
         /// <param name="title"></param>
         /// <returns></returns>
-        int ShowMessageBox(string message, string detail, int button, int hParent, string title);
+        int ShowMessageBox(string message, string detail = "", int button = 0, int hParent = 0, string title = "");
         /// <summary>
         /// Optional parameters default to true, so AppSetting(false) disables the main switch while
         /// leaving screen updating and interactivity enabled.

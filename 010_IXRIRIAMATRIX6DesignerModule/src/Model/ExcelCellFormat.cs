@@ -88,6 +88,32 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
             }
         }
 
+        /// <summary>
+        /// Applies the formats GetCellFormat took (one per column, in order) to the columns of rng:
+        /// the number format, and the formula where the column had one. The first row is left as
+        /// it is when it holds the header.
+        /// </summary>
+        public void RecoverCellFormat(Microsoft.Office.Interop.Excel.Range rng, bool displayHeader)
+        {
+            if (rng == null || _cellformats == null) return;
+            Microsoft.Office.Interop.Excel.Range body = rng;
+            int rows = rng.Rows.Count;
+            if (displayHeader)
+            {
+                if (rows < 2) return;
+                body = rng.get_Offset(1, 0).get_Resize(rows - 1, rng.Columns.Count);
+            }
+            int columns = Math.Min(body.Columns.Count, _cellformats.Count);
+            for (int i = 0; i < columns; i++)
+            {
+                ExcelCellFormat format = _cellformats[i];
+                Microsoft.Office.Interop.Excel.Range column = body.Columns[i + 1];
+                if (!string.IsNullOrEmpty(format.NumberFormatLocal)) column.NumberFormatLocal = format.NumberFormatLocal;
+                else if (!string.IsNullOrEmpty(format.NumberFormat)) column.NumberFormat = format.NumberFormat;
+                if (!string.IsNullOrEmpty(format.FormulaR1C1)) column.FormulaR1C1 = format.FormulaR1C1;
+            }
+        }
+
         public void GetCellFormat(Microsoft.Office.Interop.Excel.Range rngData)
         {
             // The range is kept so that Dispose releases it. Calling this method again overwrites

@@ -2,7 +2,7 @@ using System;
 using IXRIRIA.ZENRELIO.Core.Util;
 using Worksheet = Microsoft.Office.Interop.Excel.Worksheet;
 
-namespace IXRIRIA.MATRIX6.DesignerModule.Helper
+namespace IXRIRIA.MATRIX6.DesignerModule.Model
 {
     /// <summary>
     /// Lifts the protection of a sheet while data is written into it and puts it back after:

@@ -59,7 +59,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
     /// </summary>
     public enum enMetaItemType
     {
-        Folder = 0, Field, CalcField, filterOperator, calculatedTable, invalidate, mergedField, sqlHintField, function, Omitted,variable
+        Folder = 0, Field, CalcField, filterOperator, calculatedTable, invalidate, mergedField, sqlHintField, function, Omitted,variable, DATA_ITEM
     }
 
     public enum enMetaItemCategory

@@ -78,6 +78,38 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
             return MetaItemLoader.LoadLayoutInfo(layoutInfoXML, new MetaLayoutArgs());
         }
 
+        /// <summary>The last answer of the meta SQL service for this layout (GetSQLServiceResponse).</summary>
+        public string SQLServiceResponse { get; set; }
+
+        /// <summary>A copy read again from this layout's XML, with the same connection and source.</summary>
+        public MetaLayoutArgs DeepClone()
+        {
+            MetaLayoutArgs copy = Deserialize(Serialize(string.IsNullOrEmpty(LayoutInfoXML)));
+            copy.SourceName = SourceName;
+            copy.ConnectionCode = ConnectionCode;
+            copy.IncludeAttribute = IncludeAttribute;
+            return copy;
+        }
+
+        /// <summary>
+        /// The SQL with each extended variable (a variable item that carries a formula) replaced by
+        /// its formula, e.g. :FROM_MONTH with the formula ADD_MONTHS(:FROM, -1).
+        /// </summary>
+        public string ChangeExtendVariables(string sqlText)
+        {
+            if (string.IsNullOrEmpty(sqlText)) return sqlText;
+            foreach (MetaItemBase variable in VariableItems)
+                if (!string.IsNullOrEmpty(variable.VariableName) && !string.IsNullOrEmpty(variable.Formula))
+                    sqlText = sqlText.Replace(variable.VariableName, variable.Formula);
+            return sqlText;
+        }
+
+        /// <summary>Keeps the meta SQL service's answer for this layout.</summary>
+        public void GetSQLServiceResponse(string responseData)
+        {
+            SQLServiceResponse = responseData;
+        }
+
         /// <summary>Adds every descendant of item (depth first) to items.</summary>
         public static void GetAllChilds(MetaItemBase item, MetaItemCollection items)
         {

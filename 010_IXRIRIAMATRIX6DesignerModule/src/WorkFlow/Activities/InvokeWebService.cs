@@ -80,7 +80,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                     {
                         sevt.Set();
                     };
-                    connection.BeginPost(ssoUrl, "", enRequestType.TYPE_APPLICATION_FORMURLENCORD);
+                    connection.BeginPost(ssoUrl, "", enRequestType.TYPE_APPLICATION_FORMURLENCORD, null);
                     // Waits without a timeout for the completion event, so the step blocks until
                     // the connection reports back.
                     sevt.WaitOne();
@@ -114,7 +114,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                 response = e.ResponseData;
                 evt.Set();
             };
-            conn.BeginPost(newURL, customStr, enRequestType.TYPE_APPLICATION_FORMURLENCORD);
+            conn.BeginPost(newURL, customStr, enRequestType.TYPE_APPLICATION_FORMURLENCORD, null);
             evt.WaitOne();
 
             if (this.ConvertToTable)

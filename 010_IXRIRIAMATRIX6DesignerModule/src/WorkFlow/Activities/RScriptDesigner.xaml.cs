@@ -21,7 +21,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
             try {
                 // The "Address" string must match the RScript property name, or the picked range
                 // is not stored.
-                XLWorkFlowModel.GetAddressToModelItem(this.ModelItem, "Address", enGetAddressType.typeRange);
+                XLWorkFlowModel.GetAddressToModelItem(this.ModelItem, "Address", DesignerModule.ActionPlan.GetCellArgs.enGetAddressType.typeRange);
             }
             catch (Exception ex) {
                 // Errors from picking are logged so the designer stays open.

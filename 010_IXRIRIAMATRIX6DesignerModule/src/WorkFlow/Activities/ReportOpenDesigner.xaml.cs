@@ -83,7 +83,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                     this.ModelItem.Properties["Name"].SetValue(diagResult.FileName);
                     // The type comes from the extension of the file name, e.g. "Sales.mtzb" gives
                     // ".mtzb".
-                    this.ModelItem.Properties["ReportType"].SetValue(ShellItem.GetFileTypeFromExtention(Path.GetExtension(diagResult.FileName)));
+                    this.ModelItem.Properties["ReportType"].SetValue(ShellItem.GetFileTypeFromExtention(System.IO.Path.GetExtension(diagResult.FileName)));
                     XLWorkFlowModel.CurrentInstance.SetReportVariables(diagResult.FileCode);
                 }
             }

@@ -163,7 +163,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                 DialogSetting.DefaultFont = Property.DefaultFont;
                 DialogSetting.MaxFilterItemCount = 5000;
                 DialogSetting.Filter = _fileFilter;
-                DialogSetting.FileName = Path.GetFileNameWithoutExtension(FileName);
+                DialogSetting.FileName = System.IO.Path.GetFileNameWithoutExtension(FileName);
 
                 if (!string.IsNullOrEmpty(Property.UserRoll))
                 {
@@ -228,7 +228,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                                     {
                                         uploadtag.UserCode = Property.UserCode;
                                         uploadtag.ReportCode = result.FileCode;
-                                        uploadtag.ReportName = Property.GetBookNameWithoutExtention(Path.GetFileNameWithoutExtension(result.FileName));
+                                        uploadtag.ReportName = Property.GetBookNameWithoutExtention(System.IO.Path.GetFileNameWithoutExtension(result.FileName));
                                         uploadtag.SaveReportName = serverfileName;
                                         uploadtag.ReportDesc = result.FileDescription;
                                         uploadtag.ModuleCode = string.Format("'{0}'", "MF");
