@@ -214,7 +214,7 @@ namespace MatrixServer
         }
 
         /// <summary>
-        /// SimpleSSO.maf: userId (Base64) gets a one-time token; token opens a session for its user and
+        /// SimpleSSO.maf (and the portal's sso_url_login.jsp): userId (AES or Base64) gets a one-time token; token opens a session for its user and
         /// sets the session cookie. The licence of a sign-on is not checked here.
         /// </summary>
         public void SimpleSSO(MafRequest request)
@@ -223,7 +223,9 @@ namespace MatrixServer
             if (request["userId"] != null)
             {
                 string token = Guid.NewGuid().ToString("N").ToUpper();
-                lock (tokens) tokens[token] = Base64(request["userId"]);
+                // The designer module (010) sends the user AES-encrypted, the canvas dialog Base64-encoded.
+                string aes = MTXEncoder.Decrypt(enEncodeType.AES, request["userId"]);
+                lock (tokens) tokens[token] = string.IsNullOrEmpty(aes) ? Base64(request["userId"]) : aes;
                 request.Write(token);
                 return;
             }

@@ -55,6 +55,8 @@ namespace MatrixServer
             var canvas = new CanvasServlet(this, files);
             Servlets["SimpleSSO.maf"] = canvas.SimpleSSO;
             Servlets["updateSession.jsp"] = canvas.UpdateSession;
+            // The portal's SSO login page takes the one-time token as SimpleSSO.maf does.
+            Servlets["sso_url_login.jsp"] = canvas.SimpleSSO;
             Services["#003"] = Login;
             Services["#009"] = query.Cancel;
             Services["#M02"] = query.SchemaList;
