@@ -27,7 +27,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
     /// </summary>    
     public partial class QueryEditoryCtrl : UserControl, IPluginPopup
     {
-        frmMessageReceiver _receiver;
+        Common.frmMessageReceiver _receiver;
 
         #region Property
         /// <summary>
@@ -226,7 +226,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
                 }
                 #endregion
 
-                _receiver = new frmMessageReceiver();
+                _receiver = new Common.frmMessageReceiver();
                 _receiver.OnExecuteCommand += receiver_OnExecuteCommand;
                 // Queued at Normal priority so the host receives the receiver handle after
                 // SetEditor returns, not in the middle of setup.
