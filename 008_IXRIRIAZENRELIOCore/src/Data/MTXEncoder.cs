@@ -52,10 +52,6 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                         sReturn   = Convert.ToBase64String(enc.TransformFinalBlock(byteValue, 0, byteValue.Length));
                     }
                 }
-                else if(encodeType == enEncodeType.Xor)
-                {
-                    sReturn    = Convert.ToBase64String(XorKey(Encoding.UTF8.GetBytes(value), seedKey));
-                }
                 else
                     throw new NotImplementedException();
             }
@@ -116,10 +112,6 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                         sReturn   = Encoding.UTF8.GetString(dec.TransformFinalBlock(byteValue, 0, byteValue.Length));
                     }
                 }
-                else if(encodeType == enEncodeType.Xor)
-                {
-                    sReturn    = Encoding.UTF8.GetString(XorKey(Convert.FromBase64String(value), seedKey));
-                }
                 else
                     throw new NotImplementedException();
             }
@@ -141,15 +133,6 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             aes.Mode = System.Security.Cryptography.CipherMode.ECB;
             aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
             return aes;
-        }
-
-        /// <summary>Each byte XOR the seed key's bytes in turn (the same call undoes it).</summary>
-        private static byte[] XorKey(byte[] data, string seedKey)
-        {
-            byte[] key = Encoding.UTF8.GetBytes(seedKey);
-            byte[] result = new byte[data.Length];
-            for (int i = 0; i < data.Length; i++) result[i] = (byte)(data[i] ^ key[i % key.Length]);
-            return result;
         }
 
         /// <summary>

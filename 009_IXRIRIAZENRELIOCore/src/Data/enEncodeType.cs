@@ -32,7 +32,6 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 		secode = encSEED,
 		HMAC_SHA512 = 2048,	// keyed hash (DoHashEx)
 		AES = 4096,			// AES-128 with the seed key, Base64 text
-		AES128 = AES,
-		Xor = 8192			// bytes XOR the seed key, Base64 text
+		AES128 = AES
 	}
 }
