@@ -83,17 +83,17 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                         {
                             if (element.Name.LocalName == "Body")
                             {
-                                // Body and SQL are stored Xor-encoded whenever UseiBIG is true,
+                                // Body and SQL are stored AES-encrypted (as Serialize writes them) whenever UseiBIG is true,
                                 // whatever the source type.
                                 if (dataset.UseiBIG)
-                                    dataset.SourceXML = MTXEncoder.Decrypt(enEncodeType.Xor, element.Value);
+                                    dataset.SourceXML = MTXEncoder.Decrypt(enEncodeType.AES128, element.Value);
                                 else
                                     dataset.SourceXML = element.Value;
                             }
                             else if (element.Name.LocalName == "SQL")
                             {
                                 if (dataset.UseiBIG)
-                                    dataset.SourceSQL = MTXEncoder.Decrypt(enEncodeType.Xor, element.Value);
+                                    dataset.SourceSQL = MTXEncoder.Decrypt(enEncodeType.AES128, element.Value);
                                 else
                                 {
                                     // Without UseiBIG, Query SQL is kept as written. For other
@@ -107,7 +107,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                                         if (!Global.Property.DisableMetaServer)
                                             dataset.SourceSQL = element.Value;
                                         else
-                                            dataset.SourceSQL = MTXEncoder.Decrypt(enEncodeType.Xor, element.Value);
+                                            dataset.SourceSQL = MTXEncoder.Decrypt(enEncodeType.AES128, element.Value);
                                     }
                                 }
                             }

@@ -1,6 +1,9 @@
 extern alias designer;
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using IXRIRIA.ZENRELIO.Core.Data;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Cache;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Collection;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Helper;
@@ -19,18 +22,24 @@ namespace IXRIRIA.Tests.Designer
             string work = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "work");
             Directory.CreateDirectory(work);
             var property = new MatrixProperty { WorkPath = work, BaseURL = "http://127.0.0.1:1/matrix", UserCode = "admin" };
-            var book = BookModel.DeSerialize("<MatrixBook Code=\"R001\" Name=\"Sales\" LastModifyDate=\"2024-01-02 03:04:05\" />");
+            var saved = new DateTime(2024, 1, 2, 3, 4, 5);
 
             var cache = new ReportCacheModel(property);
-            cache.CreateOrUpdateCache(book);
+            cache.Caches["R001"] = new ReportCacheItem { Code = "R001", Name = "Sales", LastUpdateDate = saved, UseCache = true };
+            cache.SaveCaches();
             Assert.True(File.Exists(cache.CacheFilePath));
             Assert.EndsWith("cacheinfo.xml", cache.CacheFilePath);
 
             var reread = new ReportCacheModel(property);
             reread.LoadCaches();
-            Assert.True(reread.Caches.ContainsKey("R001"));
-            reread.RemoveCache("R001");
-            Assert.False(reread.Caches.ContainsKey("R001"));
+            Assert.Equal("Sales", reread.Caches["R001"].Name);
+            Assert.False(reread.GetCache("R001", saved).IsCacheExpired);
+            Assert.True(reread.GetCache("R001", saved.AddMinutes(1)).IsCacheExpired);
+
+            // Another user of the same server has a cache folder of its own.
+            var other = new ReportCacheModel(new MatrixProperty { WorkPath = work, BaseURL = property.BaseURL, UserCode = "other" });
+            other.LoadCaches();
+            Assert.Empty(other.Caches);
         }
 
         [Fact]
@@ -49,19 +58,23 @@ namespace IXRIRIA.Tests.Designer
         }
 
         [Fact]
-        public void BookAndDatasetsRoundTripThroughXml()
+        public void DatasetsAreWrittenWithTheirSqlEncryptedForIBig()
         {
+            // The designer sets the session's property when it starts (Global.Property).
+            designer::IXRIRIA.MATRIX6.DesignerModule.Util.Global.Property = new MatrixProperty();
             var datasets = new DatasetCollection();
-            datasets.Add("DS1", new DatasetModel { Code = "DS1", Name = "Orders", SourceSQL = "SELECT * FROM ORDERS WHERE ID = :ID" });
-            var read = DatasetCollection.Deserialize(datasets.Serialize());
-            Assert.Equal("SELECT * FROM ORDERS WHERE ID = :ID", read["DS1"].SourceSQL);
-            Assert.Equal("Orders", read["DS1"].Name);
+            datasets.Add("DS1", new DatasetModel { Code = "DS1", Name = "Orders", SourceSQL = "SELECT * FROM ORDERS WHERE ID = :ID", SourceXML = "", BindSQL = "", RequestData = "", SourceType = designer::IXRIRIA.MATRIX6.DesignerModule.Model.enDataSourceType.Query });
+            datasets.Add("DS2", new DatasetModel { Code = "DS2", Name = "Secret", SourceSQL = "SELECT 1", SourceXML = "<x/>", BindSQL = "", RequestData = "", UseiBIG = true });
+            string xml = datasets.Serialize();
+            Assert.DoesNotContain("SELECT 1", xml);
 
-            var book = BookModel.DeSerialize("<MatrixBook Code=\"R7\" Name=\"Book\" LastModifyDate=\"2024-01-02 03:04:05\">" + datasets.Serialize() + "</MatrixBook>");
-            var again = BookModel.DeSerialize(book.Serialize());
-            Assert.Equal("R7", again.Code);
-            Assert.Equal("Book", again.Name);
-            Assert.Equal("Orders", again.DataSets["DS1"].Name);
+            // Reading the datasets back needs the meta item types, which hold WPF values and do not
+            // load under Mono; the XML is checked as the reader takes it apart.
+            var sources = XDocument.Parse(xml).Descendants("DataSource").ToDictionary(e => (string)e.Attribute("Code"));
+            Assert.Equal("Orders", (string)sources["DS1"].Attribute("Name"));
+            Assert.Equal("SELECT * FROM ORDERS WHERE ID = :ID", sources["DS1"].Element("SQL").Value);
+            Assert.Equal("SELECT 1", MTXEncoder.Decrypt(enEncodeType.AES128, sources["DS2"].Element("SQL").Value));
+            Assert.Equal("<x/>", MTXEncoder.Decrypt(enEncodeType.AES128, sources["DS2"].Element("Body").Value));
         }
 
         [Fact]
