@@ -16,8 +16,6 @@ namespace IXRIRIA.ZENRELIO.Core.Data
         public string UserID { get; set; }
         public string OrgCode { get; set; }
         public string SQLSyntaxCheckURL { get; set; }
-        /// <summary>The big-data (iBIG) service the query editor hands SQL to, beside the syntax check.</summary>
-        public string iBIGServiceURL { get; set; }
         public string LanguageCode { get; set; }
         public int MAFVersion { get; set; }
 
