@@ -114,7 +114,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
                 repo.DBType = (enDBType)property.RepositoryDBType;
                 repo.ServerURL = property.ServerURL;
                 repo.SQLSyntaxCheckURL = property.SQLErrorCheckURL;
-                repo.iBIGServiceURL = property.iBIGServiceURL;
+                _editor.iBIGServiceURL = property.iBIGServiceURL;
                 repo.LanguageCode = property.LanguageCode;
                 if (!string.IsNullOrEmpty(_pluginModel.Property.UserRoll)) _editor.UserRoll = _pluginModel.Property.UserRoll;
 
