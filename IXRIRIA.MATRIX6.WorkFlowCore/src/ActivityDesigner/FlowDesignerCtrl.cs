@@ -6,7 +6,8 @@ namespace IXRIRIA.MATRIX6.WorkFlowCore.ActivityDesigner
 {
     /// <summary>
     /// Shows a flow designer: the toolbox on the left, the designer view in the middle and its
-    /// property grid on the right, taken from the ViewModel whenever it makes a new designer.
+    /// property grid on the right, taken from the ViewModel whenever it makes a new designer. The
+    /// toolbox shows the host's tooltip (GetActivityTooltip) of the tool last selected.
     /// </summary>
     public class FlowDesignerCtrl : UserControl
     {
@@ -48,9 +49,18 @@ namespace IXRIRIA.MATRIX6.WorkFlowCore.ActivityDesigner
         {
             _grid.Children.Clear();
             if (_viewModel == null || _viewModel.WorkflowDesigner == null) return;
+            _viewModel.Toolbox.ToolSelected -= Toolbox_ToolSelected;
+            _viewModel.Toolbox.ToolSelected += Toolbox_ToolSelected;
             Add(_viewModel.Toolbox, 0);
             Add(_viewModel.WorkflowDesigner.View, 1);
             Add(_viewModel.WorkflowDesigner.PropertyInspectorView, 2);
+        }
+
+        private void Toolbox_ToolSelected(object sender, System.EventArgs e)
+        {
+            var toolbox = (System.Activities.Presentation.Toolbox.ToolboxControl)sender;
+            if (GetActivityTooltip != null && toolbox.SelectedTool != null)
+                toolbox.ToolTip = GetActivityTooltip(toolbox.SelectedTool.DisplayName);
         }
 
         private void Add(UIElement element, int column)
