@@ -49,6 +49,7 @@ namespace IXRIRIA.ZENRELIO.Core {
 		RefreshDataComplete = logDataRefreshEnd,
 		Execute = logSQLExecuteStart,
 		Query = logSQLExecuteStart,
-		HEADER = logSQLExecuteStart
+		HEADER = logSQLExecuteStart,
+		FormDesigner = logReportOpen
 	}
 }

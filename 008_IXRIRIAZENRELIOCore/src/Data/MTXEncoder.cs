@@ -43,6 +43,15 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     byteValue  = Encoding.UTF8.GetBytes(value);
                     sReturn    = Convert.ToBase64String(byteValue);
                 }
+                else if(encodeType == enEncodeType.AES)
+                {
+                    using (var aes = CreateAes(seedKey))
+                    using (var enc = aes.CreateEncryptor())
+                    {
+                        byteValue = Encoding.UTF8.GetBytes(value);
+                        sReturn   = Convert.ToBase64String(enc.TransformFinalBlock(byteValue, 0, byteValue.Length));
+                    }
+                }
                 else
                     throw new NotImplementedException();
             }
@@ -94,6 +103,15 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     byteValue  = Convert.FromBase64String(value);
                     sReturn    = Encoding.UTF8.GetString(byteValue);
                 }
+                else if(encodeType == enEncodeType.AES)
+                {
+                    using (var aes = CreateAes(seedKey))
+                    using (var dec = aes.CreateDecryptor())
+                    {
+                        byteValue = Convert.FromBase64String(value);
+                        sReturn   = Encoding.UTF8.GetString(dec.TransformFinalBlock(byteValue, 0, byteValue.Length));
+                    }
+                }
                 else
                     throw new NotImplementedException();
             }
@@ -102,6 +120,19 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             }
 
             return sReturn;
+        }
+
+        /// <summary>AES-128, ECB, PKCS7, keyed with the first 16 bytes of the seed key.</summary>
+        private static System.Security.Cryptography.Aes CreateAes(string seedKey)
+        {
+            var aes = System.Security.Cryptography.Aes.Create();
+            byte[] key = new byte[16];
+            byte[] given = Encoding.UTF8.GetBytes(seedKey);
+            Array.Copy(given, key, Math.Min(given.Length, key.Length));
+            aes.Key = key;
+            aes.Mode = System.Security.Cryptography.CipherMode.ECB;
+            aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+            return aes;
         }
 
         /// <summary>

@@ -29,6 +29,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 		// The file dialog's field encryption (iCANVAS.Dialog BizFactory), the server protocol's SEED.
 		mtw = encSEED,
 		// The dataset manager's (006) query log.
-		CompressBase64 = encBase64
+		CompressBase64 = encBase64,
+		// The spellings the designer module (010) and its siblings use.
+		secode = encSEED,
+		HMAC_SHA512 = 2048,	// keyed hash (DoHashEx)
+		AES = 4096,			// AES-128 with the seed key, Base64 text
+		AES128 = AES
 	}
 }

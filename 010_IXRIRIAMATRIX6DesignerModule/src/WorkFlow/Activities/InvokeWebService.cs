@@ -11,13 +11,10 @@ using System.ComponentModel;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Util;
 using System.Activities.Expressions;
-using IXRIRIA.ZENRELIO.Core.Extensions;
-using IXRIRIA.MATRIX6.WorkFlowCore.WorkFlowUtil;
 using System.Windows;
 using System.Threading;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.ZENRELIO.Core.Data.XML.Extensions;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using System.Data;
 using Newtonsoft.Json;
@@ -83,7 +80,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                     {
                         sevt.Set();
                     };
-                    connection.BeginPost(ssoUrl, "", enRequestType.TYPE_APPLICATION_FORMURLENCORD);
+                    connection.BeginPost(ssoUrl, "", enRequestType.TYPE_APPLICATION_FORMURLENCORD, null);
                     // Waits without a timeout for the completion event, so the step blocks until
                     // the connection reports back.
                     sevt.WaitOne();
@@ -117,7 +114,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                 response = e.ResponseData;
                 evt.Set();
             };
-            conn.BeginPost(newURL, customStr, enRequestType.TYPE_APPLICATION_FORMURLENCORD);
+            conn.BeginPost(newURL, customStr, enRequestType.TYPE_APPLICATION_FORMURLENCORD, null);
             evt.WaitOne();
 
             if (this.ConvertToTable)

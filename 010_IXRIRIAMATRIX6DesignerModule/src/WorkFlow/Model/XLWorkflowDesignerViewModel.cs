@@ -17,15 +17,11 @@ using System.Activities.Core.Presentation;
 using System.Activities.Presentation;
 using System.Activities.Presentation.Services;
 using System.Activities.Presentation.Toolbox;
-using IXRIRIA.MATRIX.Data;
-using IXRIRIA.MATRIX.FormViewer;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL;
-using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Wrappers;
-using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Wrappers.XL;
 using IXRIRIA.MATRIX6.WorkFlowCore.Activities;
 using IXRIRIA.MATRIX6.WorkFlowCore.Model;
 using iCANVAS.Dialog;
@@ -167,7 +163,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                 DialogSetting.DefaultFont = Property.DefaultFont;
                 DialogSetting.MaxFilterItemCount = 5000;
                 DialogSetting.Filter = _fileFilter;
-                DialogSetting.FileName = Path.GetFileNameWithoutExtension(FileName);
+                DialogSetting.FileName = System.IO.Path.GetFileNameWithoutExtension(FileName);
 
                 if (!string.IsNullOrEmpty(Property.UserRoll))
                 {
@@ -232,7 +228,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                                     {
                                         uploadtag.UserCode = Property.UserCode;
                                         uploadtag.ReportCode = result.FileCode;
-                                        uploadtag.ReportName = Property.GetBookNameWithoutExtention(Path.GetFileNameWithoutExtension(result.FileName));
+                                        uploadtag.ReportName = Property.GetBookNameWithoutExtention(System.IO.Path.GetFileNameWithoutExtension(result.FileName));
                                         uploadtag.SaveReportName = serverfileName;
                                         uploadtag.ReportDesc = result.FileDescription;
                                         uploadtag.ModuleCode = string.Format("'{0}'", "MF");
