@@ -75,23 +75,28 @@ namespace IXRIRIA.Tests.Trace
 
         /// <summary>
         /// Answers the next modal dialog once it shows: a file dialog gets the file name and its
-        /// Open/Save button, any other dialog is handed to the given action.
+        /// Open/Save button, any other dialog is handed to the given action. Mono's file dialog starts
+        /// in the desktop folder and refuses every name while that folder is missing.
         /// </summary>
         public static void Answer(string fileName, Action<Form> other = null)
         {
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             var timer = new Timer { Interval = 200 };
             timer.Tick += delegate
             {
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (dialog == null) return;
                 timer.Stop();
-                if (other != null)
+                dialog.BeginInvoke(new MethodInvoker(delegate
                 {
-                    other(dialog);
-                    return;
-                }
-                dialog.Controls.OfType<ComboBox>().First().Text = fileName;
-                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                    if (other != null)
+                    {
+                        other(dialog);
+                        return;
+                    }
+                    dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                    dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                }));
             };
             timer.Start();
         }
