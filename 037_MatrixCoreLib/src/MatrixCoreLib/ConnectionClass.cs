@@ -1,10 +1,14 @@
 // The native MATRIX core client's Connection coclass, written as a managed class (COM activation of the
 // native DLL is not possible here): it speaks the server protocol through IXRIRIA.ZENRELIO.Core's
 // DataSourceBase and raises OnExecuteComplete with the reply (an ADODB Recordset, the DML answer, or the
-// error text with a non-zero wParam) for each request, as the native client does.
+// error text with a non-zero wParam) for each request, as the native client does: on the thread that
+// opened the connection, while it pumps its messages (Application.DoEvents, WaitForResponse).
 using System;
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Core = IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 
@@ -71,6 +75,8 @@ namespace MatrixCoreLib
         readonly object sync = new object();
         readonly ManualResetEvent idle = new ManualResetEvent(true);
         DataSourceBase source;
+        Control owner;
+        Thread ownerThread;
         int running;
         stErrorInfo lastError;
         object lastRecordset;
@@ -94,7 +100,7 @@ namespace MatrixCoreLib
             {
                 // The file servlets sit beside the query servlet the connection was opened on.
                 string servlets = source == null ? "" : source.ServerURL.Substring(0, source.ServerURL.LastIndexOf('/') + 1);
-                return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)source.RepositoryInfo.DBType, UploadURL = servlets + "Upload.maf", DownloadURL = servlets + "Download.maf" };
+                return new Repository { DBType = source == null ? enDBType.DBNONE : (enDBType)(int)(source.RepositoryInfo != null ? source.RepositoryInfo.DBType : source.RepositoryDBType), UploadURL = servlets + "Upload.maf", DownloadURL = servlets + "Download.maf" };
             }
         }
 
@@ -102,6 +108,9 @@ namespace MatrixCoreLib
         public int Open(string Server)
         {
             lastError = new stErrorInfo();
+            ownerThread = Thread.CurrentThread;
+            owner = new Control();
+            owner.CreateControl();
             source = DataSourceFactory.getConnection(Server);
             source.IsDebugMode = IsDebugMode;
             source.ExecuteCompleted += Source_ExecuteCompleted;
@@ -109,9 +118,10 @@ namespace MatrixCoreLib
             {
                 source.GetSessionComplete += (s, e) => session.Set();
                 source.Open(Server);
-                if (!session.WaitOne(30000) || DataSourceBase.Cookies.GetCookies(new Uri(Server)).Count == 0)
+                if (!session.WaitOne(30000))
                     return Fail(enErrorCode.errHttpSessionInitFail, "No session from " + Server);
             }
+            source.RepositoryDBType = source.GetRepositoryDBInfo();
             return 0;
         }
 
@@ -144,10 +154,20 @@ namespace MatrixCoreLib
             return Execute(connectionCode, sqlText, tag, 0);
         }
 
-        /// <summary>A numbered service: the repository's reserved SQL (Rxxx) or the server's catalogue services (Sxxx).</summary>
+        /// <summary>
+        /// A numbered service: the repository's reserved SQL (Rxxx), the server's catalogue services (Sxxx), or
+        /// a server service (#xxx) posted with its SID: the connection code (arg1), SQL text (arg2, encrypted
+        /// as Execute sends it) and two attributes (arg3, arg4), answered as a DML post is.
+        /// </summary>
         public int ExecuteService(string serviceCode, object tag, string arg1 = "", string arg2 = "", string arg3 = "", string arg4 = "", string arg5 = "", string arg6 = "", string arg7 = "", string arg8 = "", string arg9 = "")
         {
-            return Send(enRequestType.reqExecuteService, tag, request => source.ExecuteService(serviceCode, request, source.RepositoryInfo.DBType, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9));
+            if (serviceCode.StartsWith("#"))
+                return Send(enRequestType.reqExecuteService, tag, request => source.BeginPost(source.ServerURL,
+                    string.Format("SID={0}&Connection={1}&UID={2}&sqlText={3}&attr2={4}&attr3={5}&hashcode={6}", Uri.EscapeDataString(serviceCode), Uri.EscapeDataString(arg1),
+                        Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, source.UserCode)), Uri.EscapeDataString(Core.Data.MTXEncoder.Encrypt(Core.Data.enEncodeType.encSEED, arg2)),
+                        Uri.EscapeDataString(arg3), Uri.EscapeDataString(arg4), Guid.NewGuid().ToString("N")),
+                    Core.enRequestType.reqExecuteDML, request));
+            return Send(enRequestType.reqExecuteService, tag, request => source.ExecuteService(serviceCode, request, source.RepositoryDBType, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9));
         }
 
         public int ExecuteDML(string connectionCode, string sqlText, object tag, enResponseType responseType)
@@ -191,8 +211,13 @@ namespace MatrixCoreLib
         /// <summary>Waits until every request sent has been answered and its OnExecuteComplete handled.</summary>
         public void WaitForResponse()
         {
-            if (!raising)
+            if (raising)
+                return;
+            if (Thread.CurrentThread != ownerThread)
                 idle.WaitOne();
+            else
+                while (!idle.WaitOne(10))
+                    Application.DoEvents();
         }
 
         public int Cancel(int serviceCode, bool wait)
@@ -288,7 +313,7 @@ namespace MatrixCoreLib
                 lParam = e.Status.ErrorMessage;
             }
             else
-                lParam = e.Stream != null ? (object)e.ADORecordSet : e.ResponseData;
+                lParam = e.Stream != null && e.DataTable != null ? ToRecordset(e.DataTable) : (object)e.ResponseData;
             if (request.File != null)
                 request.File.Dispose();
             else if (e.Stream != null)
@@ -297,6 +322,11 @@ namespace MatrixCoreLib
         }
 
         void Complete(Request request, int wParam, object lParam)
+        {
+            owner.BeginInvoke(new Action(() => Raise(request, wParam, lParam)));
+        }
+
+        void Raise(Request request, int wParam, object lParam)
         {
             try
             {
@@ -310,6 +340,24 @@ namespace MatrixCoreLib
                 raising = false;
                 Finished();
             }
+        }
+
+        /// <summary>
+        /// The reply's rows as an ADO recordset (the ADODB stand-in; Core's DataConverter creates ADO's COM
+        /// class, which cannot be activated here), with the ADO types Core gives each column.
+        /// </summary>
+        static ADODB.Recordset ToRecordset(DataTable table)
+        {
+            var recordset = new ADOR.Recordset { CursorLocation = ADOR.CursorLocationEnum.adUseClient };
+            foreach (DataColumn column in table.Columns)
+                recordset.Fields.Append(column.ColumnName, DataConverter.TranslateType(column.DataType), column.MaxLength,
+                    column.AllowDBNull ? ADOR.FieldAttributeEnum.adFldIsNullable : ADOR.FieldAttributeEnum.adFldUnspecified, null);
+            recordset.Open(Type.Missing, Type.Missing, ADOR.CursorTypeEnum.adOpenStatic, ADOR.LockTypeEnum.adLockOptimistic, 0);
+            object[] names = table.Columns.Cast<DataColumn>().Select(c => (object)c.ColumnName).ToArray();
+            foreach (DataRow row in table.Rows)
+                recordset.AddNew(names, row.ItemArray);
+            recordset.MoveFirst();
+            return recordset;
         }
 
         void Finished()
