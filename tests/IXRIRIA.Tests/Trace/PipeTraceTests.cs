@@ -53,29 +53,35 @@ namespace IXRIRIA.Tests.Trace
         [Fact]
         public void TracesSentThroughThePipeAreListedFilteredStoppedAndCleared()
         {
-            using (Process tool = StartProcessNamedAsTheTool())
-            using (var window = new TraceWindow())
+            Process tool = StartProcessNamedAsTheTool();
+            try
             {
-                ListView list = window.List;
-                Assert.True(Send(list, "<@>MTX<@>SQL\tQueryEditor\tselect 1 from dual", 1));
-                Assert.True(Send(list, "<@>MTX<@>ERR\tViewer\tconnection lost", 2));
-                Assert.Equal(new[] { "1", "QueryEditor", "SQL", "select 1 from dual" }, new[] { 0, 2, 3, 4 }.Select(i => list.Items[0].SubItems[i].Text));
-                Assert.Equal("ERR", list.Items[1].SubItems[3].Text);
+                using (var window = new TraceWindow())
+                {
+                    ListView list = window.List;
+                    Assert.True(Send(list, "<@>MTX<@>SQL\tQueryEditor\tselect 1 from dual", 1));
+                    Assert.True(Send(list, "<@>MTX<@>ERR\tViewer\tconnection lost", 2));
+                    Assert.Equal(new[] { "1", "QueryEditor", "SQL", "select 1 from dual" }, new[] { 0, 2, 3, 4 }.Select(i => list.Items[0].SubItems[i].Text));
+                    Assert.Equal("ERR", list.Items[1].SubItems[3].Text);
 
-                // With the SQL filter off, SQL traces are left out; ERR ones still come.
-                window.Get<ToolStripMenuItem>("mnuSQL").Checked = false;
-                Assert.True(Send(list, "<@>MTX<@>SQL\tQueryEditor\tselect 2 from dual", 2));
-                Assert.True(Send(list, "<@>MTX<@>ERR\tViewer\tsecond error", 3));
-                Assert.Equal("second error", list.Items[2].SubItems[4].Text);
+                    // With the SQL filter off, SQL traces are left out; ERR ones still come.
+                    window.Get<ToolStripMenuItem>("mnuSQL").Checked = false;
+                    Assert.True(Send(list, "<@>MTX<@>SQL\tQueryEditor\tselect 2 from dual", 2));
+                    Assert.True(Send(list, "<@>MTX<@>ERR\tViewer\tsecond error", 3));
+                    Assert.Equal("second error", list.Items[2].SubItems[4].Text);
 
-                window.Click("mnuStop");
-                Assert.True(Send(list, "<@>MTX<@>ERR\tViewer\twhile stopped", 3));
-                window.Click("mnuStop");
-                Assert.True(Send(list, "<@>MTX<@>ERR\tViewer\tstarted again", 4));
-                Assert.Equal("started again", list.Items[3].SubItems[4].Text);
+                    window.Click("mnuStop");
+                    Assert.True(Send(list, "<@>MTX<@>ERR\tViewer\twhile stopped", 3));
+                    window.Click("mnuStop");
+                    Assert.True(Send(list, "<@>MTX<@>ERR\tViewer\tstarted again", 4));
+                    Assert.Equal("started again", list.Items[3].SubItems[4].Text);
 
-                window.Click("mnuClear");
-                Assert.Empty(list.Items);
+                    window.Click("mnuClear");
+                    Assert.Empty(list.Items);
+                }
+            }
+            finally
+            {
                 tool.Kill();
             }
         }
