@@ -38,6 +38,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 {
                     sReturn    = SimpleHash.ComputeHash(value, "MD5", Encoding.UTF8.GetBytes(seedKey));
                 }
+                else if(encodeType == enEncodeType.encSHA512)
+                {
+                    using(SHA512 sha = SHA512.Create())
+                        sReturn = BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(value))).Replace("-", "");
+                }
                 else if(encodeType == enEncodeType.encBase64)
                 {
                     byteValue  = Encoding.UTF8.GetBytes(value);
