@@ -14,7 +14,6 @@ using System.Web;
 
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.UI;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 using IXRIRIA.ZENRELIO.iPortal.Model;
@@ -55,6 +54,28 @@ namespace IXRIRIA.ZENRELIO.iPortal {
 			this.CenterToParent();
 			InitPortal(false);
 
+		}
+
+		/// <summary>
+		/// The start window reads App.config; a relaunched one has its model and signs on with an SSO token.
+		/// </summary>
+		private void InitPortal(bool isStart) {
+			if(isStart) {
+				this.Model = new PortalModel();
+				ReadConfiguration();
+			}
+			if(!string.IsNullOrEmpty(this.Model.Title)) this.Text = this.Model.Title;
+
+			_broker = new BrowserBroker("");
+			_broker.OnCommand += new BrowserBroker.OnCommandDel(_broker_OnCommand);
+			browser.Navigated += new WebBrowserNavigatedEventHandler(browser_Navigated);
+
+			string strURL = this.Model.BaseURL + this.Model.StartURL;
+			if(!isStart) strURL += string.Format("{0}token={1}", strURL.Contains("?") ? "&" : "?", GetSSOToken());
+			browser.Navigate(strURL);
+
+			_nativeBrowser = (SHDocVw.WebBrowser_V1)browser.ActiveXInstance;
+			_nativeBrowser.NewWindow += new SHDocVw.DWebBrowserEvents_NewWindowEventHandler(_nativeBrowser_NewWindow);
 		}
 
 		private void _broker_OnCommand(CommandArgs args) {

@@ -4,6 +4,7 @@ using System.Configuration;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.ZENRELIO.iPortal.Common;
+using Constants = IXRIRIA.ZENRELIO.iPortal.Common.Constants;
 using IXRIRIA.ZENRELIO.iPortal.UI;
 
 namespace IXRIRIA.ZENRELIO.iPortal.Model

@@ -10,6 +10,7 @@ using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.ZENRELIO.iPortal.Common;
+using Constants = IXRIRIA.ZENRELIO.iPortal.Common.Constants;
 using IXRIRIA.ZENRELIO.iPortal.Model;
 
 using IXRIRIA.MATRIX6.DesignerModule.Views;
@@ -60,6 +61,21 @@ namespace IXRIRIA.ZENRELIO.iPortal.UI
             _broker.OnCommand += new BrowserBroker.OnCommandDel(_broker_OnCommand);
         }
 
+        /// <summary>
+        /// A window the portal page opens: the page's script reaches the opener through window.opener.
+        /// </summary>
+        public frmBrowser(PortalModel model, string url, string title, WebBrowser opener) : this()
+        {
+            Model = model;
+            _opener = opener;
+            if (!string.IsNullOrEmpty(title)) Text = title;
+            browser.Navigated += new WebBrowserNavigatedEventHandler(browser_Navigated);
+            browser.Navigate(url);
+
+            _nativeBrowser = (SHDocVw.WebBrowser)browser.ActiveXInstance;
+            _nativeBrowser.NewWindow2 += new SHDocVw.DWebBrowserEvents2_NewWindow2EventHandler(_nativeBrowser_NewWindow2);
+        }
+
         private void browser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
         }
@@ -99,7 +115,7 @@ namespace IXRIRIA.ZENRELIO.iPortal.UI
             switch (args.Command)
             {
                 //팝업 제거
-                case enCommand.WindowClose:
+                case enCommand.cmdClose:
                     Close();
                     break;
             }
