@@ -88,5 +88,7 @@ namespace IXRIRIA.ZENRELIO.Core {
 		QueryBigQuery = 98,
 		// The same for 040's script generator, whose switch keeps these apart from MSSQL and SQLSERVER2008.
 		CUBRID = 66, CASSANDRA = 67, SQLSERVER2000 = 68,
+		// The designer's (036) spellings: OLE DB, and the result kinds of its repository schema lists and plain queries.
+		OleDB = OLEDB, MartSchema = 69, SimpleDB = 70, Schematic = 71,
 	}
 }

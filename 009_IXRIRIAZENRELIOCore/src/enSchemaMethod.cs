@@ -38,5 +38,13 @@ namespace IXRIRIA.ZENRELIO.Core {
 		TYPE_NONE = loadPhysical,
 		TYPE_NOMAL = loadLogical,
 		ALL = loadComposit,
+		// The designer's (036) spellings: the DBMS's own catalogue (information schema), the repository's
+		// meta objects, both; V1 is the older option under which the organisation is the whole dept path.
+		System = loadPhysical,
+		Metadata = loadLogical,
+		All = loadComposit,
+		QueryInformationSchema = loadPhysical,
+		QueryMetaData = loadLogical,
+		V1 = 4,
 	}
 }
