@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using iCanvasDesigner.Common;
 using iCANVAS.Common;
 using iCANVAS.Dialog;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using iCanvasDesigner.Common;
 using iCANVAS.Common;
 using iCANVAS.Module.WebService;
-using iCanvasDesigner.Worker;
 using iCANVAS.Localization;
 
 

@@ -5,13 +5,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using iCANVAS.Module.WebService;
-using iCanvasDesigner.Common;
 using System.Data;
 using iCANVAS.Localization;
 using iCANVAS.Dialog;
 using iCANVAS.Common;
 using System.Windows.Media.Animation;
-using iCanvasDesigner.Dialog;
 
 namespace iCanvasDesigner
 {

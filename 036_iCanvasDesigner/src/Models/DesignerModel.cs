@@ -9,10 +9,10 @@ using System.Text;
 using System.Windows;
 using iCanvasDesigner.Component.Tree;
 using System.Windows.Controls;
-using iCanvasDesigner.Controls.Designer;
 using iCanvasDesigner.Models.API;
 using iCANVAS.Common;
 using iCANVAS.Module.Data;
+using Path = System.IO.Path;
 
 namespace iCanvasDesigner.Models
 {
@@ -82,7 +82,7 @@ namespace iCanvasDesigner.Models
                 else if (result == MessageBoxResult.Cancel) return;
             }
             // 1. file open dialog
-            DialogSetting.FolderNameSpace = enFolderNameSpace.Report | enFolderNameSpace.File | enFolderNameSpace.Private;
+            DialogSetting.FolderNameSpace = (int)(enFolderNameSpace.Report | enFolderNameSpace.File | enFolderNameSpace.Private);
             FileDialogResult result2 = FileDialog.ShowOpenFileDialog("i-CANVAS 6 (*.mtsd)|*.mtsd");
             if (result2 != null)
             {
@@ -352,7 +352,7 @@ namespace iCanvasDesigner.Models
             // As and asks for a location first.
             if (FileInfo.IsEmpty())
             {
-                DialogSetting.FolderNameSpace = enFolderNameSpace.Report | enFolderNameSpace.File | enFolderNameSpace.Private;
+                DialogSetting.FolderNameSpace = (int)(enFolderNameSpace.Report | enFolderNameSpace.File | enFolderNameSpace.Private);
                 if (iCANVASDocument.ReportInfo != null)
                 {
                     DialogSetting.FileName = iCANVASDocument.ReportInfo.ReportName;
@@ -540,7 +540,7 @@ namespace iCanvasDesigner.Models
         /// </summary>
         public void SaveAsDocument()
         {
-            DialogSetting.FolderNameSpace = enFolderNameSpace.Report | enFolderNameSpace.File | enFolderNameSpace.Private;
+            DialogSetting.FolderNameSpace = (int)(enFolderNameSpace.Report | enFolderNameSpace.File | enFolderNameSpace.Private);
             if (iCANVASDocument.ReportInfo != null)
             {
                 DialogSetting.FileName = iCANVASDocument.ReportInfo.ReportName;

@@ -251,9 +251,9 @@ namespace iCanvasDesigner.Component.Editor
                         FStopButton.IsEnabled = false;
                         FPlayButton.IsEnabled = true;
 
-                        // Any status other than NO_DATA is treated as an error. The message is
+                        // Any status other than success is treated as an error. The message is
                         // shown in a single tall "ERROR" cell that fills the grid.
-                        if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enCategory.NO_DATA)
+                        if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.Success)
                         {
                             DataTable dt = new DataTable();
                             dt.Columns.Add("ERROR", typeof(String));

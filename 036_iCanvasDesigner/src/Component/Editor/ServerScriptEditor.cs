@@ -190,9 +190,9 @@ namespace iCanvasDesigner.Component.Editor
                         //ヘルプも表示しておく
                         try
                         {
-                            if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                            if (this.Editor.Document.Language is IIntelliPrompt)
                             {
-                                ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).ShowMethodHelp(this.Editor, e.HitTestResult.Token.EndOffset);
+                                ((IIntelliPrompt)this.Editor.Document.Language).ShowMethodHelp(this.Editor, e.HitTestResult.Token.EndOffset);
                             }
                         }
                         catch (Exception)
@@ -350,9 +350,9 @@ namespace iCanvasDesigner.Component.Editor
                     {
                         try
                         {
-                            if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                            if (this.Editor.Document.Language is IIntelliPrompt)
                             {
-                                ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).FindEnumerationValues(this.Editor);
+                                ((IIntelliPrompt)this.Editor.Document.Language).FindEnumerationValues(this.Editor);
                             }
                         }
                         catch (Exception ex)
@@ -443,9 +443,9 @@ namespace iCanvasDesigner.Component.Editor
                         {
                             try
                             {
-                                if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                                if (this.Editor.Document.Language is IIntelliPrompt)
                                 {
-                                    ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).FindEnumerationValues(this.Editor);
+                                    ((IIntelliPrompt)this.Editor.Document.Language).FindEnumerationValues(this.Editor);
                                 }
                             }
                             catch (Exception ex)
@@ -466,9 +466,9 @@ namespace iCanvasDesigner.Component.Editor
         {
             try
             {
-                if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                if (this.Editor.Document.Language is IIntelliPrompt)
                 {
-                    ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).KeyTyping(this.Editor, e);
+                    ((IIntelliPrompt)this.Editor.Document.Language).KeyTyping(this.Editor, e);
                 }
             }
             catch (Exception ex)
@@ -481,9 +481,9 @@ namespace iCanvasDesigner.Component.Editor
         {
             try
             {
-                if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                if (this.Editor.Document.Language is IIntelliPrompt)
                 {
-                    ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).TriggerActivated(this.Editor, e);
+                    ((IIntelliPrompt)this.Editor.Document.Language).TriggerActivated(this.Editor, e);
                 }
             }
             catch (Exception ex)
@@ -495,9 +495,9 @@ namespace iCanvasDesigner.Component.Editor
         {
             try
             {
-                if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                if (this.Editor.Document.Language is IIntelliPrompt)
                 {
-                    ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).IntelliPromptMemberListClosed(this.Editor, e);
+                    ((IIntelliPrompt)this.Editor.Document.Language).IntelliPromptMemberListClosed(this.Editor, e);
                 }
             }
             catch (Exception ex)
@@ -625,9 +625,9 @@ namespace iCanvasDesigner.Component.Editor
                     {
                         try
                         {
-                            if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                            if (this.Editor.Document.Language is IIntelliPrompt)
                             {
-                                ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).FindEnumerationValues(this.Editor);
+                                ((IIntelliPrompt)this.Editor.Document.Language).FindEnumerationValues(this.Editor);
                             }
                         }
                         catch (Exception ex)
@@ -715,9 +715,9 @@ namespace iCanvasDesigner.Component.Editor
                         {
                             try
                             {
-                                if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                                if (this.Editor.Document.Language is IIntelliPrompt)
                                 {
-                                    ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).FindEnumerationValues(this.Editor);
+                                    ((IIntelliPrompt)this.Editor.Document.Language).FindEnumerationValues(this.Editor);
                                 }
                             }
                             catch (Exception ex)
@@ -738,9 +738,9 @@ namespace iCanvasDesigner.Component.Editor
         {
             try
             {
-                if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                if (this.Editor.Document.Language is IIntelliPrompt)
                 {
-                    ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).KeyTyping(this.Editor, e);
+                    ((IIntelliPrompt)this.Editor.Document.Language).KeyTyping(this.Editor, e);
                 }
             }
             catch (Exception ex)
@@ -753,9 +753,9 @@ namespace iCanvasDesigner.Component.Editor
         {
             try
             {
-                if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                if (this.Editor.Document.Language is IIntelliPrompt)
                 {
-                    ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).TriggerActivated(this.Editor, e);
+                    ((IIntelliPrompt)this.Editor.Document.Language).TriggerActivated(this.Editor, e);
                 }
             }
             catch (Exception ex)
@@ -767,9 +767,9 @@ namespace iCanvasDesigner.Component.Editor
         {
             try
             {
-                if (this.Editor.Document.Language is iCanvasDesigner.Models.API.IIntelliPrompt)
+                if (this.Editor.Document.Language is IIntelliPrompt)
                 {
-                    ((iCanvasDesigner.Models.API.IIntelliPrompt)this.Editor.Document.Language).IntelliPromptMemberListClosed(this.Editor, e);
+                    ((IIntelliPrompt)this.Editor.Document.Language).IntelliPromptMemberListClosed(this.Editor, e);
                 }
             }
             catch (Exception ex)

@@ -69,7 +69,7 @@ namespace iCanvasDesigner.Component.Editor
             var defaultFontSize = ConfigManager.DefaultFontSize;
             // A configured size of zero or less falls back to the editor's current font size.
             if (defaultFontSize <=0)
-                defaultFontSize =  this.Editor.Font.Size;
+                defaultFontSize =  (int)this.Editor.Font.Size;
 
             // EditorFont takes priority over DefaultFont. If neither is set, the font stays
             // unchanged.
@@ -107,13 +107,13 @@ namespace iCanvasDesigner.Component.Editor
 
 
             mnuUndo = new System.Windows.Forms.ToolStripMenuItem();
-            mnuUndo.Image = iCANVAS.Localization.LocalizationHelper.getImage("Undo");
+            mnuUndo.Image = (System.Drawing.Image)iCANVAS.Localization.LocalizationHelper.getImage("Undo");
             mnuUndo.Text = iCANVAS.Localization.LocalizationHelper.getString("MNU_UNDO", "Undo");                        
             mnuUndo.Click+= new System.EventHandler(mnuUndo_Click);
             m.Items.Add(mnuUndo);
 
             mnuRedo = new System.Windows.Forms.ToolStripMenuItem();
-            mnuRedo.Image = iCANVAS.Localization.LocalizationHelper.getImage("Redo");
+            mnuRedo.Image = (System.Drawing.Image)iCANVAS.Localization.LocalizationHelper.getImage("Redo");
             mnuRedo.Text = iCANVAS.Localization.LocalizationHelper.getString("MNU_REDO", "Redo");            
             mnuRedo.Click += new System.EventHandler(mnuRedo_Click);
             m.Items.Add(mnuRedo);
@@ -122,25 +122,25 @@ namespace iCanvasDesigner.Component.Editor
 
 
             mnuCut = new System.Windows.Forms.ToolStripMenuItem();
-            mnuCut.Image = iCANVAS.Localization.LocalizationHelper.getImage("Cut");
+            mnuCut.Image = (System.Drawing.Image)iCANVAS.Localization.LocalizationHelper.getImage("Cut");
             mnuCut.Text = iCANVAS.Localization.LocalizationHelper.getString("MNU_CUT", "Cut");            
             mnuCut.Click += new System.EventHandler(mnuCut_Click);
             m.Items.Add(mnuCut);
 
             mnuCopy = new System.Windows.Forms.ToolStripMenuItem();
-            mnuCopy.Image = iCANVAS.Localization.LocalizationHelper.getImage("Copy");
+            mnuCopy.Image = (System.Drawing.Image)iCANVAS.Localization.LocalizationHelper.getImage("Copy");
             mnuCopy.Text = iCANVAS.Localization.LocalizationHelper.getString("MNU_COPY", "Copy");                        
             mnuCopy.Click += new System.EventHandler(mnuCopy_Click);
             m.Items.Add(mnuCopy);
 
             mnuPaste = new System.Windows.Forms.ToolStripMenuItem();
-            mnuPaste.Image = iCANVAS.Localization.LocalizationHelper.getImage("Paste");
+            mnuPaste.Image = (System.Drawing.Image)iCANVAS.Localization.LocalizationHelper.getImage("Paste");
             mnuPaste.Text = iCANVAS.Localization.LocalizationHelper.getString("MNU_PASTE", "Paste");            
             mnuPaste.Click += new System.EventHandler(mnuPaste_Click);
             m.Items.Add(mnuPaste);
 
             mnuDelete = new System.Windows.Forms.ToolStripMenuItem();
-            mnuDelete.Image = iCANVAS.Localization.LocalizationHelper.getImage("Delete");
+            mnuDelete.Image = (System.Drawing.Image)iCANVAS.Localization.LocalizationHelper.getImage("Delete");
             mnuDelete.Text = iCANVAS.Localization.LocalizationHelper.getString("MNU_DELETE", "Delete");            
             mnuDelete.Click += new System.EventHandler(mnuDelete_Click);
             m.Items.Add(mnuDelete);

@@ -7,12 +7,9 @@ using iCanvasDesigner.Models;
 using iCanvasDesigner.Component.Views;
 using iCanvasDesigner.Models.API;
 using ActiproSoftware.SyntaxEditor;
-using ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom;
-using iCanvasDesigner.Models.API.Project;
 using System.ComponentModel;
 using iCanvasDesigner.Component.Tree;
 using iCanvasDesigner.Component.Editor;
-using iCanvasDesigner.Component.Parser.Editor;
 using System.Windows.Shell;
 using iCANVAS.Localization; // 다국어
 

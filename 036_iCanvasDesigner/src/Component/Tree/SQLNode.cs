@@ -106,7 +106,7 @@ namespace iCanvasDesigner.Component.Tree
                 foreach (iCANVAS.Module.Data.KeyValueItem col in mDataSource.Columns)
                 {
                     childNode = Add(col.Key.ToUpper(), col.Key.ToUpper());
-                    childNode.NodeType = Tree.enNodeType.SQLColumn;
+                    childNode.NodeType = enNodeType.SQLColumn;
                     if (col.Value == "Numeric")
                     {
                         childNode.ExpandImage = "measure.png";

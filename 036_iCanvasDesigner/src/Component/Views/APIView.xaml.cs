@@ -5,10 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using iCanvasDesigner.Component.APIComponent;
 using iCanvasDesigner.Component.Tree;
 using iCanvasDesigner.Models.API;
 using iCANVAS.Common;
+using Param = MatrixReportEditor.Param;
 
 #endregion
 

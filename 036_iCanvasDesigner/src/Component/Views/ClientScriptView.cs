@@ -2,15 +2,13 @@ using System;
 
 using iCANVAS.Module.Data;
 
-using iCanvasDesigner.Component.Designs;
 using iCanvasDesigner.Component.Tree;
 using iCanvasDesigner.Models;
-using iCanvasDesigner.Main.Manage.Editor;
 using iCanvasDesigner.Component.Editor;
 
 namespace iCanvasDesigner.Component.Views
 {
-    public class ClientScriptView : iCANVAS.Module.Tabs.TabItemControl
+    public class ClientScriptView : TabItemControl
     {
         private string mTitle;
         private DesignerModel mModel;
@@ -37,11 +35,11 @@ namespace iCanvasDesigner.Component.Views
            };
 
         }
-        public override iCanvasDesigner.Component.Tree.enNodeType TabType
+        public override enNodeType TabType
         {
             get
             {
-                return iCanvasDesigner.Component.Tree.enNodeType.ClientScript;
+                return enNodeType.ClientScript;
             }
             set
             {

@@ -48,11 +48,11 @@ namespace iCanvasDesigner.Component.Views
 			mContent.ControlSelect(formName, ctlName);
 		}
 
-		public override Tree.enNodeType TabType
+		public override enNodeType TabType
 		{
 			get
 			{
-				return Tree.enNodeType.MainDesigner;
+				return enNodeType.MainDesigner;
 			}
 			// The tab type is fixed; assignments are ignored.
 			set

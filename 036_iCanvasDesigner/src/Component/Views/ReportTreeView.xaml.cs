@@ -8,12 +8,9 @@ using iCanvasDesigner.Models;
 using iCanvasDesigner.Component.Tree;
 using iCanvasDesigner.Models.API;
 using System.ComponentModel;
-using iCanvasDesigner.Component.Views.Property;
 using iCanvasDesigner.Component.Editor;
-using iCanvasDesigner.Helper;
 using iCANVAS.Module.Data;
 using iCANVAS.Dialog;
-using iCANVAS.Exception;
 using iCANVAS.Common;
 using iCANVAS.Localization;
 

@@ -31,7 +31,7 @@ namespace iCanvasDesigner.Component.Views
             this.Editor.OnSaveReport += new EventHandler<EventArgs>((sender, e) => { UpdateModel(); });
         }
         
-        public override iCanvasDesigner.Component.Tree.enNodeType TabType
+        public override enNodeType TabType
         {
             get
             {

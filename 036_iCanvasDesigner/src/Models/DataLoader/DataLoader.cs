@@ -89,7 +89,7 @@ namespace iCanvasDesigner.Models.DataLoader
             if (args == null)
                 return;
 
-            if (e.Status.Code != ResultCode.Success)
+            if (e.Status.Code != enErrorCode.Success)
             {
                 args.Success = false;
                 args.ErrorMessage = e.Status.ErrorMessage;
