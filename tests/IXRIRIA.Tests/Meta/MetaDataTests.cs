@@ -29,7 +29,7 @@ namespace IXRIRIA.Tests.Meta
                 INSERT INTO MTX_META_OBJECT (ENTITY_CODE, TYPE_NO, DBMS_CODE, DBMS_SID, SCHEMA_NAME, ENTITY_LOGICALNAME, ENTITY_COMMENTS, ENTITY_SOURCE) VALUES
                     ('SCH1', 11, 'SALES', 'SALES_SID', 'S1', 'Sales schema', '', ''), ('ENT1', 1, 'SALES', 'SALES_SID', 'S1', 'Orders', 'order list', 'ORDERS');
                 INSERT INTO MTX_META_RELATION VALUES ('ENT1', 'SCH1');
-                INSERT INTO MTX_META_LINK VALUES ('SALES_SID', 'S1', '{0}', '{0}');
+                INSERT INTO MTX_META_LINK (DBMS_SID, SCHEMA_NAME, TO_DBMS_SID, TO_SCHEMA_NAME) VALUES ('SALES_SID', 'S1', '{0}', '{0}');
                 INSERT INTO MTX_META_AUTHORITY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE, SUBJECT_CODE, OBJECT_CODE, AUTHORITY_NO) VALUES ('6', 'ENT1', 'G0', 'E0', 1);
                 INSERT INTO MTX_ORG (ORG_CODE, ORG_NAME, PARENT_ORG_CODE) VALUES ('DEFAULT', 'Company', ''), ('D1', 'Sales team', 'DEFAULT');
                 UPDATE MTX_USER SET ORG_CODE = 'D1', LOCK_FLAG = 'N';", server.SalesDatabase));
@@ -123,7 +123,7 @@ namespace IXRIRIA.Tests.Meta
             BaseGlobal global = Login();
             BizObject biz = BizFactory.GetBizObject(global);
 
-            ReturnPacket packet = biz.UpdateColumnInfo(global, "SALES", "S1", "S1.ORDERS", "SALES_SID.ENT1", QueryBuilder.Diagram.Info.enMetaType.mtTable, null, true);
+            ReturnPacket packet = biz.UpdateColumnInfo(global, "SALES", "S1", "S1.ORDERS", "SALES_SID.ENT1", global::QueryBuilder.Diagram.Info.enMetaType.mtTable, null, true);
             Assert.True(string.IsNullOrEmpty(packet.ErrorMessage), packet.ErrorMessage);
             DataTable attrs = server.Connect().GetDataTable("MTXRPTY", "SELECT ATTR_NAME, ATTR_KEY_YESNO FROM MTX_META_ATTR ORDER BY ATTR_SEQ", 20000);
             Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, Column(attrs, "ATTR_NAME"));
