@@ -35,6 +35,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             RequestArgs request = null;
 
+            HttpWebResponse webResponse = null;
             try
             {
                 request = asyncResult.AsyncState as RequestArgs;
@@ -46,7 +47,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                         e.Tag = request.Tag;
                         OnStatusChanged(this, e);
                     };
-                HttpWebResponse webResponse = (HttpWebResponse)request.Request.EndGetResponse(asyncResult);
+                webResponse = (HttpWebResponse)request.Request.EndGetResponse(asyncResult);
                 if (webResponse.StatusCode != HttpStatusCode.OK)
                 {
                     throw new MTXException(enErrorCode.errHttpReceiveResponse, webResponse.StatusCode.ToString());
@@ -230,6 +231,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             {
                 request.Status.Code = enErrorCode.errHttpReadData;
                 request.Status.ErrorMessage = e.ToString();
+            }
+            finally
+            {
+                // A reply that fails to parse still gives its connection back.
+                if (webResponse != null) webResponse.Close();
             }
 
             MTXTrace.WriteLog(ModuleName, MTXTrace.enDebugType.DBG, DateTime.Now.ToString("mm:ss:ffff") + " ,Response Read Completed!! ");
