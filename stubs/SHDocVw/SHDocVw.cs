@@ -33,5 +33,6 @@ namespace SHDocVw
     public interface WebBrowser_V1
     {
         void Navigate(string URL, [In, Optional] ref object Flags, [In, Optional] ref object TargetFrameName, [In, Optional] ref object PostData, [In, Optional] ref object Headers);
+        event DWebBrowserEvents_NewWindowEventHandler NewWindow;
     }
 }
