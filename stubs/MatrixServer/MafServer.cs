@@ -68,6 +68,12 @@ namespace MatrixServer
             Servlets[""] = query.Run;
             Servlets["DataSet.maf"] = request => Logs.DataSet(request, canvas.DataSet);
             Servlets["Studio.maf"] = request => (request["cname"] == "service.GetSqlLogService" ? Logs.Studio : (Action<MafRequest>)canvas.Studio)(request);
+            // The designer's server script (ServerScriptHelper) posts its PACKET to DataSet.maf.
+            var script = new ScriptServlet(this);
+            var dataSet = Servlets["DataSet.maf"];
+            Servlets["DataSet.maf"] = request => (request["PACKET"] != null ? script.Run : dataSet)(request);
+            // The report export (DownloadFileEx, DownloadReport.Export) streams the file of resourceno as Download.maf does.
+            Servlets["export.jsp"] = files.Download;
         }
 
         public void Start()
