@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using Microsoft.Win32;
 using IXRIRIA.ZENRELIO.Core.Data;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Cache;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Collection;
@@ -108,6 +109,33 @@ namespace IXRIRIA.Tests.Designer
                 limit.RemoveInfo();
             }
             Assert.Equal(before, limit.GetPortalCount(out popups));
+        }
+
+        [Fact]
+        public void PortalCountLeavesOutEndedWindowsAndCountsOwnPopups()
+        {
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\IXRIRIA\belveLia\Limit");
+            string saved = (string)key.GetValue("XBrowser", "");
+            try
+            {
+                // A portal window whose process has ended is still recorded.
+                var record = new MaxLimitPortal();
+                record.Limit[int.MaxValue] = new MaxLimitPortal.LimitPortal { ID = int.MaxValue };
+                key.SetValue("XBrowser", record.Serialize());
+
+                var limit = new MaxLimitPortal();
+                limit.AddInfo(true, 0);
+                int popups;
+                Assert.Equal(0, limit.GetPortalCount(out popups));
+                Assert.Equal(1, popups);
+                limit.RemoveInfo();
+                Assert.Equal(0, limit.GetPortalCount(out popups));
+                Assert.Equal(0, popups);
+            }
+            finally
+            {
+                key.SetValue("XBrowser", saved);
+            }
         }
     }
 }
