@@ -1,6 +1,8 @@
 using System;
 using System.Reflection;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.Plugin
@@ -9,7 +11,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Plugin
     /// Loads a plugin view (IPluginPopup) by assembly and type name and hands it its model. The
     /// plugin is created in this process (the separate 32/64-bit plugin-host process is not part of
     /// the repository, so Is64Bit only records the choice); its view is passed on as the
-    /// native-handle contract the host shows.
+    /// native-handle contract, which the host window (model.HostHandle) shows.
     /// </summary>
     public class PluginHostProxy
     {
@@ -22,6 +24,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Plugin
             plugin.Model = model;
             var view = plugin as FrameworkElement;
             if (view != null) plugin.Window = System.AddIn.Pipeline.FrameworkElementAdapters.ViewToContractAdapter(view);
+            var host = HwndSource.FromHwnd((IntPtr)model.HostHandle)?.RootVisual as ContentControl;
+            if (host != null && plugin.Window != null) host.Content = System.AddIn.Pipeline.FrameworkElementAdapters.ContractToViewAdapter(plugin.Window);
             return plugin;
         }
     }
