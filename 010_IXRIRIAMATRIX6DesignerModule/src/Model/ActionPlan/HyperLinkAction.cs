@@ -80,6 +80,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                 }
                 else if (!string.IsNullOrEmpty(ReportCode))
                 {
+                    // ReportOpen works through the current workflow model (property, view model); a book
+                    // run without the workflow designer has none for it yet.
+                    if (WorkFlow.Model.XLWorkFlowModel.CurrentInstance == null || WorkFlow.Model.XLWorkFlowModel.CurrentInstance.Book != wb)
+                        new WorkFlow.Model.XLWorkFlowModel(null, vm, wb);
                     var open = new WorkFlow.Activities.ReportOpen()
                     {
                         OpenMethod = enOpenMethod.Report,
