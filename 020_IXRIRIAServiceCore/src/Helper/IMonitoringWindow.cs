@@ -28,6 +28,18 @@ namespace IXRIRIA.Service.Core.Helper
         Restored = 1027,
         LocationChange = 1028,
         ParentChange = 1029,
+        // The spellings the progress window (021) uses.
+        ACTIVATE = MoveSizeStart,
+        SIZECHANGED = MoveSizeEnd,
+        BEGINMINIMIZE = Minimized,
+        AFTERSTATECHANGED = Restored,
+        WINDOWPOSCHANGED = LocationChange,
+        // The spellings the report window (022) uses.
+        EnterSizeMove = MoveSizeStart,
+        LeaveSizeMove = MoveSizeEnd,
+        // A move of the report window itself: the monitor posts none (the report window reads only EnterSizeMove to ParentChange).
+        EnterMineSizeMove = 1030,
+        LeaveMineSizeMove = 1031,
     }
 
     /// <summary>
