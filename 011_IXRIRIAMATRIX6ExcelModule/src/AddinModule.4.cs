@@ -15,21 +15,14 @@ using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using Microsoft.Office.Interop.Excel;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
-using MahApps.Metro.Controls.Dialogs;
-using IXRIRIA.MATRIX6.WorkFlowCore.BaseClass;
-using IXRIRIA.MATRIX6.DesignerModule.UI;
 using System.ServiceProcess;
-using IXRIRIA.WPF.QueryEditor.Util;
 using System.Xml.Serialization;
 using System.Xml;
 using IXRIRIA.MATRIX6.ExcelModule.UI;
 using IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane;
 using System.Timers;
 using IXRIRIA.MATRIX6.ExcelModule.Model;
-using IXRIRIA.MATRIX6.ExcelModule.Control;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.DesignerModule.UI.Designer;
-using IXRIRIA.MATRIX6.DesignerModule.Services.TableObject;
 
 namespace IXRIRIA.MATRIX6.ExcelModule
 {

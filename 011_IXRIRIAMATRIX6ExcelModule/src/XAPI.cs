@@ -1,6 +1,5 @@
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.UI;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule;
@@ -15,7 +14,6 @@ using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities;
 using IXRIRIA.MATRIX6.ExcelModule.Model;
 using IXRIRIA.MATRIX6.ExcelModule.UI;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;
-using IXRIRIA.Service.Core.WebSocket;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Office.Interop.Excel;
 using System;

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.ExcelModule.API;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Hook
 {

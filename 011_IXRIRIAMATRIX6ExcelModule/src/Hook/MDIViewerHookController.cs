@@ -1,7 +1,6 @@
 using System;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
-using IXRIRIA.MATRIX6.ExcelModule.API;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Hook
 {

@@ -10,12 +10,7 @@ using IXRIRIA.ZENRELIO.Core.Util;
 
 using ex = Microsoft.Office.Interop.Excel;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
-using IXRIRIA.MATRIX6.DesignerModule.Extensions;
-using IXRIRIA.MATRIX6.ExcelModule.Model.DataHandler;
-using IXRIRIA.MATRIX6.ExcelModule.Forms;
 using System.Windows;
-using IXRIRIA.MATRIX6.Core.Data.Model;
-using IXRIRIA.MATRIX6.ExcelModule.Commands;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
 {

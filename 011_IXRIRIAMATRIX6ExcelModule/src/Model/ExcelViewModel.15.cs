@@ -15,7 +15,6 @@ using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.View;
 using IXRIRIA.MATRIX6.ExcelModule.UI;
 using Excel = Microsoft.Office.Interop.Excel;
 using IXRIRIA.MATRIX.MultiLanguagePack;

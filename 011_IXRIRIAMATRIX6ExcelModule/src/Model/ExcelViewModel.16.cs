@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 
 using Microsoft.Office.Interop.Excel;
 
-using IXRIRIA.ADO;
 using IXRIRIA.MATRIX.QueryEditor.Helper.Parser;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
@@ -18,16 +17,10 @@ using IXRIRIA.ZENRELIO.Core.Util;
 
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA;
-using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA.EventArgs;
-using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA.EventHandler;
 
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
 
-using IXRIRIA.MATRIX6.ExcelModule.UI.Forms;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Dialog;
-using IXRIRIA.MATRIX6.ExcelModule.Helper;
-using IXRIRIA.MATRIX6.ExcelModule.Util;
 
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model

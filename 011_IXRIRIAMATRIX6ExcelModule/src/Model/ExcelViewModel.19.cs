@@ -8,10 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA;
 using AddinExpress.MSO;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Confirm;
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using IXRIRIA.Service.Core;
-using MobileCode = IXRIRIA.MATRIX6.DesignerModule.Model.WSManagement._Workbook.MobileCode;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
 {

@@ -1,9 +1,6 @@
 using Microsoft.Office.Interop.Excel;
 using System;
 
-using IXRIRIA.MATRIX6.DesignerModule.Core.MXML;
-using IXRIRIA.MATRIX6.DesignerModule.Core.MXML.DBRef;
-using IXRIRIA.MATRIX6.DesignerModule.Core.MXML.MPC;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model

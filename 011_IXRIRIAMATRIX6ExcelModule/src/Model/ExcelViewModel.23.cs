@@ -9,29 +9,22 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
 using AddinExpress.MSO;
-using QueryEditor;
 using iCANVAS.Dialog;
 
-using IXRIRIA.Service.Core;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Cache;
-using IXRIRIA.MATRIX6.DesignerModule.Export;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
-using IXRIRIA.MATRIX6.DesignerModule.Print;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities;
 using IXRIRIA.MATRIX6.ExcelModule.UI;
-using IXRIRIA.MATRIX6.ExcelModule.Xml;
 using IXRIRIA.MATRIX6.WorkFlowCore.Activities;
 using IXRIRIA.MATRIX6.DesignerModule.Properties;
-using IXRIRIA.MATRIX6.DesignerModule.Xml;
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using IXRIRIA.ZENRELIO.Core.Security;
 using System.Windows.Threading;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model

@@ -19,28 +19,20 @@ using System.Threading;
 using System.Windows.Interop;
 using System.Windows;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.MATRIX6.DesignerModule.Class;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 
-using IXRIRIA.MATRIX6.ExcelModule.Module;
-using IXRIRIA.ZENRELIO.Core.Models;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
 {
     using System;
-    using ADXMLRPC;
     using Microsoft.Win32;
     using IXRIRIA.ZENRELIO.Core.Data;
     using IXRIRIA.ZENRELIO.Core;
     using IXRIRIA.MATRIX.MultiLanguagePack;
-    using IXRIRIA.MATRIX6.ExcelModule.Journal;
     using IXRIRIA.MATRIX6.ExcelModule.Common;
-    using IXRIRIA.MATRIX6.ExcelModule.userfunction;
-    using IXRIRIA.MATRIX6.ExcelModule.Common.ProlificExtend;
     using IXRIRIA.MATRIX.QueryEditor;
     using iCANVAS.Dialog;
 
-    using IXRIRIA.MATRIX6.WorkFlowCore.ExcelModule;
 
     /// <summary>
     /// Excel View Model

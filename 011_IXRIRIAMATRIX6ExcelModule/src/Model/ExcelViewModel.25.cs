@@ -18,16 +18,12 @@ using Excel = Microsoft.Office.Interop.Excel;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
-using DatabaseManager;
 using IXRIRIA.ZENRELIO;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
-using IXRIRIA.MATRIX6.ExcelModule.Addin;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Util;
-using IXRIRIA.MATRIX6.ExcelModule.Definition;
-using IXRIRIA.MATRIX6.ExcelModule.VBModule;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
 {

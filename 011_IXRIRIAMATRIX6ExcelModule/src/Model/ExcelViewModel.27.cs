@@ -9,12 +9,9 @@ using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Office.Interop.Excel;
 using AddinExpress.XL;
 
-using IXRIRIA.ZENRELIO.Core.Collection;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.Log;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.Crypt;
 using DataModel = IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel;
 using IXRIRIA.MATRIX6.DesignerModule;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
@@ -24,12 +21,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
 using MCV.Controls;
-using MCV.Dialog;
-using MCV.Helper;
 using MCV.Model;
-using MCV.Excel.Controller;
-using IXRIRIA.Service.Core.Data;
-using IXRIRIA.Service.Core;
 using Newtonsoft.Json;
 using System.Web;
 #endregion

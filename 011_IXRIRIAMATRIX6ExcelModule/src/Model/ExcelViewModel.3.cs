@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.Excel;
-using XlAddinExpress.Core;
 
 using AddinExpress.XL;
 
@@ -21,7 +20,6 @@ using IXRIRIA.ZENRELIO.Core.Data;
 using System.IO.Compression;
 using System.Windows.Forms;
 using IXRIRIA.MATRIX6.DesignerModule.Progress;
-using IXRIRIA.MATRIX6.ExcelModule.UI.BackGround;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;
 using System.Xml.Serialization;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;

@@ -10,10 +10,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
     using IXRIRIA.ZENRELIO.Core;
     using IXRIRIA.ZENRELIO.Core.Data;
-    using IXRIRIA.ZENRELIO.Core.Interop;
-    using IXRIRIA.ZENRELIO.Core.Security;
     using IXRIRIA.ZENRELIO.Core.Util;
-    using IXRIRIA.ZENRELIO.Core.Model;
 
     using IXRIRIA.MATRIX.MultiLanguagePack;
 
@@ -26,7 +23,6 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
     using IXRIRIA.MATRIX6.ExcelModule.Common;
     
     using Excel = Microsoft.Office.Interop.Excel;
-    using IXRIRIA.MATRIX6.ExcelModule.Properties;
 
     public partial class ExcelViewModel
 	{

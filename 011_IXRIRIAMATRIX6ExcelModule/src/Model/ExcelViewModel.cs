@@ -18,13 +18,9 @@ using System.Reflection;
 using Microsoft.Office.Interop.Excel;
 
 using Microsoft.CSharp;
-using System.Deployment.Application;
 
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.Contracts;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.Data.ConstantData;
-using IXRIRIA.ZENRELIO.Core.Data.Base;
 
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
@@ -33,20 +29,13 @@ using IXRIRIA.MATRIX6.DesignerModule.Collection;
 using IXRIRIA.MATRIX6.DesignerModule.CommonUI;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Common.ExcelWrraper;
-using IXRIRIA.MATRIX6.DesignerModule.CommonUI.Interface.Model;
-using IXRIRIA.MATRIX6.DesignerModule.Common.UtilHelper;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
-using IXRIRIA.MATRIX6.DesignerModule.Common.DynamicUIPlugIn;
-using IXRIRIA.MATRIX6.DesignerModule.Common.ExcelSpreadSheet;
-using IXRIRIA.MATRIX6.DesignerModule.Common.Data;
 
 
 using IXRIRIA.MATRIX6.ExcelModule.UI;
-using IXRIRIA.MATRIX6.DesignerModule.ExcelModule.Common.Extensions;
 
 
 using IXRIRIA.MATRIX6.ExcelModule.Common;
-using IXRIRIA.MATRIX6.ExcelModule.Interface;
 using IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan;
 
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
 using Excel = Microsoft.Office.Interop.Excel;
-using PowerP = Microsoft.Office.Interop.PowerPoint;
 using office = Microsoft.Office.Core;
 
 using AddinExpress.XL;
@@ -17,35 +16,19 @@ using System.Windows.Forms;
 
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.MATRIX6.DesignerModule.Custom;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA;
-using IXRIRIA.MATRIX6.DesignerModule.Meta.Core;
-using IXRIRIA.MATRIX6.DesignerModule.Meta.Model;
-using IXRIRIA.MATRIX6.DesignerModule.Meta;
-using IXRIRIA.MATRIX6.DesignerModule.Meta.AddIn;
-using IXRIRIA.MATRIX6.DesignerModule.Meta.AddIn.Control;
-using IXRIRIA.MATRIX6.DesignerModule.Meta.AddIn.Meta;
-using IXRIRIA.MATRIX6.DesignerModule.Arguments;
-using IXRIRIA.MATRIX6.DesignerModule.View;
-using IXRIRIA.MATRIX6.DesignerModule.Command;
-using IXRIRIA.MATRIX6.ExcelModule.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
 
 using IXRIRIA.MATRIX6.WorkFlowCore;
-using IXRIRIA.MATRIX6.WorkFlowCore.Common;
 using IXRIRIA.MATRIX6.WorkFlowCore.Model;
-using IXRIRIA.MATRIX6.WorkFlowCore.ViewModels;
 
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.MATRIX6.DesignerModule.Cache;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.MATRIX6.DesignerModule.AddIn.Controls;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 
-using ValueType = IXRIRIA.MATRIX6.DesignerModule.Model.iMETA.MetaItemBase.ValueType;
-using MCViewer;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
 {

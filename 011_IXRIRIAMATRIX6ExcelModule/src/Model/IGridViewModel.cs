@@ -14,10 +14,7 @@ using Newtonsoft.Json;
 
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.Util.Common;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.DesignerModule.MtxClient;
-using IXRIRIA.MATRIX6.DesignerModule.MtxClient.XAPI;
 
 
 using IXRIRIA.MATRIX6.ExcelModule.Common;

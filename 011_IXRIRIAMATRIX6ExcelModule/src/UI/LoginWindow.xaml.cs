@@ -9,7 +9,6 @@ using System.Net;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using IXRIRIA.Service.Core;
 using System.Windows.Threading;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.UI

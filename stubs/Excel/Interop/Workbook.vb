@@ -1,4 +1,4 @@
-' Stand-in for the Excel host: workbooks, their sheets, names and windows, kept in memory.
+﻿' Stand-in for the Excel host: workbooks, their sheets, names and windows, kept in memory.
 ' A saved workbook is written to its file (XlFile) and kept whole by this process under its path, so
 ' opening the path again in this process gives back formats and names too.
 Imports System.Collections.Generic
@@ -588,22 +588,133 @@ Namespace Microsoft.Office.Interop.Excel
         End Property
 
         Public Property Caption As Object Implements Window.Caption
+        ''' <summary>The view settings Excel keeps per sheet in each window (the window shows those of its active sheet).</summary>
+        Private Class SheetView
+            Public DisplayFormulas As Boolean, DisplayGridlines As Boolean = True, DisplayHeadings As Boolean = True
+            Public DisplayOutline As Boolean = True, DisplayRightToLeft As Boolean, DisplayZeros As Boolean = True
+            Public FreezePanes As Boolean, ScrollRow As Integer = 1, ScrollColumn As Integer = 1, SplitRow As Integer, SplitColumn As Integer
+            Public Zoom As Object = 100
+
+            Public Function Copy() As SheetView
+                Return DirectCast(MemberwiseClone(), SheetView)
+            End Function
+        End Class
+
+        Private _views As New Dictionary(Of Object, SheetView)
+        Private ReadOnly _noSheet As New Object()
+
+        Private ReadOnly Property View As SheetView
+            Get
+                Dim key As Object = If(CObj(_wb.ActiveSheetObject), _noSheet)
+                Dim v As SheetView = Nothing
+                If Not _views.TryGetValue(key, v) Then
+                    v = New SheetView()
+                    _views(key) = v
+                End If
+                Return v
+            End Get
+        End Property
+
         Public Property DisplayFormulas As Boolean Implements Window.DisplayFormulas
-        Public Property DisplayGridlines As Boolean = True Implements Window.DisplayGridlines
-        Public Property DisplayHeadings As Boolean = True Implements Window.DisplayHeadings
-        Public Property DisplayHorizontalScrollBar As Boolean = True Implements Window.DisplayHorizontalScrollBar
-        Public Property DisplayOutline As Boolean = True Implements Window.DisplayOutline
+            Get
+                Return View.DisplayFormulas
+            End Get
+            Set(value As Boolean)
+                View.DisplayFormulas = value
+            End Set
+        End Property
+        Public Property DisplayGridlines As Boolean Implements Window.DisplayGridlines
+            Get
+                Return View.DisplayGridlines
+            End Get
+            Set(value As Boolean)
+                View.DisplayGridlines = value
+            End Set
+        End Property
+        Public Property DisplayHeadings As Boolean Implements Window.DisplayHeadings
+            Get
+                Return View.DisplayHeadings
+            End Get
+            Set(value As Boolean)
+                View.DisplayHeadings = value
+            End Set
+        End Property
+        Public Property DisplayOutline As Boolean Implements Window.DisplayOutline
+            Get
+                Return View.DisplayOutline
+            End Get
+            Set(value As Boolean)
+                View.DisplayOutline = value
+            End Set
+        End Property
         Public Property DisplayRightToLeft As Boolean Implements Window.DisplayRightToLeft
+            Get
+                Return View.DisplayRightToLeft
+            End Get
+            Set(value As Boolean)
+                View.DisplayRightToLeft = value
+            End Set
+        End Property
+        Public Property DisplayZeros As Boolean Implements Window.DisplayZeros
+            Get
+                Return View.DisplayZeros
+            End Get
+            Set(value As Boolean)
+                View.DisplayZeros = value
+            End Set
+        End Property
+        Public Property FreezePanes As Boolean Implements Window.FreezePanes
+            Get
+                Return View.FreezePanes
+            End Get
+            Set(value As Boolean)
+                View.FreezePanes = value
+            End Set
+        End Property
+        Public Property ScrollRow As Integer Implements Window.ScrollRow
+            Get
+                Return View.ScrollRow
+            End Get
+            Set(value As Integer)
+                View.ScrollRow = value
+            End Set
+        End Property
+        Public Property ScrollColumn As Integer Implements Window.ScrollColumn
+            Get
+                Return View.ScrollColumn
+            End Get
+            Set(value As Integer)
+                View.ScrollColumn = value
+            End Set
+        End Property
+        Public Property SplitRow As Integer Implements Window.SplitRow
+            Get
+                Return View.SplitRow
+            End Get
+            Set(value As Integer)
+                View.SplitRow = value
+            End Set
+        End Property
+        Public Property SplitColumn As Integer Implements Window.SplitColumn
+            Get
+                Return View.SplitColumn
+            End Get
+            Set(value As Integer)
+                View.SplitColumn = value
+            End Set
+        End Property
+        Public Property Zoom As Object Implements Window.Zoom
+            Get
+                Return View.Zoom
+            End Get
+            Set(value As Object)
+                View.Zoom = value
+            End Set
+        End Property
+        Public Property DisplayHorizontalScrollBar As Boolean = True Implements Window.DisplayHorizontalScrollBar
         Public Property DisplayVerticalScrollBar As Boolean = True Implements Window.DisplayVerticalScrollBar
         Public Property DisplayWorkbookTabs As Boolean = True Implements Window.DisplayWorkbookTabs
-        Public Property DisplayZeros As Boolean = True Implements Window.DisplayZeros
-        Public Property FreezePanes As Boolean Implements Window.FreezePanes
-        Public Property ScrollRow As Integer = 1 Implements Window.ScrollRow
-        Public Property ScrollColumn As Integer = 1 Implements Window.ScrollColumn
-        Public Property SplitRow As Integer Implements Window.SplitRow
-        Public Property SplitColumn As Integer Implements Window.SplitColumn
         Public Property TabRatio As Double = 0.6 Implements Window.TabRatio
-        Public Property Zoom As Object = 100 Implements Window.Zoom
         Public Property WindowState As XlWindowState = XlWindowState.xlMaximized Implements Window.WindowState
         Public Property Left As Double Implements Window.Left
         Public Property Top As Double Implements Window.Top
@@ -611,16 +722,24 @@ Namespace Microsoft.Office.Interop.Excel
         Public Property Height As Double = 600 Implements Window.Height
         Public Property Visible As Boolean = True Implements Window.Visible
 
+        ''' <summary>As in Excel, the active window is the first of its workbook's Windows.</summary>
         Public Function Activate() As Object Implements Window.Activate
+            Dim list = DirectCast(_wb.Windows, WindowsClass).Items
+            list.Remove(Me)
+            list.Insert(0, Me)
             _wb.Activate()
             Return True
         End Function
 
         Public Function NewWindow() As Window Implements Window.NewWindow
+            ' The new window shows the active sheet as this one does; the other sheets start with Excel's defaults.
             Dim w = DirectCast(MemberwiseClone(), WindowClass)
+            w._views = New Dictionary(Of Object, SheetView)
+            If _wb.ActiveSheetObject IsNot Nothing Then w._views(_wb.ActiveSheetObject) = View.Copy()
             Dim list = DirectCast(_wb.Windows, WindowsClass).Items
             list.Add(w)
             w.Caption = _wb.Name & ":" & list.Count
+            w.Activate()
             Return w
         End Function
 

@@ -1,5 +1,3 @@
-using IXRIRIA.ZENRELIO.Core.Property;
-using IXRIRIA.ZENRELIO.Query.Model;
 using System;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.UI.SKI

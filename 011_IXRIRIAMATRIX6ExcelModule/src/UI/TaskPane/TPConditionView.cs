@@ -2,22 +2,12 @@ using System;
 using System.Linq;
 
 using System.Windows.Forms;
-using IXRIRIA.ZENRELIO.Core.Service;
-using IXRIRIA.MATRIX6.ExcelModule.Property;
-using IXRIRIA.ZENRELIO.Core.Factory;
 using Newtonsoft.Json;
 using Microsoft.Office.Interop.Excel;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.Factory.Builder;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Connect;
-using IXRIRIA.MATRIX6.ExcelModule.Command;
 using AddinExpress.MSO;
 
-using IXRIRIA.MATRIX6.ExcelModule.UI.Component;
-using IXRIRIA.ZENRELIO.Core.View;
-using IXRIRIA.MATRIX6.DesignerModule.View;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.ExcelModule.Service;
 using IXRIRIA.MATRIX6.ExcelModule.UI.SKI;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using CVI = IXRIRIA.MATRIX6.DesignerModule.Model;
@@ -30,7 +20,6 @@ using System.Activities;
 
 using System.Windows;
 
-using XC = IXRIRIA.MATRIX6.DesignerModule.Model.XlCellEvent;
 using System.Windows.Media;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane {

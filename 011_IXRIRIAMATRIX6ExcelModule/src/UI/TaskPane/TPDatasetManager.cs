@@ -1,13 +1,7 @@
 using System.Windows.Forms;
-using IXRIRIA.ZENRELIO.Core.Service;
-using IXRIRIA.MATRIX6.ExcelModule.Property;
-using IXRIRIA.ZENRELIO.Core.Factory;
 using Newtonsoft.Json;
 using Microsoft.Office.Interop.Excel;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.Factory.Builder;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Connect;
-using IXRIRIA.MATRIX6.ExcelModule.Command;
 using AddinExpress.MSO;
 
 

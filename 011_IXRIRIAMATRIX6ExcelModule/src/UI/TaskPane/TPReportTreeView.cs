@@ -1,65 +1,31 @@
 using System;
 
 using System.Windows.Forms;
-using IXRIRIA.ZENRELIO.Core.Service;
-using IXRIRIA.MATRIX6.ExcelModule.Property;
-using IXRIRIA.ZENRELIO.Core.Factory;
 using Newtonsoft.Json;
 using Microsoft.Office.Interop.Excel;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Core.Factory.Builder;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Connect;
-using IXRIRIA.MATRIX6.ExcelModule.Command;
 using AddinExpress.MSO;
-using IXRIRIA.ZENRELIO.Core.View.Common;
-using IXRIRIA.ZENRELIO.Core.View;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Component;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
-using IXRIRIA.MATRIX6.DesignerModule.View;
 using System.Security.Cryptography;
 
 using IXRIRIA.MATRIX6.ExcelModule.UI.SKI;
 using Newtonsoft.Json.Linq;
-using IXRIRIA.MATRIX6.ExcelModule.Service;
 using System.Windows;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using System.Net.Sockets;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Command;
-using IXRIRIA.ZENRELIO.Core.No10Service;
-using IXRIRIA.ZENRELIO.Core.Service.Common;
-using IXRIRIA.MATRIX6.DesignerModule.Elements;
-using IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane.Tutorial;
-using IXRIRIA.MATRIX6.ExcelModule.Resources.Control.Popup;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
-using IXRIRIA.MATRIX6.DesignerModule.Popup;
 using CVI = IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.ExcelModule.WindowForms;
-using IXRIRIA.ZENRELIO.Core.View.Common.Table;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
-using IXRIRIA.WPF.Common.Extend;
-using IXRIRIA.ZENRELIO.Core.View.WebBrowser;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Connect.ExportLog;
-using PropertyFile = IXRIRIA.MATRIX6.ExcelModule.Property;
 
-using IXRIRIA.MATRIX6.DesignerModule.View.Control;
 using Newtonsoft.Json.Linq;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using IXRIRIA.ZENRELIO.Core.View.Common.Trees;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Tree.ops;
-using IXRIRIA.MATRIX6.ExcelModule.UI.Tree;
-using IXRIRIA.MATRIX6.DesignerModule.Model.Tree.ops;
 
 using IXRIRIA.MATRIX6.WorkFlowCore;
-using IXRIRIA.MATRIX6.ExcelModule.UI.RPA;
 
-using IXRIRIA.ZENRELIO.Core.Service.Parser;
 
-using DM = IXRIRIA.ZENRELIO.Core.Util.DPIMetric;
 
 using System.Windows.Media.Effects;
 using System.Windows.Controls;
-using IXRIRIA.ZENRELIO.Core.View.Common.Converter;
 using System.Windows.Media;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane {

@@ -5,8 +5,6 @@ using MCV;
 using AddinExpress.XL;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
 using IXRIRIA.MATRIX6.DesignerModule;
-using IXRIRIA.MATRIX6.DesignerModule.UI;
-using IXRIRIA.ZENRELIO.Core.Database;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane
