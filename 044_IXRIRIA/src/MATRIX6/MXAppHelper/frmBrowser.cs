@@ -10,6 +10,8 @@ using System.Diagnostics;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
+using enDataSourceType = IXRIRIA.MATRIX6.DesignerModule.Model.enDataSourceType;
 using Properties = IXRIRIA.MXAppHelper.Properties;
 
 namespace IXRIRIA.MATRIX6.MXAppHelper
@@ -148,7 +150,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
 
                 if (null == mBroker)
                 {
-                    mBroker = new BrowserBroker(MTXEncoder.Encrypt(enEncodeType.MD5, Model.UserCode), strVariableXML);
+                    mBroker = new BrowserBroker(MTXEncoder.Encrypt(enEncodeType.encMD5, Model.UserCode), strVariableXML);
 
                     mBroker.OnCommand += new BrowserBroker.OnCommandDel(mBroker_OnCommand);
                     mBroker.LanguageCode = Model.LanguageCode;
@@ -219,7 +221,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
             {
                 this.InitBrowser("", bCreateToken);
             }
-            Model.DialogType = enDialogType.OpenDialog;
+            Model.DialogType = enDialogType.dlgOpen;
             Model.FileFilter = strFileFilter;
             Model.DefaultFilterIndex = iDefaultFilterIndex;
             Model.FolderNameSpace = iFolderNameSpace;
@@ -310,7 +312,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
                                 this.InitBrowser("", bCreateToken);
                             }
  
-                            Model.DialogType = enDialogType.SaveDialog;
+                            Model.DialogType = enDialogType.dlgSave;
                             Model.Name = strName;
                             Model.Description = strDescription;
                             Model.FileFilter = strFileFilter;
@@ -371,7 +373,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
                         }
 
 
-                        Model.DialogType = enDialogType.DatasetWindow;
+                        Model.DialogType = enDialogType.dlMeta;
                         Model.XMLText = strDatasetXml;
                         Model.SourceType = datasetType;
                         Model.ResourceString = strResourceString;
@@ -412,7 +414,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
                                 this.InitBrowser(Model.VariableXML, bCreateToken);
                             }
 
-                            Model.DialogType = enDialogType.Navigate;
+                            Model.DialogType = enDialogType.dlBrowser;
                             Model.TargetURL = args.Param[1];
 
                             if (bCreateToken)
@@ -445,30 +447,32 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
             {
                 switch (args.Command)
                 {
-                    case enCommand.CloseModal:
+                    case enCommand.cmdMetaLoadCompleted:
                         WinAPI.Win32Rect host = new WinAPI.Win32Rect();
                         WinAPI.GetWindowRect(this.Handle, ref host);
                         browser.Document.InvokeScript("setMetaInitSize", new object[] { host.Width, host.Height });
                        break;
 
-                    case enCommand.CallDatasetWindow:
+                    case enCommand.cmdSetDataset:
                     Model.SendCommand("OnSetDataset", args.XMLText, (int)args.OutputType);
                     CloseBrowser();
                     WinAPI.SetForegroundWindow(mOwnerWndHandle);
                     break;
-                    case enCommand.ChildAdd:
-                    break;
-                    case enCommand.CallCommonDialog:
+                    // The designer module's broker raises no ChildAdd, CODownloadFile, AfterFileImport,
+                    // FileImport or FileExport command (its enCommand has no such member).
+                    // case enCommand.ChildAdd:
+                    // break;
+                    case enCommand.cmdLoadComplete:
 
                     switch (Model.DialogType)
                     {
-                        case enDialogType.OpenDialog:
+                        case enDialogType.dlgOpen:
                             browser.Document.InvokeScript("fnOpenDialog", new object[] { Model.FileFilter, Model.DefaultFilterIndex, Model.FolderNameSpace, true});
                             break;
-                        case enDialogType.SaveDialog:
+                        case enDialogType.dlgSave:
                             browser.Document.InvokeScript("fnSaveDialog", new object[] { Model.Name, Model.Description, Model.FileFilter, Model.DefaultFilterIndex, Model.FolderNameSpace, true, Model.InputDescriptionCheck });
                             break;
-                        case enDialogType.DatasetWindow:
+                        case enDialogType.dlMeta:
                             if (!string.IsNullOrEmpty(Model.XMLText))
                             {
                                 browser.Document.InvokeScript("setDataSet", new object[] { Model.XMLText });
@@ -478,34 +482,34 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
                     }
                     break;
 
-                    case enCommand.CloseDialog:
+                    case enCommand.cmdClose:
                     Close();
                     break;
 
-                case enCommand.FileOpen:
+                case enCommand.cmdOpen:
                     Close();
                     Model.SendCommand("OnOpen", args.Code, args.Name, args.Description, args.FolderCode);
                     WinAPI.SetForegroundWindow(mOwnerWndHandle);
                     break;
 
-                case enCommand.FileSaveAs:
+                case enCommand.cmdSave:
                     Close();
                     Model.SendCommand("OnSaveAs", args.Code, args.Name, args.Description, args.FolderCode);
                     WinAPI.SetForegroundWindow(mOwnerWndHandle);
                     break;
-                case enCommand.CODownloadFile:
-                    { 
-                        string fileCode = args.Value as string;
-                        DownloadFileEx.Download(this.Model.Property as MatrixProperty, fileCode);
-                    }
-                    break;
+                // case enCommand.CODownloadFile:
+                    // { 
+                        // string fileCode = args.Value as string;
+                        // DownloadFileEx.Download(this.Model.Property as MatrixProperty, fileCode);
+                    // }
+                    // break;
 
-                    case enCommand.AfterFileImport:
-                        break;
-                    case enCommand.FileImport:
-                        break;
-                    case enCommand.FileExport:
-                        break; 
+                    // case enCommand.AfterFileImport:
+                        // break;
+                    // case enCommand.FileImport:
+                        // break;
+                    // case enCommand.FileExport:
+                        // break; 
                 }
 
                 mBeforeCommand = args.Command;
@@ -548,8 +552,8 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
                 
                 switch (Model.DialogType)
                 {
-                    case enDialogType.OpenDialog: 
-                    case enDialogType.SaveDialog:
+                    case enDialogType.dlgOpen: 
+                    case enDialogType.dlgSave:
                         string patn1 = "iMgt/shell.jsp?moduletype=12";
                         strTargetURL = string.Format("{0}/{1}", Model.BaseURL, patn1);
 
@@ -558,7 +562,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
 
                         break;
 
-                    case enDialogType.DatasetWindow:
+                    case enDialogType.dlMeta:
                         string patn3 = "iStudio/metawizardfm.jsp";
                         strTargetURL = string.Format("{0}/{1}", Model.BaseURL, patn3);
 
@@ -568,19 +572,19 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
 
                         switch(Model.SourceType)
                         {
-                            case enDataSourceType.DSWMeta:
+                            case enDataSourceType.iMETA:
                                 strTargetURL += "Meta";
                                 break;
-                            case enDataSourceType.DSWEAMeta:
+                            case enDataSourceType.iMETALayout:
                                 strTargetURL += "MetaLayout";
                                 break;
-                            case enDataSourceType.DSWQE:
+                            case enDataSourceType.Query:
                                 strTargetURL += "QE";
                                 break;
-                            case enDataSourceType.DSWQB:
+                            case enDataSourceType.QueryBuilder:
                                 strTargetURL += "QB";
                                 break;
-                            case enDataSourceType.DSWEAHeader:     
+                            case enDataSourceType.iMETALayoutTemp:     
                                 strTargetURL += "MetaLayout";
                                 break;
                         }
@@ -590,7 +594,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
 
                         break;
 
-                    case enDialogType.Navigate:
+                    case enDialogType.dlBrowser:
                         strTargetURL = Model.TargetURL;
                         break;
 
@@ -697,7 +701,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
         {
             try
             {
-                if (Model.SourceType == enDataSourceType.DSWEAHeader)
+                if (Model.SourceType == enDataSourceType.iMETALayoutTemp)
                 {
                     this.Opacity = 0;
                     return;
