@@ -22,6 +22,8 @@ namespace SHDocVw
     [ComImport, Guid("D30C1661-CDAF-11D0-8A3E-00C04FC9E26E"), CoClass(typeof(InternetExplorerClass))]
     public interface InternetExplorer : IWebBrowser2
     {
+        string FullName { get; }
+        string LocationURL { get; }
     }
 
     [ComImport, Guid("0002DF01-0000-0000-C000-000000000046"), ClassInterface(ClassInterfaceType.None)]

@@ -56,9 +56,9 @@ namespace IXRIRIA.ZENRELIO.BIUpdate
         private void _vm_InstallComplete(object sender, UpdateEventArgs e)
         {
             bool exitWithMessage = false;
-            // Success and Cancel count as normal endings. Any other status shows a warning only in
+            // Complete and Cancel count as normal endings. Any other status shows a warning only in
             // Verbose mode and ends as cancelled.
-            if (e.Status == UpdateEventArgs.enStatus.Success || e.Status == UpdateEventArgs.enStatus.Cancel)
+            if (e.Status == UpdateEventArgs.enStatus.Complete || e.Status == UpdateEventArgs.enStatus.Cancel)
                 _vm.StatusMessage = UPStrings.msgComplete;
             else
             {

@@ -5,12 +5,11 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using IXRIRIA.ZENRELIO.MatrixAgentService.Helper;
+using IXRIRIA.ZENRELIO.BIUpdate.Util;
 using System.Security.Cryptography;
 using System.Threading;
 using System.ServiceProcess;
 using Microsoft.Win32;
-using IXRIRIA.ZENRELIO.MatrixAgentService.Common.BIUpdate;
 
 namespace IXRIRIA.ZENRELIO.BIUpdate.Common
 {

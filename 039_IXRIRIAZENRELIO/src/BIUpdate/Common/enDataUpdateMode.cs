@@ -26,6 +26,10 @@ namespace IXRIRIA.ZENRELIO.BIUpdate.Common
         /// <summary>バージョンチェックは非表示で表示</summary>
         HideVersionCheck = 1,
         /// <summary>画面非表示</summary>
-        Hide = 2
+        Hide = 2,
+        // The spellings BIUpdate's App and MainWindow use.
+        Verbose = Show,
+        Background = HideVersionCheck,
+        Silent = Hide
     }
 }
