@@ -50,5 +50,11 @@ namespace MatrixReportEditor
         public string MetaViewInfo { get; set; }
 
         public event EventHandler<TextPropertieChangeArgs> OnTextPropertieChange;
+
+        /// <summary>Tells the followers of PropertyChanged that the columns (and parameters) were read again.</summary>
+        public void Update()
+        {
+            OnPropertyChanged("Columns");
+        }
     }
 }

@@ -12,6 +12,10 @@ namespace ActiproSoftware.SyntaxEditor
 
     public enum OutliningMode { Manual, Automatic }
 
+    /// <summary>How a language definition is read; this stand-in reads every definition the same way.</summary>
+    [Flags]
+    public enum ImportExportOptions { None = 0 }
+
     public enum DocumentModificationType { Insert }
 
     public class DocumentOutlining
@@ -230,6 +234,11 @@ namespace ActiproSoftware.SyntaxEditor
         public void LoadLanguageFromXml(Stream stream, int encryptionKey)
         {
             Language = DynamicSyntaxLanguage.LoadFromXml(stream, encryptionKey);
+        }
+
+        public void LoadLanguageFromXml(Stream stream, ImportExportOptions options)
+        {
+            Language = DynamicSyntaxLanguage.LoadFromXml(stream, 0);
         }
 
         public void LoadFile(string path)

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using iCanvasDesigner.Models.API;
+using iCANVAS.Module.Data;
 using IXRIRIA.Tests.MatrixServer;
 using IXRIRIA.Tests.QueryBuilder;
 using MatrixReportEditor;

@@ -18,8 +18,12 @@ using iCanvasDesigner.Models.DataLoader;
 
 namespace iCanvasDesigner.Models.API
 {
+    /// <summary>
+    /// The designer's document. ControlList and JScript are the ones of the report editor's (040) model it derives
+    /// from, which the API catalogue (APIDocument) and its IntelliPrompt read.
+    /// </summary>
     [ComVisible(false)]
-    public class DocumentModel
+    public class DocumentModel : MatrixReportEditor.DocumentModel
     {
         public DocumentModel()
         {
@@ -45,17 +49,8 @@ namespace iCanvasDesigner.Models.API
 
         #region Xml 직렬화 대상 필드
 
-        /// <summary>
-        /// Document 의 컨트롤 리스트
-        /// </summary>
-        [XmlIgnore]
-        public List<ControlElement> ControlList { get; set; }
-
         [XmlIgnore]
         public List<string> Variables { get; set; }
-
-        [XmlIgnore]
-        public String JScript { get; set; }
 
         /// <summary>
         /// Document 의 모델 쿼리 리스트
