@@ -134,7 +134,7 @@ namespace MatrixCoreLib
     [Guid("4D444835-DE2D-4158-81BD-7AC468EC7E47")]
     public enum enDBType
     {
-        DBNONE = 0,
+        DBNONE = 0, enNone = DBNONE,
         DBOracle = 1,
         DBSQLServer = 2,
         DBSQLServer2005 = 0x15,
