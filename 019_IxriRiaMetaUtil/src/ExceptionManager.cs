@@ -13,9 +13,11 @@ namespace IxriRia.Meta.Util
             return FInstance;
         }
 
-        public void Publish(Exception ex)
+        /// <summary>Writes the exception to the trace output and returns its message (ComLib shows it to the user).</summary>
+        public string Publish(Exception ex)
         {
             Trace.WriteLine(string.Format("<@>MTX<@>ERR\ti-META Designer\t{0} [{1:MM-dd hh:mm:ss.fff}]", ex, DateTime.Now));
+            return ex.Message;
         }
     }
 }
