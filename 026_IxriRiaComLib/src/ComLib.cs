@@ -5,6 +5,7 @@ using System.Text;
 using System.Drawing;
 using System.Windows.Forms;
 using IxriRia.Base;
+using IxriRia.Meta.Util;
 using System.Resources;
 using System.Runtime.InteropServices;
 using MatrixCoreLib;

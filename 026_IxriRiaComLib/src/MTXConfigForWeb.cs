@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Collections;
+using IxriRia.Meta.Util;
 
 namespace IxriRia.ComLib
 {
