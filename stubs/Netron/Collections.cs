@@ -33,6 +33,12 @@ namespace QB.Diagramming.Core
         public T Item { get; private set; }
     }
 
+    public class EntityEventArgs : EventArgs
+    {
+        public EntityEventArgs(IDiagramEntity entity) { Entity = entity; }
+        public IDiagramEntity Entity { get; private set; }
+    }
+
     public class RectangleEventArgs : EventArgs
     {
         public RectangleEventArgs(Rectangle rectangle) { Rectangle = rectangle; }

@@ -37,6 +37,13 @@ namespace QB.Diagramming.Core
             set { mDocument = value; }
         }
 
+        /// <summary>An entity was taken off the current document's model.</summary>
+        public event EventHandler<EntityEventArgs> OnEntityRemoved
+        {
+            add { mDocument.Model.OnEntityRemoved += value; }
+            remove { mDocument.Model.OnEntityRemoved -= value; }
+        }
+
         public SizeF Magnification
         {
             get { return View != null ? View.Magnification : new SizeF(100f, 100f); }

@@ -75,6 +75,7 @@ namespace QB.Diagramming.Core
 
         public event EventHandler<ShapeMaterialMouseEventArgs> OnItemDrag;
         public event EventHandler<RectangleEventArgs> OnInvalidateRectangle;
+        public event EventHandler<EntityEventArgs> OnEntityRemoved;
 
         public void SetCurrentPage(int index)
         {
@@ -99,6 +100,7 @@ namespace QB.Diagramming.Core
         {
             Paintables.Remove(entity);
             if (LayoutRoot == entity) LayoutRoot = null;
+            if (OnEntityRemoved != null) OnEntityRemoved(this, new EntityEventArgs(entity));
         }
 
         public void Clear()
