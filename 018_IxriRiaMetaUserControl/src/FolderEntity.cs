@@ -1,6 +1,6 @@
 using System.ComponentModel;
-using IxriRia.Diagram.Info;
-using IxriRia.Diagram.Core;
+using QueryBuilder.Diagram.Info;
+using QueryBuilder.Diagram.Core;
 
 namespace IxriRia.Meta.UserControl
 {

@@ -3,7 +3,6 @@ using System.Data;
 using IxriRia.Meta.Base;
 using IxriRia.Meta.Biz;
 using IxriRia.Meta.Config;
-using IxriRia.Meta.Config.Util;
 using IxriRia.Meta.Localize;
 using IxriRia.Meta.UserControl;
 using IxriRia.Meta.Util;

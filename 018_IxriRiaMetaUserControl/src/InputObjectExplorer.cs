@@ -1,6 +1,6 @@
 namespace IxriRia.Meta.UserControl
 {
-    using IxriRia.Diagram.Info;
+    using QueryBuilder.Diagram.Info;
     using IxriRia.Meta.Base;
     using IxriRia.Meta.Biz;
     using IxriRia.Meta.Const;
@@ -10,7 +10,6 @@ namespace IxriRia.Meta.UserControl
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraEditors.Repository;
-    using DevExpress.XtraEditors.ViewInfo;
     using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Base;

@@ -15,7 +15,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraEditors.Repository;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 using MatrixCoreLib;
 
 namespace IxriRia.Meta.UserControl

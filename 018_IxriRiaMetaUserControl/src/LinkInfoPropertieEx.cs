@@ -1,6 +1,5 @@
 using System.ComponentModel;
-using IxriRia.Diagram.Info;
-using IxriRia.Diagram.Core.Command;
+using QueryBuilder.Diagram.Info;
 
 namespace IxriRia.Meta.UserControl
 {

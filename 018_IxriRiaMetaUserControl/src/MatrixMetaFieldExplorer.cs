@@ -15,10 +15,11 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.ViewInfo;
-using IxriRia.Diagram.Core;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Core;
+using QueryBuilder.Diagram.Info;
 using IxriRia.Meta.Util;
-using Netron.Diagramming.Core;
+using QB.Diagramming.Core;
+using Document = IxriRia.Meta.Doc.Document;
 
 namespace IxriRia.Meta.UserControl
 {

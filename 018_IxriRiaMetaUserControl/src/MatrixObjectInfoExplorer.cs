@@ -6,9 +6,9 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
-using IxriRia.Diagram.Core;
+using QueryBuilder.Diagram.Core;
 using IxriRia.Diagram.DataLoader;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 using IxriRia.Meta.Const;
 using IxriRia.Meta.Doc;
 using IxriRia.Meta.Base;
@@ -22,7 +22,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using MatrixCoreLib;
-using Netron.Diagramming.Core; 
+using QB.Diagramming.Core; 
 
 namespace IxriRia.Meta.UserControl
 {

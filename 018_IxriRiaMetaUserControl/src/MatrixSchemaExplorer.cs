@@ -11,8 +11,8 @@ using IxriRia.Meta.Biz;
 using IxriRia.Meta.Util;
 using IxriRia.Meta.Localize;
 using IxriRia.Meta.Const;
-using IxriRia.Diagram.Core;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Core;
+using QueryBuilder.Diagram.Info;
 using IxriRia.Diagram.DataLoader;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
@@ -20,7 +20,7 @@ using System.Drawing;
 using IxriRia.Meta.Doc;
 using System.Data;
 using MatrixCoreLib;
-using Netron.Diagramming.Core;
+using QB.Diagramming.Core;
 using System.ComponentModel;
 
 namespace IxriRia.Meta.UserControl
@@ -80,7 +80,7 @@ namespace IxriRia.Meta.UserControl
 
         }
 
-        IxriRia.Diagram.Core.DiagramControl FCurrentDiagramControl = null;
+        QueryBuilder.Diagram.Core.DiagramControl FCurrentDiagramControl = null;
         public DiagramControl CurrentDiagramControl
         {
             get { return FCurrentDiagramControl; }
@@ -294,7 +294,7 @@ namespace IxriRia.Meta.UserControl
                             string TooltipString = string.Format("[{0}] {1}", SchemaPacket.EntityLogicalName, SchemaPacket.EntityComment);
                             e.Info = new DevExpress.Utils.ToolTipControlInfo(cellInfo, TooltipString);
 
-                            Netron.Diagramming.Core.Selection.RaiseOnStatusTargetChanged(null, SchemaPacket.EntityLogicalName, SchemaPacket.EntityComment, new Point(0, 0));
+                            QB.Diagramming.Core.Selection.RaiseOnStatusTargetChanged(null, SchemaPacket.EntityLogicalName, SchemaPacket.EntityComment, new Point(0, 0));
                         }
 
                     }
@@ -649,11 +649,11 @@ namespace IxriRia.Meta.UserControl
                         // an expand button before anything is loaded.
                         switch (spItem.SchemaPacket.NodeTagType)
                         {
-                            case IxriRia.Diagram.Info.enMetaType.t8:
-                            case IxriRia.Diagram.Info.enMetaType.t9:
-                            case IxriRia.Diagram.Info.enMetaType.t11:
-                            case IxriRia.Diagram.Info.enMetaType.t12:
-                            case IxriRia.Diagram.Info.enMetaType.t13:
+                            case QueryBuilder.Diagram.Info.enMetaType.t8:
+                            case QueryBuilder.Diagram.Info.enMetaType.t9:
+                            case QueryBuilder.Diagram.Info.enMetaType.t11:
+                            case QueryBuilder.Diagram.Info.enMetaType.t12:
+                            case QueryBuilder.Diagram.Info.enMetaType.t13:
                                 fnAppendLoadingNode(spItem);
                                 break;
                         }
@@ -958,36 +958,36 @@ namespace IxriRia.Meta.UserControl
                     int vImageIndex = 1;
                     switch (SchemaPacket.NodeTagType)
                     {
-                        case IxriRia.Diagram.Info.enMetaType.t1:
+                        case QueryBuilder.Diagram.Info.enMetaType.t1:
                             vImageIndex = 1;
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.t2:
+                        case QueryBuilder.Diagram.Info.enMetaType.t2:
                             vImageIndex = 2;
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.t3:
+                        case QueryBuilder.Diagram.Info.enMetaType.t3:
                             vImageIndex = 3;
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.t6:
+                        case QueryBuilder.Diagram.Info.enMetaType.t6:
                             vImageIndex = 6;
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.t7:
-                        case IxriRia.Diagram.Info.enMetaType.t8:
-                        case IxriRia.Diagram.Info.enMetaType.t9:
-                        case IxriRia.Diagram.Info.enMetaType.t10:
-                        case IxriRia.Diagram.Info.enMetaType.t11:
-                        case IxriRia.Diagram.Info.enMetaType.t12:
-                        case IxriRia.Diagram.Info.enMetaType.t13:
+                        case QueryBuilder.Diagram.Info.enMetaType.t7:
+                        case QueryBuilder.Diagram.Info.enMetaType.t8:
+                        case QueryBuilder.Diagram.Info.enMetaType.t9:
+                        case QueryBuilder.Diagram.Info.enMetaType.t10:
+                        case QueryBuilder.Diagram.Info.enMetaType.t11:
+                        case QueryBuilder.Diagram.Info.enMetaType.t12:
+                        case QueryBuilder.Diagram.Info.enMetaType.t13:
                             // Schemas, folders and columns are left out of search results, so only
                             // table-like rows can be double-clicked onto the diagram.
                             continue;
-                        case IxriRia.Diagram.Info.enMetaType.t33:
+                        case QueryBuilder.Diagram.Info.enMetaType.t33:
                             // The type column stores this number and the image combo box maps it
                             // by value; 33 has no item in that box.
                             vImageIndex = 33;
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.t4:
+                        case QueryBuilder.Diagram.Info.enMetaType.t4:
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.t5:
+                        case QueryBuilder.Diagram.Info.enMetaType.t5:
                             break;
                     }
                     FSheetSearch.__AppendRow(new Object[] { vImageIndex, item.Code, item.Name, item.Description });
@@ -1393,15 +1393,15 @@ namespace IxriRia.Meta.UserControl
                 {
                     // New extension tables may be added under t9 and t11 folder nodes; only t6
                     // nodes can be modified or deleted.
-                    case IxriRia.Diagram.Info.enMetaType.t9:
-                    case IxriRia.Diagram.Info.enMetaType.t11:
+                    case QueryBuilder.Diagram.Info.enMetaType.t9:
+                    case QueryBuilder.Diagram.Info.enMetaType.t11:
                         bm_NewCalcTable.Enabled = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.t6:
+                    case QueryBuilder.Diagram.Info.enMetaType.t6:
                         bm_ModCalcTable.Enabled = true;
                         bm_DelCalcTable.Enabled = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.t10:
+                    case QueryBuilder.Diagram.Info.enMetaType.t10:
                         break;
                 }
             }
@@ -1442,7 +1442,7 @@ namespace IxriRia.Meta.UserControl
                 {
                     if (vpn.Tag is IxriRia.Meta.Biz.SchemaPacket)
                     {
-                        if (((IxriRia.Meta.Biz.SchemaPacket)vpn.Tag).NodeTagType == IxriRia.Diagram.Info.enMetaType.t8)
+                        if (((IxriRia.Meta.Biz.SchemaPacket)vpn.Tag).NodeTagType == QueryBuilder.Diagram.Info.enMetaType.t8)
                         {
                             vCode = ((SchemaInfo)((IxriRia.Meta.Biz.SchemaPacket)vpn.Tag).SchemaInfo).PhysicalCode;
                             break;
@@ -1480,7 +1480,7 @@ namespace IxriRia.Meta.UserControl
                         ei.ParentCode = "";
                     ei.PhysicalCode = vfrm.EntitySource;
                     ei.TableType = enTableType.Table;
-                    ei.Type = IxriRia.Diagram.Info.enMetaType.t6;
+                    ei.Type = QueryBuilder.Diagram.Info.enMetaType.t6;
 
                     DataLoaderItem.DataLoader.AddTable(ei);
 
@@ -1537,14 +1537,14 @@ namespace IxriRia.Meta.UserControl
 
             try
             {
-                if (spn.NodeTagType != IxriRia.Diagram.Info.enMetaType.t6) return;
+                if (spn.NodeTagType != QueryBuilder.Diagram.Info.enMetaType.t6) return;
 
                 vpn = fn;
                 for (; vpn != null; )
                 {
                     if (vpn.Tag is IxriRia.Meta.Biz.SchemaPacket)
                     {
-                        if (((IxriRia.Meta.Biz.SchemaPacket)vpn.Tag).NodeTagType == IxriRia.Diagram.Info.enMetaType.t8)
+                        if (((IxriRia.Meta.Biz.SchemaPacket)vpn.Tag).NodeTagType == QueryBuilder.Diagram.Info.enMetaType.t8)
                         {
                             vCode = ((SchemaInfo)((IxriRia.Meta.Biz.SchemaPacket)vpn.Tag).SchemaInfo).PhysicalCode;
                             break;
@@ -1594,7 +1594,7 @@ namespace IxriRia.Meta.UserControl
             if (fn.Tag == null) return;
             if (!(fn.Tag is IxriRia.Meta.Biz.SchemaPacket)) return;
             IxriRia.Meta.Biz.SchemaPacket spn = fn.Tag as IxriRia.Meta.Biz.SchemaPacket;
-            if (spn == null || spn.NodeTagType != IxriRia.Diagram.Info.enMetaType.t6) return;
+            if (spn == null || spn.NodeTagType != QueryBuilder.Diagram.Info.enMetaType.t6) return;
 
             if (spn != null)
                 if (!string.IsNullOrEmpty(spn.EntityCode))

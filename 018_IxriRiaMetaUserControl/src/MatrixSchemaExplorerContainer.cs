@@ -10,7 +10,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.BandedGrid;
 
 using IxriRia.Meta.Base;
 using IxriRia.Meta.Const;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
-using IxriRia.Diagram.Info;
-using IxriRia.Diagram.Core;
+using QueryBuilder.Diagram.Info;
+using QueryBuilder.Diagram.Core;
 
 namespace IxriRia.Meta.UserControl
 {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 using IxriRia.Meta.Base;
 using IxriRia.Meta.Const;
 using IxriRia.Meta.Doc;

@@ -6,12 +6,8 @@ using IxriRia.Meta.Base;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.ColumnFilter;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraVerticalGrid;
-using DevExpress.XtraVerticalGrid.Rows;
-using DevExpress.XtraVerticalGrid.Events;
 using IxriRia.Meta.Util;
 namespace IxriRia.Meta.UserControl
 {

@@ -11,7 +11,7 @@ using IxriRia.Meta.Biz;
 using IxriRia.Meta.Const;
 using IxriRia.Meta.Util;
 
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 
 
 

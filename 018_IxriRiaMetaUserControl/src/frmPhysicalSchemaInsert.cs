@@ -11,7 +11,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraEditors;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 using DevExpress.XtraEditors.Controls;
 using IxriRia.Meta.Doc;
 using DevExpress.Utils;

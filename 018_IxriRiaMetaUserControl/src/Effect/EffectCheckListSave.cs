@@ -11,7 +11,7 @@ using IxriRia.Meta.Base;
 using IxriRia.Meta.Util;
 using DevExpress.XtraTreeList.Nodes;
 using IxriRia.Meta.Biz;
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 
 namespace IxriRia.Meta.UserControl.Effect {
 	/// <summary>
