@@ -27,5 +27,9 @@ namespace IxriRia.Meta.Biz
 		/// 실행에서 오류발생 
 		/// </summary>
 		ReviceNG = 2,
+		// The spellings 018 (IxriRia.Meta.UserControl) uses.
+		Wait = ReciveNone, BizNoReturn = ReciveNone, 其它 = ReciveNone,
+		Sucess = ReciveOK, Success = ReciveOK, BizReturnWithData = ReciveOK,
+		Error = ReviceNG, WithError = ReviceNG, BizReturnError = ReviceNG, 执行失败 = ReviceNG,
 	}
 }

@@ -41,7 +41,11 @@ namespace IxriRia.Meta.Biz
 		/// 실행
 		/// </summary>
 		Script = 4,
-        
+		// The spellings 018 (IxriRia.Meta.UserControl) uses: SQL given as the table name is a script.
+		NONE = None, Unknown = None,
+		INSERT = Insert, Create = Insert, New = Insert, WRITE = Insert, 关系新建_META = Insert,
+		UPDATE = Update, DELETE = Delete,
+		Query = Script, PROCEDURE = Script, 关系删除_META = Script,
 	}
 	public enum enAppType
 	{
@@ -55,6 +59,10 @@ namespace IxriRia.Meta.Biz
 	{
 		String = 1,
 		Numeric = 2,
-		DateTime = 3
+		DateTime = 3,
+		// The spellings 018 (IxriRia.Meta.UserControl) uses: Numeric and DateTime values are written unquoted.
+		STRING = String, VarChar = String, 字符型 = String,
+		Number = Numeric, Int = Numeric, NoChar = Numeric, AsValueColumn = Numeric,
+		Date = DateTime, DATETIME = DateTime, SysDate = DateTime, AsFunction = DateTime
 	}
 }
