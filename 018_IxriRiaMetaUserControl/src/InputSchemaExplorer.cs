@@ -504,12 +504,12 @@ namespace IxriRia.Meta.UserControl
                         // with ENTITY_* fields.
                         switch (sPacket.NodeTagType)
                         {
-                            case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
-                            case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
-                            case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                            case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
-                            case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
-                            case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                            case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                            case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                            case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                            case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
+                            case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                            case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                                 fnAppendNodeByReturnPacketColumn(FReturnPacketSubItem, sPacket);
                                 break;
                             default:
@@ -614,8 +614,8 @@ namespace IxriRia.Meta.UserControl
                     TreeListNode nd = FSheet.AppendNode(new object[] { code, name, decs }, node);
                     SchemaPacket packet = new SchemaPacket();
                     if (dtRow["ATTR_TYPE_NO"].ToString() == "7")
-                        packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN;
-                    else packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN;
+                        packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN;
+                    else packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN;
                     packet.DBMSCode = dtRow["DBMS_CODE"].ToString();
                     packet.SchemaCode = dtRow[FLD_SCHEMA_NAME].ToString();
                     packet.EntityCode = dtRow["ATTR_CODE"].ToString();
@@ -690,40 +690,40 @@ namespace IxriRia.Meta.UserControl
                     switch (dtRow[FLD_NAME_TYPE].ToString())
                     {
                         case "1":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE;
                             break;
                         case "2":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW;
                             break;
                         case "3":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK;
                             break;
                         case "6":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW;
                             break;
                         case "7":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN;
                             break;
                         case "8":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA;
                             break;
                         case "9":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER;
                             break;
                         case "10":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN;
                             break;
                         case "11":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW;
                             break;
                         case "12":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE;
                             break;
                         case "13":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION;
                             break;
                         case "33":
-                            packet.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION;
+                            packet.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION;
                             break;
                     }
 
@@ -736,7 +736,7 @@ namespace IxriRia.Meta.UserControl
                     // Schema nodes show the linked target schema name with the code in brackets,
                     // for example "DW (SRC)". Only the displayed Name changes; EntityCode stays
                     // the code.
-                    if (packet.NodeTagType == IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA)
+                    if (packet.NodeTagType == QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA)
                     {
                         DataRow metaRow = Global.getMetaLinkRow(code);
                         if (metaRow != null)
@@ -762,29 +762,29 @@ namespace IxriRia.Meta.UserControl
                     packet.BindTarget = nd;
                     switch (packet.NodeTagType)
                     { 
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                             packet.ServerTryed = false;
                             nd.Tag = packet;
                             fnAppendLoadingNode(nd);
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                             packet.ServerTryed = false;
                             nd.Tag = packet;
                             fnAppendLoadingNode(nd);
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
                             break;
                     }
                 }
@@ -823,19 +823,19 @@ namespace IxriRia.Meta.UserControl
 
             switch (nodePacket.NodeTagType)
             {
-                case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
-                case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
                     nodePacket.EntityLogicalName = Convert.ToString(e.Node.GetValue("Name"));
                     packet.Columns.Add(new ColumnItem("ENTITY_LOGICALNAME", nodePacket.EntityLogicalName, ColumnType.String, false));
                     break;
-                case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
-                case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
-                case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
-                case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
-                case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
-                case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
-                case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                     if ("Name".Equals(e.Column.FieldName))
                     {
                         // Writing the old value back raises this handler again. It returns here
@@ -876,35 +876,35 @@ namespace IxriRia.Meta.UserControl
                 if (packet == null) return;
                 switch (packet.NodeTagType)
                 {
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
                         e.NodeImageIndex = IMGIDX_DATABASE;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
                         e.NodeImageIndex = IMGIDX_SCHEMA;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                         e.NodeImageIndex = IMGIDX_SYNOM;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
                         e.NodeImageIndex = IMGIDX_TABLES;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
                         e.NodeImageIndex = IMGIDX_VIEWS;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                         e.NodeImageIndex = e.Node.Expanded ? IMGIDX_FOLDER_OPEN : IMGIDX_FOLDER_CLOSE;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
                         e.NodeImageIndex = IMGIDX_CALC_TABLE;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
                         if (packet.ColumnDataType == enDataType.Numeric) e.NodeImageIndex = IMGIDX_FIELD_NUMERIC; else e.NodeImageIndex = IMGIDX_FIELD_STRING;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
                         if (packet.ColumnDataType == enDataType.Numeric) e.NodeImageIndex = IMGIDX_FIELD_NUMERIC; else e.NodeImageIndex = IMGIDX_FIELD_STRING;
                         break;
                 }
@@ -1024,10 +1024,10 @@ namespace IxriRia.Meta.UserControl
                 // back.
                 switch (dropNodeParentPacket.NodeTagType)
                 {
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                         targetCardinalityValue = ((SchemaPacket)dropNodeParent.Tag).EntityCode;
 
                         QueryDataPacket packet = null;
@@ -1052,7 +1052,7 @@ namespace IxriRia.Meta.UserControl
                         e.Node.Tag = dropNodePacket;
 
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
                     default:
                         FSheet.MoveNode(e.Node, FNowSelectedNodeParent);
                         return;
@@ -1094,34 +1094,34 @@ namespace IxriRia.Meta.UserControl
                 SchemaPacket packet = (SchemaPacket)FSheet.FocusedNode.Tag;
                 switch (packet.NodeTagType)
                 {
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
                         FSheet.OptionsBehavior.DragNodes = false;
                         FSheet.OptionsBehavior.Editable = false;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
                         FSheet.OptionsBehavior.DragNodes = false;
                         FSheet.OptionsBehavior.Editable = !"Name".Equals(e.Column.FieldName);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                         FSheet.OptionsBehavior.DragNodes = false;
                         FSheet.OptionsBehavior.Editable = false;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                         FSheet.OptionsBehavior.DragNodes = true;
                         FSheet.OptionsBehavior.Editable = !"Name".Equals(e.Column.FieldName);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
                         FSheet.OptionsBehavior.DragNodes = true;
                         FSheet.OptionsBehavior.Editable = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
                         FSheet.OptionsBehavior.DragNodes = false;
                         FSheet.OptionsBehavior.Editable = false;
                         break;
@@ -1169,13 +1169,13 @@ namespace IxriRia.Meta.UserControl
 
                 switch (packet.NodeTagType)
                 {
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
                         mc_NewSchema.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.NewSchema, true);
                         mc_Refresh.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.Refresh, true);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
                         mc_Delete.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.Delete, true);
                         mc_Refresh.Visible = true;
@@ -1191,7 +1191,7 @@ namespace IxriRia.Meta.UserControl
                         mc_ViewDetail.Visible = true;
                         mc_UpdateExecute.Visible = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
                         mc_Delete.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.Delete, true);
                         mc_Refresh.Visible = true;
@@ -1204,9 +1204,9 @@ namespace IxriRia.Meta.UserControl
                         mc_ViewDetail.Visible = true;
                         mc_UpdateExecute.Visible = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                         mc_Delete.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.Delete, true);
                         mc_Refresh.Visible = true;
@@ -1219,7 +1219,7 @@ namespace IxriRia.Meta.UserControl
                         mc_ViewDetail.Visible = true;
                         mc_UpdateExecute.Visible = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                         mc_NewFolder.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.NewFolder, true);
                         mc_NewTable.Visible = true;
@@ -1232,7 +1232,7 @@ namespace IxriRia.Meta.UserControl
                         mc_NewEntityTable.Visible = true;
                         mc_AddTable.Visible = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
                         mc_NewFolder.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.NewFolder, true);
                         mc_NewTable.Visible = true;
@@ -1247,7 +1247,7 @@ namespace IxriRia.Meta.UserControl
                         mc_NewEntityTable.Visible = true;
                         mc_AddTable.Visible = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
                         mc_NewFolder.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.NewFolder, true);
                         mc_NewTable.Visible = true;
@@ -1262,7 +1262,7 @@ namespace IxriRia.Meta.UserControl
                         mc_NewEntityTable.Visible = true;
                         mc_AddTable.Visible = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
                         mc_Delete.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.Delete, true);
                         mc_NewFolder.Visible = true;
@@ -1279,7 +1279,7 @@ namespace IxriRia.Meta.UserControl
                         mc_NewEntityTable.Visible = true;
                         mc_AddTable.Visible = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
                         mc_Refresh.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.Refresh, true);
                         mc_ModExtTable.Visible = true;
@@ -1292,8 +1292,8 @@ namespace IxriRia.Meta.UserControl
                         mc_EffectCheck.Visible = true;
                         mc_ViewDetail.Visible = true;
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
                         mc_Refresh.Visible = true;
                         NotifyOnMenuItemStatusChange(enMenuType.Refresh, true);
                         mc_EffectCheck.Visible = true;
@@ -1393,7 +1393,7 @@ namespace IxriRia.Meta.UserControl
                 if (packet.ServerTryed) return;
                 switch (packet.NodeTagType)
                 {
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.SYSTEM_FOLDER_SCHEMA;
                         node.Tag = packet;
@@ -1408,8 +1408,8 @@ namespace IxriRia.Meta.UserControl
                         break;
                     // Links and business relations fetch columns, like tables. Unlike the other
                     // branches, this one raises no web-query-started event.
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                         packet.BindTarget = node;
                         node.Tag = packet;
                         Global.ProgressBar.ShowProgressBar(this, null);
@@ -1417,7 +1417,7 @@ namespace IxriRia.Meta.UserControl
 
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalSchemaColumnInfo(Global, packet);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.RUBRIC_TREE_NODE_TABLE_NEW;
                         node.Tag = packet;
@@ -1427,7 +1427,7 @@ namespace IxriRia.Meta.UserControl
 
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalSchemaColumnInfo(Global, packet);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.RUBRIC_TREE_NODE_TABLE;
                         node.Tag = packet;
@@ -1437,7 +1437,7 @@ namespace IxriRia.Meta.UserControl
 
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalSchemaColumnInfo(Global, packet);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW;
                         node.Tag = packet;
@@ -1447,7 +1447,7 @@ namespace IxriRia.Meta.UserControl
 
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalSchemaColumnInfo(Global, packet);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION;
                         node.Tag = packet;
@@ -1458,7 +1458,7 @@ namespace IxriRia.Meta.UserControl
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalItemList(Global, packet);
                         NotifyOnWebQueryStarted(this, FReturnPacketSubItem);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.SYSTEM_FOLDER_TABLE_NEW;
                         node.Tag = packet;
@@ -1469,7 +1469,7 @@ namespace IxriRia.Meta.UserControl
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalItemList(Global, packet);
                         NotifyOnWebQueryStarted(this, FReturnPacketSubItem);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.SYSTEM_FOLDER_CUBE;
                         node.Tag = packet;
@@ -1480,7 +1480,7 @@ namespace IxriRia.Meta.UserControl
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalItemList(Global, packet);
                         NotifyOnWebQueryStarted(this, FReturnPacketSubItem);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA;
                         node.Tag = packet;
@@ -1491,7 +1491,7 @@ namespace IxriRia.Meta.UserControl
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalItemList(Global, packet);
                         NotifyOnWebQueryStarted(this, FReturnPacketSubItem);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
                         packet.BindTarget = node;
                         packet.NodeTagType = enMetaType.SYSTEM_FOLDER;
                         node.Tag = packet;
@@ -1502,10 +1502,10 @@ namespace IxriRia.Meta.UserControl
                         FReturnPacketSubItem = BizFactory.GetBizObject(Global).GetLogicalItemList(Global, packet);
                         NotifyOnWebQueryStarted(this, FReturnPacketSubItem);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
                         break;
                     default:
                         break;
@@ -1577,46 +1577,46 @@ namespace IxriRia.Meta.UserControl
                 switch (FSheetSearch.__GetRowCellValueSTR(Row, FLD_NAME_TYPE))
                 {
                     case "1":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE;
                         break;
                     case "2":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW;
                         break;
                     case "3":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK;
                         break;
                     case "4":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE;
                         break;
                     case "5":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE;
                         break;
                     case "6":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW;
                         break;
                     case "7":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN;
                         break;
                     case "8":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA;
                         break;
                     case "9":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER;
                         break;
                     case "10":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN;
                         break;
                     case "11":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW;
                         break;
                     case "12":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE;
                         break;
                     case "13":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION;
                         break;
                     case "33":
-                        sPacket.NodeTagType = IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION;
+                        sPacket.NodeTagType = QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION;
                         break;
                 }
                 sPacket.EntityCode = FSheetSearch.__GetRowCellValueSTR(Row, FLD_NAME_CODE);
@@ -1902,35 +1902,35 @@ namespace IxriRia.Meta.UserControl
 
                     switch (packet.NodeTagType)
                     {
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_VIEW:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_VIEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                             Effect.frmMetaAttributeUseReports frm = new Effect.frmMetaAttributeUseReports(Global);
                             frm.EntityList = new BaseItemCollection();
                             frm.EntityList.Add(packet.EntityCode, packet.EntityLogicalName);
                             frm.EffectCheckCategory = Meta.UserControl.Effect.enEffectCheckCategory.Entity;
                             frm.ShowDialog(this);
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
                             Effect.frmMetaAttributeUseReports clcolumn = new Effect.frmMetaAttributeUseReports(Global);
                             clcolumn.EntityList = new BaseItemCollection();
                             clcolumn.EntityList.Add(packet.EntityCode, packet.EntityLogicalName);
                             clcolumn.EffectCheckCategory = Meta.UserControl.Effect.enEffectCheckCategory.Attribute;
                             clcolumn.ShowDialog(this);
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
                             // 스키마 정보 이력조회기능 제공
                             new Effect.frmTableChangeMain(this.Global) { DBMS_SID = packet.DBMSSID, SCHEMA_NAME = packet.SchemaCode, CONN_CODE = FConnectionInfo.Key }.Show(this);
                             return;
@@ -1952,30 +1952,30 @@ namespace IxriRia.Meta.UserControl
                     frmEffectCheck = new IxriRia.Meta.UserControl.Forms.frmEffectCheck(Global);
                     switch (packet.NodeTagType)
                     {
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_VIEW:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_VIEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:
                             frmEffectCheck.EntityCode = packet.EntityCode;
                             frmEffectCheck.EntityName = packet.EntityComment ;
                             frmEffectCheck.ColumnCode = null;
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_COLUMN:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:
                             frmEffectCheck.ColumnCode = packet.EntityCode;
                             frmEffectCheck.EntityName =packet.EntityComment;
                             frmEffectCheck.EntityCode = packet.EntityCode;
                             break;
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
-                        case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
-                        case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_SCHEMA:
+                        case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                        case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                             return;
                     }
                     if (frmEffectCheck.ShowDialog(this) == DialogResult.OK)
@@ -2167,21 +2167,21 @@ namespace IxriRia.Meta.UserControl
                 }
                 switch (packet.NodeTagType)
                 { 
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
-                    case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:        
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_VIEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_LINK:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_SCHEMA:
+                    case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_BUSINESS_RELATION:        
                         fnDeleteSubNodes(targetNode);
                         NotifyOnQueryCollectionStatusChange(this, true);
                         FSheet.Nodes.Remove(targetNode);
                         break;
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CUBE:
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_CHART_LINE:
                     // Cubes, chart lines and extended columns are neither queued nor removed.
-                    case IxriRia.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:            
+                    case QueryBuilder.Diagram.Info.enMetaType.RUBRIC_TREE_NODE_TABLE_NEW_COLUMN:            
                         break;
                 }
                 packet = null;
@@ -2565,10 +2565,10 @@ namespace IxriRia.Meta.UserControl
             if (packet == null) return false;
             switch (packet.NodeTagType)
             {
-                case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER:
-                case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
-                case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
-                case IxriRia.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
+                case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER:
+                case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_TABLE_NEW:
+                case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_CUBE:
+                case QueryBuilder.Diagram.Info.enMetaType.SYSTEM_FOLDER_BUSINESS_RELATION:
                     return true;
             }
             return false;
