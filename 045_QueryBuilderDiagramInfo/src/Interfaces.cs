@@ -277,6 +277,12 @@ namespace QueryBuilder.Diagram.Info
         INFO_TYPE_DOMAIN_LINK = 50, INFO_TYPE_EVENT, INFO_TYPE_FUN, INFO_TYPE_GROUP, INFO_TYPE_PROC, INFO_TYPE_USER,
         // The spellings 014 (IxriRia.Meta.Biz) uses.
         mtTable = Table, mtSynonym = Synonym, mtStVirtual = VirtualTable, mtTableSchema = Schema, mtDatabase = 56,
+        // The spellings 018 (IxriRia.Meta.UserControl) uses: tN is the repository's TYPE_NO N (8 schema, 9 folder,
+        // 11-13 the schema's table/view/synonym groups); the kinds not listed above get values of their own.
+        t0 = None, t1 = Table, t2 = View, t3 = Synonym, t4 = Sequence, t5 = MaterializedView, t6 = ExtendTable, t7 = ExtendColumn,
+        t8 = Schema, t9 = Folder, t10 = Column, t11 = MetaSchemaTableFolder, t12 = MetaSchemaViewFolder, t13 = MetaSchemaSynomFolder,
+        t33 = PublicSynonym, UNKNOWN = None, ExternalTable = ExtendTable, SYSTEM_FOLDER = Folder,
+        ATTR = 60, AggregateHierarchyEntity, AggregationEntity, CALCULATIONFIELD, CATEGORY, DATAFORMAT, DataArea, ENTITY, ENTITY_PART, Entity, LINKTABLE, MEASURECALC, MiningColumn, MiningEntity, Project, ProjectEntity, R3PROGRAM, ROWAUTHGROUP, RUBRIC_TREE_NODE_BUSINESS_RELATION, RUBRIC_TREE_NODE_BUSINESS_VIEW, RUBRIC_TREE_NODE_CHART_LINE, RUBRIC_TREE_NODE_CUBE, RUBRIC_TREE_NODE_TABLE, RUBRIC_TREE_NODE_TABLE_COLUMN, RUBRIC_TREE_NODE_TABLE_LINK, RUBRIC_TREE_NODE_TABLE_NEW, RUBRIC_TREE_NODE_TABLE_NEW_COLUMN, RUBRIC_TREE_NODE_TABLE_SCHEMA, RUBRIC_TREE_NODE_TABLE_VIEW, SUMMARYFIELD, SYNONOM, SYSTEM_FOLDER_BUSINESS_RELATION, SYSTEM_FOLDER_CUBE, SYSTEM_FOLDER_SCHEMA, SYSTEM_FOLDER_TABLE_NEW, SchemaColumn, SchemaMeta, SchemaTable, SchemaView, StageColumn, StageEntity, Synonyms, TREE, VIEW, VIEWPART, WarehouseColumn, WarehouseEntity,
     }
 
     #endregion
