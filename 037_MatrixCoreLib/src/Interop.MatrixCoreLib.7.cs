@@ -426,7 +426,9 @@ namespace MatrixCoreLib
         reqPost = 11,
         reqQueryDBInfo = 12,
         repRequestValue = reqExecute, Select = reqExecute, ExecuteRecordSet = reqExecute, DBMS_EXECUTE = reqExecute, enRequestDirect = reqExecute,
-        repCommandService = reqExecuteService, repExecuteNonQuery = reqExecuteDML
+        repCommandService = reqExecuteService, repExecuteNonQuery = reqExecuteDML,
+        // The spellings 018 (IxriRia.Meta.UserControl) uses for the replies to Execute.
+        COM = reqExecute, DataLoader = reqExecute, RT_COM_058_SEARCH = reqExecute
     }
 
     /// <summary>
