@@ -15,6 +15,7 @@ namespace IxriRia.Meta.Biz
 		Object = 1,
 		DataTable = 2,
 		RecordSet = 3,
+		enDataSet = DataTable,
 	}
 	/// <summary>
 	/// 작업 수형

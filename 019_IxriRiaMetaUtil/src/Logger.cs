@@ -29,6 +29,11 @@ namespace IxriRia.Meta.Util
             WriteLog(null, method, message, false);
         }
 
+        public void WriteLog(string method, string message, Exception ex)
+        {
+            WriteLog(null, method, message, ex);
+        }
+
         public void WriteLog(object sender, string method, string message, Exception ex)
         {
             WriteLog(sender, method, message + " " + ex, true);

@@ -36,6 +36,7 @@ namespace IxriRia.Meta.Const
         AttributeArea = ATTRIBUTE,
         PeriodArea = TIME_PERIOD,
         HierarchyArea_Hierarchy_Group = HIERARCHY_GROUP,
+        BU = Text,
     }
 
     public enum enMetaSummaryType
