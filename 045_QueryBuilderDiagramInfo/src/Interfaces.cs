@@ -164,6 +164,8 @@ namespace QueryBuilder.Diagram.Info
         Date = date,
         Calculation = calc,
         Formula = calc,
+        // The spellings 018 (IxriRia.Meta.UserControl) uses.
+        Measuter = number, SysFormula = calc, xsdDate = date,
     }
     #endregion
 
@@ -172,7 +174,7 @@ namespace QueryBuilder.Diagram.Info
     {
         dispName,
         dispDescription,
-        byOriginOrder = dispName,
+        byOriginOrder = dispName, AsPhysicalColumns = dispName,
     }
     #endregion
 
@@ -325,7 +327,7 @@ namespace QueryBuilder.Diagram.Info
 		Table = table, TABLE = table, Standard = table,
 		View = view, VIEW = view,
 		Synonym = synonym, SYNONYM = synonym,
-		MATERIALIZED_VIEW = mview, Subquery = inlineview,
+		MATERIALIZED_VIEW = mview, Subquery = inlineview, Schema = all,
 	}
 	#endregion
 }
