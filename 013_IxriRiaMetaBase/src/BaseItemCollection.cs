@@ -58,6 +58,19 @@ namespace IxriRia.Meta.Base
             }
         }
 
+        public void RemoveAt(int index)
+        {
+            RemoveKey(FItems[index].Id);
+        }
+
+        /// <summary>The first key prefix + number (from 1) that is not in the collection.</summary>
+        public string GetUniqueKey(string prefix)
+        {
+            int n = 1;
+            while (ContainsKey(prefix + n)) n++;
+            return prefix + n;
+        }
+
         public void Clear()
         {
             FItems.Clear();

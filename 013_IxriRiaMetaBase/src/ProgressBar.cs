@@ -57,6 +57,11 @@ namespace IxriRia.Meta.Base
             }
         }
 
+        public void ShowProgressBar(object owner)
+        {
+            ShowProgressBar(owner, null);
+        }
+
         public void ShowProgressBar(object owner, object tag)
         {
             Canceled = false;
