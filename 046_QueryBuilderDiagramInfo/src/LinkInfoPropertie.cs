@@ -14,6 +14,12 @@ namespace QueryBuilder.Diagram.Info
             Link = info;
             this.diagramControl = ctl;
         }
+        /// <summary>The link this view edits.</summary>
+        public LinkInfo getLink()
+        {
+            return Link;
+        }
+
         public string Operator
         {
             get { return Link.Operator; }
