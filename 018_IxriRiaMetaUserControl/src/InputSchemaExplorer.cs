@@ -628,7 +628,7 @@ namespace IxriRia.Meta.UserControl
                     packet.BindTarget = nd;
 
                     string at = dtRow["ATTR_TYPE"].ToString();
-                    packet.ColumnDataType = Converter.getDataType(at);
+                    packet.ColumnDataType = TableFieldInfo.getDataType(at);
                     packet.ServerTryed = true;
                     nd.Tag = packet;
                 }                
@@ -1644,7 +1644,7 @@ namespace IxriRia.Meta.UserControl
             if (SelectedNode == null) return;
             if (SelectedNode.Tag == null) return;
 
-            frmSigleTableInsert frm = null ;
+            frmInputEntity frm = null ;
             try
             {
                 TreeListNode systemFolderNode = null;
@@ -1656,7 +1656,7 @@ namespace IxriRia.Meta.UserControl
                 SchemaPacket systemFolderNodePacket = (SchemaPacket)systemFolderNode.Tag;
 
                 if (packet == null || systemFolderNodePacket == null) return;
-                frm = new frmSigleTableInsert(Global);
+                frm = new frmInputEntity(Global);
                 frm.ParentCode = packet.EntityCode;
                 frm.QueryDataCollection = FTransactionCollection;
                 frm.SchemaCode = packet.SchemaCode;

@@ -951,6 +951,15 @@ namespace IxriRia.Meta.UserControl
 		/// When a table leaves the diagram, all of its fields leave the tree. Its automatic folder
 		/// is removed as well when AutoCreateFolder is on.
 		/// </summary>
+		/// <summary>Whether a checked column of the diagram's tables has this code.</summary>
+		private bool fnDiagramHasField(string code)
+		{
+			foreach (TableInfo table in FCurrentDiagramControl.Document.Tables)
+				foreach (TableFieldInfo field in table.Fields)
+					if (field.Checked && field.Code == code) return true;
+			return false;
+		}
+
 		private void _currentDiagramControl_OnEntityRemoved(object sender, EntityEventArgs e)
 		{
 			try
@@ -2206,11 +2215,11 @@ namespace IxriRia.Meta.UserControl
 				}
 				else
 				{
-					if (FCurrentDiagramControl.Document.TableFieldInfos.Contains(source.Id))
+					if (fnDiagramHasField(source.Id))
 					{
 						metaFieldItem.Formula = source.Id;
 					}
-					else if (FCurrentDiagramControl.Document.TableFieldInfos.Contains(source.Formula))
+					else if (fnDiagramHasField(source.Formula))
 					{
 						metaFieldItem.Formula = source.Formula;
 					}

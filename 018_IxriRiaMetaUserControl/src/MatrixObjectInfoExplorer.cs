@@ -218,6 +218,56 @@ namespace IxriRia.Meta.UserControl
             }
         }
 
+        private IxriRia.Diagram.DataLoader.DataLoader FDataLoader = null;
+        /// <summary>
+        /// The connection's loader (the host hands in the DataLoaderItem's): the columns and sample rows of a
+        /// table come back through its events.
+        /// </summary>
+        public IxriRia.Diagram.DataLoader.DataLoader DataLoader
+        {
+            set
+            {
+                if (FDataLoader != null)
+                {
+                    FDataLoader.OnGetDataInfoEnd -= new EventHandler<SchemaArgs>(DataLoader_OnGetDataInfoEnd);
+                    FDataLoader.OnGetTableFieldInfoEnd -= new EventHandler<SchemaArgs>(DataLoader_OnGetTableFieldInfoEnd);
+                }
+                FDataLoader = value;
+                if (value != null)
+                {
+                    FDataLoader.OnGetDataInfoEnd += new EventHandler<SchemaArgs>(DataLoader_OnGetDataInfoEnd);
+                    FDataLoader.OnGetTableFieldInfoEnd += new EventHandler<SchemaArgs>(DataLoader_OnGetTableFieldInfoEnd);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows DataRecordSet on the data tab: a cached table as it is, a recordset row by row, null as empty.
+        /// </summary>
+        private void fnBindDataInfoSheet()
+        {
+            DataTable table = FDataRecordSet as DataTable;
+            ADODB.Recordset rs = FDataRecordSet as ADODB.Recordset;
+            if (table == null)
+            {
+                table = new DataTable();
+                if (rs != null)
+                {
+                    foreach (ADODB.Field field in rs.Fields)
+                        table.Columns.Add(field.Name);
+                    for (rs.MoveFirst(); !rs.EOF; rs.MoveNext())
+                    {
+                        DataRow row = table.NewRow();
+                        foreach (ADODB.Field field in rs.Fields)
+                            row[field.Name] = field.Value;
+                        table.Rows.Add(row);
+                    }
+                }
+            }
+            _SheetData.__CurrentDataSource = table;
+            _SheetData.__CurrentView.PopulateColumns();
+        }
+
         public PropertieExplorer PropertieExplorer
         {
             set
@@ -243,15 +293,11 @@ namespace IxriRia.Meta.UserControl
                 if (mDiagramControl != null)
                 {
                     mDiagramControl.OnSelectionChanged -= new EventHandler<DiagramTableSelectionChangeEventArgs>(mDiagramControl_OnSelectionChanged);
-                    mDiagramControl.DataLoader.OnGetDataInfoEnd -= new EventHandler<SchemaArgs>(DataLoader_OnGetDataInfoEnd);
-                    mDiagramControl.DataLoader.OnGetTableFieldInfoEnd -= new EventHandler<SchemaArgs>(DataLoader_OnGetTableFieldInfoEnd);
                 }
                 mDiagramControl = value;
                 if (value != null)
                 {
                     mDiagramControl.OnSelectionChanged += new EventHandler<DiagramTableSelectionChangeEventArgs>(mDiagramControl_OnSelectionChanged);
-                    mDiagramControl.DataLoader.OnGetDataInfoEnd += new EventHandler<SchemaArgs>(DataLoader_OnGetDataInfoEnd);
-                    mDiagramControl.DataLoader.OnGetTableFieldInfoEnd += new EventHandler<SchemaArgs>(DataLoader_OnGetTableFieldInfoEnd); 
                 }
             }
         }
@@ -376,7 +422,7 @@ namespace IxriRia.Meta.UserControl
                             TableInfo = e.Table.Info;
                         }
                         else
-                            mDiagramControl.DataLoader.GetTableFieldInfo(e.Table.Info, tag);
+                            FDataLoader.GetTableFieldInfo(e.Table.Info, tag);
                     }
                     else
                     {
@@ -408,7 +454,7 @@ namespace IxriRia.Meta.UserControl
                         // type is resolved from the connection key, so ConnectionInfo must be set
                         // before the data tab is used.
                         enDBType DBmsType = Global.getDBMSType(ConnectionInfo.Key);
-                        mDiagramControl.DataLoader.GetDataInfo(e.Table.Info, tag, Global.ConfigHelper.QueryMaxRowCount, DBmsType);
+                        FDataLoader.GetDataInfo(e.Table.Info, tag, Global.ConfigHelper.QueryMaxRowCount, DBmsType);
                         // The sheet is cleared right after the async request; the rows arrive
                         // later through DataLoader_OnGetDataInfoEnd.
                         DataRecordSet = null; 

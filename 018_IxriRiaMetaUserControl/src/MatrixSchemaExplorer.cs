@@ -914,7 +914,7 @@ namespace IxriRia.Meta.UserControl
 
         private void DataLoader_OnGetSearchTableInfoEnd(object sender, SchemaArgs e)
         {
-            DataLoader loader = null;
+            IxriRia.Diagram.DataLoader.DataLoader loader = null;
             
             try
             {
@@ -931,7 +931,7 @@ namespace IxriRia.Meta.UserControl
                 // an older unique key and are dropped.
                 if (FSearchPacket.PacketUniqueKey != ((ReturnPacket)e.tag).PacketUniqueKey) return;
                 
-                loader = sender as DataLoader;
+                loader = sender as IxriRia.Diagram.DataLoader.DataLoader;
 
                 FSearchSchmaPacketCollection = new BaseItemCollection();
 

@@ -301,7 +301,7 @@ namespace IxriRia.Meta.UserControl
                     if (((MetaFieldItem)info.Node.Tag).FIeldType == enMetaFieldType.Measure || ((MetaFieldItem)info.Node.Tag).FIeldType == enMetaFieldType.CalculationField) {
                         // The info object identifies the hovered cell, so moving to another cell
                         // re-queries the tooltip.
-                        object hoveredObject = new TreeListCellToolTipInfo(info.Node, info.Column, null);
+                        object hoveredObject = new DevExpress.XtraTreeList.ViewInfo.TreeListCellToolTipInfo(info.Node, info.Column, null);
                         string sctText = "";
                         // Fields without a table name show their formula and description. Fields
                         // bound to a table show Id and Name.

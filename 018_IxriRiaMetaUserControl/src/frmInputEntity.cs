@@ -229,6 +229,13 @@ namespace IxriRia.Meta.UserControl
             set { this.dbmsCode = value; }
         }
 
+        /// <summary>The kind of entity the dialog starts with (the caller's folder: tables, views, relations).</summary>
+        public enTableViewType QueryType
+        {
+            get { return (enTableViewType)cboUpdateType.EditValue; }
+            set { cboUpdateType.EditValue = value; }
+        }
+
         public QueryDataCollectionPacket QueryDataCollection
         {
             get { return queryDataCollection; }

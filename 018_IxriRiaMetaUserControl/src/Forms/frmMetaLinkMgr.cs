@@ -154,6 +154,18 @@ namespace IxriRia.Meta.UserControl.Forms
  
  
 
+        /// <summary>Listens for the connection's replies while the form is open, and loads the links.</summary>
+        private void frmMetaLinkMgr_Load(object sender, EventArgs e)
+        {
+            Global.CoreConnection.OnExecuteComplete += CoreConnection_OnExecuteComplete;
+            Search();
+        }
+
+        private void frmMetaLinkMgr_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            Global.CoreConnection.OnExecuteComplete -= CoreConnection_OnExecuteComplete;
+        }
+
         #region 修改元数据
         private void btnSave_Click(object sender, EventArgs e)
         {
