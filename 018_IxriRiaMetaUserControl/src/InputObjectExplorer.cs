@@ -383,6 +383,64 @@ namespace IxriRia.Meta.UserControl
             }
         }
 
+        /// <summary>
+        /// Builds the change queues, the context menu and the authority sheet's fields (in the order the
+        /// authority rows are added), and attaches the sheets', tabs' and connection's handlers.
+        /// </summary>
+        private void initColtrol()
+        {
+            this.transactionColumnInfoCollection = new QueryDataCollectionPacket();
+            this.transactionAuthInfoCollection = new QueryDataCollectionPacket();
+
+            this.popMenu = new ContextMenuStrip();
+            this.mc_NewExtField = this.fnMenuItem("MNU_NEW_EXT_FIELD", this.mc_NewExtField_Click);
+            this.mc_ModExtField = this.fnMenuItem("MNU_MOD_EXT_FIELD", this.mc_ModExtField_Click);
+            this.mc_DelExtField = this.fnMenuItem("MNU_DEL_EXT_FIELD", this.mc_DelExtField_Click);
+            this.mc_NewAuth = this.fnMenuItem("MNU_NEW_AUTH", this.mc_NewAuth_Click);
+            this.mc_DelAuth = this.fnMenuItem("MNU_DEL_AUTH", this.mc_DelAuth_Click);
+            this.mc_Refresh = this.fnMenuItem("MNU_REFRESH", this.mc_Refresh_Click);
+
+            this._SheetAuth.__AppendField(FLD_AUTH_CHECK, typeof(bool));
+            this._SheetAuth.__AppendField(FLD_AUTH_SUBJECT_CODE);
+            this._SheetAuth.__AppendField(FLD_SUBJECT_NAME);
+            this._SheetAuth.__AppendField(FLD_AUTH_OBJECT_CODE);
+            this._SheetAuth.__AppendField(FLD_SUBJECT_CODE);
+            this._SheetAuth.__AppendField(FLD_OBJECT_CODE);
+            this._SheetAuth.__AppendField(FLD_AUTHORITY_NO, typeof(int));
+            this._SheetAuth.__AppendField(FLD_ROWAUTH_CODE);
+            this._SheetAuth.__AppendField(FLD_AUTH_LVL_READ, typeof(bool));
+            this._SheetAuth.__AppendField(FLD_AUTH_LVL_WRITE, typeof(bool));
+            this._SheetAuth.__AppendField(FLD_AUTH_LVL_HIDE, typeof(bool));
+            this._SheetAuth.__AppendField(FLD_AUTH_PRIORITY);
+            this._SheetAuth.__AppendField(FLD_AUTH_COMMENTS);
+            this._SheetAuth.__AppendField(FLD_AUTH_GROUP_CODE);
+            this._SheetAuth.__CurrentView.PopulateColumns();
+            this.mSchemaAuthEditor = new SchemaAuthEdit();
+
+            this._SheetColumns.OnDataAreaClick += this._SheetColumns_OnDataAreaClick;
+            this._SheetColumns.OnColumnHeaderClick += this._SheetColumns_OnColumnHeaderClick;
+            this._SheetColumns.__CurrentView.CellValueChanged += this.SheetColumns_CurrentView_CellValueChanged;
+            this._SheetColumns.__CurrentControl.KeyDown += this.__CurrentControl_KeyDown;
+            this._SheetData.OnDataAreaClick += this._SheetData_OnDataAreaClick;
+            this._SheetData.OnColumnHeaderClick += this._SheetData_OnColumnHeaderClick;
+            this._SheetAuth.OnDataAreaClick += this._SheetAuth_OnDataAreaClick;
+            this._SheetAuth.OnColumnHeaderClick += this._SheetAuth_OnColumnHeaderClick;
+            this._SheetAuth.__CurrentView.MouseDown += this._SheetAuth_MouseDown;
+            this._SheetAuth.__CurrentView.CellValueChanging += this._SheetAuth_CellValueChanging;
+            this._SheetAuth.__CurrentView.CellValueChanged += this._SheetAuth_CellValueChanged;
+            this._SheetAuth.__CurrentControl.KeyDown += this.__CurrentControl_KeyDown;
+            this.tabControl.SelectedPageChanged += this.tabControl_SelectedPageChanged;
+            base.Global.CoreConnection.OnExecuteComplete += this.CoreConnection_OnExecuteComplete;
+        }
+
+        private ToolStripMenuItem fnMenuItem(string key, EventHandler click)
+        {
+            ToolStripMenuItem item = new ToolStripMenuItem(base.Global.ReourceHelper.GetString(key));
+            item.Click += click;
+            this.popMenu.Items.Add(item);
+            return item;
+        }
+
         private void initLocalizier()
         {
         }

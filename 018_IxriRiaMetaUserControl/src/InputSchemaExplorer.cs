@@ -162,6 +162,94 @@ namespace IxriRia.Meta.UserControl
         }
         #endregion
 
+        #region initColtrol()
+        /// <summary>
+        /// Builds the schema tree (Code, Name, Desc), its context menu and the search grid's menu, and attaches
+        /// their handlers.
+        /// </summary>
+        private void initColtrol()
+        {
+            FSheet = new TreeList();
+            colCode = new TreeListColumn();
+            colName = new TreeListColumn();
+            colDesc = new TreeListColumn();
+            FSheet.Columns.AddRange(new TreeListColumn[] { colCode, colName, colDesc });
+            FSheet.Dock = DockStyle.Fill;
+
+            colCode.Caption = "Code";
+            colCode.FieldName = "Code";
+            colCode.Visible = false;
+            colName.Caption = Global.ReourceHelper.GetString("COM_LABEL_NAME");
+            colName.FieldName = "Name";
+            colName.Visible = true;
+            colDesc.Caption = Global.ReourceHelper.GetString("COM_LABEL_DESC");
+            colDesc.FieldName = "Desc";
+            colDesc.Visible = true;
+
+            FSheet.OptionsBehavior.DragNodes = false;
+            FSheet.OptionsBehavior.AutoChangeParent = false;
+            FSheet.OptionsBehavior.Editable = false;
+            FSheet.OptionsBehavior.AllowExpandOnDblClick = false;
+            FSheet.OptionsSelection.MultiSelect = false;
+            FSheet.OptionsView.ShowColumns = true;
+            FSheet.OptionsView.ShowButtons = true;
+            FSheet.OptionsView.ShowIndicator = false;
+            FSheet.SelectImageList = imageList;
+            FTabPageTree.Controls.Add(FSheet);
+
+            FSheet.CellValueChanged += _Sheet_CellValueChanged;
+            FSheet.GetSelectImage += _Sheet_GetSelectImage;
+            FSheet.BeforeDragNode += _Sheet_BeforeDragNode;
+            FSheet.AfterDragNode += _Sheet_AfterDragNode;
+            FSheet.DoubleClick += FSheet_DoubleClick;
+            FSheet.FocusedNodeChanged += _Sheet_FocusedNodeChanged;
+            FSheet.MouseClick += _Sheet_MouseClick;
+            FSheet.KeyDown += _Sheet_KeyDown;
+            FSheet.KeyUp += FSheet_KeyUp;
+            FSheet.AfterExpand += _Sheet_AfterExpand;
+            btnQuery.Click += btnQuery_Click;
+            txtKeyWord.KeyDown += txtKeyWord_KeyDown;
+
+            popMenu = new ContextMenuStrip();
+            mc_NewFolder = fnMenuItem(popMenu.Items, "MNU_NEW_FOLDER", mc_NewFolder_Click);
+            mc_NewSchema = fnMenuItem(popMenu.Items, "MNU_NEW_SCHEMA", mc_NewSchema_Click);
+            mc_NewTable = fnMenuItem(popMenu.Items, "MNU_NEW_TABLE", mc_NewTable_Click);
+            mc_AddTable = fnMenuItem(popMenu.Items, "MNU_ADD_TABLE", null);
+            mc_NewSingleTable = fnMenuItem(mc_AddTable.DropDownItems, "MNU_NEW_SINGLE_TABLE", mc_NewSingleTable_Click);
+            mc_NewEntityTable = fnMenuItem(mc_AddTable.DropDownItems, "MNU_NEW_ENTITY_TABLE", mc_NewEntityTable_Click);
+            mc_NewExtTable = fnMenuItem(popMenu.Items, "MNU_NEW_EXT_TABLE", mc_NewExtTable_Click);
+            mc_ModExtTable = fnMenuItem(popMenu.Items, "MNU_MOD_EXT_TABLE", mc_ModExtTable_Click);
+            mc_NewExtField = fnMenuItem(popMenu.Items, "MNU_NEW_EXT_FIELD", mc_NewExtField_Click);
+            mc_Delete = fnMenuItem(popMenu.Items, "MNU_DELETE", mc_Delete_Click);
+            mc_Refresh = fnMenuItem(popMenu.Items, "MNU_REFRESH", mc_Refresh_Click);
+            mc_EffectCheck = fnMenuItem(popMenu.Items, "mEffectCheckReports", mc_EffectCheck_Click);
+            mc_UpdateExecute = fnMenuItem(popMenu.Items, "MNU_UPDATE_EXECUTE", null);
+            mc_ColumnUpdate = fnMenuItem(mc_UpdateExecute.DropDownItems, "MNU_COLUMN_UPDATE", mc_ColumnUpdate_Click);
+            mc_SchemaColumnUpdate = fnMenuItem(mc_UpdateExecute.DropDownItems, "MNU_SCHEMA_COLUMN_UPDATE", mc_SchemaColumnUpdate_Click);
+            mc_ViewDetail = fnMenuItem(popMenu.Items, "MNU_VIEW_DETAIL", null);
+            mc_ViewColumn = fnMenuItem(mc_ViewDetail.DropDownItems, "MNU_VIEW_COLUMN", mc_ViewColumn_Click);
+            mc_ViewData = fnMenuItem(mc_ViewDetail.DropDownItems, "MNU_VIEW_DATA", mc_ViewData_Click);
+            mc_ViewAuth = fnMenuItem(mc_ViewDetail.DropDownItems, "MNU_VIEW_AUTH", mc_ViewAuth_Click);
+            popMenu.Opening += popMenu_Opening;
+
+            popMenu2 = new ContextMenuStrip();
+            mc_ModExtTable2 = fnMenuItem(popMenu2.Items, "MNU_MOD_EXT_TABLE", mc_ModExtTable2_Click);
+            mc_EffectCheck2 = fnMenuItem(popMenu2.Items, "mEffectCheckReports", mc_EffectCheck2_Click);
+            popMenu2.Opening += popMenu2_Opening;
+
+            initSearchControl();
+            Global.CoreConnection.OnExecuteComplete += CoreConnection_OnExecuteComplete;
+        }
+
+        private ToolStripMenuItem fnMenuItem(ToolStripItemCollection items, string key, EventHandler click)
+        {
+            ToolStripMenuItem item = new ToolStripMenuItem(Global.ReourceHelper.GetString(key));
+            if (click != null) item.Click += click;
+            items.Add(item);
+            return item;
+        }
+        #endregion
+
         #region initLocalization()
         private void initLocalization()
         {

@@ -95,6 +95,33 @@ namespace IxriRia.Meta.UserControl
             base.initLocalization();
         }
 
+        /// <summary>
+        /// The picked list (check, type, code, name, description, in the order fnBindData adds them), the
+        /// department and group trees, and the handlers of the form, its controls and the connection.
+        /// </summary>
+        public override void initColtrols()
+        {
+            _Sheet.Global = Global;
+            _Sheet.__AppendField(FLD_CHECK, typeof(bool));
+            _Sheet.__AppendField(FLD_TYPE);
+            _Sheet.__AppendField(FLD_CODE);
+            _Sheet.__AppendField(FLD_NAME);
+            _Sheet.__AppendField(FLD_DESC);
+            _Sheet.__CurrentView.PopulateColumns();
+            _Sheet.OnDataAreaClick += _Sheet_OnDataAreaClick;
+            _Sheet.OnColumnHeaderClick += _Sheet_OnColumnHeaderClick;
+            _Tree.FocusedNodeChanged += _Tree_FocusedNodeChanged;
+            _Tree.AfterExpand += _Tree_AfterExpand;
+            _Tree.GetSelectImage += _Tree_GetSelectImage;
+            btnSearch.Click += btnFilter_Click;
+            btnOk.Click += btnOk_Click;
+            this.FormClosed += frmAuthMain_FormClosed;
+            this.Disposed += frmAuthMain_Disposed;
+            Global.CoreConnection.OnExecuteComplete += CoreConnection_OnExecuteComplete;
+            fnInitRootNodes();
+            base.initColtrols();
+        }
+
         #endregion [ Override Methods ]
 
         #region [ Event Listners ]
@@ -694,6 +721,7 @@ namespace IxriRia.Meta.UserControl
         {
             try
             {
+                Global.CoreConnection.OnExecuteComplete -= CoreConnection_OnExecuteComplete;
             }
             catch (Exception ex)
             {
