@@ -28,6 +28,11 @@ namespace MatrixServer
         public string FilePath { get; private set; }
         public int Port { get; private set; }
 
+        /// <summary>The server's log folder (LOGVIEW, the SQL log); by default "logs" in the file folder.</summary>
+        public string LogPath { get; set; }
+
+        public LogServlet Logs { get; private set; }
+
         /// <summary>Sent in the MATRIX header of every reply; the client reads it with RepositoryProperty.ParseMafHeader.</summary>
         public string MafHeader { get; set; }
 
@@ -41,10 +46,15 @@ namespace MatrixServer
 
             var query = new QueryServlet(this);
             var files = new FileServlet(this);
+            LogPath = Path.Combine(filePath, "logs");
+            Logs = new LogServlet(this);
             Servlets["Login.maf"] = Login;
             Servlets["Safer.maf"] = LicenseCheck;
             Servlets["Upload.maf"] = files.Upload;
             Servlets["Download.maf"] = files.Download;
+            var canvas = new CanvasServlet(this, files);
+            Servlets["SimpleSSO.maf"] = canvas.SimpleSSO;
+            Servlets["updateSession.jsp"] = canvas.UpdateSession;
             Services["#003"] = Login;
             Services["#009"] = query.Cancel;
             Services["#M02"] = query.SchemaList;
@@ -54,6 +64,8 @@ namespace MatrixServer
             Services["#024"] = query.SqlLoaderAppend;
             Services["#025"] = query.SqlLoaderRun;
             Servlets[""] = query.Run;
+            Servlets["DataSet.maf"] = request => Logs.DataSet(request, canvas.DataSet);
+            Servlets["Studio.maf"] = request => (request["cname"] == "service.GetSqlLogService" ? Logs.Studio : (Action<MafRequest>)canvas.Studio)(request);
         }
 
         public void Start()
