@@ -1,0 +1,89 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using IxriRia.Meta.Base;
+using IxriRia.Meta.Biz;
+using IXRIRIA.Tests.MatrixServer;
+using Xunit;
+
+namespace IXRIRIA.Tests.MetaUI
+{
+    /// <summary>
+    /// The designer's state as its program sets it up: a repository with the SALES connection, the user in the meta
+    /// managers' group, logged in through SSO; and the helpers that drive the controls as the user would.
+    /// </summary>
+    static class MetaUI
+    {
+        public const string Repository = @"
+            INSERT INTO MTX_SERVER (SERVER_CODE, SERVER_NAME, SERVER_IPADDR) VALUES ('SV1', 'Sales server', '127.0.0.1');
+            UPDATE MTX_DBMS SET SERVER_CODE = 'SV1', DBMS_ALIAS_NAME = DBMS_CODE;
+            INSERT INTO MTX_GROUP (GROUP_CODE, GROUP_NAME) VALUES ('6', 'Meta managers');
+            INSERT INTO MTX_GROUP_LINK (GROUP_CODE, USER_CODE) VALUES ('6', 'admin');
+            INSERT INTO MTX_AUTHORITY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE, SUBJECT_CODE, OBJECT_CODE, AUTHORITY_NO) VALUES ('admin', 'SALES', 'U0', 'D0', 3);
+            INSERT INTO MTX_ORG (ORG_CODE, ORG_NAME, PARENT_ORG_CODE) VALUES ('DEFAULT', 'Company', ''), ('D1', 'Sales team', 'DEFAULT');
+            UPDATE MTX_USER SET ORG_CODE = 'D1', LOCK_FLAG = 'N';";
+
+        public static BaseGlobal Login(MatrixServerFixture server)
+        {
+            BaseGlobal global = BaseGlobal.getInstance("en");
+            global.initCore();
+            Assert.True(new SSO(global).Login(new[] { "-s", server.ServerURL, "-u", "admin" }), global.CoreConnection.GetLastError().ErrorMessage);
+            return global;
+        }
+
+        public static Form Show(params Control[] controls)
+        {
+            Form form = new Form { ClientSize = new Size(900, 600) };
+            foreach (Control c in controls) { c.Dock = DockStyle.Left; c.Width = 400; form.Controls.Add(c); }
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        /// <summary>Pumps the message loop (the server's replies arrive on it) until the condition holds.</summary>
+        public static void Until(Func<bool> condition, string what)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < 20, "timed out waiting for " + what);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return (T)f.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        public static void Call(object owner, string method, params object[] args)
+        {
+            owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+        }
+
+        public static TreeListNode Node(TreeListNodes nodes, string name)
+        {
+            return nodes.FirstOrDefault(n => Convert.ToString(n.GetValue("Name")) == name);
+        }
+
+        /// <summary>A mouse event on a node's row, raised by the tree as a click there would.</summary>
+        public static void Mouse(TreeList tree, TreeListNode node, string onEvent, MouseButtons button, int clicks)
+        {
+            TreeNode view = (TreeNode)typeof(TreeListNode).GetProperty("View", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(node);
+            Rectangle bounds = view.Bounds;
+            MouseEventArgs e = new MouseEventArgs(button, clicks, bounds.X + 2, bounds.Y + bounds.Height / 2, 0);
+            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
+        }
+    }
+}
