@@ -32,6 +32,12 @@ namespace IxriRia.Meta.Base
             FItems.Add(item);
         }
 
+        /// <summary>What XmlSerializer calls for each item it reads back (a document's fields).</summary>
+        public void Add(object item)
+        {
+            Add((BaseItem)item);
+        }
+
         /// <summary>An item holding a value (Name) under its key.</summary>
         public void Add(string key, string value)
         {

@@ -53,12 +53,15 @@ namespace IxriRia.Meta.Const
         DES,
     }
 
+    /// <summary>None (0) is the value of a new field; a document's fields are saved with it (XmlSerializer needs a name).</summary>
     public enum enMetaAfterRollUpType
     {
+        None = 0,
     }
 
     public enum enMetaPeriodRollUpType
     {
+        None = 0,
     }
 
     public enum enDiagramFieldType
