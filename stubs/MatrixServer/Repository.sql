@@ -305,3 +305,41 @@ CREATE TABLE MTX_META_ROWAUTH (
     AUTH_GROUP_CODE  VARCHAR(50),
     PRIMARY KEY (ENTITY_CODE, ROWAUTH_CODE)
 );
+
+-- The metadata designer's saved meta reports (IxriRia.Meta.Biz SetMetaReport) and the tables they hold, which
+-- the impact analysis lists reports by (GetMetaEffectCheck); the module names of the reports that use them.
+CREATE TABLE MTX_META_REPORT (
+    REPORT_CODE      VARCHAR(50)  NOT NULL PRIMARY KEY,
+    REPORT_NAME      VARCHAR(200),
+    DBMS_CODE        VARCHAR(50),
+    REPORT_COMMENTS  VARCHAR(1000),
+    CREATE_DATE      DATETIME,
+    MODIFY_DATE      DATETIME
+);
+
+CREATE TABLE MTX_META_D_TABLE (
+    REPORT_CODE             VARCHAR(50)  NOT NULL,
+    TABLE_CODE              VARCHAR(200) NOT NULL,
+    PARENT_TABLE_CODE       VARCHAR(200),
+    TABLE_NAME              VARCHAR(200),
+    TABLE_COMMENTS          VARCHAR(1000),
+    PHYSICAL_CODE           VARCHAR(200),
+    META_TYPE               VARCHAR(50),
+    OWNER_NAME              VARCHAR(200),
+    CRITERIA                TEXT,
+    POS_LEFT                INT,
+    POS_TOP                 INT,
+    POS_WIDTH               INT,
+    POS_HEIGHT              INT,
+    COLLAPSED               VARCHAR(10),
+    KEYFOLDER_COLLAPSED     VARCHAR(10),
+    NORMALFOLDER_COLLAPSED  VARCHAR(10),
+    DISPLAY_ORDER           VARCHAR(50),
+    ALIAS_CUSTOM            VARCHAR(200),
+    PRIMARY KEY (REPORT_CODE, TABLE_CODE)
+);
+
+CREATE TABLE MTX_MODULE_CODE (
+    MODULE_CODE  VARCHAR(10)  NOT NULL PRIMARY KEY,
+    MODULE_NAME  VARCHAR(200)
+);
