@@ -20,6 +20,7 @@ namespace IXRIRIA.Tests.MetaUI
     static class MetaUI
     {
         public const string Repository = @"
+            DELETE FROM MTX_SERVER; DELETE FROM MTX_GROUP; DELETE FROM MTX_GROUP_LINK; DELETE FROM MTX_AUTHORITY; DELETE FROM MTX_ORG;
             INSERT INTO MTX_SERVER (SERVER_CODE, SERVER_NAME, SERVER_IPADDR) VALUES ('SV1', 'Sales server', '127.0.0.1');
             UPDATE MTX_DBMS SET SERVER_CODE = 'SV1', DBMS_ALIAS_NAME = DBMS_CODE;
             INSERT INTO MTX_GROUP (GROUP_CODE, GROUP_NAME) VALUES ('6', 'Meta managers');
