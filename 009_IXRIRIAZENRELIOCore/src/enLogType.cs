@@ -48,6 +48,8 @@ namespace IXRIRIA.ZENRELIO.Core {
 		RefreshData = logDataRefresh,
 		RefreshDataComplete = logDataRefreshEnd,
 		Execute = logSQLExecuteStart,
-		Query = logSQLExecuteStart
+		Query = logSQLExecuteStart,
+		HEADER = logSQLExecuteStart,
+		FormDesigner = logReportOpen
 	}
 }

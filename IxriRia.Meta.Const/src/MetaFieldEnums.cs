@@ -53,12 +53,13 @@ namespace IxriRia.Meta.Const
         DES,
     }
 
-    /// <summary>None (0) is the value of a new field; a document's fields are saved with it (XmlSerializer needs a name).</summary>
+    /// <summary>Only the default (0) that MetaFieldItem starts with is named; the document XML writes it.</summary>
     public enum enMetaAfterRollUpType
     {
         None = 0,
     }
 
+    /// <summary>Only the default (0) that MetaFieldItem starts with is named; the document XML writes it.</summary>
     public enum enMetaPeriodRollUpType
     {
         None = 0,

@@ -9,6 +9,7 @@ using Xunit;
 namespace IXRIRIA.Tests.Meta
 {
     /// <summary>The metadata designer's data jobs, logged in through SSO against the server stand-in.</summary>
+    [Collection("Meta designer config")]
     public class MetaDataTests : IClassFixture<MatrixServerFixture>
     {
         readonly MatrixServerFixture server;
@@ -28,7 +29,7 @@ namespace IXRIRIA.Tests.Meta
                 INSERT INTO MTX_META_OBJECT (ENTITY_CODE, TYPE_NO, DBMS_CODE, DBMS_SID, SCHEMA_NAME, ENTITY_LOGICALNAME, ENTITY_COMMENTS, ENTITY_SOURCE) VALUES
                     ('SCH1', 11, 'SALES', 'SALES_SID', 'S1', 'Sales schema', '', ''), ('ENT1', 1, 'SALES', 'SALES_SID', 'S1', 'Orders', 'order list', 'ORDERS');
                 INSERT INTO MTX_META_RELATION VALUES ('ENT1', 'SCH1');
-                INSERT INTO MTX_META_LINK VALUES ('SALES_SID', 'S1', '{0}', '{0}');
+                INSERT INTO MTX_META_LINK (DBMS_SID, SCHEMA_NAME, TO_DBMS_SID, TO_SCHEMA_NAME) VALUES ('SALES_SID', 'S1', '{0}', '{0}');
                 INSERT INTO MTX_META_AUTHORITY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE, SUBJECT_CODE, OBJECT_CODE, AUTHORITY_NO) VALUES ('6', 'ENT1', 'G0', 'E0', 1);
                 INSERT INTO MTX_ORG (ORG_CODE, ORG_NAME, PARENT_ORG_CODE) VALUES ('DEFAULT', 'Company', ''), ('D1', 'Sales team', 'DEFAULT');
                 UPDATE MTX_USER SET ORG_CODE = 'D1', LOCK_FLAG = 'N';", server.SalesDatabase));
@@ -88,6 +89,57 @@ namespace IXRIRIA.Tests.Meta
 
             ReturnPacket packet = Wait(global, () => biz.ExecuteDataTable(global, "SALES", "SELECT NAME FROM ORDERS WHERE ID = 1", 0));
             Assert.Equal(new[] { "한글 name" }, Column(packet.ReturnDataTable, "NAME"));
+        }
+    
+        [Fact]
+        public void PhysicalSchemaAndTableListsComeFromTheDBMSCatalogue()
+        {
+            BaseGlobal global = Login();
+            BizObject biz = BizFactory.GetBizObject(global);
+
+            ReturnPacket schemas = Wait(global, () => biz.GetPhyicalSchemaList(global, "SALES"));
+            Assert.Contains(server.SalesDatabase, Column(schemas.ReturnDataTable, "SCHEMA_NAME"));
+            ReturnPacket tables = Wait(global, () => biz.getPhysicalTableList(global, "SALES", "SALES_SID", "S1", "S1", "TABLE", "", true));
+            Assert.Equal(new[] { "ORDERS" }, Column(tables.ReturnDataTable, "TABLE_NAME"));
+        }
+
+        [Fact]
+        public void LogicalSchemaListsItsEntitiesAndTheirColumns()
+        {
+            server.Run(server.Database, "INSERT INTO MTX_META_ATTR (ATTR_CODE, ENTITY_CODE, TYPE_NO, ATTR_NAME, ATTR_SEQ, ATTR_KEY_YESNO, ATTR_KEY_SEQ, ATTR_TYPE) VALUES ('A2', 'ENT1', 10, 'NAME', 2, 'N', NULL, 'VARCHAR'), ('A1', 'ENT1', 7, 'ID', 1, 'Y', 1, 'INT')");
+            BaseGlobal global = Login();
+            BizObject biz = BizFactory.GetBizObject(global);
+
+            ReturnPacket items = Wait(global, () => biz.GetLogicalItemList(global, new SchemaPacket { EntityCode = "SCH1" }));
+            Assert.Equal(new[] { "Orders" }, Column(items.ReturnDataTable, "ENTITY_LOGICALNAME"));
+            ReturnPacket columns = Wait(global, () => biz.GetLogicalSchemaColumnInfo(global, new SchemaPacket { EntityCode = "ENT1" }));
+            Assert.Equal(new[] { "ID", "NAME" }, Column(columns.ReturnDataTable, "ATTR_NAME"));
+            Assert.Equal(new[] { "1", "" }, Column(columns.ReturnDataTable, "ATTR_KEY_SEQ"));
+        }
+
+        [Fact]
+        public void UpdateColumnInfoWritesThePhysicalColumnsAsAttributes()
+        {
+            BaseGlobal global = Login();
+            BizObject biz = BizFactory.GetBizObject(global);
+
+            ReturnPacket packet = biz.UpdateColumnInfo(global, "SALES", "S1", "S1.ORDERS", "SALES_SID.ENT1", global::QueryBuilder.Diagram.Info.enMetaType.mtTable, null, true);
+            Assert.True(string.IsNullOrEmpty(packet.ErrorMessage), packet.ErrorMessage);
+            DataTable attrs = server.Connect().GetDataTable("MTXRPTY", "SELECT ATTR_NAME, ATTR_KEY_YESNO FROM MTX_META_ATTR ORDER BY ATTR_SEQ", 20000);
+            Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, Column(attrs, "ATTR_NAME"));
+            Assert.Equal(new[] { "Y", "N", "N", "N" }, Column(attrs, "ATTR_KEY_YESNO"));
+        }
+
+        [Fact]
+        public void AuthorityAndOrganisationListsNameTheirSubjects()
+        {
+            BaseGlobal global = Login();
+            BizObject biz = BizFactory.GetBizObject(global);
+
+            ReturnPacket authorities = Wait(global, () => biz.GetAuthorityList(global, "ENT1"));
+            Assert.Equal(new[] { "Meta managers" }, Column(authorities.ReturnDataTable, "SUBJECT_NAME"));
+            ReturnPacket members = Wait(global, () => biz.GetDeptChildrens(global, "D1", null));
+            Assert.Equal(new[] { "admin" }, Column(members.ReturnDataTable, "CODE"));
         }
     }
 }

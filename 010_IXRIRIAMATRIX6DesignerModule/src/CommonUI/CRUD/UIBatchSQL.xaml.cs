@@ -3,7 +3,6 @@ using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Model.CRUD;
-using iCanvasDialog;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -213,7 +212,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
                 {
                     this.Dispatcher.BeginInvoke((Action)(() =>
                     {
-                        if (args.Status.Code != enStatusCode.Success)
+                        if (args.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                         {
                         }
                         else if (FConnection == args.Tag)
@@ -243,7 +242,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
                     }));
                 });
 
-                Source.Execute(ExecuteInfo.Mtxrpty, getDBMSListForMetaSchema(ExecuteInfo.UserCode, ExecuteInfo.Depts), FConnection);
+                Source.Execute(ExecuteInfo.Mtxrpty, getDBMSListForMetaSchema(ExecuteInfo.UserCode, ExecuteInfo.Depts), FConnection, 0);
 
             }
             catch (Exception ex)

@@ -4,7 +4,6 @@ using IXRIRIA.MATRIX.MultiLanguagePack;
 using System.Activities.Presentation;
 using IXRIRIA.MATRIX6.DesignerModule.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model;
-using IXRIRIA.MATRIX6.DesignerModule.ActionPlan.GetCellArgs;
 using IXRIRIA.ZENRELIO.Core.Util;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
@@ -22,7 +21,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
             try {
                 // The "Address" string must match the RScript property name, or the picked range
                 // is not stored.
-                XLWorkFlowModel.GetAddressToModelItem(this.ModelItem, "Address", enGetAddressType.typeRange);
+                XLWorkFlowModel.GetAddressToModelItem(this.ModelItem, "Address", DesignerModule.ActionPlan.GetCellArgs.enGetAddressType.typeRange);
             }
             catch (Exception ex) {
                 // Errors from picking are logged so the designer stays open.
