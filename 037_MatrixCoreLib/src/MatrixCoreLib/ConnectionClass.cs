@@ -117,11 +117,11 @@ namespace MatrixCoreLib
             using (var session = new ManualResetEvent(DataSourceBase.Cookies != null))
             {
                 source.GetSessionComplete += (s, e) => session.Set();
-                source.Open(Server);
+                Unbound(() => source.Open(Server));
                 if (!session.WaitOne(30000))
                     return Fail(enErrorCode.errHttpSessionInitFail, "No session from " + Server);
             }
-            source.RepositoryDBType = source.GetRepositoryDBInfo();
+            Unbound(() => source.RepositoryDBType = source.GetRepositoryDBInfo());
             return 0;
         }
 
@@ -179,7 +179,7 @@ namespace MatrixCoreLib
         {
             if (!Opened)
                 return Fail(enErrorCode.errServerNotOpened, "The server is not opened.");
-            source.SendRepositoryLog((Core.enModuleType)(int)moduleType, (Core.enLogType)(int)logType, logAttribute1 ?? "", logAttribute2 ?? "", logAttribute3 ?? "");
+            Unbound(() => source.SendRepositoryLog((Core.enModuleType)(int)moduleType, (Core.enLogType)(int)logType, logAttribute1 ?? "", logAttribute2 ?? "", logAttribute3 ?? ""));
             return 0;
         }
 
@@ -272,6 +272,26 @@ namespace MatrixCoreLib
             });
         }
 
+        /// <summary>
+        /// Calls the data source with no synchronization context on this thread: its replies come on pool threads
+        /// and the owner control hands them to the opening thread. (Mono's HTTP client posts its continuations to
+        /// the WinForms context, which delivers to the process's first WinForms thread only: a reply never reached
+        /// a connection opened on another thread, nor one whose thread waits blocked.)
+        /// </summary>
+        static void Unbound(Action call)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                call();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
+
         int Fail(enErrorCode code, string message)
         {
             lastError = new stErrorInfo { ErrorCode = code, ErrorMessage = message };
@@ -289,7 +309,7 @@ namespace MatrixCoreLib
                     idle.Reset();
             try
             {
-                post(new Request { Type = type, Tag = tag });
+                Unbound(() => post(new Request { Type = type, Tag = tag }));
             }
             catch (Exception x)
             {

@@ -125,6 +125,8 @@ namespace IXRIRIA.Tests.Meta
 
             ReturnPacket packet = biz.UpdateColumnInfo(global, "SALES", "S1", "S1.ORDERS", "SALES_SID.ENT1", global::QueryBuilder.Diagram.Info.enMetaType.mtTable, null, true);
             Assert.True(string.IsNullOrEmpty(packet.ErrorMessage), packet.ErrorMessage);
+            // GetDataTable blocks this thread, which has the WinForms context now; Mono's HTTP client would post the reply there.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             DataTable attrs = server.Connect().GetDataTable("MTXRPTY", "SELECT ATTR_NAME, ATTR_KEY_YESNO FROM MTX_META_ATTR ORDER BY ATTR_SEQ", 20000);
             Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, Column(attrs, "ATTR_NAME"));
             Assert.Equal(new[] { "Y", "N", "N", "N" }, Column(attrs, "ATTR_KEY_YESNO"));
