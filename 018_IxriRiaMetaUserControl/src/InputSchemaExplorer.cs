@@ -164,11 +164,12 @@ namespace IxriRia.Meta.UserControl
 
         #region initColtrol()
         /// <summary>
-        /// Builds the schema tree (Code, Name, Desc), its context menu and the search grid's menu, and attaches
-        /// their handlers.
+        /// Builds the statement queue, the schema tree (Code, Name, Desc), its context menu and the search grid's
+        /// menu, and attaches their handlers.
         /// </summary>
         private void initColtrol()
         {
+            FTransactionCollection = new QueryDataCollectionPacket();
             FSheet = new TreeList();
             colCode = new TreeListColumn();
             colName = new TreeListColumn();
