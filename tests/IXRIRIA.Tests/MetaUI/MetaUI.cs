@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
@@ -29,30 +30,8 @@ namespace IXRIRIA.Tests.MetaUI
             INSERT INTO MTX_ORG (ORG_CODE, ORG_NAME, PARENT_ORG_CODE) VALUES ('DEFAULT', 'Company', ''), ('D1', 'Sales team', 'DEFAULT');
             UPDATE MTX_USER SET ORG_CODE = 'D1', LOCK_FLAG = 'N';";
 
-        static Timer watch;
-        static string unexpectedMessage;
-        static int expectedDialogs;
-
-        /// <summary>
-        /// Logs in, and watches for a message box that no step expects (an error the control reports): the watch
-        /// closes it and the dialogs under it and keeps its text, which the next wait fails with, so a test ends
-        /// instead of waiting on it.
-        /// </summary>
         public static BaseGlobal Login(MatrixServerFixture server)
         {
-            if (watch != null) watch.Dispose();
-            unexpectedMessage = null;
-            watch = new Timer { Interval = 200 };
-            watch.Tick += (sender, e) =>
-            {
-                Form box = expectedDialogs > 0 ? null : Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-                if (box == null) return;
-                unexpectedMessage = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-                foreach (Form modal in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    modal.DialogResult = DialogResult.Cancel;
-            };
-            watch.Start();
-
             BaseGlobal global = BaseGlobal.getInstance("en");
             global.initCore();
             Assert.True(new SSO(global).Login(new[] { "-s", server.ServerURL, "-u", "admin" }), global.CoreConnection.GetLastError().ErrorMessage);
@@ -81,17 +60,47 @@ namespace IXRIRIA.Tests.MetaUI
             }
         }
 
+        static string unexpectedMessage;
+        static readonly List<Timer> dialogs = new List<Timer>();
+
+        /// <summary>
+        /// Watches, until disposed, for a message box that no step expects (an error a control reports): the watch
+        /// closes it and the dialogs under it and keeps its text, which the next wait fails with, so a test ends
+        /// instead of waiting on it. Disposing it also drops the dialog answers still waiting.
+        /// </summary>
+        public static IDisposable WatchMessageBoxes()
+        {
+            unexpectedMessage = null;
+            Timer watch = new Timer { Interval = 200 };
+            watch.Tick += (sender, e) =>
+            {
+                Form box = dialogs.Count > 0 ? null : Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (box == null) return;
+                unexpectedMessage = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                foreach (Form modal in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    modal.DialogResult = DialogResult.Cancel;
+            };
+            watch.Disposed += (sender, e) =>
+            {
+                foreach (Timer timer in dialogs) timer.Dispose();
+                dialogs.Clear();
+                unexpectedMessage = null;
+            };
+            watch.Start();
+            return watch;
+        }
+
         /// <summary>Answers the next modal window of type T (that the filter accepts) as the user would, once it shows.</summary>
         public static void OnDialog<T>(Action<T> answer, Func<T, bool> filter = null) where T : Form
         {
-            expectedDialogs++;
             Timer timer = new Timer { Interval = 100 };
+            dialogs.Add(timer);
             timer.Tick += (sender, e) =>
             {
                 T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (filter == null || filter(f)));
                 if (dialog == null) return;
                 timer.Dispose();
-                expectedDialogs--;
+                dialogs.Remove(timer);
                 try
                 {
                     answer(dialog);
