@@ -32,6 +32,12 @@ namespace IxriRia.Meta.Base
             FItems.Add(item);
         }
 
+        /// <summary>What XmlSerializer calls for each item it reads back (a document's fields).</summary>
+        public void Add(object item)
+        {
+            Add((BaseItem)item);
+        }
+
         /// <summary>An item holding a value (Name) under its key.</summary>
         public void Add(string key, string value)
         {
@@ -56,6 +62,19 @@ namespace IxriRia.Meta.Base
                 FKeys.Remove(key);
                 FItems.Remove(item);
             }
+        }
+
+        public void RemoveAt(int index)
+        {
+            RemoveKey(FItems[index].Id);
+        }
+
+        /// <summary>The first key prefix + number (from 1) that is not in the collection.</summary>
+        public string GetUniqueKey(string prefix)
+        {
+            int n = 1;
+            while (ContainsKey(prefix + n)) n++;
+            return prefix + n;
         }
 
         public void Clear()

@@ -11,7 +11,7 @@ using IxriRia.Meta.Biz;
 using IxriRia.Meta.Const;
 using IxriRia.Meta.Util;
 
-using IxriRia.Diagram.Info;
+using QueryBuilder.Diagram.Info;
 
 
 
@@ -227,6 +227,13 @@ namespace IxriRia.Meta.UserControl
         {
             get { return this.dbmsCode; }
             set { this.dbmsCode = value; }
+        }
+
+        /// <summary>The kind of entity the dialog starts with (the caller's folder: tables, views, relations).</summary>
+        public enTableViewType QueryType
+        {
+            get { return (enTableViewType)cboUpdateType.EditValue; }
+            set { cboUpdateType.EditValue = value; }
         }
 
         public QueryDataCollectionPacket QueryDataCollection

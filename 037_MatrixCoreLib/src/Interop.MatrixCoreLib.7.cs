@@ -134,7 +134,7 @@ namespace MatrixCoreLib
     [Guid("4D444835-DE2D-4158-81BD-7AC468EC7E47")]
     public enum enDBType
     {
-        DBNONE = 0,
+        DBNONE = 0, enNone = DBNONE,
         DBOracle = 1,
         DBSQLServer = 2,
         DBSQLServer2005 = 0x15,
@@ -426,7 +426,9 @@ namespace MatrixCoreLib
         reqPost = 11,
         reqQueryDBInfo = 12,
         repRequestValue = reqExecute, Select = reqExecute, ExecuteRecordSet = reqExecute, DBMS_EXECUTE = reqExecute, enRequestDirect = reqExecute,
-        repCommandService = reqExecuteService, repExecuteNonQuery = reqExecuteDML
+        repCommandService = reqExecuteService, repExecuteNonQuery = reqExecuteDML,
+        // The spellings 018 (IxriRia.Meta.UserControl) uses for the replies to Execute.
+        COM = reqExecute, DataLoader = reqExecute, RT_COM_058_SEARCH = reqExecute
     }
 
     /// <summary>
