@@ -1,15 +1,12 @@
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
-using IXRIRIA.ZENRELIO.Core.Http;
 using IXRIRIA.ZENRELIO.Core.Util;
-using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Windows;
 using IXRIRIA.MATRIX6.DesignerModule.Views;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket;
 using Newtonsoft.Json;
-using IXRIRIA.MATRIX6.Core.Views;
 using Newtonsoft.Json.Linq;
 using System.Web;
 using System.Windows.Threading;
@@ -18,7 +15,6 @@ using MahApps.Metro.Controls;
 using IXRIRIA.MATRIX6.XBrowserMng6.Common;
 using IXRIRIA.MATRIX6.XBrowserMng6.WebSocket;
 using System.ComponentModel;
-using IXRIRIA.ZENRELIO.WebSockets.Common;
 
 namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
 {

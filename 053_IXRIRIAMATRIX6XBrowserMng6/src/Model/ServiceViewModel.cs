@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
-using IXRIRIA.MATRIX6.DesignerModule.Helper.File;
 using IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.XBrowserMng6.Model.Manager;
@@ -10,8 +9,6 @@ using IXRIRIA.MATRIX6.XBrowserMng6.UI;
 using System.Timers;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.XBrowserMng6.WebSocket;
-using IXRIRIA.MATRIX6.DesignerModule.DSSCommon;
-using IXRIRIA.ZENRELIO.Core.Win32;
 using System.Runtime.InteropServices;
 
 namespace IXRIRIA.MATRIX6.XBrowserMng6.Model

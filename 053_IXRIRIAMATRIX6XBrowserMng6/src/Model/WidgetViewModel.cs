@@ -2471,7 +2471,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                 UpdateSession();
                 if (!Property.PortalProperty.OP_EXTEND_SESSION)
                 {
-                    int idleTime = IXRIRIA.MATRIX6.XBrowserMng6.Model.Service.ServiceViewModel.GetTickCountTime();
+                    int idleTime = IXRIRIA.MATRIX6.XBrowserMng6.Model.ServiceViewModel.GetTickCountTime();
                     idleTime = idleTime - IXRIRIA.MATRIX6.XBrowserMng6.Common.GLOBAL.LastInputTime;
 
                     MTXTrace.WriteLog("XBrowserMng6", MTXTrace.enDebugType.Debug, string.Format("Session TimeOut Timer idle time {0}", idleTime));

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using IXRIRIA.ZENRELIO.Core.Shell;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.MATRIX6.DesignerModule.Helper.Extensions;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.XBrowserMng6.Model;
 

@@ -12,7 +12,6 @@ using IXRIRIA.ZENRELIO.Core.Shell;
 using IXRIRIA.ZENRELIO.Core.Util;
 using System.Windows;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
-using IXRIRIA.MATRIX6.DesignerModule.Helper.Layout;
 
 
 namespace IXRIRIA.MATRIX6.XBrowserMng6.UI

@@ -1,9 +1,7 @@
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using IXRIRIA.ZENRELIO.Core.Const;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Shell;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.Design;
 using IXRIRIA.MATRIX6.DesignerModule.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket;

@@ -4,10 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using IXRIRIA.ZENRELIO.Core.Shell;
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.WebSockets.Messages;
-using IXRIRIA.MATRIX6.DesignerModule.Helper.Extensions;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.DesignerModule.Model.Controls;
 using IXRIRIA.MATRIX6.XBrowserMng6.Model;
 
 namespace IXRIRIA.MATRIX6.XBrowserMng6.UI

@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX.MultiLanguagePack;
-using IXRIRIA.MATRIX6.DesignerModule.Helper.Extensions;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
-using IXRIRIA.MATRIX6.DesignerModule.Model.Controls;
 using IXRIRIA.MATRIX6.XBrowserMng6.Model;
 using System.Windows.Markup;
 

@@ -1,5 +1,4 @@
 using IXRIRIA.ZENRELIO.Core.Util;
-using IXRIRIA.ZENRELIO.WebSockets.WebSocket;
 using IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket;
 using Newtonsoft.Json;
 using System;

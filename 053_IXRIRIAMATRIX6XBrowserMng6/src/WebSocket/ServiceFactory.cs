@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using WebSockets.Common;
 using WebSockets.Server;
-using WebSockets.WebSocket.WebSockets.Server;
 
 namespace IXRIRIA.MATRIX6.XBrowserMng6.WebSocket
 {

@@ -8,7 +8,6 @@ using System.Windows;
 using IXRIRIA.MATRIX6.XBrowserMng6.UI;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.ZENRELIO.Core.Shell;
-using IXRIRIA.ZENRELIO.WebSockets;
 using IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using System.Diagnostics;

@@ -47,6 +47,26 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI.Condition
 
         public bool IsDesignerMode => false;
 
+        // The viewer settings of the open report's property, as the designer module's (010) condition viewer reads them.
+        public bool IsRuntimeDesign { get; set; }
+        public object propertyWindow { get; set; }
+        public object propertyWPFWindow { get; set; }
+        public bool ShowConditionViewerScrollBar => _cvm.XLModule.Property.ShowConditionViewerScrollBar;
+        public bool HidePrevSheetConditionControl => _cvm.XLModule.Property.HidePrevSheetConditionControl;
+        public int GetCalendarWeeklyDefineDay => _cvm.XLModule.Property.CalendarWeeklyDefineDay;
+
+        public void SetBorderStyle(string rngName)
+        {
+            try
+            {
+                _cvm.XLModule.InvokeMethod("SetBorderStyle", new object[] { rngName }, false);
+            }
+            catch (Exception ex)
+            {
+                MTXTrace.WriteLog("XBrowserMng6", MTXTrace.enDebugType.Error, ex.ToString());
+            }
+        }
+
         #endregion
         #endregion
 
