@@ -6,7 +6,6 @@ using System.Windows.Input;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.XBrowserMng6.Model;
 using IXRIRIA.ZENRELIO.Core.Shell;
-using IXRIRIA.MATRIX6.XBrowserMng6.Util;
 
 namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
 {
