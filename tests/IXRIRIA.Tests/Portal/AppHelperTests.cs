@@ -14,6 +14,7 @@ using Xunit;
 namespace IXRIRIA.Tests.Portal
 {
     /// <summary>MXAppHelper (044): a WM_COPYDATA command from the add-in is parsed and dispatched.</summary>
+    [Collection("Diagram")]
     public class AppHelperTests : IClassFixture<MatrixServerFixture>
     {
         private readonly string _baseURL;
