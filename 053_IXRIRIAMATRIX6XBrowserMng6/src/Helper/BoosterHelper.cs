@@ -222,7 +222,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
             // message and nothing is created.
             if (!property.UserRoll.Contains("3"))
             {
-                MessageBox.Show(IXRIRIA.MATRIX.MultiLanguagePack.LanguageManager.msgNoPermission);
+                System.Windows.MessageBox.Show(IXRIRIA.MATRIX.MultiLanguagePack.LanguageManager.msgNoPermission);
                 return;
             }
             property.IsDesignerMode = true;

@@ -414,15 +414,15 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                             // Variables flow from the portal model into the module here, with the
                             // model winning on duplicate keys. The Property getter copies them
                             // back the other way.
-                            foreach (KeyValuePair<string, ParamItem> item in _model.Property.Variables)
+                            foreach (KeyValuePair<string, ParamItem> variable in _model.Property.Variables)
                             {
-                                if (!propProperty.Variables.ContainsKey(item.Key))
+                                if (!propProperty.Variables.ContainsKey(variable.Key))
                                 {
-                                    propProperty.Variables.Add(item.Key, item.Value);
+                                    propProperty.Variables.Add(variable.Key, variable.Value);
                                 }
                                 else
                                 {
-                                    propProperty.Variables[item.Key] = item.Value;
+                                    propProperty.Variables[variable.Key] = variable.Value;
                                 }
                             }
                         }
