@@ -27,6 +27,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using QExcel = Microsoft.Office.Interop.Excel;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 
 namespace IXRIRIA.MATRIX6.ExcelModule
 {

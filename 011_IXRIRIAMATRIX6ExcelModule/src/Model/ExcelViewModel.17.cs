@@ -18,8 +18,6 @@ using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA;
-using IXRIRIA.MATRIX6.DesignerModule.ViewModel;
-using IXRIRIA.MATRIX6.ExcelModule.Fasso;
 using IXRIRIA.MATRIX6.ExcelModule.UI;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;
 using System.Configuration;

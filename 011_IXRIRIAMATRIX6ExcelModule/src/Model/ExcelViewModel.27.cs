@@ -24,6 +24,7 @@ using MCV.Controls;
 using MCV.Model;
 using Newtonsoft.Json;
 using System.Web;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 #endregion
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model

@@ -46,6 +46,9 @@ using IXRIRIA.MATRIX6.DesignerModule.Common.OLE32;
 using Application = Microsoft.Office.Interop.Excel.Application;
 using Window = Microsoft.Office.Interop.Excel.Window;
 using Action = System.Action;
+using BindingMode = System.Windows.Data.BindingMode;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
+using IXRIRIA.MATRIX6.DesignerModule.Common;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
 {

@@ -13,6 +13,7 @@ using System.Windows.Media;
 using AddinExpress.XL;
 using MahApps.Metro.Controls;
 using System.Timers;
+using IXRIRIA.WPF.Common.Others;
 
 
 namespace IXRIRIA.MATRIX6.ExcelModule.UI
