@@ -40,6 +40,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         statError = 4,
         statFinish = 5,
         statCanceled = 6,
+        // Spellings the Excel add-in (011) uses.
+        Ready = statNone, Running = statExecuting, ExecuteQuery = statExecuting, ConnectResponse = statRecieving,
+        Loading = statRecieving, Writing = statWriting, WriteReport = statWriting, Error = statError,
+        Done = statFinish, Complete = statFinish, Cancel = statCanceled, Canceled = statCanceled,
     }
     
     /// <summary>

@@ -386,7 +386,7 @@ public partial class ExcelViewModel : BelveLiaViewModel
     /// <summary>
     /// DataSet 창을 표시한다.
     /// </summary>
-    public void ShowDatasetWindow(bool isNew, enDataSourceType sourceType)
+    public void ShowDatasetWindow(bool isNew, IXRIRIA.MATRIX6.DesignerModule.Model.enDataSourceType sourceType)
     {
         if ( Property.AppInfo.MatrixVersion >= 6.0 )
         {
