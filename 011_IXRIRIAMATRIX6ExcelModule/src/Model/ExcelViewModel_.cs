@@ -54,7 +54,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
 
             long prevTick = 0;
-            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#REPORT_OPEN_START#ReportCode:{0},ReportName:{1},ReportDescription:{2},FolderCode:{3}", code, name, description, folderCode);
+            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#REPORT_OPEN_START#ReportCode:{0},ReportName:{1},ReportDescription:{2},FolderCode:{3}", code, name, description, folderCode);
 
             if (Property.IsDesignerMode)
             {
@@ -230,10 +230,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                     try
                     {
-                        MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#finalAction_START#{0}", code);
+                        MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#finalAction_START#{0}", code);
                         if (stm != null)
                         {
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#Delete_TempFile_START#{0}", code);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#Delete_TempFile_START#{0}", code);
                             try
                             {
                                 // Only a temporary download file is deleted. Cache copies and the
@@ -248,7 +248,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             catch { }
 
                             stm.Close();
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#Delete_TempFile_END#{0}", code);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#Delete_TempFile_END#{0}", code);
                         }
 
                         if (bookStream != null) bookStream.Close();
@@ -282,13 +282,13 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 wb.EnableCache = false;
                             }
 
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#RaiseOnLoadFileComplete_START#{0}", code);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#RaiseOnLoadFileComplete_START#{0}", code);
                             RaiseOnLoadFileComplete(arg);
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#RaiseOnLoadFileComplete_END#{0}", code);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#RaiseOnLoadFileComplete_END#{0}", code);
 
-                            MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("Openbook {0} {1}", book_name, sheet_name));
+                            MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("Openbook {0} {1}", book_name, sheet_name));
 
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#BookVisibleSetting_START#:{0}", code);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#BookVisibleSetting_START#:{0}", code);
 
                             if (Property.IsDesignerMode)
                                 BookViewModel.BookVisibleSetting(wb.BookObject, Property.IsDesignerMode, Property.IsDesignerMode);
@@ -297,7 +297,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 BookViewModel.BookVisibleSetting(wb.BookObject, Property.DisplayWorkbookTabs, Property.DisplayHeadings);
                             }
 
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#BookVisibleSetting_END#:{0}", code);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#BookVisibleSetting_END#:{0}", code);
 
                             if (6 <= Property.AppInfo.MatrixVersion && !Property.IsDesignerMode)
                             {
@@ -325,7 +325,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             // anything that follows in this method.
                             if (!isLocal && (int)enCacheOption.AutoRefresh == wb.CacheOption)
                             {
-                                MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#CACHE_CHECK_START#{0}", code);
+                                MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#CACHE_CHECK_START#{0}", code);
                                 if (updateDate != DateTime.MaxValue)
                                 {
                                     _reportCache.LoadCaches(false);
@@ -337,7 +337,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                     }
                                     else shouldRefresh = true;
 
-                                    MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#CACHE_CHECK_END#{0}", code);
+                                    MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#CACHE_CHECK_END#{0}", code);
                                 }
                             }
                             else sarg.Detail = LanguageManager.lblStatOpen;
@@ -361,37 +361,37 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                                     if (0 < loadds.Count)
                                     {
-                                        MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#load refresh_START#{0}", code);
+                                        MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#load refresh_START#{0}", code);
                                         ExecuteDataset(new ExecuteArgs(wb, loadds, aa));
                                         evt.WaitOne();
                                         // The dataset refresh can change the active sheet, so the
                                         // sheet that was active at open is restored.
                                         if (shobj != null) InvokeHelper.InvokeMethod(shobj, "Activate", new object[] { });
-                                        MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#load refresh_END#{0}", code);
+                                        MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#load refresh_END#{0}", code);
                                     }
 
                                 }
                             }
                             catch (Exception ex)
                             {
-                                MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
+                                MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
                             }
 
                             try
                             {
-                                MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#AUTO_OPEN_MACRO_START#{0}", code);
+                                MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#AUTO_OPEN_MACRO_START#{0}", code);
                                 // Interop-opened workbooks do not fire Auto_Open on their own, so
                                 // it is run explicitly. Errors are logged so that one failing
                                 // macro does not abort the open.
                                 nbook.RunAutoMacros(Excel.XlRunAutoMacro.xlAutoOpen);
-                                MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#AUTO_OPEN_MACRO_END#{0}", code);
+                                MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#AUTO_OPEN_MACRO_END#{0}", code);
                             }
                             catch (Exception rex)
                             {
-                                MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, rex.ToString());
+                                MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, rex.ToString());
                             }
-                            MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("loadds.Count {0}", loadds.Count));
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#OPEN_DOCUMENT_COMPLETE_START#ReportCode:{0},ReportName:{1},ReportDescription:{2},FolderCode:{3}", code, name, description, folderCode);
+                            MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("loadds.Count {0}", loadds.Count));
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#OPEN_DOCUMENT_COMPLETE_START#ReportCode:{0},ReportName:{1},ReportDescription:{2},FolderCode:{3}", code, name, description, folderCode);
 
                             // This overwrites the unique key that openAction assigned to
                             // templates, so wb.Code ends up as the caller's code. A local file
@@ -437,7 +437,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                             CreateCondition(wb);
 
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#OPEN_DOCUMENT_COMPLETE_END#ReportCode:{0},ReportName:{1},ReportDescription:{2},FolderCode:{3}", code, name, description, folderCode);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#OPEN_DOCUMENT_COMPLETE_END#ReportCode:{0},ReportName:{1},ReportDescription:{2},FolderCode:{3}", code, name, description, folderCode);
                         }
                         else
                         {
@@ -452,7 +452,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     }
                     catch (Exception ex)
                     {
-                        MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
+                        MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
                     }
                     finally
                     {
@@ -465,8 +465,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         if (openevt != null)
                             openevt.Set();
 
-                        MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#finalAction_END#{0}", code);
-                        MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#REPORT_OPEN_END#ReportCode:{0},ReportName:{1},ReportDescription:{2},FolderCode:{3}", code, name, description, folderCode);
+                        MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#finalAction_END#{0}", code);
+                        MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#REPORT_OPEN_END#ReportCode:{0},ReportName:{1},ReportDescription:{2},FolderCode:{3}", code, name, description, folderCode);
                     }
                 };
 
@@ -508,7 +508,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         else
                         {
 
-                            MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.INFO, string.Format("#UNZIP_START#ReportCode:{0},FileSize:{1}", code, fileSize));
+                            MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.INFO, string.Format("#UNZIP_START#ReportCode:{0},FileSize:{1}", code, fileSize));
                             sarg.Detail = LanguageManager.lblStatUnzip;
                             UpdateProgress(sarg);
 
@@ -525,7 +525,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 foreach (KeyValuePair<string, Stream> file in dic)
                                 {
                                     totalUnZipSize += file.Value.Length;
-                                    MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("EntryName {0}", file.Key));
+                                    MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("EntryName {0}", file.Key));
                                     // The match on ".xml" is case sensitive, so an entry ending in
                                     // ".XML" would be taken as the book stream.
                                     if (Path.GetExtension(file.Key).CompareTo(".xml") == 0)
@@ -534,14 +534,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                         bookStream = file.Value;
                                 }
 
-                                MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.INFO, string.Format("#UNZIP_END#ReportCode:{0},Unzip FileSize:{1}", code, totalUnZipSize));
+                                MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.INFO, string.Format("#UNZIP_END#ReportCode:{0},Unzip FileSize:{1}", code, totalUnZipSize));
 
                                 if (xmlStream != null)
                                 {
                                     StreamReader reader = new StreamReader(xmlStream);
                                     xmlstr = reader.ReadToEnd();
                                 }
-                                MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("Book XML {0}", xmlstr));
+                                MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("Book XML {0}", xmlstr));
                             }
 
                             sarg.Detail = LanguageManager.lblStatOpen;
@@ -563,7 +563,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         }
                         catch (Exception ex)
                         {
-                            MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
+                            MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
                         }
 
                         if (_closeBook != null)
@@ -600,7 +600,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                             try
                             {
-                                MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#SetGlobalParam_START#{0}", code);
+                                MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#SetGlobalParam_START#{0}", code);
 
                                 // Each global variable is written to the workbook name range
                                 // derived from its name. One exception stops the remaining
@@ -610,25 +610,25 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                     SetRangeValue(MetaItemBase.GetVariableName(item.Value.Name), item.Value.Value);
                                 }
 
-                                MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#SetGlobalParam_END#{0}", code);
+                                MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#SetGlobalParam_END#{0}", code);
                             }
                             catch (Exception ex)
                             {
-                                MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
+                                MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
                             }
                         }
 
                         try
                         {
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#Calculate_START#{0}", code);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#Calculate_START#{0}", code);
                             _xlapp.Calculate();
-                            MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#Calculate_END#{0}", code);
+                            MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#Calculate_END#{0}", code);
                         }
                         catch
                         {
                         }
 
-                        MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("Book open End {0}", wb != null ? wb.Code : code));
+                        MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.DEBUG, string.Format("Book open End {0}", wb != null ? wb.Code : code));
                     }
                     catch (Exception ex)
                     {
@@ -637,7 +637,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         // trace.
                         _status.ErrorCode = ex.GetHashCode();
                         _status.ErrorMessage = ex.Message;
-                        MTXTrace.WriteLog(ExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
+                        MTXTrace.WriteLog(ConstantsExcelModule.ModuleName, MTXTrace.enDebugType.ERROR, ex.ToString());
                         throw ex;
                     }
                     finally
@@ -738,7 +738,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     DataSourceBase conn = Property.GetConnection("");
                     Action actDownload = () =>
                     {
-                        MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#FILE_DOWNLOAD_START#ReportCode:{0}", code);
+                        MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#FILE_DOWNLOAD_START#ReportCode:{0}", code);
                         if (stm != null) stm.Close();
                         // The download goes into memory or into a temporary file, depending on
                         // settings. A temporary file is deleted afterwards by finalAction.
@@ -784,7 +784,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                     // Environment.TickCount is in milliseconds. For example, a
                                     // start at 1000 and a finish at 3500 logs 2500.
                                     long elapsedTime = Environment.TickCount - prevTick;
-                                    MTXTrace.WritePerfLog(ExcelModule.ModuleName, code, "#FILE_DOWNLOAD_END#ReportCode:{0},FileSize:{1},ElapsedTime:{2}", code, stm.Length, elapsedTime);
+                                    MTXTrace.WritePerfLog(ConstantsExcelModule.ModuleName, code, "#FILE_DOWNLOAD_END#ReportCode:{0},FileSize:{1},ElapsedTime:{2}", code, stm.Length, elapsedTime);
 
                                     downloadResult = true;
                                     if (evt == null && openAction != null) openAction();
