@@ -16,6 +16,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
 using MahApps.Metro.Controls;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
+using IXRIRIA.MATRIX6.ExcelModule.Properties;
 using System.Runtime.InteropServices.Expando;
 using System.Activities.Presentation.View;
 using Microsoft.Win32;

@@ -19,6 +19,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
+using IXRIRIA.MATRIX6.ExcelModule.Properties;
 using IXRIRIA.MATRIX6.ExcelModule.UI;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;
 using IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane;

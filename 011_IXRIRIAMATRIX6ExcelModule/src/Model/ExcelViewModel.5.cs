@@ -23,6 +23,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
     using IXRIRIA.MATRIX6.ExcelModule.Common;
     
     using Excel = Microsoft.Office.Interop.Excel;
+    using IXRIRIA.MATRIX6.ExcelModule.Properties;
 
     public partial class ExcelViewModel
 	{

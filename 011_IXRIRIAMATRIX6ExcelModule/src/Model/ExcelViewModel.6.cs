@@ -18,6 +18,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;
+using IXRIRIA.MATRIX6.ExcelModule.Properties;
 using AddinExpress.MSO;
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using Workbook = Microsoft.Office.Interop.Excel.Workbook;

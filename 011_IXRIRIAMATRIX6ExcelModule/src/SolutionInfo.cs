@@ -1,0 +1,10 @@
+namespace IXRIRIA.MATRIX6.ExcelModule
+{
+    /// <summary>
+    /// Name the add-in logs under.
+    /// </summary>
+    public static class SolutionInfo
+    {
+        public const string ProductName = ConstantsExcelModule.ModuleName;
+    }
+}
