@@ -85,6 +85,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
         private DatasetViewModel _dsViewmodel;
         private DatasetListWindow _wndDatasetList;
+        private BookModel _activeWorkbook;
+        private SheetModel _activeSheet;
+        private BookModel _closeBook;
+        private XLModuleHelper _xlviewer;
+        private SheetProtectHelper _shProtect;
 
         public bool IsCancel
         {

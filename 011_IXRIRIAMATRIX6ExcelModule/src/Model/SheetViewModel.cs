@@ -35,6 +35,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         private static Comment _comment;
         private AddinModule _module;
         private static bool _is64bit;
+        private BookModel _book;
+        private static Dictionary<string, SheetProtectHelper> _sheetProtects;
         static SheetViewModel()
         {
             _sheetProtects = new Dictionary<string, SheetProtectHelper>();

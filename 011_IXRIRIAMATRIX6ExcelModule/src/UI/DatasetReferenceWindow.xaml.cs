@@ -21,6 +21,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
     {
 
         AddinModule _module;
+        BookModel _wb;
+        DatasetModel _currentds;
 
         public DatasetReferenceWindow()
         {

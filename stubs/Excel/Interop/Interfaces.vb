@@ -1,4 +1,4 @@
-' Stand-in for the Excel host: the interfaces of Microsoft.Office.Interop.Excel that the callers use.
+﻿' Stand-in for the Excel host: the interfaces of Microsoft.Office.Interop.Excel that the callers use.
 ' They are [ComImport] so that C# callers may use the parameterised properties both as X[a, b] and
 ' as get_X(a, b); results that are a Variant in Excel are marked <Dynamic>, as embedded interop types are.
 ' The classes of this assembly (ApplicationClass, WorkbookClass, ...) implement them in memory.
@@ -190,6 +190,10 @@ Namespace Microsoft.Office.Interop.Excel
         Sub Paste(Optional Destination As Object = Nothing, Optional Link As Object = Nothing)
         Sub Calculate()
         Function PivotTables(Optional Index As Object = Nothing) As <Dynamic> Object
+        ReadOnly Property ProtectContents As Boolean
+        Sub Protect(Optional Password As Object = Nothing, Optional DrawingObjects As Object = Nothing, Optional Contents As Object = Nothing, Optional Scenarios As Object = Nothing, Optional UserInterfaceOnly As Object = Nothing)
+        Sub Unprotect(Optional Password As Object = Nothing)
+        Sub PrintOut(Optional From As Object = Nothing, Optional [To] As Object = Nothing, Optional Copies As Object = Nothing, Optional Preview As Object = Nothing)
     End Interface
 
     <ComImport, Guid("000208D9-0000-0000-C000-000000000046"), CoClass(GetType(WorksheetClass))>

@@ -1,4 +1,4 @@
-' Stand-in for the Excel host: a worksheet keeps its cells (value, formula, format, comment) in memory,
+﻿' Stand-in for the Excel host: a worksheet keeps its cells (value, formula, format, comment) in memory,
 ' with its names, shapes, pivot tables and page setup.
 Imports System.Collections.Generic
 Imports System.Runtime.InteropServices
@@ -296,6 +296,26 @@ Namespace Microsoft.Office.Interop.Excel
 
         Public Sub Calculate() Implements _Worksheet.Calculate
             _wb.App.OnSheetCalculate(Me)
+        End Sub
+
+        Private _protectPassword As String
+
+        ''' <summary>The sheet's protection: Unprotect with another password than Protect's fails as in Excel.</summary>
+        Public ReadOnly Property ProtectContents As Boolean Implements _Worksheet.ProtectContents
+
+        Public Sub Protect(Optional Password As Object = Nothing, Optional DrawingObjects As Object = Nothing, Optional Contents As Object = Nothing, Optional Scenarios As Object = Nothing, Optional UserInterfaceOnly As Object = Nothing) Implements _Worksheet.Protect
+            _protectPassword = If(IsMissing(Password), "", CStr(Password))
+            _ProtectContents = True
+        End Sub
+
+        Public Sub Unprotect(Optional Password As Object = Nothing) Implements _Worksheet.Unprotect
+            If Not _ProtectContents Then Return
+            If _protectPassword <> If(IsMissing(Password), "", CStr(Password)) Then Throw New COMException("The password you supplied is not correct.")
+            _ProtectContents = False
+        End Sub
+
+        ''' <summary>Printing goes to the host's printer; the stand-in has none.</summary>
+        Public Sub PrintOut(Optional From As Object = Nothing, Optional [To] As Object = Nothing, Optional Copies As Object = Nothing, Optional Preview As Object = Nothing) Implements _Worksheet.PrintOut
         End Sub
 
         Public Function PivotTables(Optional Index As Object = Nothing) As Object Implements _Worksheet.PivotTables
