@@ -1,4 +1,4 @@
-' Stand-in for the Excel host: Marshal.ReleaseComObject on the stand-in's objects.
+﻿' Stand-in for the Excel host: Marshal.ReleaseComObject on the stand-in's objects.
 ' The objects of this stand-in are managed objects, not COM wrappers, and Marshal.ReleaseComObject
 ' throws ArgumentException on them (under Mono only a real RCW passes Marshal.IsComObject). The
 ' add-in code calls Marshal.ReleaseComObject unqualified in namespaces under IXRIRIA.MATRIX6, where
@@ -59,6 +59,10 @@ Namespace IXRIRIA.MATRIX6
 
         Public Shared Function GetLastWin32Error() As Integer
             Return RealMarshal.GetLastWin32Error()
+        End Function
+
+        Public Shared Function GetHRForException(e As Exception) As Integer
+            Return RealMarshal.GetHRForException(e)
         End Function
 
     End Class
