@@ -161,6 +161,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         outPivot    = 2,
         [EnumMember]
         outPivotLayout = 3
+        // Spellings the Excel add-in (011) uses.
+        , None = outNone, List = outList, LIST = outList, Pivot = outPivot, PIVOT = outPivot, PivotTable = outPivot,
     }
 
     /// <summary>
@@ -176,6 +178,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         enPivotTableRange =6
         
        
+        // Spellings the Excel add-in (011) uses.
+        , PAGE = enPageRange, COL = enColumnRange, ROW = enRowRange, DATA = enDataBodyRange, WHOLE = enPivotTableRange,
     }
 
     
@@ -188,6 +192,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         objBook = 3,
         objDataSet = 4,
 
+        // Spellings the Excel add-in (011) uses.
+        Sheet = objSheet,
     }
 
     public enum enExportDialogMethod
@@ -217,6 +223,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         maxmize     = 2,
         normal      = 3,
         padding     = 4
+        // Spellings the Excel add-in (011) uses.
+        , Maximized = maxmize,
     }
 
     /// <summary>

@@ -60,6 +60,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
     public enum enMetaItemType
     {
         Folder = 0, Field, CalcField, filterOperator, calculatedTable, invalidate, mergedField, sqlHintField, function, Omitted,variable, DATA_ITEM
+        // Spellings the Excel add-in (011) uses.
+        , Variable = variable,
     }
 
     public enum enMetaItemCategory
@@ -93,6 +95,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         opEndWith       = 17,
         opContains      = 18,
         opNotContains   = 19
+        // Spellings the Excel add-in (011) uses.
+        , Between = opBetween, Null = opIsNull,
     }       
 
     /// <summary>
@@ -133,6 +137,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         vldNullable = 0,
         vldNotNull,
         vldOptional,
+        // Spellings the Excel add-in (011) uses.
+        NotNull = vldNotNull,
     }
 
     /// <summary>
@@ -149,6 +155,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         Label, Button, Image, TextBox, NumberBox, MaskTextBox,
         ComboBox, ComboBoxEx, CheckBox, RadioButton, Calendar, CalendarFromTo, CalendarYM, CalendarYM2, NewLine, MultiCombo,
         UserSelector , InputBox, PickList, RefreshButton
+        // Spellings the Excel add-in (011) uses.
+        , Combo = ComboBox, MultiComboBox = MultiCombo,
     }
 
     public enum enControlRefreshType
@@ -164,6 +172,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
     {
         SheetName = 0, Type, Name, Caption, Width, InitCell, LinkedCell, AfterRefresh, DataSource, RefreshType, RefControls, Items, ListFillRange
         , ActiveSync, UseMeta, Format, SelectType, MaxLength, Macro, SheetChange, TabIndex, Style
+        // Spellings the Excel add-in (011) uses.
+        , ControlName = Name, ControlType = Type,
     }
 
     /// <summary>
@@ -174,6 +184,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
     {
         SheetName = 0, Type, SelectType, Name, Caption, Left, Top, Width, Height, RefreshType, DataSet, InitCell, LinkedCell, Format, TreeOption
         ,AfterRefresh, RefControls, Macro, ActiveSync, AuthCode, UseMeta, SheetChange, MaxLength, TabIndex, Style, CellStyle, BackStyle, PivotField
+        // Spellings the Excel add-in (011) uses.
+        , ControlName = Name, ControlType = Type, ControlSelectType = SelectType, DataSource = DataSet,
     }
 
     public enum enSelectType
