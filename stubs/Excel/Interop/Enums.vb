@@ -1,4 +1,4 @@
-' Stand-in for the Excel host: the enumerations of Microsoft.Office.Interop.Excel that the callers use,
+﻿' Stand-in for the Excel host: the enumerations of Microsoft.Office.Interop.Excel that the callers use,
 ' with the numeric values of the Excel type library.
 Namespace Microsoft.Office.Interop.Excel
 
@@ -10,7 +10,10 @@ Namespace Microsoft.Office.Interop.Excel
     End Enum
 
     Public Enum XlBorderWeight
+        xlHairline = 1
         xlThin = 2
+        xlMedium = -4138
+        xlThick = 4
     End Enum
 
     Public Enum XlBuiltInDialog
@@ -69,6 +72,8 @@ Namespace Microsoft.Office.Interop.Excel
 
     Public Enum XlLineStyle
         xlContinuous = 1
+        xlDash = -4115
+        xlDot = -4118
         xlLineStyleNone = -4142
     End Enum
 

@@ -382,6 +382,7 @@ Namespace Microsoft.Office.Interop.Excel
 
     <ComImport, Guid("00020854-0000-0000-C000-000000000046")>
     Public Interface Border
+        <Dynamic> Property Color As <Dynamic> Object
         <Dynamic> Property ColorIndex As <Dynamic> Object
         <Dynamic> Property LineStyle As <Dynamic> Object
         <Dynamic> Property Weight As <Dynamic> Object

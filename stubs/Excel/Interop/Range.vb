@@ -1,4 +1,4 @@
-' Stand-in for the Excel host: a range is a block of cells of one worksheet (or several blocks, after
+﻿' Stand-in for the Excel host: a range is a block of cells of one worksheet (or several blocks, after
 ' Union); values, formulas and formats written through it are stored in the sheet and read back.
 Imports System.Collections.Generic
 Imports System.Globalization
@@ -1107,6 +1107,16 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
             Set(value As Object)
                 _f.Write("ColorIndex", value)
+            End Set
+        End Property
+
+        ''' <summary>The line colour (BGR number; black by default).</summary>
+        Public Property Color As Object Implements Border.Color
+            Get
+                Return _f.Read("BorderColor", 0)
+            End Get
+            Set(value As Object)
+                _f.Write("BorderColor", value)
             End Set
         End Property
 
