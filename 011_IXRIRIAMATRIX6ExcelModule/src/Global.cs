@@ -46,7 +46,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         /// </summary>
         public static void SendRepositoryLog(MatrixProperty property, enLogType logType, string attribute1, string attribute2, string attribute3)
         {
-            var conn = property.GetConnection();
+            var conn = property.GetConnection("");
             conn.SendRepositoryLog(enModuleType.MS_Excel, logType, attribute1, attribute2, attribute3);
         }
 

@@ -10,9 +10,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Hook
     {
         public int x { get; set; }
         public int y { get; set; }
-        public uint mouseData { get; set; }
-        public uint flags { get; set; }
-        public uint time { get; set; }
+        public long mouseData { get; set; }
+        public long flags { get; set; }
+        public long time { get; set; }
         public int delta { get; set; }
     }
 }

@@ -46,7 +46,6 @@ using IXRIRIA.MATRIX6.DesignerModule.Common.OLE32;
 using Application = Microsoft.Office.Interop.Excel.Application;
 using Window = Microsoft.Office.Interop.Excel.Window;
 using Action = System.Action;
-using BindingMode = System.Windows.Data.BindingMode;
 using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 
@@ -905,7 +904,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnExporatFileBefore event procedure. 
         /// </summary>
-        public delegate void OnExportFileBeforeDel(object args);
+        public delegate void OnExportFileBeforeDel(object args, bool cancel);
         /// <summary>
         ///     OnExporatFileBefore event. It occurs when this class's internal processing is completed. 
         /// </summary>
@@ -987,7 +986,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnUpdateUIState event procedure. 
         /// </summary>
-        public delegate void OnUpdateUIStateDel();
+        public delegate void OnUpdateUIStateDel(object args);
         /// <summary>
         ///     OnUpdateUIState event. It occurs when this class's internal processing is completed. 
         /// </summary>
@@ -1017,7 +1016,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnCreateConditon event procedure. 
         /// </summary>
-        public delegate void OnCreateConditionBeforeDel(BindingMode bindingMode);
+        public delegate void OnCreateConditionBeforeDel(object args);
         /// <summary>
         ///     OnCreateConditon event. It occurs when this class's internal processing is completed. 
         /// </summary>
@@ -1025,7 +1024,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnCreateConditionComplete event procedure. 
         /// </summary>
-        public delegate void OnCreateConditionCompleteDel();
+        public delegate void OnCreateConditionCompleteDel(object args);
         /// <summary>
         ///     OnCreateConditionComplete event. It occurs when this class's internal processing is completed. 
         /// </summary>
