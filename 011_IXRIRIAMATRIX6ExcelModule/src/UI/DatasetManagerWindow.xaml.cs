@@ -50,6 +50,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
         public string CurrentDatsetCode { get; set; }
 
         private ExcelViewModel ExcelViewModel { get; set; }
+        private BookModel ActiveBookModel { get; set; }
 
         Microsoft.Office.Interop.Excel.Workbook ActiveBook
         {

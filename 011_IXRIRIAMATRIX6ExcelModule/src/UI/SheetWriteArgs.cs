@@ -16,5 +16,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             WorkBook = wb;
             DSRef = dsref;
         }
+
+        public BookModel WorkBook { get; set; }
+
+        public DatasetRef DSRef { get; set; }
+
+        /// <summary>
+        /// The dataset written (set by the writer).
+        /// </summary>
+        public DatasetModel Dataset { get; set; }
     }
 }
