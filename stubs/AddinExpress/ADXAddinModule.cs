@@ -193,7 +193,9 @@ namespace AddinExpress.MSO
 
         string BuildRibbonXml()
         {
-            var sb = new StringBuilder("<customUI xmlns=\"http://schemas.microsoft.com/office/2009/07/customui\"><ribbon><tabs>");
+            var sb = new StringBuilder("<customUI xmlns=\"http://schemas.microsoft.com/office/2009/07/customui\"><commands>");
+            foreach (var cmd in Components.OfType<ADXRibbonCommand>()) sb.AppendFormat("<command idMso=\"{0}\"/>", cmd.IdMso);
+            sb.Append("</commands><ribbon><tabs>");
             foreach (var tab in Components.OfType<ADXRibbonTab>()) tab.WriteXml(sb);
             return sb.Append("</tabs></ribbon></customUI>").ToString();
         }

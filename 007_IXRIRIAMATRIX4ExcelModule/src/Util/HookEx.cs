@@ -29,9 +29,6 @@ namespace IXRIRIA.MATRIX4.ExcelModule.Util
         [DllImport("user32.dll")]
         private static extern IntPtr CallNextHookEx(IntPtr hhk, int nCode, IntPtr wParam, IntPtr lParam);
 
-        [DllImport("kernel32.dll")]
-        private static extern uint GetCurrentThreadId();
-
         /// <summary>
         /// Raised for every hook message of every installed hook.
         /// </summary>
@@ -49,7 +46,7 @@ namespace IXRIRIA.MATRIX4.ExcelModule.Util
         public HookEx(HookType hookType)
         {
             _proc = Callback;
-            _hookID = SetWindowsHookEx((int)hookType, _proc, IntPtr.Zero, GetCurrentThreadId());
+            _hookID = SetWindowsHookEx((int)hookType, _proc, IntPtr.Zero, (uint)AppDomain.GetCurrentThreadId());
         }
 
         private IntPtr Callback(int nCode, IntPtr wParam, IntPtr lParam)
