@@ -10,6 +10,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
     public partial class DataOutputPropertyWindow : Window
     {
         private DataOutputProperty _oproperty;
+        private DatasetRef _dsref;
 
         public DataOutputPropertyWindow()
         {
