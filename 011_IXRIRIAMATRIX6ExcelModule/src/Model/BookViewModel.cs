@@ -14,6 +14,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
     public partial class BookViewModel
     {
         /// <summary>
+        /// Whether a rebuild of the condition controls keeps the controls already on the sheet.
+        /// </summary>
+        private static bool KeepFormat;
+
+        /// <summary>
         /// 해당 Excel의 Name들을 구해옴
         /// </summary>
         /// <param name="shobj"></param>

@@ -28,6 +28,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         }
 
         /// <summary>
+        /// Puts the application back into the enabled state it had before a run (AppSetting).
+        /// </summary>
+        private void EnableAppState(bool enable)
+        {
+            AppSetting(enable);
+        }
+
+        /// <summary>
         /// Puts an image (PNG or BMP bytes, the captured condition pane) on the clipboard.
         /// </summary>
         public void CopyToClipboard(byte[] image)
