@@ -191,6 +191,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule
             _vm.ShowSaveDialog(filename, fileDesc, fileFilter, defaultFilterIndex, folderNameSpace, false, false, true);
         }
 
+        public void ShowSheetProperty()
+        {
+            _vm.ShowEASELDialog(Common.enDialogs.enEASELSheetProperty);
+        }
+
         public void ShowRefreshProperty()
         {
             _vm.ShowRefreshProperty();

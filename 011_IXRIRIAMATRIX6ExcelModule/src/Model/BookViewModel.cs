@@ -19,6 +19,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         private static bool KeepFormat;
 
         /// <summary>
+        /// The session's property (Global.Property).
+        /// </summary>
+        private static MatrixProperty Property
+        {
+            get { return Global.Property; }
+        }
+
+        /// <summary>
         /// 해당 Excel의 Name들을 구해옴
         /// </summary>
         /// <param name="shobj"></param>

@@ -31,6 +31,7 @@ using Pane = Microsoft.Office.Interop.Excel.Pane;
 using PivotField = Microsoft.Office.Interop.Excel.PivotField;
 using Window = Microsoft.Office.Interop.Excel.Window;
 using MCV.Collection;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 using DataSet = System.Data.DataSet;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
