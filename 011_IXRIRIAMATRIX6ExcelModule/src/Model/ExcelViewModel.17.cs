@@ -18,8 +18,6 @@ using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.iMETA;
-using IXRIRIA.MATRIX6.DesignerModule.ViewModel;
-using IXRIRIA.MATRIX6.ExcelModule.Fasso;
 using IXRIRIA.MATRIX6.ExcelModule.UI;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;
 using System.Configuration;
@@ -388,7 +386,7 @@ public partial class ExcelViewModel : BelveLiaViewModel
     /// <summary>
     /// DataSet 창을 표시한다.
     /// </summary>
-    public void ShowDatasetWindow(bool isNew, enDataSourceType sourceType)
+    public void ShowDatasetWindow(bool isNew, IXRIRIA.MATRIX6.DesignerModule.Model.enDataSourceType sourceType)
     {
         if ( Property.AppInfo.MatrixVersion >= 6.0 )
         {

@@ -19,6 +19,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
+using IXRIRIA.MATRIX6.ExcelModule.Properties;
 using IXRIRIA.MATRIX6.ExcelModule.UI;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;
 using IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane;
@@ -30,6 +31,7 @@ using Pane = Microsoft.Office.Interop.Excel.Pane;
 using PivotField = Microsoft.Office.Interop.Excel.PivotField;
 using Window = Microsoft.Office.Interop.Excel.Window;
 using MCV.Collection;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
 using DataSet = System.Data.DataSet;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model

@@ -46,6 +46,8 @@ using IXRIRIA.MATRIX6.DesignerModule.Common.OLE32;
 using Application = Microsoft.Office.Interop.Excel.Application;
 using Window = Microsoft.Office.Interop.Excel.Window;
 using Action = System.Action;
+using IXRIRIA.MATRIX6.DesignerModule.Plugin;
+using IXRIRIA.MATRIX6.DesignerModule.Common;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
 {
@@ -82,6 +84,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
         private DatasetViewModel _dsViewmodel;
         private DatasetListWindow _wndDatasetList;
+        private BookModel _activeWorkbook;
+        private SheetModel _activeSheet;
+        private BookModel _closeBook;
+        private XLModuleHelper _xlviewer;
+        private SheetProtectHelper _shProtect;
 
         public bool IsCancel
         {
@@ -897,7 +904,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnExporatFileBefore event procedure. 
         /// </summary>
-        public delegate void OnExportFileBeforeDel(object args);
+        public delegate void OnExportFileBeforeDel(object args, bool cancel);
         /// <summary>
         ///     OnExporatFileBefore event. It occurs when this class's internal processing is completed. 
         /// </summary>
@@ -979,7 +986,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnUpdateUIState event procedure. 
         /// </summary>
-        public delegate void OnUpdateUIStateDel();
+        public delegate void OnUpdateUIStateDel(object args);
         /// <summary>
         ///     OnUpdateUIState event. It occurs when this class's internal processing is completed. 
         /// </summary>
@@ -1009,7 +1016,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnCreateConditon event procedure. 
         /// </summary>
-        public delegate void OnCreateConditionBeforeDel(BindingMode bindingMode);
+        public delegate void OnCreateConditionBeforeDel(object args);
         /// <summary>
         ///     OnCreateConditon event. It occurs when this class's internal processing is completed. 
         /// </summary>
@@ -1017,7 +1024,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnCreateConditionComplete event procedure. 
         /// </summary>
-        public delegate void OnCreateConditionCompleteDel();
+        public delegate void OnCreateConditionCompleteDel(object args);
         /// <summary>
         ///     OnCreateConditionComplete event. It occurs when this class's internal processing is completed. 
         /// </summary>
