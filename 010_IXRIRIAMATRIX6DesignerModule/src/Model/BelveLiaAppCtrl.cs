@@ -51,7 +51,13 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         cmdSaveAsReport,
         cmdAutoUpdateTimeOut,
         cmdUpdateTimeOut,
-        cmdModule
+        cmdModule,
+        // The commands 022's report service reads from the spreadsheet module.
+        cmdExcelWindowUpdateUI,
+        cmdExportCondition,
+        cmdSetControlVisable,
+        cmdExportSkinOption,
+        cmdSetSkinOption
     };
 
     /// <summary>
@@ -80,7 +86,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         enMht,
         enHtml,
         enJpg,
-        enCSV
+        enCSV,
+        // The formats 022's condition view and 053 export to.
+        Excel,
+        MultiExcel
     }
     /// <summary>
     /// Values are fixed explicitly at 0 and 1.

@@ -61,6 +61,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         iMETALayout = 4,
         [EnumMember]
         iMETALayoutTemp = 5,
+        // The data sets of a report (022's condition view).
+        [EnumMember]
+        MatrixReport = 6,
     }
 
     /// <summary>
@@ -280,7 +283,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         enServiceEmbedded,
         enServiceWebSpread,
         enServicePopup,
-        enServiceWidgetPopup
+        enServiceWidgetPopup,
+        // A report shown in a browser (022).
+        BROWSER
     }
 
     /// <summary>

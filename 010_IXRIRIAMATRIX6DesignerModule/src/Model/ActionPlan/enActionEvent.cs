@@ -24,5 +24,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         LButtonClick = 6,
         [EnumMember]
         DataRefreshClick = 7,
+        // A click on a condition control (022).
+        [EnumMember]
+        ControlClick = 8,
     }
 }
