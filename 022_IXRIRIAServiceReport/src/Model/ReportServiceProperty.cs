@@ -11,6 +11,10 @@ namespace IXRIRIA.Service.Report.Model
         /// </summary>
         public int MaxPoolCount { get; set; }
         /// <summary>
+        /// Whether the pooled spreadsheet instances show their workbook UI; set on every property the pool hands out.
+        /// </summary>
+        public bool EnableWorkbook { get; set; }
+        /// <summary>
         /// Defaults allow up to 10 reports and 5 pool items until changed.
         /// </summary>
         public ReportServiceProperty()

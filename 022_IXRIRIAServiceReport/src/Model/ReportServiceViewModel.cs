@@ -17,7 +17,6 @@ using IXRIRIA.Service.Report.Pool;
 using MahApps.Metro.Controls;
 using IXRIRIA.Service.Report.Command;
 using IXRIRIA.Service.Core.Model;
-using IXRIRIA.Service.Core.Network;
 using IXRIRIA.Service.Core.SystemMonitor;
 using System.Windows.Forms;
 using System.Timers;

@@ -17,10 +17,9 @@ using IXRIRIA.MATRIX6.DesignerModule.Cache;
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan;
-using IXRIRIA.MATRIX6.DesignerModule.Model.Interface;
 
 using IXRIRIA.Service.Core.Model;
-using IXRIRIA.Service.Report.X.Model;
+using IXRIRIA.Service.Core.Util;
 using IXRIRIA.Service.Report.Pool;
 using IXRIRIA.Service.Report.UI;
 
@@ -718,7 +717,7 @@ namespace IXRIRIA.Service.Report.Model
                 // These are set on the option type rather than on this viewer.
                 MCV.Model.OptionSetting.LanguageCode = Property.LanguageCode;
                 // Combo box recycle refresh is on unless the RecycleComboBox feature is disabled.
-                MCV.Model.OptionSetting.UseComboBoxRecycleRefresh = !Property.IsDisableFeature(enDisableFeature.RecycleComboBox);
+                MCV.Model.OptionSetting.UseComboBoxRecycleRefresh = !Property.IsDisableFeature(enDisableFeature.UseComboBoxRecycleRefresh);
 
                 //control setting
                 View.ControlViewer.Setting.UseBookMarkFlag = true;

@@ -1,13 +1,9 @@
-using IXRIRIA.ZENRELIO.Core.Model;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Views;
 using IXRIRIA.Service.Report.Model;
-using IXRIRIA.Service.Report.Origin;
-using IXRIRIA.Service.Report.Util;
-using MCViewer.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -31,6 +31,7 @@ namespace IXRIRIA.Service.Report.Pool
         /// module is created.
         /// </summary>
         private ProcessInfo _process;
+        private XLModuleHelper _xlmodule;
         /// <summary>
         /// Hidden form whose thread runs the queued application event handlers; see BeginInvoke.
         /// </summary>

@@ -3,7 +3,6 @@ using IXRIRIA.MATRIX6.DesignerModule.Model;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using IXRIRIA.Service.Report.Util;
 using IXRIRIA.Service.Report.Model;
 
 

@@ -7,13 +7,14 @@ using System.Windows.Forms;
 using System.Drawing;
 using Microsoft.Win32;
 using IXRIRIA.ZENRELIO.Core.Data;
+using IXRIRIA.MATRIX6.DesignerModule.Model;
 
 namespace IXRIRIA.Service.Report.UI
 {
     /// <summary>
     /// Wrapper around the unmanaged windows API call
     /// </summary>
-    public class PreviewHandlerHost : Control
+    public class PreviewHandlerHost : System.Windows.Forms.Control
     {
         /// <summary>
         /// Hosts a shell preview handler in this control's own window. The handler object is kept
@@ -348,7 +349,7 @@ namespace IXRIRIA.Service.Report.UI
                         try
                         {
                             // On a failed status, the exception is only logged and act never runs.
-                            if (e.Status.Code != StatusCodeEnum.OK)
+                            if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                             {
                                 throw new Exception(e.Status.ErrorMessage);
                             }

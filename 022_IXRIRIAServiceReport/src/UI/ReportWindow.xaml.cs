@@ -320,7 +320,7 @@ namespace IXRIRIA.Service.Report.UI
 				}
 				else
 				{
-					WinAPI.SetWindowLong(_hwnd, InteropValues.GWL_HWNDPARENT, (uint)_hostinfo.HWndHost);
+					WinAPI.SetWindowLong(_hwnd, (int)WinAPI.enWindowLongInfo.GWL_HWNDPARENT, (uint)_hostinfo.HWndHost);
 				}
 				WindowMonitor.Add(this);
 			}
