@@ -16,7 +16,7 @@ namespace IXRIRIA.Service.Core.WebSocket
         /// <summary>
         /// Time Connect waits for the service to accept the connection.
         /// </summary>
-        private const int ConnectTimeout = 5000;
+        private const int ConnectTimeout = 30000;
 
         private readonly ManualResetEvent _opened = new ManualResetEvent(false);
 
