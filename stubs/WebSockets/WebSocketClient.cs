@@ -13,6 +13,7 @@ namespace WebSockets.Client
         private readonly IWebSocketLogger _logger;
         private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
         private ClientWebSocket _socket;
+        private readonly object _sendLock = new object();
 
         public event EventHandler<TextFrameEventArgs> TextFrame;
         public event EventHandler<ConnectionOpenedEventArgs> ConnectionOpened;
@@ -53,7 +54,9 @@ namespace WebSockets.Client
         public virtual void Send(string text)
         {
             var bytes = Encoding.UTF8.GetBytes(text);
-            _socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, _cancel.Token).GetAwaiter().GetResult();
+            // One send at a time: the socket takes no second send while one is under way.
+            lock (_sendLock)
+                _socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, _cancel.Token).GetAwaiter().GetResult();
         }
 
         public virtual void Dispose()
