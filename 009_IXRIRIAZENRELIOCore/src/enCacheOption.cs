@@ -23,6 +23,8 @@ namespace IXRIRIA.ZENRELIO.Core {
 		caNoneShared		,
 		// Spellings other parts use.
 		None = caNone, none = caNone, NONE = caNone, NoCache = caNone, NotUse = caNone, Default = caNone,
-		UseCache = caPrivate, CacheOnly = caPrivate
+		UseCache = caPrivate, CacheOnly = caPrivate,
+		AutoRefresh = 5,
+		SAVE = 6,
 	}
 }

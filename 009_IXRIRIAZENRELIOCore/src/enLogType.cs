@@ -50,6 +50,9 @@ namespace IXRIRIA.ZENRELIO.Core {
 		Execute = logSQLExecuteStart,
 		Query = logSQLExecuteStart,
 		HEADER = logSQLExecuteStart,
-		FormDesigner = logReportOpen
+		FormDesigner = logReportOpen,
+		FormLoad = 221,
+		ENDREPORT = logReportClose,
+		MATRIX6_INFO_SAVE_AS_MTX = logSaveAs,
 	}
 }

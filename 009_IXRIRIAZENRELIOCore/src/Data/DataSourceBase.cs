@@ -63,6 +63,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             none = 0,
             R,
             E,
+            Structed = 3,
         };
         private bool _enableParent = false;
         private Dictionary<string, PostParamArg> _postParams = null;

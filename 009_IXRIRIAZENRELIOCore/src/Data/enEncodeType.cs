@@ -34,6 +34,9 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 		secode = encSEED,
 		HMAC_SHA512 = 2048,	// keyed hash (DoHashEx)
 		AES = 4096,			// AES-128 with the seed key, Base64 text
-		AES128 = AES
+		AES128 = AES,
+		SaltHashSHA256 = 8192,
+		HEXA = encHEX,
+		Text = encNone,
 	}
 }

@@ -38,7 +38,11 @@ namespace IXRIRIA.ZENRELIO.Core.Util
         public enum WindowMessage { WM_COPYDATA = 0x004A }
         public enum HWND { Top = 0, Bottom = 1, TopMost = -1, NoTopMost = -2 }
         public enum GetAncestorFlags { GetParent = 1, GetRoot = 2, GA_ROOT = 2, GetRootOwner = 3 }
-        public enum ShowCommands { SW_SHOW = 5 }
+        public enum ShowCommands
+        {
+            SW_SHOW = 5,
+            SW_SHOWMAXIMIZED = 3,
+        }
         public enum WindowShowStyle { Hide = 0, ShowNormalNoActivate = 4, Show = 5, ShowNoActivate = 8 }
         public enum MessageBoxResult { None = 0, OK = 1, IDOK = 1, Cancel = 2, Yes = 6, No = 7 }
 
@@ -49,6 +53,7 @@ namespace IXRIRIA.ZENRELIO.Core.Util
             SWP_NOMOVE = 0x0002, NoMove = SWP_NOMOVE, IgnoreMove = SWP_NOMOVE,
             SWP_NOZORDER = 0x0004,
             SWP_NOACTIVATE = 0x0010, NoActivate = SWP_NOACTIVATE,
+            SWP_SHOWWINDOW = 0x0040,
         }
         #endregion
 
