@@ -20,7 +20,9 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.Parser
         /// <summary>
         /// Numeric Type
         /// </summary>
-        Numeric
+        Numeric,
+        Char = String,
+        Number = Numeric,
     }
 
     /// <summary>

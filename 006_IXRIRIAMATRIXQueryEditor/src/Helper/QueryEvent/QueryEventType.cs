@@ -21,7 +21,9 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.QueryEvent
         ,TITLE_CHANGE = 12
         ,DB_LOAD_COMPLETED = 13
         ,TABLE_FORM = 14
-        ,GENERATE_DATA = 15
+        ,GENERATE_DATA = 15,
+        TableInfo = TABLE_DEFINE,
+        CRUDTemplate = CREATE_INPUT_SCREEN,
     }
 
  
