@@ -270,7 +270,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
         public enum enGetAddressType
         {
             typeRange,
-            typeRowColumn
+            typeRowColumn,
+            Range = typeRange,
         }
 
         public string Adress { get; set; }

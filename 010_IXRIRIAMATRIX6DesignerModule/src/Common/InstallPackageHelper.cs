@@ -26,7 +26,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
             Matrix = 0,
             MetaDesinger = 1,
             Canvas = 2,
-            Canvas6 = 3
+            Canvas6 = 3,
+            EXCEL = Matrix,
         }
 
 

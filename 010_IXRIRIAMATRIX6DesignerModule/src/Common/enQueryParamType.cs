@@ -8,6 +8,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
     public enum enQueryParamType
     {
         Numeric = 0,
-        String = 1
+        String = 1,
+        SQLParam = 2,
+        LiteralSQLParam = 3,
     }
 }

@@ -51,7 +51,26 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         cmdSaveAsReport,
         cmdAutoUpdateTimeOut,
         cmdUpdateTimeOut,
-        cmdModule
+        cmdModule,
+        ShowMainWindow,
+        AddressRange,
+        AllowCloseApp,
+        CloseDocument,
+        PreviewCondition,
+        /// <summary>Other spellings of the commands above (added last so no implicit value moves).</summary>
+        None = cmdNone,
+        ClosePage = cmdClose,
+        InvokeControl = cmdInvokeConditionMethod,
+        ControlAction = cmdInvokeConditionMethod,
+        AfterApplicationEvent = cmdInvokeConditionMethod,
+        DoActionOnUI = cmdInvokeConditionMethod,
+        ExecuteCommand = cmdInvokeMethod,
+        WorkFlowEvent = cmdWorkFlowCommand,
+        WindowSwitch = cmdWindowState,
+        SkinAction = cmdSkin,
+        RobotControlEvent = cmdSkin,
+        ResizeViewer = cmdCanvasSize,
+        OnSheetResize = cmdCanvasSize
     };
 
     /// <summary>
@@ -80,7 +99,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         enMht,
         enHtml,
         enJpg,
-        enCSV
+        enCSV,
+        PDF = 7,
+        XLSX = enWorkBook,
     }
     /// <summary>
     /// Values are fixed explicitly at 0 and 1.

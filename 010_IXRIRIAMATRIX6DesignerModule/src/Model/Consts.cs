@@ -24,6 +24,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         exeStop = 104,
         [EnumMember]
         exeDataset = 105,
+        [EnumMember]
+        SelectQuery = 106,
     }
 
     [DataContract]
@@ -65,6 +67,28 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         iMETALayout = 4,
         [EnumMember]
         iMETALayoutTemp = 5,
+        [EnumMember]
+        BookModel = 6,
+        [EnumMember]
+        DB = 7,
+        [EnumMember]
+        EXCEL = 8,
+        [EnumMember]
+        EuroLogik = 9,
+        [EnumMember]
+        File = 10,
+        [EnumMember]
+        Multiple = 11,
+        [EnumMember]
+        SERVICE = 12,
+        [EnumMember]
+        Sqlite = 13,
+        [EnumMember]
+        eInternal = 14,
+        META = iMETA,
+        Meta = iMETA,
+        MetaLayout = iMETALayout,
+        QueryEditor = Query,
     }
 
     /// <summary>
@@ -115,6 +139,16 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         AutoAppSetting = 65536,
         EnableEvent = 131072,
         AbilityToEditCommonUtility = 262144,
+        BACKUP = 524288,
+        Condition_Add = 1048576,
+        DEFAULTFORMAT = 2097152,
+        DISABLE_EXCEL_COMMAND_ADD_SHEET = 4194304,
+        Exit = 8388608,
+        FASSO = 16777216,
+        MSO_XL_UTIL_PARTICLE_IEVENT = 33554432,
+        PIVOT_EMPTY_RECORD = 67108864,
+        Settings = 134217728,
+        StyleSheetImportation = 268435456,
     }
 
     /// <summary>
@@ -143,6 +177,22 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         SupportFasooDRM = 65536,
         ActionPlan = 131072,
         CRUD = 262144,
+        ConditionalSearch = 524288,
+        ENABLE_ADD_DATASET_SHEET = 1048576,
+        ENABLE_DATASET_MANAGER = 2097152,
+        ENABLE_DATA_REFRESH = 4194304,
+        ENABLE_DESIGNER_MODE = 8388608,
+        ExcelViewWork = 16777216,
+        GeneralEvent = 33554432,
+        ReportCache = 67108864,
+        RightMenu = 134217728,
+        SaveMessageReceiverWindow = 268435456,
+        SyncStatus = 536870912,
+        /// <summary>Other spellings of the bits above.</summary>
+        ADH = ConditionTaskPane,
+        HyperLink = CelleventFunction,
+        EditorMode = ReportBackup,
+        EnableUnDo = ActionPlan,
     }
 
 
@@ -163,6 +213,20 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         outPivotLayout = 3
         // Spellings the Excel add-in (011) uses.
         , None = outNone, List = outList, LIST = outList, Pivot = outPivot, PIVOT = outPivot, PivotTable = outPivot,
+        [EnumMember]
+        eReport = 4,
+        [EnumMember]
+        Area = 5,
+        [EnumMember]
+        Batch = 6,
+        [EnumMember]
+        Cell = 7,
+        [EnumMember]
+        Data = 8,
+        [EnumMember]
+        i_META = 9,
+        ePivot = outPivot,
+        Table = outList,
     }
 
     /// <summary>
@@ -194,6 +258,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
         // Spellings the Excel add-in (011) uses.
         Sheet = objSheet,
+        Grid = 5,
+        Pivot = 6,
     }
 
     public enum enExportDialogMethod
@@ -292,7 +358,26 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         enServiceEmbedded,
         enServiceWebSpread,
         enServicePopup,
-        enServiceWidgetPopup
+        enServiceWidgetPopup,
+        UseIntranetInfo,
+        X_PROPERTY,
+        UPORTAL,
+        Portal,
+        Viewer,
+        Eform,
+        MULTIEXCEL,
+        DIRECT,
+        SERVICE_T,
+        Desiger,
+        Mobile,
+        NonExcel,
+        Service,
+        eWebApp,
+        /// <summary>Other spellings of the members above.</summary>
+        PORTAL = Portal,
+        EXCEL = enServiceEmbedded,
+        POPEXCEL = enServicePopup,
+        Web = enServiceWebSpread
     }
 
     /// <summary>
@@ -304,6 +389,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
     {
         [EnumMember]
         Popup = 1,
+        [EnumMember]
+        New = 2,
     }
 
     [ComVisible(true)]

@@ -44,7 +44,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         sdkMerge = 2,
         sdkStyleEdit = 3,
         sdkTableForm = 4,
-        sdkDataGen = 5
+        sdkDataGen = 5,
+        ConvertMap = 6,
+        JSONEditor = 7,
+        RibbonEditor = 8,
+        VBAEditor = 9,
+        FixedReport = sdkFixReport,
     }
 
     /// <summary>
@@ -84,7 +89,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         /// </summary>
         none = 0,
         sync = 1,
-        async = 2
+        async = 2,
+        Hide = 3,
+        Show = 4,
+        Default = none,
     }
 
 }

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Web;
+using Microsoft.Win32;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.ZENRELIO.Core.Data;
@@ -24,6 +25,22 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
     public class MatrixProperty : BelveLiaProperty
     {
         private Dictionary<string, string> _resourceStrings = new Dictionary<string, string>();
+        private List<string> _tempFiles = new List<string>();
+
+        /// <summary>Where the login of the add-in is kept (HKCU).</summary>
+        public const string RegistryKeyPath = @"Software\IXRIRIA\belveLia";
+
+        /// <summary>Bits of DisableFeature that no enDisableFeature member names.</summary>
+        public static class enDisableFeatureFlag
+        {
+            public const int TableStyle = 536870912;
+        }
+
+        /// <summary>Bits of EnableFeature that no enEnableFeature member names.</summary>
+        public static class enEnableFeatureFlag
+        {
+            public const int TotalCount = 1073741824;
+        }
 
         public MatrixProperty()
         {
@@ -129,6 +146,24 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         [DataMember] public bool DisableASDK { get; set; }
         [DataMember] public bool DisableControlImage { get; set; }
         [DataMember] public long LimitBytes { get; set; }
+        [DataMember] public int WfId { get; set; }
+        [DataMember] public bool UseDBFilterCondition { get; set; }
+        [DataMember] public string ConditionDBFilterInfo { get; set; }
+        /// <summary>The filter indexes (comma separated) the export dialog leaves out.</summary>
+        [DataMember] public string ExportRemoveFilterIndex { get; set; }
+
+        /// <summary>Whether the session has logged in to the server (this process only).</summary>
+        [IgnoreDataMember, JsonIgnore] public bool IsLogin { get; set; }
+
+        /// <summary>The window that owns the dialogs of this session (this process only).</summary>
+        [IgnoreDataMember, JsonIgnore] public System.Windows.Forms.IWin32Window DialogOwner { get; set; }
+
+        /// <summary>The folder of this session's temporary files (WorkPath, else the system's).</summary>
+        [IgnoreDataMember, JsonIgnore]
+        public string TempPath
+        {
+            get { return string.IsNullOrEmpty(WorkPath) ? Path.GetTempPath() : WorkPath; }
+        }
         [DataMember] public bool IsSchedulerMode { get; set; }
         [DataMember] public int DisableFeature { get; set; }
         [DataMember] public int EnableFeature { get; set; }
@@ -279,6 +314,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
             return conn;
         }
 
+        /// <summary>A server connection of this session (no connection id).</summary>
+        public DataSourceBase GetConnection()
+        {
+            return GetConnection("");
+        }
+
         public object GetMatrixConnection()
         {
             return GetConnection("");
@@ -300,9 +341,109 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         public string GetTempFilename(string filename, string fileExt)
         {
             if (!string.IsNullOrEmpty(fileExt) && !fileExt.StartsWith(".")) fileExt = "." + fileExt;
-            string folder = string.IsNullOrEmpty(WorkPath) ? Path.GetTempPath() : WorkPath;
+            string folder = TempPath;
             if (!Directory.Exists(folder)) Directory.CreateDirectory(folder);
             return Path.Combine(folder, Path.GetFileNameWithoutExtension(filename) + fileExt);
+        }
+
+        /// <summary>
+        /// A new temporary file for filename in TempPath (a time stamp keeps it apart from a file the
+        /// book still holds open); DeleteTempFile removes it.
+        /// </summary>
+        public string GetTempFilenameEx(string filename, string fileExt)
+        {
+            string file = GetTempFilename(string.Format("{0}_{1}", Path.GetFileNameWithoutExtension(filename), DateTime.Now.ToString("yyyyMMddHHmmssfff")), fileExt);
+            _tempFiles.Add(file);
+            return file;
+        }
+
+        /// <summary>Deletes the temporary files GetTempFilenameEx handed out (a file still in use stays).</summary>
+        public void DeleteTempFile()
+        {
+            foreach (string file in _tempFiles.ToArray())
+            {
+                try
+                {
+                    if (File.Exists(file)) File.Delete(file);
+                    _tempFiles.Remove(file);
+                }
+                catch (IOException) { }
+                catch (UnauthorizedAccessException) { }
+            }
+        }
+
+        /// <summary>The export file in folder for bookName with the extension fileExt; " (n)" is added while the name is taken.</summary>
+        public string GetExpFilename(string folder, string bookName, string fileExt)
+        {
+            if (!string.IsNullOrEmpty(fileExt) && !fileExt.StartsWith(".")) fileExt = "." + fileExt;
+            string file = Path.Combine(folder, bookName + fileExt);
+            for (int i = 1; File.Exists(file); i++)
+                file = Path.Combine(folder, string.Format("{0} ({1}){2}", bookName, i, fileExt));
+            return file;
+        }
+
+        /// <summary>The name of a book as the workbook is named: the file name without its folder.</summary>
+        public string GetBookName(string name)
+        {
+            return string.IsNullOrEmpty(name) ? name : Path.GetFileName(name);
+        }
+
+        /// <summary>The book name with the session's file extension (FileExt) when it has none.</summary>
+        public string GetBookFullName(string name)
+        {
+            string book = GetBookName(name);
+            if (!string.IsNullOrEmpty(book) && string.IsNullOrEmpty(Path.GetExtension(book)) && !string.IsNullOrEmpty(FileExt))
+                book += FileExt.StartsWith(".") ? FileExt : "." + FileExt;
+            return book;
+        }
+
+        /// <summary>The module code of the session's report files (D0 for .mtz, M0, MW; D0 by default).</summary>
+        public string GetModuleCode()
+        {
+            return IXRIRIA.ZENRELIO.Core.Shell.ShellItem.GetModuleCodeFromFileExtention(FileExt ?? "", "D0");
+        }
+
+        public bool IsEnableFeature(enEnableFeature feature)
+        {
+            return 0 != (EnableFeature & (int)feature);
+        }
+
+        public bool IsDisableFeature(enDisableFeature feature)
+        {
+            return 0 != (DisableFeature & (int)feature);
+        }
+
+        /// <summary>Takes every value of a serialised property (JSON, or JSON in Base64 as the portal passes it).</summary>
+        public void Deserialize(string text)
+        {
+            string json = text.TrimStart();
+            if (!json.StartsWith("{")) json = Encoding.UTF8.GetString(Convert.FromBase64String(json));
+            CopyValue(JsonConvert.DeserializeObject<MatrixProperty>(json), this);
+        }
+
+        /// <summary>Reads the last login (user, server, auto login) kept in the registry; at start-up also its language.</summary>
+        public void ReadRegistryInfo(bool isStartup)
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryKeyPath))
+            {
+                if (key == null) return;
+                UserCode = Convert.ToString(key.GetValue("UserCode", UserCode));
+                BaseURL = Convert.ToString(key.GetValue("BaseURL", BaseURL));
+                IsAutoLogin = Convert.ToBoolean(key.GetValue("IsAutoLogin", IsAutoLogin));
+                if (isStartup) LanguageCode = Convert.ToString(key.GetValue("LanguageCode", LanguageCode));
+            }
+        }
+
+        /// <summary>Keeps the login (user, server, auto login, language) in the registry for the next start.</summary>
+        public void WriteRegistryInfo()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryKeyPath))
+            {
+                key.SetValue("UserCode", UserCode ?? "");
+                key.SetValue("BaseURL", BaseURL ?? "");
+                key.SetValue("IsAutoLogin", IsAutoLogin.ToString());
+                key.SetValue("LanguageCode", LanguageCode ?? "");
+            }
         }
 
         /// <summary>The book name without the extension of a MATRIX or Excel file.</summary>
@@ -338,6 +479,25 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
             else Variables[name] = new ParamItem { Key = name, Value = value, IsGlobal = isGlobal };
         }
 
+        /// <summary>The value of a variable ("" when it is not set).</summary>
+        public string GetVariable(string name)
+        {
+            ParamItem item;
+            return Variables.TryGetValue(name, out item) ? item.Value : "";
+        }
+
+        public void RemoveVariable(string name)
+        {
+            Variables.Remove(name);
+        }
+
+        /// <summary>Drops the control variables of the last book; the global ones stay.</summary>
+        public void SetVariableInitialize()
+        {
+            foreach (string name in Variables.Where(x => !x.Value.IsGlobal).Select(x => x.Key).ToList())
+                Variables.Remove(name);
+        }
+
         public string GetVariablesXML()
         {
             return SerializationHelper.SerializeToString<List<ParamItem>>(Variables.Values.ToList());
@@ -354,6 +514,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         public string GetLanguageTableXML()
         {
             return SerializationHelper.SerializeToString<List<ParamItem>>(LanguageTable.Select(x => new ParamItem { Key = x.Key, Value = x.Value }).ToList());
+        }
+
+        /// <summary>The same as SetLanguageTable (the name the VBA API uses).</summary>
+        public void SetLanguageTables(string xml)
+        {
+            SetLanguageTable(xml);
         }
 
         public void SetLanguageTable(string xml)

@@ -6,6 +6,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
     public enum PopupWindowResult
     {
         Faile, Success,
+        privacyViolation = 2,
     }
 
     public enum enDialogType
@@ -22,6 +23,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
         Edit        = 1,
         Copy        = 2,
         Use         = 3,
-        UseAllList  = 4
+        UseAllList  = 4,
+        Run = Use,
     }
 }

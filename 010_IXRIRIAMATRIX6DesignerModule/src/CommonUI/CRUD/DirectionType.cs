@@ -8,7 +8,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
         Right ,
         Bottom,
         Data,
-        UserInput
+        UserInput,
+        HORIZONTAL = Right,
+        INVALID = 4,
     }
 
 

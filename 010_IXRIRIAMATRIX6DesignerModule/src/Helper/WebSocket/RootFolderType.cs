@@ -7,6 +7,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket
     {
         MyFolder = 0, ShareFolder = 1, BookMark = 2,
         Catagory = 3,
-        Default = 4
+        Default = 4,
+        FavFolder = 5,
+        RootFolder = Default,
+        BookMarkFolder = BookMark,
+        CataLogFolder = Catagory
     }
 }

@@ -55,6 +55,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket
 		Response = 24,
 		CreateDesigner = 25,
 		PopupViewer = 26,
+		OpenNew = 27,
+		Connectioning = OpenChannel,
+		JSCall = InvokeMethod,
 	}
 
 	/// <summary>
@@ -72,5 +75,6 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket
 		AppEvent = 10,
 		CallBack = 11,
 		ErrorBrowserMax = 20,
+		REPORT_OPEN_EVENT = AppEvent,
 	}
 }

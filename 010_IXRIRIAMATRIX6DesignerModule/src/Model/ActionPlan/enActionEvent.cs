@@ -24,5 +24,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         LButtonClick = 6,
         [EnumMember]
         DataRefreshClick = 7,
+        [EnumMember]
+        SelectionChange = 8,
+        Activate = SheetActivate,
+        OnClick = LButtonClick,
+        AfterLoad_File = OpenDocumentComplete,
     }
 }

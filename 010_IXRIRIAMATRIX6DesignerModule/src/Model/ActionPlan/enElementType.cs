@@ -6,7 +6,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
     /// </summary>
     public enum enElementType
     {
-        None, Folder, Book, Sheet, Range, Shape, Name, Control, PivotTable
+        None, Folder, Book, Sheet, Range, Shape, Name, Control, PivotTable,
+        ActionPlan = 9,
+        Image = 10,
+        ShapeObject = Shape,
+        SheetObject = Sheet,
+        NameObject = Name,
     }
 
 

@@ -25,7 +25,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.CRUD
     public enum enExecutionType
     {
         Table   = 0,
-        SQL     = 1
+        SQL     = 1,
+        CRUD = 2,
+        SERVICE = 3,
+        Query = SQL,
     }
 
     public enum enExecutionOption

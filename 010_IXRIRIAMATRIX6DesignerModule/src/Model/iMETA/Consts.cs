@@ -62,11 +62,21 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         Folder = 0, Field, CalcField, filterOperator, calculatedTable, invalidate, mergedField, sqlHintField, function, Omitted,variable, DATA_ITEM
         // Spellings the Excel add-in (011) uses.
         , Variable = variable,
+        Attribute = 12,
+        EXPRESSION = 13,
+        FilterButton = 14,
+        Numeric = 15,
+        FUNCTIONEXP = function,
+        Filter = filterOperator,
+        Formula = CalcField,
+        Group = Folder,
+        PARAMETER = variable,
     }
 
     public enum enMetaItemCategory
     {
-        Dimension = 0, Measure, Period, Attribute, HierarchyGroup, Member, Variable
+        Dimension = 0, Measure, Period, Attribute, HierarchyGroup, Member, Variable,
+        DateRange = Period,
     }
 
     /// <summary>
@@ -97,6 +107,11 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         opNotContains   = 19
         // Spellings the Excel add-in (011) uses.
         , Between = opBetween, Null = opIsNull,
+        BetWeenWithout = 20,
+        BlankOrAll = 21,
+        BlankOrEqual = 22,
+        MX_ITEM = 23,
+        iBetween = opBetween,
     }       
 
     /// <summary>
@@ -105,7 +120,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
     public enum enFilterType
     {
         fltConst = 0,
-        fltList, fltPrompt, fltPicklist, fltDataset,fltDatasetPrompt, fltVariable
+        fltList, fltPrompt, fltPicklist, fltDataset,fltDatasetPrompt, fltVariable,
+        NoneFilter = 7,
+        LayerFilter = 8,
+        Dictionary = 9,
     }
 
     public enum enSortDriection
@@ -119,6 +137,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         rollupBefore    = 1,
         rollupAfter     = 2,
         rollupBoth      = 3,
+        Attribute = 4,
+        Measure = 5,
     }
 
     public enum enPromptType
@@ -130,6 +150,13 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         PickList,
         FixedValue,
         DataSet,
+        None = 7,
+        Single = 8,
+        Multiple = 9,
+        Select = 10,
+        Display = 11,
+        Dictionary = 12,
+        ValueListCheckBoxSet = 13,
     }
 
     public enum enPromptValidate
@@ -146,7 +173,19 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
     /// </summary>
     public enum enControlSelectType
     {
-        None = 0, SingleRow, MultiRow, Single, Multi, YMD, YMD_FromTo, YM, YM_FromTo, Y, Y_FromTo, W, W_FromTo, Text, Number, Mask
+        None = 0, SingleRow, MultiRow, Single, Multi, YMD, YMD_FromTo, YM, YM_FromTo, Y, Y_FromTo, W, W_FromTo, Text, Number, Mask,
+        Button = 16,
+        Button2 = 17,
+        ButtonModal = 18,
+        ButtonPicker = 19,
+        FileOpenDir = 20,
+        FileOpenRef = 21,
+        ListBox = 22,
+        PhysicalFileOpenRef = 23,
+        SingleFileOpenDir = 24,
+        TextBoxList = 25,
+        TextBoxPlain_2 = 26,
+        Period = YMD_FromTo,
     }
 
     public enum enControlType
@@ -157,6 +196,19 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         UserSelector , InputBox, PickList, RefreshButton
         // Spellings the Excel add-in (011) uses.
         , Combo = ComboBox, MultiComboBox = MultiCombo,
+        ButtonActiveX = 21,
+        ImageSelect = 22,
+        List = 23,
+        ListBox = 24,
+        Period = 25,
+        RibbonToggle = 26,
+        SearchField = 27,
+        Toggle = 28,
+        Unknown = 29,
+        Picture = Image,
+        DateRange = CalendarFromTo,
+        StartButton = RefreshButton,
+        RadioGroup = RadioButton,
     }
 
     public enum enControlRefreshType
@@ -174,6 +226,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         , ActiveSync, UseMeta, Format, SelectType, MaxLength, Macro, SheetChange, TabIndex, Style
         // Spellings the Excel add-in (011) uses.
         , ControlName = Name, ControlType = Type,
+        Auto = 22,
+        CheckNotNull = 23,
+        ConditionName = 24,
+        DBLink = 25,
+        DefValueRange = 26,
+        DefValueString = 27,
+        DefaultValue = 28,
+        Description = 29,
+        MultiSelect = 30,
+        SIZE = 31,
+        FormatString = Format,
+        VER1 = 1,
     }
 
     /// <summary>
@@ -186,11 +250,25 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         ,AfterRefresh, RefControls, Macro, ActiveSync, AuthCode, UseMeta, SheetChange, MaxLength, TabIndex, Style, CellStyle, BackStyle, PivotField
         // Spellings the Excel add-in (011) uses.
         , ControlName = Name, ControlType = Type, ControlSelectType = SelectType, DataSource = DataSet,
+        AlignDateTime = 28,
+        CellStyleValues = 29,
+        ControlValue = 30,
+        DefValuePivot = 31,
+        DefaultType = 32,
+        DefaultValue = 33,
+        Location = 34,
+        TableCellStyle = 35,
+        UseFormat = 36,
+        XlStyle = 37,
+        SIZE = 38,
+        RefContorls = RefControls,
+        Title = Caption,
     }
 
     public enum enSelectType
     {
-        typeList = 0, typeOlap, typeSQLEdit, typeSingleView
+        typeList = 0, typeOlap, typeSQLEdit, typeSingleView,
+        Single = typeSingleView,
     }
 
     public enum enSelectItemViewType
@@ -200,6 +278,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
 
     public enum enMetaViewType
     {
-        viewMeta = 0, viewMerge
+        viewMeta = 0, viewMerge,
+        MultiLayout = 2,
+        SingleView = viewMeta,
+        MultiView = viewMerge,
+        Multi = viewMerge,
     }
 }
