@@ -54,5 +54,6 @@ namespace IXRIRIA.ZENRELIO.Core {
 		FormLoad = 221,
 		ENDREPORT = logReportClose,
 		MATRIX6_INFO_SAVE_AS_MTX = logSaveAs,
+		MenuView = 222,
 	}
 }

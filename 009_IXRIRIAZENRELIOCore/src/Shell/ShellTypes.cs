@@ -47,7 +47,17 @@ namespace IXRIRIA.ZENRELIO.Core.Shell {
     	NSuiteReport = resSX,
     	ReportBuilder = resST,
     	Web = 16,
-    	WebPage = Web
+    	WebPage = Web,
+		Sites = 17,
+		BOARD = 18,
+		Root = 19,
+		Menu = 20,
+		BookShell = 21,
+		Folder = resFolder,
+		MTX = resMTX,
+		File = resFile,
+		Category = resCategory,
+		Unknown = resNone,
     }
 	
 	/// <summary>
