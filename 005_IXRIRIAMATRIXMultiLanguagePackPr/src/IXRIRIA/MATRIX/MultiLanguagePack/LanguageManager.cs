@@ -1245,5 +1245,10 @@ namespace IXRIRIA.MATRIX.MultiLanguagePack
         /// languages without the entry show null text, and nothing fails at build time.
         /// </summary>
         public static string msgMatrixPropertyError { get { return resourceManager.GetString("msgMatrixPropertyError"); } }
+        public static string StatAfterDataProcess { get { return resourceManager.GetString("StatAfterDataProcess"); } }
+        public static string diaSelectFolder { get { return resourceManager.GetString("diaSelectFolder"); } }
+        public static string msgPrevwexpMessage { get { return resourceManager.GetString("msgPrevwexpMessage"); } }
+        /// <summary>The same text as StatDatasetError (the status shown when a refresh step fails).</summary>
+        public static string StatError { get { return resourceManager.GetString("StatDatasetError"); } }
     }
 }
