@@ -20,6 +20,15 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Cache
             FolderCode = wb.FolderCode;
         }
 
+        /// <summary>An entry of the cache list: whether it is used, the report code, its name and its file.</summary>
+        public ReportCacheItem(bool useCache, string code, string name, string physicalPath)
+        {
+            UseCache = useCache;
+            Code = code;
+            Name = name;
+            PhysicalPath = physicalPath;
+        }
+
         public string PhysicalPath { get; set; }
 
         public bool UseCache { get; set; }

@@ -49,6 +49,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
             return IndexOf(key) >= 0;
         }
 
+        /// <summary>The value of key as a number; defaultValue when the key is missing or not a number.</summary>
+        public int GetValue(string key, int defaultValue)
+        {
+            KeyValueItem item = this[key];
+            int value;
+            return item != null && int.TryParse(item.Value, out value) ? value : defaultValue;
+        }
+
         public bool RemoveKey(string key)
         {
             int index = IndexOf(key);

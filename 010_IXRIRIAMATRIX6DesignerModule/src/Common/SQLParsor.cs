@@ -1,11 +1,19 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
 namespace IXRIRIA.MATRIX6.DesignerModule.Common
 {
     /// <summary>
     /// The query parser of the meta library (IxriRia.Meta.Util.SQLParsor) in the form the dataset
-    /// code calls it: the :parameters of a query as a key/value list.
+    /// code calls it: the :parameters of a query as a key/value list, and the value lists the
+    /// conditions bind to them (values separated by ';', a literal ';' written "\;").
     /// </summary>
     public static class SQLParsor
     {
+        /// <summary>How a parameter whose name has no :VS_/:VN_ prefix is bound (the session's default variable type).</summary>
+        public static enQueryParamType DefaultParamType { get; set; }
+
         public static string removeQueryComment(string query)
         {
             return IxriRia.Meta.Util.SQLParsor.removeQueryComment(query);
@@ -16,8 +24,54 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
         {
             var result = new KeyValueCollection();
             foreach (var item in IxriRia.Meta.Util.SQLParsor.parseParameters(sqlText).Values)
-                result.Add(item.Key, item.Value);
+                result.Add(new QueryParamItem(item.Key, item.Value, GetParamType(item.Key)));
             return result;
+        }
+
+        /// <summary>String for :VS_ names, Numeric for :VN_ names, DefaultParamType for the others.</summary>
+        public static enQueryParamType GetParamType(string paramName)
+        {
+            string name = (paramName ?? "").ToLower().TrimStart(':');
+            if (name.StartsWith("vs_")) return enQueryParamType.String;
+            if (name.StartsWith("vn_")) return enQueryParamType.Numeric;
+            return DefaultParamType;
+        }
+
+        /// <summary>Whether a name is a query parameter (as the condition viewer decides it).</summary>
+        public static bool IsParamString(string paramName)
+        {
+            return !string.IsNullOrEmpty(paramName) && MCV.UI.WorkBookUI.IsParamString(paramName);
+        }
+
+        /// <summary>The values of a value list: split at ';' except where it is written "\;" (kept as ';').</summary>
+        public static List<string> ParseQueryValues(string values)
+        {
+            var result = new List<string>();
+            if (string.IsNullOrEmpty(values)) return result;
+            var current = new StringBuilder();
+            for (int i = 0; i < values.Length; i++)
+            {
+                if (values[i] == '\\' && i + 1 < values.Length && values[i + 1] == ';')
+                {
+                    current.Append(';');
+                    i++;
+                }
+                else if (values[i] == ';')
+                {
+                    result.Add(current.ToString());
+                    current.Clear();
+                }
+                else current.Append(values[i]);
+            }
+            result.Add(current.ToString());
+            return result;
+        }
+
+        /// <summary>The values of a list separated by separator, each once, in their first order.</summary>
+        public static string SplitDistinctValue(string values, string separator)
+        {
+            if (string.IsNullOrEmpty(values)) return values;
+            return string.Join(separator, values.Split(new[] { separator }, System.StringSplitOptions.None).Distinct());
         }
     }
 }

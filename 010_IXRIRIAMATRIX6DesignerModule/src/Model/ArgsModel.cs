@@ -767,6 +767,13 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model {
         /// </summary>
         /// <param name="detail">詳細メッセージ</param>
         /// <param name="message">ステータスバー</param>
+        /// <summary>Sets the detail text and the progress (%) directly and shows them.</summary>
+        public void Update(string detail, int progress) {
+            this.Detail = detail;
+            this.Progress = progress;
+            if (_viewmodel != null) _viewmodel.UpdateProgress(this);
+        }
+
         public void Next(string detail, string message = "") {
             this._currentStep++;
             // The double casts keep 3 / 8 from becoming integer 0 before the multiply. Step 3 of 8
@@ -791,6 +798,19 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model {
         public StatusInfoArgs StatusInfo { get; set; }
 
         public bool IsInvokeAfterAction { get; set; }
+
+        /// <summary>Refresh for a data refresh of the book (the constructor with status information), else None.</summary>
+        public enExecType ExecType { get; set; }
+
+        /// <summary>The datasets whose references changed (null: all of them).</summary>
+        public System.Collections.Generic.List<string> UpdatedReference { get; set; }
+
+        /// <summary>Whether the run has ended (MarkAsCompleted), successfully or not.</summary>
+        public bool IsCompleted { get; private set; }
+
+        public void MarkAsCompleted() {
+            this.IsCompleted = true;
+        }
 
         /// <summary>
         /// コンストラクタ
@@ -840,6 +860,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model {
         public ExecuteArgs(BookModel wb, DatasetCollection datasets, System.Action afterAction, StatusInfoArgs statusinfo)
             : this(wb, datasets, afterAction) {
             this.StatusInfo = statusinfo;
+            this.ExecType = enExecType.Refresh;
         }
 
         /// <summary>
@@ -886,6 +907,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model {
                 }
             }
         }
+    }
+
+    /// <summary>What an ExecuteArgs run is: a data refresh of the book, or another run of datasets.</summary>
+    public enum enExecType {
+        None,
+        Refresh,
     }
 
     /// <summary>

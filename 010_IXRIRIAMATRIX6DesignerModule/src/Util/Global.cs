@@ -25,6 +25,15 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Util
         /// <summary>True once a running plugin host has been taken for reuse.</summary>
         public static bool ReUsePluginUsed { get; set; }
 
+        /// <summary>
+        /// Writes a usage log line (menu viewed, report saved, ...) to the repository through the
+        /// session's connection.
+        /// </summary>
+        public static void SendRepositoryLog(MatrixProperty property, IXRIRIA.ZENRELIO.Core.enLogType logType, string attribute1, string attribute2, string attribute3)
+        {
+            property.GetConnection().SendRepositoryLog(IXRIRIA.ZENRELIO.Core.enModuleType.MS_Excel, logType, attribute1, attribute2, attribute3);
+        }
+
         public static string SerializeXML<T>(T obj)
         {
             var sb = new StringBuilder();
@@ -47,7 +56,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Util
 
         public static MessageBoxResult ShowMessageBox(string message)
         {
-            return MessageBox.Show(message);
+            return System.Windows.MessageBox.Show(message);
         }
 
         public static WinAPI.MessageBoxResult ShowMessageBox(string message, string caption, MessageBoxButton button, int hwnd)
