@@ -237,6 +237,9 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
 		public int ErrorCode { get; set; }
 
+		/// <summary>The rows the query returned.</summary>
+		public System.Data.DataSet DatasetResult { get; set; }
+
 		public string ErrorMessage { get; set; }
 
 		public bool IsCanceled { get; set; }

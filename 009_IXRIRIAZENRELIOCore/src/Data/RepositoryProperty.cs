@@ -16,6 +16,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
         public string UserID { get; set; }
         public string OrgCode { get; set; }
         public string SQLSyntaxCheckURL { get; set; }
+        public string iBIGServiceURL { get; set; }
         public string LanguageCode { get; set; }
         public int MAFVersion { get; set; }
 

@@ -47,6 +47,12 @@ namespace IXRIRIA.ZENRELIO.Core.Data
         /// 상태 메세지
         /// </summary>
         public StatusEventArgs Status { get; set; }
+
+        /// <summary>The failure of the request (its status message), null when it succeeded.</summary>
+        public Exception Error
+        {
+            get { return Status == null || Status.Code == enErrorCode.Success ? null : new Exception(Status.ErrorMessage); }
+        }
         /// <summary>
         /// 업로드 스트림
         /// </summary>
