@@ -10,6 +10,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
     public class ParamItem
     {
         public string Key { get; set; }
+
+        /// <summary>The variable's name (its key).</summary>
+        [Newtonsoft.Json.JsonIgnore, System.Xml.Serialization.XmlIgnore]
+        public string Name { get { return Key; } }
         public string Value { get; set; }
         public bool IsGlobal { get; set; }
     }

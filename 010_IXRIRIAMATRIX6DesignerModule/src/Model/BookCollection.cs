@@ -34,10 +34,11 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
         public BookModel GetBookContainBookName(string bookName, string ext)
         {
-            return this.FirstOrDefault(b => b.Name != null && string.Compare(StripExt(b.Name, ext), StripExt(bookName, ext), true) == 0);
+            return this.FirstOrDefault(b => b.Name != null && string.Compare(ReplaceBookName(b.Name, ext), ReplaceBookName(bookName, ext), true) == 0);
         }
 
-        private static string StripExt(string name, string ext)
+        /// <summary>The book name without the extension ext (compared without case).</summary>
+        public static string ReplaceBookName(string name, string ext)
         {
             return !string.IsNullOrEmpty(ext) && name.EndsWith(ext, StringComparison.OrdinalIgnoreCase) ? name.Substring(0, name.Length - ext.Length) : name;
         }

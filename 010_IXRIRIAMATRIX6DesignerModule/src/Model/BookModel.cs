@@ -121,6 +121,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
             }
         }
         
+        /// <summary>The Excel application that holds the book (null when none is attached).</summary>
+        public Microsoft.Office.Interop.Excel.Application Application
+        {
+            get { return _bookObject == null ? null : _bookObject.Application; }
+        }
+
         // for OLE
         public IntPtr hWnd { get; set; }
 

@@ -346,6 +346,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
             return Path.Combine(folder, Path.GetFileNameWithoutExtension(filename) + fileExt);
         }
 
+        /// <summary>A path in TempPath for filename, with its own extension.</summary>
+        public string GetTempFilename(string filename)
+        {
+            return GetTempFilename(filename, Path.GetExtension(filename));
+        }
+
         /// <summary>
         /// A new temporary file for filename in TempPath (a time stamp keeps it apart from a file the
         /// book still holds open); DeleteTempFile removes it.

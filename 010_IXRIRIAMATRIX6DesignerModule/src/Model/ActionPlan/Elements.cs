@@ -42,6 +42,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
     public class ShapeElement : ActionElementBase
     {
         public ShapeElement(string id, string name) : base(id, name, enElementType.Shape, new LButtonClickEvent()) { }
+
+        /// <summary>The sheet that holds the shape.</summary>
+        [DataMember]
+        public string SheetName { get; set; }
     }
 
     [DataContract]
@@ -54,6 +58,15 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
     public class ControlElement : ActionElementBase
     {
         public ControlElement(string id, string name) : base(id, name, enElementType.Control, new LButtonClickEvent(), new ControlValueChangeEvent()) { }
+
+        /// <summary>The element of a condition control (button, image, radio button or check box) with its control type.</summary>
+        public ControlElement(string id, string name, MCV.Model.BaseControlModel control) : this(id, name)
+        {
+            if (control.Control is MCV.Controls.ButtonEx) ControlType = iMETA.enControlType.Button;
+            else if (control.Control is MCV.Controls.ImageControl) ControlType = iMETA.enControlType.Image;
+            else if (control.Control is MCV.Controls.RadioButtonEx) ControlType = iMETA.enControlType.RadioButton;
+            else if (control.Control is MCV.Controls.CheckBoxEx) ControlType = iMETA.enControlType.CheckBox;
+        }
     }
 
     [DataContract]

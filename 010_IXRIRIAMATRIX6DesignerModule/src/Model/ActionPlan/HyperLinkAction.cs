@@ -43,6 +43,31 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
             set { setParam("IsRefresh", value); }
         }
 
+        /// <summary>Where and how large the linked report's window opens (1024 x 768 at 0,0 unless set).</summary>
+        public int Left
+        {
+            get { return getParamInt("Left", 0); }
+            set { setParam("Left", value); }
+        }
+
+        public int Top
+        {
+            get { return getParamInt("Top", 0); }
+            set { setParam("Top", value); }
+        }
+
+        public int Width
+        {
+            get { return getParamInt("Width", 1024); }
+            set { setParam("Width", value); }
+        }
+
+        public int Height
+        {
+            get { return getParamInt("Height", 768); }
+            set { setParam("Height", value); }
+        }
+
         [DataMember]
         public ObservableCollection<KeyValueItem> LinkParameters { get; set; }
 
@@ -89,8 +114,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                         OpenMethod = enOpenMethod.Report,
                         Code = ReportCode,
                         Name = ReportName,
-                        Width = getParamInt("Width", 1024),
-                        Height = getParamInt("Height", 768),
+                        Width = Width,
+                        Height = Height,
                         IsRefresh = IsRefresh,
                         ReportArgs = Global.DeepClone<ObservableCollection<KeyValueItem>>(LinkParameters)
                     };

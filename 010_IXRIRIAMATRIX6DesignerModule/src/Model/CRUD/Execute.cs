@@ -33,6 +33,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.CRUD
         [DataMember] public string ConnectionCode { get; set; }
         [DataMember] public ObservableCollection<TableModel> TableList { get; set; }
         [DataMember] public bool Activated { get; set; }
+        /// <summary>The name of the plan the step runs in (stamped when the plan runs).</summary>
+        public string PlanName { get; set; }
 
         // Session values the editors use to reach the server; not saved with the plan.
         public string ServerURL { get; set; }

@@ -110,6 +110,33 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
             SQLServiceResponse = responseData;
         }
 
+        /// <summary>
+        /// Empties the layout's views (page, column, row, data, single, hidden, selected); filters
+        /// and variables stay. The layout is written anew from the items from then on.
+        /// </summary>
+        public void ClearLayout()
+        {
+            foreach (MetaItemCollection items in new[] { PageItems, ColumnItems, RowItems, DataItems, SingleItems, HiddenItems, SelectedItems, SelectedItemsAll })
+                items.Clear();
+            LayoutInfoXML = null;
+        }
+
+        /// <summary>Adds a filter item as the layout reader does: under its parent filter (ParentCode), and to the filter lists.</summary>
+        public void AddFilterItem(MetaItemBase item)
+        {
+            MetaItemBase parent = string.IsNullOrEmpty(item.ParentCode) ? null : FilterItems[item.ParentCode];
+            if (parent != null) parent.Childs.Add(item);
+            AllFilterItems.Add(item);
+            FilterItems.Add(item);
+            LayoutInfoXML = null;
+        }
+
+        /// <summary>Drops every child of item (and so their descendants).</summary>
+        public static void RemoveAllChilds(MetaItemBase item)
+        {
+            if (item != null && item.Childs != null) item.Childs.Clear();
+        }
+
         /// <summary>Adds every descendant of item (depth first) to items.</summary>
         public static void GetAllChilds(MetaItemBase item, MetaItemCollection items)
         {
