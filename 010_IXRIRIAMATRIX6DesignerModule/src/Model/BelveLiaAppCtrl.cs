@@ -57,7 +57,26 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         cmdExportCondition,
         cmdSetControlVisable,
         cmdExportSkinOption,
-        cmdSetSkinOption
+        cmdSetSkinOption,
+        ShowMainWindow,
+        AddressRange,
+        AllowCloseApp,
+        CloseDocument,
+        PreviewCondition,
+        /// <summary>Other spellings of the commands above (added last so no implicit value moves).</summary>
+        None = cmdNone,
+        ClosePage = cmdClose,
+        InvokeControl = cmdInvokeConditionMethod,
+        ControlAction = cmdInvokeConditionMethod,
+        AfterApplicationEvent = cmdInvokeConditionMethod,
+        DoActionOnUI = cmdInvokeConditionMethod,
+        ExecuteCommand = cmdInvokeMethod,
+        WorkFlowEvent = cmdWorkFlowCommand,
+        WindowSwitch = cmdWindowState,
+        SkinAction = cmdSkin,
+        RobotControlEvent = cmdSkin,
+        ResizeViewer = cmdCanvasSize,
+        OnSheetResize = cmdCanvasSize
     };
 
     /// <summary>
@@ -89,7 +108,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         enCSV,
         // The formats 022's condition view and 053 export to.
         Excel,
-        MultiExcel
+        MultiExcel,
+        PDF,
+        XLSX = enWorkBook,
     }
     /// <summary>
     /// Values are fixed explicitly at 0 and 1.

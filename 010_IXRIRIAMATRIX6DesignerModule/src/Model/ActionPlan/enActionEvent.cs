@@ -27,5 +27,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         // A click on a condition control (022).
         [EnumMember]
         ControlClick = 8,
+        [EnumMember]
+        SelectionChange = 9,
+        Activate = SheetActivate,
+        OnClick = LButtonClick,
+        AfterLoad_File = OpenDocumentComplete,
     }
 }
