@@ -703,7 +703,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model {
         /// <param name="messsage">メッセージ</param>
         /// <param name="detail">詳細情報</param>
         /// <param name="progress">進捗る(%)</param>
-        public StatusInfoArgs(string message, string detail, int progress) {
+        public StatusInfoArgs(string message, string detail, int progress = 0) {
             this.Message = message;
             this.Detail = detail;
             this.Progress = progress;

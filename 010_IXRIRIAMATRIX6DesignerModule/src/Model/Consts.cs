@@ -89,6 +89,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         Meta = iMETA,
         MetaLayout = iMETALayout,
         QueryEditor = Query,
+        [EnumMember]
+        SP = 15,
+        [EnumMember]
+        Advanced = 16,
     }
 
     /// <summary>

@@ -28,6 +28,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
             CANVAS6,
             STQjSON,
             STREAM,
+            INPUT = 11,
         }
 
         private readonly WebBrowser _browser;
