@@ -707,6 +707,20 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         /// Adds a dataset to a sheet's refresh list, creating the refresh entry when absent. wb is
         /// needed whenever the list is not empty.
         /// </summary>
+        /// <summary>Makes sure the sheet has its refresh step (the workflow's refresh flow, else the refresh action), with no dataset added.</summary>
+        public void AddRefreshActionDataset(BookModel wb, SheetModel sh)
+        {
+            try
+            {
+                if (this.UseWorkFlow) GetRefreshFlow(sh, true);
+                else GetRefreshAction(sh, true);
+            }
+            catch (Exception ex)
+            {
+                MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.ERROR, ex.ToString());
+            }
+        }
+
         public void AddRefreshActionDataset(BookModel wb, SheetModel sh, DatasetModel ds)
         {
             try
