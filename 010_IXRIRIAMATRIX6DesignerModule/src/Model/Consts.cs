@@ -93,9 +93,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         MetaLayout = iMETALayout,
         QueryEditor = Query,
         [EnumMember]
-        SP = 15,
+        SP = 16,
         [EnumMember]
-        Advanced = 16,
+        Advanced = 17,
     }
 
     /// <summary>
