@@ -145,6 +145,7 @@ Namespace Microsoft.Office.Interop.Excel
         Function LinkSources(Optional Type As Object = Nothing) As <Dynamic> Object
         Sub BreakLink(Name As String, Type As XlLinkType)
         Sub ShowPivotTableFieldList()
+        <Dynamic> ReadOnly Property CustomDocumentProperties As <Dynamic> Object
     End Interface
 
     <ComImport, Guid("00020819-0000-0000-C000-000000000046"), CoClass(GetType(WorkbookClass))>
@@ -194,6 +195,7 @@ Namespace Microsoft.Office.Interop.Excel
         Sub Protect(Optional Password As Object = Nothing, Optional DrawingObjects As Object = Nothing, Optional Contents As Object = Nothing, Optional Scenarios As Object = Nothing, Optional UserInterfaceOnly As Object = Nothing)
         Sub Unprotect(Optional Password As Object = Nothing)
         Sub PrintOut(Optional From As Object = Nothing, Optional [To] As Object = Nothing, Optional Copies As Object = Nothing, Optional Preview As Object = Nothing)
+        Sub PrintPreview(Optional EnableChanges As Object = Nothing)
     End Interface
 
     <ComImport, Guid("000208D9-0000-0000-C000-000000000046"), CoClass(GetType(WorksheetClass))>

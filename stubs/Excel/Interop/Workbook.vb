@@ -171,7 +171,19 @@ Namespace Microsoft.Office.Interop.Excel
                 target._names.Add(n.Name, n.RefersTo, n.Visible)
             Next
             target.ActiveSheetObject = target.SheetList(Math.Max(0, SheetList.IndexOf(ActiveSheetObject)))
+            For Each p In _properties.Items
+                target._properties.Add(p.Name, False, Nothing, p.Value)
+            Next
         End Sub
+
+        Private ReadOnly _properties As New DocumentPropertiesClass()
+
+        ''' <summary>The workbook's custom document properties, read late-bound: Count, [name or index], Add(Name, LinkToContent, Type, Value).</summary>
+        Public ReadOnly Property CustomDocumentProperties As Object Implements _Workbook.CustomDocumentProperties
+            Get
+                Return _properties
+            End Get
+        End Property
 
         Public ReadOnly Property Application As Application Implements _Workbook.Application
             Get
@@ -814,4 +826,58 @@ Namespace Microsoft.Office.Interop.Excel
         End Property
     End Class
 
+    ''' <summary>Custom document properties of a workbook (kept with the workbook in this process; not written to its file).</summary>
+    Public Class DocumentPropertiesClass
+        Implements IEnumerable
+
+        Friend ReadOnly Items As New List(Of DocumentPropertyClass)
+
+        Public ReadOnly Property Count As Integer
+            Get
+                Return Items.Count
+            End Get
+        End Property
+
+        Default Public ReadOnly Property Item(Index As Object) As DocumentPropertyClass
+            Get
+                If TypeOf Index Is String Then
+                    For Each p In Items
+                        If String.Equals(p.Name, CStr(Index), StringComparison.OrdinalIgnoreCase) Then Return p
+                    Next
+                    Throw New ArgumentException("Invalid procedure call or argument")
+                End If
+                Return Items(CInt(Index) - 1)
+            End Get
+        End Property
+
+        Public Function Add(Name As String, LinkToContent As Boolean, Optional Type As Object = Nothing, Optional Value As Object = Nothing, Optional LinkSource As Object = Nothing) As DocumentPropertyClass
+            For Each p In Items
+                If String.Equals(p.Name, Name, StringComparison.OrdinalIgnoreCase) Then Throw New ArgumentException("Invalid procedure call or argument")
+            Next
+            Dim prop As New DocumentPropertyClass(Me) With {.Name = Name, .Value = Value}
+            Items.Add(prop)
+            Return prop
+        End Function
+
+        Public Function GetEnumerator() As IEnumerator Implements IEnumerable.GetEnumerator
+            Return Items.GetEnumerator()
+        End Function
+    End Class
+
+    Public Class DocumentPropertyClass
+        Private ReadOnly _owner As DocumentPropertiesClass
+
+        Friend Sub New(owner As DocumentPropertiesClass)
+            _owner = owner
+        End Sub
+
+        Public Property Name As String
+        Public Property Value As Object
+
+        Public Sub Delete()
+            _owner.Items.Remove(Me)
+        End Sub
+    End Class
+
 End Namespace
+

@@ -318,6 +318,9 @@ Namespace Microsoft.Office.Interop.Excel
         Public Sub PrintOut(Optional From As Object = Nothing, Optional [To] As Object = Nothing, Optional Copies As Object = Nothing, Optional Preview As Object = Nothing) Implements _Worksheet.PrintOut
         End Sub
 
+        Public Sub PrintPreview(Optional EnableChanges As Object = Nothing) Implements _Worksheet.PrintPreview
+        End Sub
+
         Public Function PivotTables(Optional Index As Object = Nothing) As Object Implements _Worksheet.PivotTables
             If IsMissing(Index) Then Return PivotTableList
             Return PivotTableList.Item(Index)
