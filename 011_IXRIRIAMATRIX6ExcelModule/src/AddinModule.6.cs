@@ -236,7 +236,17 @@ namespace IXRIRIA.MATRIX6.ExcelModule
 
         public void PrintOut()
         {
-            ((Excel.Worksheet)ExcelApp.ActiveSheet).PrintOut();
+            _vm.PrintOut();
+        }
+
+        /// <summary>
+        /// After a login: the designer's and the style's common modules (xlam add-ins beside the add-in) are opened
+        /// into Excel; each opens once per session.
+        /// </summary>
+        public void AddCommonModule()
+        {
+            OpenCommonModule(Common.enCommonModule.moduleDesigner, "");
+            OpenCommonModule(Common.enCommonModule.moduleStyle, "");
         }
 
         public object MacroCall(string macroName, object param1 = null, object param2 = null, object param3 = null, object param4 = null, object param5 = null,

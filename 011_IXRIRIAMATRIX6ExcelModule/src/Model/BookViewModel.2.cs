@@ -136,13 +136,13 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             pivotObj = SheetViewModel.GetPivotTableFromDatasetRef(dsref);
                             if (pivotObj != null)
                             {
-                                SheetViewModel.GetPivotTableRange(pivotObj, out rngFirst);                               
+                                SheetViewModel.GetPivotTableRange(pivotObj, ref rngFirst);                               
                             }
                             break;
                         case enOutputType.List:
                             Object oMissing = null;
                             Object borderWeight = null;
-                            SheetViewModel.GetListOutputRange(oRange, out rngFirst, out oMissing, out borderWeight);
+                            SheetViewModel.GetListOutputRange(oRange, ref rngFirst, ref oMissing, ref borderWeight);
                             break;
                     }
 
@@ -300,7 +300,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 condVersion = GetConditionVersion(condSheet);
 
                 Dictionary<string, object> dicHeader = null;
-                GetControlInfoHeader(ref condSheet, out dicHeader);
+                GetControlInfoHeader(ref condSheet, ref dicHeader);
 
                 if (clearBefore)
                 {

@@ -147,6 +147,19 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
         }
 
+        /// <summary>The range a workbook-level name refers to; null when the workbook has no such name.</summary>
+        public static Range GetNameRange(Workbook wbobj, string name)
+        {
+            try
+            {
+                return wbobj.Names.Item(name).RefersToRange;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
         /// <summary>After the book's datasets were replaced: their reference (output) information is taken from the book again.</summary>
         public static void UpdateDatasetList(BookModel wb)
         {

@@ -304,7 +304,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         }
                         ExcelApp.Calculation = Excel.XlCalculation.xlCalculationAutomatic;
                         
-                        CustomProperty.CustomPropertyHelper.RemoveProperty(oldWb);
+                        BookViewModel.RemoveBookProperty(oldWb);
 
                         string direct = Path.GetDirectoryName(fileName);
                         if (Directory.Exists(direct) == false)

@@ -679,7 +679,7 @@ public partial class ExcelViewModel : BelveLiaViewModel
                 {
                     try
                     {
-                        if (e.Status.Code != StatusCode.OK)
+                        if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
                         {
                             throw new Exception(string.Format("{0} \nServerURL : {1}", e.Status.ErrorMessage, conn.ServerURL));
                         }

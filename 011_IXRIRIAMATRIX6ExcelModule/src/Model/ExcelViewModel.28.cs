@@ -46,5 +46,13 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 System.Windows.Clipboard.SetImage(bitmap);
             }
         }
+    
+        /// <summary>
+        /// Prints the active sheet (the condition viewer's print command, AddinModule.PrintOut).
+        /// </summary>
+        public void PrintOut()
+        {
+            ((Microsoft.Office.Interop.Excel.Worksheet)ExcelApp.ActiveSheet).PrintOut();
+        }
     }
 }

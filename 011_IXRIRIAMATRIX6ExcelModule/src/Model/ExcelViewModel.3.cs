@@ -471,7 +471,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
 							// A failed download skips the open, but the finally still runs
 							// finalAction. wbobj then stays null, so no book is registered.
-							if (e.Status.Code != ErrorCode.SUCCESS)
+							if (e.Status.Code != IXRIRIA.ZENRELIO.Core.enErrorCode.errNone)
 								throw new Exception(e.Status.ErrorMessage);
 
 							stm.Close();

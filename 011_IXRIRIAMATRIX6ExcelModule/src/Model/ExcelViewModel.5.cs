@@ -87,7 +87,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     {
                         AutoResetEvent aevt = new AutoResetEvent(false);
                         DataSourceBase conn = Property.GetConnection("");
-                        conn.StreamOption = MTXStreamXml.XmlType.none;
+                        conn.StreamOption = (int)enStreamOption.None;
                         conn.ExecuteCompleted += new EventHandler<RequestArgs>(delegate (object s, RequestArgs e)
                         {
                             if (e.Status.Code == enErrorCode.Success)

@@ -371,7 +371,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         // passed to UploadFile and ExecuteDML.
                         if (e.Tag.ToString() == "upload")
                         {
-                            if (e.Status.Code != enResultCode.SUCCESS)
+                            if (e.Status.Code != enErrorCode.errNone)
                             {
                                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR,
                                             string.Format("Upload fail Message : {0}", e.Status.ErrorMessage));
@@ -438,7 +438,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             // step, and that step is what runs finalAction.
                             conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)(int)Property.RepositoryDBType), "property");
 
-                            if (e.Status.Code != enResultCode.SUCCESS)
+                            if (e.Status.Code != enErrorCode.errNone)
                             {
                                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR,
                                             string.Format("Upload DML fail Message : {0}", e.Status.ErrorMessage));
@@ -461,7 +461,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                            Property.LanguageCode), "language");
                                 }
 
-                                if (e.Status.Code != enResultCode.SUCCESS)
+                                if (e.Status.Code != enErrorCode.errNone)
                                 {
                                     ExceptionHelper.RaiseException(LanguageManager.SaveError, e.Status.ErrorMessage);
                                 }

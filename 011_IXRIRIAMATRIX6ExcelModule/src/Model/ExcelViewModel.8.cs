@@ -817,7 +817,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
             catch (Exception ex)
             {
-                MTXTrace.WriteLog(DesignerSolutionInfo.ProductName, MTXTrace.enDebugType.Error, ex.ToString());
+                MTXTrace.WriteLog(ConstantsDesignerModule.ModuleName, MTXTrace.enDebugType.Error, ex.ToString());
             }
             return metaColumn;
         }

@@ -146,7 +146,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                 {
                     try
                     {
-                        if (e.Status.Code != DatasourceCode.Successful)
+                        if (e.Status.Code != enErrorCode.errNone)
                         {
                             throw new Exception(e.Status.ErrorMessage);
                         }
