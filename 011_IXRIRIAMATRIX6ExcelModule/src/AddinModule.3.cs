@@ -104,7 +104,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
                     RefreshData();
                     break;
                 case "idRefreshAll":
-                    _vm.RefreshData("");
+                    _vm.RefreshData("", "", false, true);
                     break;
                 case "idLogin":
                     _vm.ShowEASELDialog(enDialogs.enEASELLogin);
@@ -238,7 +238,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
             
             try
             {
-                ModuleWindow win = new ModuleWindow(Property, enModuleMode.Run);
+                ModuleWindow win = new ModuleWindow(Property, enModuleMode.Run, null);
                 // Setting the WPF window's owner to Excel's main window keeps the modal module
                 // window above Excel.
                 WindowInteropHelper wndHelper = new WindowInteropHelper(win);
@@ -562,7 +562,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
                 if (vm == null)
                     vm = (UI.TaskPane.TPConditionView)ConditionPane.CreateTaskPaneInstance();
 
-                switch (Path.GetFileNameWithoutExtension(strbookname))
+                switch (System.IO.Path.GetFileNameWithoutExtension(strbookname))
                 {
                     case "판매현황":
 

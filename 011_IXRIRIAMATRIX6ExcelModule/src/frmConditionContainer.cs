@@ -12,10 +12,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule
     {
         private readonly AddinModule _module;
         private readonly Action _afterAction;
-        private readonly bool _isContinue;
+        private readonly Func<bool> _isContinue;
         private readonly WebBrowser _browser = new WebBrowser { Dock = DockStyle.Fill };
 
-        public frmConditionContainer(AddinModule module, string url, Action afterAction = null, bool isContinue = false)
+        public frmConditionContainer(AddinModule module, string url, Action afterAction = null, Func<bool> isContinue = null)
         {
             _module = module;
             _afterAction = afterAction;
@@ -30,12 +30,12 @@ namespace IXRIRIA.MATRIX6.ExcelModule
 
         /// <summary>
         /// Shows the popup over the given window and returns how it ended; after OK the action runs
-        /// when the refresh is to continue.
+        /// when the refresh is to continue (isContinue says so: the after-condition macro, the DB filter conditions).
         /// </summary>
         public DialogResult ShowCondition(int hwndOwner)
         {
             var result = ShowDialog(new Win32Window((IntPtr)hwndOwner));
-            if (result == DialogResult.OK && _isContinue && _afterAction != null) _afterAction();
+            if (result == DialogResult.OK && _isContinue != null && _isContinue() && _afterAction != null) _afterAction();
             return result;
         }
 

@@ -144,7 +144,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// Opens the dataset editor for a new dataset, or for the given one (else the one under the
         /// active cell).
         /// </summary>
-        public void ShowDatasetWindow(bool isNew, enDataSourceType sourceType, DatasetModel ds, Action afterAction)
+        public void ShowDatasetWindow(bool isNew, enDataSourceType sourceType, DatasetModel ds, Action afterAction = null)
         {
             if (!isNew && ds == null) ds = GetCurrentDataset(Book, _module.ExcelApp.ActiveCell);
             var wnd = new WndDatasetHost(this, isNew ? null : ds, sourceType);
@@ -152,6 +152,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             if (sourceType == enDataSourceType.iMETA || sourceType == enDataSourceType.iMETALayout)
                 MetaWindowClosed?.Invoke();
             afterAction?.Invoke();
+        }
+
+        /// <summary>
+        /// Opens the dataset editor for a dataset of the book (the dataset manager's edit command).
+        /// </summary>
+        public void ShowDatasetWindow(BookModel book, DatasetModel ds, enDataSourceType sourceType)
+        {
+            ShowDatasetWindow(false, sourceType, ds);
         }
 
         /// <summary>

@@ -36,12 +36,12 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             ExecuteArgs args = null;
             // Recalculation stays off for the whole export. finalAction turns it back on at every
             // exit, except the cancel at the open-or-save prompt, which restores it itself.
-            this.AppSetting(AutoRecalc: false, ScreenUpdate: true);
+            this.AppSetting(false, true);
             bool isOpen = false;
 
             try
             {
-                this.AppSetting(AutoRecalc: false, ScreenUpdate: true);
+                this.AppSetting(false, true);
 
                 // A file name of "open" (any case) means export to a generated work-folder path
                 // and open the file when done, instead of saving to a path the user chose.

@@ -572,7 +572,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                     // The sheet is found by the name read before the SaveAs calls, so it is the
                     // same sheet in the copy.
-                    fromSheet = (Excel.Worksheet)fromWB.Sheets.get__Default(sheetName);
+                    fromSheet = (Excel.Worksheet)fromWB.Sheets[sheetName];
                     Excel.Range cellmaprange = null;
 
                     try
@@ -655,7 +655,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     {
                         foreach (string name in sheetNames)
                         {
-                            Excel.Worksheet sh = (Excel.Worksheet)fromWB.Sheets.get__Default(name);
+                            Excel.Worksheet sh = (Excel.Worksheet)fromWB.Sheets[name];
                             sh.Delete();
                         }
                     }

@@ -721,7 +721,7 @@ public partial class ExcelViewModel : BelveLiaViewModel
                 };
 
                 var query = String.Format("select * from mtx_user where user_code = '{0}'", userCode.Replace("'", "''"));
-                conn.Execute("MTXRPTY", query, null);
+                conn.Execute("MTXRPTY", query, null, 0);
 
                 // 로그인 확인은 15초 후 만료
                 evt.WaitOne(15000);

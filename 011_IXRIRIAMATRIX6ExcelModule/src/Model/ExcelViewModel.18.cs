@@ -820,9 +820,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         {
                             // Only the first row is read. An empty result throws, and the catch
                             // below hides the progress display.
-                            string name = DataSourceBase.GetFieldValue(e.DataTable.Rows[0], "REPORT_NAME");
-                            string desc = DataSourceBase.GetFieldValue(e.DataTable.Rows[0], "REPORT_DESC");
-                            string folder = DataSourceBase.GetFieldValue(e.DataTable.Rows[0], "FOLDER_CODE");
+                            string name = DataSourceBase.GetFieldValue(e.DataTable.Rows[0], "REPORT_NAME", "");
+                            string desc = DataSourceBase.GetFieldValue(e.DataTable.Rows[0], "REPORT_DESC", "");
+                            string folder = DataSourceBase.GetFieldValue(e.DataTable.Rows[0], "FOLDER_CODE", "");
                             ShowProgress(true, "", "", true);
                             _xlviewer.InvokeMethod("Open", new object[] { ha.ReportCode, name, desc, folder });
 
@@ -844,7 +844,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         evtSync.Set();
                     }
                 };
-                conn.Execute("MTXRPTY", ReservedSQLHelper.GetReportInfoSQL(ha.ReportCode), null);
+                conn.Execute("MTXRPTY", ReservedSQLHelper.GetReportInfoSQL(ha.ReportCode), null, 0);
                 // Blocks the calling thread until the query callback runs. If ExecuteCompleted is
                 // never raised, this wait never ends.
                 evtSync.WaitOne();

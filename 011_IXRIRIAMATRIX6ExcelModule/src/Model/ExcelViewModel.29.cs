@@ -48,5 +48,28 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 BookViewModel.RemoveBookProperty(wb.BookObject);
             }
         }
+    
+        /// <summary>The message box with an icon given by the caller (the box picks its icon from the buttons).</summary>
+        public WinAPI.MessageBoxResult ShowMessageBox(string message, string detail, System.Windows.MessageBoxButton button, System.Windows.MessageBoxImage image, string title = "")
+        {
+            return ShowMessageBox(message, detail, button, 0, title);
+        }
+
+        /// <summary>The message box with a default answer given by the caller (the box has none of its own).</summary>
+        public WinAPI.MessageBoxResult ShowMessageBox(string message, string detail, System.Windows.MessageBoxButton button, WinAPI.MessageBoxResult defaultResult, string title = "")
+        {
+            return ShowMessageBox(message, detail, button, 0, title);
+        }
+    
+        /// <summary>True when the active book's sheet of that name carries a condition (its condition sheet).</summary>
+        public bool IsExistConditionInfo(string sheetName)
+        {
+            foreach (SheetModel sheet in Activebook.Sheets)
+            {
+                if (sheet.Name == sheetName)
+                    return sheet.ConditionSheetObject != null || !string.IsNullOrEmpty(sheet.ConditionSheetCode);
+            }
+            return false;
+        }
     }
 }

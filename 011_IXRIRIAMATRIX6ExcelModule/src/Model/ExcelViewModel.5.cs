@@ -320,12 +320,12 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 uploadtag.SourceCode = sourceCodes;
                                 
                                 conn.ExecuteDML("MTXRPTY", ReservedSQLHelper.GetReportSaveSQL(
-                                    Property.RepositoryDBType, uploadtag), "dml");
+                                    (enDBType)Property.RepositoryDBType, uploadtag), "dml");
                             }
                         }
                         else if (e.Tag.ToString() == "dml")
                         {
-                            conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL(Property.RepositoryDBType), "property");
+                            conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)Property.RepositoryDBType), "property");
 
                             if (e.Status.Code != enErrorCode.Success)
                             {
@@ -350,7 +350,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                         Property.LanguageCode), "language");
                                 }
 
-                                bool exist = _module.XAPI.IsExistRecord("MTXRPTY", CoreHelper.GetReportInfoSQL(wb.Code));
+                                bool exist = _module.XAPI.IsExistRecord("MTXRPTY", ReservedSQLHelper.GetReportInfoSQL(wb.Code));
                                 if (exist) { uploadtag.IsUpdate = true; }
                                 else { uploadtag.IsUpdate = false; }
 

@@ -144,7 +144,7 @@ Namespace Microsoft.Office.Interop.Excel
         Function PivotCaches() As PivotCaches
         Function LinkSources(Optional Type As Object = Nothing) As <Dynamic> Object
         Sub BreakLink(Name As String, Type As XlLinkType)
-        Sub ShowPivotTableFieldList()
+        Property ShowPivotTableFieldList As Boolean
         <Dynamic> ReadOnly Property CustomDocumentProperties As <Dynamic> Object
     End Interface
 

@@ -317,11 +317,8 @@ Namespace Microsoft.Office.Interop.Excel
         Public Sub BreakLink(Name As String, Type As XlLinkType) Implements _Workbook.BreakLink
         End Sub
 
-        Public Property PivotTableFieldListVisible As Boolean
-
-        Public Sub ShowPivotTableFieldList() Implements _Workbook.ShowPivotTableFieldList
-            PivotTableFieldListVisible = True
-        End Sub
+        ''' <summary>Whether the pivot table field list is shown for the workbook.</summary>
+        Public Property ShowPivotTableFieldList As Boolean Implements _Workbook.ShowPivotTableFieldList
     End Class
 
     ''' <summary>The sheets of a workbook (Sheets and Worksheets; this host has worksheets only).</summary>

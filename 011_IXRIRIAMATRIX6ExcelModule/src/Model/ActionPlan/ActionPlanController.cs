@@ -77,7 +77,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
                                 // refresh checks below can see actions buried in the flow.
                                 foreach (System.Activities.ActivityBuilder workflow in actions)
                                 {
-                                    foreach (var act in IXRIRIA.MATRIX6.WorkFlowCore.Activities.ActivityEx.GetInnerActivities(workflow.Implementation))
+                                    foreach (var act in IXRIRIA.MATRIX6.WorkFlowCore.Activities.ActivityExtensions.GetInnerActivities(workflow.Implementation))
                                     {
                                         this.HandledActions.Add(act.GetType());
                                     }
@@ -109,7 +109,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
                                 showProgress = true;
 
                             if (showProgress)
-                                _vm.ShowProgress();
+                                _vm.ShowProgress(true);
 
                             //Switch<String>
                             System.Activities.Statements.Switch<String> switchwork = null;
@@ -240,7 +240,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
                                                 if (actions != null)
                                                 {
                                                     //후에 EventFlow 기반으로 가져와야하는 경우를 대비해서 Switch를 참조해서 가져오게 한다.
-                                                    switchwork = (IXRIRIA.MATRIX6.WorkFlowCore.Activities.ActivityEx.GetInnerActivities((actions as List<System.Activities.ActivityBuilder>)[0].Implementation)).OfType<System.Activities.Statements.Switch<string>>().FirstOrDefault();
+                                                    switchwork = (IXRIRIA.MATRIX6.WorkFlowCore.Activities.ActivityExtensions.GetInnerActivities((actions as List<System.Activities.ActivityBuilder>)[0].Implementation)).OfType<System.Activities.Statements.Switch<string>>().FirstOrDefault();
 
                                                     if (switchwork != null)
                                                         switchExpression = switchwork.Expression;
@@ -395,7 +395,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
 
             try
             {
-                var RefreshDataActivities = (IXRIRIA.MATRIX6.WorkFlowCore.Activities.ActivityEx.GetInnerActivities(action.Implementation)).OfType<IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.RefreshData>();
+                var RefreshDataActivities = (IXRIRIA.MATRIX6.WorkFlowCore.Activities.ActivityExtensions.GetInnerActivities(action.Implementation)).OfType<IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.RefreshData>();
 
                 foreach (var item in RefreshDataActivities)
                 {
@@ -427,7 +427,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
 
             try
             {
-                foreach (var item in IXRIRIA.MATRIX6.WorkFlowCore.Activities.ActivityEx.GetChildren(action.Implementation))
+                foreach (var item in IXRIRIA.MATRIX6.WorkFlowCore.Activities.ActivityExtensions.GetInnerActivities(action.Implementation))
                 {
                     var t = item as System.Activities.Statements.Switch<string>;
                     if (t != null)
@@ -482,7 +482,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
                                 // A sheet that no longer exists makes this lookup throw, and the
                                 // catch marks the element invalid. A sheet that exists but is
                                 // hidden is also dropped.
-                                var sh = wb.BookObject.Sheets.get__Default(child.Name) as Worksheet;
+                                var sh = wb.BookObject.Sheets[child.Name] as Worksheet;
 
                                 if (sh.Visible != XlSheetVisibility.xlSheetVisible)
                                     invalidElement.Add(child);
@@ -831,7 +831,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
                             if (element.Type == IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan.enElementType.ShapeObject)
                             {
                                 var shapeElement = element as IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan.ShapeElement;
-                                var sh = (Worksheet)book.Sheets.get__Default(shapeElement.SheetName);
+                                var sh = (Worksheet)book.Sheets[shapeElement.SheetName];
                                 if (sh != null)
                                 {
                                     var shape = sh.Shapes.Item(element.ID);
