@@ -20,6 +20,8 @@ using Newtonsoft.Json;
 using IXRIRIA.MATRIX6.DesignerModule.Views;
 using IXRIRIA.ZENRELIO.Core.Util;
 using MahApps.Metro.Controls;
+using enDataType = IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel.enDataType;
+using enOutputType = IXRIRIA.MATRIX6.DesignerModule.Model.enOutputType;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.UI
 {
@@ -811,7 +813,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                         _Datasetmodel.SourceSQL = _SimpleDataset.QueryString;
                         _Datasetmodel.BindSQL = _SimpleDataset.BindQueryString;
 
-                        _Datasetmodel.OutputType = _SimpleDataset.OutputType;
+                        _Datasetmodel.OutputType = (enOutputType)_SimpleDataset.OutputType;
                         _Datasetmodel.OutputAddress = _SimpleDataset.OutputLocation;
                         
                         _Datasetmodel.DataOnly = _SimpleDataset.DataOnly;
@@ -886,7 +888,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                     _SimpleDataset.BindQueryString = _Datasetmodel.BindSQL;
                     _SimpleDataset.DataOnly = _Datasetmodel.DataOnly;
 
-                    _SimpleDataset.OutputType = dsRef.OutputProperty.OutputType;
+                    _SimpleDataset.OutputType = (IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel.enOutputType)dsRef.OutputProperty.OutputType;
 
                     // Same "REF" rule as the collection conversion: a broken target is shown as
                     // its text.
@@ -1014,7 +1016,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                                     _Datasetmodel.BindSQL = v.BindQueryString;
                                     _Datasetmodel.DataOnly = v.DataOnly;
 
-                                    _Datasetmodel.OutputType = v.OutputType;
+                                    _Datasetmodel.OutputType = (enOutputType)v.OutputType;
                                     _Datasetmodel.OutputAddress = v.OutputLocation;
                                     _Datasetmodel.MappingFields = v.Fields;
                                 }
@@ -1091,7 +1093,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                                 // Updates to existing datasets leave it unchanged.
                                 _Datasetmodel.SourceXML = v.MetaXML;
 
-                                _Datasetmodel.OutputType = v.OutputType;
+                                _Datasetmodel.OutputType = (enOutputType)v.OutputType;
                                 _Datasetmodel.OutputAddress = v.OutputLocation;
 
                                 _Datasetmodel.DSRef = this.ExcelViewModel.GetDatasetRef(_Datasetmodel);
@@ -1139,7 +1141,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                         _SimpleDataset.BindQueryString = _Datasetmodel.BindSQL;
                         _SimpleDataset.DataOnly = _Datasetmodel.DataOnly;
 
-                        _SimpleDataset.OutputType = dsRef.OutputProperty.OutputType;
+                        _SimpleDataset.OutputType = (IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel.enOutputType)dsRef.OutputProperty.OutputType;
 
                         // A TargetAddress that contains "REF" is shown to the user as that text
                         // rather than the range address, so a broken reference stays visible in
