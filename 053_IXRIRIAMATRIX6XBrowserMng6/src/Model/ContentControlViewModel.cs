@@ -11,7 +11,6 @@ using System.Windows;
 using Microsoft.Office.Interop.Excel;
 
 using MCV.Model;
-using MCV.Interface;
 
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
