@@ -45,7 +45,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                     MTXTrace.WriteLog("XBrowserMng6", MTXTrace.enDebugType.Error, ex.ToString());
                 }
                 if (OnComplete != null)
-                    OnComplete(this, new RFBArgument { Property = _property, Tag = DefaultItem });
+                    OnComplete(this, new RFBArgument { Property = _property, Tag = DefaultItem == null ? null : DefaultItem.Code });
             }));
             thd.IsBackground = true;
             thd.Start();

@@ -452,7 +452,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                   {
                       _Timer.Stop();
                       _Timer.Dispose();
-                      _xlModule.InvokeMethod("ShowDatasetWindow", new object[] { false, enDataSourceType.Excel }, false);
+                      _xlModule.InvokeMethod("ShowDatasetWindow", new object[] { false, DesignerModule.Model.enDataSourceType.Excel }, false);
                   }
                   catch (Exception)
                   {
