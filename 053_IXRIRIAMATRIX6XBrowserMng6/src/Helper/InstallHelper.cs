@@ -40,7 +40,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                 {
                     // The belveLia viewer and the Designer share MTXViewSetup.xml but come from
                     // different server folders.
-                    case InstallPackageHelper.DesingerType.BELVELIA:
+                    case InstallPackageHelper.DesingerType.Matrix:
                         InstallPackage(
                             downloadXMLurl
                             , "binary/belveLia"
@@ -49,7 +49,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                             , langueageCode
                             );
                         break;
-                    case InstallPackageHelper.DesingerType.DESIGNER:
+                    case InstallPackageHelper.DesingerType.MetaDesinger:
                         InstallPackage(
                             downloadXMLurl
                             , "binary/MetaDesigner"
@@ -60,7 +60,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                         break;
                     // The script editor and the report designer use the same package. Only the
                     // report designer's title can be overridden by STUDIO_REPORT_TYPE.
-                    case InstallPackageHelper.DesingerType.SCRIPT_EDITOR:
+                    case InstallPackageHelper.DesingerType.Canvas:
                         InstallPackage(
                             downloadXMLurl
                             , "binary/MTXViewer"
@@ -69,7 +69,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                             , langueageCode
                             );
                         break;
-                    case InstallPackageHelper.DesingerType.REPORT_DESIGNER:
+                    case InstallPackageHelper.DesingerType.Canvas6:
                         InstallPackage(
                             downloadXMLurl
                             , "binary/MTXViewer"

@@ -38,12 +38,12 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
 
                 DataSourceBase provider = property.GetConnection("");
 
-                provider.StreamOption = StreamOption.GEN_STREAM;
+                provider.StreamOption = 0;
                 provider.ExecuteCompleted += (s, arg) =>
                 {
                     try
                     {
-                        if (arg.Status.Code == MatrixError.OK)
+                        if (arg.Status.Code == enErrorCode.Success)
                         {
                             // The response is expected to hold the notices in a "retList" array.
                             JObject obj = JObject.Parse(arg.ResponseData);

@@ -452,7 +452,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                   {
                       _Timer.Stop();
                       _Timer.Dispose();
-                      _xlModule.InvokeMethod("ShowDatasetWindow", new object[] { false, DesignerModule.Model.enDataSourceType.Excel }, false);
+                      _xlModule.InvokeMethod("ShowDatasetWindow", new object[] { false, DesignerModule.Model.enDataSourceType.EXCEL }, false);
                   }
                   catch (Exception)
                   {
@@ -590,7 +590,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     try
                     {
                         foreach (var param in this.Property.Variables)
-                            _xlModule.InvokeMethod("AddGlobalParams", new object[] { param.Value.Name, param.Value.Value }, false);
+                            _xlModule.InvokeMethod("AddGlobalParams", new object[] { param.Value.Key, param.Value.Value }, false);
                     }
                     catch { }
 

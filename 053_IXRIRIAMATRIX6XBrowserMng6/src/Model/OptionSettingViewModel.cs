@@ -215,7 +215,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     }
 
                 };
-                mConnection.Execute("MTXRPTY", strUrl.ToString(), "Lang");
+                mConnection.Execute("MTXRPTY", strUrl.ToString(), "Lang", 0);
             }
             catch (Exception ex)
             {

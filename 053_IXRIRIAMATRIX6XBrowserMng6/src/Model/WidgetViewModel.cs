@@ -1808,7 +1808,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     url = string.Format("{0}/portal/initUrl.jsp", this.Property.BaseURL);
 
                IXRIRIA.ZENRELIO.Core.Shell.ShellItem webItem = null;
-               webItem = Shell.GetFileInfo(code, false);
+               webItem = Shell.GetFileInfo(code);
                
                if (webItem != null)
                {
@@ -1990,7 +1990,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     }
                 };
                 
-                connection.Execute("MTXRPTY", sql.ToString(), "COUNT");
+                connection.Execute("MTXRPTY", sql.ToString(), "COUNT", 0);
             }
             catch (Exception ex)
             {

@@ -802,7 +802,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                         case "desMetaDesigner":         //i-CANVAS 설치 check
                             // Installs the package first, then launches, so the launch finds the
                             // designer in place.
-                            InstallHelper.InstallPackage(InstallPackageHelper.DesingerType.Meta, _property.BaseURL, _property.LanguageCode, "i-CANVAS");
+                            InstallHelper.InstallPackage(InstallPackageHelper.DesingerType.MetaDesinger, _property.BaseURL, _property.LanguageCode, "i-CANVAS");
                             ExecuteProcessHelper.ExecuteMetaDesinger(_model.Property);
                             break;
                         case "desCanvas":
@@ -819,7 +819,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                             }
                             if (string.Compare(tag, "desCanvas6", true) == 0) // Studio
                             {
-                                InstallHelper.InstallPackage(InstallPackageHelper.DesingerType.Studio, appPath, languageCode, "i-CANVAS");
+                                InstallHelper.InstallPackage(InstallPackageHelper.DesingerType.Canvas6, appPath, languageCode, "i-CANVAS");
                                 desingerkind = PopupWindow.WINDOW_STYLE.STQjSON;
                             }
                             // The designer executable is looked for in belveLiaBin6 under the

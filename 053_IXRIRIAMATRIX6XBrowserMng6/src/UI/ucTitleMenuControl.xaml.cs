@@ -81,7 +81,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                    m_StatusBar.IsChecked = property.DisplayStatusBar;
                }
 
-               mnuSave.Header = LanguageManager.lblCache + " " + LanguageManager.lblSave.Replace("\n", "");
+               mnuSave.Header = LanguageManager.lblCache + " " + LanguageManager.lblButtonSave.Replace("\n", "");
                 mnuSave.Click += (s, ee) =>
                 {
                     if (!BookModel.IsEnableCache)
@@ -140,7 +140,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                 }
                 if (BookModel.BookType == 5 || BookModel.BookType == 14)
                 {
-                    btnSaveAs.ToolTip = LanguageManager.Menu_Save;
+                    btnSaveAs.ToolTip = LanguageManager.lblButtonSave;
                     btnMetaViewSave.ToolTip = LanguageManager.lblSaveAs;
                 }
                 else

@@ -253,10 +253,10 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI.Condition
                                 var p = macroName.Split(new string[] { "," }, StringSplitOptions.None);
                                 macroName = p[0];
                                 var f = p[1];
-                                _cvm.XLModule.InvokeMethod("ExportFileEx", new object[] { ExportFileFormat.Xlsx, "", f, false }, false);
+                                _cvm.XLModule.InvokeMethod("ExportFileEx", new object[] { ExportFileFormat.XLSX, "", f, false }, false);
                                 break;
                             }
-                            _cvm.XLModule.InvokeMethod("ExportFile", new object[] { ExportFileFormat.Excel, "" }, false);
+                            _cvm.XLModule.InvokeMethod("ExportFile", new object[] { ExportFileFormat.XLSX, "" }, false);
                             break;
 
                         case "MX_METALAYOUT":
