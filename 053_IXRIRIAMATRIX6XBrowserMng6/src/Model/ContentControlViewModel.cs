@@ -26,6 +26,7 @@ using IXRIRIA.MATRIX6.XBrowserMng6.Common;
 
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket;
+using IXRIRIA.MATRIX6.DesignerModule.DSSCommon;
 
 using Window = Microsoft.Office.Interop.Excel.Window;
 using Application = Microsoft.Office.Interop.Excel.Application;
