@@ -138,7 +138,14 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
 
             SizeChanged += (s, e) => { if (EventLeftTitleResize != null) EventLeftTitleResize(ActualWidth); };
             Loaded += ViewerWindow_Loaded;
-            Closed += (s, e) => { if (!Disposed) _vm.CloseWindow(this); };
+            // Closed by the user (the manager sets Disposed first): the main window ends its viewer, another leaves the manager.
+            Closed += (s, e) =>
+            {
+                if (Disposed) return;
+                Disposed = true;
+                if (_vm.WindowManager == null || _vm.WindowManager.MainWindow == this) _vm.Dispose();
+                else _vm.CloseWindow(this);
+            };
         }
 
         private void ViewerWindow_Loaded(object sender, RoutedEventArgs e)
