@@ -199,7 +199,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                             {
                                 _Timer.Stop();
                                 _Timer.Dispose();
-                                _xlModule.InvokeMethod("ShowDatasetWindow", new object[] { false, DesignerModule.Model.enDataSourceType.EXCEL }, false);
+                                _xlModule.InvokeMethod("ShowDatasetWindow", new object[] { false, DesignerModule.Model.enDataSourceType.Advanced }, false);
                             }
                             catch (Exception) { }
                         };

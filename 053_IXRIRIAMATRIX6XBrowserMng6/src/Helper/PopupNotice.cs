@@ -91,7 +91,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                                 if (!duple_cookie)
                                 {
                                     PopupWindow w_popup = new PopupWindow(property
-                                                                , PopupWindow.WINDOW_STYLE.DEFAULT
+                                                                , PopupWindow.WINDOW_STYLE.INPUT
                                                                 , owner
                                                                 , null
                                                                 , url

@@ -261,7 +261,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI.Condition
 
                         case "MX_METALAYOUT":
                             _cvm.Model.IsRunning = true;
-                            _cvm.XLModule.InvokeMethod("ShowDatasetWindow", new object[] { false, enDataSourceType.MetaLayout }, false);
+                            _cvm.XLModule.InvokeMethod("ShowDatasetWindow", new object[] { false, enDataSourceType.SP }, false);
                             break;
 
                         default:
