@@ -11,7 +11,6 @@ using System.Windows;
 using Microsoft.Office.Interop.Excel;
 
 using MCV.Model;
-using MCV.Interface;
 
 using IXRIRIA.MATRIX6.DesignerModule.Interface;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
@@ -27,6 +26,7 @@ using IXRIRIA.MATRIX6.XBrowserMng6.Common;
 
 using IXRIRIA.MATRIX.MultiLanguagePack;
 using IXRIRIA.MATRIX6.DesignerModule.Helper.WebSocket;
+using IXRIRIA.MATRIX6.DesignerModule.DSSCommon;
 
 using Window = Microsoft.Office.Interop.Excel.Window;
 using Application = Microsoft.Office.Interop.Excel.Application;
@@ -453,7 +453,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                   {
                       _Timer.Stop();
                       _Timer.Dispose();
-                      _xlModule.InvokeMethod("ShowDatasetWindow", new object[] { false, enDataSourceType.Excel }, false);
+                      _xlModule.InvokeMethod("ShowDatasetWindow", new object[] { false, DesignerModule.Model.enDataSourceType.EXCEL }, false);
                   }
                   catch (Exception)
                   {
@@ -591,7 +591,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     try
                     {
                         foreach (var param in this.Property.Variables)
-                            _xlModule.InvokeMethod("AddGlobalParams", new object[] { param.Value.Name, param.Value.Value }, false);
+                            _xlModule.InvokeMethod("AddGlobalParams", new object[] { param.Value.Key, param.Value.Value }, false);
                     }
                     catch { }
 
