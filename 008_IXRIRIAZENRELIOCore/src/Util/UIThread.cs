@@ -15,7 +15,8 @@ namespace IXRIRIA.ZENRELIO.Core.Util
             Dispatcher = Dispatcher.CurrentDispatcher;
         }
 
-        private static readonly Dispatcher Dispatcher;
+        /// <summary>The Excel add-in (011) sets it again on the thread that runs its UI.</summary>
+        public static Dispatcher Dispatcher;
 
         /// <summary>
         /// Utility method that allows cross thread operations to occur safely.

@@ -18,7 +18,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data.SimpleDatasetModel
 		DIMENSION = DT_META,
 		Dataset = 3,
 		KDSCard = 4,
-		Client = 5
+		Client = 5,
+		// The Excel add-in's (011) names: a database dataset holds its own SQL and connection; a web
+		// query is kept in the workbook (a file source).
+		DataBase = DT_QUERY,
+		WebQuery = 6
 	}
 	
 	public enum enOutputType
