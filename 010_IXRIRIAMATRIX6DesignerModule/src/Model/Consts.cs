@@ -234,6 +234,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         i_META = 9,
         ePivot = outPivot,
         Table = outList,
+        Empty = outNone,
+        [EnumMember]
+        Chart = 10,
     }
 
     /// <summary>

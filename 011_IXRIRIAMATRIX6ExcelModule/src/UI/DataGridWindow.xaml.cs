@@ -191,7 +191,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
 
                 string strSQL = _module.ViewModel.BindSQLText(ds.SourceSQL, workbook, ds.MetaLayout, false, false, ds.IsNVarchar);
 
-                connetion.Execute(ds.ConnectionCode, strSQL, this, 0, enCacheOption.NoCache, enDBType.SelectData);
+                connetion.Execute(ds.ConnectionCode, strSQL, this, 0, enCacheOption.NoCache, ds.DBType);
             }
             catch (Exception ex)
             {
