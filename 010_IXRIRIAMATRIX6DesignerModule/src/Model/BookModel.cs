@@ -27,7 +27,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
     [Serializable]
     [ComVisible(true)]
     [DataContract]
-    public class BookModel : IDisposable, IBookModel
+    public partial class BookModel : IDisposable, IBookModel
     {
         private string _name;
         private SheetCollection _sheets = new SheetCollection();

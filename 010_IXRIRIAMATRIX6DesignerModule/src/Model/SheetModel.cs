@@ -17,7 +17,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
     /// </summary>
     [ComVisible(true)]
     [DataContract]
-    public class SheetModel : ISheetModel, IDisposable
+    public partial class SheetModel : ISheetModel, IDisposable
     {
         private object _sheetProperty;
 

@@ -255,7 +255,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     // comes after the trace, so the log shows plain text.
                     lock (_xlapp)
                     {
-                        result = dm.BindSQLText(bm.BookObject, false, false);
+                        result = BindSQLText(dm.SourceSQL, bm.BookObject, dm.MetaLayout, false, false, dm.IsNVarchar);
                     }
                     MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Trace, string.Format("GetQuery : [{0}]", result));
                     if (isEncrypt)

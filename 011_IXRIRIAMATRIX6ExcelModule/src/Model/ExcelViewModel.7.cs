@@ -421,7 +421,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     {
                         // These COM references are released here whether the step succeeds or
                         // fails, so the captured window and cell must not be used after this runs.
-                        Marshal.ReleaseComObject(wb.SheetObject);
+                        Marshal.ReleaseComObject(sh.SheetObject);
                         Marshal.ReleaseComObject(wnd);
                         Marshal.ReleaseComObject(activecell);
                     }

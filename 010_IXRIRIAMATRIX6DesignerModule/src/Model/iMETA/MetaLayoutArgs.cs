@@ -152,6 +152,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         /// The layout as XML in the form LoadLayoutInfo reads: the layout it was read from, or,
         /// with useSQL, written anew from the items with the SQL text.
         /// </summary>
+        /// <summary>The layout the export server writes the file by: this layout's XML without its SQL.</summary>
+        public string GetExportTemplate()
+        {
+            return Serialize(false);
+        }
+
         public virtual string Serialize(bool useSQL = false)
         {
             if (!useSQL && !string.IsNullOrEmpty(LayoutInfoXML)) return LayoutInfoXML;
