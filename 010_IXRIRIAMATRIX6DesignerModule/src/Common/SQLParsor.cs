@@ -67,6 +67,55 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
             return result;
         }
 
+        /// <summary>
+        /// Each :VS_FUNC(expression) or :VN_FUNC(expression) call in the text replaced by the value of its
+        /// expression, evaluated as C# (strings in double quotes, e.g. :VS_FUNC(DateTime.Today.ToString("yyyyMMdd"))).
+        /// A call that does not compile is left as written.
+        /// </summary>
+        public static string CalculateFunctions(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text;
+            int start;
+            int from = 0;
+            while ((start = IndexOfFunction(text, from)) >= 0)
+            {
+                int depth = 1, end = start + 9;
+                for (; end < text.Length && depth > 0; end++)
+                {
+                    if (text[end] == '(') depth++;
+                    else if (text[end] == ')') depth--;
+                }
+                if (depth > 0) break;
+                string value = EvaluateExpression(text.Substring(start + 9, end - start - 10));
+                if (value == null) { from = end; continue; }
+                text = text.Substring(0, start) + value + text.Substring(end);
+                from = start + value.Length;
+            }
+            return text;
+        }
+
+        private static int IndexOfFunction(string text, int from)
+        {
+            string upper = text.ToUpper();
+            int vs = upper.IndexOf(":VS_FUNC(", from), vn = upper.IndexOf(":VN_FUNC(", from);
+            return vs < 0 ? vn : vn < 0 ? vs : System.Math.Min(vs, vn);
+        }
+
+        private static string EvaluateExpression(string expression)
+        {
+            var options = new System.CodeDom.Compiler.CompilerParameters { GenerateInMemory = true };
+            options.ReferencedAssemblies.Add("System.dll");
+            options.ReferencedAssemblies.Add("System.Core.dll");
+            string code = "using System; using System.Linq; public static class MatrixFunction { public static object Value() { return " + expression + "; } }";
+            using (var provider = new Microsoft.CSharp.CSharpCodeProvider())
+            {
+                var results = provider.CompileAssemblyFromSource(options, code);
+                if (results.Errors.HasErrors) return null;
+                object value = results.CompiledAssembly.GetType("MatrixFunction").GetMethod("Value").Invoke(null, null);
+                return System.Convert.ToString(value);
+            }
+        }
+
         /// <summary>The values of a list separated by separator, each once, in their first order.</summary>
         public static string SplitDistinctValue(string values, string separator)
         {

@@ -216,6 +216,34 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
             return retval;
         }
+        /// <summary>
+        /// Puts the captions of the current language on the fields of the book's pivot outputs: the language
+        /// codes of each pivot's fields (from its dataset's meta layout) are read from the language service and
+        /// set as captions. Fields with no translation keep their caption.
+        /// </summary>
+        public static void SetLanguage(BookModel wb, MatrixProperty property, MatrixModel model)
+        {
+            if (wb == null || wb.DatasetRefs == null) return;
+            foreach (KeyValuePair<string, DatasetRefCollection> pair in wb.DatasetRefs.DatasetRefs)
+            {
+                foreach (DatasetRef dsref in pair.Value)
+                {
+                    if (dsref.OutputProperty.OutputType != enOutputType.Pivot) continue;
+                    PivotTable pt = SheetViewModel.GetPivotTableFromDatasetRef(dsref);
+                    if (pt == null) continue;
+                    DatasetModel ds;
+                    wb.DataSets.TryGetValue(dsref.DatasetCode, out ds);
+                    PivoTableHelper helper = new PivoTableHelper(pt, ds == null ? null : ds.MetaLayout);
+                    var languageTable = new Dictionary<string, string>();
+                    foreach (PivotFieldInfo field in helper.PivotFields.Values)
+                        if (!string.IsNullOrEmpty(field.LanguageCode)) languageTable[field.LanguageCode] = field.Caption;
+                    MetaLayoutArgs.GetLanguageCode(property.LanguageServiceURL, property.LanguageCode, languageTable, true);
+                    helper.SetLanguage(pt, languageTable);
+                    helper.Dispose();
+                }
+            }
+        }
+
         public static PivotField GetPivotField(Excel.Workbook wbobj, string name)
         {
             PivotField pfObj = null;

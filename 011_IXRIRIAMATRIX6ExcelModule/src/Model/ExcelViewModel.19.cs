@@ -139,6 +139,53 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Alarm, ex.ToString());
             }
         }
+        /// <summary>
+        /// After a refresh in version 6, a report opened for editing (IsEditMode) goes on to the designer, once.
+        /// </summary>
+        private void CheckEditReport()
+        {
+            if (!Property.IsEditMode) return;
+            Property.IsEditMode = false;
+            EditReport(true);
+        }
+
+        /// <summary>
+        /// Charts of the active book's chart outputs: each dataset written with the Chart output type gets a
+        /// chart on its sheet, named after the dataset and drawn from the range its data was written to; a
+        /// chart already there takes the new range.
+        /// </summary>
+        private void CreateChartObjects()
+        {
+            BookModel wb = this.Activebook;
+            if (wb == null || wb.DatasetRefs == null) return;
+            foreach (KeyValuePair<string, DatasetRefCollection> pair in wb.DatasetRefs.DatasetRefs)
+            {
+                foreach (DatasetRef dsref in pair.Value)
+                {
+                    if (dsref.OutputProperty.OutputType != enOutputType.Chart || string.IsNullOrEmpty(dsref.OutputRangeAddress)) continue;
+                    try
+                    {
+                        Microsoft.Office.Interop.Excel.Range source = dsref.TargetSheet.get_Range(dsref.OutputRangeAddress);
+                        object charts = InvokeHelper.InvokeMethod(dsref.TargetSheet, "ChartObjects");
+                        object chartObject = null;
+                        try { chartObject = InvokeHelper.InvokeMethod(charts, "Item", dsref.DatasetCode); }
+                        catch { }
+                        if (chartObject == null)
+                        {
+                            chartObject = InvokeHelper.InvokeMethod(charts, "Add", InvokeHelper.GetPropertyValue(source, "Left"),
+                                System.Convert.ToDouble(InvokeHelper.GetPropertyValue(source, "Top")) + System.Convert.ToDouble(InvokeHelper.GetPropertyValue(source, "Height")) + 10, 400, 250);
+                            InvokeHelper.SetPropertyValue(chartObject, "Name", dsref.DatasetCode);
+                        }
+                        InvokeHelper.InvokeMethod(InvokeHelper.GetPropertyValue(chartObject, "Chart"), "SetSourceData", source);
+                    }
+                    catch (Exception ex)
+                    {
+                        MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR, ex.ToString());
+                    }
+                }
+            }
+        }
+
         public bool UploadFile(string filePath, string serverFolder = "", string serverFilename = "", bool deleteOnComplete = false)
         {
             return _module.XAPI.UploadFile(filePath, serverFolder, serverFilename, deleteOnComplete);

@@ -440,6 +440,69 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
         }
 
+        /// <summary>
+        /// SaveAs to the repository through memory (EnableMemoryStream): the book's configuration and the
+        /// workbook are packed as the .mtz in a memory stream and uploaded; then the report row and its
+        /// properties are written as SaveAs writes them.
+        /// </summary>
+        private void SaveAsStream(string code, string name, string description, string folderCode)
+        {
+            MemoryStream stm = null;
+            try
+            {
+                AppSetting(false, true, false);
+                BookModel wb = this.Model.GetBook(ExcelApp.ActiveWorkbook, true);
+                wb.Code = code;
+                wb.Name = name;
+                wb.Description = string.IsNullOrEmpty(description) ? "" : description;
+                wb.FolderCode = folderCode;
+                wb.IsTemplateFile = false;
+                BookViewModel.SyncSheetObjects(wb);
+                string xlsfile = BookViewModel.SaveExcelBook(wb, false, true);
+                var streams = new Dictionary<string, Stream>
+                {
+                    { wb.Name + ".xml", new MemoryStream(System.Text.Encoding.UTF8.GetBytes(wb.Serialize())) },
+                    { Path.GetFileName(xlsfile), new MemoryStream(File.ReadAllBytes(xlsfile)) }
+                };
+                MTXEncoder.ZipStreams(streams, out stm);
+                File.Delete(xlsfile);
+                stm.Position = 0;
+
+                FileUploadTag uploadtag = new FileUploadTag
+                {
+                    UserCode = Property.UserCode, ReportCode = wb.Code, ReportName = name, SaveReportName = code + ".mtz",
+                    ReportDesc = wb.Description, ModuleCode = "'D0'", FileSize = stm.Length, FolderCode = wb.FolderCode
+                };
+                DataSourceBase conn = Property.GetConnection("");
+                conn.ExecuteCompleted += new EventHandler<RequestArgs>(delegate (object s, RequestArgs e)
+                {
+                    MatrixFileArgs margs = wb.GetFileArgs();
+                    if (e.Status.Code == enErrorCode.Success && e.Tag.ToString() == "upload")
+                    {
+                        uploadtag.IsUpdate = _module.XAPI.IsExistRecord("MTXRPTY", ReservedSQLHelper.GetReportInfoSQL(wb.Code));
+                        conn.ExecuteDML("MTXRPTY", ReservedSQLHelper.GetReportSaveSQL((enDBType)Property.RepositoryDBType, uploadtag), "dml");
+                        return;
+                    }
+                    if (e.Status.Code == enErrorCode.Success && e.Tag.ToString() == "dml")
+                    {
+                        conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)Property.RepositoryDBType), "property");
+                        return;
+                    }
+                    if (e.Status.Code != enErrorCode.Success) margs.ErrorMessage = e.Status.ErrorMessage;
+                    stm.Dispose();
+                    AppSetting(true, true, false);
+                    RaiseOnWorkbookSaved(margs);
+                });
+                conn.UploadFile(wb.FolderCode, uploadtag.SaveReportName, stm, "upload");
+            }
+            catch (Exception ex)
+            {
+                MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Error, ex.ToString());
+                if (stm != null) stm.Dispose();
+                AppSetting(true, true, false);
+            }
+        }
+
         #endregion
 
     }

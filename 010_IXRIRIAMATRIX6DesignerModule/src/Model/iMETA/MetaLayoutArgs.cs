@@ -78,6 +78,33 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
             return MetaItemLoader.LoadLayoutInfo(layoutInfoXML, new MetaLayoutArgs());
         }
 
+        /// <summary>
+        /// Fills texts (language code to text) with the texts of languageCode from the language service:
+        /// the codes are posted as LANG_CODE and CODES (separated by ';'), the service answers one
+        /// "code TAB text" line per code it knows. With removeMissing, codes it does not know are taken
+        /// out, so labels that have no translation keep their text.
+        /// </summary>
+        public static void GetLanguageCode(string serviceURL, string languageCode, Dictionary<string, string> texts, bool removeMissing)
+        {
+            if (string.IsNullOrEmpty(serviceURL) || texts == null || texts.Count == 0) return;
+            var found = new Dictionary<string, string>();
+            using (var client = new System.Net.WebClient { Encoding = Encoding.UTF8 })
+            {
+                var form = new System.Collections.Specialized.NameValueCollection { { "LANG_CODE", languageCode }, { "CODES", string.Join(";", texts.Keys) } };
+                string reply = Encoding.UTF8.GetString(client.UploadValues(serviceURL, form));
+                foreach (string line in reply.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    int tab = line.IndexOf('\t');
+                    if (0 < tab) found[line.Substring(0, tab)] = line.Substring(tab + 1);
+                }
+            }
+            foreach (string code in new List<string>(texts.Keys))
+            {
+                if (found.ContainsKey(code)) texts[code] = found[code];
+                else if (removeMissing) texts.Remove(code);
+            }
+        }
+
         /// <summary>The last answer of the meta SQL service for this layout (GetSQLServiceResponse).</summary>
         public string SQLServiceResponse { get; set; }
 

@@ -1,0 +1,16 @@
+// Stand-in: the workflow add-in's local collection (the add-in is not in the repository). It keeps the
+// workflow ids it was told to update, in order, for the host to read.
+using System.Collections.Generic;
+
+namespace ExcelAddIn
+{
+    public static class Localcoll
+    {
+        public static List<int> UpdatedWorkflows { get; } = new List<int>();
+
+        public static void UpdateLocalCollection(int wfId)
+        {
+            lock (UpdatedWorkflows) UpdatedWorkflows.Add(wfId);
+        }
+    }
+}
