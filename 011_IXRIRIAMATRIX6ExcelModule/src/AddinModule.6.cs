@@ -1,6 +1,7 @@
 using AddinExpress.MSO;
 using AddinExpress.XL;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
+using IXRIRIA.MATRIX6.ExcelModule.Hook;
 using IXRIRIA.MATRIX6.ExcelModule.Model;
 using IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane;
 using IXRIRIA.ZENRELIO.Core.Util;
@@ -131,12 +132,30 @@ namespace IXRIRIA.MATRIX6.ExcelModule
             _property = property;
             Global.Property = property;
             InitExcelModule(true);
+            InstallHooks();
+        }
+
+        /// <summary>
+        /// The hooks on Excel's UI thread, once the mode is known: window activation (CBT, to the mode's
+        /// controller), the message queue (ESC cancels a run), Ctrl+P in the viewer, and the deactivation of
+        /// the Excel embedded in a host (UseAddin off).
+        /// </summary>
+        private void InstallHooks()
+        {
+            if (_hookCBT != null) return;
+            _hookCBT = new ExcelHook(this, HookBase.HookType.WH_CBT);
+            _hook = new HookEx(HookBase.HookType.WH_GETMESSAGE);
+            HookEx.OnHookEvent += ExcelHook_OnHookEvent;
+            if (!Property.IsDesignerMode) _hookKeyboard = new KeyboardHook(this, HookBase.HookType.WH_KEYBOARD);
+            if (!Property.UseAddin) _hookWndproc = new ExcelWndProc(this, HookBase.HookType.WH_CALLWNDPROC);
         }
 
         private void AddinModule_AddinStartupComplete(object sender, EventArgs e)
         {
             try
             {
+                // The UI thread's dispatcher is the one this message is handled on (Excel's).
+                SendMessage((int)eMessage.InitializeUIThread);
                 DirectXLExcute();
                 if (Global.UseXLAddin)
                 {
