@@ -29,7 +29,6 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             sql = SQLParser.BindQueryParam(sql, ":USER_CODE", _module.Property.UserCode, VariableType.String, false);
             sql = SQLParser.BindQueryParam(sql, ":SHEET_NAME", _sheet.Name, VariableType.String, false);
             DataTable table = _module.Property.GetConnection("").GetDataTable("MTXRPTY", sql);
-            if (table == null) throw new System.TimeoutException(sql);
             foreach (DataRow row in table.Rows)
                 sheetNames.Add(System.Convert.ToString(row[0]));
         }
