@@ -1,6 +1,7 @@
 using AddinExpress.MSO;
 using IXRIRIA.Common;
 using IXRIRIA.MATRIX.MultiLanguagePack;
+using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Collection;
@@ -416,12 +417,6 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         {
             try
             {
-                // Exceptions thrown inside the broker path are only logged. No completion or
-                // state-restoring action runs from here.
-                Action<Exception> exceptionAction = new Action<Exception>((ex) =>
-                 {
-                 });
-
                 bool _prevAppEnable = _isAppEnable;
                 BookModel wb = args.Book;
                 VBAEventArgs vbargs = null;
@@ -449,15 +444,56 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Error, ex.ToString());
                 }
 
+                // An error or a cancel ends this dataset; the run's after action waits for the others.
+                Action<Exception> exceptionAction = new Action<Exception>((ex) =>
+                {
+                    if (ds.RunningStatus != enRunningStatus.Cancel) ds.RunningStatus = enRunningStatus.Error;
+                    UpdateProgress(ds, refs, ds.RunningStatus, qitem);
+                    if (vbargs != null) vbargs.ErrorMessage = ex.Message;
+                    EnableAppState(_prevAppEnable);
+                    EndDatasetRun(args, finalAction);
+                });
+
+                // The result table of the run; the query item holds its error.
                 Action<System.Data.DataTable> OnDataBind = new Action<System.Data.DataTable>((dt) =>
                 {
+                    try
+                    {
+                        if (qitem.ErrorCode != (int)enErrorCode.Normal || qitem.IsCanceled)
+                        {
+                            vbargs.ErrorCode = qitem.ErrorCode;
+                            if (qitem.IsCanceled) ds.RunningStatus = enRunningStatus.Cancel;
+                            throw new Exception(qitem.ErrorCode == (int)enErrorCode.SizeOver ? LanguageManager.msgSizeOver : qitem.ErrorMessage);
+                        }
+
+                        WriteDatasetResult(args, ds, refs, vbargs, qitem, dt, null);
+                        UpdateProgress(ds, refs, enRunningStatus.Done, qitem);
+                        EnableAppState(_prevAppEnable);
+                        EndDatasetRun(args, finalAction);
+                    }
+                    catch (Exception ex)
+                    {
+                        MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Error, ex.ToString());
+                        exceptionAction(ex);
+                    }
                 });
 
                 try
                 {
                     args.StepNext(string.Format(LanguageManager.StatExecuteData, ds.Name), "");
+                    // The program that would run the query out of process and answer through
+                    // ExecuteBrokerEventSink is not part of this code: the SQL runs on a connection
+                    // of the session, and its result table goes to OnDataBind as the sink hands it on.
                     Action executeAction = () =>
                     {
+                        ExecuteDatasetSQL(args, ds, Property.GetConnection(""), qitem, refs, (s, e) =>
+                        {
+                            qitem.ErrorCode = (int)e.Status.Code;
+                            qitem.ErrorMessage = e.Status.ErrorMessage;
+                            qitem.IsCanceled = e.Status.IsCanceled;
+                            qitem.DatasetResult = e.DataSet;
+                            OnDataBind(e.DataTable);
+                        });
                     };
 
                     // Internal sources build their SQL on the metadata server first, but only when
@@ -473,6 +509,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             {
                                 if (ex2.Error == null)
                                 {
+                                    TakeMetaSQL(ds, ex2);
                                     //실행
                                     executeAction();
                                 }
@@ -594,16 +631,18 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Error, ex.ToString());
             }
 
-            // This restores the application state and cursor and marks the run complete, then runs
-            // AfterAction and finalAction in that order.
+            // This marks the dataset failed, restores the application state and cursor and marks
+            // the run complete, then runs AfterAction (once every dataset has ended) and
+            // finalAction in that order.
             Action<Exception> exceptionAction = new Action<Exception>((ex) =>
             {
+                if (ds.RunningStatus != enRunningStatus.Cancel) ds.RunningStatus = enRunningStatus.Error;
+                UpdateProgress(ds, refs, ds.RunningStatus, qitem);
                 //실행 종료시 복원
                 EnableAppState(_prevAppEnable);
                 _xlapp.Cursor = Microsoft.Office.Interop.Excel.XlMousePointer.xlDefault;
                 args.MarkAsCompleted();
-                if (args.AfterAction != null) args.AfterAction();
-                if (finalAction != null) finalAction();
+                EndDatasetRun(args, finalAction);
             });
 
             //데이터셋의 Re-Run의 경우 Dt를 전달한다.
@@ -631,11 +670,29 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 }
             });
 
-            try
+            // The server's answer: the result goes into the dataset and onto its references.
+            EventHandler<RequestArgs> executeCompleted = (s, e) =>
             {
-                args.StepNext(string.Format(LanguageManager.StatExecuteData, ds.Name), "");
-                Action executeAction = () =>
+                try
                 {
+                    lock (_conns)
+                    {
+                        _conns.Remove(conn);
+                    }
+
+                    if (e.Error != null || e.Status.IsCanceled)
+                    {
+                        vbargs.ErrorCode = (int)e.Status.Code;
+                        if (e.Status.IsCanceled) ds.RunningStatus = enRunningStatus.Cancel;
+                        throw new Exception(e.Status.Code == enErrorCode.SizeOver ? LanguageManager.msgSizeOver : e.Status.ErrorMessage);
+                    }
+
+                    qitem.QueryEndTime = e.Status.ReceiveStartTime;
+                    qitem.ReceiveEndTime = e.Status.ReceiveEndTime;
+                    qitem.ReceiveBytes = e.Status.ReceiveBytes;
+                    qitem.DatasetResult = e.DataSet;
+                    WriteDatasetResult(args, ds, refs, vbargs, qitem, e.DataTable, e.ADORecordSet);
+
                     // The first result table is copied, so the macro gets a table that does not
                     // depend on the query item's result set. That copy is disposed at the end.
                     System.Data.DataTable dt = qitem.DatasetResult.Tables[0].Copy();
@@ -650,6 +707,21 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     _isAppEnable = _prevAppEnable;
 
                     if (dt != null) dt.Dispose();
+                    EndDatasetRun(args, finalAction);
+                }
+                catch (Exception ex)
+                {
+                    MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Error, ex.ToString());
+                    exceptionAction(ex);
+                }
+            };
+
+            try
+            {
+                args.StepNext(string.Format(LanguageManager.StatExecuteData, ds.Name), "");
+                Action executeAction = () =>
+                {
+                    ExecuteDatasetSQL(args, ds, conn, qitem, refs, executeCompleted);
                 };
 
                 if (ds.SourceType == enDataSourceType.eInternal && !string.IsNullOrEmpty(Property.METAServiceURL))
@@ -664,6 +736,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         {
                             if (ex2.Error == null)
                             {
+                                TakeMetaSQL(ds, ex2);
                                 //실행
                                 executeAction();
                             }
@@ -707,6 +780,91 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
 
             MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Debug, string.Format("ExecuteDataset end isCancel : {0}", _isCancel));
+        }
+
+        /// <summary>
+        /// 데이터셋 SQL 실행: the dataset's SQL, its variables bound from the book, runs on the
+        /// connection; completed gets the server's answer.
+        /// </summary>
+        private void ExecuteDatasetSQL(ExecuteArgs args, DatasetModel ds, DataSourceBase conn, QueryItem qitem, DatasetRefCollection refs, EventHandler<RequestArgs> completed)
+        {
+            lock (_getRangeLock)
+            {
+                ds.BindSQL = BindSQLText(ds.SourceSQL, args.Book.BookObject, ds.MetaLayout, args.AfterAction != null, false, ds.IsNVarchar);
+            }
+            qitem.SQLText = ds.BindSQL;
+            ds.RunningStatus = enRunningStatus.ExecuteQuery;
+            UpdateProgress(ds, refs, enRunningStatus.ExecuteQuery, qitem);
+
+            if (Property.IsDesignerMode) conn.IsDebugMode = true;
+            if (Property.LimitBytes > 0) conn.LimitBytes = Property.LimitBytes;
+            // A run through the metadata server has its start stamped before the SQL was built.
+            if (qitem.QueryStartTime == DateTime.MinValue) qitem.QueryStartTime = DateTime.Now;
+
+            conn.ExecuteCompleted += completed;
+            conn.Execute(ds.ConnectionCode, ds.BindSQL, this, 0, Property.IsDesignerMode ? enModuleType.Designer : enModuleType.MS_Excel,
+                enLogType.Execute, args.Book.Code, ds.Code, "");
+        }
+
+        /// <summary>
+        /// 결과 작성: the result table goes into the dataset (the server's recordset too where
+        /// StreamOption bit 4 asks for it; without one the dataset makes it from the table), the
+        /// rows and fields are counted into the VBA arguments and the query item, and the dataset
+        /// is written to each of its references.
+        /// </summary>
+        private void WriteDatasetResult(ExecuteArgs args, DatasetModel ds, DatasetRefCollection refs, VBAEventArgs vbargs, QueryItem qitem, System.Data.DataTable dt, ADOR.Recordset rs)
+        {
+            args.StepNext(string.Format(LanguageManager.StatWriteData, ds.Name), "");
+            UpdateProgress(ds, refs, enRunningStatus.WriteReport, qitem);
+            if (dt == null) throw new Exception("Data result is null");
+            ds.SourceData = dt;
+            if (0 < (Property.StreamOption & 4))
+            {
+                ds.Recordset = rs;
+                ds.Recordset.MoveFirst();
+                vbargs.RecordCount = ds.Recordset.RecordCount;
+                vbargs.FieldCount = ds.Recordset.Fields.Count;
+            }
+            else
+            {
+                vbargs.RecordCount = dt.Rows.Count;
+                vbargs.FieldCount = dt.Columns.Count;
+            }
+            qitem.RecordCount = vbargs.RecordCount;
+
+            foreach (DatasetRef refItem in refs)
+            {
+                if (refItem.OutputProperty.OutputType == enOutputType.None) continue;
+                lock (_getRangeLock)
+                {
+                    WriteDataset(args.Book, ds, refItem);
+                }
+                vbargs.OutputInfo = refItem;
+            }
+            ds.RunningStatus = enRunningStatus.Complete;
+            qitem.WriteEndTime = DateTime.Now;
+        }
+
+        /// <summary>
+        /// The end of one dataset's run: the run's after action once every dataset has ended (or
+        /// the run was cancelled), then the caller's final action.
+        /// </summary>
+        private void EndDatasetRun(ExecuteArgs args, Action finalAction)
+        {
+            if (args.AfterAction != null && (args.IsAllDone() || _isCancel)) args.InvokeAfterAction();
+            if (finalAction != null) finalAction();
+        }
+
+        /// <summary>
+        /// The SQL that the metadata server built for the dataset's layout becomes its source SQL.
+        /// </summary>
+        private static void TakeMetaSQL(DatasetModel ds, RequestArgs e)
+        {
+            if (!string.IsNullOrEmpty(e.SyntaxError.SQLText))
+            {
+                ds.SourceSQL = ds.MetaLayout.ChangeExtendVariables(e.SyntaxError.SQLText);
+                ds.MetaLayout.GetSQLServiceResponse(e.ResponseData);
+            }
         }
 
         /// <summary>
