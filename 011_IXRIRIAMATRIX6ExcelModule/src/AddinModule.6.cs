@@ -194,6 +194,15 @@ namespace IXRIRIA.MATRIX6.ExcelModule
             _vm.New(templateURL);
         }
 
+        /// <summary>
+        /// Opens the repository's report (the call the designer module and the hosts make on the add-in).
+        /// </summary>
+        public void Open(string code, string name, string description, string folderCode)
+        {
+            InitExcelModule(true);
+            _vm.Open(code, name, description, folderCode, DateTime.Now);
+        }
+
         public void Save(bool bNew = false)
         {
             _vm.Save(bNew);

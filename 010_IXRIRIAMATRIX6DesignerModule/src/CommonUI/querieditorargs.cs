@@ -557,4 +557,62 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
             }
         }
     }
+
+    /// <summary>
+    /// The condition designer (043's designer in the ConditionDesignerCtrl plugin) on a book's
+    /// condition document, showing the sheet of the given code and name (added when the document
+    /// has none) with the book's datasets. The plugin's commands come back through OnCommand, on a
+    /// thread of their own; a handler that answers sets the arguments' Result, which is written to
+    /// the pipe the plugin waits on. OnClose closes the window.
+    /// </summary>
+    public class WndConditionDesignerHost : WndPluginHostBase
+    {
+        public event WndQueryEditorHost.OnCommandEventHandler OnCommand = null;
+
+        public WndConditionDesignerHost(MatrixProperty property, BookModel book, string sheetCode, string sheetName)
+            : base(property)
+        {
+            _assemblyName = "IXRIRIA.MATRIX6.DesignerModule";
+            _pluginName = "IXRIRIA.MATRIX6.DesignerModule.Views.ConditionDesignerCtrl";
+            Title = book.Name;
+            _pluginModel.Code = sheetCode;
+            _pluginModel.Name = sheetName;
+            _pluginModel.XMLText = book.ConditionInfoXML;
+            _pluginModel.DatasetXML = book.DataSets.Serialize();
+
+            WindowStartupLocation = WindowStartupLocation.CenterScreen;
+        }
+
+        protected override void ExecuteCommand(string cmd)
+        {
+            int pos = cmd.IndexOf(";");
+            if (pos <= 0) return;
+
+            ExecuteCommandArgs earg = new ExecuteCommandArgs(cmd.Substring(0, pos),
+                cmd.Substring(pos + 1).Split(new string[] { "<@p@>" }, StringSplitOptions.None));
+            new Thread(() =>
+            {
+                try
+                {
+                    if (OnCommand != null) OnCommand(earg);
+
+                    if (earg.Result != null)
+                    {
+                        using (var pipe = new System.IO.Pipes.NamedPipeClientStream(ConstantsDesignerModule.LOCAL_PIPE_SERVER, ConstantsDesignerModule.LOCAL_PIPE_NAME, System.IO.Pipes.PipeDirection.Out))
+                        {
+                            pipe.Connect(ConstantsDesignerModule.DEFAULT_PIPE_TIME_OUT);
+                            using (var writer = new System.IO.StreamWriter(pipe))
+                                writer.Write(earg.Result);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Error, ex.ToString());
+                }
+            }).Start();
+
+            if (earg.Command == "OnClose") Close();
+        }
+    }
 }

@@ -1,6 +1,7 @@
 using IXRIRIA.MATRIX6.DesignerModule.Helper;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.MATRIX6.ExcelModule.UI.Condition;
+using MCV.MATRIX;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.Model
@@ -85,21 +86,93 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         }
 
         /// <summary>
-        /// Starts the condition designer on the report ("code;name;description;folder" when editing).
+        /// Starts the report designer (a second Excel in designer mode, Designer) and hands it the report:
+        /// with isEdit the book "code;name;description;folder" is opened in it, else a new report from the
+        /// property's template.
         /// </summary>
         public virtual void CreateMATRIXDesigner(MatrixProperty property, string book, bool isEdit)
         {
             if (Designer == null) Designer = new XLModuleHelper();
-            Designer.CreateXLModule(property);
+            if (Designer.ExcelApp == null) Designer.CreateXLModule(property);
+            if (isEdit && !string.IsNullOrEmpty(book))
+                Designer.InvokeMethod("Open", book.Split(';'), true);
+            else
+                Designer.InvokeMethod("New", new object[] { property.TemplateURL }, true);
         }
 
+        /// <summary>
+        /// The condition designer window (the designer module's plugin host of the MCV designer) while it is open.
+        /// </summary>
+        public DesignerModule.CommonUI.WndConditionDesignerHost DesignerHost { get; protected set; }
+
+        /// <summary>
+        /// Shows the condition designer on the active book's conditions at its active sheet (opened on first
+        /// show), or hides it (while a range is picked in the sheet). Its commands are answered by this add-in's
+        /// condition host; a saved document becomes the book's conditions. Closing it enables the menus again.
+        /// </summary>
         public virtual void ShowConditionDesignerHost(bool isShow)
         {
-            if (Designer != null && Designer.ExcelApp != null) Designer.ExcelApp.Visible = isShow;
+            if (DesignerHost != null)
+            {
+                if (isShow) DesignerHost.Show(); else DesignerHost.Hide();
+                return;
+            }
+            BookModel wb = _vm.Activebook;
+            if (!isShow || wb == null) return;
+            SheetModel sh = _vm.ActiveSheet;
+            DesignerHost = new DesignerModule.CommonUI.WndConditionDesignerHost(_module.Property, wb, sh == null ? "" : sh.ConditionSheetCode, sh == null ? "" : sh.Name);
+            var host = DesignerHost;
+            host.OnCommand += args => host.Dispatcher.Invoke(new System.Action(() => AnswerDesigner(wb, args)));
+            host.Closed += (s, e) =>
+            {
+                DesignerHost = null;
+                _vm.IsConditionDesigner = false;
+                _module.EnableAllMenu(true);
+            };
+            _vm.IsConditionDesigner = true;
+            host.Show();
+        }
+
+        /// <summary>
+        /// A command of the condition designer, answered (Result) by this add-in's condition host for the book.
+        /// </summary>
+        protected virtual void AnswerDesigner(BookModel wb, ExecuteCommandArgs args)
+        {
+            IControlHostView view = new belveLiaConditionViewer(_module, _vm);
+            switch (args.Command)
+            {
+                case "OnDocumentSave":
+                    wb.ConditionInfoXML = args.Param[0];
+                    if (wb.ControlViewer != null) wb.ControlViewer.LoadDocument(wb.ConditionInfoXML);
+                    break;
+                case "BindSQLText":
+                    args.Result = view.getBindSQL(args.Param[0]) ?? "";
+                    break;
+                case "GetRefRange":
+                    args.Result = "";
+                    view.getExcelRange((enExcelRangeType)int.Parse(args.Param[0]), args.Param[1], null, (tag, address) => args.Result = address);
+                    break;
+                case "GetWorkSheetNames":
+                    args.Result = Global.SerializeXML(view.getWorkSheetNames());
+                    break;
+                case "GetExcelRangeNames":
+                    args.Result = Global.SerializeXML(view.getExcelRangeNames());
+                    break;
+                case "GetPivotFieldList":
+                    args.Result = Global.SerializeXML(view.getPivotFieldList());
+                    break;
+                case "ShowQueryEditor":
+                    view.ShowQueryEditor();
+                    break;
+                case "SetBorderStyle":
+                    view.SetBorderStyle(args.Param[0]);
+                    break;
+            }
         }
 
         public virtual void CloseConditionDesignerHost()
         {
+            if (DesignerHost != null) DesignerHost.Close();
             if (Designer == null) return;
             Designer.Dispose();
             Designer = null;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
@@ -23,8 +24,21 @@ namespace IXRIRIA.WPF.QueryEditor.Others
         public static ObservableCollection<Variable> ParseParameters(string query)
         {
             ObservableCollection<Variable> result = new ObservableCollection<Variable>();
+            foreach (KeyValuePair<int, string> found in FindVariables(query))
+            {
+                if (!result.Any(v => v.Name == found.Value))
+                    result.Add(new Variable(found.Value, EditorManager.Instance.DefaultVariableType));
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Each variable of the query outside quotes and comments: its position and its name.
+        /// </summary>
+        private static IEnumerable<KeyValuePair<int, string>> FindVariables(string query)
+        {
             if (string.IsNullOrEmpty(query))
-                return result;
+                yield break;
             int i = 0;
             while (i < query.Length)
             {
@@ -55,35 +69,37 @@ namespace IXRIRIA.WPF.QueryEditor.Others
                     i++;
                     while (i < query.Length && IsVariableChar(query[i]))
                         i++;
-                    string name = query.Substring(start, i - start);
-                    if (!result.Any(v => v.Name == name))
-                        result.Add(new Variable(name, EditorManager.Instance.DefaultVariableType));
+                    yield return new KeyValuePair<int, string>(start, query.Substring(start, i - start));
                 }
                 else
                 {
                     i++;
                 }
             }
-            return result;
         }
 
         /// <summary>
-        /// Replaces each variable by its value (strings quoted, quotes doubled), longest names first so
-        /// that ":AB" is bound before ":A".
+        /// Replaces each variable that ParseParameters finds (outside quotes and comments) by its value
+        /// (strings quoted, quotes doubled); text in literals and comments stays as written.
         /// </summary>
         public static string GetParameterBindedSQL(string query, ObservableCollection<Variable> variables)
         {
             if (string.IsNullOrEmpty(query) || variables == null)
                 return query;
-            StringBuilder sql = new StringBuilder(query);
-            foreach (Variable variable in variables.OrderByDescending(v => v.Name.Length))
+            StringBuilder sql = new StringBuilder();
+            int last = 0;
+            foreach (KeyValuePair<int, string> found in FindVariables(query))
             {
+                Variable variable = variables.FirstOrDefault(v => v.Name == found.Value);
+                if (variable == null)
+                    continue;
                 string value = variable.InitValue == null ? string.Empty : variable.InitValue.ToString();
                 if (variable.Type == VariableType.String)
                     value = "'" + value.Replace("'", "''") + "'";
-                sql.Replace(variable.Name, value);
+                sql.Append(query, last, found.Key - last).Append(value);
+                last = found.Key + found.Value.Length;
             }
-            return sql.ToString();
+            return sql.Append(query, last, query.Length - last).ToString();
         }
 
         /// <summary>

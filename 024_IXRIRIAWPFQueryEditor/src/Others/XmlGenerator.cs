@@ -2,26 +2,34 @@ using System.Data;
 using System.Xml.Linq;
 using IXRIRIA.WPF.Common.Models;
 using IXRIRIA.WPF.QueryEditor.Managers;
+using IXRIRIA.WPF.QueryEditor.Views;
 
 namespace IXRIRIA.WPF.QueryEditor.Others
 {
     /// <summary>
-    /// The XML the editor hands to its host: the data source (connection and query of the selected
-    /// tab) and a table's columns (table define, table form, input screen, generate data).
+    /// The XML the editor hands to its host: the data source (the selected tab as a book dataset of
+    /// the Query type, in the Document/DataSourceList layout the host's dataset collection reads) and
+    /// a table's columns (table define, table form, input screen, generate data).
     /// </summary>
     public static class XmlGenerator
     {
         public static string GenerateDataSourceXml()
         {
             EditorManager manager = EditorManager.Instance;
-            return new XElement("DataSource",
-                new XAttribute("DBMSCODE", manager.DBMSCODE ?? string.Empty),
-                new XAttribute("DBMSNAME", manager.DBMSName ?? string.Empty),
-                new XAttribute("DBMSOID", manager.DBMSOID ?? string.Empty),
-                new XAttribute("DBMSSID", manager.DBMSSID ?? string.Empty),
-                new XAttribute("DBTYPE", (int)manager.DBType),
-                new XAttribute("SCHEMA", manager.SelectedSchemaName ?? string.Empty),
-                new XElement("Query", new XCData(manager.Editor == null ? string.Empty : manager.Editor.Document.Text))).ToString();
+            QueryEditorTabItem tab = manager.MainTabControl == null ? null : manager.MainTabControl.SelectedItem as QueryEditorTabItem;
+            return new XElement("Document", new XAttribute("Version", "1.0.0.1"),
+                new XElement("DataSourceList",
+                    new XElement("DataSource",
+                        new XAttribute("Type", "Query"),
+                        new XAttribute("Code", manager.DataSourceCode ?? string.Empty),
+                        new XAttribute("Name", tab == null ? string.Empty : tab.headerText.Text),
+                        new XAttribute("Connection", manager.DBMSCODE ?? string.Empty),
+                        new XAttribute("ConnectionName", manager.DBMSName ?? string.Empty),
+                        new XAttribute("SelectedSchemaName", manager.SelectedSchemaName ?? string.Empty),
+                        new XAttribute("DBType", (int)manager.DBType),
+                        new XAttribute("OwnerCode", manager.DBMSOID ?? string.Empty),
+                        new XAttribute("ServiceID", manager.DBMSSID ?? string.Empty),
+                        new XElement("SQL", new XCData(manager.Editor == null ? string.Empty : manager.Editor.Document.Text))))).ToString();
         }
 
         /// <summary>
