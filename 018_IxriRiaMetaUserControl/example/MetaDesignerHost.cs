@@ -25,7 +25,9 @@ static class MetaDesignerHost
         DataRow row = global.ConnectionList.Select("DBMS_CODE = '" + code.Replace("'", "''") + "'")[0];
         ConnectionInfo connection = new ConnectionInfo(code, Convert.ToString(row["DBMS_ALIAS_NAME"]), "", Convert.ToString(row["DBMS_SID"]));
 
+        // The diagram reads a new table's fields through the connection's loader before it draws the table.
         DiagramControl diagram = new DiagramControl { Dock = DockStyle.Fill, Version = "3.1" };
+        diagram.DataLoader = ((DataLoaderItem)global.DataLoaderCollection[code]).DataLoader;
         Document document = new Document(global) { DiagramControl = diagram, ConnectionInfo = connection, FieldDocument = new MetaFieldDocument() };
         PropertieExplorer properties = new PropertieExplorer { Dock = DockStyle.Fill };
         MatrixSchemaExplorer schemas = new MatrixSchemaExplorer(global) { Dock = DockStyle.Fill, CurrentDiagramControl = diagram, PropertieExplorer = properties };

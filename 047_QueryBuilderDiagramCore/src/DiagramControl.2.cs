@@ -141,7 +141,11 @@ namespace QueryBuilder.Diagram.Core
             }
         }
         #region IDiagramControl 맴버
-        public DataServiceClient DataLoader
+        /// <summary>
+        /// The connection's loader (003). A table added while it is set gets its fields from it first, and
+        /// the loader's OnGetTableFieldInfoEnd puts the table on the diagram.
+        /// </summary>
+        public IxriRia.Diagram.DataLoader.DataLoader DataLoader
         {
             get
             {
@@ -156,6 +160,7 @@ namespace QueryBuilder.Diagram.Core
                     dataLoader = value;
                     if (dataLoader != null)
                     {
+                        dataLoader.OnGetTableFieldInfoEnd += dataLoader_OnGetTableFieldInfoEnd;
                     }
                 }
             }
@@ -535,7 +540,10 @@ namespace QueryBuilder.Diagram.Core
                 else
                 {
                     DataLoaderParamInfo pInfo = new DataLoaderParamInfo(this, pt);
-                    this.addTableShape(tabinfo, pInfo);
+                    if (this.dataLoader != null)
+                        this.dataLoader.GetTableFieldInfo(tabinfo, pInfo);
+                    else
+                        this.addTableShape(tabinfo, pInfo);
                 }
             }
             catch (Exception ex)
@@ -658,9 +666,9 @@ namespace QueryBuilder.Diagram.Core
                     if (tblInfo != null)
                     {
                         DataLoaderParamInfo pInfo = new DataLoaderParamInfo(this, new Point(0, 0));
-                        // Only the state is set to Road. No reload runs here, and pInfo is not
-                        // used.
+                        // Road makes the loader read the fields again; its reply comes back as ReRead.
                         tblInfo.TableFieldState = enExecuteState.Road;
+                        this.dataLoader.GetTableFieldInfo(tblInfo, pInfo);
                     }
                 }
             }
@@ -680,12 +688,24 @@ namespace QueryBuilder.Diagram.Core
                     DataLoaderParamInfo pInfo = new DataLoaderParamInfo(this, sPoint);                    
                     TableInfo tableInfo = ts.Info;                    
                     tableInfo.TableFieldState = enExecuteState.Road;
+                    this.dataLoader.GetTableFieldInfo(tableInfo, pInfo);
                 }
             }
         }
         #endregion
 
         #region 필드 갱신
+        /// <summary>
+        /// The loader's reply to this control's request: a first load adds the table's shape, a refresh
+        /// (ReRead) rebuilds the rows of the shape already there.
+        /// </summary>
+        private void dataLoader_OnGetTableFieldInfoEnd(object sender, IxriRia.Diagram.DataLoader.SchemaArgs e)
+        {
+            DataLoaderParamInfo pInfo = e.tag as DataLoaderParamInfo;
+            if (pInfo != null && pInfo.DiagramControl == this)
+                this.addTableShape(e.paramTag as TableInfo, pInfo);
+        }
+
         private void addTableShape(TableInfo tabinfo, DataLoaderParamInfo paramInfo)
         {
             TableShape tblShape = null;
@@ -972,6 +992,7 @@ namespace QueryBuilder.Diagram.Core
         {
             if (this.dataLoader != null)
             {
+                this.dataLoader.OnGetTableFieldInfoEnd -= dataLoader_OnGetTableFieldInfoEnd;
                 this.dataLoader = null;
             }
 
@@ -2253,7 +2274,7 @@ namespace QueryBuilder.Diagram.Core
         private ContextMenu menu;
         private Tooltip mTooltip;
         private TooltipShape mTooltipShape;
-        private DataServiceClient dataLoader;
+        private IxriRia.Diagram.DataLoader.DataLoader dataLoader;
         private bool visibleCalc;
         private bool visibleWhereTab;
         private ContextMenuStrip jointContextMenu;
