@@ -24,6 +24,8 @@ namespace ActiproSoftware.SyntaxEditor
         private bool writing;
         /// <summary>The character of the last key press, until the box has taken it.</summary>
         private char typedChar;
+        /// <summary>Set when Ctrl is held at the last key down, whose character (e.g. '\b' of Ctrl+H) is then no typing.</summary>
+        private bool controlDown;
         private bool wasModified;
         private bool indicatorsDrawn;
 
@@ -156,8 +158,19 @@ namespace ActiproSoftware.SyntaxEditor
             if (!writing) SelectionChanged?.Invoke(this, new SelectionEventArgs());
         }
 
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            controlDown = e.Control;
+            base.OnKeyDown(e);
+        }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
+            if (controlDown && char.IsControl(e.KeyChar))
+            {
+                e.Handled = true;
+                return;
+            }
             if (!document.ReadOnly)
             {
                 var typing = new KeyTypingEventArgs(e.KeyChar);
