@@ -85,13 +85,18 @@ namespace MatrixServer
             request.Write("<@s@>0");
         }
 
+        /// <summary>The folder under the server's base URL whose files (the designers' API catalogues) are served as they are.</summary>
+        public const string ClientBin = "/Common/ClientBin/";
+
         /// <summary>
         /// Download.maf?resourceno=: the file of repository code resourceno, or else the file at path
-        /// resourceno; offset and limit cut a part of it.
+        /// resourceno; offset and limit cut a part of it. Without resourceno, a path under
+        /// &lt;base&gt;/Common/ClientBin/ is the file at that path (from Common/ClientBin on).
         /// </summary>
         public void Download(MafRequest request)
         {
-            string resource = request["resourceno"] ?? "";
+            string path = Uri.UnescapeDataString(request.Context.Request.Url.AbsolutePath);
+            string resource = request["resourceno"] ?? (path.Contains(ClientBin) ? path.Substring(path.IndexOf(ClientBin) + 1) : "");
             DataTable report = Repository.Query(RPTY, "SELECT REPORT_PATH FROM MTX_REPORT WHERE REPORT_CODE = ?", resource);
             string file = FullPath(0 < report.Rows.Count ? report.Rows[0][0].ToString() : resource);
             if (!File.Exists(file))

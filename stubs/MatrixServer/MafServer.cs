@@ -16,7 +16,10 @@ namespace MatrixServer
     {
         readonly HttpListener listener = new HttpListener();
 
-        /// <summary>Servlet name (last segment of the path) to handler; any other name is the query servlet.</summary>
+        /// <summary>
+        /// Servlet name (last segment of the path) to handler; any other name is a file under
+        /// &lt;base&gt;/Common/ClientBin/ (Download.maf) or else the query servlet.
+        /// </summary>
         public Dictionary<string, Action<MafRequest>> Servlets { get; } = new Dictionary<string, Action<MafRequest>>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>SID posted to the query servlet to handler; without one of these the post runs its SQL.</summary>
@@ -108,7 +111,8 @@ namespace MatrixServer
                 var request = new MafRequest(this, context);
                 string name = Path.GetFileName(context.Request.Url.AbsolutePath);
                 Action<MafRequest> handler;
-                if (!Servlets.TryGetValue(name, out handler)) handler = Servlets[""];
+                if (!Servlets.TryGetValue(name, out handler))
+                    handler = Servlets[context.Request.Url.AbsolutePath.Contains(FileServlet.ClientBin) ? "Download.maf" : ""];
                 try
                 {
                     handler(request);
