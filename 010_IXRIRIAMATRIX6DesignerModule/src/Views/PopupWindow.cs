@@ -8,6 +8,21 @@ using MahApps.Metro.Controls;
 namespace IXRIRIA.MATRIX6.DesignerModule.Views
 {
     /// <summary>
+    /// The page a popup window opens: the URL given, else, for a designer window, the designer's address. The report
+    /// designer's own request carries only the window bounds, no URL (only an export carries one). Kept outside the
+    /// window class so that it loads without WPF.
+    /// </summary>
+    public static class PopupWindowStartPage
+    {
+        public static string URL(MatrixProperty property, bool isDesignerStyle, string url)
+        {
+            if (string.IsNullOrEmpty(url) && isDesignerStyle && property != null)
+                return property.DesignerMainURL;
+            return url;
+        }
+    }
+
+    /// <summary>
     /// A window showing a server page (viewer, designer, privacy form, ...) in a browser whose
     /// script object is a BrowserBroker; the broker's commands are passed on by
     /// RaiseOnBrokerCommand. The page is opened with the form data given (POST) or plainly (GET),
@@ -55,7 +70,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
             ParentPopup = parent;
             IsDesignerWindow = isDesignerWindow;
             if (owner != null) Owner = owner;
-            _url = url;
+            _url = PopupWindowStartPage.URL(property, style == WINDOW_STYLE.DESIGNER_WINDOW || style == WINDOW_STYLE.SRDESIGNER_WINDOW, url);
             _formData = formData;
             _browser = browser ?? new WebBrowser();
             Content = _browser;

@@ -10,6 +10,7 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using MahApps.Metro.Controls;
+using IXRIRIA.MATRIX6.XBrowserMng6.Helper;
 using IXRIRIA.MATRIX6.XBrowserMng6.Model;
 using IXRIRIA.ZENRELIO.Core.Shell;
 using IXRIRIA.ZENRELIO.Core.Util;
@@ -45,6 +46,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
         private readonly ContentControl _titleRight = new ContentControl();
         private readonly ColumnDefinition _leftColumn = new ColumnDefinition { Width = new GridLength(200) };
         private bool _licenseChecked;
+        private bool _noticesShown;
 
         public string Code { get; set; }
         public bool Disposed { get; set; }
@@ -164,6 +166,13 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                     ShellItem item = null;
                     _vm.InitPageLoad(ref item);
                     if (item != null) OpenFileItem(item);
+
+                    // The portal's notice popups (those the user has not dismissed), once, over the main window.
+                    if (!_noticesShown)
+                    {
+                        _noticesShown = true;
+                        PopupNotice.Show(_vm.Property, this);
+                    }
                 }
             }
             catch (Exception ex)
