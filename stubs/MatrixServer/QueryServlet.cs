@@ -1,6 +1,6 @@
 // Stand-in for the MATRIX server (not in the repository): the query servlet (Webquery.maf, DataSet.maf,
 // Agentquery.maf, ...). It runs the posted SQL, cancels a running request, and answers the agent's
-// schema, table, column and key lists from MariaDB's information_schema, and runs the SQL loader files (#024/#025).
+// schema, table (by a search word too), column and key lists from MariaDB's information_schema, and runs the SQL loader files (#024/#025).
 using System;
 using System.Data;
 using System.IO;
@@ -72,7 +72,10 @@ namespace MatrixServer
                              WHERE SCHEMA_NAME NOT IN ('information_schema', 'mysql', 'performance_schema', 'sys') ORDER BY SCHEMA_NAME");
         }
 
-        /// <summary>#M03 (S010, S030): tables of the schema in ojcode (all when empty or %), filtered by sqlparam TABLE_TYPE:TABLE|VIEW.</summary>
+        /// <summary>
+        /// #M03 (S010, S030): tables of the schema in ojcode (all when empty or %), filtered by sqlparam TABLE_TYPE:TABLE|VIEW
+        /// and by its search word TABLE_NAME: (S030's; names holding it in any case, e.g. "ord" or "%ORD%"; all when empty).
+        /// </summary>
         public void TableList(MafRequest request)
         {
             string type = Param(request, "TABLE_TYPE");
@@ -80,8 +83,9 @@ namespace MatrixServer
                                     CASE TABLE_TYPE WHEN 'VIEW' THEN 'VIEW' ELSE 'TABLE' END AS TABLE_TYPE
                              FROM information_schema.TABLES
                              WHERE TABLE_SCHEMA LIKE ? AND (CASE TABLE_TYPE WHEN 'VIEW' THEN 'VIEW' ELSE 'TABLE' END) LIKE ?
+                                   AND UPPER(TABLE_NAME) LIKE UPPER(?)
                              ORDER BY TABLE_SCHEMA, TABLE_NAME",
-                  Pattern(request["ojcode"]), Pattern(type));
+                  Pattern(request["ojcode"]), Pattern(type), "%" + Param(request, "TABLE_NAME") + "%");
         }
 
         /// <summary>#M09 (S020): the columns of table ojcode in schema sqlparam OWNER:.</summary>
@@ -128,11 +132,11 @@ namespace MatrixServer
             request.Blocks.WriteTable(Repository.Query(request["Connection"], sql, values));
         }
 
-        /// <summary>The value of KEY in sqlparam=KEY:value.</summary>
+        /// <summary>The value of KEY in sqlparam=KEY:value[;KEY:value...].</summary>
         static string Param(MafRequest request, string key)
         {
-            string param = request["sqlparam"] ?? "";
-            return param.StartsWith(key + ":") ? param.Substring(key.Length + 1) : "";
+            string param = (request["sqlparam"] ?? "").Split(';').FirstOrDefault(p => p.StartsWith(key + ":"));
+            return param != null ? param.Substring(key.Length + 1) : "";
         }
 
         static string Pattern(string value)

@@ -57,6 +57,26 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                         sReturn   = Convert.ToBase64String(enc.TransformFinalBlock(byteValue, 0, byteValue.Length));
                     }
                 }
+                else if(encodeType == enEncodeType.HEXA)
+                {
+                    sReturn    = BitConverter.ToString(Encoding.UTF8.GetBytes(value)).Replace("-", "");
+                }
+                else if(encodeType == enEncodeType.SaltHashSHA256)
+                {
+                    byKey      = new byte[16];
+                    using(RandomNumberGenerator rng = RandomNumberGenerator.Create())
+                        rng.GetBytes(byKey);
+                    using (var aes = CreateSaltedAes(seedKey, byKey))
+                    using (var enc = aes.CreateEncryptor())
+                    {
+                        byteValue = Encoding.UTF8.GetBytes(value);
+                        byteValue = enc.TransformFinalBlock(byteValue, 0, byteValue.Length);
+                        byte[] salted = new byte[byKey.Length + byteValue.Length];
+                        byKey.CopyTo(salted, 0);
+                        byteValue.CopyTo(salted, byKey.Length);
+                        sReturn   = Convert.ToBase64String(salted);
+                    }
+                }
                 else
                     throw new NotImplementedException();
             }
@@ -117,6 +137,22 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                         sReturn   = Encoding.UTF8.GetString(dec.TransformFinalBlock(byteValue, 0, byteValue.Length));
                     }
                 }
+                else if(encodeType == enEncodeType.HEXA)
+                {
+                    byteValue  = new byte[value.Length / 2];
+                    for(idx = 0; idx < byteValue.Length; idx++)
+                        byteValue[idx] = Convert.ToByte(value.Substring(idx * 2, 2), 16);
+                    sReturn    = Encoding.UTF8.GetString(byteValue);
+                }
+                else if(encodeType == enEncodeType.SaltHashSHA256)
+                {
+                    byteValue  = Convert.FromBase64String(value);
+                    byKey      = new byte[16];
+                    Array.Copy(byteValue, byKey, byKey.Length);
+                    using (var aes = CreateSaltedAes(seedKey, byKey))
+                    using (var dec = aes.CreateDecryptor())
+                        sReturn   = Encoding.UTF8.GetString(dec.TransformFinalBlock(byteValue, byKey.Length, byteValue.Length - byKey.Length));
+                }
                 else
                     throw new NotImplementedException();
             }
@@ -136,6 +172,25 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             Array.Copy(given, key, Math.Min(given.Length, key.Length));
             aes.Key = key;
             aes.Mode = System.Security.Cryptography.CipherMode.ECB;
+            aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+            return aes;
+        }
+
+        /// <summary>
+        /// AES-256, CBC, PKCS7 for SaltHashSHA256: the key is the SHA-256 hash of the seed key followed by
+        /// the 16-byte salt, which is also the IV and leads the Base64 text, so that Decrypt gives the value back.
+        /// </summary>
+        private static System.Security.Cryptography.Aes CreateSaltedAes(string seedKey, byte[] salt)
+        {
+            var aes = System.Security.Cryptography.Aes.Create();
+            byte[] given = Encoding.UTF8.GetBytes(seedKey);
+            byte[] salted = new byte[given.Length + salt.Length];
+            given.CopyTo(salted, 0);
+            salt.CopyTo(salted, given.Length);
+            using(SHA256 sha = SHA256.Create())
+                aes.Key = sha.ComputeHash(salted);
+            aes.IV = salt;
+            aes.Mode = System.Security.Cryptography.CipherMode.CBC;
             aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
             return aes;
         }

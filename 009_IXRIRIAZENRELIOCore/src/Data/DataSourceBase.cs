@@ -486,7 +486,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 case "S030":
                     serviceCodeValue = "#M03";
                     tableName = arg2;
-                    sqlParam = String.Format("TABLE_TYPE:{0}", arg4);
+                    sqlParam = String.Format("TABLE_TYPE:{0};TABLE_NAME:{1}", arg4, arg5);
                     break;
                 case "S020":
                     serviceCodeValue = "#M09";
@@ -501,7 +501,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             }
 
             postData += String.Format("&SID={0}", serviceCodeValue);
-            postData += String.Format("&sqlparam={0}", sqlParam);
+            postData += String.Format("&sqlparam={0}", HttpUtility.UrlEncode(sqlParam));
             postData += String.Format("&ojcode={0}", tableName);
 
             String hashcode = Guid.NewGuid().ToString().Replace("-", "").ToUpper();

@@ -1,11 +1,12 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 
 namespace IXRIRIA.ZENRELIO.Core.Util
 {
     /// <summary>
     /// Trace log of every module: each line goes to the trace listeners and, through PipeTrace, to the
-    /// trace tool when it runs.
+    /// trace tool when it runs, in the tool's form "&lt;@&gt;MTX&lt;@&gt;TYPE\tMODULE\tTEXT".
     /// </summary>
     public static class MTXTrace
     {
@@ -127,7 +128,7 @@ namespace IXRIRIA.ZENRELIO.Core.Util
             try
             {
                 if (args != null && 0 < args.Length) message = string.Format(message, args);
-                string line = string.Format("{0:yyyy-MM-dd HH:mm:ss.fff} [{1}] {2} : {3}", DateTime.Now, moduleName, debugType, message);
+                string line = string.Format("<@>MTX<@>{0}\t{1}\t{2}", ToolType(debugType), moduleName, message);
                 Trace.WriteLine(line);
                 PipeTrace.SendMessageAsync(line);
             }
@@ -135,6 +136,20 @@ namespace IXRIRIA.ZENRELIO.Core.Util
             {
                 WriteLog(moduleName, debugType, message);
             }
+        }
+
+        /// <summary>
+        /// The trace tool's type of a line (it lists only DBG, PER, ERR, ENV and SQL): errors, failures and
+        /// exceptions are ERR, SQL and queries SQL, performance PER, environment and system ENV, the rest DBG.
+        /// </summary>
+        static string ToolType(enDebugType debugType)
+        {
+            string name = debugType.ToString().ToUpperInvariant();
+            if (name == "E" || new[] { "ERR", "EXC", "FAIL", "FATAL", "CRITICAL", "CATCH", "TRAP" }.Any(name.Contains)) return "ERR";
+            if (name.Contains("SQL") || name == "QUERY") return "SQL";
+            if (name.StartsWith("PER") || name.Contains("PERFORM")) return "PER";
+            if (name == "ENV" || name == "SYSTEM") return "ENV";
+            return "DBG";
         }
 
         public static void WriteLog(string moduleName, enDebugType debugType, Exception ex)

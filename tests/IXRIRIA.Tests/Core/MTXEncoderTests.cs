@@ -2,6 +2,7 @@ using System.IO;
 using System.Text;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
+using IXRIRIA.MATRIX6.ExcelModule;
 using Xunit;
 
 namespace IXRIRIA.Tests.Core
@@ -30,6 +31,24 @@ namespace IXRIRIA.Tests.Core
             var unzipped = new MemoryStream();
             Assert.True(MTXEncoder.UnzipStream(zipped, unzipped));
             Assert.Equal(text, Encoding.UTF8.GetString(unzipped.ToArray()));
+        }
+
+        /// <summary>
+        /// 011's uses: its login compares MTX_USER.USER_PWD with the password's HEXA text; its macro API (XAPI)
+        /// encrypts and decrypts a value with SaltHashSHA256, which is salted anew each time and gives the value back.
+        /// </summary>
+        [Fact]
+        public void TheLoginsHexPasswordAndTheMacroApisSaltedTextComeBack()
+        {
+            string stored = MTXEncoder.Encrypt(enEncodeType.HEXA, "pw 비번");
+            Assert.Equal("707720EBB984EBB288", stored);
+            Assert.Equal("pw 비번", MTXEncoder.Decrypt(enEncodeType.HEXA, stored));
+
+            var api = new XAPI(null);
+            string secret = api.Encrypt("<CRUD>한글</CRUD>");
+            Assert.NotEqual(secret, api.Encrypt("<CRUD>한글</CRUD>"));
+            Assert.Equal("<CRUD>한글</CRUD>", api.Decrypt(secret));
+            Assert.Equal(0, api.LastErrorCode);
         }
     }
 }

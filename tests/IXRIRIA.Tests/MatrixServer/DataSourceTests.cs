@@ -135,6 +135,18 @@ namespace IXRIRIA.Tests.MatrixServer
             Assert.Equal(new[] { "ORDERS" }, e.DataTable.Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"]));
         }
 
+        /// <summary>The table search (S030) as the query editor's schema panel (006) asks: the word in arg5, lower-cased.</summary>
+        [Fact]
+        public void ExecuteServiceS030ListsOnlyTheTablesWhoseNameHoldsTheWord()
+        {
+            server.Run(server.SalesDatabase, "CREATE VIEW ORDER_LINES AS SELECT ID FROM ORDERS; CREATE VIEW CUSTOMERS AS SELECT NAME FROM ORDERS");
+            DataSourceBase conn = server.Connect();
+            RequestArgs e = Completed(conn, () => conn.ExecuteService("S030", null, enDBType.DBMaria, "SALES", server.SalesDatabase, server.SalesDatabase, "%", "ord"));
+
+            Assert.Equal(enErrorCode.errNone, e.Status.Code);
+            Assert.Equal(new[] { "ORDERS", "ORDER_LINES" }, e.DataTable.Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"]));
+        }
+
         [Fact]
         public void UploadFileStoresWhatDownloadFileReturns()
         {
