@@ -5,8 +5,8 @@ namespace QueryBuilder.Diagram.Info
 {
     /// <summary>
     /// A list of model items keyed by Code: adding an item whose code is already held does nothing,
-    /// and the string indexer returns null when no item has the code. Items without a code are
-    /// always added.
+    /// the string indexer returns null when no item has the code, and Contains finds an item by its
+    /// code. Items without a code are always added.
     /// </summary>
     [Serializable]
     public class InfoCollectionBase<T> : Collection<T> where T : InfoBase
@@ -35,6 +35,12 @@ namespace QueryBuilder.Diagram.Info
         public bool Contains(string code)
         {
             return IndexOfKey(code) >= 0;
+        }
+
+        /// <summary>Whether an item of the same code is held (an item read back from a file is another object); one without a code is looked up as itself.</summary>
+        public new bool Contains(T item)
+        {
+            return item == null || item.Code == null ? base.Contains(item) : Contains(item.Code);
         }
 
         public void RemoveKey(string code)

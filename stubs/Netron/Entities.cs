@@ -171,6 +171,21 @@ namespace QB.Diagramming.Core
 
         public CollectionBase<IShapeMaterial> Children { get { return mChildren; } }
 
+        /// <summary>Places the shape; its materials keep their place in it, as when it is moved.</summary>
+        public override void Transform(int x, int y, int width, int height)
+        {
+            Point offset = new Point(x - mRectangle.X, y - mRectangle.Y);
+            base.Transform(x, y, width, height);
+            if (offset.IsEmpty) return;
+            foreach (IShapeMaterial child in mChildren)
+            {
+                if (child == null) continue;
+                Rectangle r = child.Rectangle;
+                r.Offset(offset);
+                child.Transform(r);
+            }
+        }
+
         protected virtual void UpdatePaintingMaterial() { Invalidate(); }
 
         public virtual void WriteXml(XmlWriter writer) { }

@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
+using IXRIRIA.ZENRELIO.Core;
 using QueryBuilder.Diagram.Core;
 using QueryBuilder.Diagram.Info;
 using Xunit;
@@ -75,6 +77,34 @@ namespace IXRIRIA.Tests.Diagram
             Assert.Same(opened.Fields["HR.EMP.DEPT_NO"], link.From);
             Assert.Contains(link.Connection, diagram.Document.Model.Paintables);
             Assert.Equal(enSQLSyntaxType.ANSI, diagram.Document.SQLSyntaxType);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ASavedDiagramWithASortOpensWithTheSameQueryAndItsTitleAndFieldsInTheirBox()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "EMP_ID", "NAME");
+            diagram.AddTable(emp, new Point(240, 160));
+            emp.Fields["HR.EMP.NAME"].Shape.Checked = true;
+            diagram.Document.SortColumns.Add(emp.Fields["HR.EMP.NAME"]);
+            QueryHelper helper = QueryHelperFactory.getQueryHelper(enDBType.DBMaria, "HR");
+            helper.Document = diagram.Document;
+            string sql = helper.BuildQuery();
+            Assert.Matches(@"ORDER BY\s+T1\.NAME ASC", sql);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".mqb");
+            diagram.SaveAs(file);
+
+            diagram.NewDocument();
+            diagram.Open(file);
+            File.Delete(file);
+            helper.Document = diagram.Document;
+            Assert.Equal(sql, helper.BuildQuery());
+            TableShape shape = diagram.Document.Tables["HR.EMP"].Shape;
+            Assert.Equal(new Point(240, 160), shape.Rectangle.Location);
+            // The shape icon the title is drawn beside, the folders and the fields' boxes lie in the table's box.
+            Assert.All(shape.Children, material => Assert.True(shape.Rectangle.Contains(material.Rectangle), material + " " + material.Rectangle + " outside " + shape.Rectangle));
             form.Dispose();
         }
 
