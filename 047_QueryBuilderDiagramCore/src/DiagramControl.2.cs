@@ -1030,6 +1030,44 @@ namespace QueryBuilder.Diagram.Core
             {
             }
         }
+
+        /// <summary>
+        /// A table dragged from a schema tree is added at the drop point, as a double-click adds it
+        /// (AddTable). A field dragged from a table (Model_OnItemDrag) and dropped on a field of
+        /// another table is linked to it (AddLink).
+        /// </summary>
+        protected override void OnDragDrop(DragEventArgs e)
+        {
+            try
+            {
+                base.OnDragDrop(e);
+                Point pt = this.PointToClient(new Point(e.X, e.Y));
+
+                TableInfo tabinfo = e.Data.GetData(typeof(TableInfo)) as TableInfo;
+                if (tabinfo != null) this.AddTable(tabinfo, pt);
+
+                TableFieldInfo fromInfo = e.Data.GetData(typeof(TableFieldInfo)) as TableFieldInfo;
+                TableFieldInfo toInfo = this.getTableFieldAt(Point.Round(base.View.ViewToWorld(pt)));
+                if (fromInfo != null && toInfo != null && toInfo.Parent != fromInfo.Parent) this.AddLink(fromInfo, toInfo);
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+
+        /// <summary>The field whose row is drawn at the world point, or null.</summary>
+        private TableFieldInfo getTableFieldAt(Point pt)
+        {
+            foreach (TableInfo table in this.Document.Tables)
+            {
+                if (table.Shape == null || !table.Shape.Rectangle.Contains(pt)) continue;
+                foreach (TableFieldInfo field in table.Fields)
+                {
+                    if (field.Shape != null && field.Shape.Visible && field.Shape.Rectangle.Contains(pt)) return field;
+                }
+            }
+            return null;
+        }
         #endregion Drag & Drop
 
         #region Mouse Action

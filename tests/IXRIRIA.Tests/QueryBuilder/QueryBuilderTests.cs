@@ -118,6 +118,38 @@ namespace IXRIRIA.Tests.QueryBuilder
             form.Dispose();
         }
 
+        /// <summary>Drops the data on the diagram at the client point, as WinForms hands a drop to the control.</summary>
+        static void Drop(DiagramControl diagram, object data, System.Drawing.Point point, DragDropEffects effect)
+        {
+            System.Drawing.Point screen = diagram.PointToScreen(point);
+            Builder.Raise(diagram, "OnDragDrop", new DragEventArgs(new DataObject(data), 0, screen.X, screen.Y, effect, effect));
+        }
+
+        [Fact]
+        public void ATableDroppedFromTheTreeIsAddedWhereItFallsAndAFieldDroppedOnAFieldOfAnotherTableIsJoinedToIt()
+        {
+            MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
+            SchemaNode node = Builder.Click(Builder.Tree(form), Builder.Table(form, server, "ORDERS"));
+            DiagramControl diagram = Builder.Get<DiagramControl>(Builder.Main(form), "mDiagramControl");
+            Drop(diagram, node.TableInfo, new System.Drawing.Point(30, 40), DragDropEffects.Copy);
+            // The same table dropped again is added as a copy of it (a self join).
+            Drop(diagram, node.TableInfo, new System.Drawing.Point(400, 60), DragDropEffects.Copy);
+            Assert.Equal(2, diagram.Document.Tables.Count);
+            TableInfo orders = diagram.Document.Tables[0], copy = diagram.Document.Tables[1];
+            Assert.Equal(new System.Drawing.Point(30, 40), orders.Shape.Rectangle.Location);
+            Assert.Equal(new System.Drawing.Point(400, 60), copy.Shape.Rectangle.Location);
+            Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, copy.Fields.Select(f => f.Name));
+
+            TableFieldInfo name = orders.Fields.First(f => f.Name == "NAME"), copyName = copy.Fields.First(f => f.Name == "NAME");
+            System.Drawing.Rectangle row = copyName.Shape.Rectangle;
+            Drop(diagram, name, new System.Drawing.Point(row.X + row.Width / 2, row.Y + row.Height / 2), DragDropEffects.Link);
+            LinkInfo link = diagram.Document.Links.First(l => l.From == name);
+            Assert.Same(copyName, link.To);
+            Assert.Equal(enJoinType.inner, link.JoinType);
+            Assert.Contains(link.Connection, diagram.Controller.Model.Paintables);
+            form.Dispose();
+        }
+
         [Fact]
         public void TheDiagramIsSavedAsAFileOpenedAgainAndHandedOnAsXml()
         {
