@@ -176,9 +176,9 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     // Flag is set before aborting so handlers woken by the abort can see it was a
                     // cancel.
                     Status.IsCanceled = true;
-                    // Closes pooled connections of the "i-MATRIX" group so aborted ones are not
-                    // reused.
-                    this.Request.ServicePoint.CloseConnectionGroup("i-MATRIX");
+                    // Only this request is aborted. Closing its connection group ("i-MATRIX")
+                    // aborted, under Mono, every request of the group too, among them the stop
+                    // request (#009) the data source has just sent, whose callback has no guard.
                     this.Request.Abort();
                 }
             }

@@ -108,13 +108,19 @@ namespace IXRIRIA.Tests.QueryBuilder
             Builder.Check(orders, "ID");
             Builder.Check(orders, "AMT");
             DataGridView grid = Builder.Get<DataGridView>(Builder.Main(form), "FDataView");
-            Builder.Get<TabControl>(Builder.Main(form), "tabBottomOutput").SelectedIndex = 1;
-            Builder.WaitFor(() => grid.Columns.Count == 2);
+            TabControl bottom = Builder.Get<TabControl>(Builder.Main(form), "tabBottomOutput");
+            // Coming back to the page cancels the requests of the connection, finished ones too, before it asks again.
+            for (int visit = 0; visit < 2; visit++)
+            {
+                bottom.SelectedIndex = 0;
+                bottom.SelectedIndex = 1;
+                Builder.WaitFor(() => grid.Columns.Count == 2);
 
-            Assert.Equal(new[] { "ID", "AMT" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
-            DataRowView row = (DataRowView)Assert.Single(grid.Rows.Cast<DataGridViewRow>()).DataBoundItem;
-            Assert.Equal(1, System.Convert.ToInt32(row["ID"]));
-            Assert.Equal(12.5m, System.Convert.ToDecimal(row["AMT"]));
+                Assert.Equal(new[] { "ID", "AMT" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                DataRowView row = (DataRowView)Assert.Single(grid.Rows.Cast<DataGridViewRow>()).DataBoundItem;
+                Assert.Equal(1, System.Convert.ToInt32(row["ID"]));
+                Assert.Equal(12.5m, System.Convert.ToDecimal(row["AMT"]));
+            }
             form.Dispose();
         }
 
