@@ -105,10 +105,11 @@ namespace QB.Diagramming.Core
 
         public event EventHandler<RectangleEventArgs> OnFolderChanged;
 
+        /// <summary>Setting it lays the folder out and tells its shape, as Expand and Collapse do.</summary>
         public bool Collapsed
         {
             get { return mCollapsed; }
-            set { mCollapsed = value; Layout(); }
+            set { Toggle(value); }
         }
 
         public override IShape Shape

@@ -104,6 +104,7 @@ namespace IXRIRIA.Tests.Diagram
             TableShape shape = diagram.Document.Tables["HR.EMP"].Shape;
             Assert.Equal(new Point(240, 160), shape.Rectangle.Location);
             // The shape icon the title is drawn beside, the folders and the fields' boxes lie in the table's box.
+            Assert.True(shape.NormalFields.Rectangle.Top > shape.KeyFields.Rectangle.Bottom);
             Assert.All(shape.Children, material => Assert.True(shape.Rectangle.Contains(material.Rectangle), material + " " + material.Rectangle + " outside " + shape.Rectangle));
             form.Dispose();
         }
