@@ -108,13 +108,51 @@ namespace IXRIRIA.Tests.QueryBuilder
             Builder.Check(orders, "ID");
             Builder.Check(orders, "AMT");
             DataGridView grid = Builder.Get<DataGridView>(Builder.Main(form), "FDataView");
-            Builder.Get<TabControl>(Builder.Main(form), "tabBottomOutput").SelectedIndex = 1;
-            Builder.WaitFor(() => grid.Columns.Count == 2);
+            TabControl bottom = Builder.Get<TabControl>(Builder.Main(form), "tabBottomOutput");
+            // Coming back to the page cancels the requests of the connection, finished ones too, before it asks again.
+            for (int visit = 0; visit < 2; visit++)
+            {
+                bottom.SelectedIndex = 0;
+                bottom.SelectedIndex = 1;
+                Builder.WaitFor(() => grid.Columns.Count == 2);
 
-            Assert.Equal(new[] { "ID", "AMT" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
-            DataRowView row = (DataRowView)Assert.Single(grid.Rows.Cast<DataGridViewRow>()).DataBoundItem;
-            Assert.Equal(1, System.Convert.ToInt32(row["ID"]));
-            Assert.Equal(12.5m, System.Convert.ToDecimal(row["AMT"]));
+                Assert.Equal(new[] { "ID", "AMT" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                DataRowView row = (DataRowView)Assert.Single(grid.Rows.Cast<DataGridViewRow>()).DataBoundItem;
+                Assert.Equal(1, System.Convert.ToInt32(row["ID"]));
+                Assert.Equal(12.5m, System.Convert.ToDecimal(row["AMT"]));
+            }
+            form.Dispose();
+        }
+
+        /// <summary>Drops the data on the diagram at the client point, as WinForms hands a drop to the control.</summary>
+        static void Drop(DiagramControl diagram, object data, System.Drawing.Point point, DragDropEffects effect)
+        {
+            System.Drawing.Point screen = diagram.PointToScreen(point);
+            Builder.Raise(diagram, "OnDragDrop", new DragEventArgs(new DataObject(data), 0, screen.X, screen.Y, effect, effect));
+        }
+
+        [Fact]
+        public void ATableDroppedFromTheTreeIsAddedWhereItFallsAndAFieldDroppedOnAFieldOfAnotherTableIsJoinedToIt()
+        {
+            MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
+            SchemaNode node = Builder.Click(Builder.Tree(form), Builder.Table(form, server, "ORDERS"));
+            DiagramControl diagram = Builder.Get<DiagramControl>(Builder.Main(form), "mDiagramControl");
+            Drop(diagram, node.TableInfo, new System.Drawing.Point(30, 40), DragDropEffects.Copy);
+            // The same table dropped again is added as a copy of it (a self join).
+            Drop(diagram, node.TableInfo, new System.Drawing.Point(400, 60), DragDropEffects.Copy);
+            Assert.Equal(2, diagram.Document.Tables.Count);
+            TableInfo orders = diagram.Document.Tables[0], copy = diagram.Document.Tables[1];
+            Assert.Equal(new System.Drawing.Point(30, 40), orders.Shape.Rectangle.Location);
+            Assert.Equal(new System.Drawing.Point(400, 60), copy.Shape.Rectangle.Location);
+            Assert.Equal(new[] { "ID", "NAME", "AMT", "ORDERED" }, copy.Fields.Select(f => f.Name));
+
+            TableFieldInfo name = orders.Fields.First(f => f.Name == "NAME"), copyName = copy.Fields.First(f => f.Name == "NAME");
+            System.Drawing.Rectangle row = copyName.Shape.Rectangle;
+            Drop(diagram, name, new System.Drawing.Point(row.X + row.Width / 2, row.Y + row.Height / 2), DragDropEffects.Link);
+            LinkInfo link = diagram.Document.Links.First(l => l.From == name);
+            Assert.Same(copyName, link.To);
+            Assert.Equal(enJoinType.inner, link.JoinType);
+            Assert.Contains(link.Connection, diagram.Controller.Model.Paintables);
             form.Dispose();
         }
 
