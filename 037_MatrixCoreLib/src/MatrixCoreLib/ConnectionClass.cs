@@ -1,7 +1,7 @@
 // The native MATRIX core client's Connection coclass, written as a managed class (COM activation of the
 // native DLL is not possible here): it speaks the server protocol through IXRIRIA.ZENRELIO.Core's
 // DataSourceBase and raises OnExecuteComplete with the reply (an ADODB Recordset, the DML answer, or the
-// error text with a non-zero wParam) for each request, as the native client does: on the thread that
+// error text with a non-zero wParam) for each request in the order sent, as the native client does: on the thread that
 // opened the connection, while it pumps its messages (Application.DoEvents, WaitForResponse).
 using System;
 using System.Data;
@@ -59,6 +59,8 @@ namespace MatrixCoreLib
             public enRequestType Type;
             public object Tag;
             public Stream File;
+            /// <summary>Set when the reply has come: the handler's arguments wait until the requests sent before it are raised.</summary>
+            public Action Reply;
         }
 
         class Repository : RepositoryProperty
@@ -78,6 +80,8 @@ namespace MatrixCoreLib
         Control owner;
         Thread ownerThread;
         int running;
+        /// <summary>The requests not raised yet, in the order they were sent.</summary>
+        readonly System.Collections.Generic.List<Request> sent = new System.Collections.Generic.List<Request>();
         stErrorInfo lastError;
         object lastRecordset;
 
@@ -307,12 +311,17 @@ namespace MatrixCoreLib
             lock (sync)
                 if (running++ == 0)
                     idle.Reset();
+            var request = new Request { Type = type, Tag = tag };
+            lock (sent)
+                sent.Add(request);
             try
             {
-                Unbound(() => post(new Request { Type = type, Tag = tag }));
+                Unbound(() => post(request));
             }
             catch (Exception x)
             {
+                lock (sent)
+                    sent.Remove(request);
                 Finished();
                 return Fail(enErrorCode.errHttpSendRequestFail, x.Message);
             }
@@ -341,9 +350,21 @@ namespace MatrixCoreLib
             Complete(request, wParam, lParam);
         }
 
+        /// <summary>
+        /// Hands the reply to the opening thread in the order the requests were sent, as the native client answers
+        /// them: a caller that sends two requests for one job (e.g. a table's fields, then its keys) reads them in that order.
+        /// </summary>
         void Complete(Request request, int wParam, object lParam)
         {
-            owner.BeginInvoke(new Action(() => Raise(request, wParam, lParam)));
+            lock (sent)
+            {
+                request.Reply = () => Raise(request, wParam, lParam);
+                while (sent.Count > 0 && sent[0].Reply != null)
+                {
+                    owner.BeginInvoke(sent[0].Reply);
+                    sent.RemoveAt(0);
+                }
+            }
         }
 
         void Raise(Request request, int wParam, object lParam)
