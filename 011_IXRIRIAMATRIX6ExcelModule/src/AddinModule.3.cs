@@ -137,6 +137,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule
                 case "idDatasetManager":
                     ShowNewDatasetManager("");
                     break;
+                case "idQueryEditor":
+                    ShowQueryEditor();
+                    break;
                 case "idSetting":
                     ShowRefreshProperty();
                     break;
