@@ -87,13 +87,6 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
     {
         protected IPluginPopup _plugin;
         protected PluginModel _pluginModel;
-
-        /// <summary>
-        /// The hook is static and reaches the window only through this field, so the most recently
-        /// constructed host receives every WM_COPYDATA; opening a second host window redirects
-        /// commands away from the first.
-        /// </summary>
-        protected static WndPluginHostBase _this;
         protected MatrixProperty _property;
         protected string _pluginName;
         protected string _assemblyName;
@@ -111,7 +104,6 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
             InitializeComponent();
 
             _pluginModel = new PluginModel();
-            _this = this;
         }
 
         public WndPluginHostBase(MatrixProperty property, bool getSSOToken = true) : this()
@@ -133,6 +125,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
 
                 var source = PresentationSource.FromVisual(this) as HwndSource;
 
+                // The hook is this window's own, so a WM_COPYDATA sent to this window's handle
+                // runs this window's ExecuteCommand, whatever host window was opened after it.
                 if (source != null)
                 {
                     source.AddHook(new HwndSourceHook(WndProc));
@@ -177,7 +171,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
             }
         }
 
-        static private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
             try
             {
@@ -198,8 +192,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
                     // The hook runs inside the message loop, so the command is queued on the
                     // dispatcher instead of being run inline, which lets the sender's SendMessage
                     // return before the command is handled.
-                    _this.Dispatcher.BeginInvoke(new Action(() => {
-                        _this.ExecuteCommand(strCmd);
+                    Dispatcher.BeginInvoke(new Action(() => {
+                        ExecuteCommand(strCmd);
                     }));
                 }
             }

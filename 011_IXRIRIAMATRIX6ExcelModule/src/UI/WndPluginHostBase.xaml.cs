@@ -25,11 +25,6 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
         //variable
         protected IPluginPopup _plugin;
         protected PluginModel _pluginModel;   //for plugin host 
-        /// <summary>
-        /// Only the most recently constructed window receives copied-data commands, because the
-        /// static hook routes through this field.
-        /// </summary>
-        protected static WndPluginHostBase _this; //for WndProc
         protected MatrixProperty _property = null;
 
         protected string _pluginName;
@@ -47,7 +42,6 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
         {
             InitializeComponent();
             _pluginModel = new PluginModel();
-            _this = this;
         }
 
         public WndPluginHostBase(MatrixProperty property) : this()
@@ -69,6 +63,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             {
                 base.OnSourceInitialized(e);
                 var source = PresentationSource.FromVisual(this) as HwndSource;
+                // The hook is this window's own, so a WM_COPYDATA sent to this window's handle
+                // runs this window's ExecuteCommand, whatever host window was opened after it.
                 if (source != null)
                 {
                     source.AddHook(WndProc);
@@ -103,7 +99,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             }
         }
 
-        private static IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
             try
             {
@@ -121,9 +117,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
 
                         // The command runs later on the UI thread so the message handler returns
                         // before the plugin is touched or the window closes.
-                        _this.Dispatcher.BeginInvoke((Action)(() =>
+                        Dispatcher.BeginInvoke((Action)(() =>
                         {
-                            _this.ExecuteCommand(strCmd);
+                            ExecuteCommand(strCmd);
                         }));
                         break;
                 }
