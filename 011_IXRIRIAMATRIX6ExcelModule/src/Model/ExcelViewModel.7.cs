@@ -152,15 +152,20 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 if (isAllSheet == false)
                 {
                     // With more than one group, the first group runs now. actDatasetGroup replaces
-                    // the execute callback and moves on to the next group each time a group
-                    // finishes. The index grows by one per call.
+                    // the execute callback: each time a group finishes it runs the next group, and
+                    // after the last one (or a cancel) it runs afterAction.
                     if (dsgroups.Length > 1)
                     {
                         int dsgroupIndex = 0;
                         datasets = BookModel.GetDatasets(alldatasets, dsgroups, wb, dsgroupIndex);
                         actDatasetGroup = () =>
                         {
-                            datasets = BookModel.GetDatasets(alldatasets, dsgroups, wb, ++dsgroupIndex);
+                            if (_isCancel || dsgroups.Length <= ++dsgroupIndex) afterAction();
+                            else
+                            {
+                                datasets = BookModel.GetDatasets(alldatasets, dsgroups, wb, dsgroupIndex);
+                                ExecuteDataset(new ExecuteArgs(wb, datasets, actDatasetGroup, statusInfo));
+                            }
                         };
                     }
                     else
@@ -435,7 +440,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 }
 
                 // With several groups, the group-advance callback is passed instead of
-                // afterAction, so afterAction is not handed to ExecuteDataset in that case.
+                // afterAction; it runs afterAction once the last group has ended.
                 if (actDatasetGroup != null) eargs = new ExecuteArgs(wb, datasets, actDatasetGroup, statusInfo);
                 else eargs = new ExecuteArgs(wb, datasets, afterAction, statusInfo);
 

@@ -691,11 +691,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     qitem.ReceiveEndTime = e.Status.ReceiveEndTime;
                     qitem.ReceiveBytes = e.Status.ReceiveBytes;
                     qitem.DatasetResult = e.DataSet;
-                    WriteDatasetResult(args, ds, refs, vbargs, qitem, e.DataTable, e.ADORecordSet);
-
-                    // The first result table is copied, so the macro gets a table that does not
-                    // depend on the query item's result set. That copy is disposed at the end.
+                    // The first result table is copied before the sheet write, which empties it, so
+                    // the macro gets the rows. That copy is disposed at the end.
                     System.Data.DataTable dt = qitem.DatasetResult.Tables[0].Copy();
+                    WriteDatasetResult(args, ds, refs, vbargs, qitem, e.DataTable, e.ADORecordSet);
 
                     UpdateProgress(ds, refs, enRunningStatus.Done);
                     // The run is marked complete before the macro runs.
