@@ -262,6 +262,22 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
 
             Topmost = false;
         }
+
+        /// <summary>
+        /// A command's answer (Result, when its handler set one), written to the pipe the plugin
+        /// waits on.
+        /// </summary>
+        protected static void WriteResult(ExecuteCommandArgs earg)
+        {
+            if (earg.Result == null) return;
+
+            using (var pipe = new System.IO.Pipes.NamedPipeClientStream(ConstantsDesignerModule.LOCAL_PIPE_SERVER, ConstantsDesignerModule.LOCAL_PIPE_NAME, System.IO.Pipes.PipeDirection.Out))
+            {
+                pipe.Connect(ConstantsDesignerModule.DEFAULT_PIPE_TIME_OUT);
+                using (var writer = new System.IO.StreamWriter(pipe))
+                    writer.Write(earg.Result);
+            }
+        }
     }
 
     public class WndQueryEditorHost : WndPluginHostBase
@@ -340,6 +356,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
                                 try
                                 {
                                     RaiseOnCommand(earg);
+                                    WriteResult(earg);
                                 }
                                 catch (Exception ex)
                                 {
@@ -595,16 +612,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
                 try
                 {
                     if (OnCommand != null) OnCommand(earg);
-
-                    if (earg.Result != null)
-                    {
-                        using (var pipe = new System.IO.Pipes.NamedPipeClientStream(ConstantsDesignerModule.LOCAL_PIPE_SERVER, ConstantsDesignerModule.LOCAL_PIPE_NAME, System.IO.Pipes.PipeDirection.Out))
-                        {
-                            pipe.Connect(ConstantsDesignerModule.DEFAULT_PIPE_TIME_OUT);
-                            using (var writer = new System.IO.StreamWriter(pipe))
-                                writer.Write(earg.Result);
-                        }
-                    }
+                    WriteResult(earg);
                 }
                 catch (Exception ex)
                 {

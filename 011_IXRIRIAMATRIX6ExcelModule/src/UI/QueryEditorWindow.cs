@@ -2,7 +2,10 @@ using System;
 using IXRIRIA.MATRIX6.DesignerModule.CommonUI;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
 using IXRIRIA.ZENRELIO.Core.Util;
+using IXRIRIA.MATRIX.MultiLanguagePack;
+using IXRIRIA.WPF.Common.Enumerations;
 using System.Windows;
+using System.Windows.Interop;
 
 namespace IXRIRIA.MATRIX6.ExcelModule.UI
 {
@@ -12,6 +15,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
     /// datasets, the given dataset (a new query tab when none) and the last dataset's connection.
     /// The editor's play hands its dataset back: it joins the book (a new one asks for its output,
     /// which writes it), and is written at WriteArgs, the sheet write it was opened for, if any.
+    /// A range variable is answered with its value in the book; a table's definition or input
+    /// screen becomes a sheet.
     /// </summary>
     public class QueryEditorWindow : WndQueryEditorHost
     {
@@ -45,16 +50,36 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             {
                 switch (args.Command)
                 {
-                    // PLAY;event<@p@>dataOnly<@p@>data source XML<@p@>DB type<@p@>owner<@p@>service
+                    // PLAY;event<@p@>dataOnly<@p@>data source XML<@p@>DB type<@p@>owner<@p@>service; the
+                    // event is the editor's play type, under either of its names: the OLAP play
+                    // outputs a pivot, the list play a list.
                     case "PLAY":
                         var dsViewModel = _module.ViewModel.DSViewModel;
-                        if (!dsViewModel.SetDataset(args.Param[2], enOutputType.List, WriteArgs == null)) return;
+                        var outputType = (QueryEventType)Enum.Parse(typeof(QueryEventType), args.Param[0]) == QueryEventType.OLAPPLAY ? enOutputType.Pivot : enOutputType.List;
+                        if (!dsViewModel.SetDataset(args.Param[2], outputType, WriteArgs == null)) return;
                         Dataset = dsViewModel.LastDataset;
                         if (WriteArgs != null)
                         {
                             WriteArgs.Dataset = Dataset;
                             _module.ViewModel.WriteDataset(WriteArgs);
                         }
+                        break;
+                    // GETRANGEVALUE;range variable name: its value in the book, answered on the
+                    // plugin's pipe (empty keeps the variable's value).
+                    case "GETRANGEVALUE":
+                        args.Result = _module.ViewModel.GetRangeValue(args.Param[0], "") ?? "";
+                        break;
+                    // TABLE_DEFINE / CREATE_INPUT_SCREEN;table XML: a sheet of the table's columns
+                    // in the active book, as the dataset manager's table commands make it.
+                    case "TABLE_DEFINE":
+                        var table = TableInfo.Deserialize(args.Param[0]);
+                        _module.ViewModel.DSViewModel.CreateTableDefinitionSheet(_module.ViewModel.Activebook.BookObject, table);
+                        _module.ViewModel.ShowMessageBox(string.Format(LanguageManager.msgCreateTableInfo, table.Name), "", MessageBoxButton.OK, (int)new WindowInteropHelper(this).Handle, "");
+                        break;
+                    case "CREATE_INPUT_SCREEN":
+                        table = TableInfo.Deserialize(args.Param[0]);
+                        _module.ViewModel.DSViewModel.CreateCRUDTemplateSheet(_module.ViewModel.Activebook.BookObject, table);
+                        _module.ViewModel.ShowMessageBox(string.Format(LanguageManager.msgCreateCRUDSheet, table.Name), "", MessageBoxButton.OK, (int)new WindowInteropHelper(this).Handle, "");
                         break;
                     case "ClOSE":
                         Close();

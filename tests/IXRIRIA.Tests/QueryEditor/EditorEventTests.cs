@@ -1,0 +1,50 @@
+using System;
+using System.Linq;
+using IXRIRIA.WPF.Common.Enumerations;
+using Xunit;
+
+namespace IXRIRIA.Tests.QueryEditor
+{
+    /// <summary>
+    /// The WPF query editor's events (024) as the designer module's editor plugin switches on them
+    /// (010 QueryEditoryCtrl._editor_EditorEvent, a WPF control, so its cases are listed here), and
+    /// the play type as the PLAY command carries it to the add-in: by name, read back with Enum.Parse.
+    /// </summary>
+    public class EditorEventTests
+    {
+        static readonly QueryEventType[] PluginCases =
+        {
+            QueryEventType.OpenWizard, QueryEventType.PlayFull, QueryEventType.PlayInsert, QueryEventType.PlayPartial,
+            QueryEventType.CloseWizard, QueryEventType.TableDefine, QueryEventType.CreateInputScreen,
+            QueryEventType.OnRangeSave, QueryEventType.Save, QueryEventType.TableForm, QueryEventType.GenerateData,
+            QueryEventType.Close,
+        };
+
+        [Fact]
+        public void EachEventTheEditorRaisesReachesThePluginCaseOfItsCommand()
+        {
+            // raised event -> the case that sends its command (PLAY, GETRANGEVALUE, TABLE_DEFINE,
+            // CREATE_INPUT_SCREEN, TABLE_FORM, GENERATE_DATA, ClOSE)
+            Assert.Equal(QueryEventType.PlayFull, QueryEventType.LISTPLAY);
+            Assert.Equal(QueryEventType.PlayInsert, QueryEventType.OLAPPLAY);
+            Assert.Equal(QueryEventType.OnRangeSave, QueryEventType.EXCEL);
+            Assert.Equal(QueryEventType.TableDefine, QueryEventType.TableDefineCompleted);
+            Assert.Equal(QueryEventType.CreateInputScreen, QueryEventType.CreateInputCompleted);
+            Assert.Equal(QueryEventType.TableForm, QueryEventType.TableFormCompleted);
+            Assert.Equal(QueryEventType.GenerateData, QueryEventType.GenerateDataCompleted);
+            Assert.Equal(QueryEventType.Close, QueryEventType.WindowClosed);
+            Assert.Equal(PluginCases.Length, PluginCases.Distinct().Count());
+
+            // The none play, the query run, the editor's unload (the window is closing already) and
+            // its other notices reach no case.
+            foreach (var other in new[] { QueryEventType.NONE, QueryEventType.SQL, QueryEventType.QueryEditorClosed,
+                QueryEventType.DataSourceSaved, QueryEventType.ConnectionChanged, QueryEventType.ExportingComplete })
+                Assert.DoesNotContain(other, PluginCases);
+
+            // Sent by name (either of the two), the play type reads back as itself: only the OLAP play is a pivot.
+            foreach (var play in new[] { QueryEventType.LISTPLAY, QueryEventType.OLAPPLAY })
+                Assert.Equal(play, (QueryEventType)Enum.Parse(typeof(QueryEventType), play.ToString()));
+            Assert.Equal(QueryEventType.OLAPPLAY, (QueryEventType)Enum.Parse(typeof(QueryEventType), "PlayInsert"));
+        }
+    }
+}
