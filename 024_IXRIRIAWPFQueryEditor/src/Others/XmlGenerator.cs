@@ -33,32 +33,37 @@ namespace IXRIRIA.WPF.QueryEditor.Others
         }
 
         /// <summary>
-        /// The table of the request and one Column element per row of its column list (every field of
-        /// the row as an attribute).
+        /// The table of the request (name, description, schema as owner) and one Column per row of
+        /// its column list, in the Table layout the host's TableInfo reads.
         /// </summary>
         public static string GenerateTableInfoXml(TableInfoRequestTag tag, DataTable attributeInfo)
         {
-            XElement table = new XElement("TableInfo",
-                new XAttribute("SCHEMA", tag.SchemaName ?? string.Empty),
-                new XAttribute("TABLE", tag.TableName ?? string.Empty),
-                new XAttribute("CODE", tag.TableCode ?? string.Empty),
-                new XAttribute("DESC", tag.Description ?? string.Empty));
+            XElement table = new XElement("Table",
+                new XAttribute("Name", tag.TableName ?? string.Empty),
+                new XAttribute("Description", tag.Description ?? string.Empty),
+                new XAttribute("Owner", tag.SchemaName ?? string.Empty));
             if (attributeInfo != null)
             {
+                int position = 0;
                 foreach (DataRow row in attributeInfo.Rows)
                 {
-                    XElement column = new XElement("Column");
-                    foreach (DataColumn dataColumn in attributeInfo.Columns)
-                        column.Add(new XAttribute(XmlConvertName(dataColumn.ColumnName), row[dataColumn] == null ? string.Empty : row[dataColumn].ToString()));
-                    table.Add(column);
+                    position++;
+                    table.Add(new XElement("Column",
+                        new XAttribute("Pos", Field(row, "POSITION", position.ToString())),
+                        new XAttribute("PK_Pos", Field(row, "PK_POSITION", "0")),
+                        new XAttribute("Col_Name", Field(row, "COLUMN_NAME", string.Empty)),
+                        new XAttribute("Col_Description", Field(row, "COLUMN_DESC", string.Empty)),
+                        new XAttribute("Col_Type", Field(row, "DATA_TYPE_DESC", string.Empty)),
+                        new XAttribute("IsNull", Field(row, "NULLABLE", "N").ToUpper() == "Y")));
                 }
             }
             return table.ToString();
         }
 
-        private static string XmlConvertName(string name)
+        private static string Field(DataRow row, string column, string defaultValue)
         {
-            return System.Xml.XmlConvert.EncodeLocalName(name);
+            string value = row.Table.Columns.Contains(column) ? row[column].ToString() : string.Empty;
+            return value.Length == 0 ? defaultValue : value;
         }
     }
 }

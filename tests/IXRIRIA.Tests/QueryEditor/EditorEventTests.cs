@@ -1,6 +1,11 @@
+extern alias designer;
 using System;
+using System.Data;
 using System.Linq;
 using IXRIRIA.WPF.Common.Enumerations;
+using IXRIRIA.WPF.Common.Models;
+using IXRIRIA.WPF.QueryEditor.Others;
+using designer::IXRIRIA.MATRIX6.DesignerModule.Model;
 using Xunit;
 
 namespace IXRIRIA.Tests.QueryEditor
@@ -45,6 +50,24 @@ namespace IXRIRIA.Tests.QueryEditor
             foreach (var play in new[] { QueryEventType.LISTPLAY, QueryEventType.OLAPPLAY })
                 Assert.Equal(play, (QueryEventType)Enum.Parse(typeof(QueryEventType), play.ToString()));
             Assert.Equal(QueryEventType.OLAPPLAY, (QueryEventType)Enum.Parse(typeof(QueryEventType), "PlayInsert"));
+        }
+
+        [Fact]
+        public void TheTableCommandsXmlIsReadByTheHost()
+        {
+            // A table's columns as the editor has them for TABLE_DEFINE / CREATE_INPUT_SCREEN (#M09 with PK_POSITION added).
+            var columns = new DataTable();
+            foreach (var name in new[] { "COLUMN_NAME", "COLUMN_DESC", "DATA_TYPE_DESC", "NULLABLE", "ATTR_KEY_YESNO", "PK_POSITION" })
+                columns.Columns.Add(name);
+            columns.Rows.Add("ID", "Order", "int(11)", "N", "Y", "1");
+            columns.Rows.Add("NOTE", "", "varchar(40)", "Y", "N", null);
+            var tag = new TableInfoRequestTag("ixriria_sales", "", "ORDERS", "ORDERS", QueryEventType.TableDefineCompleted, "Orders");
+
+            TableInfo table = TableInfo.Deserialize(XmlGenerator.GenerateTableInfoXml(tag, columns));
+
+            Assert.Equal(new object[] { "ORDERS", "Orders", "ixriria_sales" }, new object[] { table.Name, table.Description, table.Owner });
+            Assert.Equal(new[] { "ID 1 1 False System.Int32", "NOTE 2 0 True System.String" },
+                table.Fields.Select(f => f.Name + " " + f.Position + " " + f.PKPosition + " " + f.IsNull + " " + f.DataType).ToArray());
         }
     }
 }

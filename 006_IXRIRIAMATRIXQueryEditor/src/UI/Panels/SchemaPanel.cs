@@ -745,7 +745,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Panels
             xElement.SetAttributeValue("Col_Name", item.Name);
             xElement.SetAttributeValue("Col_Description", item.Description);
             xElement.SetAttributeValue("Col_Type", item.DataTypeDescription);
-            xElement.SetAttributeValue("IsNull", (item.Nullable) ? 1 : 0);
+            xElement.SetAttributeValue("IsNull", item.Nullable);
             return xElement;
         }
 
