@@ -26,8 +26,27 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Plugin
         public delegate void OnLoadEventHandler(int handle);
         public delegate void OnCloseEventHandler();
 
+        /// <summary>
+        /// The session property (a MatrixProperty, which is not [Serializable]) crosses to the
+        /// plugin-host process (MatrixViewCore) as the JSON the project hands its other processes,
+        /// in _propertyJson.
+        /// </summary>
         [DataMember]
+        [field: NonSerialized]
         public BelveLiaProperty Property { get; set; }
+        private string _propertyJson;
+
+        [OnSerializing]
+        private void OnSerializing(StreamingContext context)
+        {
+            _propertyJson = Newtonsoft.Json.JsonConvert.SerializeObject(Property);
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            if (_propertyJson != null) Property = Newtonsoft.Json.JsonConvert.DeserializeObject<MatrixProperty>(_propertyJson);
+        }
         [DataMember]
         public int HostHandle { get; set; }
         [DataMember]
