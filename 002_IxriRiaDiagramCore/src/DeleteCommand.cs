@@ -63,14 +63,20 @@ namespace IxriRia.Diagram.Core
 		}
 
 		/// <summary>
-		/// Undo only re-adds shapes to the layer; table definitions removed by Redo stay out of
+		/// Undo re-adds shapes to the layer and restores table definitions removed by Redo to
 		/// Document.Tables.
 		/// </summary>
 		public override void Undo()
 		{
 			if (bundle.Count == 0) return;
+			DiagramControl diagramControl = (DiagramControl) base.Controller.ParentControl;
 			foreach(IDiagramEntity entity in bundle)
+			{
+				TableShape table = entity as TableShape;
+				if (table != null)
+					diagramControl.Document.Tables.Add(table.Info);
 				base.Controller.Model.DefaultPage.DefaultLayer.Entities.Add(entity);
+			}
 
 			base.Controller.View.HideTracker();
 

@@ -385,9 +385,16 @@ namespace QueryBuilder.Diagram.Core
             if (bundle.Count == 0)
                 return;
 
+            DiagramControl ctrl = (DiagramControl)(this.Controller.ParentControl);
+
             // Add the selected entities back into the drawing space (layer)
             foreach (IDiagramEntity entity in bundle)
+            {
+                TableShape shape = entity as TableShape;
+                if (shape != null)
+                    ctrl.Document.Tables.Add(shape.Info);
                 this.Controller.Model.DefaultPage.DefaultLayer.Entities.Add(entity);
+            }
 
             // Request the control redraw
             this.Controller.View.HideTracker();

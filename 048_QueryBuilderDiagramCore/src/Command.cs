@@ -363,8 +363,19 @@ namespace QueryBuilder.Diagram.Core
 			Rectangle						r;
 			if (bundle.Count == 0) return;
 
+			DiagramControl					o;
+			o								= (DiagramControl)Controller.ParentControl;
+
 			foreach (IDiagramEntity e in bundle)
+			{
+				if (e is TableShape)
+				{
+					TableShape shape = e as TableShape;
+					o.Document.Tables.Add(shape.Info);
+				}
+
 				Controller.Model.DefaultPage.DefaultLayer.Entities.Add(e);
+			}
 
 			Controller.View.HideTracker();
 			r								= Utils.BoundingRectangle(bundle);
