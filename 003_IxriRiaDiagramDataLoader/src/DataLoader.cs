@@ -601,6 +601,8 @@ namespace IxriRia.Diagram.DataLoader
                     {
                         schemaArgs.ErrorCode = (int)this.mConn.GetLastError().ErrorCode;
                         schemaArgs.ErrorMessage = this.mConn.GetLastError().ErrorMessage;
+                        this.isSchemaRunning = false;
+                        this.arrSchemaInfoTag.Remove(tag);
                         this.RaiseGetSchemaError(schemaArgs);
                     }
                 }
@@ -828,6 +830,8 @@ namespace IxriRia.Diagram.DataLoader
                     {
                         schemaArgs.ErrorCode = (int)this.mConn.GetLastError().ErrorCode;
                         schemaArgs.ErrorMessage = this.mConn.GetLastError().ErrorMessage;
+                        scheInfo.TablesState = enExecuteState.Initial;
+                        this.dicExecutingTableInfo.Remove(scheInfo.Code);
                         this.RaiseGetSchemaError(schemaArgs);
                     }
                 }
@@ -1415,7 +1419,7 @@ namespace IxriRia.Diagram.DataLoader
                                   "                                 UNION " +
                                   "                                   SELECT '{2}' " +
                                   "                              ) " +
-                                  "         AND AUTH_OBJECT_CODE LIKE '{0}' AND AUTHORITY_NO > 0          GROUP BY AUTH_OBJECT_CODE, OBJECT_CODE     " +
+                                  "         AND AUTH_OBJECT_CODE LIKE '{0}%' AND AUTHORITY_NO > 0          GROUP BY AUTH_OBJECT_CODE, OBJECT_CODE     " +
                                   "     ) AS B  ON A.OWNER = B.AUTH_OBJECT_CODE ORDER BY POSITION ASC";
                                 strText = string.Format(strText,
                                                         tabLogicName,
@@ -1543,6 +1547,17 @@ namespace IxriRia.Diagram.DataLoader
             {
                 schemaArgs.ErrorCode = wParam;
                 schemaArgs.ErrorMessage = lParam as string;
+                if (schemaArgs.SchemaType == enSchemaType.SCHEMATYPE_SCHEMA)
+                {
+                    this.isSchemaRunning = false;
+                    this.arrSchemaInfoTag.Clear();
+                }
+                else if (schemaArgs.SchemaType == enSchemaType.SCHEMATYPE_TABLE && schemaArgs.paramTag is SchemaInfo)
+                {
+                    SchemaInfo failedSchema = (SchemaInfo)schemaArgs.paramTag;
+                    failedSchema.TablesState = enExecuteState.Initial;
+                    this.dicExecutingTableInfo.Remove(failedSchema.Code);
+                }
                 this.RaiseGetSchemaError(schemaArgs);
             }
             else
@@ -2184,6 +2199,7 @@ namespace IxriRia.Diagram.DataLoader
             {
                 //发送事件处理
                 string strKey = tabInfo.Code;
+                object replyTag = args.tag;
                 if (this.dicExecutingTableFieldInfo.ContainsKey(strKey))
                 {
                     // Only the first waiting tag is put on the event arguments. The loop stops
@@ -2198,13 +2214,19 @@ namespace IxriRia.Diagram.DataLoader
                     {
                         // Each reply uses up one pending entry. With two requests in flight the
                         // first reply only decrements, and the second raises the end event.
-                        this.dicExecutingTableFieldInfo[strKey].RemoveAt(0);
+                        this.dicExecutingTableFieldInfo[strKey].Remove(replyTag);
                     }
-                    //如果为空，引发表字段加载完成操作。
-                    if (this.dicExecutingTableFieldInfo[strKey].Count == 0)
+                    //如果没有待返回的应答，引发表字段加载完成操作。
+                    if (!this.dicExecutingTableFieldInfo[strKey].Contains(replyTag))
                     {
                         //事件处理
+                        args.tag = replyTag;
                         this.RaiseGetTableFieldInfoEnd(args);
+                        foreach (object tag in new ArrayList(this.dicExecutingTableFieldInfo[strKey]))
+                        {
+                            args.tag = tag;
+                            this.RaiseGetTableFieldInfoEnd(args);
+                        }
                         //操作完成，RemoveList
                         this.dicExecutingTableFieldInfo[tabInfo.Code].Clear();
                         this.dicExecutingTableFieldInfo.Remove(strKey);

@@ -58,5 +58,24 @@ namespace IXRIRIA.Tests.MetaUI
             Assert.Equal("ACME", data.__CurrentDataSource.Rows[0]["CUST_NAME"].ToString());
             form.Dispose();
         }
+
+        [Fact]
+        public void TwoCallersAskingAtOnceForOneTablesColumnsAreBothAnswered()
+        {
+            BaseGlobal global = MetaUI.Login(server);
+            var form = MetaUI.Show();
+            IxriRia.Diagram.DataLoader.DataLoader loader = ((DataLoaderItem)global.DataLoaderCollection["SALES"]).DataLoader;
+            var answered = new System.Collections.Generic.List<object>();
+            System.EventHandler<IxriRia.Diagram.DataLoader.SchemaArgs> end = (sender, e) => answered.Add(e.tag);
+            loader.OnGetTableFieldInfoEnd += end;
+
+            TableInfo orders = Table("ORDERS");
+            object first = new object(), second = new object();
+            loader.GetTableFieldInfo(orders, first);
+            loader.GetTableFieldInfo(orders, second);
+            MetaUI.Until(() => answered.Contains(first) && answered.Contains(second), "both answers");
+            loader.OnGetTableFieldInfoEnd -= end;
+            form.Dispose();
+        }
     }
 }
