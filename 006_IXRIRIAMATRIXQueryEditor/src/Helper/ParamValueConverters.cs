@@ -117,10 +117,10 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper
         {
             bool isDataset = false;
             if (value != null) {
-                // A non-null value that is not a SimpleDataset makes ds null and the next line
-                // throws.
+                // A non-null value that is not a SimpleDataset makes ds null and leaves the toolbar
+                // disabled.
                 SimpleDataset ds = value as SimpleDataset;
-                if (ds.DataType == enDataType.Dataset)
+                if (ds != null && ds.DataType == enDataType.Dataset)
                 {
                     isDataset = true;
                 }
