@@ -35,6 +35,17 @@ namespace IXRIRIA.Tests.QueryEditor
         }
 
         [Fact]
+        public void AValueHoldingItsOwnVariableNameIsBoundOnce()
+        {
+            var variables = new ObservableCollection<Variable> { new Variable(":VS_A", VariableType.String, "x:VS_A") };
+
+            var bind = System.Threading.Tasks.Task.Run(() => SQLParser.GetNameDefineVariablesBindSQL("WHERE A = :VS_A", variables));
+
+            Assert.True(bind.Wait(5000), "binding does not end");
+            Assert.Equal("WHERE A = 'x:VS_A'", bind.Result);
+        }
+
+        [Fact]
         public void AnEmptyVariableMarkedWithAtDropsItsLine()
         {
             var variables = new ObservableCollection<Variable> { new Variable(":VS_A", VariableType.String) };

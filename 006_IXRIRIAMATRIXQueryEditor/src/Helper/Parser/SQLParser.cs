@@ -255,6 +255,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.Parser
 								}
 							}
 						}
+						bindingPos = resultQuery.Length - s2.Length;
 					}
 				}
 				else
@@ -276,6 +277,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.Parser
 							resultQuery = s1 + "'" + pValue + "'" + s2;
 						}
 					}
+					bindingPos = resultQuery.Length - s2.Length;
 				}
 
 				// Stops when a pass leaves the query unchanged, so the loop cannot repeat forever
