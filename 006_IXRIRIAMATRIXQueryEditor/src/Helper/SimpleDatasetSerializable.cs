@@ -40,9 +40,9 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper
                 }
                 SerializeExtention.SerializeXml(datasetList, ms, true);
 
-                // GetBuffer returns the whole internal buffer, which can be longer than the
-                // written data; Deserialize has to accept those trailing bytes.
-                result = System.Convert.ToBase64String(ms.GetBuffer());
+                // ToArray returns only the written data, not the unused part of the
+                // internal buffer.
+                result = System.Convert.ToBase64String(ms.ToArray());
             }
             catch (Exception ex)
             {
