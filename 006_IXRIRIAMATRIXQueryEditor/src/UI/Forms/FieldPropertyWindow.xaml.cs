@@ -158,12 +158,20 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Forms
 
                         if (data_table != null)
                         {
-
+                            var names = new List<string>();
                             foreach (DataColumn column in data_table.Columns)
                             {
                                 string name_field = column.ColumnName;
-                                _mappingFields.Add(new SimpleFieldModel(name_field));
+                                names.Add(name_field);
                             }
+                            this.Dispatcher.BeginInvoke(new Action(() =>
+                            {
+                                foreach (var name_field in names)
+                                {
+                                    _mappingFields.Add(new SimpleFieldModel(name_field));
+                                }
+                                BindingFieldListItemSource();
+                            }));
                         }
                     }
                     catch (Exception ex)
@@ -357,8 +365,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Forms
             try
             {
                 // The window is moved far off screen while the range-name callback runs, then put
-                // back at its saved position. This happens only if the callback returns without
-                // throwing.
+                // back at its saved position, also when the callback throws.
                 this.currentLeft = this.Left;
                 this.currentTop = this.Top;
 
@@ -379,6 +386,11 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Forms
             catch (Exception)
             {
              
+            }
+            finally
+            {
+                this.Left = this.currentLeft;
+                this.Top = this.currentTop;
             }
         }
 
@@ -511,7 +523,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Forms
                 if (mMouseDownItem == null)
                     return;
 
-                Border canvasItem = sender as Border;
+                Border canvasItem = FieldBorderAt(e.GetPosition(FieldListBox)) ?? sender as Border;
                 if (canvasItem == null) return;
 
                 mHitTestItem = null;
@@ -563,6 +575,14 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Forms
                 mHitTestItem = canvasItem.DataContext as SimpleFieldModel;
             }
             catch (Exception) { }
+        }
+
+        private Border FieldBorderAt(Point pt)
+        {
+            DependencyObject hit = FieldListBox.InputHitTest(pt) as DependencyObject;
+            while (hit is Visual && !(hit is Border && ((Border)hit).DataContext is SimpleFieldModel))
+                hit = VisualTreeHelper.GetParent(hit);
+            return hit as Border;
         }
 
         private void FieldItem_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
