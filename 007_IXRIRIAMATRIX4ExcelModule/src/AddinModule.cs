@@ -256,7 +256,7 @@ namespace IXRIRIA.MATRIX4.ExcelModule
       {
         _appInfo = new ApplicationInfo();
         // Version is a string such as "15.0"; parsing as double then truncating gives 15.
-        _appInfo.Version = (int)Convert.ToDouble(ExcelApp.Version);
+        _appInfo.Version = (int)Convert.ToDouble(ExcelApp.Version, System.Globalization.CultureInfo.InvariantCulture);
 
         // The CBT hook is installed only for version 15 and later.
         if (15 <= _appInfo.Version)
@@ -390,7 +390,7 @@ namespace IXRIRIA.MATRIX4.ExcelModule
     private void AddinModule_AddinInitialize(object sender, EventArgs e)
     {
       _appInfo = new ApplicationInfo();
-      _appInfo.Version = (int)Convert.ToDouble(ExcelApp.Version);
+      _appInfo.Version = (int)Convert.ToDouble(ExcelApp.Version, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>
