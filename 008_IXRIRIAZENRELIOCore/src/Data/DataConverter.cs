@@ -52,7 +52,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     // The buffer is cleared so no value from one row can carry into the next.
                     Array.Clear(myDestData, 0, myDestData.Length);
 
-                    dr.Delete();
+                    inTable.Rows.Remove(dr);
                 }
             }
             else
