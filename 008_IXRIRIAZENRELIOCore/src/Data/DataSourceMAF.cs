@@ -140,16 +140,16 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     }
                     else
                     {
-                        // A post reply is read whole into ResponseData, and the response is closed
-                        // before the stream read below.
+                        // A post reply is read whole into ResponseData instead of through the
+                        // request stream, and the response is closed.
                         if (request.RequestType == enRequestType.reqPost)
                         {
                             StreamReader resStream = new StreamReader(response.GetResponseStream());
                             request.ResponseData = resStream.ReadToEnd();
                             response.Close();
                         }
-
-                        request.Status.ReceiveBytes = request.Stream.Read(ref stream);
+                        else
+                            request.Status.ReceiveBytes = request.Stream.Read(ref stream);
                         request.Status.ReceiveEndTime = DateTime.Now;
                     }
                 }
