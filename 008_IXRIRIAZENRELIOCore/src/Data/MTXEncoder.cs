@@ -360,6 +360,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             catch(Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX", MTXTrace.enDebugType.ERR, ex.ToString());
+                retErr = -1;
             }
             finally
             {
@@ -401,6 +402,8 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                         unzipFile = CombineEntryPath(unzipPath, entryName);
                     else
                         unzipFile = unzipPath;
+                    string unzipDir = Path.GetDirectoryName(unzipFile);
+                    if(!string.IsNullOrEmpty(unzipDir)) Directory.CreateDirectory(unzipDir);
                     using(FileStream streamWriter = File.Create(unzipFile))
                     {
                         StreamUtils.Copy(s, streamWriter, data);
@@ -412,6 +415,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             catch(Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX", MTXTrace.enDebugType.ERR, ex.ToString());
+                rtnPathList.Clear();
             }
             finally
             {
@@ -579,6 +583,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             zipOutStream.SetLevel(3);
             try
             {
+                if (!string.IsNullOrEmpty(password)) zipOutStream.Password = password;
                 foreach(var de in streams)
                 {
                     string entryName = string.Format("{0}/{1}", de.Key.ParentCode, de.Key.Code);
@@ -615,6 +620,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             zipOutStream.SetLevel(3);
             try
             {
+                if (!string.IsNullOrEmpty(password)) zipOutStream.Password = password;
                 foreach(var de in streams)
                 {
                     ZipEntry newEntry = new ZipEntry(de.Key);
@@ -669,13 +675,13 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             {
                 MTXTrace.WriteLog("i-MATRIX", MTXTrace.enDebugType.ERR, ex.ToString());
                 rtnResult = false;
-                if (File.Exists(zipFile)) File.Delete(zipFile);
             }
             finally
             {
                 zipOutFile.Finish();
                 zipOutFile.Close();
             }
+            if (!rtnResult && File.Exists(zipFile)) File.Delete(zipFile);
             return rtnResult;
         }
 
