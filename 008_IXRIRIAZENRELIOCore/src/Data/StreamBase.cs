@@ -79,8 +79,8 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             _setSchemaInfo = false;
             // Setting Capacity to 0 while text is still held throws; Length must be set to 0
             // first, as ClearStringBuffer does.
-            _stringBuffer.Capacity = 0;
             _stringBuffer.Length = 0;
+            _stringBuffer.Capacity = 0;
             _isError = false;
         }
 
