@@ -19,8 +19,8 @@ namespace IXRIRIA.ZENRELIO.Core
         /// <returns></returns>
         public override string ToString()
         {
-            // Throws when Value is null.
-            return Value.ToString();
+            // Returns an empty string when Value is null.
+            return Value == null ? string.Empty : Value.ToString();
         }
         #endregion 
 

@@ -9,8 +9,8 @@ namespace IXRIRIA.ZENRELIO.Core
 
         public override string ToString()
         {
-            // Throws when Value is null.
-            return Value.ToString();
+            // Returns an empty string when Value is null.
+            return Value == null ? string.Empty : Value.ToString();
         }
     }
 }
