@@ -144,7 +144,7 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
             }
             if (_items.ContainsKey(item.Code))
             {
-                this.Remove(item);
+                this.Remove(_items[item.Code]);
             }
             base.Add(item);
             _items.Add(item.Code, item);

@@ -45,6 +45,21 @@ namespace IXRIRIA.Tests.MatrixServer
         }
 
         [Fact]
+        public void AFolderAndAFileOfOneNameAreBothListed()
+        {
+            DataSourceBase conn = shell.GetConnection();
+            Assert.StartsWith("<@s@>0", conn.CreateFolder("FS1|FS2", "Box|Same", "|", "|FS1", "20240101000000|20240101000000", "16", enModuleType.modiSHARE, "createfolder"));
+            byte[] data = Encoding.UTF8.GetBytes("x");
+            RequestArgs upload = conn.GetUploadRequest("FS1/DS1", "Same", "DS1", "FS1", data.Length, enModuleType.modiSHARE, "20240101000000", "upload");
+            upload.RequestStream.Write(data, 0, data.Length);
+            shell.CloseUploadRequest(upload);
+
+            ShellItemCollection box = shell.GetFolderFilteItems("FS1");
+            Assert.True(box.ContainsKey("FS2"));
+            Assert.True(box.ContainsKey("DS1"));
+        }
+
+        [Fact]
         public void FoldersAreCreatedMovedAndDeletedOnTheServer()
         {
             Assert.StartsWith("<@s@>0", shell.GetConnection().CreateFolder("FA|FB", "Sales|Old", "|", "|FA", "20240101000000|20240101000000", "16", enModuleType.modiSHARE, "createfolder"));
