@@ -1059,10 +1059,11 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
                         sbP_CODE.Append("|");
                         sbRegDate.Append("|");
                     }
-                    // sbCode is never appended to here, so it holds only the "|" separators. Only
-                    // the separators are sent for the code field.
+                    // As in CreateFiles, the bare code goes in the object field and
+                    // "ServerFolderName/Code" goes in the code field.
                     sbObject.Append(item.Code);
                     sbFile.Append(item.Name);
+                    sbCode.Append(string.Format("{0}/{1}", item.ServerFolderName, item.Code));
                     sbP_CODE.Append(item.ParentCode);
                     sbRegDate.Append(item.ModifyDate.ToString("yyyyMMddHHmmss"));
                 }
