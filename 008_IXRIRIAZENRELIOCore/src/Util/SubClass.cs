@@ -18,6 +18,12 @@ namespace IXRIRIA.ZENRELIO.Core.Util
         [DllImport("user32", EntryPoint = "SetWindowLong")]
         static extern IntPtr SetWindowLong(IntPtr hWnd, int nIndex, WinProc newProc);
 
+        [DllImport("user32", EntryPoint = "SetWindowLongPtr")]
+        static extern IntPtr SetWindowLongPtr(IntPtr hWnd, int nIndex, IntPtr newProc);
+
+        [DllImport("user32", EntryPoint = "SetWindowLongPtr")]
+        static extern IntPtr SetWindowLongPtr(IntPtr hWnd, int nIndex, WinProc newProc);
+
 
 
         [DllImport("user32.dll", EntryPoint = "DefWindowProc")]
@@ -48,7 +54,9 @@ namespace IXRIRIA.ZENRELIO.Core.Util
                 _newWndProc = new WinProc(NewWindowProc);
                 // The return value is the previous procedure, which NewWindowProc forwards to and
                 // Dispose restores.
-                _oldWndProc = SetWindowLong(_hwndHook, (int)-4, _newWndProc);
+                _oldWndProc = IntPtr.Size == 8
+                    ? SetWindowLongPtr(_hwndHook, (int)-4, _newWndProc)
+                    : SetWindowLong(_hwndHook, (int)-4, _newWndProc);
             }
 
         }
@@ -57,7 +65,8 @@ namespace IXRIRIA.ZENRELIO.Core.Util
         {
             if (_hwndHook != IntPtr.Zero)
             {
-                SetWindowLong(_hwndHook, (int)-4, _oldWndProc);
+                if (IntPtr.Size == 8) SetWindowLongPtr(_hwndHook, (int)-4, _oldWndProc);
+                else SetWindowLong(_hwndHook, (int)-4, _oldWndProc);
                 // Zeroing the handle makes a second Dispose call do nothing.
                 _hwndHook = IntPtr.Zero;
             }
