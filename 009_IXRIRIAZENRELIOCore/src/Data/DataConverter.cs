@@ -58,11 +58,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
       if (removeRow)
       {
-        // The loop counter only sets how many rows are taken; each pass reads row 0, and Delete
-        // shrinks the table when the row was added and not yet accepted.
+        // The loop counter counts the rows still to take; each pass reads the first row not yet
+        // taken, since Delete shrinks the table only when the row was added and not yet accepted.
         for (int kx = inTable.Rows.Count - 1; kx >= 0; kx--)
         {
-          DataRow irow = inTable.Rows[0];
+          DataRow irow = inTable.Rows[inTable.Rows.Count - 1 - kx];
           {
             for (int jx = 0; jx < columns.Count; jx++)
             {
