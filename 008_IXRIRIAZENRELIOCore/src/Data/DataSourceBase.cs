@@ -2210,6 +2210,14 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 request.CookieContainer = DataSourceBase.Cookies;
                 request.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
 
+                request.Method = "POST";
+                request.ContentType = contentType;
+                byte[] body = Encoding.UTF8.GetBytes(postData ?? "");
+                using (Stream bodyStream = request.GetRequestStream())
+                {
+                    bodyStream.Write(body, 0, body.Length);
+                }
+
                 result = request.BeginGetResponse(new AsyncCallback(callback.Invoke), request);
                 
             }
@@ -2512,14 +2520,20 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
         public virtual void CancelRequestReady(IAsyncResult asyncResult)
         {
-            RequestArgs args = asyncResult.AsyncState as RequestArgs;
-            Stream requestStream = args.Request.EndGetRequestStream(asyncResult);
-            StreamWriter sw = new StreamWriter(requestStream);
-            sw.Write(args.PostData);
-            sw.Flush();
-            sw.Close();
-            IAsyncResult result = args.Request.BeginGetResponse(new AsyncCallback(CancelResponseReady), args);
-
+            try
+            {
+                RequestArgs args = asyncResult.AsyncState as RequestArgs;
+                Stream requestStream = args.Request.EndGetRequestStream(asyncResult);
+                StreamWriter sw = new StreamWriter(requestStream);
+                sw.Write(args.PostData);
+                sw.Flush();
+                sw.Close();
+                IAsyncResult result = args.Request.BeginGetResponse(new AsyncCallback(CancelResponseReady), args);
+            }
+            catch (Exception ex)
+            {
+                MTXTrace.WriteLog(ModuleName, MTXTrace.enDebugType.ERR, ex.ToString());
+            }
         }
 
         public virtual void CancelResponseReady(IAsyncResult asyncResult)

@@ -959,6 +959,14 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 request.CookieContainer = Cookies;
                 request.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
 
+                request.Method = "POST";
+                request.ContentType = contentType;
+                byte[] body = Encoding.UTF8.GetBytes(postData ?? "");
+                using (Stream bodyStream = request.GetRequestStream())
+                {
+                    bodyStream.Write(body, 0, body.Length);
+                }
+
                 iar = request.BeginGetResponse(new AsyncCallback(callback.Invoke), request);
             }
             catch (Exception x)
@@ -2290,15 +2298,22 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
         public virtual void CancelRequestReady(IAsyncResult asyncResult)
         {
-            RequestArgs req = asyncResult.AsyncState as RequestArgs;
+            try
+            {
+                RequestArgs req = asyncResult.AsyncState as RequestArgs;
 
-            Stream postStream = req.Request.EndGetRequestStream(asyncResult);
-            StreamWriter writer = new StreamWriter(postStream);
-            writer.Write(req.PostData);
-            writer.Flush();
-            writer.Close();
+                Stream postStream = req.Request.EndGetRequestStream(asyncResult);
+                StreamWriter writer = new StreamWriter(postStream);
+                writer.Write(req.PostData);
+                writer.Flush();
+                writer.Close();
 
-            IAsyncResult iar = req.Request.BeginGetResponse(new AsyncCallback(CancelResponseReady), req);
+                IAsyncResult iar = req.Request.BeginGetResponse(new AsyncCallback(CancelResponseReady), req);
+            }
+            catch (Exception x)
+            {
+                MTXTrace.WriteLog(ModuleName, MTXTrace.enDebugType.ERR, x.ToString());
+            }
         }
 
         public virtual void CancelResponseReady(IAsyncResult asyncResult)
