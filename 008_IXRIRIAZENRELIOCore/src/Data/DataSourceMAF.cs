@@ -277,10 +277,12 @@ namespace IXRIRIA.ZENRELIO.Core.Data
         /// </summary>
         protected override void _webClient_OpenReadCompleted(object sender, OpenReadCompletedEventArgs e)
         {
+            RequestArgs request = null;
+            bool completed = false;
             try
             {
                 MTXTrace.WriteLog(ModuleName, MTXTrace.enDebugType.DBG, String.Format("_webClient_OpenReadCompleted {0}", e.Error));
-                RequestArgs request = e.UserState as RequestArgs;
+                request = e.UserState as RequestArgs;
 
                 if (e.Error != null)
                 {
@@ -303,6 +305,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     else
                         request.Stream.UnzipStream(e.Result);
                 }
+                completed = true;
                 OnExecuteCompleted(this, request);
             }
             catch (Exception ex)
@@ -310,6 +313,12 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 // If UserState is not a RequestArgs, the access to request throws here and no
                 // completion event is raised.
                 MTXTrace.WriteLog(ModuleName, MTXTrace.enDebugType.ERR, ex.ToString());
+                if (!completed && request != null)
+                {
+                    request.Status.Code = enErrorCode.errHttpReadData;
+                    request.Status.ErrorMessage = ex.Message;
+                    OnExecuteCompleted(this, request);
+                }
             }
         }
 

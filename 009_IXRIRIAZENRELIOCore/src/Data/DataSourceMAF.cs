@@ -312,10 +312,12 @@ namespace IXRIRIA.ZENRELIO.Core.Data
         /// </summary>
         protected override void _webClient_OpenReadCompleted(object sender, OpenReadCompletedEventArgs e)
         {
+            RequestArgs request = null;
+            bool completed = false;
             try
             {
                 MTXTrace.WriteLog(ModuleName, MTXTrace.enDebugType.DBG, string.Format("_webClient_OpenReadCompleted {0}", e.Error));
-                RequestArgs request = e.UserState as RequestArgs;
+                request = e.UserState as RequestArgs;
                 // On error the request still completes, with the error in Status, so callers
                 // always get one completion.
                 if (e.Error != null)
@@ -338,11 +340,18 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     else
                         request.Stream.UnzipStream(e.Result);
                 }
+                completed = true;
                 OnExecuteCompleted(this, request);
             }
             catch (Exception ex)
             {
                 MTXTrace.WriteLog(ModuleName, MTXTrace.enDebugType.ERR, ex.ToString());
+                if (!completed && request != null)
+                {
+                    request.Status.Code = enErrorCode.errHttpReadData;
+                    request.Status.ErrorMessage = ex.Message;
+                    OnExecuteCompleted(this, request);
+                }
             }
         }
 
