@@ -106,6 +106,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 				// the current culture.
 				_strQueryStartTime = _queryStartTime.ToString(_formatInfo);
 				RaisePropertyChanged("QueryStartTime");
+				RaisePropertyChanged("StrQueryStartTime");
 			}
 		}
 
