@@ -111,8 +111,8 @@ namespace IXRIRIA.ZENRELIO.Core.Data
         public void Close()
         {
             _setSchemaInfo = false;
-            _stringBuffer.Capacity = 0;
             _stringBuffer.Length = 0;
+            _stringBuffer.Capacity = 0;
             _isError = false;
         }
 

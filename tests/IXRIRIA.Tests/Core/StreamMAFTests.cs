@@ -49,6 +49,14 @@ namespace IXRIRIA.Tests.Core
         }
 
         [Fact]
+        public void AnErrorTextEndingInAKoreanCharacterIsThrownOnce()
+        {
+            Stream reply = Reply("<@e@>테이블 없음");
+            var ex = Assert.Throws<MTXException>(() => new StreamMAF().Read(ref reply));
+            Assert.EndsWith("\n\n테이블 없음", ex.Message);
+        }
+
+        [Fact]
         public void AnErrorMarkerBeforeTheSchemaThrowsTheServerText()
         {
             Stream reply = Reply("<@e@>ORA-00942: table or view does not exist");
