@@ -326,7 +326,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
                 foreach(var item in xExster)
                 {
-                    fieldName = item.Attribute("{urn:schemas-microsoft-com:rowset}name").Value;
+                    fieldName = item.Attribute("{urn:schemas-microsoft-com:rowset}name")?.Value;
                     colValue = item.Attribute("name").Value;
 
                     // Each AttributeType needs an element as its first child carrying the type
@@ -496,7 +496,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                             arrField = new string[]{"<@t@>"};
                         }
                         // The buffer is cleared before parsing, so if any record throws, the outer
-                        // catch logs it and the rest of this batch is lost.
+                        // catch logs it and flags the error that Read then throws.
                         ClearStringBuffer();
 
                         DataRow row = null;
@@ -584,6 +584,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             catch(Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX", MTXTrace.enDebugType.ERR, ex.ToString());
+                if(_setSchemaInfo)
+                {
+                    _isError = true;
+                    _stringBuffer.Append(ex.Message);
+                }
             }
         }
 

@@ -49,6 +49,27 @@ namespace IXRIRIA.Tests.Core
         }
 
         [Fact]
+        public void ARecordThatDoesNotConvertFailsTheRead()
+        {
+            Stream reply = Reply("<@s@>NAME<@t@>200<@t@>10<@r@>AMT<@t@>5<@t@>8<@r@>end-of-schema",
+                "A<@t@>1.5<@r@>B<@t@>x<@r@>C<@t@>2<@r@>");
+            Assert.Throws<MTXException>(() => new StreamMAF().Read(ref reply));
+        }
+
+        [Fact]
+        public void AnXmlRowsetWithPlainColumnNamesIsRead()
+        {
+            Stream reply = Reply("<xml xmlns:s='uuid:BDC6E3F0-6DA3-11d1-A2A3-00AA00C14882' xmlns:dt='uuid:C2F41010-65B3-11d1-A29F-00AA00C14882'"
+                + " xmlns:rs='urn:schemas-microsoft-com:rowset' xmlns:z='#RowsetSchema'><s:Schema id='RowsetSchema'><s:ElementType name='row'>"
+                + "<s:AttributeType name='NAME'><s:datatype dt:type='STRING'/></s:AttributeType></s:ElementType></s:Schema>"
+                + "<rs:data><z:row NAME='A'/></rs:data></xml>");
+            var maf = new StreamMAF { EncodeType = enEncodeType.encXML };
+            maf.Read(ref reply);
+
+            Assert.Equal("A", maf.DataTable.Rows[0]["NAME"]);
+        }
+
+        [Fact]
         public void AnErrorTextEndingInAKoreanCharacterIsThrownOnce()
         {
             Stream reply = Reply("<@e@>테이블 없음");
