@@ -78,7 +78,7 @@ namespace IXRIRIA.MATRIX6.Core.Util.Secure
                     Modulus = parameters.Modulus,
                     Exponent = parameters.Exponent
                 };
-                pubKey.ImportParameters(publicKeyInfo);
+                pubKey.ImportParameters(parameters);
             }
             catch { }
 
@@ -110,7 +110,7 @@ namespace IXRIRIA.MATRIX6.Core.Util.Secure
             {
                 var utf8Data = HexStringToByte(encData);
                 var splainData = pubKey.Decrypt(utf8Data, false);
-                plainData = BitConverter.ToString(splainData);
+                plainData = UTF8Encoding.UTF8.GetString(splainData);
             }
             catch (Exception)
             {
