@@ -335,9 +335,11 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                 }
                 else if (e.Key == Key.Delete)
                 {
-                    // The Delete key only needs an element other than "Report", and DeleteAction
-                    // still asks for confirmation.
-                    if (SelectedElementBase != null && SelectedElementBase.ID != "Report")
+                    // The Delete key needs an element other than "Report" or "FLDReport" and no
+                    // fixed action selected, and DeleteAction still asks for confirmation.
+                    if (SelectedElementBase != null && SelectedElementBase.ID != "Report"
+                        && SelectedElementBase.ID != "FLDReport"
+                        && !FActionItemListBox.SelectedItems.OfType<ActionItem>().Any(a => a.IsFixed))
                         DeleteAction();
                 }
 
@@ -351,7 +353,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                             ActionItemCopy();
                             break;
                         case Key.V:
-                            ActionItemPaste();
+                            if (SelectedElementBase == null
+                                || (SelectedElementBase.ID != "FLDReport"
+                                && SelectedElementBase.ID != "Report"))
+                                ActionItemPaste();
                             break;
                         default:
                             break;
@@ -495,8 +500,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                     if (FActionItemListBox.SelectedItems == null || FActionItemListBox.SelectedItems.Count == 0)
                         return;
 
-                    // Both branches break, so only the last entry of SelectedItems decides whether
-                    // Delete stays enabled.
+                    // Any fixed entry in SelectedItems disables Delete.
                     for (int i = FActionItemListBox.SelectedItems.Count - 1; i >= 0; i--)
                     {
                         ActionItem item = FActionItemListBox.SelectedItems[i] as ActionItem;
@@ -507,7 +511,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                         }
 
                         DelItem.IsEnabled = true;
-                        break;
+                        continue;
                     }
                 }
 
@@ -661,7 +665,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                 if (mMouseDownItem == null)
                     return;
 
-                Border control = sender as Border;
+                Border control = RowBorderAt(e.GetPosition(FActionItemListBox)) ?? sender as Border;
                 if (control == null)
                     return;
 
@@ -713,6 +717,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
             {
                 MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Exception, ex.ToString());
             }
+        }
+
+        private Border RowBorderAt(Point pt)
+        {
+            DependencyObject hit = FActionItemListBox.InputHitTest(pt) as DependencyObject;
+            while (hit is Visual && !(hit is Border && ((Border)hit).DataContext is ActionItem))
+                hit = VisualTreeHelper.GetParent(hit);
+            return hit as Border;
         }
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
