@@ -44,7 +44,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                     { 
                         // The designer is hidden when no event is selected; a model change shows
                         // it again.
-                        if(fd.Visibility == Visibility.Collapsed)
+                        if(fd.Visibility != Visibility.Visible)
                             fd.Visibility = Visibility.Visible; 
                         ActionEvent action = FEventList.SelectedItem as ActionEvent;
                         if (action != null)
