@@ -65,10 +65,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                                 refreshAction.Items.Add(sheet, new RefreshAction());
                         }
 
-                        // Removing inside a forward index loop shifts the next entry into the
-                        // freed slot, so that entry is not checked on this pass and a stale sheet
-                        // that follows another stale sheet stays in the dictionary.
-                        for (int i = 0; i < refreshAction.Items.Count; i++ )
+                        // The index loop runs backwards, so a removal never shifts an entry that
+                        // is still to be checked into an index already passed.
+                        for (int i = refreshAction.Items.Count - 1; i >= 0; i-- )
                         {
                             // ElementAt walks the dictionary from the start on every pass, so this
                             // loop is quadratic in the number of sheets.
