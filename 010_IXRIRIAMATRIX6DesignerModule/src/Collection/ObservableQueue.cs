@@ -62,6 +62,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Collection
         public void Enqueue(T obj)
         {
             _queue.Enqueue(obj);
+            List<T> removed = new List<T>();
 
             lock (this)
             {
@@ -69,8 +70,13 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Collection
                 // oldest so three remain, and the Add event names only the new item.
                 if (0 < Limit)
                     while (Limit < _queue.Count)
-                        _queue.Dequeue();
+                        removed.Add(_queue.Dequeue());
             }
+
+            foreach (T item in removed)
+                OnCollectionChanged(
+                    new NotifyCollectionChangedEventArgs(
+                        NotifyCollectionChangedAction.Remove, item, 0));
 
             OnCollectionChanged(
                 new NotifyCollectionChangedEventArgs(

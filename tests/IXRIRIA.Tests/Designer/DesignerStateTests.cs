@@ -59,6 +59,22 @@ namespace IXRIRIA.Tests.Designer
         }
 
         [Fact]
+        public void QueueListenerSeesItemsDroppedOverTheLimit()
+        {
+            var queue = new ObservableQueue<string> { Limit = 2 };
+            var seen = new System.Collections.Generic.List<string>();
+            queue.CollectionChanged += (s, e) =>
+            {
+                if (e.OldItems != null) foreach (string item in e.OldItems) seen.Remove(item);
+                if (e.NewItems != null) foreach (string item in e.NewItems) seen.Add(item);
+            };
+            queue.Enqueue("a");
+            queue.Enqueue("b");
+            queue.Enqueue("c");
+            Assert.Equal(queue.ToList(), seen);
+        }
+
+        [Fact]
         public void DatasetsAreWrittenWithTheirSqlEncryptedForIBig()
         {
             // The designer sets the session's property when it starts (Global.Property).
