@@ -57,15 +57,16 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Collection
 
             writer.WriteStartElement("RecentFiles");
 
-            // Entries are written in insertion order, not by access date.
-            for (int i = 0; i < _files.Count; i++)
+            // Entries are written in insertion order, not by access date. Only the last MaxCount
+            // entries, which are the most recently added, are written.
+            int start = Math.Max(0, _files.Count - MaxCount);
+            for (int i = start; i < _files.Count; i++)
             {
                 MatrixFileArgs reportFile = (MatrixFileArgs)_files[i];
                 reportFile.Serialize(writer);
 
-                // The check runs after writing, so with MaxCount 10 the loop stops after index 11,
-                // which means up to 12 entries are written.
-                if (MaxCount < i)
+                // The check runs after writing and stops once MaxCount entries have been written.
+                if (MaxCount <= i - start + 1)
                 {
                     break;
                 }

@@ -59,6 +59,19 @@ namespace IXRIRIA.Tests.Designer
         }
 
         [Fact]
+        public void RecentFilesKeepOnlyTheNewestMaxCount()
+        {
+            var recent = new RecentFiles();
+            for (int i = 1; i <= 12; i++)
+                recent.Add(new MatrixFileArgs { Code = "R" + i, Name = "n" + i });
+
+            var files = RecentFiles.Deserialize(recent.Serialize());
+            Assert.Equal(10, files.Count);
+            Assert.Equal("R3", ((MatrixFileArgs)files[0]).Code);
+            Assert.Equal("R12", ((MatrixFileArgs)files[9]).Code);
+        }
+
+        [Fact]
         public void QueueListenerSeesItemsDroppedOverTheLimit()
         {
             var queue = new ObservableQueue<string> { Limit = 2 };
