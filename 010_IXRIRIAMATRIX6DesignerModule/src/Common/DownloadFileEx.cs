@@ -254,7 +254,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
                     }
                     else if (File.Exists(Path.Combine(TempFilePath, dlWin.FileName)))
                     {
-                        String fileNameWithouExt = Path.GetFileNameWithoutExtension(orgFileName) + "_" + DateTime.Now.ToString("yyyy-MM-dd HH_mm_ss");
+                        String fileNameWithouExt = Path.GetFileNameWithoutExtension(fileName) + "_" + DateTime.Now.ToString("yyyy-MM-dd HH_mm_ss");
                         string removeFileName = fileNameWithouExt + orgFileExt;
                         dlWin.FileName = removeFileName;
                     }
