@@ -70,10 +70,15 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
         public static extern bool GlobalUnlock(IntPtr hwndTarget);
 
         /// <summary>
-        /// The declared signature has an extra uint before the name.
+        /// The declared signature has an extra uint before the name; it is not passed on.
         /// </summary>
-        [DllImport("user32.dll")]
-        public static extern uint RegisterClipboardFormat(uint msg, string szName);
+        public static uint RegisterClipboardFormat(uint msg, string szName)
+        {
+            return RegisterClipboardFormatNative(szName);
+        }
+
+        [DllImport("user32.dll", EntryPoint = "RegisterClipboardFormat")]
+        private static extern uint RegisterClipboardFormatNative(string szName);
 
 
         #endregion
