@@ -149,7 +149,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
                     if (!string.IsNullOrEmpty(IEProxyConfig.AutoConfigUrl))
                         autoConfigUrl = IEProxyConfig.AutoConfigUrl;
                     if (!string.IsNullOrEmpty(IEProxyConfig.Proxy))
-                        autoConfigUrl = IEProxyConfig.Proxy;
+                        proxyServer = IEProxyConfig.Proxy;
                 }
 
                 // Only the configuration-script method is requested, so the lookup depends on the
