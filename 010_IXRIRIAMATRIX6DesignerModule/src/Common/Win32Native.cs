@@ -8,7 +8,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
     /// </summary>
     public sealed class WM
     {
-        public const int WM_SIZING = 0x14;
+        public const int WM_SIZING = 0x0214;
         // user input messages
         public const int WM_KEYFIRST = 0x0100;
         /// <summary>
