@@ -84,8 +84,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.ActionPlan
             string enumString = parameter as string;
             if (enumString == null)
                 return DependencyProperty.UnsetValue;
-            // Runs for every value pushed back, so an unchecked radio button also writes this
-            // member.
+            // Only a checked radio button writes this member; an unchecked one leaves the source as is.
+            if (!true.Equals(value))
+                return Binding.DoNothing;
             return Enum.Parse(targetType, enumString);
         }
         #endregion
