@@ -362,7 +362,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
                     // A node already ticked by an ancestor's child update is still returned, but
                     // the check updates are not run again for it.
                     if (node.Checked.HasValue && node.Checked.Value)
+                    {
+                        fnSetSubValues(node, valueList, selectedList);
                         continue;
+                    }
 
                     node.Checked = true;
                     if (IsAutoChildSelect)
