@@ -171,7 +171,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
                 try
                 {
                     if (!string.IsNullOrEmpty(this.mBackColor) && this.mUseBackColor)
-                        this.mBackGround = new SolidColorBrush(Colors.Black);
+                        this.mBackGround = new SolidColorBrush(StyleItem.getColor(this.mBackColor, Colors.Transparent));
                     else
                         this.mBackGround = new SolidColorBrush(Colors.Transparent);
                 }
@@ -208,9 +208,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
                 // "<SolidColorBrush".
                 if (idx > 0)
                 {
-                    // This takes the 9 characters after the opening quote, in the "#AARRGGBB" form
-                    // that getColor expects.
-                    string color = this.mBackColor.Substring(idx + 7, 9);
+                    // This takes the characters between the opening quote and the closing quote,
+                    // a named colour or the "#AARRGGBB" form that getColor expects.
+                    int end = IndexOf(this.mBackColor, "\"", idx + 7);
+                    string color = end < 0 ? this.mBackColor.Substring(idx + 7) : this.mBackColor.Substring(idx + 7, end - idx - 7);
                     return getColor(color, defalutColor);
                 }
             }
