@@ -154,8 +154,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
                     }
                     else
                     {
-                        // This aborts the whole build at the first unmapped field. The empty catch
-                        // below absorbs it, leaving RootNode with no children.
+                        // This aborts the whole build at the first unmapped field. The catch below
+                        // passes it on to the caller, leaving RootNode with no children.
                         throw new Exception("Field Mapping error!! \n[" + Fields[i] + "] not found");
                     }
                 }
@@ -196,7 +196,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
         /// <summary>
