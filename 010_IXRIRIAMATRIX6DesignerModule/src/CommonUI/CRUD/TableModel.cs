@@ -138,6 +138,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
                     ATTR_USESETTING = LanguageManager.lblData;
                 }
                 NofityPropertyChange("enAttr_USERSETTING");
+                NofityPropertyChange("IsCustom");
+                NofityPropertyChange("IsAddress");
             }
         }
 
@@ -225,6 +227,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 
         public TableModel(string attrType)
         {
+            ATTR_TYPE = attrType;
             // Sets the visibility pair as well, so a new model starts with the custom-mode fields.
             ATTR_LINKCELL = LanguageManager.lblCustom;
             // Starting in UserInput leaves ATTR_USESETTING null and shows IsCustom.
