@@ -388,6 +388,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 					DataRowView row = this.FConnection.SelectedItem as DataRowView;
 					if (row != null)
 					{
+						this.EntityCode = "";
+						this.TableName = "";
+						this.btnOk.IsEnabled = false;
 						string dbmsSid = row["DBMS_SID"].ToString();
 						if (!string.IsNullOrEmpty(dbmsSid))
 						{
@@ -419,10 +422,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 
 		private static string FormatSqlInList(string values)
 		{
-			// Null or blank input is returned unchanged. Otherwise each comma-separated item is
+			// Null or blank input becomes NULL, which keeps the IN list valid and matches nothing. Otherwise each comma-separated item is
 			// trimmed, one pair of surrounding quotes is removed, and the item is re-escaped and
 			// re-quoted. For example, "D1, 'D2'" becomes "'D1','D2'".
-			if (string.IsNullOrWhiteSpace(values)) return values;
+			if (string.IsNullOrWhiteSpace(values)) return "NULL";
 			string[] items = values.Split(',');
 			for (int i = 0; i < items.Length; i++)
 			{
@@ -626,6 +629,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 						// The keyword is lower-cased and trimmed here. fnSearchHierarchy
 						// lower-cases each field before comparing, so matching ignores case.
 						keyword = keyword.ToLower().Trim();
+						fnTreeNodeVisibleUpdate(this.FSchemaList.RootNode, false);
 						fnSearchHierarchy(keyword, this.FSchemaList.RootNode);
 						fnGetVisibleNodes(this.FSchemaList.RootNode, table);
 						FSchemaList.SetDataSource(table);

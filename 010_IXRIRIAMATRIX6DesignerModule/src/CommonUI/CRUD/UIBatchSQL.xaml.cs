@@ -118,12 +118,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
         /// Turns a comma-separated department list into a quoted SQL list, such as "a, 'b''c',,d"
         /// becoming 'a','b''c','d'. Outside quotes, whitespace is dropped and empty items are
         /// skipped. A quoted empty item ('') is kept. A doubled quote inside quotes stands for one
-        /// quote. Null or empty input is returned as it is.
+        /// quote. Null or empty input becomes NULL, which keeps the IN list valid and matches nothing.
         /// </summary>
         private static String ToQuotedSqlList(String values)
         {
             if (String.IsNullOrEmpty(values))
-                return values;
+                return "NULL";
 
             List<string> items = new List<string>();
             StringBuilder cur = new StringBuilder();
