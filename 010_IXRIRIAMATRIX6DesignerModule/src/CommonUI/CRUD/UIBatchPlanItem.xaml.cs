@@ -669,7 +669,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
                 if (mMouseDownItem == null)
                     return;
 
-                Border oBorder = sender as Border;
+                Border oBorder = FindBorderUnderPointer(e) ?? sender as Border;
                 if (oBorder == null)
                     return;
 
@@ -722,6 +722,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
             {
                 ZENRELIO.Core.Util.MTXTrace.WriteLog("i-MATRIX.DesignerModule", ZENRELIO.Core.Util.MTXTrace.enDebugType.Error, ex.ToString());
             }
+        }
+
+        private Border FindBorderUnderPointer(MouseEventArgs e)
+        {
+            DependencyObject hit = FExecutionList.InputHitTest(e.GetPosition(FExecutionList)) as DependencyObject;
+            while (hit != null && !(hit is Border && ((Border)hit).DataContext is Model.CRUD.Execute))
+                hit = hit is Visual ? VisualTreeHelper.GetParent(hit) : LogicalTreeHelper.GetParent(hit);
+            return hit as Border;
         }
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
