@@ -469,18 +469,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
                 }
                 else
                 {
-                    // Yes appends the templates after the existing text. No replaces the whole
+                    // No appends the templates after the existing text. Yes replaces the whole
                     // document. Cancel leaves both the text and the stored connection and table
                     // unchanged.
                     MessageBoxResult result = MessageBox.Show("기존의 쿼리에 덮어쓰시겠습니까?", "경고", MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
 
-                    if (result == MessageBoxResult.Yes)
+                    if (result == MessageBoxResult.No)
                     {
                         richText.AppendText("-----Insert-----\n"+insertSQL + "\n\n<@r@>\n" +
                             "-----Update-----\n"+ updateSQL + "\n\n<@r@>\n" +
                             "-----Delete-----\n" + deleteSQL + "\n\n"  );
                     }
-                    else if (result == MessageBoxResult.No)
+                    else if (result == MessageBoxResult.Yes)
                     {
                         TextRange tr = new TextRange(this.richText.Document.ContentStart, this.richText.Document.ContentEnd);
                         tr.Text = "-----Insert-----\n"+insertSQL + "\n\n<@r@>\n" +
