@@ -710,7 +710,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
             foreach (string line in lines)
             {
                 string[] cells = line.Split(colsep, StringSplitOptions.None);
-                tbl.Rows.Add(cells);
+                tbl.Rows.Add(cells.Take(tbl.Columns.Count).ToArray());
             }
             return tbl;
         }
