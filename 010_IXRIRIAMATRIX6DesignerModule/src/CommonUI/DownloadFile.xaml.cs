@@ -123,7 +123,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
                             Process.Start(_tempFilePath);
                             break;
                         case "save":
-                            CopyTempFile();
+                            if (!CopyTempFile())
+                                return;
                             break;
                         case "cancel":
                             File.Delete(_tempFilePath);
@@ -357,11 +358,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
             try
             {
                 string target = GetSaveFilePath();
+                if (string.IsNullOrEmpty(target))
+                    return false;
                 File.Copy(_tempFilePath, target, true);
             }
             catch (Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Debug, $"DownloadFile::CopyTempFile Fail : {ex.ToString()}");
+                MessageBox.Show(ex.Message, LanguageManager.MessageTitile, MessageBoxButton.OK, MessageBoxImage.Error);
 
                 bResult = false;
             }
