@@ -324,6 +324,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
             try
             {
                 var str = InvokeCommand("GetWorkSheetNames", new object[0], true, int.MaxValue);
+                names = Global.DeSerializeXML<List<string>>(str);
             }
             catch (Exception ex)
             {
