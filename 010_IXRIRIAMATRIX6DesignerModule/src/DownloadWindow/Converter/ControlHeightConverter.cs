@@ -21,8 +21,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.DownloadWindow.Converter
                 height = 40;
             else if(dws == DownloadWindowStyle.OpenStyle)
                 height = 0;
-            // Returns a boxed int, not a double.
-            return height; 
+            // Returns a GridLength for a grid length target, otherwise a double.
+            if (targetType == typeof(GridLength)) return new GridLength(height);
+            return (double)height;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
