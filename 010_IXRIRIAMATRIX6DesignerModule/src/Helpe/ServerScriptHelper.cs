@@ -73,7 +73,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helpe
                     }
                     else
                     {
-                        cname = (string)arr[headerRow, i];
+                        cname = Convert.ToString(arr[headerRow, i]);
                     }
                     dt.Columns.Add(cname, type);
                 }

@@ -7,9 +7,11 @@ using Microsoft.Win32;
 using IXRIRIA.ZENRELIO.Core.Data;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Cache;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Collection;
+using designer::IXRIRIA.MATRIX6.DesignerModule.Helpe;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Helper;
 using designer::IXRIRIA.MATRIX6.DesignerModule.Model;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 using DesignerUtil = designer::IXRIRIA.MATRIX6.DesignerModule.Common.Util;
 
 namespace IXRIRIA.Tests.Designer
@@ -85,6 +87,18 @@ namespace IXRIRIA.Tests.Designer
             queue.Enqueue("b");
             queue.Enqueue("c");
             Assert.Equal(queue.ToList(), seen);
+        }
+
+        [Fact]
+        public void ServerScriptTableKeepsANumericHeader()
+        {
+            var sheet = (Excel.Worksheet)new Excel.Application().Workbooks.Add().ActiveSheet;
+            Excel.Range range = sheet.get_Range("A1", "B2");
+            range.Value = new object[,] { { "ITEM", 2024.0 }, { "pen", "2" } };
+
+            var script = new ServerScriptHelper(new MatrixProperty());
+            script.AddTable("ORDERS", range, true);
+            Assert.Equal("2024", script.Tables.Tables["ORDERS"].Columns[1].ColumnName);
         }
 
         [Fact]
