@@ -23,6 +23,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
         private MatrixProperty _property = null;
         private bool _isUseAgent = false;
         private Microsoft.Office.Interop.Excel.Application _xlapp = null;
+        private System.IntPtr _xlUnknown = System.IntPtr.Zero;
 
         public bool IsUseAgent { get { return _isUseAgent; } }
 
@@ -107,6 +108,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
             }
             finally
             {
+                if (_xlUnknown != System.IntPtr.Zero)
+                {
+                    System.Runtime.InteropServices.Marshal.Release(_xlUnknown);
+                    System.Runtime.InteropServices.Marshal.Release(_xlUnknown);
+                    _xlUnknown = System.IntPtr.Zero;
+                }
                 
             }
         }
@@ -183,8 +190,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
                     xlapp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(xlType);
                     MTXTrace.WriteLog(MTXCoreConstants.LOG_KEY_DesignerModule, MTXTrace.enDebugType.Debug, "#EXCEL_CREATE_END#");
                     // Both GetIUnknownForObject and AddRef raise the COM reference count. The
-                    // pointer is not kept, so this class never releases these references.
-                    System.Runtime.InteropServices.Marshal.AddRef(System.Runtime.InteropServices.Marshal.GetIUnknownForObject(xlapp));
+                    // pointer is kept so that Dispose releases both references.
+                    _xlUnknown = System.Runtime.InteropServices.Marshal.GetIUnknownForObject(xlapp);
+                    System.Runtime.InteropServices.Marshal.AddRef(_xlUnknown);
+                    _xlapp = xlapp;
                 }
                 else
                 {
@@ -249,7 +258,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
 
 
                 // A version string such as "16.0" is stored as 16.
-                _property.AppInfo.Version = (int)Convert.ToDouble(xlapp.Version);
+                _property.AppInfo.Version = (int)Convert.ToDouble(xlapp.Version, System.Globalization.CultureInfo.InvariantCulture);
                 _property.AppInfo.hWnd = xlapp.Hwnd;
                 _property.AppInfo.MatrixVersion = (int)enMatrixVersion.Version6;
 

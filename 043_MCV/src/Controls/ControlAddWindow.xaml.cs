@@ -336,7 +336,7 @@ namespace MCV.Controls
                 // "15.0", so it is parsed before comparing against 15.
                 dynamic appVsto = Document.WorkBookView.ControlHost.getApplication();
                 int hWnd;
-                if (15 <= Convert.ToDouble(appVsto.Version))  // Excel 2013 has a different hWnd order
+                if (15 <= Convert.ToDouble(appVsto.Version, System.Globalization.CultureInfo.InvariantCulture))  // Excel 2013 has a different hWnd order
                     hWnd = (int)appVsto.ActiveWindow.Hwnd;
                 else
                     hWnd = (int)appVsto.Hwnd;
