@@ -33,9 +33,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
         /// <param name="module">Native 모들</param>
         public XLModuleEventSink(object module, bool useAsyncEvent)
         {
+            CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
             try
             {
-                CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 
                 this.UseAsyncEvent = useAsyncEvent;
@@ -69,6 +69,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
             catch (Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Debug, ex.ToString());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = currentCulture;
             }
         }
 
