@@ -370,9 +370,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                                 return retVal;
 
                     }
-                    // With no Switch yet, one is built from a RefreshSheetAction holding only this
-                    // sheet and wrapped in a Sequence named after the event.
-                    if (refreshSwitch == null)
+                    // With no Switch yet and addNoExist set, one is built from a RefreshSheetAction
+                    // holding only this sheet and wrapped in a Sequence named after the event.
+                    if (refreshSwitch == null && addNoExist)
                     {
                         //새로 생성되어 있지 않다면, RefreshSheet에 맞춰 생성한다.
                         RefreshSheetAction rsa = new RefreshSheetAction();
@@ -403,6 +403,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                         wd.Flush();
                         ab = ActibityBuilderEx.DeSerialize(wd.Text);
                         evt.Builder = ab;
+                        refreshSwitch = ab.Implementation.GetInnerActivities().OfType<Switch<string>>().FirstOrDefault();
                     }
                 }
                 else
@@ -513,17 +514,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                     RefreshSheetAction rs = null;
                     foreach (var act in actval)
                     {
-                        rs = act as RefreshSheetAction;
-                        if (rs != null)
+                        var found = act as RefreshSheetAction;
+                        if (found != null)
                         {
-                            // When a key is added to an existing RefreshSheetAction, retVal is not
-                            // assigned, so this call returns null and only a later call returns
-                            // the new action.
+                            rs = found;
+                            // When a key is added to an existing RefreshSheetAction, the new
+                            // action is returned by this call.
                             if (rs.Items.ContainsKey(sh.Name))
                                 retVal = rs.Items[sh.Name];
                             else if (addNoExist)
                             {
-                                rs.Items.Add(sh.Name, new RefreshAction());
+                                retVal = new RefreshAction();
+                                rs.Items.Add(sh.Name, retVal);
                             }
                         }
                     }
