@@ -183,9 +183,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                     // Format + Valueのみ
                     if (CopyFormat == true && CopyValue == false)
                     {
-                        // Formats only: a direct Copy to the destination also brings the values
-                        // along, not just the formats.
-                        _rngFrom.Copy(_rngTo);
+                        // Formats only: copy to the clipboard and paste just the formats.
+                        _rngFrom.Copy(Type.Missing);
+                        _rngTo.PasteSpecial(XlPasteType.xlPasteFormats, XlPasteSpecialOperation.xlPasteSpecialOperationNone, Type.Missing, Type.Missing);
                     }
                     else
                     {
@@ -202,6 +202,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                             _rngTo.PasteSpecial(XlPasteType.xlPasteFormats, XlPasteSpecialOperation.xlPasteSpecialOperationNone, Type.Missing, Type.Missing);
                         
                     }
+                    result = true;
 
                 }
 
