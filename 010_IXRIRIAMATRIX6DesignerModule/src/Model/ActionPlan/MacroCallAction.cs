@@ -79,20 +79,24 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                         xlapp.Calculate();
                     
                     vm.IsInnerMacroCall = true;
-
-                    // The MacroCall signature takes the macro name followed by thirty optional
-                    // arguments, passed here as nulls.
-                    object ret = InvokeHelper.InvokeMethod(vm, "MacroCall", new object[]{this.MacroName, null, null, null, null, null, null, null
-                        , null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null });
-                    if(ret != null && ret is bool && ((bool)ret) == false)
+                    try
                     {
-                        // The result is already false, so this branch does not change what is
-                        // returned.
-                        result = false;
+                        // The MacroCall signature takes the macro name followed by thirty optional
+                        // arguments, passed here as nulls.
+                        object ret = InvokeHelper.InvokeMethod(vm, "MacroCall", new object[]{this.MacroName, null, null, null, null, null, null, null
+                            , null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null });
+                        result = true;
+                        if(ret != null && ret is bool && ((bool)ret) == false)
+                        {
+                            // The macro reported failure.
+                            result = false;
+                        }
                     }
-
-                    // If the macro throws, this line is skipped and IsInnerMacroCall stays true.
-                    vm.IsInnerMacroCall = false;
+                    finally
+                    {
+                        // Reset even when the macro throws.
+                        vm.IsInnerMacroCall = false;
+                    }
                 }
             }
             catch (Exception ex)
@@ -104,7 +108,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                 RaiseOnExecuteComplete(wb.GetFileArgs());
                 IXRIRIA.ZENRELIO.Core.Util.MTXTrace.WriteLog("i-MATRIX.DesignerModule", IXRIRIA.ZENRELIO.Core.Util.MTXTrace.enDebugType.INFO, string.Format("MacroCall End: macroname {0}", this.MacroName));
             }
-            // Always false; an empty MacroName still raises completion.
+            // False on failure or empty MacroName; an empty MacroName still raises completion.
             return result;
         }
 
