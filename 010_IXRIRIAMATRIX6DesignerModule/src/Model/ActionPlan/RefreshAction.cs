@@ -103,8 +103,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         /// </summary>
         public void RenameDataset(string oldName, string newName)
         {
-            // Renames exact matches, ignoring case; entries containing '@' after the first
-            // character are skipped, so names inside groups are never renamed.
+            // Renames exact matches, ignoring case, including names on either side of a '@'
+            // group separator.
             try
             {
                 if (!string.IsNullOrEmpty(DataSets))
@@ -114,13 +114,17 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                     for (int idx = 0; idx < targets.Count; idx++)
                     {
                         string target = targets[idx];
-                        // A leading '@' (index 0) does not skip the entry.
-                        if (0 < target.IndexOf('@')) continue;
-                        //名称変更
-                        if (string.Compare(target, oldName,true) == 0)
+                        // Each name within a grouped entry is compared separately.
+                        string[] parts = target.Split('@');
+                        for (int p = 0; p < parts.Length; p++)
                         {
-                            targets[idx] = newName;
+                            //名称変更
+                            if (string.Compare(parts[p], oldName,true) == 0)
+                            {
+                                parts[p] = newName;
+                            }
                         }
+                        targets[idx] = string.Join("@", parts);
                     }
                     wkdata = string.Join(",",targets.ToArray());
                     DataSets = wkdata;
@@ -380,16 +384,27 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
             }
             catch (Exception ex)
             {
-                // Even on failure, doAfterAction runs so completion is raised and the waiter is
-                // released.
+                // Even on failure, completion is raised; doAfterAction runs when it exists so the
+                // waiter is released.
                 try
                 {
                     IXRIRIA.ZENRELIO.Core.Util.MTXTrace.WriteLog("i-MATRIX.DesignerModule", IXRIRIA.ZENRELIO.Core.Util.MTXTrace.enDebugType.ERROR, ex.ToString());
-                    // A failure before statusInfo is created throws again here and is only logged,
-                    // so completion is not raised.
-                    statusInfo.ErrorCode = -1;
-                    statusInfo.ErrorMessage = ex.Message;
-                    doAfterAction();
+                    // A failure before doAfterAction is created raises completion directly.
+                    if (doAfterAction != null)
+                    {
+                        statusInfo.ErrorCode = -1;
+                        statusInfo.ErrorMessage = ex.Message;
+                        doAfterAction();
+                    }
+                    else
+                    {
+                        if (fargs != null)
+                        {
+                            fargs.ErrorCode = -1;
+                            fargs.ErrorMessage = ex.Message;
+                        }
+                        RaiseOnExecuteComplete(fargs);
+                    }
                 }
                 catch (Exception ex2)
                 {
@@ -418,8 +433,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
                 _property = property;
                 _vm = vm;
 
-                DatasetCollection datasets = wb.DataSets.GetDataSets(DataSets);
-                string[] dsGroupList = this.DataSets.Split(new string[] { "@" }, StringSplitOptions.RemoveEmptyEntries);
+                string ds_datasets = GetDataSetNameRange(DataSets);
+                DatasetCollection datasets = wb.DataSets.GetDataSets(ds_datasets);
+                string[] dsGroupList = ds_datasets.Split(new string[] { "@" }, StringSplitOptions.RemoveEmptyEntries);
                 DatasetCollection group_datasets = BookModel.GetDatasets(datasets, dsGroupList, wb, 0);
 
                 List<DatasetModel> metaChained = this.NotNullCheck(wb, group_datasets);
