@@ -629,8 +629,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
                 // execute plan
                 writer.WriteStartElement("ExecutePlanListInfo");
-                // The guard tests ExecutePlanModel but the list model is what gets serialized.
-                if (ExecutePlanModel != null)
+                // The list model is written only when one is present.
+                if (ExecutePlanListModel != null)
                     writer.WriteCData(Global.SerializeXML<ExecutePlanList>(ExecutePlanListModel));
                 writer.WriteEndElement();
 
