@@ -32,15 +32,22 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
     public enum enRunningStatus
     {
         /// <summary>
-        /// This enum has no EnumMember attributes, so its values are serialized without explicit
-        /// names.
+        /// Each member carries an EnumMember attribute, so its values are serialized by member
+        /// name.
         /// </summary>
+        [EnumMember]
         statNone = 0,
+        [EnumMember]
         statExecuting = 1,
+        [EnumMember]
         statRecieving = 2,
+        [EnumMember]
         statWriting = 3,
+        [EnumMember]
         statError = 4,
+        [EnumMember]
         statFinish = 5,
+        [EnumMember]
         statCanceled = 6,
         // Spellings the Excel add-in (011) uses.
         Ready = statNone, Running = statExecuting, ExecuteQuery = statExecuting, ConnectResponse = statRecieving,
