@@ -275,7 +275,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                 _datatable = value;
                 Fields.Clear();
 
-                if (SourceType == enDataSourceType.iMETA && MetaLayout != null)
+                if (SourceType == enDataSourceType.iMETA && MetaLayout != null && _datatable != null)
                 {
                     List<MetaItemBase> items = new List<MetaItemBase>();
                     // SelectedItemsAll comes first, then SelectedItems, with duplicates dropped,
@@ -296,6 +296,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                     }
                 }
 
+                if (_datatable != null)
                 foreach (DataColumn column in _datatable.Columns)
                 {
                     Field f = new Field();
@@ -342,7 +343,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                 // them.
                 this.Fields.Clear();
 
-                if (SourceType == enDataSourceType.iMETA && MetaLayout != null)
+                if (SourceType == enDataSourceType.iMETA && MetaLayout != null && _datatable != null)
                 {
                     List<MetaItemBase> items = new List<MetaItemBase>();
                     foreach (MetaItemBase item in MetaLayout.SelectedItemsAll)
