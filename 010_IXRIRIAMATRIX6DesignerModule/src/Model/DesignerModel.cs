@@ -553,10 +553,11 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
                 writer.WriteAttributeString("DatasetCode", DatasetCode);
 
-                // OutputProperty must be set before saving. A null value throws here, and the
-                // catch below only logs it. The nested element is written before the end tag so
-                // Deserialize finds it inside Reference.
-                OutputProperty.Serialize(writer);
+                // A null OutputProperty writes no nested element, and Deserialize then leaves it
+                // null; the full end tag below still closes Reference for Deserialize. The nested
+                // element is written before the end tag so Deserialize finds it inside Reference.
+                if (OutputProperty != null)
+                    OutputProperty.Serialize(writer);
 
                 try
                 {
@@ -567,7 +568,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
             catch (Exception ex)
             {
