@@ -90,6 +90,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 		{
 			//SheetProtect Set
 			ExcelSheetProtectHelper obProtect = null;
+			bool queued = false;
 			try
 			{
 				string targetAddress = (string)InvokeHelper.GetPropertyValue(dsref, "TargetAddress");
@@ -135,6 +136,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 					// registered sheet only when the queue is empty, so a sheet stays unprotected
 					// while any write is still running.
 					_writeQueue.Enqueue(true);
+					queued = true;
 				}
 
 				target = (Microsoft.Office.Interop.Excel.Range)InvokeHelper.GetPropertyValue(dsref, "Target");
@@ -160,6 +162,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 				lock (_book)  //다중 출력으로 인한 Lock 반영
 				{
 					_writeQueue.Dequeue();
+					queued = false;
 				}
 			}
 			catch (Exception ex)
@@ -173,6 +176,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 				{
 					// Sheets are relocked and the map is emptied only after the last concurrent
 					// write finishes.
+					if (queued) _writeQueue.Dequeue();
 					if (_writeQueue.Count <= 0)
 					{
 						foreach (KeyValuePair<string, ExcelSheetProtectHelper> pair in _sheetProtects)
@@ -271,6 +275,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 			string outRangeAddress = (string)InvokeHelper.GetPropertyValue(dsref, "OutputRangeAddress");
 
 			ExcelCellFormat cellFormat = new ExcelCellFormat();
+			bool bookLocked = false;
 
 			try
 			{
@@ -409,6 +414,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 				// is released by the Monitor.Exit below. Both calls must stay paired on every path
 				// through this block.
 				System.Threading.Monitor.Enter(_book);
+				bookLocked = true;
 				// The existing cell formats of the first data row are read before the clear lambda
 				// runs at the clear() call below. Reversing the order would capture formats that
 				// have already been cleared.
@@ -451,6 +457,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 				{
 					MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Error, string.Format("META Default Format set error {0}", ex.ToString()));
 				}
+				bookLocked = false;
 				System.Threading.Monitor.Exit(_book);
 
 				clear();
@@ -621,6 +628,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 			}
 			finally
 			{
+				if (bookLocked) System.Threading.Monitor.Exit(_book);
 				if (cellFormat != null) cellFormat.Dispose();
 				if (rngPrevout != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(rngPrevout);
 				if (rngFormat != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(rngFormat);
@@ -1489,7 +1497,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 							rngCondition = rng.Offset[Type.Missing, 1];
 							if (rngCondition != null)
 							{
-								if (!String.IsNullOrEmpty(languageTable[item.LanguageCode]))
+								if (languageTable.ContainsKey(item.LanguageCode) && !String.IsNullOrEmpty(languageTable[item.LanguageCode]))
 									rngCondition.Value = languageTable[item.LanguageCode];
 							}
 						}

@@ -1551,7 +1551,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             {
                                 // The caption sits in the cell right of the "LBL" control name. An
                                 // empty translation leaves the existing caption.
-                                if (string.IsNullOrEmpty(languageTable[item.LanguageCode]) == false)
+                                if (languageTable.ContainsKey(item.LanguageCode) && string.IsNullOrEmpty(languageTable[item.LanguageCode]) == false)
                                     controlCaptionRange.set_Value(Type.Missing, languageTable[item.LanguageCode]);
                             }
                         }
