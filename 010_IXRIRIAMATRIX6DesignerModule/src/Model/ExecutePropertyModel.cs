@@ -38,11 +38,11 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
         /// <summary>
         /// Every known child name falls through to break, so no property is assigned from the XML.
-        /// Non-element nodes such as text are also enumerated by Nodes().
+        /// Only element children are enumerated, so text and comment nodes are skipped.
         /// </summary>
         public void Deserialize(XElement element)
         {
-            foreach (XElement childNode in element.Nodes())
+            foreach (XElement childNode in element.Elements())
             {
                 switch (childNode.Name.LocalName)
                 {
