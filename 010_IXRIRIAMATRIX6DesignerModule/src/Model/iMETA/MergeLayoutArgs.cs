@@ -69,7 +69,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
                     else
                     {
                         writer.WriteStartElement("MetaDocumentAttribute");
-                        writer.WriteAttributeString("sourceName", SourceName);
+                        writer.WriteAttributeString("sourceName", arg.SourceName);
                         // Each child layout's utf-16 declaration is stripped so that the raw
                         // fragment can be embedded. A declaration written in any other form would
                         // be left in place.
