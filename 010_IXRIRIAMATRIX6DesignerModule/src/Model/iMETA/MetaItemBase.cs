@@ -892,6 +892,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
                 writer.WriteAttributeString("DataSetUseFieldName", DataSetUseFieldName);
             }
 
+            if (Childs != null && 0 < Childs.Count)
+                writer.WriteAttributeString("HasChild", true.ToString());
+
             if (FormulaItems != null)
             {
                 // Written before the FormulaItems element opens, because XmlWriter accepts
@@ -909,8 +912,6 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
 
             if (Childs != null && 0 < Childs.Count)
             {
-                writer.WriteAttributeString("HasChild", true.ToString());
-
                 writer.WriteStartElement("Childs");
                 foreach (MetaItemBase child in Childs)
                     child.Serialize(writer, isMerge);
@@ -1141,13 +1142,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
 
                     if (!string.IsNullOrEmpty(reader.GetAttribute("DefaultValue")))
                     {
-                        // Split with ToCharArray cuts at the first of the characters '<', '@', 'u'
-                        // or '>' and keeps only the text before it. For example, "10<@u@>x" gives
-                        // "10".
+                        // Only the text before the first "<@u@>" marker is kept. For example,
+                        // "10<@u@>x" gives "10".
                         if (!reader.GetAttribute("DefaultValue").Contains("<@u@>"))
                             item.DefaultPromptValue = reader.GetAttribute("DefaultValue");
                         else
-                            item.DefaultPromptValue = reader.GetAttribute("DefaultValue").Split("<@u@>".ToCharArray())[0];
+                            item.DefaultPromptValue = reader.GetAttribute("DefaultValue").Split(new string[] { "<@u@>" }, StringSplitOptions.None)[0];
                     }
 
                     if (!string.IsNullOrEmpty(reader.GetAttribute("DataSetSourceCode")))
@@ -1271,6 +1271,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
                             {
                                 if (item.FormulaItems == null)
                                     item.FormulaItems = new MetaItemCollection();
+                                if (reader.IsEmptyElement)
+                                    break;
                             }
                             else if(reader.Name == "MetaItemProperty")
                             {
