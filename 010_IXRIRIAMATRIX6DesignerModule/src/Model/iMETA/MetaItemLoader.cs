@@ -52,7 +52,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
                     // tag, so nested child items are not loaded as top-level items.
                     if (args.MetaViewType == enMetaViewType.viewMerge)
                     {
-                        if (reader.Name == "Childs")
+                        if (reader.Name == "Childs" && !reader.IsEmptyElement)
                         {
                             while (reader.Read())
                             {
