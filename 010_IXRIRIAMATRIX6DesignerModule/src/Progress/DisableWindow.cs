@@ -27,10 +27,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Progress
             // Kept at zero while moving and resizing so it never shows at the old bounds; 0.15 is
             // applied afterwards.
             this.Opacity = 0;
-            this.Left = (int)win.Left;
-            this.Top = (int)win.Top;
-            this.Width = (int)win.Width;
-            this.Height = (int)win.Height;
+            double scaleX = 1, scaleY = 1;
+            var source = System.Windows.PresentationSource.FromVisual(win);
+            if (source != null && source.CompositionTarget != null)
+            {
+                var toDevice = source.CompositionTarget.TransformToDevice;
+                scaleX = toDevice.M11;
+                scaleY = toDevice.M22;
+            }
+            this.Left = (int)(win.Left * scaleX);
+            this.Top = (int)(win.Top * scaleY);
+            this.Width = (int)(win.Width * scaleX);
+            this.Height = (int)(win.Height * scaleY);
             this.Opacity = 0.15;
             this.Visible = true;
         }
