@@ -37,12 +37,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Progress
         }
 
         /// <summary>
-        /// _viewModel stays null here, so Window_Loaded logs an exception instead of storing the
-        /// handle.
+        /// The view model becomes the DataContext; _viewModel, a ProgressViewModel, stays null.
         /// </summary>
         public ProgressWindow(ProgressWindowViewModel viewModel)
             : this()
         {
+            this.DataContext = viewModel;
         }
 
         public void SetCenterWindow()
@@ -97,7 +97,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Progress
             try
             {
                 // The native handle exists by Loaded.
-                _viewModel.ProgressWindowHandle = new WindowInteropHelper(this).Handle;
+                if (_viewModel != null)
+                    _viewModel.ProgressWindowHandle = new WindowInteropHelper(this).Handle;
                 SetCenterWindow();
             }
             catch (Exception ex)
