@@ -8,7 +8,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Progress
 {
     /// <summary>
     /// Drives the progress or splash window. It creates the ProgressBackWindow on the first Show
-    /// and drops it only once a queued Close has run.
+    /// and drops it as soon as Close is called; the actual close is queued.
     /// </summary>
     public class ProgressWindowViewModel : INotifyPropertyChanged, IDisposable
     {
@@ -261,20 +261,19 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Progress
         { 
             try
             {                 
-                if(this._wnd != null)
+                ProgressBackWindow wnd = Interlocked.Exchange(ref this._wnd, null);
+                if(wnd != null)
                 {
-                    // BeginInvoke returns at once. _wnd stays set until the dispatcher runs this,
-                    // so a Show in between reuses the closing window.
-                    _wnd.Dispatcher.BeginInvoke((Action)(() =>
+                    // BeginInvoke returns at once. _wnd is already cleared, so a Show in between
+                    // builds a new window.
+                    wnd.Dispatcher.BeginInvoke((Action)(() =>
                     {
                         try
                         {
-                            // Checked again because two queued Close calls can both run; the
-                            // second finds null.
-                            if (this._wnd != null)
+                            // Only the call that took the window from _wnd closes it.
+                            if (wnd != null)
                             {
-                                this._wnd.Close();
-                                this._wnd = null;
+                                wnd.Close();
 
                             }
                         }
