@@ -90,14 +90,17 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Util
             BitmapEncoder encoder = null;
             try
             {
-                // The stream is disposed while the Bitmap is still in use, and GDI+ requires its
-                // source stream to stay open for the Bitmap's lifetime.
+                // GDI+ requires its source stream to stay open for the Bitmap's lifetime, so the
+                // returned Bitmap is a copy that does not depend on the stream.
                 using (MemoryStream outStream = new MemoryStream())
                 {
                     encoder = new BmpBitmapEncoder();
                     encoder.Frames.Add(BitmapFrame.Create(image));
                     encoder.Save(outStream);
-                    bitmap = new System.Drawing.Bitmap(outStream);
+                    using (System.Drawing.Bitmap streamBitmap = new System.Drawing.Bitmap(outStream))
+                    {
+                        bitmap = new System.Drawing.Bitmap(streamBitmap);
+                    }
                 }
             }
             catch (Exception ex)
