@@ -22,7 +22,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Util
                 // メソッド開始ログ
                 MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.trace, "WriteRegistryExcelRect start");
                 RegistryKey key;
-                key = Registry.CurrentUser.OpenSubKey("Software\\IXRIRIA\\belveLia");
+                key = Registry.CurrentUser.OpenSubKey("Software\\IXRIRIA\\belveLia", true);
                 // OpenSubKey returns null when the key does not exist; nothing is then written and
                 // no key log is made.
                 if (key != null)
