@@ -93,9 +93,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
         {
             try
             {
-                // BaseURL and DataSourceURL are joined with no separator here, unlike
-                // DatasetWindow which adds a slash.
-                string webURL = string.Format("{0}{1}?type=Meta", _property.BaseURL, _property.DataSourceURL);
+                // BaseURL and DataSourceURL are joined with a slash here, as in
+                // DatasetWindow.
+                string webURL = string.Format("{0}/{1}?type=Meta", _property.BaseURL, _property.DataSourceURL);
 
                 browser.Navigate(new Uri(webURL));
             }
