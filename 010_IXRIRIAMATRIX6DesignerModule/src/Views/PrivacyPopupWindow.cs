@@ -311,16 +311,16 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
         }
 
         /// <summary>
-        /// EscapeUriString leaves reserved characters such as &amp; and = unescaped, so a value
-        /// containing them can split into extra form fields. HttpUtility.UrlEncode is used only if
-        /// EscapeUriString throws. Null or empty input returns "".
+        /// EscapeDataString escapes reserved characters such as &amp; and =, so a value
+        /// containing them stays in its own form field. HttpUtility.UrlEncode is used only if
+        /// EscapeDataString throws. Null or empty input returns "".
         /// </summary>
         private static string URLEncode(string value)
         {
             try
             {
                 if (string.IsNullOrEmpty(value)) return "";
-                return Uri.EscapeUriString(value);
+                return Uri.EscapeDataString(value);
             }
             catch (Exception ex)
             {
