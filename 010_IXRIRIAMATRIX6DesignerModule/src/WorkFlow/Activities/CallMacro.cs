@@ -90,12 +90,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                         _wfmodel.XLApp.Calculate();
 
                     // The flag is raised only for the duration of the call; if the call throws,
-                    // the catch below logs it and the flag stays set.
+                    // the flag is still cleared and the catch below logs it.
                     _wfmodel.ViewModel.IsInnerMacroCall = true;
-                    // The macro name is followed by thirty null arguments; the Args collection is
-                    // not passed to the macro.
-                    retValue = _wfmodel.ViewModel.InvokeMethod("MacroCall", new object[] { macroName, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null });
-                    _wfmodel.ViewModel.IsInnerMacroCall = false;
+                    try
+                    {
+                        // The macro name is followed by thirty null arguments; the Args collection is
+                        // not passed to the macro.
+                        retValue = _wfmodel.ViewModel.InvokeMethod("MacroCall", new object[] { macroName, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null });
+                    }
+                    finally
+                    {
+                        _wfmodel.ViewModel.IsInnerMacroCall = false;
+                    }
 
                     // An empty macro name leaves the result unset.
                     this.Result.Set(context, retValue);
