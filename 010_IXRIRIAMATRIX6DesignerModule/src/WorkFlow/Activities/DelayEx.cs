@@ -18,17 +18,24 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
 
         private Delay Delay = new Delay();
 
+        private Variable<TimeSpan> durationValue = new Variable<TimeSpan>();
+
         /// <summary>
-        /// Duration is copied onto the inner Delay before it is registered, so the inner activity
-        /// sees the argument the user bound.
+        /// Duration is registered on this activity and its value is handed to the inner Delay
+        /// through an implementation variable, so the inner activity sees the value the user bound.
         /// </summary>
         protected override void CacheMetadata(NativeActivityMetadata metadata) {
-            Delay.Duration = Duration;
+            RuntimeArgument durationArgument = new RuntimeArgument("Duration", typeof(TimeSpan), ArgumentDirection.In, true);
+            metadata.Bind(Duration, durationArgument);
+            metadata.AddArgument(durationArgument);
+            metadata.AddImplementationVariable(durationValue);
+            Delay.Duration = new InArgument<TimeSpan>(durationValue);
             metadata.AddImplementationChild(Delay);
         }
 
         protected override void Execute(NativeActivityContext context) {
             // The inner Delay is scheduled as a child; this step finishes when it completes.
+            durationValue.Set(context, Duration.Get(context));
             context.ScheduleActivity(Delay, OnCompleted);
         }
 
