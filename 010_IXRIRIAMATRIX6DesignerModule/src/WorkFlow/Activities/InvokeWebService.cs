@@ -94,10 +94,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                 if (!string.IsNullOrEmpty(customStr))
                     customStr += "&";
                 // Each value is read as a sheet range address, so Value must hold an address, not
-                // a literal. Keys and values are not URL-encoded.
+                // a literal. Keys and values are URL-encoded.
                 string getValue = _wfmodel.ViewModel.GetRangeValue(item.Value, item.Value);
                 // Rows give "a=1&b=2"; an empty ReportArgs posts an empty body.
-                customStr += string.Format("{0}={1}", item.Key, getValue);
+                customStr += string.Format("{0}={1}", Uri.EscapeDataString(item.Key ?? ""), Uri.EscapeDataString(getValue ?? ""));
             }
 
             AutoResetEvent evt = new AutoResetEvent(false);
