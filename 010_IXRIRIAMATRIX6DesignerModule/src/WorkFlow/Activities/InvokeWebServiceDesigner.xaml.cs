@@ -93,7 +93,13 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
         /// </summary>
         private void GrdArgs_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
-            Poppulate();
+            var grid = sender as DataGrid;
+            this.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (grid != null)
+                    grid.CommitEdit(DataGridEditingUnit.Row, true);
+                Poppulate();
+            }), System.Windows.Threading.DispatcherPriority.Background);
         }
 
       
