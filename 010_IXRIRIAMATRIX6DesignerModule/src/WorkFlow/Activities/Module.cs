@@ -35,6 +35,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
             catch (Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.MSG_DEBUG, ex.ToString());
+                throw;
             }
             finally
             {
