@@ -16,6 +16,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Threading;
 
 namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
 {
@@ -192,8 +193,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
         }
         private void GrdArgs_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
-            // Rebinding at edit end makes the grid show the collection as stored in the model.
-            Poppulate();
+            // Rebinding once the edit has been committed makes the grid show the collection as stored in the model.
+            Dispatcher.BeginInvoke(new Action(Poppulate), DispatcherPriority.Background);
         }
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
