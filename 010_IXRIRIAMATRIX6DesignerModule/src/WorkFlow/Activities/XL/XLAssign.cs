@@ -112,7 +112,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
                     // For a DataTable the column names go into the first row, widened to the
                     // column count, and the records are copied starting one row below. With 3
                     // columns at A1, headers fill A1:C1 and data starts at A2.
-                    if (result.GetType() == typeof(DataTable))
+                    if (result is DataTable)
                     {
                         DataTable dt = (DataTable)result;
 
@@ -146,7 +146,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
                     }
                 }
             }
-            catch (Exception ex) { MTXTrace.WriteLog("WorkFlow", MTXTrace.enDebugType.Error, ex.ToString()); }  
+            catch (Exception ex) { MTXTrace.WriteLog("WorkFlow", MTXTrace.enDebugType.Error, ex.ToString()); throw; }  
         }
         
         private void OnChildCompleted(NativeActivityContext context, ActivityInstance inst, object result)
