@@ -114,9 +114,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
 
             try
             {
-                // The type tests read LValueActivity, not act. Activity<int>, <double> and <long>
-                // pass validation, but Execute schedules only string, MessageBoxResult and object
-                // children, so those three branch nowhere.
+                // The type tests read LValueActivity, not act. Every type accepted here is
+                // scheduled by Execute with a matching completion callback.
                 if (LValueActivity is Activity<string>) result = true;
                 else if (LValueActivity is Activity<object>) result = true;
                 else if (LValueActivity is Activity<MessageBoxResult>) result = true;
@@ -231,6 +230,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
                             context.ScheduleActivity((Activity<MessageBoxResult>)LValueActivity, OnMessageBoxChildCompleted);
                         else if (LValueActivity is Activity<object>)
                             context.ScheduleActivity((Activity<object>)LValueActivity, OnChildCompleted);
+                        else if (LValueActivity is Activity<int>)
+                            context.ScheduleActivity((Activity<int>)LValueActivity, OnIntChildCompleted);
+                        else if (LValueActivity is Activity<double>)
+                            context.ScheduleActivity((Activity<double>)LValueActivity, OnDoubleChildCompleted);
+                        else if (LValueActivity is Activity<long>)
+                            context.ScheduleActivity((Activity<long>)LValueActivity, OnLongChildCompleted);
                         break;
                     case enValueType.Expression:
                         // The bound boolean is used directly, with no StringCondition.
@@ -305,6 +310,21 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
         }
 
         private void OnStringChildCompleted(NativeActivityContext context, ActivityInstance inst, string result)
+        {
+            ExecuteExpressionBody(result, context);
+        }
+
+        private void OnIntChildCompleted(NativeActivityContext context, ActivityInstance inst, int result)
+        {
+            ExecuteExpressionBody(result, context);
+        }
+
+        private void OnDoubleChildCompleted(NativeActivityContext context, ActivityInstance inst, double result)
+        {
+            ExecuteExpressionBody(result, context);
+        }
+
+        private void OnLongChildCompleted(NativeActivityContext context, ActivityInstance inst, long result)
         {
             ExecuteExpressionBody(result, context);
         }
