@@ -138,9 +138,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
             }
             finally
             {
-                // If XLApp could not be read, Excel is still null here and this line throws from
-                // finally.
-                Excel.EnableEvents = prevEnableEvents;
+                // If XLApp could not be read, Excel is still null here and there is nothing to
+                // restore.
+                if (Excel != null)
+                    Excel.EnableEvents = prevEnableEvents;
             }
         }
     }
