@@ -144,8 +144,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
         }
 
         /// <summary>
-        /// Renames whole comma-separated entries, ignoring case. An entry whose '@' comes after its
-        /// first character is left as is, so with "A,B@C" renaming "B" changes nothing.
+        /// Renames whole comma-separated entries, ignoring case. An entry joined by '@' is renamed
+        /// part by part, so with "A,B@C" renaming "B" changes only the "B" part.
         /// </summary>
         public void RenameDataset(string oldName, string newName)
         {
@@ -160,12 +160,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                     for (int i = 0; i < lds.Count; i++)
                     {
                         string name = lds[i] as string;
-                        // An entry that starts with '@' has IndexOf 0 and is still compared.
-                        if (0 < name.IndexOf('@'))
-                            continue;
-
-                        if (string.Compare(name, oldName, true) == 0)
-                            lds[i] = newName;
+                        // Each part of an entry joined by '@' is compared on its own.
+                        string[] parts = name.Split('@');
+                        for (int j = 0; j < parts.Length; j++)
+                        {
+                            if (string.Compare(parts[j], oldName, true) == 0)
+                                parts[j] = newName;
+                        }
+                        lds[i] = string.Join("@", parts);
                     }
 
                     newdsname = string.Join(",", lds.ToArray());
