@@ -46,7 +46,6 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
             {
                 if (ele.ControlType == DesignerModule.Model.iMETA.enControlType.RefreshButton)
                 {
-                    lst.Add(ele);
                     Convert(ele);
 
                     // The case key is the text before the first underscore. IndexOf > 0 rules out
@@ -55,11 +54,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                     if (ele.Name.IndexOf("_") > 0)
                     {
                         string key = ele.Name.Split(new char[] { '_' })[0];
-                        // With no switch the button is still converted and flagged, so the merged
-                        // sequence below gets a null activity.
+                        // With no switch the button is still converted but not flagged, so it
+                        // stays a separate control.
                         if(swt != null)
+                        {
                             swt.Cases.Add(key, ele.Events[0].Builder.Implementation);
-                        flag = true;
+                            lst.Add(ele);
+                            flag = true;
+                        }
                     }
                 }
                 else
