@@ -432,7 +432,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                 value = arg.Expression.ToString();
 
             value = GetXLAddress(value, GetCellArgs.enGetAddressType.typeRange);
-            if (string.IsNullOrEmpty(value) == false)
+            if (arg != null && string.IsNullOrEmpty(value) == false)
                 arg.Expression = new System.Activities.Expressions.Literal<string>(value);
         }
 
