@@ -66,14 +66,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         /// </summary>
         private void ButtonProcess(string id )
         {
+            CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
             try
             {
                 // Code 2 is the code used before a command. SheetDeactivate passes 0 and
                 // SheetActivate passes 1 to the same method.
                 SheetNameChange(2);
-                // The thread culture is switched to en-US for the command and is never restored
-                // here, so it stays en-US for the rest of the thread once any command has run.
-                CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
+                // The thread culture is switched to en-US for the command and is restored
+                // when the command ends.
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                 switch (id)
                 {
@@ -232,6 +232,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule
             catch(Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Exception, ex.ToString());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = currentCulture;
             }
 
         }
