@@ -332,8 +332,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
                     book = BookViewModel.AddBookModel(this.Model, hostObj as Microsoft.Office.Interop.Excel.Workbook, bookConfig);
                 else
                 {
-                    var b = new BookModel(hostObj as Microsoft.Office.Interop.Excel.Workbook, _model);
-                    _vm.CreateCondition(b);
+                    book = new BookModel(hostObj as Microsoft.Office.Interop.Excel.Workbook, _model);
                 }
             }
             else
@@ -487,9 +486,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule
                     string path = string.Format("{0}\\Local\\Microsoft\\Office\\Excel.officeUI", Directory.GetParent(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)));
                     string orgpath = path + "_M";
                     string newpath = path + "_O";
-                    // At start the live Office UI file is kept as "_O" and the "_M" copy is made
+                    // At start the live Office UI file is kept as "_O", unless it is this product's
+                    // UI, and the "_M" copy is made
                     // live. The last designer close reverses this. Missing files are ignored.
-                    File.Copy(path, newpath, true);
+                    if (!IsMatrixOfficeUI(path))
+                        File.Copy(path, newpath, true);
                     File.Copy(orgpath, path, true);
                 }
                 catch
