@@ -96,7 +96,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
                 //백스테이지 메뉴 숨김처리
                 string xml = @"<customUI xmlns=""http://schemas.microsoft.com/office/2009/07/customui"">
 
-                            < backstage>
+                            <backstage>
                                 <button idMso=""FileSave"" visible=""false""/>
                                 <button idMso=""FileSaveAs"" visible=""false""/>
                                 <button idMso=""FileOpen"" visible=""false""/>
