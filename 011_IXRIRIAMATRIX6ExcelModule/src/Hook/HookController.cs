@@ -57,9 +57,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Hook
             args.mouseData = mdata.mouseData;
             args.flags = mdata.flags;
             args.time = mdata.time;
-            // The direction is taken from the flags field, not from mouseData as MouseHook does,
-            // so the two can differ for the same event.
-            if (0 < mdata.flags) args.delta = -1;
+            // The direction is taken from the high word of mouseData, as MouseHook does.
+            if ((short)((mdata.mouseData >> 16) & 0xFFFF) < 0) args.delta = -1;
             else args.delta = 1;
             return args;
         }
