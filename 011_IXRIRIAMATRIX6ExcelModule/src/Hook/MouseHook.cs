@@ -50,6 +50,18 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Hook
             public UIntPtr dwExtraInfo;
         }
 
+        /// <summary>
+        /// Structure passed to a thread-level mouse hook; mouseData follows the base fields.
+        /// </summary>
+        private struct MOUSEHOOKSTRUCTEX
+        {
+            public POINT pt;
+            public IntPtr hwnd;
+            public uint wHitTestCode;
+            public UIntPtr dwExtraInfo;
+            public uint mouseData;
+        }
+
         private static MouseDataArgs GetMouseDataArgs(MSLLHOOKSTRUCT mdata)
         {
             var args = new MouseDataArgs();
@@ -123,13 +135,12 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Hook
                 args = new HookEventArgs();
                 args.message = nCode;
                 args.wparam = (int) wParam;
-                // The casts to int throw on a 64-bit process when a pointer does not fit in 32
-                // bits; the outer catch logs this and the message is passed on.
-                args.lparam = (int) lParam;
+                // lparam keeps the whole pointer, and the structure is read through it.
+                args.lparam = (long) lParam;
 
-                // Only positive codes are handled here; zero and negative codes go straight to the
+                // Only zero and positive codes are handled here; negative codes go straight to the
                 // next hook.
-                if (0 < nCode)
+                if (0 <= nCode)
                 {
                     if(args.wparam == WinAPI.WM_MOUSEWHEEL)
                     {
@@ -137,7 +148,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Hook
                         // message is still passed on.
                         try
                         {
-                            var structure = (MSLLHOOKSTRUCT)Marshal.PtrToStructure((IntPtr)args.lparam, typeof(MSLLHOOKSTRUCT));
+                            var hookStruct = (MOUSEHOOKSTRUCTEX)Marshal.PtrToStructure(lParam, typeof(MOUSEHOOKSTRUCTEX));
+                            var structure = new MSLLHOOKSTRUCT { pt = hookStruct.pt, mouseData = hookStruct.mouseData, dwExtraInfo = hookStruct.dwExtraInfo };
                             _module.ViewModel.RaiseCallbackFunction("OnMouseWheel", GetMouseDataArgs(structure));
                             MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.INFORMATION, string.Format("{0} {1}", args.lparam, structure.mouseData));
                         }
