@@ -28,7 +28,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
             AutoResetEvent evt = null;
             // Captured before anything runs so the completion handler can return to this sheet
             // after a cancel.
-            var shActivate = (Worksheet)_vm.ExcelApp.ActiveSheet;
+            var shActivate = _vm.ExcelApp.ActiveSheet as Worksheet;
             try
             {
                 // In this execution mode nothing runs until the user is logged in, and the method
@@ -180,7 +180,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
                                     // chooses the branch above.
                                     if(!_vm.Property.UseWorkFlow)
                                     {
-                                        if (_vm.IsCancel)
+                                        if (_vm.IsCancel && shActivate != null)
                                             shActivate.Activate();
                                     }
                                 }
@@ -255,7 +255,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model.ActionPlan
                                                         // the expression text is "Sales", quotes included.
                                                         var newExpression = new Microsoft.VisualBasic.Activities.VisualBasicValue<String> { ExpressionText = string.Format("\"{0}\"", SheetName) };
 
-                                                        switchwork.Expression = (System.Activities.Activity<String>)newExpression;
+                                                        switchExpression.Expression = (System.Activities.Activity<String>)newExpression;
                                                     }
                                                 }
                                             }
