@@ -461,11 +461,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                     // added to its code, name and description. It is added only
                                     // once per workbook.
                                     dsToTypeData = CreateMetaControlDataset(ds, metaItem);
-                                    dsToTypeData.Code = dsToTypeData.Code + "_TO";
-                                    dsToTypeData.Name = dsToTypeData.Name + "_TO";
-                                    dsToTypeData.Description = dsToTypeData.Description + "_TO";
-                                    if (wb.DataSets.ContainsKey(dsToTypeData.Code) == false)
-                                        wb.AddDataset(dsToTypeData);
+                                    if (dsToTypeData != null)
+                                    {
+                                        dsToTypeData.Code = dsToTypeData.Code + "_TO";
+                                        dsToTypeData.Name = dsToTypeData.Name + "_TO";
+                                        dsToTypeData.Description = dsToTypeData.Description + "_TO";
+                                        if (wb.DataSets.ContainsKey(dsToTypeData.Code) == false)
+                                            wb.AddDataset(dsToTypeData);
+                                    }
                                 }
                                 dsName = targetWorksheet.Name;
                                 if (dsToTypeData != null)

@@ -43,14 +43,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 shtmp = (Microsoft.Office.Interop.Excel.Worksheet)rng.Parent;
                 rngType = shtmp.Range["C_TmpType"];
                 rngPoint = shtmp.Range["_tmppoint_"];
-                // The control's Format and UseFormat values go into the C_TmpType cells only while
-                // the template sheet is visible. On a hidden sheet the offset below is read from
-                // whatever those cells already hold.
-                if (shtmp.Visible == XlSheetVisibility.xlSheetVisible)
-                {
-                    rngType.Value = rng.Offset[0, headers[enControlInfoColumnV2.Format.ToString()]].Value;
-                    rngType.Offset[0, 1].Value = rng.Offset[0, headers[enControlInfoColumnV2.UseFormat.ToString()]].Value;
-                }
+                // The control's Format and UseFormat values go into the C_TmpType cells, whether
+                // the template sheet is visible or hidden, and the offset below is read from them.
+                rngType.Value = rng.Offset[0, headers[enControlInfoColumnV2.Format.ToString()]].Value;
+                rngType.Offset[0, 1].Value = rng.Offset[0, headers[enControlInfoColumnV2.UseFormat.ToString()]].Value;
                 int offsetRow = Convert.ToInt16(rngType.Offset[0, 2].Value);
                 // The copied block is Location columns wide, so formats reach every control-info
                 // column up to Location.
@@ -610,12 +606,15 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 // The to control gets its own dataset with "_TO" appended to the
                                 // code and name, so it does not collide with the from control's
                                 // dataset.
-                                dtTo.Code = dtTo.Code + "_TO";
-                                dtTo.Name = dtTo.Name + "_TO";
-                                dtTo.Description = dtTo.Description + "_TO";
+                                if (dtTo != null)
+                                {
+                                    dtTo.Code = dtTo.Code + "_TO";
+                                    dtTo.Name = dtTo.Name + "_TO";
+                                    dtTo.Description = dtTo.Description + "_TO";
 
-                                if (!wb.DataSets.ContainsKey(dtTo.Code))
-                                    wb.AddDataset(dtTo);
+                                    if (!wb.DataSets.ContainsKey(dtTo.Code))
+                                        wb.AddDataset(dtTo);
+                                }
                             }
 
 
