@@ -50,15 +50,24 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 foreach (Name name in wbobj.Names)
                 {
 
-                    // Names whose RefersTo holds "#NAME?" are skipped. For the rest, reading
-                    // RefersToRange throws on any name that is not a range, which ends the loop;
-                    // names gathered up to that point are still returned.
+                    // Names whose RefersTo holds "#NAME?" are skipped. For the rest, a name that
+                    // is not a range is skipped when currentSheetOnly is set.
                     if (name.RefersTo.ToString().IndexOf("#NAME?") < 0)
                     {
                         // With currentSheetOnly, only workbook names whose range lies on this
                         // sheet are kept. Sheet-level names added above are always kept.
-                        if (currentSheetOnly && name.RefersToRange.Parent != shobj)
-                            continue;
+                        if (currentSheetOnly)
+                        {
+                            try
+                            {
+                                if (name.RefersToRange.Parent != shobj)
+                                    continue;
+                            }
+                            catch (System.Exception)
+                            {
+                                continue;
+                            }
+                        }
                         if (!tempNames.ContainsKey(name.Name))
                             tempNames.Add(name.Name, name.NameLocal);
                     }

@@ -86,10 +86,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                         continue;
                     }
                     // Workbook-level names are kept only when the range they refer to lies on the
-                    // active sheet.
-                    if (CellReferenceNotFound && name.RefersToRange.Parent != activeSheet)
+                    // active sheet; a name that is not a range is skipped.
+                    if (CellReferenceNotFound)
                     {
-                        continue;
+                        try
+                        {
+                            if (name.RefersToRange.Parent != activeSheet)
+                                continue;
+                        }
+                        catch (Exception)
+                        {
+                            continue;
+                        }
                     }
                     retVal.Add(name.Name);
                 }
