@@ -131,6 +131,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 {
                     if (1 < rngNames.Length)
                     {
+                        result = "";
                         foreach (string rng in rngNames)
                         {
                             if (string.IsNullOrEmpty(result) == false)
@@ -165,6 +166,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         ex.Range rvalue = null;
                         try
                         {
+                            result = "";
                             for (int r = 1; r <= rows.Count; r++)
                             {
                                 string str = "";
