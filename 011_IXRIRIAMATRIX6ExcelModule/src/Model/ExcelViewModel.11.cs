@@ -208,9 +208,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                     // list of four entries.
                                     cellstyle.Append("BorderStyle={");
                                     cellstyle.AppendFormat("{0}|", Common.Utils.GetExcelBorderStyle(target.Borders[Microsoft.Office.Interop.Excel.XlBordersIndex.xlEdgeLeft]));
-                                    cellstyle.AppendFormat("{0}|", Common.Utils.GetExcelBorderStyle(target.Borders[Microsoft.Office.Interop.Excel.XlBordersIndex.xlEdgeLeft]));
+                                    cellstyle.AppendFormat("{0}|", Common.Utils.GetExcelBorderStyle(target.Borders[Microsoft.Office.Interop.Excel.XlBordersIndex.xlEdgeTop]));
                                     cellstyle.AppendFormat("{0}|", Common.Utils.GetExcelBorderStyle(target.Borders[Microsoft.Office.Interop.Excel.XlBordersIndex.xlEdgeRight]));
-                                    cellstyle.AppendFormat("{0}|", Common.Utils.GetExcelBorderStyle(target.Borders[Microsoft.Office.Interop.Excel.XlBordersIndex.xlEdgeRight]));
+                                    cellstyle.AppendFormat("{0}|", Common.Utils.GetExcelBorderStyle(target.Borders[Microsoft.Office.Interop.Excel.XlBordersIndex.xlEdgeBottom]));
                                     columninfo.AppendFormat("{0}<@c@>{1}<@r@>", column, cellstyle.ToString());
                                 }
                                 catch (Exception ex)
