@@ -165,7 +165,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 foreach (var item in vars)
                 {
                     string key = ":" + item.Key;
-                    if (0 < formula.Value.Formula.IndexOf(key))
+                    if (0 <= formula.Value.Formula.IndexOf(key))
                     {
                         // A value "a;b" is a range. ":NAME_TO" gets b and ":NAME" gets a.
                         var value = item.Value.Split(';');
