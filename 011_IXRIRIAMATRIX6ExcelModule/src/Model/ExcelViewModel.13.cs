@@ -35,7 +35,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             Excel.Worksheet xlsWorksheet = null;
             ExecuteArgs args = null;
             // Recalculation stays off for the whole export. finalAction turns it back on at every
-            // exit, except the cancel at the open-or-save prompt, which restores it itself.
+            // exit, except the cancel at the open-or-save prompt and the no-dataset case, which
+            // restore it themselves.
             this.AppSetting(false, true);
             bool isOpen = false;
 
@@ -360,8 +361,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     }
                     else
                     {
-                        // Without a dataset, no request is sent and only this message is shown.
+                        // Without a dataset, no request is sent; this message is shown and the
+                        // application settings are restored here.
                         ShowMessageBox(LanguageManager.msgNoDataset, "", MessageBoxButton.OK, 0, "");
+                        this.AppSetting(true, true);
                     }
                 }
                 catch (System.Exception ex)
