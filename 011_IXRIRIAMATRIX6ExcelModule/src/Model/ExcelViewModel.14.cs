@@ -317,6 +317,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             || 0 < (Property.EnableFeature & 512)
                             || fileFormat == ExportFileFormat.XLSX)
                         {
+                            fileName = fileName.Replace("[", "(").Replace("]", ")");
                             ExportFile(fileFormat, shobj, exportSheets, fileName);
                         }
                         else
@@ -385,6 +386,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             catch (Exception ex)
                             {
                                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Error, ex.ToString());
+                                throw;
                             }
                         }
                         #endregion
@@ -509,6 +511,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             #region "Export 실행 종료"
             finally
             {
+                AppSetting(true, true, false);
             }
             #endregion
 
@@ -529,6 +532,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         public void ExportFile(ExportFileFormat fileFormat, Excel.Worksheet shobj, string[] exportSheets, string fileName)
         {
             Excel.Workbook fwb = null;
+            Exception moveError = null;
             try
             {
                 // Square brackets in the name are replaced with parentheses. The save dialog
@@ -699,6 +703,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         catch (Exception e)
                         {
                             MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Error, e.ToString());
+                            moveError = e;
                         }
 
                         //Excel 파일 지워지지 않음, Retry 로직으로 5회까지 삭제 시도
@@ -708,7 +713,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             // tries, and stops trying once the file is gone.
                             for (int i = 0; i < 5; i++)
                             {
-                                if (File.Exists(tmpFilename))
+                                if (moveError == null && File.Exists(tmpFilename))
                                     File.Delete(tmpFilename);
                             }
                         }
@@ -726,6 +731,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             {
                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Error, e.ToString());
             }
+            if (moveError != null) throw moveError;
         }
         #endregion
     }
