@@ -29,6 +29,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
     {
         #region [3.3 Public Methods(Normal Function)]
 
+        private readonly HashSet<string> _bindingParamKeys = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
         /// <summary>
         /// SQL에 Variable Binding
         /// </summary>
@@ -256,16 +258,35 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 {
                                     string s = param.Value;
                                     if (s[0] != ':') s = string.Format(":{0}", s);
-                                    if (string.Compare(param.Key, s, true) != 0)
+                                    if (string.Compare(param.Key, s, true) != 0 && !_bindingParamKeys.Contains(param.Key))
                                     {
-                                        param.Value = BindSQLText(s, bookObj, metalayout, false, false, isNVarchar);
+                                        _bindingParamKeys.Add(param.Key);
+                                        try
+                                        {
+                                            param.Value = BindSQLText(s, bookObj, metalayout, false, false, isNVarchar);
+                                        }
+                                        finally
+                                        {
+                                            _bindingParamKeys.Remove(param.Key);
+                                        }
                                         param.ParamType = enQueryParamType.SQLParam;
                                     }
                                 }
-                                else if (param.ParamType == enQueryParamType.SQLParam)
+                                else if (param.ParamType == enQueryParamType.SQLParam && !_bindingParamKeys.Contains(param.Key))
                                 {
                                     KeyValueCollection recursiveParams = SQLParsor.parseParameters(param.Value, false);
-                                    if (0 < recursiveParams.Count) param.Value = BindSQLText(param.Value, bookObj, metalayout, false, false, isNVarchar);
+                                    if (0 < recursiveParams.Count)
+                                    {
+                                        _bindingParamKeys.Add(param.Key);
+                                        try
+                                        {
+                                            param.Value = BindSQLText(param.Value, bookObj, metalayout, false, false, isNVarchar);
+                                        }
+                                        finally
+                                        {
+                                            _bindingParamKeys.Remove(param.Key);
+                                        }
+                                    }
                                 }
                             }
                             catch (Exception ex)
