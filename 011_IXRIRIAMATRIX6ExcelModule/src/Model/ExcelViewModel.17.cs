@@ -166,6 +166,7 @@ public partial class ExcelViewModel : BelveLiaViewModel
             MTXTrace.WritePerfLog("i-MATRIX.ExcelModule", key, "#APP_SETTING_START#EnableFlag:{0}", enable);
             IsRunning = (enable == false);
             var wbcount = _xlapp.Workbooks.Count;
+            var wasEnable = _isAppEnable;
             _isAppEnable = enable;
             if ( enable == false )
             {
@@ -179,10 +180,11 @@ public partial class ExcelViewModel : BelveLiaViewModel
 
                 try
                 {
-                    _preCalculation = XlCalculation.xlCalculationAutomatic;
+                    if ( wasEnable ) _preCalculation = XlCalculation.xlCalculationAutomatic;
                     if ( wbcount > 0 )
                     {
                         rep = Activebook.Name;
+                        if ( wasEnable ) _preCalculation = _xlapp.Calculation;
                         _xlapp.Calculation = XlCalculation.xlCalculationManual;
                     }
                 }
@@ -671,6 +673,7 @@ public partial class ExcelViewModel : BelveLiaViewModel
         if (string.IsNullOrEmpty(userCode) == false)
         {
             //동기적으로 처리
+            Property.IsLogin = false;
             var evt = new AutoResetEvent(false);
             var conn = Property.GetConnection("");
             try
