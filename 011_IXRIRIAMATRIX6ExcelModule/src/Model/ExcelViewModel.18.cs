@@ -203,13 +203,12 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     return;
 
                 // If the configured backup folder cannot be created, the catch falls back to the
-                // default folder. An empty backupPath skips both steps and is passed on as is to
-                // Path.Combine.
-                var backupDirPath = backupPath;
+                // default folder. An empty backupPath uses the default folder.
+                var backupDirPath = string.IsNullOrEmpty(backupPath) ? GetBackupDirectory() : backupPath;
                 //해당 경로가 잘못된 경로일 경우 기본경로로 설정 
                 try
                 {
-                    if (!string.IsNullOrEmpty(backupPath))
+                    if (!string.IsNullOrEmpty(backupDirPath))
                     {
                         if (!Directory.Exists(backupDirPath))
                         {
@@ -774,15 +773,18 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
         }
 
+        private HyperLinkAction _reportPopupAction;
+
         public void ShowReportPopup(HyperLinkAction ha)
         {
             try
             {
+                _reportPopupAction = ha;
                 AutoResetEvent evtSync = new AutoResetEvent(false);
                 
                 // The viewer module is created only once and then reused by every later popup. Its
-                // event handler keeps the ha from the first call, so later popups take the first
-                // call's position and refresh setting.
+                // event handler reads the action of the most recent call for position and refresh
+                // setting.
                 if (_xlviewer == null)
                 {
                     MatrixProperty prop = new MatrixProperty();
@@ -802,8 +804,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         {
                             case "OnOpenDocumentComplete":
                                 ShowProgress(false, "", "", true);
-                                WinAPI.MoveWindow(_xlviewer.HWndExcel, ha.Left, ha.Top, ha.Width, ha.Height, false);
-                                if(ha.IsRefresh) _xlviewer.InvokeMethod("RefreshData", new object[] { "", "", false });
+                                var curAction = _reportPopupAction;
+                                WinAPI.MoveWindow(_xlviewer.HWndExcel, curAction.Left, curAction.Top, curAction.Width, curAction.Height, false);
+                                if(curAction.IsRefresh) _xlviewer.InvokeMethod("RefreshData", new object[] { "", "", false });
                                 break;
                         }
                     };
