@@ -252,9 +252,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 if (!Property.IsEnableFeature(enEnableFeature.SyncStatus)) AppSetting(true, true, false);
                 #endregion
                 #region Server Log
-                // The direct cast throws when args is not a MatrixFileArgs. The outer catch then
-                // logs it and still hides the progress window, but listeners are not notified.
-                Global.SendRepositoryLog(Property, enLogType.ENDREPORT, ((MatrixFileArgs)args).Code, LogKey, "");
+                // The end log is sent only when args is a MatrixFileArgs, since only that type
+                // carries a code.
+                if (margs != null) Global.SendRepositoryLog(Property, enLogType.ENDREPORT, margs.Code, LogKey, "");
                 // The key is cleared after the end log so that a later refresh does not reuse it.
                 LogKey = null;
                 #endregion
