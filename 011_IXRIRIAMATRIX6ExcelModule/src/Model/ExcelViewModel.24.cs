@@ -155,6 +155,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 // goes on, which may leave no temp file behind.
                 if ((uint)System.Runtime.InteropServices.Marshal.GetHRForException(ioex) == 0x80070020)
                 {
+                    if (stm != null) stm.Dispose();
                     retryCounter++;
                     if (retryCounter <= 3)
                     {
@@ -234,6 +235,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 // and each branch issues the next DML with the next tag.
                 conn.ExecuteCompleted += (s, e) =>
                 {
+                    var saveEnded = false;
                     try
                     {
                         // The SQL type is cleared at the start of every completion, so a type set
@@ -244,6 +246,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         {
                             if (e.Status.Code != enErrorCode.Success)
                             {
+                                saveEnded = true;
                                 MTXTrace.WriteLog(Define.ModuleName, MTXTrace.enDebugType.Error, string.Format("Upload fail Message : {0}", e.Status.ErrorMessage));
 
                                 var args = this.wb.GetFileArgs() as MatrixFileArgs;
@@ -296,21 +299,24 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         }
                         else if (e.Tag.ToString() == "dml")
                         {
-                            // The property DML is issued before the status of the previous step is
-                            // checked.
-                            conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)this.Property.RepositoryDBType), "property");
-
+                            // The property DML is issued only when the previous step succeeded.
                             if (e.Status.Code != enErrorCode.Success)
                             {
+                                saveEnded = true;
                                 MTXTrace.WriteLog(Define.ModuleName, MTXTrace.enDebugType.Error, string.Format("Upload DML fail Message : {0}", e.Status.ErrorMessage));
 
                                 var args = this.wb.GetFileArgs() as MatrixFileArgs;
                                 args.ErrorMessage = e.Status.ErrorMessage;
                                 RaiseOnWorkbookSaved(args);
                             }
+                            else
+                            {
+                                conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)this.Property.RepositoryDBType), "property");
+                            }
                         }
                         else if (e.Tag.ToString() == "property")
                         {
+                            saveEnded = true;
                             try
                             {
                                 if (!string.IsNullOrEmpty(Property.LanguageServiceURL))
@@ -364,6 +370,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     }
                     catch (Exception ex)
                     {
+                        saveEnded = true;
                         MTXTrace.WriteLog(Define.ModuleName, MTXTrace.enDebugType.Error, string.Format("Upload fail {0} {1} {2}", ex.Message, ex.Source, ex.ToString()));
                         _module.XAPI.LastErrorMessage = LanguageManager.SaveError;
 
@@ -371,12 +378,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     }
                     finally
                     {
-                        // finally runs after every tagged completion, not just the last one, so
-                        // finalAction can run more than once per save. Its exceptions are
-                        // swallowed.
+                        // finally runs after every tagged completion, but finalAction runs only
+                        // for the completion that ends the save. Its exceptions are swallowed.
                         try
                         {
-                            if (finalAction != null)
+                            if (finalAction != null && saveEnded)
                             {
                                 finalAction();
                             }
@@ -659,10 +665,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                         var metaCodes = new Dictionary<string, string>();
                                         foreach (var item in wb.DataSets)
                                         {
-                                            // Unlike the other save paths, a null or empty meta
-                                            // code is not skipped here. A null code makes
-                                            // ContainsKey throw.
-                                            if (item.Value.MetaLayout != null)
+                                            // As in the other save paths, a null or empty meta
+                                            // code is skipped here.
+                                            if (item.Value.MetaLayout != null && string.IsNullOrEmpty(item.Value.MetaLayout.MetaCode) == false)
                                             {
                                                 if (metaCodes.ContainsKey(item.Value.MetaLayout.MetaCode) == false)
                                                 {
@@ -967,15 +972,15 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     }
                     else if (e.Tag.ToString() == "dml")
                     {
-                        // As in SaveToRepository, the property DML is issued before the "dml"
-                        // status is checked.
-                        conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)this.Property.RepositoryDBType), "property");
-
+                        // As in SaveToRepository, the property DML is issued only when the "dml"
+                        // step succeeded.
                         if (e.Status.Code != enErrorCode.Success)
                         {
                             MTXTrace.WriteLog(Define.ModuleName, MTXTrace.enDebugType.Error, string.Format("Upload DML fail Message : {0}", e.Status.ErrorMessage));
                             ExceptionHelper.RaiseException(LanguageManager.SaveError, e.Status.ErrorMessage);
                         }
+
+                        conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)this.Property.RepositoryDBType), "property");
                     }
                     else if (e.Tag.ToString() == "property")
                     {
@@ -990,7 +995,13 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                                 if (e.Status.Code != enErrorCode.Success)
                                 {
-                                    ExceptionHelper.RaiseException(LanguageManager.SaveError, e.Status.ErrorMessage);
+                                    MTXTrace.WriteLog(Define.ModuleName, MTXTrace.enDebugType.Error, string.Format("Property DML fail Message : {0}", e.Status.ErrorMessage));
+                                    _module.XAPI.LastErrorMessage = LanguageManager.SaveError;
+                                    this.ShowMessageBox(LanguageManager.SaveError, e.Status.ErrorMessage, MessageBoxButton.OK, MessageBoxImage.None, "");
+
+                                    var args = this.wb.GetFileArgs() as MatrixFileArgs;
+                                    args.ErrorMessage = e.Status.ErrorMessage;
+                                    RaiseOnWorkbookSaved(args);
                                 }
                                 else
                                 {

@@ -268,6 +268,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                 conn.ExecuteCompleted += new EventHandler<RequestArgs>(delegate(object s, RequestArgs e)
                 {
+                    var saveEnded = false;
                     try
                     {
                         conn.NewSqlType = string.Empty;
@@ -275,6 +276,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         {
                             if (e.Status.Code != enErrorCode.Success)
                             {
+                                saveEnded = true;
                                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Error,
                                     string.Format("Upload fail Message : {0}", e.Status.ErrorMessage));
                                 MatrixFileArgs mfargs = wb.GetFileArgs();
@@ -325,20 +327,22 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         }
                         else if (e.Tag.ToString() == "dml")
                         {
-                            conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)Property.RepositoryDBType), "property");
-
                             if (e.Status.Code != enErrorCode.Success)
                             {
+                                saveEnded = true;
                                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Error,
                                     string.Format("Upload DML fail Message : {0}", e.Status.ErrorMessage));
                                 MatrixFileArgs mfargs = wb.GetFileArgs();
                                 mfargs.ErrorMessage = e.Status.ErrorMessage;
                                 RaiseOnWorkbookSaved(mfargs);
                             }
+                            else
+                                conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)Property.RepositoryDBType), "property");
 
                         }
                         else if (e.Tag.ToString() == "property")
                         {
+                            saveEnded = true;
                             try
                             {
                                 if (!string.IsNullOrEmpty(Property.LanguageServiceURL))
@@ -380,6 +384,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     }
                     catch (Exception ex)
                     {
+                        saveEnded = true;
                         MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Error,
                                     string.Format("Upload fail {0} {1} {2}", ex.Message, ex.Source, ex.ToString()));
                         _module.XAPI.LastErrorMessage = LanguageManager.SaveError;
@@ -387,9 +392,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     }
                     finally
                     {
+                        // finalAction runs only for the completion that ends the save.
                         try
                         {
-                            if (finalAction != null)
+                            if (finalAction != null && saveEnded)
                             {
                                 finalAction();
                             }

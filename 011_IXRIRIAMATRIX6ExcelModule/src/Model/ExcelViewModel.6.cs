@@ -433,17 +433,16 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         }
                         else if (e.Tag.ToString() == "dml")
                         {
-                            // The property SQL is issued before the dml status is checked. A
-                            // failed report-save step therefore still continues to the "property"
-                            // step, and that step is what runs finalAction.
-                            conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)(int)Property.RepositoryDBType), "property");
-
+                            // The property SQL is issued only when the dml step succeeded. A
+                            // failed report-save step throws, and the catch below runs finalAction.
                             if (e.Status.Code != enErrorCode.errNone)
                             {
                                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR,
                                             string.Format("Upload DML fail Message : {0}", e.Status.ErrorMessage));
                                 ExceptionHelper.RaiseException(LanguageManager.SaveError, e.Status.ErrorMessage);
                             }
+
+                            conn.ExecuteDML("MTXRPTY", wb.GetReportPropertySQL((enDBType)(int)Property.RepositoryDBType), "property");
                         }
                         else if (e.Tag.ToString() == "property")
                         {
@@ -463,7 +462,13 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                                 if (e.Status.Code != enErrorCode.errNone)
                                 {
-                                    ExceptionHelper.RaiseException(LanguageManager.SaveError, e.Status.ErrorMessage);
+                                    MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR,
+                                                string.Format("Property DML fail Message : {0}", e.Status.ErrorMessage));
+                                    _module.XAPI.LastErrorMessage = LanguageManager.SaveError;
+                                    ShowMessageBox(LanguageManager.SaveError, e.Status.ErrorMessage, System.Windows.MessageBoxButton.OK, 0);
+                                    MatrixFileArgs mfargs = wb.GetFileArgs();
+                                    mfargs.ErrorMessage = e.Status.ErrorMessage;
+                                    RaiseOnWorkbookSaved(mfargs);
                                 }
                                 else
                                 {
