@@ -394,6 +394,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             };
 
             Action<DataTable> executeComplete = (dataTable) => {
+                bool failed = false;
 
                 try
                 {
@@ -495,6 +496,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 catch (Exception exWrite)
                 {
                     MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Fatal, exWrite.ToString());
+                    failed = true;
                     exceptionAction.Invoke(exWrite);
                 }
                 finally
@@ -509,7 +511,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     // Asynchronous 실행에서 Done event를 호출하지 않는
                     // Execute DataSet을 실행중인 경우에는 실행이 완료되거나
                     // 실행이 취소되면 ExecuteDone Action을 호출한다.
-                    if (args.AfterAction != null)
+                    if (!failed && args.AfterAction != null)
                     {
                         // In asynchronous mode the after action is called only once the last
                         // dataset finishes, because no Done event is raised in that path.
@@ -519,10 +521,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         }
                     }
 
-                    if (afterAction != null)
+                    if (!failed && afterAction != null)
                         afterAction();
 
-                    if (finalAction != null)
+                    if (!failed && finalAction != null)
                         finalAction();
 
                     MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Analysis,
@@ -599,6 +601,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         // executeComplete is never called for this dataset.
                         if (conn.StartService())
                             conn.ExecuteQuery(ds.BindSQL, qitem, executeComplete);
+                        else
+                            throw new Exception(string.Format("StartService failed: {0}", ds.ConnectionCode));
                     }
                 }
                 catch (Exception exExecute)
@@ -708,12 +712,21 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         var macro = args.Book.GetMacroName("OnStart");
                         _xlapp.Run(macro, _module, vbargs);
 
-                        // When OnStart cancels the run, no query is run and no completion callback
-                        // is invoked here.
+                        // When OnStart cancels the run, no query is run and the completion
+                        // callbacks are invoked here.
                         if (vbargs.Cancel)
                         {
                             // 쿼리 시작을 취소했을 때
                             this._isCancel = true;
+
+                            if (args.ExecuteList[ds.Code].RunningStatus != enRunningStatus.Canceled)
+                                args.ExecuteList[ds.Code].RunningStatus = enRunningStatus.Error;
+                            UpdateProgress(ds, this.refs, args.ExecuteList[ds.Code].RunningStatus, qitem);
+
+                            if (args.AfterAction != null && args.IsAllDone())
+                                args.InvokeAfterAction();
+                            if (finalAction != null)
+                                finalAction();
                         }
                         else
                         {
