@@ -65,6 +65,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             #region [ Execute Complete ]
             EventHandler<RequestArgs> executeCompleteAction = (s, e) =>
             {
+                bool handled = false;
                 try
                 {
                     MTXTrace.WriteLog(AppConst.LOG_SOURCENAME, MTXTrace.enDebugType.Perform, string.Format("ExecuteComplete {0} {1}", e.Status.Code, e.Status.ErrorMessage));
@@ -236,6 +237,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 catch (Exception ex)
                 {
                     MTXTrace.WriteLog(AppConst.LOG_SOURCENAME, MTXTrace.enDebugType.Error, ex.ToString());
+                    handled = true;
                     exceptionAction(ex);
                 }
                 finally
@@ -252,15 +254,15 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     catch { }
                     #endregion
 
-                    if (null != args.AfterAction)
+                    if (!handled && null != args.AfterAction)
                     {
                         if (args.IsAllDone() || this.IsCancel)
                         {
                             args.InvokeAfterAction();
                         }
                     }
-                    if (null != prevAppEnableAction) prevAppEnableAction();
-                    if (null != finalAction) finalAction();
+                    if (!handled && null != prevAppEnableAction) prevAppEnableAction();
+                    if (!handled && null != finalAction) finalAction();
 
                     MTXTrace.WriteLog(AppConst.LOG_SOURCENAME, MTXTrace.enDebugType.Normal, string.Format("#EXECUTE_DATASET_END#ReportCode:{0},DatasetName:{1},Result:{2},ConnectionCode:{3},SQLText:{4}", args.Book.Code, ds.Name, vbargs.ErrorCode, ds.ConnectionCode, ds.SourceSQL));
                 }
@@ -292,11 +294,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 try
                                 {
                                     privacyResult = PrivacyPopupWindow.ShowPrivacyPopupWindow(this.Property, wb.Code, new List<DatasetModel>() { ds }, wb.BookObject.Application.Hwnd);
-                                    evt.Set();
                                 }
                                 catch (Exception ex)
                                 {
                                     MTXTrace.WriteLog(DesignerModule.Util.AppConst.LOG_SOURCENAME, MTXTrace.enDebugType.Error, ex.ToString());
+                                }
+                                finally
+                                {
+                                    evt.Set();
                                 }
                             }));
                         staThread.SetApartmentState(System.Threading.ApartmentState.STA);
@@ -469,7 +474,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 var ds = book.DataSets.GetDataSet(dsCode);
                 if (null == ds) return;
 
-                lock (this._xlapp)
+                lock (this._getRangeLock)
                 {
                     result = this.BindSQLText(ds.SourceSQL, book.BookObject, null, false, false, ds.IsNVarchar);
                 }
@@ -526,7 +531,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                 if (isOpen)
                 {
-                    WinAPI.ShellExecute(IntPtr.Zero, "open", fileName, null, null, WinAPI.ShowCommands.SW_SHOW);
+                    WinAPI.ShellExecute(IntPtr.Zero, "open", Path.Combine(exportRoot, fileName + ".xlsx"), null, null, WinAPI.ShowCommands.SW_SHOW);
                 }
             };
 
@@ -564,7 +569,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 #region [ Copy Worksheet ]
                                 foreach (Worksheet ws in wb.WorkSheets.Values)
                                 {
-                                    //마지막 시트 복사하기 전에 마지막 시트 지우기
+                                    ws.ExWorksheet.Copy(exSheets.Item[exSheets.Count]);
+
+                                    //마지막 시트 복사한 후에 마지막 시트 지우기
                                     if (wb.WorkSheets.Values.Last() == ws)
                                     {
                                         Worksheet temp = null;
@@ -578,8 +585,6 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                         temp.Delete();
                                         exApp.DisplayAlerts = true;
                                     }
-
-                                    ws.ExWorksheet.Copy(exSheets.Item[exSheets.Count]);
 
                                 }
 
