@@ -166,8 +166,16 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 {
                     // Alerts are turned off so Delete does not stop on Excel's confirmation
                     // prompt. A move is a copy followed by deleting the original.
+                    bool prevAlerts = _xlapp.DisplayAlerts;
                     _xlapp.DisplayAlerts = false;
-                    sheetActive.Delete();
+                    try
+                    {
+                        sheetActive.Delete();
+                    }
+                    finally
+                    {
+                        _xlapp.DisplayAlerts = prevAlerts;
+                    }
                 }
                 // Reget ControlViewer
                 RaiseOnWorkbookActivate(this.Activebook.GetFileArgs());
