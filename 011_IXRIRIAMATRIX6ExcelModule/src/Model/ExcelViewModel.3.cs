@@ -127,7 +127,10 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 								wbs.Open(fileName, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
 
 							if (wbs != null)
+							{
 								Marshal.ReleaseComObject(wbs);
+								wbs = null;
+							}
 						}
                     }
                     catch (Exception ex)
@@ -681,7 +684,6 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
 					// 메모리지우기
 					wb.Dispose();
-					Dispose();
 				}
 			}
 			catch (Exception ex)
