@@ -516,6 +516,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                 else
                                 {
                                     UpdateProgress(ds, refs, enRunningStatus.Error);
+                                    exceptionAction(ex2.Error);
                                 }
                             }
                             catch (Exception ex3)
@@ -542,7 +543,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 catch (Exception ex)
                 {
                     MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Error, ex.ToString());
-                    if (args.AfterAction != null) args.AfterAction();
+                    exceptionAction(ex);
                 }
                 MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Debug, string.Format("ExecuteDataset end isCancel : {0}", _isCancel));
             }
@@ -742,6 +743,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             else
                             {
                                 UpdateProgress(ds, refs, enRunningStatus.Error);
+                                exceptionAction(ex2.Error);
                             }
                         }
                         catch (Exception ex3)
@@ -774,8 +776,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             catch (Exception ex)
             {
                 MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Error, ex.ToString());
-                // AfterAction runs on failure, but finalAction does not.
-                if (args.AfterAction != null) args.AfterAction();
+                // On failure the state is restored, and AfterAction and finalAction run.
+                exceptionAction(ex);
             }
 
             MTXTrace.WriteLog(SolutionInfo.ProductName, MTXTrace.enDebugType.Debug, string.Format("ExecuteDataset end isCancel : {0}", _isCancel));
