@@ -61,8 +61,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 {
                     if (i.Type != enMetaItemType.FilterButton)
                     {
+                        bool autoRemove = i.AutoRemoveQueryLine;
                         i.AutoRemoveQueryLine = false;
-                        if (i.AutoRemoveQueryLine)
+                        if (autoRemove)
                         {
                             // Blank-or-all and blank-or-equal operators and layer filters stay
                             // even when their cell is empty, since an empty value already has a
