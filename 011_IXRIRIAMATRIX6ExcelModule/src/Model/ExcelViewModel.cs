@@ -294,7 +294,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     if (Activebook.ControlViewer != null)
                     {
                         HwndSource source = PresentationSource.FromVisual((System.Windows.Media.Visual)Activebook.ControlViewer) as HwndSource;
-                        result = (int)source.Handle;
+                        if (source != null) result = (int)source.Handle;
                     }
                 }
                 return result;
