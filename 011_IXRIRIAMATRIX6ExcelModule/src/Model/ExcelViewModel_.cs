@@ -808,7 +808,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             {
                             }
 
-                            if (evt != null) evt.Set();
+                            if (evt != null && !isRetry) evt.Set();
                         }
                     };
 
@@ -835,6 +835,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 // released and openevt is set. If finalAction already ran inside, it runs a second
                 // time.
                 if (finalAction != null) finalAction();
+                else if (openevt != null) openevt.Set();
             }
             finally
             {
