@@ -329,6 +329,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             catch (Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.Error, "IGridviewModel.SaveAs : " + ex.ToString());
+                ShowMessageBox(string.Format(MATRIX.MultiLanguagePack.LanguageManager.MSG_CLIENT_OP_01_09, ""), "", MessageBoxButton.OK, MessageBoxImage.None, "");
+                var afterAction = this.SaveAfterAction;
+                this.SaveAfterAction = null;
+                if (afterAction != null)
+                    afterAction();
             }
 
 
@@ -617,7 +622,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                                             if (args.MetaCode != "")
                                             {
                                                 UsedMeta m = new UsedMeta();
-                                                m.Code = item.Value.MetaLayout.MetaCode;
+                                                m.Code = args.MetaCode;
                                                 ep.UsedMeta.Add(m);
                                             }
                                         }
