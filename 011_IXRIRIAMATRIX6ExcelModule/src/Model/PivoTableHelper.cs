@@ -174,7 +174,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 // This rebuild sets the captions back to the metadata captions, and hidden fields
                 // get their SourceName. Run SetLanguage afterwards to apply the translations
                 // again.
-                GetPivotFieldsInfo(pt, _metaLayout.SelectedItems, true);
+                GetPivotFieldsInfo(pt, _metaLayout != null ? _metaLayout.SelectedItems : new MetaItemCollection(), true);
             }
             catch (Exception err)
             {
