@@ -101,6 +101,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         {
             //ICANVAS Procedure 실행과 겹칠수가 있으니, 시트를 먼저 보호를 풀어준다.
             SheetProtectHelper Session = null;
+            bool queued = false;
             try
             {
                 // A target address of "#REF!" means the target cell was deleted, so nothing is
@@ -137,6 +138,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     if (_sheetProtects.ContainsKey(ShObj.Name) == false)
                         _sheetProtects.Add(ShObj.Name, Session); // 시트보호상태 기록
                     _writeQueue.Enqueue(true);
+                    queued = true;
                 }
 
                 //Procedure WRITE
@@ -162,6 +164,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 lock (_book)
                 {
                     _writeQueue.Dequeue();
+                    queued = false;
                 }
             }
             catch (System.Exception ex)
@@ -174,6 +177,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 // 보호중이었던 시트 보호 상태로
                 lock (_book)
                 {
+                    if (queued)
+                        _writeQueue.Dequeue();
                     if (_writeQueue.Count > 0)
                     {
 
@@ -437,10 +442,12 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 rngoffset = rngtarget.get_Offset(dataHeader);
                 arng = rngoffset.get_Resize(Type.Missing, fieldCount);
                 // clear format setting
+                List<MetaItemBase> metaItemList = new List<MetaItemBase>();
                 Monitor.Enter(_book);
+                try
+                {
                 cellFormat.GetCellFormat(arng);
 
-                List<MetaItemBase> metaItemList = new List<MetaItemBase>();
                 if (ds.MetaLayout != null)
                 {
                     foreach (MetaItemBase item in ds.MetaLayout.SingleItems)
@@ -481,7 +488,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR,
                         String.Format("META Default Format set error {0}", ex.ToString()));
                 }
-                Monitor.Exit(_book);
+                }
+                finally
+                {
+                    Monitor.Exit(_book);
+                }
                 //clear action
                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.DEBUG,
                             "WriteListData clearAction Before");
@@ -1057,6 +1068,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                         MTXTrace.WriteLog("i-MATRIX.ExcelModule",
                             MTXTrace.enDebugType.DEBUG, "Skip Pivot data hidden");
                     }
+                }
+                if (pvHeader != null)
+                {
+                    Marshal.ReleaseComObject(pvHeader);
+                    pvHeader = null;
                 }
                 //arrange valueitem(datafield) and region item(pagefield)
                 object pItems = Type.Missing;
