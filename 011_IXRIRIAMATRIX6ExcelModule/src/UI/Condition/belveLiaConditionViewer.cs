@@ -28,15 +28,15 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.Condition
 				bool bHideSheetControl = false;
 				try
 				{
-					// Default takes the value from the global property. Show maps to true and Hide
-					// maps to false, and the getter returns these values as they stand. If reading
+					// Default takes the value from the global property. Show maps to false and Hide
+					// maps to true, and the getter returns these values as they stand. If reading
 					// the setting throws, false is returned.
 					if (_vm.Activebook.HidePrevSheetConditionControl == enControlSheetState.Default)
 						bHideSheetControl = _vm.Property.HidePrevSheetConditionControl;
 					else if (_vm.Activebook.HidePrevSheetConditionControl == enControlSheetState.Show)
-						bHideSheetControl = true;
-					else if (_vm.Activebook.HidePrevSheetConditionControl == enControlSheetState.Hide)
 						bHideSheetControl = false;
+					else if (_vm.Activebook.HidePrevSheetConditionControl == enControlSheetState.Hide)
+						bHideSheetControl = true;
 				}
 				catch
 				{
@@ -143,7 +143,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.Condition
 		}
             
         /// <summary>
-        /// This method sets the Excel culture but never restores it. The wait argument is not used.
+        /// This method sets the Excel culture and restores it afterwards. The wait argument is not used.
         /// </summary>
         public bool setRangeValue (IRangeValue rv, System.Threading.AutoResetEvent wait = null)
 		{
@@ -171,6 +171,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.Condition
             }
             finally
             {
+                XLCultureHelper.RestoreCulture();
             }
             return true;
         }
@@ -266,7 +267,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.Condition
                     if (_vm.Property.IsRunning)
                         return true;
 
-                    switch (macroName.ToUpper())
+                    switch (macroName.ToUpper().StartsWith("MX_EXPORT,") ? "MX_EXPORT" : macroName.ToUpper())
                     {
                         case "MX_REFRESH":
                             _vm.Module.RefreshData("", "", false);

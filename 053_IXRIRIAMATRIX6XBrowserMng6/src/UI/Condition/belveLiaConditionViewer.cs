@@ -237,7 +237,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI.Condition
                     // Macro names match case-insensitively. Any name not listed goes to the view
                     // model's MacroCallEx with name, control and value. If that throws, it is
                     // retried with the name alone.
-                    switch (macroName.ToUpper())
+                    switch (macroName.ToUpper().StartsWith("MX_EXPORT,") ? "MX_EXPORT" : macroName.ToUpper())
                     {
                         case "MX_REFRESH":
                             _cvm.XLModule.InvokeMethod("RefreshData", new object[] { "", "" }, false);
