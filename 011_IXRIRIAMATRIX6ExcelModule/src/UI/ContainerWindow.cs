@@ -26,7 +26,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             IntPtr hwnd = wih.EnsureHandle();
             // The owner is a native handle rather than a WPF Window, so it is set on the Win32
             // window.
-            WinAPI.SetWindowLong(hwnd, (int)WinAPI.WindowLong.GWLP_HWNDPARENT, (uint)(int)_hwndOwner);
+            wih.Owner = _hwndOwner;
             SizeToContent = System.Windows.SizeToContent.WidthAndHeight;
             this.Content = page;
 

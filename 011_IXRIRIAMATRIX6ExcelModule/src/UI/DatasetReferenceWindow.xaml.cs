@@ -42,7 +42,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             // Setting the owner to the Excel main window keeps the dialog above Excel without a
             // taskbar entry, which is why the handle is forced to exist before the window is
             // shown.
-            IXRIRIA.ZENRELIO.Core.Util.WinAPI.SetWindowLong(h, (int)IXRIRIA.ZENRELIO.Core.Util.WinAPI.GWL_HWNDPARENT, (uint)_module.ExcelApp.Hwnd);
+            helper.Owner = (System.IntPtr)_module.ExcelApp.Hwnd;
 
             this.DataContext = wb;
 
