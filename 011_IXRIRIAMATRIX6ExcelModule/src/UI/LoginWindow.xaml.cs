@@ -171,7 +171,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             try
             {                
                 SKI.ServerSetWnd window = new SKI.ServerSetWnd(this, 
-                    new Rect(this.Left, this.Top, this.Width, this.Height), (string)cbBaseServerAddress.SelectedItem);
+                    new Rect(this.Left, this.Top, this.Width, this.Height),
+                    (cbBaseServerAddress.SelectedItem == null ? null : cbBaseServerAddress.SelectedItem.ToString()));
 
                 if (window.ShowDialog() == true)
                 {
@@ -376,7 +377,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             try
             {
                 int idx = SetServerList();
-                this.cbBaseServerAddress.SelectedIndex = idx;
+                if (this.cbBaseServerAddress.SelectedIndex < 0)
+                    this.cbBaseServerAddress.SelectedIndex = idx;
 
                 // An empty user name gets the focus; otherwise the user only needs to type the
                 // password.
