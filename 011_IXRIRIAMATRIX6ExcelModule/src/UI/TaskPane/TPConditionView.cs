@@ -266,6 +266,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane {
         #region 내부 이벤트
         /// <summary>
         /// If the active book already has its condition panel, it is shown and the handler returns.
+        /// If the active book is not managed, the pane is hidden and the handler returns.
         /// Otherwise the culture is reset and the pane is resized with the last viewer.
         /// </summary>
         private void TPConditionView_ADXAfterTaskPaneShow(object sender, AddinExpress.XL.ADXAfterTaskPaneShowEventArgs e) {
@@ -275,6 +276,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.TaskPane {
 
                     if (book == null) {
                         Visible = false;
+                        return;
                     }
                     else {
                         if(book.IsConditionCreate) {
