@@ -116,6 +116,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         };
         dsource.ExecuteDML(dbmsCode, sqlText, this);
         evt.WaitOne();
+        ret = this.LastErrorCode;
       }
       catch (Exception NE)
       {
@@ -123,6 +124,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         // error. Code -1 marks a failure reported by the server in the completion handler.
         this.LastErrorCode = -2;
         this.LastErrorMessage = NE.ToString();
+        ret = this.LastErrorCode;
       }
 
       return ret;
@@ -170,6 +172,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
       {
         this.LastErrorCode = -2;
         this.LastErrorMessage = NE.ToString();
+        ret = this.LastErrorCode;
       }
 
       return ret;
@@ -305,7 +308,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         // The stream is opened before the request starts and is closed only in the completion
         // handler. The marker check has to seek back to offset 0, because the download leaves the
         // position at the end of the file.
-        FileStream fs = new FileStream(filePath, FileMode.OpenOrCreate);
+        FileStream fs = new FileStream(filePath, FileMode.Create);
         dsource.ExecuteCompleted += (object s, RequestArgs e) =>
         {
           try
@@ -494,12 +497,22 @@ namespace IXRIRIA.MATRIX6.ExcelModule
           if (dsmdl != null)
             _module.ViewModel.RefreshData(bookmdl, dsmdl, activeWks, isWait);
         }
+        if (dsmdl == null)
+          activeWks();
       }
       catch (Exception NE)
       {
         this.LastErrorCode = -1;
         this.LastErrorMessage = NE.Message;
         MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR, NE.ToString());
+        try
+        {
+          if (prevScreenUpdate)
+            _module.ExcelApp.ScreenUpdating = true;
+          if (prevEnableEvents)
+            _module.ExcelApp.EnableEvents = true;
+        }
+        catch { }
       }
     }
 
@@ -881,6 +894,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         _module.ViewModel.UpdateProgress(statusArgs);
 
         evt.WaitOne();
+        ret = this.LastErrorCode;
       }
       catch (Exception NE)
       {
@@ -1192,12 +1206,13 @@ namespace IXRIRIA.MATRIX6.ExcelModule
           }
         }
 
-        // The cuds list is created once outside the loop and never cleared, so each plan's
-        // MultiCRUDItems call also sends the items of every earlier plan.
+        // The cuds list is renewed for each plan, so each plan's MultiCRUDItems call sends only
+        // that plan's items.
         List<CUDModel> cuds = new List<CUDModel>();
         List<Execute> executeItems = new List<Execute>();
         foreach (var item in doItems)
         {
+          cuds = new List<CUDModel>();
           executeItems = item.ExecuteList;
           foreach (var sItem in executeItems)
           {
@@ -2028,6 +2043,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
     private string LoadModuleScript(string moduleCode)
     {
       string retVal = "";
+      Exception error = null;
       DataSourceBase ds = this.Property.GetConnection("");
       System.Threading.AutoResetEvent evt = new System.Threading.AutoResetEvent(false);
       ds.ExecuteCompleted += (object s, RequestArgs e) =>
@@ -2044,7 +2060,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         }
         catch (Exception NE)
         {
-          throw NE;
+          error = NE;
         }
         finally
         {
@@ -2055,6 +2071,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule
       // result arrives through ExecuteCompleted.
       ds.ExecuteService("R700", null, ds.RepositoryDBType, moduleCode, "", "", "", "", "", "", "", "");
       evt.WaitOne();
+      if (error != null)
+        throw error;
 
       return retVal;
     }
