@@ -118,11 +118,11 @@ namespace IxriRia.Meta.Base
         }
 
         /// <summary>
-        /// The finalizer runs the same release path as Dispose.
+        /// The finalizer only marks the instance disposed; core and managed objects are released by Dispose.
         /// </summary>
         ~BaseGlobal()
         {
-            Dispose(true);
+            Dispose(false);
             GC.SuppressFinalize(this);
         }
 
@@ -793,9 +793,9 @@ namespace IxriRia.Meta.Base
         {
             if (!FDisposed)
             {
-                // Everything is released only when the core connection exists. If initCore never
+                // Everything is released only on an explicit Dispose when the core connection exists. If initCore never
                 // ran, nothing here executes, but the instance is still marked disposed.
-                if (FCoreConnection != null)
+                if (disposing && FCoreConnection != null)
                 {
                     try
                     {
