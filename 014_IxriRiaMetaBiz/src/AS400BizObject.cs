@@ -142,8 +142,8 @@ namespace IxriRia.Meta.Biz
 
             try
             {
-                // "T" is also the result for any enum value the switch does not list.
-                string sObjType = "T";
+                // "U" is also the result for any enum value the switch does not list.
+                string sObjType = "U";
                 switch (tableType)
                 {
 
@@ -153,7 +153,7 @@ namespace IxriRia.Meta.Biz
                         sObjType = "%";
                         break;
                     case enTableViewType.TableOnly:
-                        sObjType = "T";
+                        sObjType = "U";
                         break;
                     case enTableViewType.ViewOnly:
                         sObjType = "V";
