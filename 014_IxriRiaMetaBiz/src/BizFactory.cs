@@ -609,7 +609,7 @@ namespace IxriRia.Meta.Biz
         /// </summary>
         ~ReturnPacket()
         {
-            Dispose(true);
+            Dispose(false);
             GC.SuppressFinalize(this);
         }
 
@@ -634,7 +634,7 @@ namespace IxriRia.Meta.Biz
                 try
                 {
                     if (this.FReturnDataTable != null) this.FReturnDataTable = null;
-                    if (this.FReturnRecordSet != null)
+                    if (disposing && this.FReturnRecordSet != null)
                     {
                         // After this, any caller still holding the recordset from ReturnRecordSet
                         // must not use it, because the same reference has been released.
