@@ -2243,7 +2243,7 @@ namespace IxriRia.Meta.Biz
                             DataRow nr = columnDT.NewRow();
                             nr["OWNER"] = realOwner;
                             nr["TABLE_NAME"] = sTableName;
-                            nr["POSITION"] = iPosition;
+                            nr["POSITION"] = ++iPosition;
 
                             nr["COLUMN_NAME"] = dc.ColumnName;
                             nr["COLUMN_DESC"] = "";
