@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using IxriRia.Meta.Base;
 using System.Windows.Forms;
 
@@ -91,10 +92,13 @@ namespace IxriRia.Meta.Biz
         public string GetValue() {
             if (this.ColumnValue == null) ColumnValue = "";
             if (_columnDataType == ColumnType.Numeric) {
+                decimal parsed;
                 if (String.IsNullOrEmpty(ColumnValue.Trim()))
                     return "NULL";
+                else if (ColumnValue.Trim() == "NULL" || decimal.TryParse(ColumnValue.Trim(), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out parsed))
+                    return ColumnValue.Trim();
                 else
-                    return ColumnValue;
+                    return "'" + ColumnValue.Trim().Replace("'", "''") + "'";
             }
             else if (_columnDataType == ColumnType.DateTime) {
                 if (String.IsNullOrEmpty(ColumnValue.Trim()))
