@@ -689,7 +689,7 @@ namespace IxriRia.Meta.Biz
                 switch (tableType)
                 {
                     case IxriRia.Meta.Const.enTableViewType.Table:
-                        strType = "T";
+                        strType = "U";
                         break;
                     case IxriRia.Meta.Const.enTableViewType.View:
                         strType = "V";

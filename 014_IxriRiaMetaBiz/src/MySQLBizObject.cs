@@ -102,7 +102,7 @@ namespace IxriRia.Meta.Biz
                 string tableTypeCode = "T";
                 switch (tableType)
                 {
-                    case enTableViewType.Table: tableTypeCode = "T"; break;
+                    case enTableViewType.Table: tableTypeCode = "U"; break;
                     case enTableViewType.View: tableTypeCode = "V"; break;
                     case enTableViewType.Both: tableTypeCode = "%"; break;
                     case enTableViewType.All: tableTypeCode = "%"; break;
