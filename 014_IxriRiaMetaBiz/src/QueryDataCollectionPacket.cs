@@ -56,7 +56,7 @@ namespace IxriRia.Meta.Biz
                     strQuery += querySeperator;
                 }
             }
-            return strQuery.Substring(0, strQuery.Length - querySeperator.Length);
+            return strQuery.Length == 0 ? strQuery : strQuery.Substring(0, strQuery.Length - querySeperator.Length);
         }
 
         public string GetExecuteQuery()
@@ -86,7 +86,7 @@ namespace IxriRia.Meta.Biz
                     strQuery += querySeperator;
                 }
             }
-            return strQuery.Substring(0, strQuery.Length - querySeperator.Length);
+            return strQuery.Length == 0 ? strQuery : strQuery.Substring(0, strQuery.Length - querySeperator.Length);
         }
     }
 }
