@@ -109,7 +109,7 @@ namespace IxriRia.Meta.Config
                         }
                         else
                         {
-                            fullPath = info.FullName;
+                            fullPath = Path.Combine(info.FullName, path);
                             if (!(Directory.Exists(fullPath)))
                             {
                                 Directory.CreateDirectory(fullPath);
@@ -532,6 +532,7 @@ namespace IxriRia.Meta.Config
                         this.skinName = config.SkinName;
                         this.FontName = config.FontName;
                         this.queryMaxRowCount = config.QueryMaxRowCount;
+                        this.FMaxExecuteDMLCount = config.MaxExecuteDMLCount;
                         this.FAutoCreateFolder = config.AutoCreateFolder;
                         this.DisableAutoLink = config.DisableAutoLink;
                         this.FCategorySet = config.CategorySet;

@@ -88,5 +88,20 @@ namespace IXRIRIA.Tests.Meta
             string bound = SQLParsor.ExecuteSQL(sql + " -- :vs_skip", new Dictionary<string, string> { { ":vs_name", "Kim" }, { ":vs_name2", "Lee" }, { ":vn_id", "7" } });
             Assert.Equal("SELECT * FROM T WHERE NAME = 'Kim' AND N2 = 'Lee' AND ID = 7", bound.Trim());
         }
+
+        [Fact]
+        public void TheDownloadFolderIsASubfolderOfTheWorkFolder()
+        {
+            string work = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(work);
+            try
+            {
+                Assert.Equal(Path.Combine(work, "Down"), new ConfigHelper { WorkFolderPath = work }.GetDownLoadDirectory());
+            }
+            finally
+            {
+                Directory.Delete(work, true);
+            }
+        }
     }
 }
