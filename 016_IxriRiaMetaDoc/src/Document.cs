@@ -452,6 +452,7 @@ namespace IxriRia.Meta.Doc
             }
             finally
             {
+                if (reader != null) reader.Close();
                 reader = null;
             }
         }
