@@ -73,7 +73,7 @@ namespace IxriRia.Meta.Doc
                         // A Total formula holds two parts separated by "<@!@>"; with only one part
                         // the second is empty. An empty formula cannot reach here, but a formula
                         // made only of the separator would give an empty array.
-                        string[] arrSummaryFormula = formula.Split(new string[] { "<@!@>" }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] arrSummaryFormula = formula.Split(new string[] { "<@!@>" }, StringSplitOptions.None);
                         if (arrSummaryFormula.Length >= 2)
                         {
                             tempSummaryFormulaBefore = arrSummaryFormula[0];
@@ -101,7 +101,8 @@ namespace IxriRia.Meta.Doc
                 // Repeats until a pass changes nothing, so nested references are expanded in full.
                 // E.g. if A is "[B]+1" and B is "[C]*2", pass one gives "([C]*2)+1" and pass two
                 // puts C's formula in. Two fields that refer to each other never reach a fixed
-                // point, and the loop does not end.
+                // point, so the passes stop after as many as there are summary fields.
+                int passes = 0;
                 do
                 {
                     string sBeforeAppOld = tempSummaryFormulaBefore;
@@ -117,7 +118,7 @@ namespace IxriRia.Meta.Doc
                         switch (curFeild.RollUpType)
                         {
                             case enSummaryRollUpType.Total:
-                                string[] arrCurSummaryFormula = curFeild.Formula.Split(new string[] { "<@!@>" }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] arrCurSummaryFormula = curFeild.Formula.Split(new string[] { "<@!@>" }, StringSplitOptions.None);
                                 if (arrCurSummaryFormula.Length >= 2)
                                 {
                                     tempSummaryFormulaBefore_1 = arrCurSummaryFormula[0];
@@ -164,7 +165,7 @@ namespace IxriRia.Meta.Doc
                     tempSummaryFormulaBefore = sBeforeAppNew;
                     tempSummaryFormulaAfter = sAfterAppNew;
                 }
-                while (true);
+                while (++passes < SummaryFields.Count);
                 switch (field.RollUpType)
                 {
                     case enSummaryRollUpType.Total:

@@ -103,5 +103,17 @@ namespace IXRIRIA.Tests.Meta
                 Directory.Delete(work, true);
             }
         }
+
+        [Fact]
+        public void SummaryFormulasKeepAnEmptyFirstPartAndExpandWhenTwoFieldsReferToEachOther()
+        {
+            MetaFieldDocument fields = new MetaFieldDocument();
+            fields.MetaFieldCollection.Add(new MetaFieldItem { Id = "T", Formula = "<@!@>SUM([B])", FIeldType = enMetaFieldType.OFWC_FieldFormulaEx, RollUpType = enSummaryRollUpType.Total });
+            fields.MetaFieldCollection.Add(new MetaFieldItem { Id = "B", Formula = "[C]+1", FIeldType = enMetaFieldType.OFWC_FieldFormulaEx, RollUpType = enSummaryRollUpType.ANC });
+            fields.MetaFieldCollection.Add(new MetaFieldItem { Id = "C", Formula = "[B]+1", FIeldType = enMetaFieldType.OFWC_FieldFormulaEx, RollUpType = enSummaryRollUpType.ANC });
+
+            Assert.True(System.Threading.Tasks.Task.Run(() => fields.ExportXML()).Wait(10000), "the export did not end");
+            Assert.StartsWith("<@!@>SUM(((", ((MetaFieldItem)fields.MetaFieldCollection["T"]).FormulaEx);
+        }
     }
 }
