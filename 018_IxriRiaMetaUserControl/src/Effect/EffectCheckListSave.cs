@@ -744,10 +744,11 @@ namespace IxriRia.Meta.UserControl.Effect {
             }
 
             // Effect 작업 추가
+            string prevWorkNo = WORK_NO;
             if (string.IsNullOrEmpty(WORK_NO)) {
 
-                // The key is stored before the send, so WORK_NO stays set even when the save
-                // fails. The next save then takes the UPDATE branch.
+                // The key is stored before the send and restored if the save fails, so the next
+                // save takes the WRITE branch again.
                 WORK_NO = Global.CoreConnection.GetUniqueKey("WK");
 
                 dp = new QueryDataPacket("MTX_META_EFFECT_WORK", WorkType.WRITE);
@@ -956,6 +957,7 @@ namespace IxriRia.Meta.UserControl.Effect {
                 // it never stays open behind a dialog.
                 Global.ProgressBar.HideProgressBar();
                 if (!string.IsNullOrEmpty(rp.ErrorMessage)) {
+                    WORK_NO = prevWorkNo;
                     IxriRia.Meta.Util.MsgBox.Error(Global.ReourceHelper.GetString("ERROR_MSG_DATALOADER"), rp.ErrorMessage, this);
                 } else {
 
@@ -966,6 +968,7 @@ namespace IxriRia.Meta.UserControl.Effect {
                 }
 
             } catch (Exception ex) {
+                WORK_NO = prevWorkNo;
                 Global.ProgressBar.HideProgressBar();
                 IxriRia.Meta.Util.MsgBox.Error(Global.ReourceHelper.GetString("ERROR_MSG_DATALOADER"), ex.ToString(), this);
             }
