@@ -61,12 +61,12 @@ namespace IxriRia.Meta.UserControl
                     });
                     edSvc.DropDownControl(selector);
 
-                    // An empty string, not null, means nothing was picked; null is returned only
+                    // When nothing was picked the incoming value is kept; null is returned only
                     // when no editor service is available.
                     if (selector.SelectedField != null)
                         return selector.SelectedField.Id;
                     else
-                        return "";
+                        return value;
                 }
             }
 
