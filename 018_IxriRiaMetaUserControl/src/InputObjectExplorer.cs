@@ -639,9 +639,13 @@ namespace IxriRia.Meta.UserControl
                             // READ, WRITE, HIDE, priority, filter, group. New rows start with READ
                             // only.
                             this._SheetAuth.__CurrentDataSource.Rows.Add(new object[] { false, item.AuthSubjectCode, item.AuthSubjectName, this._currentSchemaPacket.EntityCode, item.SubjectCode, str, 0, 0, true, false, false, "", "", "" });
-                            // The new row is assumed to be the view's last row. With sorting or
-                            // filtering active, that index may point to a different row.
-                            this.fnAppendAuthInfoTransactionCollection(this._SheetAuth.__CurrentView.RowCount - 1, WorkType.Create);
+                            // The new row is located in the view by its subject code, which is
+                            // unique in the grid. A row hidden by a filter has no view index.
+                            int newRowIndex = this.fnFindAuthRowIndex(item.AuthSubjectCode + "");
+                            if ((newRowIndex >= 0))
+                            {
+                                this.fnAppendAuthInfoTransactionCollection(newRowIndex, WorkType.Create);
+                            }
                         }
                     }
                     this._SheetAuth.__CurrentControl.EndUpdate();
@@ -660,6 +664,18 @@ namespace IxriRia.Meta.UserControl
                 }
                 main = null;
             }
+        }
+
+        private int fnFindAuthRowIndex(string subjectCode)
+        {
+            for (int i = 0; i < this._SheetAuth.__CurrentView.RowCount; i++)
+            {
+                if ((this._SheetAuth.__GetRowCellValueSTR(i, "AUTH_SUBJECT_CODE") == subjectCode))
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         public void mc_Refresh_Click(object sender, EventArgs e)
@@ -1182,11 +1198,11 @@ namespace IxriRia.Meta.UserControl
         /// <summary>
         /// When column or permission edits are queued, asks whether to save them. OK commits the
         /// edits and returns false; any other answer discards them and returns true. With nothing
-        /// queued, it returns true. Both queues must already exist when this is called.
+        /// queued, it returns true. A missing queue counts as empty.
         /// </summary>
         private bool CheckUpdated()
         {
-            if ((this.transactionColumnInfoCollection.DataPcketCollection.Count > 0) || (this.transactionAuthInfoCollection.DataPcketCollection.Count > 0))
+            if (this.Modified)
             {
                 if ((MsgBox.Question(base.Global.ReourceHelper.GetString("MESSAGE_NEEDSAVE"), this) == DialogResult.OK))
                 {
@@ -1973,6 +1989,8 @@ namespace IxriRia.Meta.UserControl
             if (!this.IsAuthCellValueChangeProcessing)
             {
                 this.IsAuthCellValueChangeProcessing = true;
+                try
+                {
                 // The key returned here is not used. The call only consumes a key from the
                 // connection.
                 base.Global.CoreConnection.GetUniqueKey("UK");
@@ -2189,9 +2207,12 @@ namespace IxriRia.Meta.UserControl
                         }
                         break;
                 }
-                // Reset only on the normal path. If an exception is thrown above, the guard stays
-                // set and later calls return without queuing anything.
-                this.IsAuthCellValueChangeProcessing = false;
+                }
+                finally
+                {
+                    // Reset on every path, so later calls still queue their packets.
+                    this.IsAuthCellValueChangeProcessing = false;
+                }
                 this.NotifyOnQueryCollectionStatusChange(this, true);
             }
         }
