@@ -561,9 +561,9 @@ namespace IxriRia.Meta.UserControl
             try
             {
                 #region 논리 스키마정보
-                // BizNoReturn means the completion belongs to some other request. Returning keeps
-                // the pending packet, so the real reply can still be matched. Note that this
-                // return also skips the search branch below.
+                // BizNoReturn means the completion belongs to some other request. The pending
+                // packet is kept, so the real reply can still be matched, and the search branch
+                // below still runs.
                 if (FReturnPacketSubItem != null)
                 {
                     NotifyOnWebQueryCompleted(this, tag);
@@ -571,12 +571,13 @@ namespace IxriRia.Meta.UserControl
                     brt = BizFactory.GetReturnPacket(code, tag, wParam, lParam, FReturnPacketSubItem, Global);
                     if (brt == BizReturnType.BizNoReturn)
                     {
-                        return;
+                        // Not this request's reply; the packet stays pending.
                     }
                     else if (brt == BizReturnType.BizReturnError)
                     {
                         Global.ProgressBar.HideProgressBar();
                         MsgBox.Error(Global.ReourceHelper.GetString("ERROR_MSG_SERVER"), FReturnPacketSubItem.ErrorMessage, this);
+                        FReturnPacketSubItem = null;
                         return;
                     }
                     else if (brt == BizReturnType.BizReturnWithData)
@@ -607,10 +608,9 @@ namespace IxriRia.Meta.UserControl
                         }
                         Global.ProgressBar.HideProgressBar();
                     }
-                    // Cleared even after an error return path is skipped. Only BizReturnWithData
-                    // and unknown results reach here; the error and no-return branches return
-                    // earlier with the packet still set.
-                    FReturnPacketSubItem = null;
+                    // The error branch clears the packet and returns earlier; a no-return result
+                    // keeps the packet pending.
+                    if (brt != BizReturnType.BizNoReturn) FReturnPacketSubItem = null;
                 }
                 #endregion
 
