@@ -40,6 +40,7 @@ namespace IxriRia.Meta.UserControl
 
         public InputSchemaExplorerContainer()
         {
+            schmaExplorerCollection = new BaseItemCollection();
             initControls();
         }
 
