@@ -322,8 +322,8 @@ namespace IxriRia.Meta.UserControl
             int colIdx;
             if (hitInfo.HitTest == GridHitTest.RowCell)
             {
-                // The reported row is the first selected handle, not the clicked row; with
-                // MultiSelect on, the two can differ.
+                // The reported row is the clicked row handle, even when several rows are
+                // selected with MultiSelect on.
                 sls = _currentView.GetSelectedRows();
 
   
@@ -337,7 +337,7 @@ namespace IxriRia.Meta.UserControl
 
 
                 _isDataAreaMouseFocused = true;
-                NotifyOnOnDataAreaClick(sls[0], colIdx);
+                NotifyOnOnDataAreaClick(hitInfo.RowHandle, colIdx);
             }
             // A header click raises OnColumnHeaderClick with the view column index and does not
             // change the data area flag.

@@ -344,6 +344,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (GridControl == null) return info;
             DataGridView.HitTestInfo hit = GridControl.HitTest(pt.X, pt.Y);
             if (hit.ColumnIndex >= 0) info.Column = GridColumn.Of(GridControl.Columns[hit.ColumnIndex]);
+            info.RowHandle = hit.RowIndex;
             if (hit.Type == DataGridViewHitTestType.Cell) info.HitTest = GridHitTest.RowCell;
             else if (hit.Type == DataGridViewHitTestType.ColumnHeader) info.HitTest = GridHitTest.Column;
             return info;
@@ -497,5 +498,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     {
         public GridHitTest HitTest { get; internal set; }
         public GridColumn Column { get; internal set; }
+        public int RowHandle { get; internal set; }
     }
 }
