@@ -673,7 +673,7 @@ namespace IxriRia.Meta.UserControl
 		private void FSheet_KeyDown(object sender, KeyEventArgs e)
 		{
 			Keys keyCode = e.KeyCode;
-			if (keyCode == Keys.Delete)
+			if (keyCode == Keys.Delete && FMatrixMetaFieldExplorerStyle == enMatrixMetaFieldExplorerStyle.UseMainWindow)
 			{
 				bm_DeleteNode_ItemClick(null, null);
 			}
