@@ -343,6 +343,7 @@ namespace IxriRia.Meta.UserControl
                     if (t.TableInfo.Code == tag.TableInfo.Code)
                     {
                         //数据已存储过。
+                        if (t.DataList == null) t.DataList = tag.DataList;
                         return;
                     }
                 }
@@ -441,11 +442,10 @@ namespace IxriRia.Meta.UserControl
 
                         foreach (TableInfoTag t in mStoredDataSetList)
                         {
-                            if (t.TableInfo.Code == tag.TableInfo.Code)
+                            if (t.TableInfo.Code == tag.TableInfo.Code && t.DataList != null)
                             {
-                                // A cache hit with no rows leaves the data sheet as it was, and no
-                                // load is started.
-                                if (t.DataList != null) DataRecordSet = t.DataList;
+                                // A cache entry with no rows is passed over, so a load is started.
+                                DataRecordSet = t.DataList;
                                 return;
                             }
                         }
@@ -506,7 +506,8 @@ namespace IxriRia.Meta.UserControl
                 this.FConnectioninfo = null;
                 this.FPropertieExplorer = null;
 
-                this.mDiagramControl = null;
+                this.DiagramControl = null;
+                this.DataLoader = null;
                 this.mStoredDataSetList = null;
             }
             catch
