@@ -413,6 +413,7 @@ namespace IxriRia.Meta.UserControl
                   FDataLoaderItem.DataLoader.OnGetSchemaError -= new EventHandler<SchemaArgs>(loader_OnGetSchemaError);
                    FDataLoaderItem.DataLoader.OnGetSchemaInfoEnd -= new EventHandler<SchemaArgs>(loader_OnGetSchemaInfoEnd);
                    FDataLoaderItem.DataLoader.OnGetTableInfoEnd -= new EventHandler<SchemaArgs>(loader_OnGetTableInfoEnd);
+                   FDataLoaderItem.DataLoader.OnGetSearchTableInfoEnd -= new EventHandler<SchemaArgs>(DataLoader_OnGetSearchTableInfoEnd);
                    if (FObjectInfoExplorer != null)
                        FObjectInfoExplorer.OnTabChange -= new MatrixObjectInfoExplorer.OnTabChange_Delegate(objectInfoExplorer_OnTabChange);
             }
@@ -1601,7 +1602,8 @@ namespace IxriRia.Meta.UserControl
                     if (fnDeleteExtendTableCommit(spn.EntityCode))
                     {
                         DataLoaderItem.DataLoader.RemoveTable(spn.SchemaInfo as TableInfo);
-                        FCurrentDiagramControl.RemoveTable(spn.SchemaInfo as TableInfo);
+                        if (FCurrentDiagramControl != null)
+                            FCurrentDiagramControl.RemoveTable(spn.SchemaInfo as TableInfo);
                         FSheet.DeleteNode(fn);    
                     }
             spn = null;
