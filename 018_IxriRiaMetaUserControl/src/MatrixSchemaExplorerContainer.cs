@@ -32,8 +32,8 @@ namespace IxriRia.Meta.UserControl
 
         #region Constructor
         /// <summary>
-        /// This constructor does not create the explorer collection. The explorer methods and the
-        /// Disposed handler need the BaseGlobal constructor.
+        /// This constructor does not create the explorer collection. The explorer methods need the
+        /// BaseGlobal constructor.
         /// </summary>
         public MatrixSchemaExplorerContainer()
         {
@@ -80,6 +80,8 @@ namespace IxriRia.Meta.UserControl
             try
             {
                 this.currentExplorer = null;
+
+                if (this.schmaExplorerCollection == null) return;
 
                 // RemoveExplorerById drops an item from the collection when it nulls its
                 // SchemaExplorer, so every remaining item still has an explorer to dispose.
