@@ -683,6 +683,7 @@ namespace IxriRia.Meta.UserControl
                                     childNode.Tag = childTag;
                                 }
                             }
+                            tag.IsServerTryed = true;
 
                         }
                     }
