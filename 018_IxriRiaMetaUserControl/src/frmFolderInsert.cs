@@ -201,6 +201,7 @@ namespace IxriRia.Meta.UserControl
             catch (Exception ex)
             {
                 this.Global.ProgressBar.HideProgressBar();
+                queryDataCollection.DataPcketCollection.Clear();
                 MsgBox.Error(ex, this);
                 base.Global.ExceptionHelper.Publish(ex);
             }
