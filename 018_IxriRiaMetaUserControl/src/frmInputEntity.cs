@@ -38,6 +38,7 @@ namespace IxriRia.Meta.UserControl
         private string dbmsCode;
 
         private QueryDataCollectionPacket queryDataCollection = null;
+        private int FPacketStart = -1;
 
         protected override void Dispose( bool disposing )
         {
@@ -260,6 +261,15 @@ namespace IxriRia.Meta.UserControl
                 btnOK.Enabled = false;
                 btnCancel.Enabled = false;
 
+                if (FPacketStart < 0)
+                {
+                    FPacketStart = queryDataCollection.DataPcketCollection.Count;
+                }
+                while (queryDataCollection.DataPcketCollection.Count > FPacketStart)
+                {
+                    queryDataCollection.DataPcketCollection.RemoveAt(queryDataCollection.DataPcketCollection.Count - 1);
+                }
+
                 QueryDataPacket dataPacket = null;
 
 
@@ -309,7 +319,7 @@ namespace IxriRia.Meta.UserControl
                 dataPacket.Columns.Add(new ColumnItem("ENTITY_COMMENTS", entityDesc));
                 dataPacket.Columns.Add(new ColumnItem("CREATE_DATE", BizFactory.GetBizObject(Global).GetSysDateText(), ColumnType.SysDate, false));
                 // Packets are appended to the caller's collection, which must be set before OK; a
-                // failed attempt leaves earlier packets in it.
+                // later attempt first removes the packets of a failed one.
                 queryDataCollection.DataPcketCollection.Add(dataPacket);
 
 
