@@ -361,7 +361,11 @@ namespace IxriRia.Meta.UserControl {
                 if (Convert.ToBoolean(this._Sheet.__GetRowCellValue(i, FLD_CHECK))) {
                     // A cancel returns before CommitTrans, so packets queued in this pass are not
                     // executed here.
-                    if (this.Global.ProgressBar.Canceled) return;
+                    if (this.Global.ProgressBar.Canceled) {
+                        this.Global.ProgressBar.HideProgressBar();
+                        this.queryDataCollection.DataPcketCollection.Clear();
+                        return;
+                    }
 
                     // ownerCode is the ENTITY_CODE of the schema row. It is also the
                     // PARENT_ENTITY_CODE and P_ENTITY_CODE of the Tables, Views and Synonyms rows
