@@ -484,6 +484,7 @@ namespace IxriRia.Meta.Util
                         query = beforeSql + "'" + Valuestr + "'" + afterSql;
                     }
                 }
+                lastPos = query.Length - afterSql.Length;
                 if (old.Equals(query))
                 {
                     break;

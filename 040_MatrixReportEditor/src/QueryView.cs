@@ -458,7 +458,7 @@ namespace MatrixReportEditor
                     }
                 }
 
-
+                begin = sql.Length - backSeg.Length;
 
                 // A pass that changed nothing ends the loop, so a match that cannot be replaced
                 // does not loop forever.

@@ -115,5 +115,13 @@ namespace IXRIRIA.Tests.Meta
             Assert.True(System.Threading.Tasks.Task.Run(() => fields.ExportXML()).Wait(10000), "the export did not end");
             Assert.StartsWith("<@!@>SUM(((", ((MetaFieldItem)fields.MetaFieldCollection["T"]).FormulaEx);
         }
+
+        [Fact]
+        public void AValueHoldingItsOwnParameterNameIsBoundOnce()
+        {
+            string bound = null;
+            Assert.True(System.Threading.Tasks.Task.Run(() => bound = SQLParsor.ExecuteSQL("SELECT * FROM T WHERE NOTE = :vs_note", new Dictionary<string, string> { { ":vs_note", "see :vs_note" } })).Wait(10000), "binding did not end");
+            Assert.Equal("SELECT * FROM T WHERE NOTE = 'see :vs_note'", bound.Trim());
+        }
     }
 }

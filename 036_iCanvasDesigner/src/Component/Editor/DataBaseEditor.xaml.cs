@@ -612,9 +612,10 @@ namespace iCanvasDesigner.Component.Editor
                 }
 
 
-                // The loop ends once a pass leaves the text unchanged. index is never moved past
-                // the inserted value, so the next IndexOf starts inside or before it. If a value
-                // contains its own key, this check is what ends the loop.
+                // The next IndexOf starts after the inserted value, so a value that contains its
+                // own key is not bound again. The loop also ends once a pass leaves the text
+                // unchanged.
+                index = Result.Length - last.Length;
                 if (prevs.Equals(Result))
                 {
                     break;
