@@ -317,11 +317,11 @@ namespace IXRIRIA.Service.Progress
 						// Style 3 selects the splash window. Otherwise an overlay is created only
 						// when a parent handle is given. If neither applies, no window is created
 						// and only the status is set.
-						if (hostinfo.WindowStyle == 3)
+						if (hostinfo != null && hostinfo.WindowStyle == 3)
 						{
 							_wnd = new SplashWindow();
 						}
-						else if (hostinfo.HWndParent != 0)
+						else if (hostinfo != null && hostinfo.HWndParent != 0)
 						{
 							ProgressWindow pWnd = new ProgressWindow(hostinfo);
 							pWnd.OnCancel += (s, e) => {
