@@ -2,6 +2,7 @@ using IXRIRIA.ZENRELIO.Core.Util;
 using IXRIRIA.MATRIX6.DesignerModule.Util;
 using IXRIRIA.Service.Core.Pool;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
@@ -41,8 +42,9 @@ namespace IXRIRIA.Service.Report.Pool
 		{
 			try
 			{
-				// An item that fails validation is queued again, so the loop keeps going until
-				// every item validates.
+				// An item that fails validation is queued again after this pass, so it is
+				// retried on the next start.
+				var failed = new List<XLItem>();
 				while(0 < _repairItems.Count)
 				{
 					var item = _repairItems.Get();
@@ -51,9 +53,10 @@ namespace IXRIRIA.Service.Report.Pool
 					if (item.Validate()) OnRepaired.Invoke(this, new MonitorArgs() { Item = item });
 					else
 					{
-						Repair(item);
+						failed.Add(item);
 					}
 				}
+				foreach (var failedItem in failed) Repair(failedItem);
 				// After the rebuilds, the working set is trimmed and a collection is forced to
 				// give back memory from disposed modules.
 				ClearMemory();
