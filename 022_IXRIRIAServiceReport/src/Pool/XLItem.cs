@@ -366,6 +366,7 @@ namespace IXRIRIA.Service.Report.Pool
             catch (Exception ex)
             {
                 MTXTrace.WriteLog("IXRIRIA.Service.Report", ex);
+                Status = enPoolStatus.Ready;
             }
         }
 
