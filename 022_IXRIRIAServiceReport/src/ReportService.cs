@@ -256,6 +256,13 @@ namespace IXRIRIA.Service.Report
                         };
                         bw.RunWorkerCompleted += (s, e) =>
                         {
+                            if (e.Error != null)
+                            {
+                                MTXTrace.WriteLog("IXRIRIA.Service.Report", e.Error);
+                                HideProgress();
+                                SendError(e.Error);
+                                return;
+                            }
                             act();
                         };
                         bw.RunWorkerAsync();
@@ -545,6 +552,13 @@ namespace IXRIRIA.Service.Report
 
                     bw.RunWorkerCompleted += (s, e) =>
                         {
+                            if (e.Error != null)
+                            {
+                                MTXTrace.WriteLog("IXRIRIA.Service.Report", e.Error);
+                                _progress.Hide(0);
+                                SendError(e.Error);
+                                return;
+                            }
                             act(false);
                         };
 
