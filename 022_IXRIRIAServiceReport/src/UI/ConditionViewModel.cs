@@ -246,7 +246,7 @@ namespace IXRIRIA.Service.Report.UI
                         return true;
                     // Macro names are matched without regard to case. Any name not listed here is
                     // passed to the view model's MacroCallEx.
-                    switch (macroName.ToUpper())
+                    switch (macroName.ToUpper().StartsWith("MX_EXPORT,") ? "MX_EXPORT" : macroName.ToUpper())
                     {
                         case "MX_REFRESH":
                             _vm.XLModule.InvokeMethod("RefreshData", "", "");
