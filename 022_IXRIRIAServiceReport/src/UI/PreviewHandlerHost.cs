@@ -277,11 +277,12 @@ namespace IXRIRIA.Service.Report.UI
                                 if (PreviewHandler != mCurrentPreviewHandlerGUID)
                                 {
                                     //Unload the current preview hander
-                                    mCurrentPreviewHandlerGUID = PreviewHandler;
                                     if (mCurrentPreviewHandler != null) Marshal.FinalReleaseComObject(mCurrentPreviewHandler);
+                                    mCurrentPreviewHandler = null;
                                     //Get the type and instantiate it
-                                    Type PreviewType = Type.GetTypeFromCLSID(mCurrentPreviewHandlerGUID);
+                                    Type PreviewType = Type.GetTypeFromCLSID(PreviewHandler);
                                     mCurrentPreviewHandler = Activator.CreateInstance(PreviewType);
+                                    mCurrentPreviewHandlerGUID = PreviewHandler;
                                 }
                                 // Only the first initialization interface the handler implements
                                 // is used, checked in this order: file, stream, item.
@@ -295,10 +296,10 @@ namespace IXRIRIA.Service.Report.UI
                                     //...or IInitializeWithStream if the component requires a stream
                                     if (File.Exists(filename))
                                     {
-                                        // File.Open with only a FileMode opens read/write and
-                                        // unshared, so the file stays locked until
-                                        // UnloadPreviewHandler closes this stream.
-                                        mCurrentPreviewHandlerStream = File.Open(filename, FileMode.Open);
+                                        // The file is opened read-only and shared for reading,
+                                        // and stays open until UnloadPreviewHandler closes
+                                        // this stream.
+                                        mCurrentPreviewHandlerStream = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
                                         StreamWrapper inputStream = new StreamWrapper(mCurrentPreviewHandlerStream);
                                         ((IInitializeWithStream)mCurrentPreviewHandler).Initialize(
                                             inputStream, 0);
