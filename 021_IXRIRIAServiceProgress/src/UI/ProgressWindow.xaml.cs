@@ -118,8 +118,7 @@ namespace IXRIRIA.Service.Progress.UI
 		/// <param name="hostinfo"></param>
 		public ProgressWindow(HostInfoArgs hostinfo):this()
 		{
-			// _hostinfo is still null here, so this call only changes Visibility. It must be
-			// assigned before UpdateHostInfo, which reads _hostinfo.MarginX.
+			// _hostinfo is still null here, so this call only changes Visibility.
 			this.Visible = true;
 
 			_hostinfo = hostinfo;
@@ -148,7 +147,7 @@ namespace IXRIRIA.Service.Progress.UI
 				{
 					Offset = new Point(Math.Ceiling(hostinfo.OffsetX * hostinfo.DPIZoomRatio), Math.Ceiling(hostinfo.OffsetY * hostinfo.DPIZoomRatio));
 
-					if (_hostinfo.MarginX != 0 || _hostinfo.MarginY != 0) Offset = Point.Add(Offset, new Vector(_hostinfo.MarginX, _hostinfo.MarginY));
+					if (hostinfo.MarginX != 0 || hostinfo.MarginY != 0) Offset = Point.Add(Offset, new Vector(hostinfo.MarginX, hostinfo.MarginY));
 				}
 
 				if(0 != hostinfo.MarginX2 || 0 != hostinfo.MarginY2)

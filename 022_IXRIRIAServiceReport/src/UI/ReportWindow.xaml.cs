@@ -125,7 +125,7 @@ namespace IXRIRIA.Service.Report.UI
 				{
 					hostinfo.DPBelveLia = ReportViewModel.DPBelveLia;
 					this.Offset = new Point(Math.Ceiling(hostinfo.OffsetX * hostinfo.DPIZoomRatio), Math.Ceiling(hostinfo.OffsetY * hostinfo.DPIZoomRatio));
-					if (_hostinfo.MarginX != 0 || _hostinfo.MarginY != 0) this.Offset = Point.Add(this.Offset, new Vector(_hostinfo.MarginX, _hostinfo.MarginY));
+					if (hostinfo.MarginX != 0 || hostinfo.MarginY != 0) this.Offset = Point.Add(this.Offset, new Vector(hostinfo.MarginX, hostinfo.MarginY));
 				}
 
 				if (0 != hostinfo.MarginX2 || 0 != hostinfo.MarginY2)
