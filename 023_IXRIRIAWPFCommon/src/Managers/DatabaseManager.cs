@@ -99,8 +99,9 @@ namespace IXRIRIA.WPF.Common.Managers
                     this.ds = DataSourceFactory.getConnection(serverURL);
 
                 this.ds.UserCode = QueryManagerStore.Instance.QueryManager.UserCode;
-                // This only adds e. Removing it is left to callers, as the PK lookups do with
+                // This adds e once. Removing it is left to callers, as the PK lookups do with
                 // their attribute handler.
+                this.ds.ExecuteCompleted -= e;
                 this.ds.ExecuteCompleted += e;
                 this.ds.Open(serverURL);
             }
@@ -124,6 +125,10 @@ namespace IXRIRIA.WPF.Common.Managers
 
                 connection.UserCode = QueryManagerStore.Instance.QueryManager.UserCode;
                 connection.IsDebugMode = true;
+                // A tab's connection runs both its queries and its exports, so it keeps only the
+                // completion handler of this call.
+                connection.ExecuteCompleted -= CompletedQueryExecute;
+                connection.ExecuteCompleted -= CompletedQueryExport;
                 connection.ExecuteCompleted += e;
                 connection.Open(serverURL);
             }

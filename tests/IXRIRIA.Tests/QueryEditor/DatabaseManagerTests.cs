@@ -41,9 +41,11 @@ namespace IXRIRIA.Tests.QueryEditor
         {
             public RequestArgs Result;
             public readonly ManualResetEvent Done = new ManualResetEvent(false);
+            public readonly ManualResetEvent Again = new ManualResetEvent(false);
 
             public void CompletedSelectQuery(object sender, RequestArgs e)
             {
+                if (Result != null) Again.Set();
                 Result = e;
                 Done.Set();
             }
@@ -121,6 +123,21 @@ namespace IXRIRIA.Tests.QueryEditor
             Assert.Same(tag, receiver.Result.Tag);
             Assert.Equal(enErrorCode.errNone, receiver.Result.Status.Code);
             Assert.Equal(1, receiver.Result.DataTable.Rows.Count);
+            DatabaseManager.Instance.CloseConnection(connection);
+        }
+
+        [Fact]
+        public void AQueryRunAgainOnTheTabsConnectionReachesTheReceiverOnce()
+        {
+            var first = new ResultReceiver();
+            DataSourceBase connection = DatabaseManager.Instance.ExecuteEditorQuery(null, "SELECT ID FROM ORDERS", new QuerySelectTagData { ViewModel = first }, 10);
+            Assert.True(first.Done.WaitOne(20000), "no result");
+
+            // The tab keeps the returned connection and runs its next query on it.
+            var second = new ResultReceiver();
+            Assert.Same(connection, DatabaseManager.Instance.ExecuteEditorQuery(connection, "SELECT ID FROM ORDERS", new QuerySelectTagData { ViewModel = second }, 10));
+            Assert.True(second.Done.WaitOne(20000), "no result");
+            Assert.False(second.Again.WaitOne(1000), "the result came twice");
             DatabaseManager.Instance.CloseConnection(connection);
         }
 
