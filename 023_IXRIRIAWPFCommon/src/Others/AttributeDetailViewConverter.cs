@@ -20,12 +20,14 @@ namespace IXRIRIA.WPF.Common.Others
             string isPK = DatabaseManager.ATTRIBUTE_DETAIL_COLUMN_NAMES[1];
             foreach (DataRow row in dv.Table.Rows)
             {
-                // The cell must still hold text that parses as a boolean, so converting the same
-                // table a second time fails.
+                // A cell that already holds an icon is left as it is; any other cell must hold
+                // text that parses as a boolean.
+                if (row[isPK] is BitmapImage)
+                    continue;
                 if (Boolean.Parse(row[isPK].ToString()))
-                    row[isPK] = new BitmapImage(new Uri("pack://application:,,/IXRIRIA.WPF.Common;component/Icons/pk_attribute_16.png"));
+                    row[isPK] = new BitmapImage(new Uri("pack://application:,,,/IXRIRIA.WPF.Common;component/Icons/pk_attribute_16.png"));
                 else
-                    row[isPK] = new BitmapImage(new Uri("pack://application:,,/IXRIRIA.WPF.Common;component/Icons/attribute_16.png"));
+                    row[isPK] = new BitmapImage(new Uri("pack://application:,,,/IXRIRIA.WPF.Common;component/Icons/attribute_16.png"));
             }
             return o;
         }
