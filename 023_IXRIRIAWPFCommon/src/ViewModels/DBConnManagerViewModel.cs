@@ -309,7 +309,7 @@ namespace IXRIRIA.WPF.Common.ViewModels
 
 						// In favourite mode the grid may not have its new source yet, because
 						// SetDataView runs only after the favourites request completes.
-						ICollectionView view = CollectionViewSource.GetDefaultView((args.Tag as DBConnManagerWindow).TotalGridView.ItemsSource);
+						ICollectionView view = CollectionViewSource.GetDefaultView(this.TotalDataTable.DefaultView);
 						view.SortDescriptions.Clear();
 						// Sort by alias; this column name must exist in the returned table.
 						SortDescription sortDescription = new SortDescription("DBMS_ALIAS_NAME", ListSortDirection.Ascending);
