@@ -532,7 +532,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             window.Tag = this;
             // A pack URI into the common assembly. The icon must be compiled there as a resource,
             // or BitmapFrame.Create throws.
-            window.Icon = BitmapFrame.Create(new Uri("pack://application:,,/IXRIRIA.WPF.Common;component/Icons/logo.ico", UriKind.RelativeOrAbsolute));
+            window.Icon = BitmapFrame.Create(new Uri("pack://application:,,,/IXRIRIA.WPF.Common;component/Icons/logo.ico", UriKind.RelativeOrAbsolute));
         }
 
         public void SearchEditor(object param = null)

@@ -328,7 +328,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
                             EditorManager.Instance.SetWindowOwner(subForm);
                             subForm.ShowInTaskbar = false;
                             subForm.SetLanguage(langDict);
-                            subForm.Icon = BitmapFrame.Create(new Uri("pack://application:,,/IXRIRIA.WPF.Common;component/Icons/db_connection_16.png", UriKind.RelativeOrAbsolute));
+                            subForm.Icon = BitmapFrame.Create(new Uri("pack://application:,,,/IXRIRIA.WPF.Common;component/Icons/db_connection_16.png", UriKind.RelativeOrAbsolute));
 
                             subForm.InitGridView();
 

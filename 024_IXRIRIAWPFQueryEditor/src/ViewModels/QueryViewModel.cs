@@ -749,7 +749,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             window.ShowInTaskbar = false;
             // Each sub window is owned by the editor, centred on it and kept on top, and it takes
             // the view model as its Tag.
-            window.Icon = BitmapFrame.Create(new Uri("pack://application:,,/IXRIRIA.WPF.Common;component/Icons/logo.ico", UriKind.RelativeOrAbsolute));
+            window.Icon = BitmapFrame.Create(new Uri("pack://application:,,,/IXRIRIA.WPF.Common;component/Icons/logo.ico", UriKind.RelativeOrAbsolute));
             window.Tag = this;
             window.Topmost = true;
         }
@@ -1208,7 +1208,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
                 queryHistoryManager.Title = this.QHMTitleText;
                 queryHistoryManager.AddQueryHistoryMessageText = this.AddQueryHistoryMessageText;
                 queryHistoryManager.ResizeMode = ResizeMode.CanResize;
-                queryHistoryManager.Icon = BitmapFrame.Create(new Uri("pack://application:,,/IXRIRIA.WPF.Common;component/Icons/query_history_16.png", UriKind.RelativeOrAbsolute));
+                queryHistoryManager.Icon = BitmapFrame.Create(new Uri("pack://application:,,,/IXRIRIA.WPF.Common;component/Icons/query_history_16.png", UriKind.RelativeOrAbsolute));
                 queryHistoryManager.btnCancel.Content = this.CloseButton;
                 queryHistoryManager.btnCopy.Content = this.CopyButton;
                 queryHistoryManager.btnNext.Content = this.NextButton;
