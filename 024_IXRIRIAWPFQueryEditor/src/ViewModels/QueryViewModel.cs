@@ -996,11 +996,11 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
                         selectedTabItem.ChangeLoadingPanelVisibility(Visibility.Visible);
                         EditorManager.Instance.QueryStatusBar.Content = StatusManager.Instance.GetCurrentStatusText(QueryStatus.FILE, null, null);
                     }
-                }
 
-                // The export call runs even when the save dialog is cancelled; the tag then
-                // carries no file path.
-                selectedTabItem.ViewModel.Connection = DatabaseManager.Instance.ExportFile(selectedTabItem.ViewModel.Connection, saveFileDialog.SafeFileName, query, tag);
+                    // The export call runs only when the save dialog is confirmed; the tag then
+                    // carries the file path.
+                    selectedTabItem.ViewModel.Connection = DatabaseManager.Instance.ExportFile(selectedTabItem.ViewModel.Connection, saveFileDialog.SafeFileName, query, tag);
+                }
             }
         }
 
@@ -1182,7 +1182,10 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
                     break;
 
                 case ProductType.Engine:
-                    // The argument here is always null, since only the Normal branch builds one.
+                    // The engine product hands off without variables or size and content checks.
+                    argument = new QueryEventArgs(EditorManager.Instance.MainFrame.PlayType, null, EditorManager.Instance.DBType,
+                        EditorManager.Instance.DBMSCODE, EditorManager.Instance.DBMSName, EditorManager.Instance.DBMSOID,
+                        EditorManager.Instance.DBMSSID, EditorManager.Instance.DataSourceCode);
                     EditorManager.Instance.MainFrame.OnEditorEventForiStudio(argument);
                     break;
             }
