@@ -68,6 +68,7 @@ namespace IXRIRIA.WPF.QueryEditor.Views
         /// successful database list load.
         /// </summary>
         Dictionary<string, string> dbList = null;
+        private double? baseSchemaWidth = null;
         #endregion
 
         #region Dependency Property
@@ -637,10 +638,11 @@ namespace IXRIRIA.WPF.QueryEditor.Views
         /// </summary>
         public void InitSchemaPanelWidth()
         {
-            // This reads the current schemaWidth resource and writes the widened value back, so
-            // every call adds the offset again. For ENG, 250 becomes 300, and a second call makes
-            // it 350.
-            double length = ((GridLength)Resources["schemaWidth"]).Value + GetSchemaSearchWordOffsetWidth();
+            // The schemaWidth resource is read once and kept as the base, so every call applies
+            // the offset to that base. For ENG, 250 becomes 300, and a second call keeps it
+            // 300.
+            if ( baseSchemaWidth == null ) baseSchemaWidth = ((GridLength)Resources["schemaWidth"]).Value;
+            double length = baseSchemaWidth.Value + GetSchemaSearchWordOffsetWidth();
             GridViewColumnCollection gvcc = (GridViewColumnCollection)EditorManager.Instance.SchemaPanel.Resources["gvcc"];
             GridLength gridLengthResource = new GridLength(length);
 
@@ -710,7 +712,7 @@ namespace IXRIRIA.WPF.QueryEditor.Views
                     RefreshDBStatus();
                     // This runs on every successful language load, including the SetLanguage(null)
                     // calls from the tab-adding methods and the RepoProperty setter, so each of
-                    // them widens the schema column again.
+                    // them recomputes the schema column width.
                     InitSchemaPanelWidth();
                 }
             }
@@ -930,7 +932,7 @@ namespace IXRIRIA.WPF.QueryEditor.Views
                 newTabItem.CheckHeaderText();
 
                 // dbList must already hold dbmsCode. A null map or a missing key throws here, the
-                // exception is logged, and the tab is not inserted.
+                // exception is logged, the tab is not inserted and null is returned.
                 newTabItem.ViewModel.DBMSName = dbList[dbmsCode];
                 mainTabControl.Items.Insert(mainTabControl.Items.Count - 1, newTabItem);
                 mainTabControl.SelectedItem = newTabItem;
@@ -950,6 +952,7 @@ namespace IXRIRIA.WPF.QueryEditor.Views
             catch ( Exception e )
             {
                 MTXTrace.WriteLog("QueryEditorMainFrame_AddTabItemForiStudio", MTXTrace.enDebugType.ERROR, e.StackTrace);
+                if ( !mainTabControl.Items.Contains(newTabItem) ) return null;
             }
 
             return newTabItem.ViewModel.Model as QueryEditorTabItemModel;
@@ -981,9 +984,9 @@ namespace IXRIRIA.WPF.QueryEditor.Views
                 }
                 newTabItem.CheckHeaderText();
 
-                // An unknown DBMS code is tolerated here: the tab keeps its default DBMS fields.
-                // dbList itself must not be null.
-                if ( dbList.ContainsKey(model.DBMSCode) )
+                // An unknown DBMS code or an unloaded dbList is tolerated here: the tab keeps its
+                // default DBMS fields.
+                if ( dbList != null && dbList.ContainsKey(model.DBMSCode) )
                 {
                     newTabItem.ViewModel.DBMSName = dbList[model.DBMSCode];
                     newTabItem.ViewModel.DBMSCode = model.DBMSCode;
@@ -1053,13 +1056,13 @@ namespace IXRIRIA.WPF.QueryEditor.Views
                 dataSource.Open(EditorManager.Instance.RepoProperty.SQLSyntaxCheckURL);
 
                 tagData.SyntaxCheckQuery = SQLParser.GetParameterBindedSQLForSyntaxCheck(tagData.Query, tagData.Tag as ObservableCollection<Variable>);
-                // Only the trimmed text is sent. The next statement turns the count of trimmed
-                // characters into lines by halving it, so "\r\n\r\nSELECT" strips 4 characters and
+                // Only the trimmed text is sent. The next statement counts the line feeds among
+                // the trimmed characters, so "\r\n\r\nSELECT" strips 4 characters and
                 // gives OffsetRow 2.
                 trimSelectedText = tagData.SyntaxCheckQuery.TrimStart();
 
                 //tag.Offset.Row 에 앞에 SQL이 몇 줄 포함되고 있는지 알려준다.
-                tagData.OffsetRow = (tagData.SyntaxCheckQuery.Length - trimSelectedText.Length) / 2;
+                tagData.OffsetRow = tagData.SyntaxCheckQuery.Substring(0, tagData.SyntaxCheckQuery.Length - trimSelectedText.Length).Split('\n').Length - 1;
                 dataSource.SQLSyntaxCheck(EditorManager.Instance.RepoProperty.SQLSyntaxCheckURL, (tagData.ViewModel as QueryEditorTabItemViewModel).DBMSCode, trimSelectedText, tagData);
             }
             catch ( Exception e )
@@ -1180,9 +1183,9 @@ namespace IXRIRIA.WPF.QueryEditor.Views
         /// </summary>
         public void SelectTabItem(string dataSourceCode)
         {
-            foreach ( QueryEditorTabItem item in mainTabControl.Items )
+            foreach ( TabItem item in mainTabControl.Items )
             {
-                if ( item.ViewModel.DataSourceCode == dataSourceCode )
+                if ( item is QueryEditorTabItem && (item as QueryEditorTabItem).ViewModel.DataSourceCode == dataSourceCode )
                 {
                     // If several tabs share the code, the last match stays selected.
                     mainTabControl.SelectedItem = item;
