@@ -93,6 +93,11 @@ namespace IXRIRIA.WPF.QueryEditor.Views
         {
             TreeListViewItem item =
                 (e.OriginalSource as DependencyObject).GetVisualAncestor(typeof(TreeListViewItem)) as TreeListViewItem;
+            if (item == null)
+            {
+                e.Handled = true;
+                return;
+            }
             item.IsSelected = true;
 
             if (!EditorManager.Instance.HasAttribute(item.Header as TreeListObject))
