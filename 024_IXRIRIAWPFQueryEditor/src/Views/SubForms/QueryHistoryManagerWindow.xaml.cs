@@ -207,7 +207,7 @@ namespace IXRIRIA.WPF.QueryEditor.Views.SubForms
 
         private void ClickOnPrevButton(object sender, RoutedEventArgs e)
         {
-            this.rgvQHMTotalView.SelectedIndex -= 1;
+            if (this.rgvQHMTotalView.SelectedIndex >= 0) this.rgvQHMTotalView.SelectedIndex -= 1;
         }
         #endregion
     }
