@@ -43,6 +43,11 @@ namespace IXRIRIA.WPF.QueryEditor.Views.SubForms
                 MessageBoxShower.ShowMessageBox((this.Tag as FindViewModel).FailCaseArgumentOutOfRangeException, MessageBoxButton.OK);
                 MTXTrace.WriteLog("RowMovementWindow_ClickOnOKButton_AOOREx", MTXTrace.enDebugType.SQL, ExceptionBuilder.Instance.BuildErrorMessage(aoorEx));
             }
+            catch (OverflowException oEx)
+            {
+                MessageBoxShower.ShowMessageBox((this.Tag as FindViewModel).FailCaseArgumentOutOfRangeException, MessageBoxButton.OK);
+                MTXTrace.WriteLog("RowMovementWindow_ClickOnOKButton_OEx", MTXTrace.enDebugType.SQL, ExceptionBuilder.Instance.BuildErrorMessage(oEx));
+            }
         }
     }
 }
