@@ -63,7 +63,7 @@ namespace IXRIRIA.WPF.QueryEditor.Views.SubForms
             // no owner, WPF places it as with Manual.
             this.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
             this.ShowInTaskbar = false;
-            this.Icon = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri("pack://application:,,/IXRIRIA.WPF.Common;component/Icons/logo.ico", UriKind.RelativeOrAbsolute));
+            this.Icon = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri("pack://application:,,,/IXRIRIA.WPF.Common;component/Icons/logo.ico", UriKind.RelativeOrAbsolute));
             this.SetLanguageForMatrix();
             this.SetSubForms(varList);
         }
