@@ -64,7 +64,10 @@ namespace IXRIRIA.ZENRELIO.BIUpdate
                             UPStrings.msgUninstallConfirm, UPStrings.lblUninstall, 
                             MessageBoxButton.YesNo, 
                             MessageBoxImage.Question) == MessageBoxResult.No)
+                        {
                             Application.Current.Shutdown();
+                            return;
+                        }
                     }
                     else
                     {
