@@ -118,8 +118,8 @@ namespace IXRIRIA.ZENRELIO.BIUpdate
         {
             try
             {
-                // Exceptions from Check never escape; in non-verbose modes they are dropped
-                // without a message.
+                // Exceptions from Check never escape; in non-verbose modes they end the run
+                // as cancelled, without a message.
                 _vm.Check();
             }
             catch
@@ -129,6 +129,8 @@ namespace IXRIRIA.ZENRELIO.BIUpdate
                     string msg = string.Format(UPStrings.msgError, _vm.Title);
                     Util.MessageBox.ShowWarning(msg, "");
                 }
+                else
+                    OnEnd(true);
             }
         }
         #endregion
