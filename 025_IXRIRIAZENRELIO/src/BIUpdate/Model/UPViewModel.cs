@@ -690,7 +690,16 @@ namespace IXRIRIA.ZENRELIO.BIUpdate.Model
                 {
                     foreach (var item in lockitems)
                     {
-                        string processName = item.Value.MainModule.ModuleName;
+                        string processName;
+                        try
+                        {
+                            processName = item.Value.MainModule.ModuleName;
+                        }
+                        catch (Exception ex)
+                        {
+                            MTXTrace.WriteLog("BIUpdate", MTXTrace.enDebugType.ERR, ex.ToString());
+                            processName = item.Key;
+                        }
                         if (lockitems.Count() == 1)
                         {
                             if (processName.ToLower().StartsWith("matrixagentservice") || processName.ToLower().StartsWith("matrixagentservice6"))
@@ -951,6 +960,8 @@ namespace IXRIRIA.ZENRELIO.BIUpdate.Model
                         {
                             StatusMessage = string.Format(UPStrings.msgFileDownload, commt.SrcFile);
                             var success = DownloadFile(GetDownoadURL(commt.SrcFile), commt.TargetPath);
+                            if (!success)
+                                throw new Exception(string.Format("DownloadFile failed : {0}", commt.SrcFile));
                             if (success)
                             {
                                 StatusMessage = string.Format(UPStrings.msgFileInstall, commt.SrcFile);
