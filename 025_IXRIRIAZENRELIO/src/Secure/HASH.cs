@@ -37,8 +37,9 @@ namespace IXRIRIA.ZENRELIO.Secure
             }
             catch(Exception e)
             {
-                // A read error is only reported in a message box; hashing below still runs.
+                // A read error is reported in a message box and an empty string is returned.
                 System.Windows.Forms.MessageBox.Show(e.Message);
+                return strRetb64;
             }
             
 
