@@ -899,11 +899,11 @@ namespace IxriRia.ComLib
                 if (!File.Exists(sourceFilePath))
                     return;
 
-                string strBackUpDirectory = backupPath;
+                string strBackUpDirectory = String.IsNullOrEmpty(backupPath) ? getBackupDirectory() : backupPath;
 
                 try
                 {
-                    if (!String.IsNullOrEmpty(backupPath))
+                    if (!String.IsNullOrEmpty(strBackUpDirectory))
                     {
                         if (!Directory.Exists(strBackUpDirectory))
                         {
@@ -1181,13 +1181,12 @@ namespace IxriRia.ComLib
             write.Write(bytes, 0, bytes.Length);
             write.Close();
 
-            HttpWebResponse res = (HttpWebResponse)req.GetResponse();
-
-            Stream stream = res.GetResponseStream();
-
-            StreamReader sr = new StreamReader(stream, Encoding.Default);
-
-            return sr.ReadToEnd();
+            using (HttpWebResponse res = (HttpWebResponse)req.GetResponse())
+            using (Stream stream = res.GetResponseStream())
+            using (StreamReader sr = new StreamReader(stream, Encoding.Default))
+            {
+                return sr.ReadToEnd();
+            }
         }
 
         /// <summary>
@@ -1218,7 +1217,7 @@ namespace IxriRia.ComLib
         {
             string tempQuery = query;
 
-            Regex regex = new Regex(@"(/\*).+?(\*/)", RegexOptions.Multiline);
+            Regex regex = new Regex(@"(/\*).+?(\*/)", RegexOptions.Singleline);
 
             MatchCollection collect = regex.Matches(tempQuery);
             if (collect.Count > 0)
@@ -1440,6 +1439,7 @@ namespace IxriRia.ComLib
                 // Trims and saves before reading, so listing the history can shorten the file on
                 // disk.
                 deleteCountNode(true);
+                arrSQLHistory = new ArrayList();
                 XmlNodeList nodes = xmlDoc.SelectNodes("MatrixReportDesigner/History/Node");
 
                 foreach (XmlNode node in nodes)
