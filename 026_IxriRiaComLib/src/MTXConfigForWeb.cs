@@ -265,11 +265,11 @@ namespace IxriRia.ComLib
         {
             get
             {
-                return xmlDoc.SelectSingleNode("MatrixReportDesigner/DesignerLayout").Attributes["FormState"].Value;
+                return xmlDoc.SelectSingleNode("MatrixReportDesignerForWeb/DesignerLayout").Attributes["FormState"].Value;
             }
             set
             {
-                xmlDoc.SelectSingleNode("MatrixReportDesigner/DesignerLayout").Attributes["FormState"].Value = value;
+                xmlDoc.SelectSingleNode("MatrixReportDesignerForWeb/DesignerLayout").Attributes["FormState"].Value = value;
             }
         }
 
@@ -280,11 +280,11 @@ namespace IxriRia.ComLib
         {
             get
             {
-                return xmlDoc.SelectSingleNode("MatrixReportDesigner/DesignerLayout").Attributes["Width"].Value;
+                return xmlDoc.SelectSingleNode("MatrixReportDesignerForWeb/DesignerLayout").Attributes["Width"].Value;
             }
             set
             {
-                xmlDoc.SelectSingleNode("MatrixReportDesigner/DesignerLayout").Attributes["Width"].Value = value;
+                xmlDoc.SelectSingleNode("MatrixReportDesignerForWeb/DesignerLayout").Attributes["Width"].Value = value;
             }
         }
 
@@ -295,11 +295,11 @@ namespace IxriRia.ComLib
         {
             get
             {
-                return xmlDoc.SelectSingleNode("MatrixReportDesigner/DesignerLayout").Attributes["Height"].Value;
+                return xmlDoc.SelectSingleNode("MatrixReportDesignerForWeb/DesignerLayout").Attributes["Height"].Value;
             }
             set
             {
-                xmlDoc.SelectSingleNode("MatrixReportDesigner/DesignerLayout").Attributes["Height"].Value = value;
+                xmlDoc.SelectSingleNode("MatrixReportDesignerForWeb/DesignerLayout").Attributes["Height"].Value = value;
             }
         }
 
