@@ -1493,8 +1493,10 @@ namespace QueryBuilderControl
                     mDiagramControl.SaveAs(sd.FileName);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogManager.WriteError("UIMain.SaveAs", ex);
+                MessageBoxEx.ShowError(this, ex.Message);
 
             }
         }
