@@ -94,6 +94,8 @@ namespace QueryBuilderControl
                     // ReadDocument that changes a control's state goes back to the document the
                     // same way.
                     rdoANSI.Checked = true; //Base
+                    if (mDiagramControl.Document.SQLSyntaxType != enSQLSyntaxType.ANSI)
+                        rdoANSI_CheckedChanged(rdoANSI, EventArgs.Empty);
                 }
 
                 switch (mDiagramControl.Document.ColumnAliasType)

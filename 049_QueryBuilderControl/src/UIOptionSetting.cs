@@ -84,10 +84,13 @@ namespace QueryBuilderControl
                 }
                 else
                 {
-                    // The designer starts with Oracle checked, so checking ANSI here also stores
-                    // ANSI into the document through rdoANSI_CheckedChanged.
+                    // Checking ANSI stores ANSI into the document through rdoANSI_CheckedChanged;
+                    // when ANSI is already checked the handler is called here, so a document
+                    // holding Oracle syntax is set to ANSI too.
                     rdoOracleSentence.Enabled = false;
                     rdoANSI.Checked = true;
+                    if (mDiagramControl.Document.SQLSyntaxType != enSQLSyntaxType.ANSI)
+                        rdoANSI_CheckedChanged(rdoANSI, EventArgs.Empty);
                 }
                
 
