@@ -54,8 +54,8 @@ namespace IXRIRIA.Trace
         }
 
         /// <summary>
-        /// Blocks forever, recreating a single-instance pipe for each client; it only exits when an
-        /// exception escapes, for example after Stop closes the pipe.
+        /// Blocks forever, recreating a single-instance pipe for each client; a failed client is logged
+        /// and skipped, and it exits when creating the pipe fails or an exception escapes after Stop.
         /// </summary>
         public static void StartListeningAsync(string pipeName, Action<string> messageRecieved)
         {
@@ -68,7 +68,16 @@ namespace IXRIRIA.Trace
                     // exist at a time.
                     using (_pipe = new NamedPipeServerStream(pipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous))
                     {
-                        WaitForConnectionEx(_pipe, messageRecieved, _cancelEvent);
+                        try
+                        {
+                            WaitForConnectionEx(_pipe, messageRecieved, _cancelEvent);
+                        }
+                        catch (Exception e)
+                        {
+                            if (_cancelEvent.WaitOne(0))
+                                throw;
+                            Debug.WriteLine(e);
+                        }
                     }
                 }
             }
