@@ -355,6 +355,8 @@ namespace IXRIRIA.Trace
                         break;
                     case "Cy-uz-UZ":
                     case "Lt-uz-UZ":
+                    case "uz-Cyrl-UZ":
+                    case "uz-Latn-UZ":
                         Locale = enLocale.uz;
                         break;
                     case "ru-RU":
