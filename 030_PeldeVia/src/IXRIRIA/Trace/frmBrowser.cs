@@ -97,7 +97,10 @@ namespace IXRIRIA.Trace {
                 try {
                     // The token is appended with "&", so startUrl is expected to hold a query
                     // string already, e.g. "view.jsp?id=1" becomes "view.jsp?id=1&token=abc".
-                    startUrl += string.Format("&token={0}", GetSSOToken(baseUrl, userCode));
+                    string token = GetSSOToken(baseUrl, userCode);
+                    if (token == null)
+                        throw new InvalidOperationException();
+                    startUrl += string.Format("&token={0}", token);
                     fullURL = string.Format("{0}/{1}", baseUrl, startUrl);
                 } catch (Exception) {
                     // fullURL stays empty here, so a later Navigate call reports MTXWRER000.
@@ -151,6 +154,7 @@ namespace IXRIRIA.Trace {
                 resultArgs.Module = _broker.Module;
                 resultArgs.ErrorCode = this.ErrorCode;
                 RaiseOnCommandCompleted(this, resultArgs);
+                return;
             }
             try {
                 try {
@@ -165,6 +169,7 @@ namespace IXRIRIA.Trace {
                     resultArgs.Module = _broker.Module;
                     resultArgs.ErrorCode = this.ErrorCode;
                     RaiseOnCommandCompleted(this, resultArgs);
+                    return;
                 }
                 if (webRequest != null) {
                     webRequest.Method = "GET";
@@ -199,6 +204,7 @@ namespace IXRIRIA.Trace {
                     resultArgs.ErrorCode = this.ErrorCode;
                 }
                 RaiseOnCommandCompleted(this, resultArgs);
+                return;
             }
             try {
                 // An error code from any earlier step keeps the browser from loading the page.
@@ -289,12 +295,12 @@ namespace IXRIRIA.Trace {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strUri);
                 request.UserAgent = "MatrixCore3.0 WinHTTP";
                 // 3. 응답 얻기
-                WebResponse response = request.GetResponse();
-
+                using (WebResponse response = request.GetResponse())
                 //4. 응답읽기
-                Stream webStream = response.GetResponseStream();
-                StreamReader reader = new StreamReader(webStream);
-                strToken = reader.ReadToEnd().Trim();
+                using (Stream webStream = response.GetResponseStream())
+                using (StreamReader reader = new StreamReader(webStream)) {
+                    strToken = reader.ReadToEnd().Trim();
+                }
             } catch (Exception) {
                 strToken = null;
             }
