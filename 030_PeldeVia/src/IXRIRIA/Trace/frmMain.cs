@@ -354,9 +354,13 @@ namespace IXRIRIA.Trace
             }
             catch (System.Exception e)
             {
-                // Rewrapping keeps the message and inner exception but drops the original stack
-                // trace.
-                throw new System.Exception(e.Message.ToString(), e.InnerException);
+                // Failures while awaiting or reading the response are reported as a failed event.
+                this.GetSQLEventArgs = new GetSQLEventArgs();
+                this.GetSQLEventArgs.Item = new SqlLogResultItem();
+                this.GetSQLEventArgs.Item.retMsg = e.InnerException == null ? string.Format("{0}\n\n{1}", LanguageManager.COMMON_SCRIPT_01, e.Message.ToString())
+                : string.Format("{0}\n\n{1}\n{2}", LanguageManager.COMMON_SCRIPT_01, e.Message.ToString(), e.InnerException.ToString());
+                this.GetSQLEventArgs.Result = false;
+                RaiseOnGetSQLClosed(this, this.GetSQLEventArgs);
             }
             finally
             {
