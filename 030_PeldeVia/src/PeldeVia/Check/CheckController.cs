@@ -656,13 +656,12 @@ namespace PeldeVia.Check
                     // instead.
                     if (ExcelCheck.GetOfficeVerison(((ExcelCheck)chk).XlappVersion) != "another version")
                     {
-                        // WriteRaw puts text into the document without escaping. Values containing
-                        // characters such as '<' or '&' go in unchanged.
-                        xWwriter.WriteRaw(string.Format("Office {0}", ExcelCheck.GetOfficeVerison(((ExcelCheck)chk).XlappVersion)));
+                        // WriteString escapes characters such as '<' or '&' in the value.
+                        xWwriter.WriteString(string.Format("Office {0}", ExcelCheck.GetOfficeVerison(((ExcelCheck)chk).XlappVersion)));
                     }
                     else
                     {
-                        xWwriter.WriteRaw(string.Format("Office {0}", ((ExcelCheck)chk).XlappVersion));
+                        xWwriter.WriteString(string.Format("Office {0}", ((ExcelCheck)chk).XlappVersion));
                     }
                     xWwriter.WriteEndElement();
 
@@ -679,11 +678,11 @@ namespace PeldeVia.Check
                     xWwriter.WriteEndElement();
 
                     xWwriter.WriteStartElement("DefaultExcelCaption");
-                    xWwriter.WriteRaw(((ExcelCheck)chk).XlappCaption);
+                    xWwriter.WriteString(((ExcelCheck)chk).XlappCaption);
                     xWwriter.WriteEndElement();
 
                     xWwriter.WriteStartElement("DefaultExcelPath");
-                    xWwriter.WriteRaw(((ExcelCheck)chk).XlappPath);
+                    xWwriter.WriteString(((ExcelCheck)chk).XlappPath);
                     xWwriter.WriteEndElement();
 
                     xWwriter.WriteStartElement("DefaultExcelOperatingSystem");
@@ -699,11 +698,11 @@ namespace PeldeVia.Check
                     // non-empty string.
                     if (ExcelCheck.GetServicePackStr(((ExcelCheck)chk).ProductVersion) != "")
                     {
-                        xWwriter.WriteRaw(string.Format("{0} {1}", ((ExcelCheck)chk).ProductVersion, ExcelCheck.GetServicePackStr(((ExcelCheck)chk).ProductVersion)));
+                        xWwriter.WriteString(string.Format("{0} {1}", ((ExcelCheck)chk).ProductVersion, ExcelCheck.GetServicePackStr(((ExcelCheck)chk).ProductVersion)));
                     }
                     else
                     {
-                        xWwriter.WriteRaw(((ExcelCheck)chk).ProductVersion);
+                        xWwriter.WriteString(((ExcelCheck)chk).ProductVersion);
                     }
                     xWwriter.WriteEndElement();
 
@@ -736,7 +735,7 @@ namespace PeldeVia.Check
                         foreach (string item in ((ExcelCheck)chk).InstalledList)
                         {
                             xWwriter.WriteStartElement("excelItem");
-                            xWwriter.WriteRaw(item);
+                            xWwriter.WriteString(item);
                             xWwriter.WriteEndElement();
                         }
                         xWwriter.WriteEndElement();
