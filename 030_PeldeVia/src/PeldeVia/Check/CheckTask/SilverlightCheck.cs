@@ -108,10 +108,10 @@ namespace PeldeVia.Check.CheckTask
                     RegPath = "Software\\Microsoft\\Silverlight";
                 }
 
-                // OpenSubKey with writable=true can throw when the process lacks write access.
-                // That throw drops to the outer catch, which skips the remaining keys and reports
+                // Keys are opened read-only, so no write access is needed.
+                // Any throw here drops to the outer catch, which skips the remaining keys and reports
                 // only the text gathered so far.
-                if (Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegPath, true) == null)
+                if (Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegPath) == null)
                 {
                     //RegistryKey reg 가져오기 실패: HKEY_LOCAL_MACHINE\Software\Microsoft\Silverlight
                     msg = "\n\n";
@@ -137,7 +137,7 @@ namespace PeldeVia.Check.CheckTask
                 RegPath = @"Installer\Products\D7314F9862C648A4DB8BE2A5B47BE100";
 
 
-                if (Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath, true) == null)
+                if (Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath) == null)
                 {
                     msg += "\n\n";
                     msg += String.Format(LanguageManager.MSG_CLIENT_OP_02_02, "2", RegPath);
@@ -160,7 +160,7 @@ namespace PeldeVia.Check.CheckTask
 
                 RegPath = @"SOFTWARE\Classes\Installer\Products\D7314F9862C648A4DB8BE2A5B47BE100";
 
-                if (Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegPath, true) == null)
+                if (Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegPath) == null)
                 {
                     msg += "\n\n";
                     msg += String.Format(LanguageManager.MSG_CLIENT_OP_02_02, "3", RegPath);
@@ -182,7 +182,7 @@ namespace PeldeVia.Check.CheckTask
 
                 RegPath = @"TypeLib\{283C8576-0726-4DBC-9609-3F855162009A}";
 
-                if (Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath, true) == null)
+                if (Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath) == null)
                 {
                     msg += "\n\n";
                     msg += String.Format(LanguageManager.MSG_CLIENT_OP_02_02, "4", RegPath);
@@ -205,7 +205,7 @@ namespace PeldeVia.Check.CheckTask
                 // keys marks the check failed but does not stop the remaining checks.
                 try
                 {
-                    if (Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath, true) == null)
+                    if (Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath) == null)
                     {
                         msg += "\n\n";
                         msg += String.Format(LanguageManager.MSG_CLIENT_OP_02_02, "5", RegPath);
@@ -240,7 +240,7 @@ namespace PeldeVia.Check.CheckTask
                 RegPath = @"AgControl.AgControl.5.1";
                 try
                 {
-                    if (Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath, true) == null)
+                    if (Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath) == null)
                     {
                         msg += "\n\n";
                         msg += String.Format(LanguageManager.MSG_CLIENT_OP_02_02, "6", RegPath);
