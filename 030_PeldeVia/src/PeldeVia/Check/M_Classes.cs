@@ -168,11 +168,11 @@ namespace PeldeVia.Check
 	            Microsoft.Win32.RegistryKey rKey = RegistryExtensions.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, RegistryExtensions.RegistryHiveType.X64);
 
 	            //Check if Excel 32-bit registry exists
-	            if (rKey.OpenSubKey(sx86, RegistryKeyPermissionCheck.ReadWriteSubTree) != null)
+	            if (rKey.OpenSubKey(sx86, RegistryKeyPermissionCheck.ReadSubTree) != null)
 		            bBits = false;
 
 	            //Check if Excel 64-bit registry exists	
-	            if (rKey.OpenSubKey(sx64, RegistryKeyPermissionCheck.ReadWriteSubTree) != null)
+	            if (rKey.OpenSubKey(sx64, RegistryKeyPermissionCheck.ReadSubTree) != null)
 		            bBits = true;
             }
 
@@ -237,9 +237,9 @@ namespace PeldeVia.Check
                     _xlappCaption = (string)InvokeHelper.GetPropertyValue(_xlapp, "Caption");
                     _xlappPath = (string)InvokeHelper.GetPropertyValue(_xlapp, "Path");
                     _xlappOS = (string)InvokeHelper.GetPropertyValue(_xlapp, "OperatingSystem");
-                    // The unboxing cast needs a boxed double; a boxed int or other numeric type
-                    // throws, and the catch then leaves the build at 0.
-                    _xlappBuild = (double)InvokeHelper.GetPropertyValue(_xlapp, "Build");
+                    // The conversion accepts a boxed double, int or other numeric type; a
+                    // non-numeric value throws, and the catch then leaves the build at 0.
+                    _xlappBuild = Convert.ToDouble(InvokeHelper.GetPropertyValue(_xlapp, "Build"));
 
                     // Runs after Version is read, since the version string is part of both
                     // registry paths; the returned flag is not used here because the method also
