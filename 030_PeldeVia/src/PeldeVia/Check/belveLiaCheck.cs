@@ -102,8 +102,8 @@ namespace PeldeVia.Check
             try
             {
                 // Setting _xlapp to null forces CheckbelveLiaDesignModule to launch a new Excel.
-                // The previous reference is not quit here.
-                if (isAddinTestMode) _xlapp = null;
+                // The previous instance is quit and released first.
+                if (isAddinTestMode) { try { Dispose(); } catch { } _xlapp = null; }
                 result = CheckbelveLiaDesignModule(args, isAddinTestMode);
             }
             catch (Exception ex)
