@@ -108,6 +108,7 @@ namespace IXRIRIA.ZENRELIO.iPortal {
 
 			if(_isClose && e.Url.ToString() == "about:blank") {
 				this.Close();
+				return;
 			}
 
 			string strTitle = (string)browser.Document.InvokeScript("eval", new object[] { "document.title.toString()" });
@@ -119,14 +120,18 @@ namespace IXRIRIA.ZENRELIO.iPortal {
 				if(!string.IsNullOrEmpty(FaviconURL)) {
 					WebClient webClient = new WebClient();
 					webClient.Proxy = GlobalProxySelection.GetEmptyWebProxy();
-					byte[] webBuffer = webClient.DownloadData(FaviconURL);
+					try {
+						byte[] webBuffer = webClient.DownloadData(FaviconURL);
 
-					MemoryStream memoryStream = new MemoryStream(webBuffer);
-					System.Drawing.Icon icon = new System.Drawing.Icon((Stream)memoryStream);
-					this.Icon = icon;
+						MemoryStream memoryStream = new MemoryStream(webBuffer);
+						System.Drawing.Icon icon = new System.Drawing.Icon((Stream)memoryStream);
+						this.Icon = icon;
 
-					this.Visible = false;
-					this.Visible = true;
+						this.Visible = false;
+						this.Visible = true;
+					} catch(Exception ex) {
+						MTXTrace.WriteLog("i-PORTAL_CS", MTXTrace.enDebugType.Error, ex.ToString());
+					}
 					webClient.Dispose();
 				}
 			}
@@ -214,7 +219,7 @@ namespace IXRIRIA.ZENRELIO.iPortal {
 				if(!string.IsNullOrEmpty(strTop))	browserWindow.Top		= Convert.ToInt32(strTop);
 
 				browserWindow.Code = strKey;
-				this.Model.Windows.Add(strKey, browserWindow);
+				this.Model.Windows[strKey] = browserWindow;
 				browserWindow.Show(this);
 			}
 		}

@@ -348,8 +348,9 @@ namespace IXRIRIA.ZENRELIO.iPortal.UI
 
         private void frmBrowser_FormClosed(object sender, FormClosedEventArgs e)
         {
-            // Drops this form from both registries so later tiling skips it.
-            if (Model.Windows.ContainsKey(Code)) Model.Windows.Remove(Code);
+            // Drops this form from both registries so later tiling skips it; a key that a later popup
+            // with the same key took over stays with that popup.
+            if (Model.Windows.ContainsKey(Code) && Model.Windows[Code] == this) Model.Windows.Remove(Code);
             if (Model.OpenWindows.Contains(this)) Model.OpenWindows.Remove(this);
         }
     }
