@@ -210,9 +210,16 @@ namespace iCANVAS.Dialog.Controls {
                 FTree.Model.Update();
 
             } catch (Exception ex) {
-                // Any failure while building the tree is only logged, leaving the user with a
-                // partial or empty tree.
+                // Any failure while building the tree is logged and shown, the tree is cleared and
+                // saving is disabled so an incomplete category set cannot be submitted.
                 LogManager.WriteLog("ExecuteAllCategoryList_CallBack", ex);
+                FTree.Model.Clear();
+                FTree.Model.Update();
+                btnOK.IsEnabled = false;
+                MessageBox.Show(
+                    ex.Message
+                    , ResourceManager.getLanguage("MessageTitle", "Report Suite")
+                    , MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
 
