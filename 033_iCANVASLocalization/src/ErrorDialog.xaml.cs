@@ -48,9 +48,9 @@ namespace iCANVAS.Localization
             }
             else
             {
-                // Without an error code, the XAML title is used as a resource key and is kept as
-                // is when no entry matches.
-                TitleText = LocalizationHelper.getString(Title, Title);
+                // Without an error code, a caller-supplied title is kept; otherwise the XAML title is
+                // used as a resource key and is kept as is when no entry matches.
+                TitleText = TitleText ?? LocalizationHelper.getString(Title, Title);
             }
 
             FMessageText.Text = ErrorMessage == null ? "" : ErrorMessage;
