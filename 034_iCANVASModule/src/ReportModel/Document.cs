@@ -194,11 +194,12 @@ namespace iCANVAS.Module.ReportModel
         public void NewDocument()
         {
             // This resets the same parts as the constructor but sets ReportCode to "" instead of
-            // the generated unique code. JScript is left unchanged.
+            // the generated unique code. JScript is cleared to an empty string.
             this.ReportInfo = new ReportInfo();
             this.ReportInfo.ReportCode = "";
             this.ReportInfo.ReportName = "Noname";
             DataSources = new DataSourceList();
+            JScript = "";
             ServerScripts = new ServerScriptList();
             MetaDataSources = new MetaDataSourceList();
             Forms = new Data.KeyValueCollection(); // 폼
