@@ -197,7 +197,7 @@ namespace iCANVAS.Module.ReportModel
             try
             {
                 
-                writer.WriteAttributeString("TabPosition", string.Format("{0:N0}", TabPosition));
+                writer.WriteAttributeString("TabPosition", string.Format("{0}", (int)TabPosition));
                 writer.WriteAttributeString("TabHeight", string.Format("{0:N0}", Height));
             }
             catch (Exception ex)
