@@ -337,7 +337,7 @@ namespace iCANVAS.Module.WebService
 
 		/// <summary>
 		/// Returns an empty string when the stream cannot be read. A false result from WriteStream
-		/// is ignored, so partial XML can be returned.
+		/// also returns an empty string.
 		/// </summary>
 		public String getPacketString()
 		{
@@ -345,7 +345,8 @@ namespace iCANVAS.Module.WebService
 			{
 				using (MemoryStream ms = new MemoryStream())
 				{
-					WriteStream(ms);
+					if (!WriteStream(ms))
+						return "";
 					ms.Seek(0, SeekOrigin.Begin);
 					using (StreamReader sr = new StreamReader(ms))
 					{

@@ -271,7 +271,9 @@ namespace iCANVAS.Module.WebService
             byte[] newLine = Encoding.UTF8.GetBytes("\r\n");
             args.UploadStream.Write(newLine, 0, newLine.Length);
 
-            packet.WriteStream(args.UploadStream);
+            // A packet that fails to write is left out rather than sent truncated.
+            long packetStart = args.UploadStream.Position;
+            if (!packet.WriteStream(args.UploadStream)) args.UploadStream.SetLength(packetStart);
 
             // The CRLF after the data comes before the closing boundary, as the multipart format
             // requires.
