@@ -287,12 +287,24 @@ namespace iCANVAS.Module.WebService
         private void BeginRequest(IAsyncResult asyncResult)
         {
             WebConnectorArgs callArg = asyncResult.AsyncState as WebConnectorArgs;
-            Stream requestStream = callArg.Request.EndGetRequestStream(asyncResult);
-            StreamWriter sw = new StreamWriter(requestStream);
-            sw.Write(callArg.PostData);
-            sw.Flush();
-            sw.Close();
-            IAsyncResult asyncResult2 = callArg.Request.BeginGetResponse(new AsyncCallback(this.BeginExecuteGetResponse), callArg);
+            try
+            {
+                Stream requestStream = callArg.Request.EndGetRequestStream(asyncResult);
+                StreamWriter sw = new StreamWriter(requestStream);
+                sw.Write(callArg.PostData);
+                sw.Flush();
+                sw.Close();
+                IAsyncResult asyncResult2 = callArg.Request.BeginGetResponse(new AsyncCallback(this.BeginExecuteGetResponse), callArg);
+            }
+            catch (Exception ex)
+            {
+                LogManager.WriteLog("WebConnector.BeginRequest", ex);
+                mRequestList.Remove(callArg);
+                callArg.Success = false;
+                callArg.Message = ex.Message;
+                callArg.DataSet = null;
+                if (callArg.SID != "#009") this.NotifyExecuteCompleted(callArg);
+            }
         }
 
 
@@ -312,7 +324,11 @@ namespace iCANVAS.Module.WebService
                 mRequestList.Remove(callArg);
 
                 // Cancel notices and cancelled requests end here without raising any event.
-                if (callArg.SID == "#009" || callArg.Canceled) return;
+                if (callArg.SID == "#009" || callArg.Canceled)
+                {
+                    webResponse.Close();
+                    return;
+                }
 
                 if (webResponse.StatusCode != HttpStatusCode.OK)
                 {
@@ -325,7 +341,15 @@ namespace iCANVAS.Module.WebService
 
 
 
-                Stream responseStream = webResponse.GetResponseStream();
+                Stream networkStream = webResponse.GetResponseStream();
+                Stream responseStream = new MemoryStream();
+                byte[] copyBuffer = new byte[CONST_BUFF_SIZE];
+                int copyLen;
+                while ((copyLen = networkStream.Read(copyBuffer, 0, CONST_BUFF_SIZE)) > 0)
+                {
+                    responseStream.Write(copyBuffer, 0, copyLen);
+                }
+                networkStream.Close();
                 // A length check and Seek are only possible on a seekable stream.
                 // ReadResponseDataSet seeks as well.
                 if (responseStream.Length == 0)
@@ -600,7 +624,7 @@ namespace iCANVAS.Module.WebService
                             System.Data.DataColumn dCol = retVal.Columns[idx];
                             if (columnCollection[idx].Equals(CONST_NULL))
                             {
-                                dRow[idx] = null;
+                                dRow[idx] = DBNull.Value;
                             }
                             else
                             {

@@ -105,6 +105,12 @@ namespace IXRIRIA.Tests.iCANVAS
             new WebConnector().ReadResponseDataSet(Reply("<@e@>ORA-00942"), args);
             Assert.False(args.Success);
             Assert.Equal("ORA-00942", args.Message);
+
+            // The null marker in a number column.
+            args = new WebConnectorArgs() { Success = true };
+            new WebConnector().ReadResponseDataSet(Reply("T<@TABLE@>ID|N<@SCHEMA@>「N」「ⓡ」<@DATA@>"), args);
+            Assert.True(args.Success, args.Message);
+            Assert.Equal(DBNull.Value, args.DataSet.Tables["T"].Rows[0]["ID"]);
         }
     }
 }
