@@ -160,6 +160,7 @@ namespace iCANVAS.Module.WebService
             /*
              * updateSession.jsp호출 후 아무처리 없음
              */
+            response.Close();
         }
         public void updateSesstion(WebServiceClientArgs arg)
         {
@@ -278,7 +279,7 @@ namespace iCANVAS.Module.WebService
                     if (kv.Length < 2) continue;
                     if ("OPTION".Equals(kv[0]))
                     {
-                        DialogSetting.setRepositoryOption(kv[1], kv[2]);
+                        DialogSetting.setRepositoryOption(kv[1], kv.Length > 2 ? kv[2] : "");
                     }
                     else if ("DBMS".Equals(kv[0]))
                     {
