@@ -427,6 +427,11 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
             RaiseOnCommand(args);
         }
 
+        /// <summary>
+        /// COM controls a page may create: the suite's controls made for page script (IObjectSafety)
+        /// </summary>
+        private static readonly HashSet<string> AllowedProgIds = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "MATRIXQueryBuilder.Host", "MatrixScriptEditor.Editor" };
+
         public object ActiveXObject(string pgmName)
         {
             string rptAssemblyPath = string.Format("{0}\\Bin\\MatrixReportEditor.dll", Directory.GetParent(MatrixProperty.AssemblyDirectory));
@@ -437,6 +442,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
                     var rptAssembly = System.Reflection.Assembly.LoadFile(rptAssemblyPath);
                     return rptAssembly.CreateInstance("MatrixReportEditor.ReportEditorHost");
                 default:    //COM 개체일 가능성이 있음.
+                    if (pgmName == null || !AllowedProgIds.Contains(pgmName))
+                        throw new Exception("Unsupport type:" + pgmName);
                     try
                     {
                         var type = Type.GetTypeFromProgID(pgmName);

@@ -13,6 +13,10 @@ namespace iCanvasBrowser.Controls.Tab
     public class BrowserInterface
     {
         private TabItemContent mContent;
+        /// <summary>
+        /// 允许页面创建的COM组件: 本套件为页面脚本提供的控件(IObjectSafety)
+        /// </summary>
+        private static readonly HashSet<string> mAllowedProgIds = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "MATRIXQueryBuilder.Host", "MatrixScriptEditor.Editor" };
         public BrowserInterface(TabItemContent content)
         {
             mContent = content;
@@ -38,6 +42,10 @@ namespace iCanvasBrowser.Controls.Tab
                 case "MatrixReportEditor.Host":
                     return new MatrixReportEditor.ReportEditorHost();
 
+            }
+            if (pgmName == null || !mAllowedProgIds.Contains(pgmName))
+            {
+                throw new Exception("Unsupport type:" + pgmName);
             }
             try
             {
