@@ -122,8 +122,11 @@ namespace iCanvasBrowser.Controls.Tab
                     args.DeletedList.Add(model);
                 }
                 OnCollectionChanged(this,args);
-
+                if (args.Cancel) return;
             }
+            this.Clear();
+            if (mSelectedItem != null) this.SelectedItem = null;
+            mSelectTabOrder.Clear();
         }
         public event EventHandler<TabItemEventArgs> OnSelectedItemChanged;
         public event EventHandler<CollectionChangeArgs> OnCollectionChanged;
