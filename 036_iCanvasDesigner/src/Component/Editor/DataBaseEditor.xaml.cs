@@ -125,7 +125,9 @@ namespace iCanvasDesigner.Component.Editor
                     Dbms.Code = DataSource.ConnectionCode;
                     Dbms.Name = DataSource.ConnectionCode;
                     Dbms.DBMS_SID = "";
-                    FConnection.Items.Add(Dbms);
+                    List<object> lItems = new List<object>(DialogSetting.DBMSList.Values.Cast<object>());
+                    lItems.Add(Dbms);
+                    FConnection.ItemsSource = lItems;
                 }
                 FConnection.SelectedItem = Dbms;
                 // Meta data sources show the service type and lock the SQL. The lock also disables
@@ -317,9 +319,11 @@ namespace iCanvasDesigner.Component.Editor
             { 
                 sql = getExecuteSQL(this.Editor.Editor.SelectedView.SelectedText);
             }
-            // getExecuteSQL is applied again to text that already went through it when there was a
-            // selection.
-            sql = getExecuteSQL(sql);
+            // getExecuteSQL is applied once, to the selection or to the whole text.
+            else
+            {
+                sql = getExecuteSQL(sql);
+            }
 
             DBMSInfo Dbms = null; 
             if(FConnection.SelectedItem != null)
