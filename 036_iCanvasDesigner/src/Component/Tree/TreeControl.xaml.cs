@@ -196,6 +196,10 @@ namespace iCanvasDesigner.Component.Tree
         void FTreeBox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             if (e.ChangedButton != MouseButton.Left) return;
+            if (mTimer.IsEnabled)
+            {
+                mTimer.Stop();
+            }
             if (FTreeBox.SelectedItem != null)
             {
                 Node node = FTreeBox.SelectedItem as Node;
