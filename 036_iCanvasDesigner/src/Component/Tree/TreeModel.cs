@@ -198,7 +198,8 @@ namespace iCANVAS.Dialog.Controls.TreeControl
 
         public void Remove(Node node)
         {
-            Nodes.Remove(node);
+            if (node.Parent != null) node.Parent.Nodes.Remove(node);
+            else Nodes.Remove(node);
             // Children are cleared before the node is disposed.
             node.Clear();
             node.Dispose();
