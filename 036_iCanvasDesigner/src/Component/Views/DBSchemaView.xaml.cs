@@ -506,6 +506,8 @@ namespace iCanvasDesigner.Component.Views
             // An empty keyword brings the browse tree back as it was, without a new query. Any
             // other keyword hides it and starts a new search that replaces earlier results.
             // Refresh buttons are turned off while search results are shown.
+            if (this.ROOT_DATABASE == null || this.ROOT_SEARCH == null) return;
+
             if (string.IsNullOrEmpty(e.KeyWord))
             {
                 this.ROOT_DATABASE.Visible = true;
