@@ -546,11 +546,23 @@ namespace iCanvasDesigner
                 string dirPath = System.IO.Path.Combine(iCANVAS.Common.Utility.getProgramFilesX86Folder(), "IXRIRIA");
                 dirPath = System.IO.Path.Combine(dirPath, "Bin");
                 // The helper workbook lives under the 32-bit Program Files folder; writing there
-                // can need rights the user lacks, and any failure is swallowed below.
+                // can need rights the user lacks, so the temp folder is used instead, and any
+                // other failure is logged below.
                 dirPath = System.IO.Path.Combine(dirPath, "Excel_Export_Helper.xlsm");
 
                 //유틸리티 폴더에 없으면 생성한다.
-                if(!System.IO.File.Exists(dirPath)) System.IO.File.WriteAllBytes(dirPath, iCanvasDesigner.Resource.Excel_Export_Helper);
+                if(!System.IO.File.Exists(dirPath))
+                {
+                    try
+                    {
+                        System.IO.File.WriteAllBytes(dirPath, iCanvasDesigner.Resource.Excel_Export_Helper);
+                    }
+                    catch (UnauthorizedAccessException)
+                    {
+                        dirPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Excel_Export_Helper.xlsm");
+                        if (!System.IO.File.Exists(dirPath)) System.IO.File.WriteAllBytes(dirPath, iCanvasDesigner.Resource.Excel_Export_Helper);
+                    }
+                }
 
                 System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo(dirPath);
                 startInfo.Verb = "open";
@@ -559,9 +571,9 @@ namespace iCanvasDesigner
                 startInfo.UseShellExecute = true;
                 System.Diagnostics.Process.Start(startInfo);
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-
+                LogManager.WriteLog("IGridHelper_Command", ex);
             }
         }
 
