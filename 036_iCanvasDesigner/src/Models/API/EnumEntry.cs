@@ -13,14 +13,14 @@ namespace iCanvasDesigner.Models.API
         public string Value2 { get; set; }
 
         /// <summary>
-        /// A non-empty Value2 makes the entry a quoted string; otherwise the integer is shown with
-        /// group separators, e.g. 1234 becomes "1,234" under an invariant-style culture.
+        /// A non-empty Value2 makes the entry a quoted string; otherwise the integer is shown
+        /// without group separators, e.g. 1234 stays "1234" regardless of culture.
         /// </summary>
         public string getValue()
         {
             if (string.IsNullOrEmpty(Value2))
             {
-                return string.Format("{0:N0}",Value);
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", Value);
             }
             else
             {
