@@ -28,12 +28,13 @@ namespace iCanvasDesigner.Models
                     File.Delete(path);
                 }
 
-                // The existing file is deleted first, so CreationTime is reset and the 8-hour
-                // expiry in ReadAPIFromLocalFile counts from this write.
+                // The existing file is deleted first and CreationTime is set after the write, so
+                // the 8-hour expiry in ReadAPIFromLocalFile counts from this write.
                 using (StreamWriter sw = new StreamWriter(path, false))
                 {
                     sw.Write(text);
                 }
+                File.SetCreationTime(path, DateTime.Now);
 
                 LogManager.WriteLog("Create API Local File", path);
             }
