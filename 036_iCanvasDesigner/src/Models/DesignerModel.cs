@@ -205,6 +205,10 @@ namespace iCanvasDesigner.Models
                     try
                     {
                         resultArg.setDocumentXML(File.ReadAllText(result.FileCode, UnicodeEncoding.UTF8));
+                        if (resultArg.Document == null || !resultArg.Success)
+                        {
+                            throw new Exception(resultArg.Message);
+                        }
 
                         iCANVASDocument = resultArg.Document;
                         // The literal "undefined" in these fields is treated as unset: codes
@@ -265,9 +269,10 @@ namespace iCanvasDesigner.Models
                 MessageBoxResult result = MessageBoxEx.QuestionYesNoCancel("SAVE_CHANGE_MESSAGE", "SAVE_CHANGE_TITLE");
                 if (result == MessageBoxResult.Yes)
                 {
-                    // A save started here on the server path is still running when the document is
-                    // reset below, because the server save only finishes in its callback.
+                    // A save that is cancelled, fails or is still running on the server path leaves
+                    // the document modified, so the reset is skipped until the save has finished.
                     SaveDocument();
+                    if (IsModified) return false;
                 }
                 else if (result == MessageBoxResult.Cancel)
                 {
