@@ -76,7 +76,11 @@ namespace IXRIRIA.ZENRELIO.BIUpdate.Common
                 // has no handle.
                 pInfo.fMask = Win32API.SEE_MASK_NOCLOSEPROCESS;
 
-                Win32API.ShellExecuteEx(ref pInfo);
+                if (!Win32API.ShellExecuteEx(ref pInfo))
+                {
+                    MTXTrace.WriteLog("BIUpdate", MTXTrace.enDebugType.ERR, string.Format("ShellExecuteEx failed for {0}", file));
+                    return;
+                }
 
                 // Any wait value other than "no" (in any case, null included) blocks until the
                 // launched process exits, with no timeout.
