@@ -1288,7 +1288,10 @@ namespace IXRIRIA.ZENRELIO.BIUpdate.Model
                         tmpTargetFolder = tmpTargetFoldera;
                 }
                 else
+                {
+                    components.setFullPath(components.DefaultDir);
                     tmpTargetFolder = Path.Combine(components.DirFullPath, components.DefaultPath);
+                }
 
                 string tmp_targetFullFileName = Path.Combine(tmpTargetFolder, items[i].File);
                 items[i].TargetPath = tmp_targetFullFileName;

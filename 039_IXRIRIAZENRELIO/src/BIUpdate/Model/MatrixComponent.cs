@@ -61,7 +61,10 @@ namespace IXRIRIA.ZENRELIO.BIUpdate.Model
                     shortPath = full;
             }
             else
+            {
+                setFullPath(DefaultDir);
                 shortPath = Path.Combine(DirFullPath, DefaultPath);
+            }
 
             string TargetPath = Path.Combine(shortPath, item.File);
             item.TargetPath = TargetPath;
