@@ -53,6 +53,8 @@ namespace IXRIRIA.ZENRELIO.MatrixAgentService
 
         RequestController _listener;
 
+        Mutex _mutex;
+
         private IContainer components = null;
 
         #endregion [ var ]
@@ -126,10 +128,12 @@ namespace IXRIRIA.ZENRELIO.MatrixAgentService
             MTXLoger.LogWrite(MTXLoger.enLogType.logInfo, "OnStart - Start");
 
 			// Ensures that only one instance of the program is running
-			bool single_run;
+			bool single_run = true;
+			bool restart = _mutex != null;
 			// The Global\ prefix makes the mutex visible across all sessions. When another process
 			// created it first, single_run is false and this process is killed.
-			Mutex mutex = new Mutex(true, @"Global\{DF014542-2B99-46DD-932D-7A9F858241B8}", out single_run);
+			Mutex mutex = restart ? _mutex : new Mutex(true, @"Global\{DF014542-2B99-46DD-932D-7A9F858241B8}", out single_run);
+			_mutex = mutex;
 
 			if (!single_run)
 			{
@@ -139,7 +143,7 @@ namespace IXRIRIA.ZENRELIO.MatrixAgentService
 			{
 				// The creator already owns the mutex, so this wait returns at once. The release in
 				// finally undoes only this extra acquisition and keeps the initial ownership.
-				if (mutex.WaitOne(TimeSpan.Zero, true))
+				if (restart || mutex.WaitOne(TimeSpan.Zero, true))
 				{
 					try
 					{
@@ -155,7 +159,7 @@ namespace IXRIRIA.ZENRELIO.MatrixAgentService
 					}
 					finally
 					{
-						mutex.ReleaseMutex();
+						if (!restart) mutex.ReleaseMutex();
 					}
 				}
 
