@@ -51,9 +51,10 @@ namespace IXRIRIA.ZENRELIO.Secure
             }
             catch (Exception ex)
             {
-                // Read errors are shown in a message box, not thrown, and the hashing below still
-                // runs.
+                // Read errors are shown in a message box, not thrown, and an empty string is
+                // returned.
                 MessageBox.Show(ex.Message);
+                return strHashData;
             }
 
             switch (uAlgID)
