@@ -47,10 +47,10 @@ namespace MatrixReportEditor
             this.Load += (o, e) =>
             {
                 // SplitterDistance is the height of the top pane (search box and tree). Panel2 is
-                // the fixed panel, so this leaves the detail pane 100 pixels high at load. Below
-                // 50 the assignment is skipped, because the distance would come out zero or
+                // the fixed panel, so this leaves the detail pane 100 pixels high at load. At
+                // 100 or below the assignment is skipped, because the distance would come out zero or
                 // negative.
-                if (this.Height > 50) splitContainer2.SplitterDistance = this.Height - 100;
+                if (this.Height > 100) splitContainer2.SplitterDistance = this.Height - 100;
             };
             FTreeObjectView.NodeMouseClick+=new TreeNodeMouseClickEventHandler(FTreeObjectView_NodeMouseClick);
             FTreeObjectView.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(FTreeObjectView_NodeMouseDoubleClick);
