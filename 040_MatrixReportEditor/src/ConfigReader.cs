@@ -34,7 +34,7 @@ namespace MatrixReportEditor
                                 if (fs.Length == 2)
                                 {
                                     string name = fs[0];
-                                    float size = Convert.ToInt32(fs[1]);
+                                    float size = Convert.ToSingle(fs[1]);
                                     DefaultFont = new Font(name, size);
                                 }
                             }
