@@ -920,7 +920,7 @@ namespace MatrixReportEditor
                         writer.WriteStartElement("ClientScript");
                         // CDATA markers inside the script are swapped for placeholders so the text
                         // cannot end the CDATA block early; DeSerialization reverses this.
-                        writer.WriteCData(getClientScript().Replace("<![CDATA[", "@@START_CDATA@@").Replace("]]>", "@@END_CDATA@@"));
+                        writer.WriteCData((getClientScript() ?? "").Replace("<![CDATA[", "@@START_CDATA@@").Replace("]]>", "@@END_CDATA@@"));
                         writer.WriteEndElement();
 
                         if (ServerScripts != null)

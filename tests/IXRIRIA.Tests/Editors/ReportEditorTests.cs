@@ -183,6 +183,13 @@ namespace IXRIRIA.Tests.Editors
         }
 
         [Fact]
+        public void ADocumentWithNoClientScriptIsStillWritten()
+        {
+            Model.JScript = null;
+            Assert.Contains("<Data Id=\"DS1\" Name=\"Orders\" ConnectionCode=\"SALES\"", Model.Serialization());
+        }
+
+        [Fact]
         public void SavingReadsTheTabsIntoTheDocumentAndRaisesTheSaveTheHostPassesOn()
         {
             // The host hands the event to the page's script function through IDispatch (OnSaved); the form's event is where it starts.
