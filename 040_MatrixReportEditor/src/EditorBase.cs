@@ -485,7 +485,8 @@ namespace MatrixReportEditor
             else
             {
                 this.Editor.Document.Text += text;
-                this.Editor.SelectedView.GoToLine(this.Editor.Document.Lines.Count - 1);
+                if (this.Editor.SelectedView != null)
+                    this.Editor.SelectedView.GoToLine(this.Editor.Document.Lines.Count - 1);
             }
         }
 
@@ -529,8 +530,8 @@ namespace MatrixReportEditor
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 Editor.Document.LoadFile(openFileDialog1.FileName);
+                this.mEditor.Document.Modified = false;
             }
-            this.mEditor.Document.Modified = false;
             openFileDialog1 = null;
         }
 

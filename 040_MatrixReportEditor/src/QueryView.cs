@@ -623,10 +623,8 @@ namespace MatrixReportEditor
             {
 
                 this.Editor.Document.LoadFile(sv.FileName);
-
+                this.Editor.Document.Modified = false;
             }
-            // The file is marked unmodified even when the dialog was cancelled.
-            this.Editor.Document.Modified = false;
             sv = null;
         }
 

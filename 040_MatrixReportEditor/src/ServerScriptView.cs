@@ -356,10 +356,8 @@ namespace MatrixReportEditor
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 Editor.Document.LoadFile(dlg.FileName);
+                Editor.Document.Modified = false;
             }
-            // Runs even when the dialog is cancelled, so the current text is then reported as
-            // unmodified.
-            Editor.Document.Modified = false;
             dlg = null;
 
         }

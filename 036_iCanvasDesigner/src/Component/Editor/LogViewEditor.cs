@@ -42,10 +42,8 @@ namespace iCanvasDesigner.Component.Editor
             if (openfile.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 this.Editor.Document.LoadFile(openfile.FileName);
+                this.Editor.Document.Modified = false;
             }
-
-            // Modified is reset even when the dialog is cancelled.
-            this.Editor.Document.Modified = false;
             openfile = null;
         }
 

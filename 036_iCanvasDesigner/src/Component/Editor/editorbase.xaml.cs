@@ -679,10 +679,8 @@ namespace iCanvasDesigner.Component.Editor
             if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 this.Editor.Document.LoadFile(f.FileName);
-
+                mEditor.Document.Modified = false;
             }
-             // The modified flag is cleared even when the dialog is cancelled.
-             mEditor.Document.Modified = false; 
             f = null;
         }
         public virtual void WriteDocument(XmlWriter writer)
