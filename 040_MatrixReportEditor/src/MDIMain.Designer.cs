@@ -263,7 +263,7 @@ namespace MatrixReportEditor {
 			// 
 			this.mnuCut.Image = global::MatrixReportEditor.Resource.cut;
 			this.mnuCut.Name = "mnuCut";
-			this.mnuCut.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.T)));
+			this.mnuCut.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
 			this.mnuCut.Size = new System.Drawing.Size(186, 22);
 			this.mnuCut.Text = "Cut";
 			this.mnuCut.Click += new System.EventHandler(this.mnuCut_Click);
@@ -281,7 +281,7 @@ namespace MatrixReportEditor {
 			// 
 			this.mnuDelete.Image = global::MatrixReportEditor.Resource.DeleteHS;
 			this.mnuDelete.Name = "mnuDelete";
-			this.mnuDelete.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
+			this.mnuDelete.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.T)));
 			this.mnuDelete.Size = new System.Drawing.Size(186, 22);
 			this.mnuDelete.Text = "Delete";
 			this.mnuDelete.Click += new System.EventHandler(this.mnuDelete_Click);
