@@ -421,13 +421,13 @@ namespace MatrixReportEditor {
 		/// <summary>
 		/// Only a close by the user can prompt. A close the host starts with
 		/// CloseReasonIsScriptCall set skips the prompt. The prompt is also only reached when at
-		/// least one tab is open.
+		/// least one tab is open or the form-level flag is set.
 		/// </summary>
 		private void MDIMain_FormClosing(object sender, FormClosingEventArgs e) {
 			try {
 				if (e.CloseReason == CloseReason.UserClosing) {
 					if (!this.CloseReasonIsScriptCall) {
-						if (this.FTabView.TabPages.Count > 0) {
+						if (this.FTabView.TabPages.Count > 0 || this.IsModified) {
 							Boolean modified = false;
 							foreach (TabPage p in this.FTabView.TabPages) {
 								EditorBase editor = p.Controls[0] as EditorBase;
@@ -445,13 +445,15 @@ namespace MatrixReportEditor {
 							if (modified || this.IsModified) {
 								switch (this.getSaveChangeDialog()) {
 								case DialogResult.Yes:
-									this.tsSave_Click(null, null);
+									if (!this.ReadDocumentFromTab()) {
+										e.Cancel = true;
+									}
 									break;
 								case DialogResult.No:
 									break;
 								case DialogResult.Cancel:
-									// Cancel is the only answer that keeps the form open. Yes
-									// saves through tsSave_Click and then lets the close continue.
+									// Cancel keeps the form open. Yes saves through
+									// ReadDocumentFromTab and lets the close continue only when that succeeds.
 									e.Cancel = true;
 									break;
 								}
@@ -915,8 +917,9 @@ namespace MatrixReportEditor {
 		}
 
 		/// <summary>
-		/// Yes copies the editor text into the model before removing the tab, but raises no save
-		/// event. The host only receives it on the next save.
+		/// Yes copies the editor text into the model and sets the form-level flag before removing
+		/// the tab, but raises no save event. The host receives it on the next save, which closing
+		/// the form then offers.
 		/// </summary>
 		private void mnuTabClose_Click(object sender, EventArgs e) {
 			try {
@@ -936,6 +939,7 @@ namespace MatrixReportEditor {
 							else if (tag.NodeType == enNodeType.SQL) {
 								editor.ReadElement();
 							}
+							this.IsModified = true;
 							this.FTabView.TabPages.Remove(this.FTabView.SelectedTab);
 							break;
 							case DialogResult.No:
