@@ -1082,7 +1082,12 @@ this.Editor.Document.Lines[i].TextRange;
                     // Shorter selections are ignored.
                     if (this.Editor.SelectedView.SelectedText != null && this.Editor.SelectedView.SelectedText.Length > 10)
                     {
+                        KeyValueCollection allParams = new KeyValueCollection();
+                        if (mDataSource.Params != null)
+                            foreach (KeyValueItem pitem in mDataSource.Params) allParams.Add(pitem);
                         sql = getExecuteSQL(this.Editor.SelectedView.SelectedText);
+                        mDataSource.Params = allParams;
+                        bindParams();
                     }
 
                     if (String.IsNullOrEmpty(sql))
