@@ -519,7 +519,9 @@ namespace MatrixReportEditor
             mReportCode = reportCode;
             mReportName = reportName;
 
-            mEditorForm.Text = mReportName;
+            if (mEditorForm != null) {
+                mEditorForm.Text = mReportName;
+            }
         }
 
         public void setServiceURL(string url)
