@@ -98,10 +98,9 @@ namespace MatrixReportEditor
                                     // order the user sees, with one Data entry per node under the
                                     // same parent.
                                     kvSql = new KeyValueCollection();
-                                    // For a drop on the folder, destinationNode.Parent is the root
-                                    // level, not the folder. So this loop walks the top-level
-                                    // nodes rather than the folder's children.
-                                    foreach (TreeNode tn in destinationNode.Parent.Nodes)
+                                    // After the move, nodeToMove.Parent is the data source folder
+                                    // in both cases, so this loop walks the folder's children.
+                                    foreach (TreeNode tn in nodeToMove.Parent.Nodes)
                                     {
                                         node = (TreeNode)tn;
                                         destTag = node.Tag as NodeTag;
@@ -138,7 +137,7 @@ namespace MatrixReportEditor
                                 if (changed)
                                 {
                                     kvSql = new KeyValueCollection();
-                                    foreach (TreeNode tn in destinationNode.Parent.Nodes)
+                                    foreach (TreeNode tn in nodeToMove.Parent.Nodes)
                                     {
                                         node = (TreeNode)tn;
                                         destTag = node.Tag as NodeTag;
