@@ -493,9 +493,9 @@ namespace MatrixReportEditor
         {
             if (string.IsNullOrEmpty(Value2))
             {
-                // N0 formats with the current culture's group separator, so 1200 becomes "1,200"
-                // under en-US. Value is used only when Value2 is null or empty.
-                return string.Format("{0:N0}",Value);
+                // Value is written with the invariant culture and no group separator, so 1200
+                // stays "1200". Value is used only when Value2 is null or empty.
+                return Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
