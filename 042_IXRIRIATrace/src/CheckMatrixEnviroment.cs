@@ -460,18 +460,29 @@ namespace IXRIRIA.Trace
 
                         iStartTime = System.Environment.TickCount;
 
-                        // The elapsed time computed below is never reported. Success here only
-                        // means no exception was thrown; GetLastErrorMessage is not checked after
+                        // The elapsed time computed below is never reported. Success here
+                        // means no exception was thrown and GetLastErrorMessage is empty after
                         // the query.
                         dam.Execute("mtxrpty", "select count(*) from mtx_user", "tag1", 0);
                         dam.WaitForResponse();
+                        errMsg = dam.GetLastErrorMessage();
                         dam.GetLastRecordset();
 
                         iEndTime = System.Environment.TickCount;
                         dTotalTime = ((double)iEndTime - iStartTime) / 1000;
 
-                        e.Message = "결과 - OK";
-                        OnStatusChange(this, e);
+                        if (0 < errMsg.Length)
+                        {
+                            e.Type = typeCheck.ERR.ToString();
+                            e.Message = "쿼리 실행 확인 실패 : " + errMsg;
+                            OnStatusChange(this, e);
+                            e.Type = typeCheck.ENV.ToString();
+                        }
+                        else
+                        {
+                            e.Message = "결과 - OK";
+                            OnStatusChange(this, e);
+                        }
                     }
                     catch (Exception exception)
                     {
