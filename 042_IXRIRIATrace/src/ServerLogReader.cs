@@ -278,7 +278,7 @@ namespace IXRIRIA.Trace
             if (string.IsNullOrEmpty(value))
                 return "";
 
-            return Uri.EscapeUriString(value);
+            return Uri.EscapeDataString(value);
         }
 
         /// <summary>

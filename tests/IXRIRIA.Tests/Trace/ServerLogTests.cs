@@ -73,6 +73,29 @@ namespace IXRIRIA.Tests.Trace
         }
 
         [Fact]
+        public void ALogWhoseNameHoldsAnAmpersandIsReadItself()
+        {
+            // Unescaped, "&" ends FILE_PATH early and the server reads "a" instead.
+            Directory.CreateDirectory(server.Server.LogPath);
+            string file = Path.Combine(server.Server.LogPath, "a&b.log");
+            File.WriteAllText(file, "itself");
+            try
+            {
+                using (TraceWindow window = Open())
+                {
+                    window.Get<Button>("btnServerLogRefresh").PerformClick();
+                    TreeNode root = window.Get<TreeView>("treeServerLogList").Nodes[0];
+                    window.Call("viewLogFile", root.Nodes.Cast<TreeNode>().Single(n => n.Text == "a&b.log").Tag);
+                    Assert.Equal("itself", window.Get<RichTextBox>("tbxServerLogContent").Text);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void TheServerSqlLogShowsTheSqlTheServerRan()
         {
             server.Connect().GetDataTable("MTXRPTY", "SELECT USER_NAME FROM MTX_USER");
