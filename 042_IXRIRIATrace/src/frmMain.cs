@@ -20,6 +20,8 @@ namespace IXRIRIA.Trace {
         private Queue<QueueItem> mMessageQueue;
         private int m_startTick = Environment.TickCount;
         private bool mStop = false;
+        private readonly object mQueueLock = new object();
+        private bool mWorking = false;
 
         private CheckMatrixEnviroment chkEnv;
 
@@ -105,22 +107,42 @@ namespace IXRIRIA.Trace {
             }
 
             try {
-                if(this.mMessageQueue == null) {
-                    this.mMessageQueue = new Queue<QueueItem>();
+                bool start;
+                lock (this.mQueueLock) {
+                    if(this.mMessageQueue == null) {
+                        this.mMessageQueue = new Queue<QueueItem>();
+                    }
+                    this.mMessageQueue.Enqueue(new QueueItem(pid, text));
+                    start = !this.mWorking;
+                    this.mWorking = true;
                 }
-                this.mMessageQueue.Enqueue(new QueueItem(pid, text));
                 
-                if (this.mWorker == null) {
+                if (!start) {
+                    return;
+                }
+                if (this.mWorker == null || this.mWorker.IsBusy) {
                     this.mWorker = new BackgroundWorker();
                     // The worker drains whatever is queued and then ends. A later message restarts
-                    // it if it is no longer busy.
+                    // it once it has finished.
                     this.mWorker.DoWork += delegate(object sender, DoWorkEventArgs e) {
-                        while(this.mMessageQueue.Count > 0) {
-                            QueueItem item = this.mMessageQueue.Dequeue();
-                            this.processing(item.PId, item.Message);
+                        while(true) {
+                            QueueItem item;
+                            lock (this.mQueueLock) {
+                                if (this.mMessageQueue.Count == 0) {
+                                    this.mWorking = false;
+                                    return;
+                                }
+                                item = this.mMessageQueue.Dequeue();
+                            }
+                            try {
+                                this.processing(item.PId, item.Message);
+                            } catch { }
 
                             if (this.mStop) {
-                                this.mMessageQueue.Clear();
+                                lock (this.mQueueLock) {
+                                    this.mMessageQueue.Clear();
+                                    this.mWorking = false;
+                                }
                                 return;
                             }
                         }
