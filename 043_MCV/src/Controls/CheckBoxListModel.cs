@@ -310,7 +310,7 @@ namespace MCV.Controls
                 }
                 FontStyle = mCheckBoxList.getFontStyle();
 
-                UpdateContentAlignment(mCheckBoxList.HorizontalAlignment, mCheckBoxList.VerticalAlignment);
+                UpdateContentAlignment(mCheckBoxList.HorizonAlign, mCheckBoxList.VerticalAlign);
             }
         }
 
