@@ -376,10 +376,14 @@ namespace MCV.Controls
             {
                 if (mRadioButton != null)
                 {
-                    // Not wrapped in Begin/EndValueChange, so a state change here also fires the
-                    // change handler in addition to the explicit default action below.
-                    mRadioButton.IsChecked = bool.Parse(model.DISPVALUE);
-                    ExcuteDefaultAction(mRadioButton.IsChecked);
+                    // Wrapped in Begin/EndValueChange, so only the explicit default action below
+                    // runs, with the mapped value.
+                    bool isChecked = bool.Parse(model.DISPVALUE);
+                    BeginValueChange();
+                    mRadioButton.IsChecked = isChecked;
+                    EndValueChange();
+                    ControlValue = this.getLinkedCellValue();
+                    ExcuteDefaultAction(this.getLinkedCellValue());
                 }
             }
             catch (Exception ex)
