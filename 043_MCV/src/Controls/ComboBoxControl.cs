@@ -89,7 +89,7 @@ namespace MCV.Controls
         {
             // The query runs only when preparing the data source succeeded. Otherwise nothing is
             // bound, and the list stays empty after the clear.
-            if (success)
+            if (success && mConnection != null)
             {
                 mConnection.Execute(ds.ConnectionCode, ds.SQL, this, 0, IXRIRIA.ZENRELIO.Core.enCacheOption.NONE);
             }
@@ -135,7 +135,10 @@ namespace MCV.Controls
                 else
                 {
                     //DataBinding by DataSource.
-                    mModel.SetDataTable(e.DataTable);
+                    if (mModel != null)
+                    {
+                        mModel.SetDataTable(e.DataTable);
+                    }
                 }
             }));
         }
