@@ -337,8 +337,11 @@ namespace MCV.Controls.DatePicker
                 //取得要改變的年與週數
                 int year = this.WeekCalendar.DisplayDate.Year;
                 // Tag holds the plain week number set by WeekNumber, and a missing Tag throws and
-                // is logged. The year is taken from the displayed month.
+                // is logged. The year is taken from the displayed month, moved to the adjacent year
+                // for a row that spans the turn of the year.
                 int week = int.Parse(text.Tag.ToString());
+                if (this.WeekCalendar.DisplayDate.Month == 12 && week == 1) year++;
+                else if (this.WeekCalendar.DisplayDate.Month == 1 && week > 6) year--;
                 this.SetDate(year, week);
             }
             catch (Exception ex)
