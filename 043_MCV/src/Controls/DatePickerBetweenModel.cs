@@ -170,7 +170,6 @@ namespace MCV.Controls
                         // action.
                         if (string.IsNullOrEmpty(values[0]) || string.IsNullOrEmpty(values[1]))
                         {
-                            ControlValue = value;
                             mDatePickerControl.SetInitDate(value);
                             SelectionChanged(value);
                             return;
