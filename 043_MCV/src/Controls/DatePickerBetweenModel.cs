@@ -338,7 +338,7 @@ namespace MCV.Controls
                     // The input mask comes from the normalised format, so "yyyy/MM/dd" gives the
                     // mask "0000/00/00".
                     string mask0 = ChangeFormat(mViewFormat);
-                    mDatePickerControl.DisplayFormat = value;
+                    mDatePickerControl.DisplayFormat = mViewFormat;
                     mDatePickerControl.txtStartDate.Mask = mask0;
                     mDatePickerControl.txtEndDate.Mask = mask0;
                 }
@@ -358,7 +358,7 @@ namespace MCV.Controls
                 mDataFormat = value.Replace("YYYY", "yyyy").Replace("mm", "MM").Replace("DD", "dd");
                 if (mDatePickerControl != null)
                 {
-                    mDatePickerControl.ValueFormat = value;
+                    mDatePickerControl.ValueFormat = mDataFormat;
                 }
             }
         }

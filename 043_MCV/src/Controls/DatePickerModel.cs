@@ -115,9 +115,8 @@ namespace MCV.Controls
                 if (mCalendarControl != null)
                 {
                     string vf = ChangeFormat(mViewFormat);
-                    // The control receives the raw value, before normalisation, while the mask
-                    // uses the normalised one.
-                    mCalendarControl.DisplayFormat = value;
+                    // The control and the mask both receive the normalised format.
+                    mCalendarControl.DisplayFormat = mViewFormat;
                     mCalendarControl.MaskTextBox.Mask = vf;
 
                 }
@@ -134,7 +133,7 @@ namespace MCV.Controls
                 mDataFormat = value.Replace("YYYY", "yyyy").Replace("mm", "MM").Replace("DD", "dd");
                 if (mCalendarControl != null)
                 {
-                    mCalendarControl.ValueFormat = value;
+                    mCalendarControl.ValueFormat = mDataFormat;
                 }
             }
         }

@@ -321,7 +321,7 @@ namespace MCV.Controls
                 if (mDatePickerControl != null)
                 {
                     string format = ChangeWeekFormat(mViewFormat);
-                    mDatePickerControl.DisplayFormat = value;
+                    mDatePickerControl.DisplayFormat = mViewFormat;
                     // Both ends share one mask, so the start and end displays always use the same
                     // format.
                     mDatePickerControl.txtStartDate.Mask = format;
@@ -345,7 +345,7 @@ namespace MCV.Controls
 
                 if (mDatePickerControl != null)
                 {
-                    mDatePickerControl.ValueFormat = value;
+                    mDatePickerControl.ValueFormat = mDataFormat;
                 }
             }
         }

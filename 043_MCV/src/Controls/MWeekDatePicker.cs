@@ -208,7 +208,7 @@ namespace MCV.Controls
                 if (mCalendarControl != null)
                 {
                     string format = ChangeWeekFormat(mViewFormat);
-                    mCalendarControl.DisplayFormat = value;
+                    mCalendarControl.DisplayFormat = mViewFormat;
                     mCalendarControl.MaskTextBox.Mask = format;
                 }
             }
@@ -229,7 +229,7 @@ namespace MCV.Controls
 
                 if (mCalendarControl != null)
                 {
-                    mCalendarControl.ValueFormat = value;
+                    mCalendarControl.ValueFormat = mDataFormat;
                 }
             }
         }
