@@ -77,9 +77,12 @@ namespace MCV.Controls
 			con.ExecuteCompleted += (s, e) => { evt.Set(); };
 			con.DownloadFile(url, stream, null);
 
-			// This blocks the calling thread for up to 5000 ms. After a timeout, whatever bytes
-			// have arrived are decoded anyway.
-			evt.WaitOne(5000);
+			// This blocks the calling thread for up to 5000 ms. After a timeout, nothing is
+			// decoded and null is returned, leaving the stream to the unfinished download.
+			if (!evt.WaitOne(5000))
+			{
+				return null;
+			}
 
 			// The stream is rewound to the start, because decoding reads from the current
 			// position.
