@@ -77,7 +77,7 @@ namespace MCV.Controls
                 {
                     // Text starting with "=" is kept in the model but not shown, so the label
                     // keeps whatever text it already displays.
-                    if (!value.StartsWith("="))
+                    if (value == null || !value.StartsWith("="))
                     {
                         mLabelCtl.Text = mText;
                     }
