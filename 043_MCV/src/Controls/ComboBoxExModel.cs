@@ -108,9 +108,8 @@ namespace MCV.Controls
         {
             if (mComboBox != null && mComboBox.SelectedValue != null)
             {
-                // This cast assumes the value column holds strings. Any other type throws
-                // InvalidCastException.
-                return (string)mComboBox.SelectedValue;
+                // The value is returned in its string form, whatever the value column type.
+                return mComboBox.SelectedValue.ToString();
             }
             return string.Empty;
         }
@@ -221,9 +220,8 @@ namespace MCV.Controls
             base.ReadFromElement();
             if (mComboBox != null)
             {
-                // This throws if the selected value is not a string. The cast has the same limit
-                // as getLinkedCellValue.
-                mSelectedValue = (string)mComboBox.SelectedValue;
+                // The selected value is kept in its string form, as in getLinkedCellValue.
+                mSelectedValue = mComboBox.SelectedValue != null ? mComboBox.SelectedValue.ToString() : null;
                 mDisplayMemberPath = mComboBox.DisplayMemberPath;
                 mSelectedValuePath = mComboBox.SelectedValuePath;
                 if (mComboBox.BorderBrush is SolidColorBrush)
@@ -236,7 +234,7 @@ namespace MCV.Controls
                     BackColor = new ColorEx((mComboBox.Background as SolidColorBrush).Color);
                 }
                 FontStyle = mComboBox.getFontStyle();
-                UpdateContentAlignment(mComboBox.HorizontalAlignment, mComboBox.VerticalContentAlignment);
+                UpdateContentAlignment(mComboBox.HorizontalContentAlignment, mComboBox.VerticalContentAlignment);
             }
         }
 

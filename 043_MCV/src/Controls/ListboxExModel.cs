@@ -108,9 +108,8 @@ namespace MCV.Controls
         {
             if (mListBox != null && mListBox.SelectedValue != null)
             {
-                // This cast assumes the value column holds strings. Any other type throws
-                // InvalidCastException.
-                return (string)mListBox.SelectedValue;
+                // The value is returned in its string form, whatever the value column type.
+                return mListBox.SelectedValue.ToString();
             }
             return string.Empty;
         }
@@ -221,9 +220,8 @@ namespace MCV.Controls
             base.ReadFromElement();
             if (mListBox != null)
             {
-                // This throws if the selected value is not a string. The cast has the same limit
-                // as getLinkedCellValue.
-                mSelectedValue = (string)mListBox.SelectedValue;
+                // The selected value is kept in its string form, as in getLinkedCellValue.
+                mSelectedValue = mListBox.SelectedValue != null ? mListBox.SelectedValue.ToString() : null;
                 mDisplayMemberPath = mListBox.DisplayMemberPath;
                 mSelectedValuePath = mListBox.SelectedValuePath;
                 if (mListBox.BorderBrush is SolidColorBrush)
@@ -236,7 +234,7 @@ namespace MCV.Controls
                     BackColor = new ColorEx((mListBox.Background as SolidColorBrush).Color);
                 }
                 FontStyle = mListBox.getFontStyle();
-                UpdateContentAlignment(mListBox.HorizontalAlignment, mListBox.VerticalContentAlignment);
+                UpdateContentAlignment(mListBox.HorizontalContentAlignment, mListBox.VerticalContentAlignment);
             }
         }
 
@@ -299,9 +297,9 @@ namespace MCV.Controls
             UserConditionModel model = new UserConditionModel();
             model.NAME = this.Name;
             model.CAPTION = this.Description;
-            // DISPVALUE is never filled here, so VALUES[0] holds its default.
+            // DISPVALUE is never filled here; VALUES[0] holds the selected value.
             model.VALUES = new string[1];
-            model.VALUES[0] = model.DISPVALUE;
+            model.VALUES[0] = getLinkedCellValue();
             return model;
         }
 
