@@ -277,9 +277,8 @@ namespace MCV.Controls
                 if (mDatePickerControl != null)
                 {
                     string vf = ChangeFormat(mViewFormat);
-                    // The control receives the raw value, before normalisation, while the mask is
-                    // built from the normalised one.
-                    mDatePickerControl.DisplayFormat = value;
+                    // The control and the mask both receive the normalised format.
+                    mDatePickerControl.DisplayFormat = mViewFormat;
 
                     mDatePickerControl.txtStartDate.Mask = vf;
                     mDatePickerControl.txtEndDate.Mask = vf;
@@ -298,7 +297,7 @@ namespace MCV.Controls
                 mDataFormat = value.Replace("YYYY", "yyyy").Replace("mm", "MM");
                 if (mDatePickerControl != null)
                 {
-                    mDatePickerControl.ValueFormat = value;
+                    mDatePickerControl.ValueFormat = mDataFormat;
                 }
             }
         }
