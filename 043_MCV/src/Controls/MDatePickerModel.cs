@@ -106,10 +106,9 @@ namespace MCV.Controls
 
                 if (mCalendarControl != null)
                 {
-                    // The mask comes from the normalised format while DisplayFormat gets the
-                    // un-normalised value, so the two can differ in letter case.
+                    // The mask and DisplayFormat both come from the normalised format.
                     string format = ChangeFormat(mViewFormat);
-                    mCalendarControl.DisplayFormat = value;
+                    mCalendarControl.DisplayFormat = mViewFormat;
                     mCalendarControl.MaskTextBox.Mask = format;
                 }
             }
@@ -134,7 +133,7 @@ namespace MCV.Controls
                     // The computed mask is not used here; only ValueFormat is passed to the
                     // control.
                     string format = ChangeFormat(mDataFormat);
-                    mCalendarControl.ValueFormat = value;
+                    mCalendarControl.ValueFormat = mDataFormat;
                 }
             }
         }
