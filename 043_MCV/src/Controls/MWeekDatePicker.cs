@@ -448,9 +448,9 @@ namespace MCV.Controls
                 if (this.mCalendarControl != null)
                 {
                     this.mCalendarControl.setUserCondition(model.VALUES[0]);
-                    // The default action gets the display text, not the stored value as in the
-                    // month picker, so its format follows ViewFormat.
-                    ExcuteDefaultAction(model.DISPVALUE);
+                    // The default action gets the stored value, as in the month picker, so its
+                    // format follows DataFormat.
+                    ExcuteDefaultAction(this.mCalendarControl.GetValue());
                 }
             }
         }
