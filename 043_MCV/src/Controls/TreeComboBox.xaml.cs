@@ -296,23 +296,30 @@ namespace MCV.Controls
                 }
 
                 // In designer mode a nested dispatcher loop is started once the open handling has
-                // finished. It keeps running until TreeCombo_DropDownClosed calls ExitAllFrames,
+                // finished. It keeps running until TreeCombo_DropDownClosed ends its frame,
                 // so the two handlers must stay paired.
                 if (this.Model.GetMatrixDesingerMode() == true)
                 {
+                    System.Windows.Threading.DispatcherFrame frame = new System.Windows.Threading.DispatcherFrame();
+                    this.mDesignerFrame = frame;
                     this.Dispatcher.BeginInvoke(new System.Action(() =>
                     {
-                        System.Windows.Threading.Dispatcher.Run();
+                        System.Windows.Threading.Dispatcher.PushFrame(frame);
                     }));
                 }
             }
         }
 
+        private System.Windows.Threading.DispatcherFrame mDesignerFrame = null;
+
         private void TreeCombo_DropDownClosed(object sender, EventArgs e)
         {
             // Ends the nested loop that DropDownOpened started in designer mode.
-            if (this.Model.GetMatrixDesingerMode() == true)
-                System.Windows.Threading.Dispatcher.ExitAllFrames();
+            if (this.Model.GetMatrixDesingerMode() == true && this.mDesignerFrame != null)
+            {
+                this.mDesignerFrame.Continue = false;
+                this.mDesignerFrame = null;
+            }
         }
 
         /// <summary>

@@ -37,6 +37,8 @@ namespace MCV.Controls.UserControls
         /// </summary>
         private bool FileOpenFlag = false;
 
+        private DispatcherFrame mDesignerFrame = null;
+
         public PickListModel.evtPickLisSelectionChanged evtSelectionChanged = null;
         public PickListModel.evtPickListPopupInit ControlLoaded = null;
 
@@ -90,7 +92,7 @@ namespace MCV.Controls.UserControls
                     {
                         // Queued so it runs after the popup has opened and its template parts
                         // exist. In designer mode it then enters a nested dispatcher frame that
-                        // lasts until SelectCombo_DropDownClosed calls ExitAllFrames.
+                        // lasts until SelectCombo_DropDownClosed ends that frame.
                         TextBox txtContent;
                         txtContent = (TextBox)GetControl("txtContent");
                         txtContent.Focus();
@@ -101,7 +103,8 @@ namespace MCV.Controls.UserControls
                         if (BaseModel.GetMatrixDesingerMode())
                         {
                             //リストを表示中, ValueでDisplayを保持する。
-                            System.Windows.Threading.Dispatcher.Run();
+                            mDesignerFrame = new DispatcherFrame();
+                            System.Windows.Threading.Dispatcher.PushFrame(mDesignerFrame);
                         }
                     }
                 ));
@@ -194,7 +197,11 @@ namespace MCV.Controls.UserControls
                     }
                 }
                 //リストを閉じます, ValueでDisplayを保持する。
-                if (BaseModel.GetMatrixDesingerMode()) System.Windows.Threading.Dispatcher.ExitAllFrames();
+                if (BaseModel.GetMatrixDesingerMode() && mDesignerFrame != null)
+                {
+                    mDesignerFrame.Continue = false;
+                    mDesignerFrame = null;
+                }
             }
             catch (Exception ex)
             {
