@@ -116,9 +116,8 @@ namespace MCV.Controls.TreeView
                 {
                     if (node == mBeforeClickNode)
                     {
-                        // Each click stores a time 300 seconds ahead. A second click on the same
-                        // node within 300 seconds toggles expansion, for example clicks at 10 s
-                        // and 200 s.
+                        // Each click stores a time one system double-click interval ahead. A second
+                        // click on the same node within that interval toggles expansion.
                         if (mBeforeClickTime > DateTime.Now.Ticks)
                         {
                             if (node.IsExpanded) node.Collapsed();
@@ -128,7 +127,7 @@ namespace MCV.Controls.TreeView
                         }
                     }
                 }
-                mBeforeClickTime = DateTime.Now.AddSeconds(300).Ticks;
+                mBeforeClickTime = DateTime.Now.AddMilliseconds(System.Windows.Forms.SystemInformation.DoubleClickTime).Ticks;
                 mBeforeClickNode = node;
 
                 if (evtNodeClick != null)
