@@ -131,6 +131,13 @@ namespace MCV.Controls.UserControls
         private static void OnSelectedItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             MCV.Controls.UserControls.ConditionDropDownList report = (MCV.Controls.UserControls.ConditionDropDownList)d;
+            if (e.OldValue != null)
+            {
+                foreach (ConditionDropDownModel node in report._nodeList)
+                {
+                    node.IsSelected = false;
+                }
+            }
             report.SelectNodes();
             report.SetText();
         }
@@ -172,6 +179,7 @@ namespace MCV.Controls.UserControls
         /// </summary>
         private void SelectNodes()
         {
+            if (this.SelectedItems == null) return;
             foreach (KeyValuePair<string, object> keyValue in this.SelectedItems)
             {
                 ConditionDropDownModel node = _nodeList.FirstOrDefault(i => i.Title == keyValue.Key);
