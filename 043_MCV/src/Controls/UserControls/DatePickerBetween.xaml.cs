@@ -721,6 +721,8 @@ namespace MCV.Controls.UserControls
                 if (CalenderTo.DisplayDateStart > eDate || CalenderTo.DisplayDateEnd < eDate || CalenderFrom.SelectedDate > eDate)
                     throw new ArgumentException("", "");
 
+                CalenderTo.SelectedDate = eDate;
+
                 if (evtDataPickerSelect != null)
                 {
                     if (SelectFromToDate == null) SelectFromToDate = string.Empty;
