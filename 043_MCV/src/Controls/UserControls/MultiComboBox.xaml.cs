@@ -92,6 +92,8 @@ namespace MCV.Controls.UserControls
 
         private bool CloseFlag = false;
 
+        private DispatcherFrame _designerFrame = null;
+
         [DllImport("user32.dll")]
         private static extern IntPtr SetActiveWindow(IntPtr hWnd);
 
@@ -383,12 +385,13 @@ namespace MCV.Controls.UserControls
                 MultiSelectCombo.CaptureMouse();
 
                 // In designer mode a nested dispatcher loop is started, so the caller's message
-                // loop stays blocked until the drop-down-closed handler calls ExitAllFrames.
+                // loop stays blocked until the drop-down-closed handler ends that frame.
                 if (BaseModel.GetMatrixDesingerMode())
                 {
                     Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        Dispatcher.Run();
+                        _designerFrame = new DispatcherFrame();
+                        Dispatcher.PushFrame(_designerFrame);
                     }));
                 }
             }
@@ -486,18 +489,23 @@ namespace MCV.Controls.UserControls
                     }
                     else
                     {
-                        // This path commits the picks: SelectedItems and the key/display strings
-                        // are rebuilt from the left list, then the combo text is refreshed, and
-                        // both search boxes are cleared so the lists show everything on the next
-                        // open.
-                        SetSelectedItems();
-                        SetComboboxText();
+                        // This path commits the picks: both search boxes are cleared first so the
+                        // full lists are restored, then SelectedItems and the key/display strings
+                        // are rebuilt from the left list and the combo text is refreshed, so the
+                        // lists show everything on the next open.
                         TextBox txtSearch = GetControl("txSearch") as TextBox;
                         TextBox txtSearch2 = GetControl("txSearch2") as TextBox;
                         if (txtSearch != null && txtSearch2 != null)
                         {
                             txtSearch.Text = string.Empty;
                             txtSearch2.Text = string.Empty;
+                            SearchLeft();
+                            SearchRight();
+                        }
+                        SetSelectedItems();
+                        SetComboboxText();
+                        if (txtSearch != null && txtSearch2 != null)
+                        {
                             this.SetLeftListItems(true);
                             this.SetRightListItems(true);
                         }
@@ -511,8 +519,11 @@ namespace MCV.Controls.UserControls
                 MultiSelectCombo.IsDropDownOpen = false;
                 // In designer mode this ends the nested dispatcher loop that the drop-down-opened
                 // handler started, which returns control to the code that opened the popup.
-                if (BaseModel.GetMatrixDesingerMode())
-                    Dispatcher.ExitAllFrames();
+                if (BaseModel.GetMatrixDesingerMode() && _designerFrame != null)
+                {
+                    _designerFrame.Continue = false;
+                    _designerFrame = null;
+                }
             }
             catch (Exception ex)
             {
