@@ -207,7 +207,8 @@ namespace MCV
             }
             else
             {
-                AddWorkSheet(name);
+                WorkBook.Model.AddWorkSheet(code, name, true);
+                updateMenuEnabled();
             }
         }
 
@@ -339,31 +340,21 @@ namespace MCV
 
                 if (string.IsNullOrEmpty(fileName)) return;
 
-                // An existing file is deleted before serializing. If serialization then fails, the
-                // old file is already gone.
-                if (File.Exists(fileName))
+                // Serialization happens before any file is touched, so a serialize failure leaves
+                // the old file in place and no new empty file behind.
+                string xml = WorkBook.Model.Serialize();
+
+                bool overwrite = File.Exists(fileName);
+                if (overwrite)
                 {
                     string message = LocalizationHelper.getString("MSG_FILE_OVERWRITE_CONFIRM", "file already exists. Do you want to overwrite?");
                     if (MessageBoxEx.QuestionYesNo(message) == MessageBoxResult.No) return;
-
-                    try
-                    {
-                        File.Delete(fileName);
-                    }
-                    catch (Exception ex)
-                    {
-                        MessageBoxEx.Error(ex.Message);
-                        return;
-                    }
                 }
 
-                // Serialization happens before the FileStream opens, so a serialize failure does
-                // not leave a new empty file behind.
-                string xml = WorkBook.Model.Serialize();
-
-                // FileMode.Create also truncates any existing file, so the write does not depend
-                // on the delete above.
-                using (Stream stream = new FileStream(fileName, FileMode.Create))
+                // The document is written to a temporary file first, so a write failure leaves
+                // the old file in place.
+                string tempName = fileName + ".tmp";
+                using (Stream stream = new FileStream(tempName, FileMode.Create))
                 {
                     using (StreamWriter writer = new StreamWriter(stream, Encoding.UTF8))
                     {
@@ -373,6 +364,21 @@ namespace MCV
                         LogManager.WriteLog(enDebugType.MVR, "MTX_Condition", "[Designer.xaml.cs] Call SaveDocument() xml:" + xml);
                     }
                 }
+
+                if (overwrite)
+                {
+                    try
+                    {
+                        File.Delete(fileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        File.Delete(tempName);
+                        MessageBoxEx.Error(ex.Message);
+                        return;
+                    }
+                }
+                File.Move(tempName, fileName);
             }
             catch (Exception ex)
             {
