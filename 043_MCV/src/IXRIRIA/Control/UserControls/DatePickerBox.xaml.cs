@@ -404,9 +404,9 @@ namespace IXRIRIA.Control.UserControls
 
                 // A date outside the calendar's start and end is cleared rather than clamped.
                 // Listeners receive an empty string.
-                if (
+                if (this.Calendar != null && (
                     Calendar.DisplayDateStart > selected ||
-                    Calendar.DisplayDateEnd < selected)
+                    Calendar.DisplayDateEnd < selected))
                 {
                     if (evtDataPickerSelect != null)
                     {
@@ -424,8 +424,11 @@ namespace IXRIRIA.Control.UserControls
 
                     // DisplayDate is set first so the calendar pages to the month of the new
                     // selection.
-                    Calendar.DisplayDate = selected;
-                    Calendar.SelectedDate = selected;
+                    if (this.Calendar != null)
+                    {
+                        Calendar.DisplayDate = selected;
+                        Calendar.SelectedDate = selected;
+                    }
                     this.SelectedDate = selected.ToString(this.ValueFormat);
                     evtDataPickerSelect(this.SelectedDate);
                 }
@@ -439,7 +442,7 @@ namespace IXRIRIA.Control.UserControls
                     this.SelectedDate = string.Empty;
                     evtDataPickerSelect(this.SelectedDate);
                     if (this.MaskTextBox != null) this.MaskTextBox.MaskValue = "";
-                    this.Calendar.SelectedDate = null;
+                    if (this.Calendar != null) this.Calendar.SelectedDate = null;
                 }
             }
 
@@ -491,6 +494,9 @@ namespace IXRIRIA.Control.UserControls
                         dispFormat = this.DisplayFormat;
 
                         mindateSelected = DatePickerBaseModel.ConvertStringToDateTime(temp);
+
+                        if (this.Calendar.SelectedDate < mindateSelected)
+                            this.Calendar.SelectedDate = mindateSelected;
 
                         this.Calendar.DisplayDateStart = mindateSelected;
                     }
