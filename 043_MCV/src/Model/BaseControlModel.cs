@@ -731,10 +731,11 @@ namespace MCV.Model
 						// is skipped.
 						var inv = UIElement.Dispatcher;
 						DispatcherFrame frame = new DispatcherFrame();
-						frame.Continue = false;
+						frame.Continue = true;
 						inv.BeginInvoke(DispatcherPriority.Send, new Action(() =>
 						{
-							workBook.ControlHost.setControlValue(new RangeValue(Name, linkedCell.getLinkedCellValue()));
+							try { workBook.ControlHost.setControlValue(new RangeValue(Name, linkedCell.getLinkedCellValue())); }
+							finally { frame.Continue = false; }
 						}));
 						Dispatcher.PushFrame(frame);
 					}
@@ -743,10 +744,11 @@ namespace MCV.Model
 					{
 						var inv = UIElement.Dispatcher;
 						DispatcherFrame frame = new DispatcherFrame();
-						frame.Continue = false;
+						frame.Continue = true;
 						inv.BeginInvoke(DispatcherPriority.Send, new Action(() =>
 						{
-							workBook.setRangeValue(linkedCell.LinkedCell, linkedCell.getLinkedCellValue());
+							try { workBook.setRangeValue(linkedCell.LinkedCell, linkedCell.getLinkedCellValue()); }
+							finally { frame.Continue = false; }
 						}));
 						Dispatcher.PushFrame(frame);
 					}
@@ -760,11 +762,12 @@ namespace MCV.Model
 					{
 						var inv = UIElement.Dispatcher;
 						DispatcherFrame frame = new DispatcherFrame();
-						frame.Continue = false;
+						frame.Continue = true;
 
 						inv.BeginInvoke(DispatcherPriority.Send, new Action(() =>
 						  {
-							  workBook.setRangeValue(linkedCell.LinkedCellText, linkedCell.LinkedCellValue2);
+							  try { workBook.setRangeValue(linkedCell.LinkedCellText, linkedCell.LinkedCellValue2); }
+							  finally { frame.Continue = false; }
 						  }));
 
 						Dispatcher.PushFrame(frame);
