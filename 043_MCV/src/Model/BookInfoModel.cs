@@ -157,10 +157,10 @@ namespace MCV.Model
             set
             {
                 _elapseTime = value;
-                // ElapseTimeString is derived from the tick count here. As with UpdateTimeString,
+                // ElapseTimeString is derived from the total seconds here. As with UpdateTimeString,
                 // a deserialized ElapseTimeString is applied after ElapseTime and replaces the
                 // derived text.
-                ElapseTimeString = string.Format("{0} Sec", (int)(_elapseTime.Ticks / 1000));
+                ElapseTimeString = string.Format("{0} Sec", (int)_elapseTime.TotalSeconds);
                 NotifyPropertyChanged("ElapseTime");
             }
         }
