@@ -358,14 +358,14 @@ namespace MCV.Model.Converter
             {
                 if(mBeforeClickItem != null && (sender as FrameworkElement) == mBeforeClickItem)
                 {
-                    // The deadline is 300 seconds after the previous click, so any second click on
-                    // the same item within that time confirms the dialog.
+                    // The deadline is the system double-click time after the previous click, so a
+                    // second click on the same item within that time confirms the dialog.
                     if(mBeforeClickTime > DateTime.Now.Ticks)
                     {
                         this.DialogResult = true;
                     }
                 }
-                mBeforeClickTime = DateTime.Now.AddSeconds(300).Ticks;
+                mBeforeClickTime = DateTime.Now.AddMilliseconds(System.Windows.Forms.SystemInformation.DoubleClickTime).Ticks;
                 mBeforeClickItem = sender as FrameworkElement;
             }
             catch (Exception)
