@@ -30,8 +30,8 @@ namespace MCV.Model.Converter
         /// </summary>
         DataSourceBase mConnection = null;
         /// <summary>
-        /// Expiry time in ticks for the double-click check; a second click on the same item before
-        /// this time counts as a double click.
+        /// Expiry time in ticks for the double-click check; a system double click on the same item
+        /// before this time is accepted.
         /// </summary>
         long mBeforeClickTime = 0;
         FrameworkElement mBeforeClickItem = null;
@@ -112,13 +112,14 @@ namespace MCV.Model.Converter
                 doFilterReport();
             });
 
-            // For the server tab, OK only starts a request; OnSelectedDataSource fires here right
-            // away and again when GETMODEL returns.
+            // For the server tab, OK only starts a request; OnSelectedDataSource fires when
+            // GETMODEL returns.
             btnOK.Click += ((sender, e) =>
             {
                 doButtonOkClick();
 
-                OnSelectedDataSource(null, null);
+                if (tabPageReport.IsSelected)
+                    OnSelectedDataSource(null, null);
             });
             btnClear.Click += ((s, e) =>
             {
@@ -378,7 +379,7 @@ namespace MCV.Model.Converter
         }
 
         /// <summary>
-        /// A second click on the same report item within the expiry time selects it.
+        /// A double click on the same report item within the expiry time selects it.
         /// </summary>
         private void FSQLListReport_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -386,15 +387,15 @@ namespace MCV.Model.Converter
             {
                 if (mBeforeClickItem != null && (sender as FrameworkElement) == mBeforeClickItem)
                 {
-                    if (this.mBeforeClickTime > DateTime.Now.Ticks)
+                    if (e.ClickCount > 1 && this.mBeforeClickTime > DateTime.Now.Ticks)
                     {
                         doButtonOkClick();
                         OnSelectedDataSource(null, null);
                     }
                 }
 
-                // Sets the expiry 300 seconds ahead, so any repeat click on the same item within
-                // that time counts as a double click.
+                // Sets the expiry 300 seconds ahead; a repeat click on the same item within that
+                // time counts only when the system reports it as a double click.
                 this.mBeforeClickTime = DateTime.Now.AddSeconds(300).Ticks;
                 this.mBeforeClickItem = sender as FrameworkElement;
             }
@@ -413,7 +414,7 @@ namespace MCV.Model.Converter
             {
                 if (mBeforeClickItem != null && (sender as FrameworkElement) == mBeforeClickItem)
                 {
-                    if (this.mBeforeClickTime > DateTime.Now.Ticks)
+                    if (e.ClickCount > 1 && this.mBeforeClickTime > DateTime.Now.Ticks)
                     {
                         doButtonOkClick();
                     }
