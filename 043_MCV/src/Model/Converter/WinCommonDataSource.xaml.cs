@@ -30,6 +30,7 @@ namespace MCV.Model.Converter
         {
             ucWinCommonDataSource ctrl = new ucWinCommonDataSource(doc, sourceType);
             ctrl.OwnerHandle = OwnerHandle;
+            Content = ctrl;
         }
         #endregion
 
@@ -38,6 +39,9 @@ namespace MCV.Model.Converter
         {
             // Runs after content is rendered, when this window's native handle exists. A handle of
             // zero or less leaves the window without an owner.
+            ucWinCommonDataSource ctrl = Content as ucWinCommonDataSource;
+            if (ctrl != null)
+                ctrl.OwnerHandle = OwnerHandle;
             if ((int)OwnerHandle > 0)
             {
                 IntPtr wndHanle = new WindowInteropHelper(this).Handle;
