@@ -461,6 +461,7 @@ namespace MCV.Model
             if (!string.IsNullOrEmpty(csstr))
             {
                 var kv = new KeyValueCollection(csstr, ';', '=');
+                if (this.FontStyle == null) this.FontStyle = new FontStyleEx();
                 // The "#000000" fallback means a font colour is set even when FontColor is absent.
                 var fcolor = MCV.Common.Utility.getColorValue(kv.getValue("FontColor", "#000000"));
                 if (fcolor.HasValue)
