@@ -394,7 +394,7 @@ namespace MCV.Model
             {
                 // A missing entry counts as true. The comparison ignores case and surrounding
                 // spaces.
-                DisplayAll = "true".Equals(_kv.getValue("USEALL ", "true").Trim().ToLower());
+                DisplayAll = "true".Equals(_kv.getValue("USEALL", "true").Trim().ToLower());
 
                 _str = _kv.getValue("SQLID", "");
 
