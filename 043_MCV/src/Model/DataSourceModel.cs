@@ -84,9 +84,9 @@ namespace MCV.Model
         {
             get
             {
-                // The name is the wrapped model's DataSource text, so DataSource must be set
-                // before this is read.
-                return _model.DataSource.ToString();
+                // The name is the wrapped model's DataSource text, or null while DataSource
+                // is not set.
+                return _model.DataSource == null ? null : _model.DataSource.ToString();
             }
             // Assigned values are discarded. The name can only change through the wrapped model.
             set
