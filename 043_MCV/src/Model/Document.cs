@@ -337,16 +337,15 @@ namespace MCV.Model
                         sheet.Size = this.getSheetSize(sheet);
                 }
 
-                // This scan stops at the first active sheet, unlike the ActiveSheet getter, which
+                // This scan keeps the first active sheet, unlike the ActiveSheet getter, which
                 // keeps the last.
                 mActiveSheet = null;
                 foreach (WorkSheet sheet in this.WorkSheets)
                 {
                     sheet.IsDesignMode = this.IsDesignMode;
-                    if (sheet.IsActive)
+                    if (sheet.IsActive && this.mActiveSheet == null)
                     {
                         this.mActiveSheet = sheet;
-                        break;
                     }
                 }
                 // Built after every sheet has its Parent and design-time elements, because the
