@@ -45,10 +45,9 @@ namespace MCV.Model
             {
                 Font = new System.Drawing.Font(System.Windows.SystemFonts.MessageFontFamily.Source, (float)mFontSize);
             }
-            // This is set last. While it is still false, the _Font setter does not recompute it,
-            // so every new style starts as a system font, even after a localization font was
-            // applied.
-            IsSystemFont = true;
+            // This is set last, from the final family name, so a style only starts as a system
+            // font when no other font was applied.
+            IsSystemFont = System.Windows.SystemFonts.MessageFontFamily.Source == FontName;
 
         }
 
