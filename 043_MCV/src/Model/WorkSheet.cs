@@ -125,8 +125,10 @@ namespace MCV.Model
                 settings.Encoding = Encoding.UTF8;
 
                 StringBuilder builder = new StringBuilder();
-                XmlWriter writer = XmlWriter.Create(builder, settings);
-                serializer.Serialize(writer, this);
+                using (XmlWriter writer = XmlWriter.Create(builder, settings))
+                {
+                    serializer.Serialize(writer, this);
+                }
 
                 return builder.ToString();
             }
