@@ -65,7 +65,7 @@ namespace MCV.PortalPage
                 // Passing false keeps the page in this control instead of opening a new window.
                 this.webBrowser1.Navigate(url, false);
             }
-            else this.Close();
+            else this.Shown += (s, e) => this.Close();
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace MCV.PortalPage
                         ,System.Web.HttpUtility.UrlEncode(token), reportCode);
                 this.webBrowser1.Navigate(url, false);
             }
-            else this.Close();
+            else this.Shown += (s, e) => this.Close();
         }
     }
 
