@@ -50,7 +50,7 @@ namespace MCV.PortalPage
                 string url = mDocument.Setting.getUserConditionURL(token);
                 this.webBrowser1.Navigate(url, false);
             }
-            else this.Close();
+            else this.Shown += (s, e) => this.Close();
         }
 
     }
