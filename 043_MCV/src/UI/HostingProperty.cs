@@ -164,7 +164,7 @@ namespace MCV.UI
         {
             try
             {
-                ItemLocation = hostingpropertyGrid1.PointToScreen(MousePosition);
+                ItemLocation = MousePosition;
 
                 // Labels are compared case-insensitively. The previous row is reselected so a cell
                 // property is never edited across several controls.

@@ -171,7 +171,7 @@ namespace MCV.UI
         {
             try
             {
-                ItemLocation = propertyGrid1.PointToScreen(Control.MousePosition);
+                ItemLocation = Control.MousePosition;
 
                 // With more than one object selected, InitCell and LinkedCell (any letter case)
                 // cannot be edited together. The warning explains this, and the previous row is
