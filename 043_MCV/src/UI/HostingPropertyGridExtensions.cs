@@ -14,9 +14,10 @@ namespace MCV.UI
         {
             if (grid == null) yield break;
 
-            // Assumes the grid has a selected row. The walk climbs from it to the root so that
-            // every row is listed, not just the selected branch.
+            // Without a selected row there is nothing to start from. The walk climbs from it to
+            // the root so that every row is listed, not just the selected branch.
             var root = grid.SelectedGridItem;
+            if (root == null) yield break;
             while (root.Parent != null)
                 root = root.Parent;
 
