@@ -562,6 +562,7 @@ namespace MCV.UI
                             item.Error = e.Status.ErrorMessage;
                         }
 
+                        CheckComplete();
                         return;
                     }
 
@@ -581,7 +582,7 @@ namespace MCV.UI
                             item.Control._DataSource.SQL = SQLParsor.getExecuteSQL(item.Control._DataSource.SQL, sqlParams);
 
                             IAsyncResult ar = mConnection.Execute(item.Control._DataSource.ConnectionCode, item.Control._DataSource.SQL, item, 0, enCacheOption.NoCache, enDBType.Oracle);
-                            if (ar.IsCompleted)
+                            if (ar != null)
                                 item.State = enRefreshState.WaitResponse;
                             else item.State = enRefreshState.Error;
                         }
@@ -612,10 +613,18 @@ namespace MCV.UI
             if (disposed)
                 return;
 
-            // Only managed references are dropped; the connection and its handlers are not
-            // touched.
+            // Managed references are dropped, and the shared connection is cancelled and its
+            // handlers detached.
             if (disposing)
             {
+                if (mConnection != null)
+                {
+                    mConnection.ExecuteCompleted -= mConnection_ExecuteCompleted;
+                    mConnection.StatusChanged -= mConnection_StatusChanged;
+                    mConnection.Cancel();
+                    mConnection.IsCanceled = true;
+                    mConnection = null;
+                }
                 mRefreshList.Clear();
                 mRefreshList = null;
                 mDocument = null;
