@@ -152,7 +152,6 @@ namespace MCV.UI.Tab
             // screen.
             mModel.SetActiveWorkSheet(mWorkSheet, false);
             this.mnuDelete.Visibility = Visibility.Visible;
-            LanguageManager.SetLanguage("en");
             this.mnuDelete.Header = LanguageManager.Menu_Delete;
             this.mnuCopy.Header = LanguageManager.lblCopy;
             this.mnuRename.Header = LanguageManager.lblDatasetRename;
