@@ -226,6 +226,7 @@ namespace MCV.UI.Tab
                 if (mTargetOverItem != null)
                 {
                     mTargetOverItem.DragOverNone();
+                    mTargetOverItem = null;
                 }
                 // Hit test at the cursor, because the captured events never come from the tab
                 // under the pointer.
