@@ -190,11 +190,17 @@ namespace MCV
                     System.Threading.AutoResetEvent evt = new System.Threading.AutoResetEvent(false);
                     this.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        ZENRELIO.Core.Util.InvokeHelper.SetPropertyValue(obj, name, value);
-                        // The event is set only after SetPropertyValue returns. An exception
-                        // thrown inside the lambda is raised on the dispatcher thread, so the
-                        // event is never set and WaitOne does not return.
-                        evt.Set();
+                        try
+                        {
+                            ZENRELIO.Core.Util.InvokeHelper.SetPropertyValue(obj, name, value);
+                        }
+                        finally
+                        {
+                            // The event is set once SetPropertyValue returns or throws. An
+                            // exception thrown inside the lambda is still raised on the
+                            // dispatcher thread.
+                            evt.Set();
+                        }
                     }));
                     evt.WaitOne();
                 }
