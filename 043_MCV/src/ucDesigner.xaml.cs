@@ -199,8 +199,8 @@ namespace MCV
                 if (_loaded) return;
                 _loaded = true;
                 // The menu headers, tooltips and buttons below are read after this call, so they
-                // come from the "en" set regardless of the code used in the constructor.
-                MultiLanguagePack.LanguageManager.SetLanguage("en");
+                // come from the same configured language code used in the constructor.
+                MultiLanguagePack.LanguageManager.SetLanguage(Model.OptionSetting.LanguageCode);
                 initLocalization();
 
                 btnConfirm.Content = MultiLanguagePack.LanguageManager.lblOK;
@@ -683,9 +683,10 @@ namespace MCV
                 // Cancelling the dialog leaves path null, which ends the save with no message.
                 if (String.IsNullOrEmpty(path)) return;
 
-                // An existing file needs an explicit Yes. It is then deleted first, so a locked or
-                // read-only file is reported with the system message and the save stops before
-                // serialization.
+                // An existing file needs an explicit Yes. It is then opened for writing, so a locked
+                // or read-only file is reported with the system message and the save stops before
+                // serialization. The document goes to a .tmp file that then replaces the old one,
+                // so a failed write leaves the old file in place.
                 if (System.IO.File.Exists(path))
                 {
                     string msg = MultiLanguagePack.LanguageManager.MSG_FILE_OVERWRITE_CONFIRM;
@@ -693,7 +694,7 @@ namespace MCV
 
                     try
                     {
-                        System.IO.File.Delete(path);
+                        using (new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Write)) { }
                     }
                     catch (Exception ex)
                     {
@@ -706,7 +707,8 @@ namespace MCV
                 // serializes the document.
                 string xml = WorkBook.Model.Serialize();
 
-                using (System.IO.Stream s = new System.IO.FileStream(path, System.IO.FileMode.Create))
+                string tmpPath = path + ".tmp";
+                using (System.IO.Stream s = new System.IO.FileStream(tmpPath, System.IO.FileMode.Create))
                 {
                     // Encoding.UTF8 writes a byte-order mark at the start of the file.
                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(s, System.Text.Encoding.UTF8))
@@ -715,6 +717,10 @@ namespace MCV
                         sw.Flush();
                     }
                 }
+                if (System.IO.File.Exists(path))
+                    System.IO.File.Replace(tmpPath, path, null);
+                else
+                    System.IO.File.Move(tmpPath, path);
                 xml = xml ?? "";
                 IXRIRIA.ZENRELIO.Core.Util.MTXTrace.WriteLog(Common.LogManager.ModuleName, IXRIRIA.ZENRELIO.Core.Util.MTXTrace.enDebugType.Debug, "ucDesigner SaveDocument xml" + xml);
             }
