@@ -208,7 +208,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
 
             if (this.mReUseProcess)
             {
-                if (this.Model.FileFilter != strFileFilter)
+                if (this.Model.FileFilter != strFileFilter || this.Model.DialogType != enDialogType.dlgOpen)
                     bCreateToken = true;
             }
             else
@@ -298,7 +298,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
 
                             if (this.mReUseProcess)
                             {
-                                if (this.Model.FileFilter != strFileFilter)
+                                if (this.Model.FileFilter != strFileFilter || this.Model.DialogType != enDialogType.dlgSave)
                                     bCreateToken = true;
                             }
                             else
@@ -336,6 +336,7 @@ namespace IXRIRIA.MATRIX6.MXAppHelper
                             mReUseProcess = true;
                             mOwnerWndHandle = Convert.ToInt32(args.Param[0]);
                             mOwnerMsgHandle = Convert.ToInt32(args.Param[1]);
+                            Model.HostHandle = mOwnerMsgHandle;
 
                             Model.SendCommand("OnLoad", BrowserHandle);
                         }
