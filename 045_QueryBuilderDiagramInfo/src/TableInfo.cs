@@ -250,7 +250,7 @@ namespace QueryBuilder.Diagram.Info
 
             foreach (var field in this.Fields)
             {
-                item.Fields.Add(field.Clone());
+                item.AddField(field.Clone());
             }
             return item;
         }
