@@ -82,6 +82,7 @@ namespace QueryBuilder.Diagram.Info
                 // connection, the union of 10x10 boxes at the old From and To points is repainted.
                 for (int i = 0; i < AttachedConnectors.Count; i++)
                 {
+                    conn = null;
                     //真正更新连接线的位置
                     if (typeof(QB.Diagramming.Core.IConnection).IsInstanceOfType(AttachedConnectors[i].Parent))
                     {
