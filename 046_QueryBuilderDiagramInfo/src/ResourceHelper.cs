@@ -31,7 +31,8 @@ namespace QueryBuilder.Diagram.Info
                 // then, so later calls try again.
                 using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("QueryBuilder.Diagram.Info.Resource." + resourceName))
                 {
-                    bitmap = new Bitmap(stream);
+                    using (Bitmap loaded = new Bitmap(stream))
+                        bitmap = new Bitmap(loaded);
                     ResourceImages.Add(resourceName, bitmap);
                 }
             }
