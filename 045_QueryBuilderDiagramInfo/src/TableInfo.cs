@@ -226,8 +226,8 @@ namespace QueryBuilder.Diagram.Info
 
         public TableInfo Clone()
         {
-            // The memberwise copy shares Links, KeyFields and CopyTables with the source; only
-            // Fields gets a new list of cloned fields.
+            // The memberwise copy shares Links and CopyTables with the source; Fields and
+            // KeyFields get new lists.
             TableInfo item = (TableInfo)this.MemberwiseClone();
             item.Code = this.Code;
             item.Name = this.Name;
@@ -244,14 +244,16 @@ namespace QueryBuilder.Diagram.Info
             item.IsCopy = this.IsCopy;
             item.TableType = this.TableType;
             item.SourceTableCode = this.SourceTableCode;
-            // Going through the Fields setter also makes the clone the parent of the new, still
-            // empty, list.
-            item.Fields = new InfoCollectionBase<TableFieldInfo>();
+            // Going through the Fields setter makes the clone the parent of the cloned fields and
+            // registers their key fields in the clone's own key list.
+            InfoCollectionBase<TableFieldInfo> fields = new InfoCollectionBase<TableFieldInfo>();
 
             foreach (var field in this.Fields)
             {
-                item.AddField(field.Clone());
+                fields.Add(field.Clone());
             }
+            item.mKeyFields = new InfoCollectionBase<TableFieldInfo>();
+            item.Fields = fields;
             return item;
         }
 

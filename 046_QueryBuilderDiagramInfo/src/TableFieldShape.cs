@@ -955,8 +955,8 @@ namespace QueryBuilder.Diagram.Info
         /// <returns>테이블 정보 객체</returns>
         public TableInfo Clone()
         {
-            // MemberwiseClone shares the link, key field, copy table and shape references with the
-            // source; only Fields gets a new collection.
+            // MemberwiseClone shares the link, copy table and shape references with the source;
+            // Fields and KeyFields get new collections.
             TableInfo tableinfo = (TableInfo)this.MemberwiseClone();
             tableinfo.Code = this.Code;
             tableinfo.Name = this.Name;
@@ -974,14 +974,17 @@ namespace QueryBuilder.Diagram.Info
             tableinfo.TableType = this.TableType;
             tableinfo.SourceTableCode = this.SourceTableCode;
 
-            // Assigning through Fields re-parents the cloned fields; key fields found by code are
-            // not re-added because the key list is shared.
-            tableinfo.Fields = new InfoCollectionBase<TableFieldInfo>();
+            // Assigning through Fields re-parents the cloned fields and registers their key fields
+            // in the clone's own key list.
+            InfoCollectionBase<TableFieldInfo> clonedFields = new InfoCollectionBase<TableFieldInfo>();
 
             foreach (TableFieldInfo fieldinfo in this.Fields)
             {
-                tableinfo.Fields.Add(fieldinfo.Clone());
+                clonedFields.Add(fieldinfo.Clone());
             }
+
+            tableinfo.mKeyFields = new InfoCollectionBase<TableFieldInfo>();
+            tableinfo.Fields = clonedFields;
            
             return tableinfo;
         }
@@ -1202,14 +1205,14 @@ namespace QueryBuilder.Diagram.Info
                 foreach (TableFieldInfo info in lst)
                 {
                     string Formula = info.Formula;
+                    int pass = 0;
                     // Replacement repeats until a pass changes nothing, expanding nested
                     // references; e.g. A=[B]+1, B=[C]*2 gives A=(([C]*2))+1 then the C formula.
                     while (true)
                     {
                         string str = Formula;
-                        // A field's own code is skipped, but two formulas referring to each other
-                        // keep growing, and the loop ends only by an exception such as running out
-                        // of memory.
+                        // A field's own code is skipped; formulas referring to each other stop
+                        // expanding once the pass count exceeds the number of calculated fields.
                         int i = 0, n = lst.Count; ;
                         for (; i < n; i++)
                         {
@@ -1221,7 +1224,7 @@ namespace QueryBuilder.Diagram.Info
                             else
                                 Formula = Formula.Replace("[" + ch.Code + "]", "(" + ch.Formula + ")");
                         }
-                        if (str == Formula) break;
+                        if (str == Formula || ++pass > lst.Count) break;
                     }
                     if (!string.IsNullOrEmpty(Formula))
                     {
