@@ -551,6 +551,7 @@ namespace QueryBuilder.Diagram.Info
             ret.Precision = Precision;
             ret.Scale = Scale;
             ret.DataType = DataType;
+            ret.GroupFunction = GroupFunction;
 
             ret.DataTypeDesc = DataTypeDesc;
             ret.AliasCustom = AliasCustom;
