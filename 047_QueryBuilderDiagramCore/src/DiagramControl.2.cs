@@ -272,8 +272,8 @@ namespace QueryBuilder.Diagram.Core
                 base.Controller.View.ShowPage = true;
                 base.Controller.View.ShowRulers = true;
 
-                // These handlers are attached to static Selection events and are never detached.
-                // Each control instance stays subscribed for the life of the process.
+                // These handlers are attached to static Selection events and are detached in
+                // Dispose.
                 QB.Diagramming.Core.Selection.OnNewSelection += new EventHandler(Selection_OnNewSelection);
                 QB.Diagramming.Core.Selection.OnStatusTargetChanged +=new EventHandler<SelectionStatusChangeEventArgs>(Selection_OnStatusTargetChanged);
             }
@@ -441,12 +441,17 @@ namespace QueryBuilder.Diagram.Core
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                QB.Diagramming.Core.Selection.OnNewSelection -= new EventHandler(Selection_OnNewSelection);
+                QB.Diagramming.Core.Selection.OnStatusTargetChanged -= new EventHandler<SelectionStatusChangeEventArgs>(Selection_OnStatusTargetChanged);
+            }
             base.Dispose(disposing);
         }
 
         /// <summary>
-        /// The finalizer disposes the controller. Dispose(bool) itself releases nothing beyond the
-        /// base class.
+        /// The finalizer disposes the controller. Dispose(bool) detaches the static Selection
+        /// handlers and then calls the base class.
         /// </summary>
         ~DiagramControl()
         {
@@ -835,7 +840,6 @@ namespace QueryBuilder.Diagram.Core
                 // Links that touch this table are rebuilt against the reloaded field objects. A
                 // link whose field is gone gets no new link and is dropped from the rebuild.
                 Dictionary<string, LinkInfo> copiedLinkList = new Dictionary<string, LinkInfo>();
-                List<object> links = new List<object>();
                 // The loop runs in reverse so entries can be removed while iterating. A failure on
                 // one link is swallowed so the other links are still processed.
                 for (int i = Document.Links.Count - 1; i >= 0; i--)
@@ -846,6 +850,11 @@ namespace QueryBuilder.Diagram.Core
                         if (lk.FromTableCode == tabinfo.Code ||
                             lk.ToTableCode == tabinfo.Code)
                         {
+                            // The old link leaves first: its rebuilt copy has the same code, and
+                            // the link lists keep one link per code.
+                            TableCommand tcmd = new TableCommand(base.Controller, enCommandType.Remove, new object[] { lk.Connection }, Point.Empty);
+                            base.Controller.UndoManager.AddUndoCommand(tcmd);
+                            tcmd.Redo();
                             LinkInfo newLink = null;
                             if (lk.FromTableCode == tabinfo.Code)
                             {
@@ -871,15 +880,6 @@ namespace QueryBuilder.Diagram.Core
                     }
                 }
                 #endregion
-
-                // links is never filled, so this removal step does not run as written.
-                if (links.Count > 0)
-                {
-                    TableCommand tcmd = new TableCommand(base.Controller, enCommandType.Remove, links.ToArray(), Point.Empty);
-                    base.Controller.UndoManager.AddUndoCommand(tcmd);
-                    tcmd.Redo();
-                    tcmd = null;
-                }
 
                 foreach (LinkInfo copiedLink in copiedLinkList.Values)
                 {
@@ -1249,8 +1249,8 @@ namespace QueryBuilder.Diagram.Core
                 if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
                 {
                     // Magnification is kept as a percentage, for example 100 for 1.0. Zoom changes
-                    // in steps of 0.1, stops growing at 2.0, and stops shrinking only at 0 or
-                    // below.
+                    // in steps of 0.1, stops growing at 2.0, and stops shrinking before it would
+                    // reach 0.
                     double magnification = this.Magnification.Width/100f;
                     
                     // Scroll size and origin are turned back to 100% before the zoom step and
@@ -1260,7 +1260,7 @@ namespace QueryBuilder.Diagram.Core
                     Point origin2 = new Point((int)(this.Origin.X / magnification), (int)(this.Origin.Y / magnification));
                     if(e.Delta < 0)
                     {
-                        if (magnification <= 0) return;
+                        if (Math.Round(magnification - 0.1, 1) <= 0) return;
                         magnification -= 0.1;
                     }
                     else
@@ -1567,8 +1567,12 @@ namespace QueryBuilder.Diagram.Core
 
                 if (addLinks.Count > 0)
                 {
+                    List<string> addedPairs = new List<string>();
                     foreach (LinkInfo addLink in addLinks)
                     {
+                        string pair = addLink.From.Code + "|" + addLink.To.Code;
+                        if (addedPairs.Contains(pair)) continue;
+                        addedPairs.Add(pair);
                         LinkInfo autoLink = addLink;
                         connection = new LinkConnection(autoLink);
                         cmd = new LinkCommand(Controller, enCommandType.Add, connection);

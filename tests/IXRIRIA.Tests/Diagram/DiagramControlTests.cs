@@ -50,6 +50,32 @@ namespace IXRIRIA.Tests.Diagram
         }
 
         [Fact]
+        public void ATableWhoseFieldsAreReadAgainKeepsEachJoinOnceOnItsCurrentFields()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "EMP_ID", "NAME");
+            TableInfo dept = Tables.Table("DEPT", "DEPT_ID", "DNAME");
+            diagram.AddTable(emp, new Point(40, 40));
+            diagram.AddTable(dept, new Point(400, 40));
+            diagram.AddLink(emp.Fields["HR.EMP.EMP_ID"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.inner, true);
+            diagram.AddLink(emp.Fields["HR.EMP.NAME"], dept.Fields["HR.DEPT.DNAME"], enJoinType.inner, true);
+
+            // The loader's answer to a field refresh (ReRead): EMP_ID stays the same field, NAME comes back as a new one.
+            emp.RemoveFields(emp.Fields["HR.EMP.NAME"]);
+            emp.AddField(new TableFieldInfo("HR.EMP.NAME", "NAME") { Description = "name", PhysicalCode = "NAME", DataType = enDataType.nchar });
+            emp.TableFieldState = enExecuteState.ReRead;
+            typeof(DiagramControl).GetMethod("addTableShape", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(diagram, new object[] { emp, new DataLoaderParamInfo(diagram, Point.Empty) });
+
+            Assert.Equal(2, diagram.Document.Links.Count);
+            Assert.All(diagram.Document.Links, l => Assert.Same(emp.Fields[l.FromFieldCode], l.From));
+            Assert.Equal(2, diagram.Document.Model.Paintables.OfType<LinkConnection>().Count());
+            Assert.Equal(2, emp.Links.Count);
+            Assert.Equal(2, dept.Links.Count);
+            form.Dispose();
+        }
+
+        [Fact]
         public void TheDiagramXmlOpensAgainAfterANewDocument()
         {
             Form form;
