@@ -338,7 +338,7 @@ namespace QueryBuilder.Diagram.Core
 				}
 				// Only tables in findWhatTables are taken here; other direct neighbours get in
 				// only as part of a chain.
-				if (findWhatTables.Contains(next))
+				if (findWhatTables.Contains(next) && !result.Contains(next))
 				{
 					result.Add(next);
 				}
@@ -377,9 +377,9 @@ namespace QueryBuilder.Diagram.Core
                     {
                         foreach (TableInfo l in layer) 
                         {
-                            // The whole chain is appended, base table included, so tables can
-                            // appear in the result more than once.
-                            result.Add(l);
+                            // Tables of the chain not yet in the result are appended in chain
+                            // order.
+                            if (!result.Contains(l)) result.Add(l);
                         }
                     } 
                     else 
@@ -652,6 +652,7 @@ namespace QueryBuilder.Diagram.Core
                     {
                         // ============ 참조테이블의 우선순위를 정한다   ============
                         //
+                        if (link.To == null || link.From == null || link.To.Parent == null || link.From.Parent == null) continue;
 						if(link.From.Parent == table)
 						{
 							foreach(TableInfo nextTable in beforeTables)
@@ -701,6 +702,7 @@ namespace QueryBuilder.Diagram.Core
                     // last link's type decides the join type.
                     foreach (LinkInfo link in table.Links)
                     {
+                        if (link.To == null || link.From == null || link.To.Parent == null || link.From.Parent == null) continue;
                         if (link.From.Parent == table)
                         {
                             if (link.To.Parent == joinTable)
@@ -1331,8 +1333,9 @@ namespace QueryBuilder.Diagram.Core
 
 		/// <summary>
 		/// Replaces [field] references in the formula with alias.column. References to other
-		/// calculated fields are replaced with their raw formula. Passes stop when no calculated
-		/// field was expanded, or after 128 passes. Brackets inside single quotes are kept as text.
+		/// calculated fields are replaced with their raw formula. Passes stop when no
+		/// calculated field was expanded, or after as many passes as the table has calculated
+		/// fields (at most 128). Brackets inside single quotes are kept as text.
 		/// Names match on Name, Code or PhysicalCode of the field's own table only.
 		/// </summary>
 		protected virtual string GetCalcFormula(TableFieldInfo fld)
@@ -1340,6 +1343,12 @@ namespace QueryBuilder.Diagram.Core
 			TableInfo table = fld.Parent;
 			string formula = fld.Formula;
 			int recursionCount = 128; // restrictionDepth;
+			// A pass expands one level of nesting, so no more passes are needed than the table has
+			// calculated fields; formulas that refer to each other in a cycle stop there.
+			int calcCount = 0;
+			foreach (TableFieldInfo calcField in table.Fields)
+				if (calcField.DataType == enDataType.Calc) calcCount++;
+			recursionCount = Math.Min(recursionCount, calcCount);
 			char[] chs = formula.ToCharArray();
 			bool isString = false;
 			bool lastQuot = false;
@@ -1347,10 +1356,10 @@ namespace QueryBuilder.Diagram.Core
 			List<string> serialList = new List<string>();
 			string tmpName = "";
             string serializedString = "";
-            for (int i = 0; i < chs.Length; i ++)
+            while (true)
             {
                 containsCalcField = false;
-                for(i = 0; i < chs.Length; i++)
+                for(int i = 0; i < chs.Length; i++)
                 {
                     switch(chs[i])
                     {
@@ -1409,6 +1418,8 @@ namespace QueryBuilder.Diagram.Core
                 {
                     break;
                 }
+                chs = serializedString.ToCharArray();
+                serializedString = "";
             }
 			return serializedString;
 		}
