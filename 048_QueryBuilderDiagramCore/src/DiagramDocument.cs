@@ -248,9 +248,8 @@ namespace QueryBuilder.Diagram.Core
             {
                 string doc = this.GetXmlString();
 
-				// Opened with append set to true, so the XML is written after any existing file
-				// content.
-				StreamWriter					sw				= new StreamWriter(path, true, System.Text.Encoding.UTF8, doc.Length);
+				// Opened with append set to false, so any existing file content is replaced.
+				StreamWriter					sw				= new StreamWriter(path, false, System.Text.Encoding.UTF8, doc.Length);
 				sw.Write(doc);
 				sw.Close();
 				sw							= null;
@@ -258,6 +257,7 @@ namespace QueryBuilder.Diagram.Core
             catch (Exception ex)
             {
 				returnMessage				= ex.Message.ToString();
+				throw;
             }
         }
 
