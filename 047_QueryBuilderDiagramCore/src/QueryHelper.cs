@@ -1333,7 +1333,7 @@ namespace QueryBuilder.Diagram.Core
 
 		/// <summary>
 		/// Replaces [field] references in the formula with alias.column. References to other
-		/// calculated fields are replaced with their raw formula. Passes stop when no
+		/// calculated fields are replaced with their formula in parentheses. Passes stop when no
 		/// calculated field was expanded, or after as many passes as the table has calculated
 		/// fields (at most 128). Brackets inside single quotes are kept as text.
 		/// Names match on Name, Code or PhysicalCode of the field's own table only.
@@ -1386,7 +1386,7 @@ namespace QueryBuilder.Diagram.Core
                                             {
                                                 if(field.DataType == enDataType.Calc)
                                                 {
-                                                    serializedString += field.Formula;
+                                                    serializedString += "(" + field.Formula + ")";
                                                     containsCalcField = true;
                                                 }
                                                 else 

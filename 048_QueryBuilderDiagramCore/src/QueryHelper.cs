@@ -408,16 +408,16 @@ namespace QueryBuilder.Diagram.Core
             InfoCollectionBase<TableInfo> shortestPath;
             foreach (TableInfo tbl in findTablesNotLinkFromBase)
             {
-                // Each full path restarts at baseTable, so the base and the intermediate tables
-                // are appended again for every distant target.
+                // Each full path restarts at baseTable, so tables already in the list are skipped
+                // when the path is appended.
                 shortestPath = getShortestPath(baseTable, tbl);    //시작테이블과 마지막 테이블
                 if (shortestPath != null)
                 {
                     foreach (TableInfo t in shortestPath)
                     {
-                        // Duplicates are added as they come, and the join loop later emits every
-                        // entry, repeats included.
-                        ret.Add(t);
+                        // Only tables not yet in the list are added, so the join loop emits each
+                        // table once.
+                        if (!ret.Contains(t)) ret.Add(t);
                     }
                 }
                 else
@@ -678,8 +678,8 @@ namespace QueryBuilder.Diagram.Core
 
                 //적절한 기준테이블을 재선택
                 BaseTable = FindBaseTable(tablePath);
-                // The list passed in already holds repeats from the first search, and those pass
-                // straight through into the new list.
+                // The list passed in already holds the bridge tables from the first search, and
+                // those pass straight through into the new list.
                 tablePath = getTableLinkPaths(tablePath, BaseTable);
 
                 if (tablePath == null) {  return string.Empty; }
@@ -689,8 +689,7 @@ namespace QueryBuilder.Diagram.Core
                 //테이블 별칭이 필요한 테이블만 모아서 별칭을 생성하면 보기도 편하고 이름도 많이 줄어든다.
                 int count = 0;
                 // Numbering skips tables with a custom alias, so aliases run T1, T2… over default
-                // tables only. A table that appears twice on the path keeps the alias from its
-                // last pass.
+                // tables only. Each table appears once on the path, so it gets a single alias.
                 foreach (TableInfo tbl in tablePath)
                 {
                     if (string.IsNullOrEmpty(tbl.AliasCustom))
@@ -760,6 +759,7 @@ namespace QueryBuilder.Diagram.Core
                     pathMinus = 0;
                     foreach (LinkInfo link in table.Links)
                     {
+                        if (link.To == null || link.From == null || link.To.Parent == null || link.From.Parent == null) continue;
                         //결합정보 방향이 다른 경우는 제외
                         //월인 경우는 link의 from, to가 동일하거나 with결합을 포함하여 해당 경우는 무시한다.
                         if (link.From.Parent == table)
@@ -816,6 +816,7 @@ namespace QueryBuilder.Diagram.Core
                     // multi-column relationship becomes ANDed terms.
                     foreach (LinkInfo link in table.Links)
                     {
+                        if (link.To == null || link.From == null || link.To.Parent == null || link.From.Parent == null) continue;
                         if (link.From.Parent == table)
                         {
 
@@ -1654,6 +1655,12 @@ namespace QueryBuilder.Diagram.Core
             // This caps the expansion of nested calculated fields, so a formula that refers to
             // itself cannot loop forever.
             int loopCount = 128;    //오류방지가 정상적이지 않을 수도 있기 때문에 한계를 둔다.
+            // A pass expands one level of nesting, so no more passes are needed than the table has
+            // calculated fields; formulas that refer to each other in a cycle stop there.
+            int calcCount = 0;
+            foreach (TableFieldInfo calcFld in table.Fields)
+                if (calcFld.DataType == enDataType.Calculation) calcCount++;
+            loopCount = Math.Min(loopCount, calcCount);
 
             char[] str = formula.ToCharArray();
 
@@ -1670,9 +1677,8 @@ namespace QueryBuilder.Diagram.Core
             {
                 bool hasRefreshFormula = false;
 
-                // After the first pass, i already equals str.Length and str is never refreshed, so
-                // later passes scan nothing. A nested formula is inserted as raw text, and its
-                // [tokens] are not expanded.
+                // Each pass scans str from i. When a nested formula was inserted, str is reloaded
+                // from the result and i restarts, so its [tokens] are expanded on the next pass.
                 for (; i < str.Length; i++)
                 {
                     switch (str[i])
@@ -1701,10 +1707,10 @@ namespace QueryBuilder.Diagram.Core
                                             {
 												if (srcFld.DataType == enDataType.Calculation)
                                                 {
-													// The nested formula is inserted without
-													// parentheses, so operator precedence can change.
-													// For example, with B = "x+1", [B]*2 yields x+1*2.
-													result += srcFld.Formula;
+													// The nested formula is wrapped in parentheses,
+													// so its operator precedence is kept.
+													// For example, with B = "x+1", [B]*2 yields (x+1)*2.
+													result += "(" + srcFld.Formula + ")";
                                                     hasRefreshFormula = true;
                                                 }
                                                 else
@@ -1738,6 +1744,10 @@ namespace QueryBuilder.Diagram.Core
 
                 if (loopCount < 1)
                     break;
+
+                str = result.ToCharArray();
+                result = "";
+                i = 0;
             }
 
             return result;

@@ -63,6 +63,25 @@ namespace IXRIRIA.Tests.Diagram
         }
 
         [Fact]
+        public void ACalculatedFieldUsingAnotherIsWrittenWithItsFormulaExpandedInParentheses()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "EMP_ID", "SAL");
+            emp.AddField(new TableFieldInfo("HR.EMP.BONUS", "BONUS") { Description = "bonus", PhysicalCode = "BONUS", DataType = enDataType.Calculation, Formula = "[SAL]+1" });
+            emp.AddField(new TableFieldInfo("HR.EMP.TOTAL", "TOTAL") { Description = "total", PhysicalCode = "TOTAL", DataType = enDataType.Calculation, Formula = "[BONUS]*2" });
+            diagram.AddTable(emp, new Point(20, 20));
+            emp.Fields["HR.EMP.TOTAL"].Shape.Checked = true;
+            diagram.Document.DoubleQuotationInSQLType = enDoubleQuotationType.None;
+            diagram.Document.ColumnAliasType = enColumnAliasType.Name;
+
+            QueryHelper helper = QueryHelperFactory.getQueryHelper(enDBType.DBOracle, "ORCL");
+            helper.Document = diagram.Document;
+            Assert.Equal("SELECT ((T1.SAL+1)*2) AS TOTAL FROM HR.EMP T1", OneLine(helper.BuildQuery()));
+            form.Dispose();
+        }
+
+        [Fact]
         public void FindPathFollowsInnerJoinsBothWaysAndOuterJoinsFromTheirFromSide()
         {
             Form form; TableInfo emp, dept, loc;
