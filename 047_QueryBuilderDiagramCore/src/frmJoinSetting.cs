@@ -595,6 +595,7 @@ namespace QueryBuilder.Diagram.Core
                     dr["FROM_NAME"] = "";
                     dr["TO_NAME"] = "";
                     dr["OPERATOR_NAME"] = "=";
+                    dr["JOIN_TYPE"] = this.cboJoinType.Text;
                     dr["FROM_TABLE_CODE"] = "";
                     dr["TO_TABLE_CODE"] = "";
                     dr["IMAGE"] = QueryBuilder.Diagram.Core.Properties.Resources.deleteButton_16;

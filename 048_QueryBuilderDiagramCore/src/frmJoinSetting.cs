@@ -495,6 +495,7 @@ namespace QueryBuilder.Diagram.Core {
                     row["FROM_NAME"] = "";
                     row["TO_NAME"] = "";
                     row["OPERATOR_NAME"] = "=";
+                    row["JOIN_TYPE"] = this.cboJoinType.Text;
                     row["FROM_TABLE_CODE"] = "";
                     row["TO_TABLE_CODE"] = "";
                     row["SQL"] = "";
