@@ -626,6 +626,7 @@ namespace QueryBuilderControl
                 if (this.chkDefaultGroupBy.Checked)
                 {
                     bool aaa = false;
+                    this.mDiagramControl.Document.UseAutoGroupInSQL = true;
                     foreach (TableInfo tb in this.mDiagramControl.Document.Tables)
                     {
                         foreach (TableFieldInfo fi in tb.Fields)
