@@ -63,6 +63,24 @@ namespace QueryBuilderControl
         /// </summary>
         private DataTable mMetaLinks = null;
 
+        /// <summary>
+        /// Nodes whose sub-node request has been sent but not yet answered, with the click that
+        /// the answer replays.
+        /// </summary>
+        private Dictionary<SchemaNode, enClickType> mPendingNodes = new Dictionary<SchemaNode, enClickType>();
+
+        /// <summary>
+        /// Ends the node's pending request and returns the click its answer replays: a double-click
+        /// or drag made while the request ran, else the click that sent it.
+        /// </summary>
+        private enClickType endRequest(CoreExecuteTagInfo info)
+        {
+            enClickType type;
+            if (!mPendingNodes.TryGetValue(info.Node, out type)) type = info.ClickType;
+            mPendingNodes.Remove(info.Node);
+            return type;
+        }
+
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.SplitContainer FsplitMain;
 		private System.Windows.Forms.TableLayoutPanel tableLayoutPanelSchema;
@@ -388,6 +406,7 @@ namespace QueryBuilderControl
                             // emptied. This stops executeSubNodes from sending the request again
                             // on the next click.
                             case enExecuteTagType.TablesRead:
+                                mPendingNodes.Remove(info.Node);
                                 BindTableList(e, info);
 
                                 //更改节点的状态。
@@ -402,6 +421,7 @@ namespace QueryBuilderControl
                             // deferred until the columns arrived, and it is replayed here. A plain
                             // click only loads the columns.
                             case enExecuteTagType.AttributesRead:
+                                info.ClickType = endRequest(info);
                                 BindAttributeList(e, info);
 
                                 //更改节点的状态。
@@ -426,10 +446,12 @@ namespace QueryBuilderControl
                             // double-click replayed, only after that response.
                             case enExecuteTagType.AttributesReadPhysical:
                             case enExecuteTagType.AttributesReadPhysicalPK:
+                                if ((int)e.Status.Code != 0) mPendingNodes.Remove(info.Node);
                                 BindAttributeListEx(e, info);
 
                                 if (info.Node.TableInfo.DragDropFieldBinded)
                                 {
+                                    info.ClickType = endRequest(info);
                                     //更改节点的状态。
                                     info.Node.Refreshed = true;
 
@@ -831,8 +853,8 @@ namespace QueryBuilderControl
         }
 
 		/// <summary>
-		/// Nodes already loaded are skipped, so only the first completed load per node reaches the
-		/// service. Folders load their table list; table, view and synonym nodes load their
+		/// Nodes already loaded or still loading send no request, so each node reaches the service
+		/// once. Folders load their table list; table, view and synonym nodes load their
 		/// columns.
 		/// </summary>
 		private void executeSubNodes( TreeView tree, SchemaNode node, enClickType type )
@@ -843,6 +865,13 @@ namespace QueryBuilderControl
 
 				if ( node == null ) return;
 				if ( node.Refreshed ) return; // 已经结束了。
+				if ( mPendingNodes.ContainsKey( node ) )
+				{
+					// A double-click or drag on a node still loading is replayed once, by the answer.
+					if ( type != enClickType.Click ) mPendingNodes[node] = type;
+					return;
+				}
+				mPendingNodes[node] = type;
 
 				switch( node.Category )
 				{
@@ -1006,6 +1035,7 @@ namespace QueryBuilderControl
 			}
 			catch( Exception e )
 			{
+				if ( node != null ) mPendingNodes.Remove( node );
 				MessageBoxEx.ShowError( this, e.Message, null );
 			}
 		}
@@ -1883,6 +1913,7 @@ namespace QueryBuilderControl
 							FDataView.Columns[0].HeaderText = "";
 
 							mConnection.Cancel();
+							mPendingNodes.Clear();
 							mConnection.Execute(
 								ConnectionSetting.DBMSCODE
 								, sql
@@ -1901,6 +1932,7 @@ namespace QueryBuilderControl
 					{
 						// Leaving the Data page cancels a preview that is still running.
 						mConnection.Cancel();
+						mPendingNodes.Clear();
 					}
 				}
 			}
@@ -1993,12 +2025,15 @@ namespace QueryBuilderControl
 				dlg.Filter = "Query Builder File (*.mqb)|*.mqb";
 				if ( dlg.ShowDialog() == DialogResult.OK )
 				{
-					mLocalSaveFileName = dlg.FileName;
 					mDiagramControl.SaveAs( dlg.FileName );
+					mLocalSaveFileName = dlg.FileName;
 					NotifyOnFileNameChanged();
 				}
 			}
-			catch ( Exception ) { }
+			catch ( Exception ex )
+			{
+				MessageBoxEx.ShowError( this, ex.Message, null );
+			}
 		}
 
 		/// <summary>

@@ -54,6 +54,25 @@ namespace IXRIRIA.Tests.QueryBuilder
         }
 
         [Fact]
+        public void ATableDoubleClickedWhileItsColumnsLoadIsAddedOnce()
+        {
+            MainForm form = Builder.Show(server, enSchemaMethod.MATRIXJDBC);
+            TreeView tree = Builder.Tree(form);
+            SchemaNode orders = Builder.Table(form, server, "ORDERS");
+            // A double-click starts with a click; the second double-click comes before the columns do.
+            Builder.Raise(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(orders, MouseButtons.Left, 1, 0, 0));
+            Builder.DoubleClick(tree, orders);
+            Builder.DoubleClick(tree, orders);
+            DiagramControl diagram = Builder.Get<DiagramControl>(Builder.Main(form), "mDiagramControl");
+            Builder.WaitFor(() => diagram.Document.Tables.Count > 0);
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 1000) Application.DoEvents();
+
+            Assert.Equal("ORDERS", Assert.Single(diagram.Document.Tables).Name);
+            form.Dispose();
+        }
+
+        [Fact]
         public void TheFilterShowsTheMatchingTablesOfTheRepositoryInTheSearchTree()
         {
             server.Run(server.Database, string.Format(@"INSERT IGNORE INTO MTX_META_OBJECT (ENTITY_CODE, TYPE_NO, SCHEMA_NAME, DBMS_SID, DBMS_CODE, ENTITY_SOURCE, ENTITY_LOGICALNAME, ENTITY_COMMENTS)
