@@ -464,15 +464,15 @@ namespace QueryBuilderControl {
         TableFieldInfo selected = mDiagramControl.Document.SortColumns[fieldCode];
         int currentRowIndex = -1;
 
-        // Grid row positions are used as positions in SortColumns, so the two orders must match
-        // one for one.
+        // Only checked entries have grid rows, so only they are counted as row positions.
         InfoCollectionBase<TableFieldInfo> infoCollection = new InfoCollectionBase<TableFieldInfo>();
 
         // The counter advances before the selected entry is skipped, so it counts positions in the
         // old order. Moving C up in A,B,C gives index 1. A is copied, then at B the selected C is
         // written first and B after it, giving A,C,B.
         foreach (TableFieldInfo item in mDiagramControl.Document.SortColumns) {
-          currentRowIndex++;
+          if (item.Checked)
+            currentRowIndex++;
 
           if (fieldCode.Equals(item.Code))
             continue;
@@ -480,7 +480,7 @@ namespace QueryBuilderControl {
           if (currentRowIndex < index) {
             infoCollection.Add(item);
           }
-          else if (currentRowIndex == index) {
+          else if (currentRowIndex == index && item.Checked) {
             infoCollection.Add(selected);
             infoCollection.Add(item);
           }
@@ -530,7 +530,8 @@ namespace QueryBuilderControl {
         // at the target position. Moving A down in A,B,C gives index 1. A is skipped, then B and A
         // are written, then C, giving B,A,C.
         foreach (TableFieldInfo item in mDiagramControl.Document.SortColumns) {
-          currentRowIndex++;
+          if (item.Checked)
+            currentRowIndex++;
 
           if (fieldCode.Equals(item.Code)) {
             continue;
@@ -539,7 +540,7 @@ namespace QueryBuilderControl {
           if (currentRowIndex < index) {
             infoCollection.Add(item);
           }
-          else if (currentRowIndex == index) {
+          else if (currentRowIndex == index && item.Checked) {
             infoCollection.Add(item);
             infoCollection.Add(selected);
           }

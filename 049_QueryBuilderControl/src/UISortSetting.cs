@@ -310,11 +310,12 @@ namespace QueryBuilderControl
                 InfoCollectionBase<TableFieldInfo> columns = new InfoCollectionBase<TableFieldInfo>();
                 // The moved field is dropped where it stands and reinserted before the field at
                 // the target index. For example, with [A,B,C] and C selected on row 2, rowIndex
-                // becomes 1 and the result is [A,C,B]. The grid row index is used as the position
-                // in SortColumns.
+                // becomes 1 and the result is [A,C,B]. Only checked fields have grid rows, so
+                // only they are counted.
                 foreach (TableFieldInfo field in mDiagramControl.Document.SortColumns)
                 {
-                    idx++;
+                    if (field.Checked)
+                        idx++;
                     if (code.Equals(field.Code))
                     {
                         continue;
@@ -323,7 +324,7 @@ namespace QueryBuilderControl
                     {
                         columns.Add(field);
                     }
-                    else if (idx == rowIndex)
+                    else if (idx == rowIndex && field.Checked)
                     {
                         columns.Add(moveField);
                         columns.Add(field);
@@ -379,7 +380,8 @@ namespace QueryBuilderControl
                 // becomes 1 and the result is [B,A,C].
                 foreach (TableFieldInfo field in mDiagramControl.Document.SortColumns)
                 {
-                    idx++;
+                    if (field.Checked)
+                        idx++;
                     if (code.Equals(field.Code))
                     {
                         continue;
@@ -388,7 +390,7 @@ namespace QueryBuilderControl
                     {
                         columns.Add(field);
                     }
-                    else if (idx == rowIndex)
+                    else if (idx == rowIndex && field.Checked)
                     {
                         columns.Add(field);
                         columns.Add(moveField);
