@@ -152,13 +152,13 @@ namespace IxriRia.SqlAddon {
 			#region Your Implementation
 			
 			while (!IsAtEnd) {
-				// Only token 11 starts a declaration at this level, although
-				// MatchFunctionDeclaration also accepts 31 in the same position.
-				if (TokenIs(LookAheadToken, 11)) {
+				// Token 11 or 31 starts a declaration at this level, matching what
+				// MatchFunctionDeclaration accepts in the same position.
+				if (TokenIs(LookAheadToken, 11) || TokenIs(LookAheadToken, 31)) {
 					lastCycleNoMatch = false;
-					// Each call consumes at least the leading token 11, so this loop always makes
+					// Each call consumes at least the leading token 11 or 31, so this loop always makes
 					// progress, even when the rest of the declaration fails.
-					while (TokenIs(LookAheadToken, 11)) {
+					while (TokenIs(LookAheadToken, 11) || TokenIs(LookAheadToken, 31)) {
 						MatchFunctionDeclaration();
 					}
 				}
@@ -559,9 +559,13 @@ namespace IxriRia.SqlAddon {
 			if (TokenIs(LookAheadToken, 8)) {
 				if (!Match(8)) return false;
 
-				// Convert.ToInt32 throws OverflowException for a literal outside the Int32 range,
-				// such as "3000000000".
-				expression = new NumberExpression(System.Convert.ToInt32(TokenText), Token.TextRange);
+				// A literal outside the Int32 range, such as "3000000000", is reported as an error.
+				int numberValue;
+				if (!int.TryParse(TokenText, out numberValue)) {
+					ReportSyntaxError("Number out of range.");
+					return false;
+				}
+				expression = new NumberExpression(numberValue, Token.TextRange);
 			}
 			// Match an identifier
 			else if (TokenIs(LookAheadToken, 9)) {
