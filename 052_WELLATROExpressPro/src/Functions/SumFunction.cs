@@ -143,9 +143,12 @@ namespace WELLATRO.Express.Pro.Functions
 		{
 			object Val;
 			
-			// The first value picks the accumulator: decimal keeps exact sums, anything else is
-			// summed as double.
-			if (Values.GetValue(0).GetType().Equals(typeof(Decimal)))
+			// The first non-empty value picks the accumulator: decimal keeps exact sums, anything
+			// else is summed as double.
+			object First = Values.GetValue(0);
+			for (int i = 1; Convert.IsDBNull(First) && i <= Values.GetUpperBound(0); i++)
+				First = Values.GetValue(i);
+			if (First.GetType().Equals(typeof(Decimal)))
 			{
 				decimal dSum = 0;
 
