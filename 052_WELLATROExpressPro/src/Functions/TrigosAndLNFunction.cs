@@ -1122,11 +1122,11 @@ namespace WELLATRO.Express.Pro.Functions
             if (dArg1.Equals(0d) && dArg2 < 0)
                 throw new DivisionByZeroException();
 
-            // Only when NegativeOddRoot is set does a negative base get a real result: the
-            // exponent must be the reciprocal of an odd integer, so POWER(-8, 1/3) gives
+            // Only when NegativeOddRoot is set does a negative base with a fractional exponent get
+            // a real result: the exponent must be the reciprocal of an odd integer, so POWER(-8, 1/3) gives
             // -(8^(1/3)) = -2 instead of the NaN Math.Pow returns for a negative base and
             // fractional exponent.
-            if (ExpressionTree.NegativeOddRoot && dArg1 < 0)
+            if (ExpressionTree.NegativeOddRoot && dArg1 < 0 && dArg2 != Math.Floor(dArg2))
             {
                 // The exponent is inverted to recover the root degree, e.g. dArg2 = 0.2 gives nArg
                 // = 5; Convert.ToInt32 rounds half to even, so the comparison below is what
