@@ -48,9 +48,13 @@ namespace WELLATRO.Express.Pro.Operators
 		/// Identify to the type of the resultant value based on the type of the argument.
 		/// </summary>
 		/// <param name="Types">The array contains the argument.</param>
-		/// <returns>Return the type of the argument</returns>
+		/// <returns>Return the type of the argument, or decimal for a long argument</returns>
 		public override Type GetReturnType(Type[] Types) 
 		{
+			if (Types[0] == typeof(long))
+			{
+				return typeof(decimal);
+			}
 			return Types[0];
 		}
         /// <summary>
@@ -66,7 +70,7 @@ namespace WELLATRO.Express.Pro.Operators
 
             // A long is widened to decimal before negation. So long.MinValue becomes
             // 9223372036854775808m, which is above long.MaxValue, instead of overflowing.
-            if (ReturnType == typeof(decimal) || ReturnType == typeof(long))
+            if (ReturnType == typeof(decimal))
             {
                 return -Convert.ToDecimal(Values[0]);
             }

@@ -47,10 +47,13 @@ namespace WELLATRO.Express.Pro.Operators
 		/// Identify to the type of the resultant value based on the type of the argument.
 		/// </summary>
 		/// <param name="Types">The array contains the argument.</param>
-		/// <returns>Return the type of the argument</returns>
+		/// <returns>Return the type of the argument, or decimal for a long argument</returns>
 		public override Type GetReturnType(Type[] Types) 
 		{
-			// The result type is the operand type unchanged.
+			if (Types[0] == typeof(long))
+			{
+				return typeof(decimal);
+			}
 			return Types[0];
 		}
         /// <summary>
@@ -66,7 +69,7 @@ namespace WELLATRO.Express.Pro.Operators
 
             // A long comes back as decimal and a double as double. Example: 5L gives 5m. Every
             // other type throws InvalidArgumentException.
-            if (ReturnType == typeof(decimal) || ReturnType == typeof(long))
+            if (ReturnType == typeof(decimal))
             {
                 return Convert.ToDecimal(Values[0]);
             }
