@@ -88,7 +88,7 @@ namespace WELLATRO.Express.Pro.Operators
 
 			// Math.Pow returns NaN for a negative base with a fractional exponent. This path
 			// instead allows odd roots, e.g. -8 ^ (1/3) = -(8 ^ (1/3)) = -2.
-			if (ExpressionTree.NegativeOddRoot && x < 0)
+			if (ExpressionTree.NegativeOddRoot && x < 0 && y != System.Math.Floor(y))
 			{
 				//Check to see if we are using 1/y as an exponent
 				int dn = Convert.ToInt32(1 / y);
