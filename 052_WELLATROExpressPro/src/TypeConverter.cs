@@ -80,7 +80,8 @@ namespace WELLATRO.Express.Pro
 			}
 			if( SourceType.Equals(typeof(UInt32)))
 			{
-				return DestinationType.Equals(typeof(Int64)) ||
+				return DestinationType.Equals(typeof(UInt64)) ||
+				DestinationType.Equals(typeof(Int64)) ||
 				DestinationType.Equals(typeof(double)) ||
 				DestinationType.Equals(typeof(decimal));
 			}
