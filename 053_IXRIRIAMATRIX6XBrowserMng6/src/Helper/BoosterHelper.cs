@@ -96,9 +96,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
         }
 
         /// <summary>
-        /// Excel is created on a highest-priority thread. "xlmodule" is raised first, then "sso" if
-        /// the repository has not reported yet, so a waiter gets "sso" even when sign-in has not
-        /// finished.
+        /// Excel is created on a highest-priority thread. "xlmodule" is raised first, only when the
+        /// module was created, then "sso" if the repository has not reported yet, so a waiter gets
+        /// "sso" even when sign-in has not finished.
         /// </summary>
         public void StartXLModule()
         {
@@ -107,9 +107,10 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                 // Excel 수행
                 CreateXLApplication(_property);
 
-                _xlCreated = true;
+                _xlCreated = _xlModule != null;
 
-                RaiseOnComplete(BoosterArgs.enJobType.xlmodule);
+                if (_xlCreated)
+                    RaiseOnComplete(BoosterArgs.enJobType.xlmodule);
 
                 if (!_repositoryCompleted)
                 {
@@ -183,7 +184,11 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                             MTXTrace.WritePerfLog("XBrowserMng6", property.Token, "#SET Variables_END#:{0}", property.Token);
                         }
                     }
-                    catch { }
+                    catch (Exception)
+                    {
+                        _xlModule = null;
+                        throw;
+                    }
                     IconHelper.ChangeIcon(_xlModule.ExcelApp.Hwnd, MatrixProperty.AssemblyDirectory + @"\belvelia.ico");
                     MTXTrace.WritePerfLog("XBrowserMng6", property.Token, "#CreateApplication_END#:{0}", property.Token);
                     if (property.ReUseMetaLayout)
@@ -208,7 +213,12 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                     }
                 }
             }
-            catch (Exception ex) { MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Error, ex.ToString()); }
+            catch (Exception ex)
+            {
+                // A module whose Excel could not be made is dropped, so it is not reported as created.
+                _xlModule = null;
+                MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Error, ex.ToString());
+            }
         }
     }
 
