@@ -153,7 +153,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                             return rtn;
                     }
                 } 
-                else if (code >= 0 && wParam == WM_KEYUP)
+                else if (code >= 0 && (wParam == WM_KEYUP || wParam == WM_SYSKEYUP))
                 {
                     if (key == 91 || key == 92)
                         _wndKeyPressed = false;
