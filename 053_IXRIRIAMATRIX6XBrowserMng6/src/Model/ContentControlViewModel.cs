@@ -392,7 +392,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                 {
                     MTXTrace.WritePerfLog(DS.PROGRAM, property.Token, "#CreateXLModule_START#:{0}", property.Token);
                     // ExcelModuleRunningCheck is false only while CreateXLModule runs. The catch
-                    // sets it back to true, so a failed creation does not leave it false.
+                    // sets it back to true, so a failed creation does not leave it false, and
+                    // hands the error on to the caller.
                     Model.ExcelModuleRunningCheck = false;
                     _xlModule.CreateXLModule(property);
                     Model.ExcelModuleRunningCheck = true;
@@ -432,6 +433,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                 catch
                 {
                     Model.ExcelModuleRunningCheck = true;
+                    throw;
                 }
                 
                 IconHelper.ChangeIcon(_xlModule.ExcelApp.Hwnd, MatrixProperty.AssemblyDirectory + "\\belvelia.ico");
