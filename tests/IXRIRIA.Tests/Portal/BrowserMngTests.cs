@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -14,6 +16,7 @@ using IXRIRIA.MATRIX6.DesignerModule.Util;
 using IXRIRIA.MATRIX6.XBrowserMng6;
 using IXRIRIA.MATRIX6.XBrowserMng6.Common;
 using IXRIRIA.MATRIX6.XBrowserMng6.Model;
+using IXRIRIA.MATRIX6.XBrowserMng6.Model.Manager;
 using IXRIRIA.MATRIX6.XBrowserMng6.Properties;
 using IXRIRIA.MATRIX6.XBrowserMng6.WebSocket;
 using IXRIRIA.ZENRELIO.Core.Data;
@@ -24,8 +27,9 @@ namespace IXRIRIA.Tests.Portal
 {
     /// <summary>
     /// XBrowserMng6 (053): the parts of the portal shell that do not touch WPF. The password change's RSA encryption,
-    /// the per-user start screen the left menu stores and Program reads, and the local bridge (WebSocketServerHelper:
-    /// "/rfb" frames of RFBArgument JSON in, RFBEventArgs JSON out) over the WebSockets stand-in's server half.
+    /// the per-user start screen the left menu stores and Program reads, the Excel processes the service leaves behind
+    /// (XLProcessManager), and the local bridge (WebSocketServerHelper: "/rfb" frames of RFBArgument JSON in,
+    /// RFBEventArgs JSON out) over the WebSockets stand-in's server half.
     /// </summary>
     public class BrowserMngTests
     {
@@ -72,6 +76,35 @@ namespace IXRIRIA.Tests.Portal
             finally
             {
                 Settings.Default.DefaultScreenProfiles = saved;
+            }
+        }
+
+        [Fact]
+        public void LeftExcelIdHeldByAnotherProgramIsNotKilled()
+        {
+            string saved = Settings.Default.XLProcessInfo;
+            var service = new ServiceViewModel(null);
+            using (Process other = Process.Start(new ProcessStartInfo("sleep", "60") { UseShellExecute = false }))
+            {
+                try
+                {
+                    // The last session recorded an Excel under this ID; another program holds it now.
+                    var records = new Dictionary<string, XLProcessModel> { { "V-1", new XLProcessModel("V-1", (uint)other.Id) } };
+                    Settings.Default.XLProcessInfo = Global.SerializeXML(records);
+                    var janitor = new XLProcessManager(service);
+
+                    // The one-minute collection, with no viewer open.
+                    typeof(XLProcessManager).GetMethod("_tmrCollect_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(janitor, new object[] { null, null });
+
+                    Assert.False(other.WaitForExit(500));
+                    Assert.DoesNotContain("V-1", Settings.Default.XLProcessInfo);
+                }
+                finally
+                {
+                    if (!other.HasExited) other.Kill();
+                    Settings.Default.XLProcessInfo = saved;
+                    Settings.Default.Save();
+                }
             }
         }
 

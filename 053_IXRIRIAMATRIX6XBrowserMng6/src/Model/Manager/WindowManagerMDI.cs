@@ -76,7 +76,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model.Manager
 
     /// <summary>
     /// Maps viewer codes to spreadsheet process IDs and stores the map in settings, so entries
-    /// outlive a restart. Every minute it kills processes whose code no open viewer uses.
+    /// outlive a restart. Every minute it kills the Excel processes whose code no open viewer uses;
+    /// an ID that another program holds by now is left alone.
     /// </summary>
     public class XLProcessManager
     {
@@ -115,7 +116,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model.Manager
                 _tmrCollect.Stop();
                 // The copy lets entries be removed from _processes while this loop runs. It ends
                 // up holding only codes with no open viewer.
-                Dictionary<string, XLProcessModel> dicRemoveList = new Dictionary<string, XLProcessModel>(this._processes);
+                Dictionary<string, XLProcessModel> dicRemoveList;
+                lock (this)
+                    dicRemoveList = new Dictionary<string, XLProcessModel>(this._processes);
 
                 foreach (KeyValuePair<string, WidgetViewModel> kp in _svm.Viewers)
                 {
@@ -128,14 +131,18 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model.Manager
                     try
                     {
                         Process p = Process.GetProcessById((int)kp.Value.PID);
-                        p.Kill();
-                        p.WaitForExit(10000);
+                        if (String.Equals(p.ProcessName, "EXCEL", StringComparison.OrdinalIgnoreCase))
+                        {
+                            p.Kill();
+                            p.WaitForExit(10000);
+                        }
                     }
                     catch { }
 
-                    // Removed even when the kill failed, for example when the process had already
-                    // exited, so it is not retried.
-                    _processes.Remove(kp.Key);
+                    // Removed even when nothing was killed, for example when the process had already
+                    // exited or its ID now belongs to another program, so it is not retried.
+                    lock (this)
+                        _processes.Remove(kp.Key);
                 }
 
                 SaveProcessInfo();
@@ -156,8 +163,11 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model.Manager
             {
                 // A duplicate code makes Add throw. The error is logged, the existing entry is
                 // kept and nothing is saved.
-                this._processes.Add(code, new XLProcessModel(code, pid));
-                this.SaveProcessInfo();
+                lock (this)
+                {
+                    this._processes.Add(code, new XLProcessModel(code, pid));
+                    this.SaveProcessInfo();
+                }
             }
             catch (Exception e)
             {
@@ -167,8 +177,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model.Manager
 
         private void SaveProcessInfo()
         {
-            // Saves come from both the timer thread and AddProcess callers; the lock runs them one
-            // at a time.
+            // Saves come from both the timer thread and AddProcess callers; the lock, which guards
+            // every use of the map, runs them one at a time.
             lock (this)
             {
                 try
