@@ -1539,7 +1539,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     {
                         IXRIRIA.ZENRELIO.Core.Shell.ShellItem child = CreateShellItem(item);
 
-                        if (child.ItemType != IXRIRIA.ZENRELIO.Core.Shell.enResourceType.Folder && child.ItemType != IXRIRIA.ZENRELIO.Core.Shell.enResourceType.Menu && child.ItemType != IXRIRIA.ZENRELIO.Core.Shell.enResourceType.Category && child.ItemType != IXRIRIA.ZENRELIO.Core.Shell.enResourceType.Root)
+                        if (child.ItemType == IXRIRIA.ZENRELIO.Core.Shell.enResourceType.Folder || child.ItemType == IXRIRIA.ZENRELIO.Core.Shell.enResourceType.Menu || child.ItemType == IXRIRIA.ZENRELIO.Core.Shell.enResourceType.Category || child.ItemType == IXRIRIA.ZENRELIO.Core.Shell.enResourceType.Root)
                             continue;
 
                         MakeFolderTree(item.CODE, item.PARENT, searchAllCollection);
@@ -1585,10 +1585,12 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     else
                         child = searchAllCollection[code];
 
-                    parent.Childs.Add(child);
+                    if (!parent.Childs.ContainsKey(child.Code))
+                        parent.Childs.Add(child);
                 }
 
-                searchAllCollection.Add(parent);
+                if (!searchAllCollection.ContainsKey(parentCode))
+                    searchAllCollection.Add(parent);
                 MakeFolderTree(parentCode, parent.ParentCode, searchAllCollection);
             }
         }
@@ -1774,11 +1776,11 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     item.OwnerCode = (dr["OWNER_CODE"] == null) ? "Unknown" : dr["OWNER_CODE"].ToString();
                     item.OwnerName = (dr["OWNER_NAME"] == null) ? "Unknown" : dr["OWNER_NAME"].ToString();
                     item.ParentCode = (dr["FOLDER_CODE"] == null) ? "" : dr["FOLDER_CODE"].ToString();
-                    item.Authority = (dr["AUTH_NO"] == null) ? 0 : System.Convert.ToInt16(dr["AUTH_NO"]);
-                    item.CreateDate = (dr["CREATE_DATE"] == null) ? DateTime.MinValue : Convert.ToDateTime(dr["CREATE_DATE"]);
-                    item.ModifyDate = (dr["MODIFY_DATE"] == null) ? item.CreateDate : Convert.ToDateTime(dr["MODIFY_DATE"]);
+                    item.Authority = (dr["AUTH_NO"] == DBNull.Value) ? 0 : System.Convert.ToInt16(dr["AUTH_NO"]);
+                    item.CreateDate = (dr["CREATE_DATE"] == DBNull.Value) ? DateTime.MinValue : Convert.ToDateTime(dr["CREATE_DATE"]);
+                    item.ModifyDate = (dr["MODIFY_DATE"] == DBNull.Value) ? item.CreateDate : Convert.ToDateTime(dr["MODIFY_DATE"]);
                     item.ItemType = IXRIRIA.ZENRELIO.Core.Shell.ShellItem.GetItemTypeFromModuleCode(dr["MODULE_CODE"].ToString());
-                    item.Size = (dr["REPORT_SIZE"] == null) ? 0 : (long)Convert.ToInt32(dr["REPORT_SIZE"]);
+                    item.Size = (dr["REPORT_SIZE"] == DBNull.Value) ? 0 : (long)Convert.ToInt32(dr["REPORT_SIZE"]);
 
                     if (Property.IsDesignerMode)
                     {
@@ -1803,7 +1805,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
         {
             try
             {
-                string url = this.Property.InitUrl;
+                string url = string.IsNullOrEmpty(code) ? this.Property.InitUrl : code;
                 if (string.IsNullOrEmpty(url))
                     url = string.Format("{0}/portal/initUrl.jsp", this.Property.BaseURL);
 
