@@ -341,7 +341,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                                 modelItem.ReportImageUrl = url;
                             }
 
-                            parentModel.Childs.Add(modelItem);
+                            if (parentModel != null)
+                                parentModel.Childs.Add(modelItem);
                         }
                     }
 
