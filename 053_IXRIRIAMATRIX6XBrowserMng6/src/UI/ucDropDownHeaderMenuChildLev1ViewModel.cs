@@ -27,7 +27,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
             set
             {
                 this.rootItemList = value;
-                this.NotifyPropertyChanged("rootItemList");
+                this.NotifyPropertyChanged("RootItemList");
             }
         }
         /// <summary>

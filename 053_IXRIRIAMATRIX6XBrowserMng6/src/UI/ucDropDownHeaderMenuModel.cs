@@ -423,7 +423,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
             set
             {
                 rootItemList = value;
-                NotifyPropertyChanged("rootItemList");
+                NotifyPropertyChanged("RootItemList");
             }
         }
 
