@@ -33,10 +33,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
         private WidgetViewModel _widgetViewModel;
 
         /// <summary>
-        /// Static, so it is shared by every instance in the process. Only the first control to load
-        /// requests the root folders; later instances only register the resize callback.
+        /// Per instance, so each control requests the root folders once when it first loads.
         /// </summary>
-        private static bool LoadFlag = false;
+        private bool LoadFlag = false;
         public string TitleIconURL { get; set; }
         public string MenuItemMargin { get; set; }
 

@@ -337,10 +337,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
         public string MenuItemMargin { get; set; }
         public static int SubMenuCount = 7;
         /// <summary>
-        /// Static, so only the first instance that loads in the AppDomain requests the root
-        /// folders; later instances skip the request.
+        /// Per instance, so each control requests the root folders once when it first loads.
         /// </summary>
-        private static bool LoadFlag = false;
+        private bool LoadFlag = false;
         public ucDropDownHeaderMenuLev2()
         {
             try
@@ -500,7 +499,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
         /// A folder under the selected root becomes a header, and its own contents are requested.
         /// Anything else becomes a child of the header matching its PARENT. A header is always
         /// added before its contents are requested, so its children can find it. If no root is
-        /// selected, or no header matches, the exception ends the rest of the batch.
+        /// selected, the exception ends the rest of the batch; an item with no matching header
+        /// is skipped.
         /// </summary>
         void _vm_FolderFileLoaded(object sender, ReportInfoListArgs e)
         {
@@ -555,7 +555,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                             model.ReportImageUrl = reportMediaName;
                         }
                         model.ItemImageVisible = false;
-                        parentItem.Childs.Add(model);
+                        if (parentItem != null)
+                            parentItem.Childs.Add(model);
                     }
                 }
 
@@ -675,8 +676,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
         {
             try
             {
-                // Only HeaderItemList is cleared; RootItemList keeps its items while the root is
-                // requested again.
+                // HeaderItemList and RootItemList are cleared while the root is requested again.
                 if (!string.IsNullOrEmpty(RootFolderCode))
                 {
                     foreach (DropDownHeaderMenuLev2ItemModel model in _viewmodel.HeaderItemList)
@@ -684,6 +684,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                         model.Childs.Clear();
                     }
                     _viewmodel.HeaderItemList.Clear();
+                    _viewmodel.RootItemList.Clear();
                 }
 
                 _viewmodel.HeaderItemList = _viewmodel.HeaderItemList;
