@@ -45,8 +45,14 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Util
         public static T DeSerializeXML<T>(string xml)
         {
             if (string.IsNullOrEmpty(xml)) return default(T);
-            using (var reader = XmlReader.Create(new StringReader(xml)))
-                return (T)new DataContractSerializer(typeof(T)).ReadObject(reader);
+            // Text that cannot be read back gives default(T), as for empty text: callers treat null as "deserialize fail".
+            try
+            {
+                using (var reader = XmlReader.Create(new StringReader(xml)))
+                    return (T)new DataContractSerializer(typeof(T)).ReadObject(reader);
+            }
+            catch (SerializationException) { return default(T); }
+            catch (XmlException) { return default(T); }
         }
 
         public static T DeepClone<T>(T obj)

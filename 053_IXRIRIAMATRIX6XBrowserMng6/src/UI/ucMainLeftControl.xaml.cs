@@ -456,7 +456,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                 // the stored ReportName.
                 if (reportCode.StartsWith("REP"))
                 {
-                    ShellItem ret2 = _vm.GetFileInfo(rootHashKey, false);
+                    ShellItem ret2 = _vm.GetFileInfo(reportCode, false);
                     ret = ret2.Name;
                 }
             }
@@ -504,6 +504,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                             else
                             {
                                 protocol = Global.DeSerializeXML<Dictionary<string, string>>(Settings.Default.DefaultScreenProfiles);
+                                if (protocol == null)
+                                    protocol = new Dictionary<string, string>();
                                 if (protocol != null)
                                 {
                                     // Any existing entry for this key is removed first, so the Add
