@@ -244,7 +244,8 @@ namespace QueryBuilder.Diagram.Core
                             }
                             else if (mCommandType == enCommandType.Delete)
                             {
-                                addLinkInfo(info, diagramControl);
+                                if (mLinks.Contains(info))
+                                    addLinkInfo(info, diagramControl);
                             }
                         }
 
@@ -260,8 +261,8 @@ namespace QueryBuilder.Diagram.Core
                             {
                                 diagramControl.Document.Tables.Add(tableShape.Info);
                                 Controller.Model.AddShape(tableShape);
-                                // Same steps and order as addLinkInfo, except that mLinks is left
-                                // unchanged.
+                                // Same steps and order as addLinkInfo; mLinks is cleared once all
+                                // links are restored.
                                 foreach (LinkInfo li in mLinks)
                                 {
                                     Controller.Model.AddConnection(li.Connection);
@@ -276,6 +277,7 @@ namespace QueryBuilder.Diagram.Core
                                     li.Connection.To.AttachedTo.AttachedConnectors.Add(li.Connection.To);
                                     diagramControl.Document.Links.Add(li);
                                 }
+                                mLinks.Clear();
 
                                 tableShape.Move(mLocation);
                             }
