@@ -244,7 +244,7 @@ namespace QueryBuilder.Diagram.Core
                             LinkConnection connection = mTargetElements[i] as LinkConnection;
                             LinkInfo linkInfo = connection.Info;
 
-                            if (mCommandType == enCommandType.enDelete)
+                            if (mCommandType == enCommandType.enDelete && mLinks.Contains(linkInfo))
                             {
                                 addLinkInfo(linkInfo, control);
                             }
@@ -267,23 +267,11 @@ namespace QueryBuilder.Diagram.Core
                                 control.Document.Tables.Add(table.Info);
                                 this.Controller.Model.AddShape(table);
 
-                                 // This puts back every link that Redo recorded, repeating
-                                 // addLinkInfo's steps but leaving mLinks unchanged.
-                                 foreach (LinkInfo linkInfo in mLinks)
+                                 // This puts back every link that Redo recorded and that has not
+                                 // been restored yet; addLinkInfo takes each one out of mLinks.
+                                 while (mLinks.Count > 0)
                                  {
-                                     this.Controller.Model.AddConnection(linkInfo.Connection);
-
-                                     linkInfo.To.Parent.Links.Add(linkInfo);
-                                     linkInfo.To.Links.Add(linkInfo);
-
-                                     linkInfo.From.Parent.Links.Add(linkInfo);
-                                     linkInfo.From.Links.Add(linkInfo);
-
-                                     linkInfo.Connection.IsSelected = false;
-                                     linkInfo.Connection.From.AttachedTo.AttachedConnectors.Add(linkInfo.Connection.From);
-                                     linkInfo.Connection.To.AttachedTo.AttachedConnectors.Add(linkInfo.Connection.To);
-
-                                     control.Document.Links.Add(linkInfo);
+                                     addLinkInfo(mLinks[0], control);
                                  }
 
                                 table.Move(mLocation);
