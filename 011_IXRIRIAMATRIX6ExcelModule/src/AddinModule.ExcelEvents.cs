@@ -40,7 +40,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
             try
             {
                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.INFO, "WorkbookBeforeClose_Ver6 start");
-                SheetNameChange(2);
+                SheetNameChange((int)enCaller.APP_SHEET_CHANGE_EVENT);
                 _closebook = this.Model.GetBook((Microsoft.Office.Interop.Excel.Workbook)e.HostObject, false);
                 // closeAction holds the deferred close steps so they can be run from a thread,
                 // after the save prompt, or as the save's follow-up action.
@@ -431,7 +431,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
 
             try
             {
-                SheetNameChange(2);
+                SheetNameChange((int)enCaller.APP_SHEET_CHANGE_EVENT);
                 // Comment checking runs only when the Excel version number is 15 or above.
                 if (15 <= Property.AppInfo.Version)
                     SheetViewModel.CheckComment((Microsoft.Office.Interop.Excel.Range)range);

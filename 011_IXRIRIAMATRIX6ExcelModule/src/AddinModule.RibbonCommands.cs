@@ -61,7 +61,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
 
         /// <summary>
         /// Runs one ribbon command chosen by control id. Called with the id stored by btn_OnClick,
-        /// after message 2035 is handled. Every exception is logged and swallowed, so a failing
+        /// after eMessage.SpecialMenuClick is handled. Every exception is logged and swallowed, so a failing
         /// command never reaches Excel.
         /// </summary>
         private void ButtonProcess(string id )
@@ -69,9 +69,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule
             CultureInfo currentCulture = Thread.CurrentThread.CurrentCulture;
             try
             {
-                // Code 2 is the code used before a command. SheetDeactivate passes 0 and
-                // SheetActivate passes 1 to the same method.
-                SheetNameChange(2);
+                // APP_SHEET_CHANGE_EVENT is the code used before a command. SheetDeactivate passes
+                // APP_SHEET_DEACTIVATE_EVENT and SheetActivate passes DLG_ADD_SHEET to the same method.
+                SheetNameChange((int)enCaller.APP_SHEET_CHANGE_EVENT);
                 // The thread culture is switched to en-US for the command and is restored
                 // when the command ends.
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
@@ -307,14 +307,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule
 
         /// <summary>
         /// The click is only recorded here. The command itself runs later through
-        /// SendMessage(2035), so it executes outside the ribbon callback.
+        /// SendMessage(eMessage.SpecialMenuClick), so it executes outside the ribbon callback.
         /// </summary>
         private void btn_OnClick(object sender, AddinExpress.MSO.IRibbonControl control, bool pressed)
         {
             _btnObj = sender;
             _btnId = control.Id;
 
-            SendMessage(2035);
+            SendMessage((int)eMessage.SpecialMenuClick);
         }
 
         
@@ -421,7 +421,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
             {
                 // The index of the sheet being left is remembered for later use.
                 m_DeactivatedSheetIndex = ((Microsoft.Office.Interop.Excel.Worksheet)hostObj).Index;
-                SheetNameChange(0);
+                SheetNameChange((int)enCaller.APP_SHEET_DEACTIVATE_EVENT);
             }
             catch (Exception ex)
             {
@@ -430,7 +430,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         }
         private void adxExcelEvents_SheetActivate(object sender, object hostObj)
         {
-            SheetNameChange(1);
+            SheetNameChange((int)enCaller.DLG_ADD_SHEET);
             if (_vm == null)
                 return;
 
@@ -534,11 +534,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule
                     {
                         _vm.RaiseOnWorkbookActivate(args);
                     }
-                    // In designer mode on a non-SDI Excel, message 2026 is posted after
+                    // In designer mode on a non-SDI Excel, eMessage.CreateSelectedTaskPane is posted after
                     // activation.
                     if (Property.IsDesignerMode && false == Property.AppInfo.IsSDIVersion())
                     {
-                        SendMessage(2026);
+                        SendMessage((int)eMessage.CreateSelectedTaskPane);
                     }
                 }
             }

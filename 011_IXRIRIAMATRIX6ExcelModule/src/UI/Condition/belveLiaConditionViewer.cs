@@ -783,7 +783,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.Condition
 		/// sheet name change to excel
 		/// </summary>
 		public void SheetNameChange() {
-			_vm.Module.SheetNameChange(2);
+			_vm.Module.SheetNameChange((int)enCaller.APP_SHEET_CHANGE_EVENT);
 		}
         
         public bool IsViewerOpenning()
