@@ -1955,14 +1955,12 @@ namespace IXRIRIA.MATRIX6.ExcelModule
 
     public ServerScriptHelper GetServerScript()
     {
-      ServerScriptHelper helper = new ServerScriptHelper(Property);
-      return helper;
+      return new ServerScriptHelper(Property);
     }
 
     public StringBuilderHelper GetStringBuilder()
     {
-      StringBuilderHelper helper = new StringBuilderHelper();
-      return helper;
+      return new StringBuilderHelper();
     }
 
     public void SendKeys(string keys)

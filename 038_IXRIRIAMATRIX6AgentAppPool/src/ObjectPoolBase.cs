@@ -51,8 +51,7 @@ namespace IXRIRIA.MATRIX6.Agent.AppPool
         {
             get
             {
-                string info = string.Format("PoolCount : {0} Available :{1}   {2}", Count, AvailableCount, _autoRelease.InfoText);
-                return info;
+                return string.Format("PoolCount : {0} Available :{1}   {2}", Count, AvailableCount, _autoRelease.InfoText);
             }
         }
         /// <summary>

@@ -285,13 +285,13 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             if (o != null)
                             {
                                 ((Excel.Worksheet)o).Activate();
-                                wnd = (Microsoft.Office.Interop.Excel.Window)_xlapp.ActiveWindow;
+                                wnd = _xlapp.ActiveWindow;
                                 wnd.DisplayHeadings = true;
                                 wnd.DisplayWorkbookTabs = true;
                             }
                         }
                         cws.Activate();
-                        wnd = (Microsoft.Office.Interop.Excel.Window)_xlapp.ActiveWindow;
+                        wnd = _xlapp.ActiveWindow;
                         wnd.DisplayHeadings = true;
                         wnd.DisplayWorkbookTabs = true;
 

@@ -1984,8 +1984,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         public static string GetAddress(string sheetName, string address)
         {
             //참조부분 공백문자는 따음표로 감각상자 포맷을 기본설정합니다.
-            string src = string.Format("'{0}'!{1}", sheetName, address);
-            return src;
+            return string.Format("'{0}'!{1}", sheetName, address);
         }
         /// <summary>
         /// 시트/주소에 해당하는 Value를 render합니다.

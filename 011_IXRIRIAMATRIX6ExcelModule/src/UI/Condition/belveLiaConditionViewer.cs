@@ -741,8 +741,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.Condition
 
 		public List<ExcelPivotField> getPivotFieldList ()
 		{
-			List<ExcelPivotField> result = new List<ExcelPivotField> ();
-			return result;
+			return new List<ExcelPivotField> ();
 		}
 
 		public object getApplication ()
