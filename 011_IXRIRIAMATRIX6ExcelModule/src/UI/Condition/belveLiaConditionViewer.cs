@@ -741,8 +741,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.Condition
 
 		public List<ExcelPivotField> getPivotFieldList ()
 		{
-			List<ExcelPivotField> result = new List<ExcelPivotField> ();
-			return result;
+			return new List<ExcelPivotField> ();
 		}
 
 		public object getApplication ()
@@ -783,7 +782,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI.Condition
 		/// sheet name change to excel
 		/// </summary>
 		public void SheetNameChange() {
-			_vm.Module.SheetNameChange(2);
+			_vm.Module.SheetNameChange((int)enCaller.APP_SHEET_CHANGE_EVENT);
 		}
         
         public bool IsViewerOpenning()
