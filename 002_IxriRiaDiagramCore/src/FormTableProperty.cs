@@ -773,8 +773,8 @@ namespace QueryBuilder.Diagram.Core
                             }
                             // The operator is changed only on links that use the selected
                             // foreign-key field on either end.
-                            if (linkInfo.ToFieldCode == ((QueryBuilder.Diagram.Info.InfoBase)foreignKeyField).Code ||
-                                linkInfo.FromFieldCode == ((QueryBuilder.Diagram.Info.InfoBase)foreignKeyField).Code)
+                            if (linkInfo.ToFieldCode == foreignKeyField.Code ||
+                                linkInfo.FromFieldCode == foreignKeyField.Code)
                             {
                                         linkInfo.Operator = (string)cboKeyOperator.EditValue;
                             }

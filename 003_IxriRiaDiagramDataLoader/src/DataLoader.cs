@@ -1913,7 +1913,7 @@ namespace IxriRia.Diagram.DataLoader
 
                     string dataType = System.Convert.ToString(rs.Fields["DATA_TYPE"].Value);
                     fieldInfo.DataType = TableFieldInfo.getDataType(dataType);
-                    fieldInfo.Position = (long)System.Convert.ToInt32(rs.Fields["POSITION"].Value);
+                    fieldInfo.Position = System.Convert.ToInt32(rs.Fields["POSITION"].Value);
 
                     // Length, scale and precision are copied only when the provider returns them
                     // as double. Other types leave the previous values untouched.
@@ -1936,7 +1936,7 @@ namespace IxriRia.Diagram.DataLoader
                         // than 0) or as a string (nullable unless "0"). The repository path uses
                         // "Y" instead.
                         if (rs.Fields["NULLABLE"].Value is double)
-                            fieldInfo.Nullable = (double)0 < (double)rs.Fields["NULLABLE"].Value;
+                            fieldInfo.Nullable = 0 < (double)rs.Fields["NULLABLE"].Value;
                         else if (rs.Fields["NULLABLE"].Value is int)
                             fieldInfo.Nullable = 0 < (int)rs.Fields["NULLABLE"].Value;
                         else if (rs.Fields["NULLABLE"].Value is string)
@@ -2101,7 +2101,7 @@ namespace IxriRia.Diagram.DataLoader
                     {
                         fieldInfo.AuthNo = 2;
                         if (rs.Fields["NULLABLE"].Value is double)
-                            fieldInfo.Nullable = (double)0 < (double)rs.Fields["NULLABLE"].Value;
+                            fieldInfo.Nullable = 0 < (double)rs.Fields["NULLABLE"].Value;
                         else if (rs.Fields["NULLABLE"].Value is int)
                             fieldInfo.Nullable = 0 < (int)rs.Fields["NULLABLE"].Value;
                         else if (rs.Fields["NULLABLE"].Value is string)

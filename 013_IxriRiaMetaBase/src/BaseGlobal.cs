@@ -431,7 +431,7 @@ namespace IxriRia.Meta.Base
 
                     if (FDataLoaderCollection.ContainsKey(dataLoaderItem.Id) == false)
                     {
-                        FDataLoaderCollection.Add((BaseItem)dataLoaderItem);
+                        FDataLoaderCollection.Add(dataLoaderItem);
                     }
                 }
                 catch (Exception)

@@ -97,7 +97,7 @@ namespace IxriRia.Meta.Biz
 
                 // A negative service code is treated as failure. Any other value is kept in the
                 // packet as the request's service code.
-                retPacket.ServiceCode = global.CoreConnection.Execute(global.ConfigHelper.RepositoryName, sSQLText, (object)tPacket, 0);
+                retPacket.ServiceCode = global.CoreConnection.Execute(global.ConfigHelper.RepositoryName, sSQLText, tPacket, 0);
 
 
                 if (retPacket.ServiceCode < 0)

@@ -30,7 +30,7 @@ namespace IxriRia.Meta.UserControl
                     // With no parent the schema stays "", but the description is still copied.
                     if ((((TableInfo)info).Parent != null)
                         && ((((TableInfo)info).Parent) != null))
-                        FSchema = ((InfoBase)((TableInfo)info).Parent).Name;
+                        FSchema = ((TableInfo)info).Parent.Name;
                    mDescription  = (info as TableInfo).Description;
                 }
                 else if (info is TableFieldInfo)
@@ -42,7 +42,7 @@ namespace IxriRia.Meta.UserControl
                         )
                     {
                         // A field's parent is its table, so the schema sits two levels up.
-                        FSchema = ((InfoBase)((TableFieldInfo)info).Parent.Parent).Name;
+                        FSchema = ((TableFieldInfo)info).Parent.Parent.Name;
                     }
                     mDescription = (info as TableFieldInfo).Description;
                 }

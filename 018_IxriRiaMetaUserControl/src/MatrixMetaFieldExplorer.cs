@@ -2661,7 +2661,7 @@ namespace IxriRia.Meta.UserControl
 						if (((MetaFieldItem)treeListHitInfo.Node.Tag).FIeldType == enMetaFieldType.SysField ||
 						  ((MetaFieldItem)treeListHitInfo.Node.Tag).FIeldType == enMetaFieldType.CalculationMeasure)
 						{
-							object o = new TreeListCellToolTipInfo(treeListHitInfo.Node, treeListHitInfo.Column, (object)null);
+							object o = new TreeListCellToolTipInfo(treeListHitInfo.Node, treeListHitInfo.Column, null);
 							string info = "";
 							if (string.IsNullOrEmpty(((MetaFieldItem)treeListHitInfo.Node.Tag).TableName))
 							{
@@ -2797,16 +2797,15 @@ namespace IxriRia.Meta.UserControl
 		{
 			if (parent.HasChildren)
 			{
-				foreach (TreeListNode node in parent.Nodes)
+				foreach (TreeListNode treeListNode in parent.Nodes)
 				{
-					TreeListNode treeListNode2 = node as TreeListNode;
-					if (treeListNode2.HasChildren)
+					if (treeListNode.HasChildren)
 					{
-						getSelectedNodes(treeListNode2, items);
+						getSelectedNodes(treeListNode, items);
 					}
-					if (treeListNode2.Tag is MetaFieldItem)
+					if (treeListNode.Tag is MetaFieldItem)
 					{
-						items.Add(treeListNode2);
+						items.Add(treeListNode);
 					}
 				}
 			}
@@ -2994,9 +2993,8 @@ namespace IxriRia.Meta.UserControl
 				FMetaFieldDocument = new MetaFieldDocument();
 			}
 			FMetaFieldDocument.MetaFieldCollection.Clear();
-			foreach (TreeListNode node in FSheet.Nodes)
+			foreach (TreeListNode treeListNode in FSheet.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				metaFieldItem.IsGroupChild = false;
 				metaFieldItem.ParentID = "*ROOT*";
@@ -3016,9 +3014,8 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private void fnGetSubNodes(TreeListNode pNd)
 		{
-			foreach (TreeListNode node in pNd.Nodes)
+			foreach (TreeListNode treeListNode in pNd.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				if (metaFieldItem.FIeldType != enMetaFieldType.Folder)
 				{
@@ -3308,9 +3305,8 @@ namespace IxriRia.Meta.UserControl
 		private void fnCheckGetUniqueName(ref bool IsUnique, string newName)
 		{
 			IsUnique = true;
-			foreach (TreeListNode node in FSheet.Nodes)
+			foreach (TreeListNode treeListNode in FSheet.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				if (metaFieldItem.FIeldType != enMetaFieldType.Folder && metaFieldItem.Description.Trim().ToLower() == newName.Trim().ToLower() && !treeListNode.Focused)
 				{
@@ -3326,9 +3322,8 @@ namespace IxriRia.Meta.UserControl
 
 		private void fnCheckGetUniqueNameSubNodes(TreeListNode pNd, ref bool IsUnique, string newName)
 		{
-			foreach (TreeListNode node in pNd.Nodes)
+			foreach (TreeListNode treeListNode in pNd.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				// Unlike the root check, this side compares newName as given, without trimming or
 				// lowering it.
@@ -3350,9 +3345,8 @@ namespace IxriRia.Meta.UserControl
 		private void fnCheckGetUniqueNameByParentNode(ref bool IsUnique, string newName, TreeListNode nParent, TreeListNode nNode)
 		{
 			IsUnique = true;
-			foreach (TreeListNode node in nParent.Nodes)
+			foreach (TreeListNode treeListNode in nParent.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				if (metaFieldItem.FIeldType != enMetaFieldType.Folder && treeListNode != nNode && metaFieldItem.Description.Trim().ToLower() == newName.Trim().ToLower())
 				{
@@ -3626,9 +3620,8 @@ namespace IxriRia.Meta.UserControl
 		private void SubFilter(TreeListNode parent)
 		{
 			string text = tbxSearch.Text.ToLower().Trim();
-			foreach (TreeListNode node in parent.Nodes)
+			foreach (TreeListNode treeListNode in parent.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = treeListNode.Tag as MetaFieldItem;
 				if (metaFieldItem == null)
 				{

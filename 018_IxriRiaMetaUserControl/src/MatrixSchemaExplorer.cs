@@ -856,7 +856,7 @@ namespace IxriRia.Meta.UserControl
                         node.Tag = packet;
                         // Asynchronous: children appear in loader_OnGetTableInfoEnd with the
                         // schema passed back as paramTag.
-                        FDataLoaderItem.DataLoader.GetTableInfo((SchemaInfo)packet.SchemaInfo, enTableType.Schema, (object)packet);
+                        FDataLoaderItem.DataLoader.GetTableInfo((SchemaInfo)packet.SchemaInfo, enTableType.Schema, packet);
                         break;
                     case enMetaType.t4:
                         break;

@@ -1205,7 +1205,7 @@ namespace IxriRia.ComLib
         /// </summary>
         public static string HexaDecimal(byte color)
         {
-            return new string(new char[] { numToAF((int)(color / 16)), numToAF((int)(color % 16)) });
+            return new string(new char[] { numToAF(color / 16), numToAF(color % 16) });
         }
 
         /// <summary>
@@ -1226,7 +1226,7 @@ namespace IxriRia.ComLib
                 {
                     // string.Replace removes every occurrence of the matched text anywhere in the
                     // query, not only at the position where it matched.
-                    tempQuery = tempQuery.Replace(Convert.ToString(collect[i] as Match), "");
+                    tempQuery = tempQuery.Replace(Convert.ToString(collect[i]), "");
                 }
             }
 
@@ -1240,8 +1240,8 @@ namespace IxriRia.ComLib
             {
                 for (int i = 0; i < collect1.Count; i++)
                 {
-                    strI = Convert.ToString(collect1[i] as Match);
-                    tempQuery = tempQuery.Replace(Convert.ToString(collect1[i] as Match), "");
+                    strI = Convert.ToString(collect1[i]);
+                    tempQuery = tempQuery.Replace(Convert.ToString(collect1[i]), "");
                 }
             }
 
@@ -1256,7 +1256,7 @@ namespace IxriRia.ComLib
             {
                 for (int i = 0; i < collect2.Count; i++)
                 {
-                    tempQuery = tempQuery.Replace(Convert.ToString(collect2[i] as Match), "");
+                    tempQuery = tempQuery.Replace(Convert.ToString(collect2[i]), "");
                 }
             }
 
@@ -1271,7 +1271,7 @@ namespace IxriRia.ComLib
             {
                 for (int i = 0; i < collect3.Count; i++)
                 {
-                    tempQuery = tempQuery.Replace(Convert.ToString(collect3[i] as Match), "");
+                    tempQuery = tempQuery.Replace(Convert.ToString(collect3[i]), "");
                 }
             }
 

@@ -75,7 +75,7 @@ namespace IxriRia.ComLib
         /// Chains to the four-argument constructor with an empty key and no parents.
         /// </summary>
         public SheetInfo()
-            : this("", SheetType.WorkSheet, (ReportInfo)null, (SheetTypeInfo)null)
+            : this("", SheetType.WorkSheet, null, null)
         {
         }
 

@@ -383,7 +383,7 @@ namespace QueryBuilder.Diagram.Info
                     {
                         if (mGlobalFocusedTableField.Shape != null)
                         {
-                            TableInfo tbInfo = mGlobalFocusedTableField.Parent as TableInfo;
+                            TableInfo tbInfo = mGlobalFocusedTableField.Parent;
 
                             if (tbInfo != null)
                             {
@@ -420,7 +420,7 @@ namespace QueryBuilder.Diagram.Info
                 // 체크박스 영역을 클릭한 경우는 체크박스에서 처리한다
                 if (e.Location.X > this.CheckBoxIcon.Rectangle.X + this.CheckBoxIcon.Rectangle .Width)
                 {
-                    ((IDiagramEntity)this.Shape).Model.RaiseOnItemDrag(this, e);
+                    this.Shape.Model.RaiseOnItemDrag(this, e);
 
                     if (this.Info != null)
                     {

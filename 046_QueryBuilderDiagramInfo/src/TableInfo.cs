@@ -367,7 +367,7 @@ namespace QueryBuilder.Diagram.Info
         /// <summary>
         /// 툴팁 테두리 펜
         /// </summary>
-        public static Pen BorderPen = new Pen(Color.Blue, (float)1);
+        public static Pen BorderPen = new Pen(Color.Blue, 1);
     }
 
     /// <summary>
@@ -477,7 +477,7 @@ namespace QueryBuilder.Diagram.Info
             set { mScale = value; }
         }
 
-        long mPrecision = (long)0;
+        long mPrecision = 0;
 
         public long Precision
         {

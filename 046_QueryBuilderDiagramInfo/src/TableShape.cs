@@ -790,7 +790,7 @@ namespace QueryBuilder.Diagram.Info
             }
             // Connectors are painted after the children so they stay on top.
             for (int i = 0; i < this.Connectors.Count; i++)
-                ((IPaintable)this.Connectors[i]).Paint(g);
+                this.Connectors[i].Paint(g);
         }
 
         private void UpdateBody() 

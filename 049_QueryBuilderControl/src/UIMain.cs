@@ -390,7 +390,7 @@ namespace QueryBuilderControl
                         switch (info.ExecuteTagType)
                         {
                             case enExecuteTagType.SchemaRead:
-                                if ((int)e.Status.Code != 0)
+                                if (e.Status.Code != enErrorCode.errNone)
                                 {
                                     MessageBoxEx.ShowError(this
                                                      , ResourceHelper.getString("MSG_SERVICE_CALL_FAIL", "")
@@ -446,7 +446,7 @@ namespace QueryBuilderControl
                             // double-click replayed, only after that response.
                             case enExecuteTagType.AttributesReadPhysical:
                             case enExecuteTagType.AttributesReadPhysicalPK:
-                                if ((int)e.Status.Code != 0) mPendingNodes.Remove(info.Node);
+                                if (e.Status.Code != enErrorCode.errNone) mPendingNodes.Remove(info.Node);
                                 BindAttributeListEx(e, info);
 
                                 if (info.Node.TableInfo.DragDropFieldBinded)
@@ -476,7 +476,7 @@ namespace QueryBuilderControl
                             // only when that placeholder is gone.
                             case enExecuteTagType.DataPreView:
 
-                                if ((int)e.Status.Code != 0)
+                                if (e.Status.Code != enErrorCode.errNone)
                                 {
                                     try
                                     {
@@ -714,7 +714,7 @@ namespace QueryBuilderControl
 			{
 				// On failure the Loading placeholder is removed, so the folder shows empty rather
 				// than loading forever.
-				if( (int)reqeust.Status.Code != 0 )
+				if( reqeust.Status.Code != enErrorCode.errNone )
 				{
 					info.Node.Nodes.Clear();
 					return;
@@ -1186,7 +1186,7 @@ namespace QueryBuilderControl
 		{
 			try
 			{
-				if( (int)reqeust.Status.Code != 0 )
+				if( reqeust.Status.Code != enErrorCode.errNone )
 				{
 					MessageBoxEx.ShowError(this
 									 , ResourceHelper.getString( "MSG_SERVICE_CALL_FAIL", "")
@@ -1394,7 +1394,7 @@ namespace QueryBuilderControl
 		{
 			try
 			{
-				if( (int)reqeust.Status.Code != 0 )
+				if( reqeust.Status.Code != enErrorCode.errNone )
 				{
 					MessageBoxEx.ShowError(this
 									 , ResourceHelper.getString( "MSG_SERVICE_CALL_FAIL", "")
@@ -1479,7 +1479,7 @@ namespace QueryBuilderControl
 		{
 			try
 			{
-				if( (int)reqeust.Status.Code != 0 )
+				if( reqeust.Status.Code != enErrorCode.errNone )
 				{
 					MessageBoxEx.ShowError(this
 									 , ResourceHelper.getString( "MSG_SERVICE_CALL_FAIL", "" )
@@ -2179,7 +2179,7 @@ namespace QueryBuilderControl
 		{
 			try
 			{
-				if( (int)args.Status.Code != 0 )
+				if( args.Status.Code != enErrorCode.errNone )
 				{
 					return;
 				}
@@ -2276,7 +2276,7 @@ namespace QueryBuilderControl
 		{
 			try
 			{
-				if( (int)e.Status.Code != 0 )
+				if( e.Status.Code != enErrorCode.errNone )
 				{
 					return;
 				}

@@ -461,20 +461,20 @@ namespace QueryBuilderControl
                     switch (table.TableType)
                     {
                         case enTableType.Table:
-                            n3 = new SchemaNode(enNodeType.Table, ((InfoBase)table).Code, text, table);
+                            n3 = new SchemaNode(enNodeType.Table, table.Code, text, table);
                             break;
                         case enTableType.View:
-                            n3 = new SchemaNode(enNodeType.View, ((InfoBase)table).Code, text, table);
+                            n3 = new SchemaNode(enNodeType.View, table.Code, text, table);
                             break;
                         case enTableType.Synonym:
-                            n3 = new SchemaNode(enNodeType.Synonym, ((InfoBase)table).Code, text, table);
+                            n3 = new SchemaNode(enNodeType.Synonym, table.Code, text, table);
                             break;
                         // Queries are shown as view nodes, so like views they cannot be checked.
                         case enTableType.Query:
-                            n3 = new SchemaNode(enNodeType.View, ((InfoBase)table).Code, text, table);
+                            n3 = new SchemaNode(enNodeType.View, table.Code, text, table);
                             break;
                         default:
-                            n3 = new SchemaNode(enNodeType.Table, ((InfoBase)table).Code, text, table);
+                            n3 = new SchemaNode(enNodeType.Table, table.Code, text, table);
                             break;
                     }
 
@@ -498,24 +498,24 @@ namespace QueryBuilderControl
                         switch (field.DataType)
                         {
                             case enDataType.Period:
-                                n4 = new SchemaNode(enNodeType.Period, ((InfoBase)field).Code, text, field);
+                                n4 = new SchemaNode(enNodeType.Period, field.Code, text, field);
                                 break;
                             case enDataType.Measure:
-                                n4 = new SchemaNode(enNodeType.Measure, ((InfoBase)field).Code, text, field);
+                                n4 = new SchemaNode(enNodeType.Measure, field.Code, text, field);
                                 break;
                             case enDataType.MeasureCalc:
-                                n4 = new SchemaNode(enNodeType.MeasureCalc, ((InfoBase)field).Code, text, field);
+                                n4 = new SchemaNode(enNodeType.MeasureCalc, field.Code, text, field);
                                 break;
                             case enDataType.Dimension:
                             default:
-                                n4 = new SchemaNode(enNodeType.Dimension, ((InfoBase)field).Code, text, field);
+                                n4 = new SchemaNode(enNodeType.Dimension, field.Code, text, field);
                                 break;
                         }
 
                         // Checked is set while the node is not yet in the tree, so AfterCheck does
                         // not fire. Rebuilding the tree therefore never adds to or removes from
                         // SortColumns.
-                        if (mDiagramControl.Document.SortColumns.Contains(((InfoBase)field).Code))
+                        if (mDiagramControl.Document.SortColumns.Contains(field.Code))
                         {
                             n4.Checked = true;
                         }

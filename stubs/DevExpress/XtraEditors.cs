@@ -116,7 +116,7 @@ namespace DevExpress.XtraEditors
         public RepositoryItemComboBox Properties { get; private set; }
         public object EditValue
         {
-            get { return SelectedItem ?? (object)Text; }
+            get { return SelectedItem ?? Text; }
             set { int i = Items.IndexOf(value); if (i >= 0) SelectedIndex = i; else { SelectedIndex = -1; Text = Convert.ToString(value); } }
         }
     }
