@@ -303,11 +303,11 @@ namespace IxriRia.Meta.Config
         {
             // Only service URLs containing "/servlet/" get their own MRU file. A null serviceUrl
             // throws here.
-            int num1 = serviceUrl.IndexOf("/servlet/");
-            if (num1 >= 0)
+            int servletIndex = serviceUrl.IndexOf("/servlet/");
+            if (servletIndex >= 0)
             {
                 // uniqe file name
-                string filename = serviceUrl.Substring(0, num1 + 1) + userCode;
+                string filename = serviceUrl.Substring(0, servletIndex + 1) + userCode;
                 // Gives "MRU_" followed by 32 uppercase hex characters.
                 string hash = "MRU_" + getMD5HASH(filename).ToUpper();
                 return Path.Combine(GetConfigDirectory(), hash + ".ini");

@@ -558,7 +558,7 @@ namespace IxriRia.Meta.UserControl
         {
             try
             {
-                bool flag = false;
+                bool anyChecked = false;
                 if ((MsgBox.Question(base.Global.ReourceHelper.GetString("MESSAGE_DELETE_YN"), this) != DialogResult.OK))
                 {
                     return;
@@ -569,10 +569,10 @@ namespace IxriRia.Meta.UserControl
                     {
                         this.fnAppendAuthInfoTransactionCollection(i, WorkType.Delete);
                         this._SheetAuth.__RemoveRow(i);
-                        flag = true;
+                        anyChecked = true;
                     }
                 }
-                if (!flag && (this._SheetAuth.__CurrentRowIndex >= 0))
+                if (!anyChecked && (this._SheetAuth.__CurrentRowIndex >= 0))
                 {
                     this.fnAppendAuthInfoTransactionCollection(this._SheetAuth.__CurrentRowIndex, WorkType.Delete);
                     this._SheetAuth.__RemoveRow(this._SheetAuth.__CurrentRowIndex);
@@ -1143,30 +1143,30 @@ namespace IxriRia.Meta.UserControl
                             executer.EndTrans();
                             this._SheetAuth.__CurrentControl.BeginUpdate();
                             this._SheetAuth.__ClearRows();
-                            int num = 0;
+                            int authorityNo = 0;
                             foreach (DataRow row in packet.ReturnDataTable.Rows)
                             {
                                 // AUTHORITY_NO is a bit mask: 1 read, 2 write, 8 row filter, 0x10
                                 // column filter, 0x80 hidden. When 0x80 is set, READ and WRITE are
                                 // shown off whatever the low bits are. For example, 0x83 shows as
                                 // hidden only, and 11 shows READ and WRITE.
-                                num = Convert.ToInt32(row["AUTHORITY_NO"].ToString());
-                                bool flag = false;
-                                bool flag2 = false;
-                                bool flag3 = false;
-                                if ((num & 0x80) != 0x80)
+                                authorityNo = Convert.ToInt32(row["AUTHORITY_NO"].ToString());
+                                bool canRead = false;
+                                bool canWrite = false;
+                                bool isHidden = false;
+                                if ((authorityNo & 0x80) != 0x80)
                                 {
-                                    flag = (num & 1) == 1;
-                                    flag2 = (num & 2) == 2;
-                                    flag3 = false;
+                                    canRead = (authorityNo & 1) == 1;
+                                    canWrite = (authorityNo & 2) == 2;
+                                    isHidden = false;
                                 }
                                 else
                                 {
-                                    flag = false;
-                                    flag2 = false;
-                                    flag3 = true;
+                                    canRead = false;
+                                    canWrite = false;
+                                    isHidden = true;
                                 }
-                                this._SheetAuth.__CurrentDataSource.Rows.Add(new object[] { false, row["AUTH_SUBJECT_CODE"].ToString(), row["SUBJECT_NAME"].ToString(), row["AUTH_OBJECT_CODE"].ToString(), row["SUBJECT_CODE"].ToString(), row["OBJECT_CODE"].ToString(), num, row["ROWAUTH_CODE"].ToString(), flag, flag2, flag3, row["AUTH_PRIORITY"].ToString(), row["AUTH_COMMENTS"].ToString(), row["AUTH_GROUP_CODE"].ToString() });
+                                this._SheetAuth.__CurrentDataSource.Rows.Add(new object[] { false, row["AUTH_SUBJECT_CODE"].ToString(), row["SUBJECT_NAME"].ToString(), row["AUTH_OBJECT_CODE"].ToString(), row["SUBJECT_CODE"].ToString(), row["OBJECT_CODE"].ToString(), authorityNo, row["ROWAUTH_CODE"].ToString(), canRead, canWrite, isHidden, row["AUTH_PRIORITY"].ToString(), row["AUTH_COMMENTS"].ToString(), row["AUTH_GROUP_CODE"].ToString() });
                             }
                             if ((this._SheetAuth.__CurrentDataSource.Rows.Count > 0))
                             {
@@ -1309,7 +1309,7 @@ namespace IxriRia.Meta.UserControl
             {
                 if (((this.FPacketAuthInfo != null) && (this.FPacketAuthInfo.ReturnDataTable != null)))
                 {
-                    int num = 0;
+                    int authorityNo = 0;
                     foreach (DataRow row in this.FPacketAuthInfo.ReturnDataTable.Rows)
                     {
                         // An empty AUTHORITY_NO is treated as 0, so the row shows no rights. The
@@ -1317,30 +1317,30 @@ namespace IxriRia.Meta.UserControl
                         // empty text there.
                         if ((row["AUTHORITY_NO"] != null) && !string.IsNullOrEmpty(Convert.ToString(row["AUTHORITY_NO"].ToString())))
                         {
-                            num = Convert.ToInt32(row["AUTHORITY_NO"].ToString());
+                            authorityNo = Convert.ToInt32(row["AUTHORITY_NO"].ToString());
                         }
                         else
                         {
-                            num = 0;
+                            authorityNo = 0;
                         }
-                        bool flag = false;
-                        bool flag2 = false;
-                        bool flag3 = false;
-                        if ((num & 0x80) != 0x80)
+                        bool canRead = false;
+                        bool canWrite = false;
+                        bool isHidden = false;
+                        if ((authorityNo & 0x80) != 0x80)
                         {
-                            flag = (num & 1) == 1;
-                            flag2 = (num & 2) == 2;
-                            flag3 = false;
+                            canRead = (authorityNo & 1) == 1;
+                            canWrite = (authorityNo & 2) == 2;
+                            isHidden = false;
                         }
                         else
                         {
-                            flag = false;
-                            flag2 = false;
-                            flag3 = true;
+                            canRead = false;
+                            canWrite = false;
+                            isHidden = true;
                         }
                         // Rows are added to the existing table without clearing it first. The
                         // start step clears the grid before the request.
-                        this._SheetAuth.__CurrentDataSource.Rows.Add(new object[] { false, row["AUTH_SUBJECT_CODE"].ToString(), row["SUBJECT_NAME"].ToString(), row["AUTH_OBJECT_CODE"].ToString(), row["SUBJECT_CODE"].ToString(), row["OBJECT_CODE"].ToString(), num, row["ROWAUTH_CODE"].ToString(), flag, flag2, flag3, row["AUTH_PRIORITY"].ToString(), row["AUTH_COMMENTS"].ToString(), row["AUTH_GROUP_CODE"].ToString() });
+                        this._SheetAuth.__CurrentDataSource.Rows.Add(new object[] { false, row["AUTH_SUBJECT_CODE"].ToString(), row["SUBJECT_NAME"].ToString(), row["AUTH_OBJECT_CODE"].ToString(), row["SUBJECT_CODE"].ToString(), row["OBJECT_CODE"].ToString(), authorityNo, row["ROWAUTH_CODE"].ToString(), canRead, canWrite, isHidden, row["AUTH_PRIORITY"].ToString(), row["AUTH_COMMENTS"].ToString(), row["AUTH_GROUP_CODE"].ToString() });
                     }
                     if ((this._SheetAuth.__CurrentDataSource.Rows.Count > 0))
                     {
@@ -1393,7 +1393,7 @@ namespace IxriRia.Meta.UserControl
                 this.mUpdatingCellValues = true;
                 try
                 {
-                    bool flag;
+                    bool wasChecked;
                     string fieldName = this._SheetAuth.__CurrentView.Columns[Col].FieldName;
                     if (fieldName != null)
                     {
@@ -1401,9 +1401,9 @@ namespace IxriRia.Meta.UserControl
                         {
                             case "READ":
                             case "WRITE":
-                                flag = Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(Row, fieldName));
-                                this._SheetAuth.__SetRowCellValue(Row, fieldName, !flag);
-                                if (!flag)
+                                wasChecked = Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(Row, fieldName));
+                                this._SheetAuth.__SetRowCellValue(Row, fieldName, !wasChecked);
+                                if (!wasChecked)
                                 {
                                     this._SheetAuth.__SetRowCellValue(Row, "HIDE", false);
                                     if ((fieldName == "WRITE"))
@@ -1424,8 +1424,8 @@ namespace IxriRia.Meta.UserControl
                             // group fields, because a hidden subject keeps no other rights. The
                             // mask then becomes 0x80.
                             case "HIDE":
-                                flag = Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(Row, "HIDE"));
-                                if (!flag)
+                                wasChecked = Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(Row, "HIDE"));
+                                if (!wasChecked)
                                 {
                                     this._SheetAuth.__SetRowCellValue(Row, "READ", false);
                                     this._SheetAuth.__SetRowCellValue(Row, "WRITE", false);
@@ -1433,7 +1433,7 @@ namespace IxriRia.Meta.UserControl
                                     this._SheetAuth.__SetRowCellValue(Row, "AUTH_PRIORITY", "");
                                     this._SheetAuth.__SetRowCellValue(Row, "AUTH_GROUP_CODE", "");
                                 }
-                                this._SheetAuth.__SetRowCellValue(Row, "HIDE", !flag);
+                                this._SheetAuth.__SetRowCellValue(Row, "HIDE", !wasChecked);
                                 this.fnAppendAuthInfoTransactionCollection(Row, WorkType.Update);
                                 break;
                         }
@@ -1624,11 +1624,11 @@ namespace IxriRia.Meta.UserControl
                 }
                 else
                 {
-                    int num = Convert.ToInt32(str);
-                    if (num > 0)
+                    int keySeq = Convert.ToInt32(str);
+                    if (keySeq > 0)
                     {
                         packet.Columns.Add(new ColumnItem("ATTR_KEY_YESNO", "Y", ColumnType.VarChar, false));
-                        packet.Columns.Add(new ColumnItem("ATTR_KEY_SEQ", num.ToString(), ColumnType.Number, false));
+                        packet.Columns.Add(new ColumnItem("ATTR_KEY_SEQ", keySeq.ToString(), ColumnType.Number, false));
                     }
                     else
                     {
@@ -1694,9 +1694,9 @@ namespace IxriRia.Meta.UserControl
         {
             base.Global.ProgressBar.ShowProgressBar(this, null);
             base.Global.ProgressBar.SetProgressStatus("STATUS_COM_DATA_SAVE");
-            bool flag = this.fnColumnInfoCommitTrans();
-            bool flag2 = this.fnAuthorizonCommitTrans();
-            if ((flag && flag2))
+            bool columnsSaved = this.fnColumnInfoCommitTrans();
+            bool authoritySaved = this.fnAuthorizonCommitTrans();
+            if ((columnsSaved && authoritySaved))
             {
                 this.NotifyOnStatusMessageChanged(this, base.Global.ReourceHelper.GetString("STATUS_SAVE_COMPLETE"));
                 this.NotifyOnQueryCollectionStatusChange(this, false);
@@ -2010,20 +2010,20 @@ namespace IxriRia.Meta.UserControl
                 packet.Columns.Add(new ColumnItem("SUBJECT_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "SUBJECT_CODE"), ColumnType.VarChar, false));
                 packet.Columns.Add(new ColumnItem("OBJECT_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "OBJECT_CODE"), ColumnType.VarChar, false));
                 // Same mask rule as the save: 0x80 when hidden, otherwise READ = 1 and WRITE = 2.
-                int num2 = 0;
+                int authorityNo = 0;
                 if (Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(iRow, "HIDE")))
                 {
-                    num2 = 0x80;
+                    authorityNo = 0x80;
                 }
                 else
                 {
                     if (Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(iRow, "READ")))
                     {
-                        num2++;
+                        authorityNo++;
                     }
                     if (Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(iRow, "WRITE")))
                     {
-                        num2 += 2;
+                        authorityNo += 2;
                     }
                 }
                 switch (this._currentSchemaPacket.NodeTagType)
@@ -2035,14 +2035,14 @@ namespace IxriRia.Meta.UserControl
                     case enMetaType.Folder:
                         if (!string.IsNullOrEmpty(this._SheetAuth.__GetRowCellValueSTR(iRow, "AUTH_PRIORITY")) || !string.IsNullOrEmpty(this._SheetAuth.__GetRowCellValueSTR(iRow, "AUTH_GROUP_CODE")))
                         {
-                            if ((num2 & 0x80) != 0x80)
+                            if ((authorityNo & 0x80) != 0x80)
                             {
                                 // A new filter code is generated on every call, so repeated edits
                                 // of one row each replace ROWAUTH_CODE in the grid with a fresh
                                 // key.
                                 this._SheetAuth.__SetRowCellValue(iRow, "ROWAUTH_CODE", base.Global.CoreConnection.GetUniqueKey("CA"));
                                 packet.Columns.Add(new ColumnItem("ROWAUTH_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "ROWAUTH_CODE"), ColumnType.VarChar, false));
-                                num2 += 0x10;
+                                authorityNo += 0x10;
                             }
                             else
                             {
@@ -2069,11 +2069,11 @@ namespace IxriRia.Meta.UserControl
                         // WRITE with a filter gives 3 + 8 = 11. Hidden rows get an empty code.
                         if (!string.IsNullOrEmpty(this._SheetAuth.__GetRowCellValueSTR(iRow, "AUTH_COMMENTS")))
                         {
-                            if ((num2 & 0x80) != 0x80)
+                            if ((authorityNo & 0x80) != 0x80)
                             {
                                 this._SheetAuth.__SetRowCellValue(iRow, "ROWAUTH_CODE", base.Global.CoreConnection.GetUniqueKey("RA"));
                                 packet.Columns.Add(new ColumnItem("ROWAUTH_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "ROWAUTH_CODE"), ColumnType.VarChar, false));
-                                num2 += 8;
+                                authorityNo += 8;
                             }
                             else
                             {
@@ -2094,7 +2094,7 @@ namespace IxriRia.Meta.UserControl
                         packet.Columns.Add(new ColumnItem("ROWAUTH_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "ROWAUTH_CODE"), ColumnType.VarChar, false));
                         break;
                 }
-                packet.Columns.Add(new ColumnItem("AUTHORITY_NO", num2.ToString(), ColumnType.Number, false));
+                packet.Columns.Add(new ColumnItem("AUTHORITY_NO", authorityNo.ToString(), ColumnType.Number, false));
                 packet.Columns.Add(new ColumnItem("CREATE_DATE", BizFactory.GetBizObject(base.Global).GetSysDateText(), ColumnType.Date, false));
                 QueryDataPacket existing;
                 switch (workType)
@@ -2239,13 +2239,13 @@ namespace IxriRia.Meta.UserControl
             }
             if ((((ColumnItem) packet.Columns["WORKFLAG"]).ColumnValue == "D"))
             {
-                bool flag = false;
+                bool foundPending = false;
                 string columnValue = "";
                 foreach (QueryDataPacket packet3 in this.transactionColumnInfoCollection.DataPcketCollection)
                 {
                     if (((packet3.WorkType != WorkType.NONE) && (((ColumnItem) packet3.Columns["ATTR_CODE"]).ColumnValue == ((ColumnItem) packet.Columns["ATTR_CODE"]).ColumnValue)))
                     {
-                        flag = true;
+                        foundPending = true;
                         columnValue = ((ColumnItem) packet3.Columns["WORKFLAG"]).ColumnValue;
                         // A delete after a pending update is queued alongside it. A delete after a
                         // new record only cancels the new record, so nothing reaches the server
@@ -2261,20 +2261,20 @@ namespace IxriRia.Meta.UserControl
                         break;
                     }
                 }
-                if (!flag)
+                if (!foundPending)
                 {
                     this.transactionColumnInfoCollection.DataPcketCollection.Add(packet);
                 }
             }
             if ((((ColumnItem) packet.Columns["WORKFLAG"]).ColumnValue == "U"))
             {
-                bool flag2 = false;
+                bool foundPending = false;
                 string str2 = "";
                 foreach (QueryDataPacket packet4 in this.transactionColumnInfoCollection.DataPcketCollection)
                 {
                     if (((packet4.WorkType != WorkType.NONE) && (((ColumnItem) packet4.Columns["ATTR_CODE"]).ColumnValue == ((ColumnItem) packet.Columns["ATTR_CODE"]).ColumnValue)))
                     {
-                        flag2 = true;
+                        foundPending = true;
                         str2 = ((ColumnItem) packet4.Columns["WORKFLAG"]).ColumnValue;
                         if ((str2 == "U"))
                         {
@@ -2290,7 +2290,7 @@ namespace IxriRia.Meta.UserControl
                         break;
                     }
                 }
-                if (!flag2)
+                if (!foundPending)
                 {
                     this.transactionColumnInfoCollection.DataPcketCollection.Add(packet);
                 }

@@ -615,19 +615,19 @@ namespace IxriRia.Meta.UserControl
 				case enMetaFieldType.CalculationMeasure:
 					{
 						TreeListNode treeListNode = node;
-						bool flag = false;
+						bool inHierarchyGroup = false;
 						// Walks up from the target, itself included, to find whether it sits in a
 						// hierarchy group.
 						while (treeListNode != null)
 						{
 							if ((treeListNode.Tag as MetaFieldItem).Category == enMetaFieldCategory.HIERARCHY_GROUP)
 							{
-								flag = true;
+								inHierarchyGroup = true;
 								break;
 							}
 							treeListNode = treeListNode.ParentNode;
 						}
-						if (flag)
+						if (inHierarchyGroup)
 						{
 							// A hierarchy keeps one field per level, so several dragged nodes at
 							// once are refused.
@@ -1005,10 +1005,10 @@ namespace IxriRia.Meta.UserControl
 				{
 					List<LinkInfoPropertieEx> list = new List<LinkInfoPropertieEx>();
 					LinkInfoPropertie linkInfoPropertie = null;
-					object[] array = (object[])selectedObject;
-					foreach (object obj2 in array)
+					object[] selectedObjects = (object[])selectedObject;
+					foreach (object item in selectedObjects)
 					{
-						linkInfoPropertie = (obj2 as LinkInfoPropertie);
+						linkInfoPropertie = (item as LinkInfoPropertie);
 						if (linkInfoPropertie != null)
 						{
 							list.Add(new LinkInfoPropertieEx(linkInfoPropertie));
@@ -1192,7 +1192,7 @@ namespace IxriRia.Meta.UserControl
 			MetaFieldItem metaFieldItem = null;
 			TreeListNode treeListNode;
 			TreeListNode node;
-			int num = 0;
+			int nextIndex = 0;
 			TreeListNode treeListNode2;
 			List<TreeListNode> list;
 			List<TreeListNode> list2;
@@ -1270,20 +1270,20 @@ namespace IxriRia.Meta.UserControl
 				}
 				else if (moveAble == treeListNode)
 				{
-					num = -1;
+					nextIndex = -1;
 					if (treeListNode != null)
 					{
 						for (int i = 0; i < treeListNode.Nodes.Count; i++)
 						{
 							if (treeListNode.Nodes[i] == node)
 							{
-								num = i + 1;
+								nextIndex = i + 1;
 								break;
 							}
 						}
-						if (num >= 0)
+						if (nextIndex >= 0)
 						{
-							for (int i = num; i < treeListNode.Nodes.Count; i++)
+							for (int i = nextIndex; i < treeListNode.Nodes.Count; i++)
 							{
 								if (!list2.Contains(treeListNode.Nodes[i]))
 								{
@@ -1340,8 +1340,8 @@ namespace IxriRia.Meta.UserControl
 			MetaFieldItem metaFieldItem = null;
 			TreeListNode node;
 			TreeListNode treeListNode;
-			int num = 0;
-			bool flag = false;
+			int nextIndex = 0;
+			bool alreadySelected = false;
 			ArrayList arrayList;
 			try
 			{
@@ -1367,29 +1367,29 @@ namespace IxriRia.Meta.UserControl
 					case enMetaFieldType.SysField:
 					case enMetaFieldType.CalculationMeasure:
 						{
-							num = -1;
+							nextIndex = -1;
 							for (int i = 0; i < treeListNode.Nodes.Count; i++)
 							{
 								if (treeListNode.Nodes[i] == node)
 								{
-									num = i + 1;
+									nextIndex = i + 1;
 									break;
 								}
 							}
-							if (num >= 0)
+							if (nextIndex >= 0)
 							{
-								for (int i = num; i < treeListNode.Nodes.Count; i++)
+								for (int i = nextIndex; i < treeListNode.Nodes.Count; i++)
 								{
-									flag = false;
+									alreadySelected = false;
 									for (int j = 0; j < arrayList.Count; j++)
 									{
 										if (treeListNode.Nodes[i] == (TreeListNode)arrayList[j])
 										{
-											flag = true;
+											alreadySelected = true;
 											break;
 										}
 									}
-									if (!flag)
+									if (!alreadySelected)
 									{
 										arrayList.Add(treeListNode.Nodes[i]);
 									}
@@ -1696,12 +1696,12 @@ namespace IxriRia.Meta.UserControl
 				{
 					if (metaFieldItem.Formula != null)
 					{
-						int num = metaFieldItem.Formula.IndexOf("\n");
-						// Example: "SUM(A)\n+1" gives the caption "SUM(A)". num is 0 when the text
+						int lineBreak = metaFieldItem.Formula.IndexOf("\n");
+						// Example: "SUM(A)\n+1" gives the caption "SUM(A)". lineBreak is 0 when the text
 						// starts with a newline, so that formula is shown whole.
-						if (num > 0)
+						if (lineBreak > 0)
 						{
-							bm_Status.Caption = metaFieldItem.Formula.Substring(0, num);
+							bm_Status.Caption = metaFieldItem.Formula.Substring(0, lineBreak);
 						}
 						else
 						{
@@ -1839,13 +1839,13 @@ namespace IxriRia.Meta.UserControl
 						{
 							bm_fieldCopy.Visibility = BarItemVisibility.Never;
 						}
-						bool flag = false;
+						bool inHierarchyGroup = false;
 						TreeListNode treeListNode = node;
 						// The group node itself may still be moved. Fields inside a group may not
 						// be moved or copied, because their order is the hierarchy.
 						if ((treeListNode.Tag as MetaFieldItem).Category == enMetaFieldCategory.HIERARCHY_GROUP)
 						{
-							flag = false;
+							inHierarchyGroup = false;
 						}
 						else
 						{
@@ -1853,13 +1853,13 @@ namespace IxriRia.Meta.UserControl
 							{
 								if ((treeListNode.Tag as MetaFieldItem).Category == enMetaFieldCategory.HIERARCHY_GROUP)
 								{
-									flag = true;
+									inHierarchyGroup = true;
 									break;
 								}
 								treeListNode = treeListNode.ParentNode;
 							}
 						}
-						if (flag)
+						if (inHierarchyGroup)
 						{
 							mc_MoveTop.Visible = false;
 							mc_MoveUp.Visible = false;
@@ -2305,9 +2305,9 @@ namespace IxriRia.Meta.UserControl
 				TreeListNode treeListNode3 = null;
 				List<TreeListNode> list2 = new List<TreeListNode>();
 				List<TreeListNode> list3 = new List<TreeListNode>();
-				for (int num = list.Count - 1; num >= 0; num--)
+				for (int index = list.Count - 1; index >= 0; index--)
 				{
-					TreeListNode treeListNode = list[num];
+					TreeListNode treeListNode = list[index];
 					list2 = new List<TreeListNode>();
 					list3 = new List<TreeListNode>();
 					if (treeListNode.ParentNode != null)
@@ -2328,10 +2328,10 @@ namespace IxriRia.Meta.UserControl
 						}
 						treeListNode3 = null;
 					}
-					int num2 = list3.IndexOf(treeListNode);
+					int nodeIndex = list3.IndexOf(treeListNode);
 					for (int i = 0; i < list3.Count; i++)
 					{
-						if (i >= num2)
+						if (i >= nodeIndex)
 						{
 							FSheet.MoveNode(list3[i], treeListNode2);
 							list2.Add(list3[i]);
@@ -2427,10 +2427,10 @@ namespace IxriRia.Meta.UserControl
 						}
 						treeListNode3 = null;
 					}
-					int num = list4.IndexOf(treeListNode);
+					int nodeIndex = list4.IndexOf(treeListNode);
 					for (int i = 0; i < list4.Count; i++)
 					{
-						if (i >= num - 1)
+						if (i >= nodeIndex - 1)
 						{
 							FSheet.MoveNode(list4[i], treeListNode2);
 							list3.Add(list4[i]);
@@ -2946,10 +2946,10 @@ namespace IxriRia.Meta.UserControl
 		private void fnSetSubNodes(TreeListNode ParentNode, DataTable dtSource, string pid, string removeField)
 		{
 			string text = "";
-			DataRow[] array = dtSource.Select("[PCODE] = '" + pid.Replace("'", "''") + "'  ");
-			for (int i = 0; i < array.Length; i++)
+			DataRow[] childRows = dtSource.Select("[PCODE] = '" + pid.Replace("'", "''") + "'  ");
+			for (int i = 0; i < childRows.Length; i++)
 			{
-				text = array[i]["CODE"].ToString();
+				text = childRows[i]["CODE"].ToString();
 				MetaFieldItem metaFieldItem = FMetaFieldDocument.MetaFieldCollection[text] as MetaFieldItem;
 				if (FMatrixMetaFieldExplorerStyle != enMatrixMetaFieldExplorerStyle.UseMainWindow && text == removeField)
 				{
@@ -2979,7 +2979,7 @@ namespace IxriRia.Meta.UserControl
 				}
 				fnSetSubNodes(treeListNode, dtSource, text, removeField);
 			}
-			array = null;
+			childRows = null;
 		}
 
 		/// <summary>
@@ -3098,26 +3098,26 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private string fnGetNewUniqueName(string header)
 		{
-			int num = 1;
+			int suffix = 1;
 			string text = header;
-			bool flag = false;
+			bool nameTaken = false;
 			while (true)
 			{
-				flag = false;
+				nameTaken = false;
 				for (int i = 0; i < FMetaFieldDocument.MetaFieldCollection.Count; i++)
 				{
 					if ((FMetaFieldDocument.MetaFieldCollection[i] as MetaFieldItem).Name == text)
 					{
-						flag = true;
+						nameTaken = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!nameTaken)
 				{
 					break;
 				}
-				text = header + num;
-				num++;
+				text = header + suffix;
+				suffix++;
 			}
 			return text;
 		}
@@ -3235,11 +3235,11 @@ namespace IxriRia.Meta.UserControl
 				if (treeListNode.ParentNode != null)
 				{
 					string text = newItem.Description;
-					int num = 0;
-					bool flag = true;
-					while (flag)
+					int suffix = 0;
+					bool duplicateFound = true;
+					while (duplicateFound)
 					{
-						flag = false;
+						duplicateFound = false;
 						for (int i = 0; i < treeListNode.ParentNode.Nodes.Count; i++)
 						{
 							if (treeListNode.ParentNode.Nodes[i] != treeListNode)
@@ -3247,13 +3247,13 @@ namespace IxriRia.Meta.UserControl
 								MetaFieldItem metaFieldItem2 = treeListNode.ParentNode.Nodes[i].Tag as MetaFieldItem;
 								if (metaFieldItem2.Description == newItem.Description)
 								{
-									num++;
-									newItem.Description = text + num;
+									suffix++;
+									newItem.Description = text + suffix;
 									treeListNode.Tag = newItem;
 									// SetValue("Name") refers to the column, whose field is
 									// Description.
 									treeListNode.SetValue("Name", newItem.Description);
-									flag = true;
+									duplicateFound = true;
 									break;
 								}
 							}
@@ -3286,7 +3286,7 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private string fnGetUniqueFieldDescription(string newName)
 		{
-			int num = 0;
+			int suffix = 0;
 			bool IsUnique = true;
 			string text = newName;
 			fnCheckGetUniqueName(ref IsUnique, text);
@@ -3294,8 +3294,8 @@ namespace IxriRia.Meta.UserControl
 			{
 				while (!IsUnique)
 				{
-					num++;
-					text = newName + num;
+					suffix++;
+					text = newName + suffix;
 					fnCheckGetUniqueName(ref IsUnique, text);
 				}
 			}
@@ -3362,19 +3362,19 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private string fnGetUniqueFieldDescriptionByParentNode(string newName, TreeListNode nParent, TreeListNode nNode)
 		{
-			int num = 0;
-			bool flag = true;
+			int suffix = 0;
+			bool duplicateFound = true;
 			string text = newName;
-			while (flag)
+			while (duplicateFound)
 			{
-				flag = false;
+				duplicateFound = false;
 				for (int i = 0; i < nParent.Nodes.Count; i++)
 				{
 					if (nParent.Nodes[i] != nNode && (nParent.Nodes[i].Tag as MetaFieldItem).Description == text)
 					{
-						num++;
-						text = newName + num;
-						flag = true;
+						suffix++;
+						text = newName + suffix;
+						duplicateFound = true;
 						break;
 					}
 				}

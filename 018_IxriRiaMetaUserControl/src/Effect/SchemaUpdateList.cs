@@ -279,21 +279,21 @@ namespace IxriRia.Meta.UserControl.Effect
                 WorkItemNode tag;
                 fTreeList.BeginUpdate();
                 string str = this.txtKeyWord.Text.Trim().ToLower();
-                bool flag = !string.IsNullOrEmpty(str);
+                bool hasKeyword = !string.IsNullOrEmpty(str);
                 for (int i = fTreeList.Nodes.Count - 1; i >= 0; i--)
                 {
                     TreeListNode node = fTreeList.Nodes[i];
                     node.Visible = true;
-                    bool flag2 = false;
+                    bool anyTableVisible = false;
                     for (int j = node.Nodes.Count - 1; j >= 0; j--)
                     {
                         TreeListNode node2 = node.Nodes[j];
                         tag = node2.Tag as WorkItemNode;
                         node2.Visible = true;
-                        bool flag3 = false;
+                        bool anyColumnMatches = false;
                         // While a keyword is set, a table with no column children is always
                         // hidden, even if the table's own name matches.
-                        if (flag)
+                        if (hasKeyword)
                         {
                             for (int k = node2.Nodes.Count - 1; k >= 0; k--)
                             {
@@ -302,15 +302,15 @@ namespace IxriRia.Meta.UserControl.Effect
                                 if (tag.OBJECT_NAME.ToLower().IndexOf(str) >= 0)
                                 {
                                     node3.Visible = true;
-                                    flag3 = true;
-                                    flag2 = true;
+                                    anyColumnMatches = true;
+                                    anyTableVisible = true;
                                 }
                                 else
                                 {
                                     node3.Visible = false;
                                 }
                             }
-                            node2.Visible = flag3;
+                            node2.Visible = anyColumnMatches;
                             continue;
                         }
                         node2.Visible = true;
@@ -319,9 +319,9 @@ namespace IxriRia.Meta.UserControl.Effect
                             TreeListNode node4 = node2.Nodes[m];
                             node4.Visible = true;
                         }
-                        flag2 = true;
+                        anyTableVisible = true;
                     }
-                    node.Visible = flag2;
+                    node.Visible = anyTableVisible;
                 }
                 // Clears the focus because the focused node may have just been hidden.
                 fTreeList.FocusedNode = null;
