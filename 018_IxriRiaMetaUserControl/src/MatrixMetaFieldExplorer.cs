@@ -2314,8 +2314,7 @@ namespace IxriRia.Meta.UserControl
 					{
 						foreach (TreeListNode node in treeListNode.ParentNode.Nodes)
 						{
-							TreeListNode item2 = node;
-							list3.Add(item2);
+							list3.Add(node);
 						}
 						treeListNode3 = treeListNode.ParentNode;
 					}
@@ -2323,8 +2322,7 @@ namespace IxriRia.Meta.UserControl
 					{
 						foreach (TreeListNode node2 in FSheet.Nodes)
 						{
-							TreeListNode item3 = node2;
-							list3.Add(item3);
+							list3.Add(node2);
 						}
 						treeListNode3 = null;
 					}
@@ -2413,8 +2411,7 @@ namespace IxriRia.Meta.UserControl
 					{
 						foreach (TreeListNode node in treeListNode.ParentNode.Nodes)
 						{
-							TreeListNode item3 = node;
-							list4.Add(item3);
+							list4.Add(node);
 						}
 						treeListNode3 = treeListNode.ParentNode;
 					}
@@ -2422,8 +2419,7 @@ namespace IxriRia.Meta.UserControl
 					{
 						foreach (TreeListNode node2 in FSheet.Nodes)
 						{
-							TreeListNode item4 = node2;
-							list4.Add(item4);
+							list4.Add(node2);
 						}
 						treeListNode3 = null;
 					}

@@ -109,15 +109,13 @@ namespace QueryBuilder.Diagram.Core
         {
             try
             {
-				object						o;
                 Rectangle					r;
                 LinkInfo					info;
                 TableShape					tableShape;
 				DiagramControl				diagramControl;
                 LinkConnection				linkConnection;
 
-                o				= Controller.ParentControl;
-                diagramControl	= o as DiagramControl;
+                diagramControl	= Controller.ParentControl as DiagramControl;
                 r				= Rectangle.Empty;
 
                 if (this.mCommandType == enCommandType.Add)
@@ -220,15 +218,13 @@ namespace QueryBuilder.Diagram.Core
         {
             try
             {
-				object						o;
                 Rectangle					r;
                 LinkInfo					info;
                 TableShape					tableShape;
 				DiagramControl				diagramControl;
                 LinkConnection				linkConnection;
 
-                o							= Controller.ParentControl;
-                diagramControl				= o as DiagramControl;
+                diagramControl				= Controller.ParentControl as DiagramControl;
 
                 if (mTargetElements != null)
                 {
@@ -412,8 +408,7 @@ namespace QueryBuilder.Diagram.Core
 
         public override void Redo()
         {
-            object obj = Controller.ParentControl;
-            DiagramControl diagramControl = obj as DiagramControl;
+            DiagramControl diagramControl = Controller.ParentControl as DiagramControl;
 
             if (mCommandType == enCommandType.Add)
             {
