@@ -1154,10 +1154,10 @@ namespace IxriRia.Meta.UserControl
                                 bool canRead = false;
                                 bool canWrite = false;
                                 bool isHidden = false;
-                                if ((authorityNo & 0x80) != 0x80)
+                                if ((authorityNo & AUTH_HIDE) != AUTH_HIDE)
                                 {
-                                    canRead = (authorityNo & 1) == 1;
-                                    canWrite = (authorityNo & 2) == 2;
+                                    canRead = (authorityNo & AUTH_READ) == AUTH_READ;
+                                    canWrite = (authorityNo & AUTH_WRITE) == AUTH_WRITE;
                                     isHidden = false;
                                 }
                                 else
@@ -1326,10 +1326,10 @@ namespace IxriRia.Meta.UserControl
                         bool canRead = false;
                         bool canWrite = false;
                         bool isHidden = false;
-                        if ((authorityNo & 0x80) != 0x80)
+                        if ((authorityNo & AUTH_HIDE) != AUTH_HIDE)
                         {
-                            canRead = (authorityNo & 1) == 1;
-                            canWrite = (authorityNo & 2) == 2;
+                            canRead = (authorityNo & AUTH_READ) == AUTH_READ;
+                            canWrite = (authorityNo & AUTH_WRITE) == AUTH_WRITE;
                             isHidden = false;
                         }
                         else
@@ -1868,7 +1868,7 @@ namespace IxriRia.Meta.UserControl
                     authorityNo = 0;
                     if (Convert.ToBoolean(view["HIDE"]))
                     {
-                        authorityNo = 0x80;
+                        authorityNo = AUTH_HIDE;
                     }
                     else
                     {
@@ -1878,7 +1878,7 @@ namespace IxriRia.Meta.UserControl
                         }
                         if (Convert.ToBoolean(view["WRITE"]))
                         {
-                            authorityNo += 2;
+                            authorityNo += AUTH_WRITE;
                         }
                     }
                     // A row whose mask stays 0 (no READ, WRITE or HIDE) has no permission record
@@ -2013,7 +2013,7 @@ namespace IxriRia.Meta.UserControl
                 int authorityNo = 0;
                 if (Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(iRow, "HIDE")))
                 {
-                    authorityNo = 0x80;
+                    authorityNo = AUTH_HIDE;
                 }
                 else
                 {
@@ -2023,7 +2023,7 @@ namespace IxriRia.Meta.UserControl
                     }
                     if (Convert.ToBoolean(this._SheetAuth.__GetRowCellValue(iRow, "WRITE")))
                     {
-                        authorityNo += 2;
+                        authorityNo += AUTH_WRITE;
                     }
                 }
                 switch (this._currentSchemaPacket.NodeTagType)
@@ -2035,14 +2035,14 @@ namespace IxriRia.Meta.UserControl
                     case enMetaType.Folder:
                         if (!string.IsNullOrEmpty(this._SheetAuth.__GetRowCellValueSTR(iRow, "AUTH_PRIORITY")) || !string.IsNullOrEmpty(this._SheetAuth.__GetRowCellValueSTR(iRow, "AUTH_GROUP_CODE")))
                         {
-                            if ((authorityNo & 0x80) != 0x80)
+                            if ((authorityNo & AUTH_HIDE) != AUTH_HIDE)
                             {
                                 // A new filter code is generated on every call, so repeated edits
                                 // of one row each replace ROWAUTH_CODE in the grid with a fresh
                                 // key.
                                 this._SheetAuth.__SetRowCellValue(iRow, "ROWAUTH_CODE", base.Global.CoreConnection.GetUniqueKey("CA"));
                                 packet.Columns.Add(new ColumnItem("ROWAUTH_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "ROWAUTH_CODE"), ColumnType.VarChar, false));
-                                authorityNo += 0x10;
+                                authorityNo += AUTH_COLUMN;
                             }
                             else
                             {
@@ -2069,11 +2069,11 @@ namespace IxriRia.Meta.UserControl
                         // WRITE with a filter gives 3 + 8 = 11. Hidden rows get an empty code.
                         if (!string.IsNullOrEmpty(this._SheetAuth.__GetRowCellValueSTR(iRow, "AUTH_COMMENTS")))
                         {
-                            if ((authorityNo & 0x80) != 0x80)
+                            if ((authorityNo & AUTH_HIDE) != AUTH_HIDE)
                             {
                                 this._SheetAuth.__SetRowCellValue(iRow, "ROWAUTH_CODE", base.Global.CoreConnection.GetUniqueKey("RA"));
                                 packet.Columns.Add(new ColumnItem("ROWAUTH_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "ROWAUTH_CODE"), ColumnType.VarChar, false));
-                                authorityNo += 8;
+                                authorityNo += AUTH_ROW;
                             }
                             else
                             {

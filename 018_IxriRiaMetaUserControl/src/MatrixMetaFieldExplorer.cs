@@ -1485,11 +1485,11 @@ namespace IxriRia.Meta.UserControl
 					case enMetaFieldType.CalculationMeasure:
 						if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 						{
-							e.NodeImageIndex = 1;
+							e.NodeImageIndex = IMGIDX_ROOT_DIMENSION;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 						{
-							e.NodeImageIndex = 0;
+							e.NodeImageIndex = IMGIDX_ROOT_MEASURE;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 						{
@@ -1509,11 +1509,11 @@ namespace IxriRia.Meta.UserControl
 						{
 							if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 							{
-								e.NodeImageIndex = 1;
+								e.NodeImageIndex = IMGIDX_ROOT_DIMENSION;
 							}
 							else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 							{
-								e.NodeImageIndex = 0;
+								e.NodeImageIndex = IMGIDX_ROOT_MEASURE;
 							}
 							else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 							{
@@ -1530,11 +1530,11 @@ namespace IxriRia.Meta.UserControl
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 						{
-							e.NodeImageIndex = 4;
+							e.NodeImageIndex = IMGIDX_ITEM_DIMENSION;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 						{
-							e.NodeImageIndex = 5;
+							e.NodeImageIndex = IMGIDX_ITEM_MEASURE;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 						{
@@ -1550,10 +1550,10 @@ namespace IxriRia.Meta.UserControl
 						}
 						break;
 					case enMetaFieldType.IndividualFolder:
-						e.NodeImageIndex = (e.Node.Expanded ? 3 : 2);
+						e.NodeImageIndex = (e.Node.Expanded ? IMGIDX_FOLDER_OPEN : IMGIDX_FOLDER_CLOSE);
 						break;
 					case enMetaFieldType.Folder:
-						e.NodeImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+						e.NodeImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 				}
 			}
@@ -1586,11 +1586,11 @@ namespace IxriRia.Meta.UserControl
 					case enMetaFieldType.CalculationMeasure:
 						if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 						{
-							node.ImageIndex = 1;
+							node.ImageIndex = IMGIDX_ROOT_DIMENSION;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 						{
-							node.ImageIndex = 0;
+							node.ImageIndex = IMGIDX_ROOT_MEASURE;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 						{
@@ -1608,11 +1608,11 @@ namespace IxriRia.Meta.UserControl
 					case enMetaFieldType.SysField:
 						if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 						{
-							node.ImageIndex = 4;
+							node.ImageIndex = IMGIDX_ITEM_DIMENSION;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 						{
-							node.ImageIndex = 5;
+							node.ImageIndex = IMGIDX_ITEM_MEASURE;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 						{
@@ -1628,10 +1628,10 @@ namespace IxriRia.Meta.UserControl
 						}
 						break;
 					case enMetaFieldType.IndividualFolder:
-						node.ImageIndex = (node.Expanded ? 3 : 2);
+						node.ImageIndex = (node.Expanded ? IMGIDX_FOLDER_OPEN : IMGIDX_FOLDER_CLOSE);
 						break;
 					case enMetaFieldType.Folder:
-						node.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+						node.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 				}
 			}
@@ -1969,7 +1969,7 @@ namespace IxriRia.Meta.UserControl
 					metaFieldItem.Name
 				}, -1);
 				treeListNode.Tag = metaFieldItem;
-				treeListNode.ImageIndex = 2;
+				treeListNode.ImageIndex = IMGIDX_FOLDER_CLOSE;
 				metaFieldItem = null;
 				FSheet.OptionsBehavior.Editable = true;
 				NotifyOnDocumentModifyed();
@@ -2960,17 +2960,17 @@ namespace IxriRia.Meta.UserControl
 				switch (metaFieldItem.FIeldType)
 				{
 					case enMetaFieldType.CalculationMeasure:
-						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 					case enMetaFieldType.SysField:
-						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.MEASURE) ? 5 : 4);
+						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.MEASURE) ? IMGIDX_ITEM_MEASURE : IMGIDX_ITEM_DIMENSION);
 						break;
 					case enMetaFieldType.IndividualFolder:
-						treeListNode.ImageIndex = 3;
+						treeListNode.ImageIndex = IMGIDX_FOLDER_OPEN;
 						treeListNode.Expanded = true;
 						break;
 					case enMetaFieldType.Folder:
-						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 				}
 				fnSetSubNodes(treeListNode, dtSource, text, removeField);
@@ -3260,17 +3260,17 @@ namespace IxriRia.Meta.UserControl
 			switch (newItem.FIeldType)
 			{
 				case enMetaFieldType.CalculationMeasure:
-					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 					break;
 				case enMetaFieldType.SysField:
-					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.MEASURE) ? 5 : 4);
+					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.MEASURE) ? IMGIDX_ITEM_MEASURE : IMGIDX_ITEM_DIMENSION);
 					break;
 				case enMetaFieldType.IndividualFolder:
-					treeListNode.ImageIndex = 3;
+					treeListNode.ImageIndex = IMGIDX_FOLDER_OPEN;
 					treeListNode.Expanded = true;
 					break;
 				case enMetaFieldType.Folder:
-					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 					break;
 			}
 			return treeListNode;
@@ -3417,7 +3417,7 @@ namespace IxriRia.Meta.UserControl
 						metaFieldItem.Name
 					}, -1);
 					treeListNode.Tag = metaFieldItem;
-					treeListNode.ImageIndex = 2;
+					treeListNode.ImageIndex = IMGIDX_FOLDER_CLOSE;
 					metaFieldItem = null;
 				}
 			}
