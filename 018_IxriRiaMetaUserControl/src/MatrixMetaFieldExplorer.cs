@@ -615,19 +615,19 @@ namespace IxriRia.Meta.UserControl
 				case enMetaFieldType.CalculationMeasure:
 					{
 						TreeListNode treeListNode = node;
-						bool flag = false;
+						bool inHierarchyGroup = false;
 						// Walks up from the target, itself included, to find whether it sits in a
 						// hierarchy group.
 						while (treeListNode != null)
 						{
 							if ((treeListNode.Tag as MetaFieldItem).Category == enMetaFieldCategory.HIERARCHY_GROUP)
 							{
-								flag = true;
+								inHierarchyGroup = true;
 								break;
 							}
 							treeListNode = treeListNode.ParentNode;
 						}
-						if (flag)
+						if (inHierarchyGroup)
 						{
 							// A hierarchy keeps one field per level, so several dragged nodes at
 							// once are refused.
@@ -1005,10 +1005,10 @@ namespace IxriRia.Meta.UserControl
 				{
 					List<LinkInfoPropertieEx> list = new List<LinkInfoPropertieEx>();
 					LinkInfoPropertie linkInfoPropertie = null;
-					object[] array = (object[])selectedObject;
-					foreach (object obj2 in array)
+					object[] selectedObjects = (object[])selectedObject;
+					foreach (object item in selectedObjects)
 					{
-						linkInfoPropertie = (obj2 as LinkInfoPropertie);
+						linkInfoPropertie = (item as LinkInfoPropertie);
 						if (linkInfoPropertie != null)
 						{
 							list.Add(new LinkInfoPropertieEx(linkInfoPropertie));
@@ -1192,7 +1192,7 @@ namespace IxriRia.Meta.UserControl
 			MetaFieldItem metaFieldItem = null;
 			TreeListNode treeListNode;
 			TreeListNode node;
-			int num = 0;
+			int nextIndex = 0;
 			TreeListNode treeListNode2;
 			List<TreeListNode> list;
 			List<TreeListNode> list2;
@@ -1270,20 +1270,20 @@ namespace IxriRia.Meta.UserControl
 				}
 				else if (moveAble == treeListNode)
 				{
-					num = -1;
+					nextIndex = -1;
 					if (treeListNode != null)
 					{
 						for (int i = 0; i < treeListNode.Nodes.Count; i++)
 						{
 							if (treeListNode.Nodes[i] == node)
 							{
-								num = i + 1;
+								nextIndex = i + 1;
 								break;
 							}
 						}
-						if (num >= 0)
+						if (nextIndex >= 0)
 						{
-							for (int i = num; i < treeListNode.Nodes.Count; i++)
+							for (int i = nextIndex; i < treeListNode.Nodes.Count; i++)
 							{
 								if (!list2.Contains(treeListNode.Nodes[i]))
 								{
@@ -1340,8 +1340,8 @@ namespace IxriRia.Meta.UserControl
 			MetaFieldItem metaFieldItem = null;
 			TreeListNode node;
 			TreeListNode treeListNode;
-			int num = 0;
-			bool flag = false;
+			int nextIndex = 0;
+			bool alreadySelected = false;
 			ArrayList arrayList;
 			try
 			{
@@ -1367,29 +1367,29 @@ namespace IxriRia.Meta.UserControl
 					case enMetaFieldType.SysField:
 					case enMetaFieldType.CalculationMeasure:
 						{
-							num = -1;
+							nextIndex = -1;
 							for (int i = 0; i < treeListNode.Nodes.Count; i++)
 							{
 								if (treeListNode.Nodes[i] == node)
 								{
-									num = i + 1;
+									nextIndex = i + 1;
 									break;
 								}
 							}
-							if (num >= 0)
+							if (nextIndex >= 0)
 							{
-								for (int i = num; i < treeListNode.Nodes.Count; i++)
+								for (int i = nextIndex; i < treeListNode.Nodes.Count; i++)
 								{
-									flag = false;
+									alreadySelected = false;
 									for (int j = 0; j < arrayList.Count; j++)
 									{
 										if (treeListNode.Nodes[i] == (TreeListNode)arrayList[j])
 										{
-											flag = true;
+											alreadySelected = true;
 											break;
 										}
 									}
-									if (!flag)
+									if (!alreadySelected)
 									{
 										arrayList.Add(treeListNode.Nodes[i]);
 									}
@@ -1485,11 +1485,11 @@ namespace IxriRia.Meta.UserControl
 					case enMetaFieldType.CalculationMeasure:
 						if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 						{
-							e.NodeImageIndex = 1;
+							e.NodeImageIndex = IMGIDX_ROOT_DIMENSION;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 						{
-							e.NodeImageIndex = 0;
+							e.NodeImageIndex = IMGIDX_ROOT_MEASURE;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 						{
@@ -1509,11 +1509,11 @@ namespace IxriRia.Meta.UserControl
 						{
 							if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 							{
-								e.NodeImageIndex = 1;
+								e.NodeImageIndex = IMGIDX_ROOT_DIMENSION;
 							}
 							else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 							{
-								e.NodeImageIndex = 0;
+								e.NodeImageIndex = IMGIDX_ROOT_MEASURE;
 							}
 							else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 							{
@@ -1530,11 +1530,11 @@ namespace IxriRia.Meta.UserControl
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 						{
-							e.NodeImageIndex = 4;
+							e.NodeImageIndex = IMGIDX_ITEM_DIMENSION;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 						{
-							e.NodeImageIndex = 5;
+							e.NodeImageIndex = IMGIDX_ITEM_MEASURE;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 						{
@@ -1550,10 +1550,10 @@ namespace IxriRia.Meta.UserControl
 						}
 						break;
 					case enMetaFieldType.IndividualFolder:
-						e.NodeImageIndex = (e.Node.Expanded ? 3 : 2);
+						e.NodeImageIndex = (e.Node.Expanded ? IMGIDX_FOLDER_OPEN : IMGIDX_FOLDER_CLOSE);
 						break;
 					case enMetaFieldType.Folder:
-						e.NodeImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+						e.NodeImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 				}
 			}
@@ -1586,11 +1586,11 @@ namespace IxriRia.Meta.UserControl
 					case enMetaFieldType.CalculationMeasure:
 						if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 						{
-							node.ImageIndex = 1;
+							node.ImageIndex = IMGIDX_ROOT_DIMENSION;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 						{
-							node.ImageIndex = 0;
+							node.ImageIndex = IMGIDX_ROOT_MEASURE;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 						{
@@ -1608,11 +1608,11 @@ namespace IxriRia.Meta.UserControl
 					case enMetaFieldType.SysField:
 						if (metaFieldItem.Category == enMetaFieldCategory.DIMENSION)
 						{
-							node.ImageIndex = 4;
+							node.ImageIndex = IMGIDX_ITEM_DIMENSION;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.MEASURE)
 						{
-							node.ImageIndex = 5;
+							node.ImageIndex = IMGIDX_ITEM_MEASURE;
 						}
 						else if (metaFieldItem.Category == enMetaFieldCategory.TIME_PERIOD)
 						{
@@ -1628,10 +1628,10 @@ namespace IxriRia.Meta.UserControl
 						}
 						break;
 					case enMetaFieldType.IndividualFolder:
-						node.ImageIndex = (node.Expanded ? 3 : 2);
+						node.ImageIndex = (node.Expanded ? IMGIDX_FOLDER_OPEN : IMGIDX_FOLDER_CLOSE);
 						break;
 					case enMetaFieldType.Folder:
-						node.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+						node.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 				}
 			}
@@ -1696,12 +1696,12 @@ namespace IxriRia.Meta.UserControl
 				{
 					if (metaFieldItem.Formula != null)
 					{
-						int num = metaFieldItem.Formula.IndexOf("\n");
-						// Example: "SUM(A)\n+1" gives the caption "SUM(A)". num is 0 when the text
+						int lineBreak = metaFieldItem.Formula.IndexOf("\n");
+						// Example: "SUM(A)\n+1" gives the caption "SUM(A)". lineBreak is 0 when the text
 						// starts with a newline, so that formula is shown whole.
-						if (num > 0)
+						if (lineBreak > 0)
 						{
-							bm_Status.Caption = metaFieldItem.Formula.Substring(0, num);
+							bm_Status.Caption = metaFieldItem.Formula.Substring(0, lineBreak);
 						}
 						else
 						{
@@ -1839,13 +1839,13 @@ namespace IxriRia.Meta.UserControl
 						{
 							bm_fieldCopy.Visibility = BarItemVisibility.Never;
 						}
-						bool flag = false;
+						bool inHierarchyGroup = false;
 						TreeListNode treeListNode = node;
 						// The group node itself may still be moved. Fields inside a group may not
 						// be moved or copied, because their order is the hierarchy.
 						if ((treeListNode.Tag as MetaFieldItem).Category == enMetaFieldCategory.HIERARCHY_GROUP)
 						{
-							flag = false;
+							inHierarchyGroup = false;
 						}
 						else
 						{
@@ -1853,13 +1853,13 @@ namespace IxriRia.Meta.UserControl
 							{
 								if ((treeListNode.Tag as MetaFieldItem).Category == enMetaFieldCategory.HIERARCHY_GROUP)
 								{
-									flag = true;
+									inHierarchyGroup = true;
 									break;
 								}
 								treeListNode = treeListNode.ParentNode;
 							}
 						}
-						if (flag)
+						if (inHierarchyGroup)
 						{
 							mc_MoveTop.Visible = false;
 							mc_MoveUp.Visible = false;
@@ -1969,7 +1969,7 @@ namespace IxriRia.Meta.UserControl
 					metaFieldItem.Name
 				}, -1);
 				treeListNode.Tag = metaFieldItem;
-				treeListNode.ImageIndex = 2;
+				treeListNode.ImageIndex = IMGIDX_FOLDER_CLOSE;
 				metaFieldItem = null;
 				FSheet.OptionsBehavior.Editable = true;
 				NotifyOnDocumentModifyed();
@@ -2305,17 +2305,16 @@ namespace IxriRia.Meta.UserControl
 				TreeListNode treeListNode3 = null;
 				List<TreeListNode> list2 = new List<TreeListNode>();
 				List<TreeListNode> list3 = new List<TreeListNode>();
-				for (int num = list.Count - 1; num >= 0; num--)
+				for (int index = list.Count - 1; index >= 0; index--)
 				{
-					TreeListNode treeListNode = list[num];
+					TreeListNode treeListNode = list[index];
 					list2 = new List<TreeListNode>();
 					list3 = new List<TreeListNode>();
 					if (treeListNode.ParentNode != null)
 					{
 						foreach (TreeListNode node in treeListNode.ParentNode.Nodes)
 						{
-							TreeListNode item2 = node;
-							list3.Add(item2);
+							list3.Add(node);
 						}
 						treeListNode3 = treeListNode.ParentNode;
 					}
@@ -2323,15 +2322,14 @@ namespace IxriRia.Meta.UserControl
 					{
 						foreach (TreeListNode node2 in FSheet.Nodes)
 						{
-							TreeListNode item3 = node2;
-							list3.Add(item3);
+							list3.Add(node2);
 						}
 						treeListNode3 = null;
 					}
-					int num2 = list3.IndexOf(treeListNode);
+					int nodeIndex = list3.IndexOf(treeListNode);
 					for (int i = 0; i < list3.Count; i++)
 					{
-						if (i >= num2)
+						if (i >= nodeIndex)
 						{
 							FSheet.MoveNode(list3[i], treeListNode2);
 							list2.Add(list3[i]);
@@ -2413,8 +2411,7 @@ namespace IxriRia.Meta.UserControl
 					{
 						foreach (TreeListNode node in treeListNode.ParentNode.Nodes)
 						{
-							TreeListNode item3 = node;
-							list4.Add(item3);
+							list4.Add(node);
 						}
 						treeListNode3 = treeListNode.ParentNode;
 					}
@@ -2422,15 +2419,14 @@ namespace IxriRia.Meta.UserControl
 					{
 						foreach (TreeListNode node2 in FSheet.Nodes)
 						{
-							TreeListNode item4 = node2;
-							list4.Add(item4);
+							list4.Add(node2);
 						}
 						treeListNode3 = null;
 					}
-					int num = list4.IndexOf(treeListNode);
+					int nodeIndex = list4.IndexOf(treeListNode);
 					for (int i = 0; i < list4.Count; i++)
 					{
-						if (i >= num - 1)
+						if (i >= nodeIndex - 1)
 						{
 							FSheet.MoveNode(list4[i], treeListNode2);
 							list3.Add(list4[i]);
@@ -2661,7 +2657,7 @@ namespace IxriRia.Meta.UserControl
 						if (((MetaFieldItem)treeListHitInfo.Node.Tag).FIeldType == enMetaFieldType.SysField ||
 						  ((MetaFieldItem)treeListHitInfo.Node.Tag).FIeldType == enMetaFieldType.CalculationMeasure)
 						{
-							object o = new TreeListCellToolTipInfo(treeListHitInfo.Node, treeListHitInfo.Column, (object)null);
+							object o = new TreeListCellToolTipInfo(treeListHitInfo.Node, treeListHitInfo.Column, null);
 							string info = "";
 							if (string.IsNullOrEmpty(((MetaFieldItem)treeListHitInfo.Node.Tag).TableName))
 							{
@@ -2797,16 +2793,15 @@ namespace IxriRia.Meta.UserControl
 		{
 			if (parent.HasChildren)
 			{
-				foreach (TreeListNode node in parent.Nodes)
+				foreach (TreeListNode treeListNode in parent.Nodes)
 				{
-					TreeListNode treeListNode2 = node as TreeListNode;
-					if (treeListNode2.HasChildren)
+					if (treeListNode.HasChildren)
 					{
-						getSelectedNodes(treeListNode2, items);
+						getSelectedNodes(treeListNode, items);
 					}
-					if (treeListNode2.Tag is MetaFieldItem)
+					if (treeListNode.Tag is MetaFieldItem)
 					{
-						items.Add(treeListNode2);
+						items.Add(treeListNode);
 					}
 				}
 			}
@@ -2947,10 +2942,10 @@ namespace IxriRia.Meta.UserControl
 		private void fnSetSubNodes(TreeListNode ParentNode, DataTable dtSource, string pid, string removeField)
 		{
 			string text = "";
-			DataRow[] array = dtSource.Select("[PCODE] = '" + pid.Replace("'", "''") + "'  ");
-			for (int i = 0; i < array.Length; i++)
+			DataRow[] childRows = dtSource.Select("[PCODE] = '" + pid.Replace("'", "''") + "'  ");
+			for (int i = 0; i < childRows.Length; i++)
 			{
-				text = array[i]["CODE"].ToString();
+				text = childRows[i]["CODE"].ToString();
 				MetaFieldItem metaFieldItem = FMetaFieldDocument.MetaFieldCollection[text] as MetaFieldItem;
 				if (FMatrixMetaFieldExplorerStyle != enMatrixMetaFieldExplorerStyle.UseMainWindow && text == removeField)
 				{
@@ -2965,22 +2960,22 @@ namespace IxriRia.Meta.UserControl
 				switch (metaFieldItem.FIeldType)
 				{
 					case enMetaFieldType.CalculationMeasure:
-						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 					case enMetaFieldType.SysField:
-						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.MEASURE) ? 5 : 4);
+						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.MEASURE) ? IMGIDX_ITEM_MEASURE : IMGIDX_ITEM_DIMENSION);
 						break;
 					case enMetaFieldType.IndividualFolder:
-						treeListNode.ImageIndex = 3;
+						treeListNode.ImageIndex = IMGIDX_FOLDER_OPEN;
 						treeListNode.Expanded = true;
 						break;
 					case enMetaFieldType.Folder:
-						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 				}
 				fnSetSubNodes(treeListNode, dtSource, text, removeField);
 			}
-			array = null;
+			childRows = null;
 		}
 
 		/// <summary>
@@ -2994,9 +2989,8 @@ namespace IxriRia.Meta.UserControl
 				FMetaFieldDocument = new MetaFieldDocument();
 			}
 			FMetaFieldDocument.MetaFieldCollection.Clear();
-			foreach (TreeListNode node in FSheet.Nodes)
+			foreach (TreeListNode treeListNode in FSheet.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				metaFieldItem.IsGroupChild = false;
 				metaFieldItem.ParentID = "*ROOT*";
@@ -3016,9 +3010,8 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private void fnGetSubNodes(TreeListNode pNd)
 		{
-			foreach (TreeListNode node in pNd.Nodes)
+			foreach (TreeListNode treeListNode in pNd.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				if (metaFieldItem.FIeldType != enMetaFieldType.Folder)
 				{
@@ -3101,26 +3094,26 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private string fnGetNewUniqueName(string header)
 		{
-			int num = 1;
+			int suffix = 1;
 			string text = header;
-			bool flag = false;
+			bool nameTaken = false;
 			while (true)
 			{
-				flag = false;
+				nameTaken = false;
 				for (int i = 0; i < FMetaFieldDocument.MetaFieldCollection.Count; i++)
 				{
 					if ((FMetaFieldDocument.MetaFieldCollection[i] as MetaFieldItem).Name == text)
 					{
-						flag = true;
+						nameTaken = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!nameTaken)
 				{
 					break;
 				}
-				text = header + num;
-				num++;
+				text = header + suffix;
+				suffix++;
 			}
 			return text;
 		}
@@ -3238,11 +3231,11 @@ namespace IxriRia.Meta.UserControl
 				if (treeListNode.ParentNode != null)
 				{
 					string text = newItem.Description;
-					int num = 0;
-					bool flag = true;
-					while (flag)
+					int suffix = 0;
+					bool duplicateFound = true;
+					while (duplicateFound)
 					{
-						flag = false;
+						duplicateFound = false;
 						for (int i = 0; i < treeListNode.ParentNode.Nodes.Count; i++)
 						{
 							if (treeListNode.ParentNode.Nodes[i] != treeListNode)
@@ -3250,13 +3243,13 @@ namespace IxriRia.Meta.UserControl
 								MetaFieldItem metaFieldItem2 = treeListNode.ParentNode.Nodes[i].Tag as MetaFieldItem;
 								if (metaFieldItem2.Description == newItem.Description)
 								{
-									num++;
-									newItem.Description = text + num;
+									suffix++;
+									newItem.Description = text + suffix;
 									treeListNode.Tag = newItem;
 									// SetValue("Name") refers to the column, whose field is
 									// Description.
 									treeListNode.SetValue("Name", newItem.Description);
-									flag = true;
+									duplicateFound = true;
 									break;
 								}
 							}
@@ -3267,17 +3260,17 @@ namespace IxriRia.Meta.UserControl
 			switch (newItem.FIeldType)
 			{
 				case enMetaFieldType.CalculationMeasure:
-					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 					break;
 				case enMetaFieldType.SysField:
-					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.MEASURE) ? 5 : 4);
+					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.MEASURE) ? IMGIDX_ITEM_MEASURE : IMGIDX_ITEM_DIMENSION);
 					break;
 				case enMetaFieldType.IndividualFolder:
-					treeListNode.ImageIndex = 3;
+					treeListNode.ImageIndex = IMGIDX_FOLDER_OPEN;
 					treeListNode.Expanded = true;
 					break;
 				case enMetaFieldType.Folder:
-					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.DIMENSION) ? 1 : 0);
+					treeListNode.ImageIndex = ((newItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 					break;
 			}
 			return treeListNode;
@@ -3289,7 +3282,7 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private string fnGetUniqueFieldDescription(string newName)
 		{
-			int num = 0;
+			int suffix = 0;
 			bool IsUnique = true;
 			string text = newName;
 			fnCheckGetUniqueName(ref IsUnique, text);
@@ -3297,8 +3290,8 @@ namespace IxriRia.Meta.UserControl
 			{
 				while (!IsUnique)
 				{
-					num++;
-					text = newName + num;
+					suffix++;
+					text = newName + suffix;
 					fnCheckGetUniqueName(ref IsUnique, text);
 				}
 			}
@@ -3308,9 +3301,8 @@ namespace IxriRia.Meta.UserControl
 		private void fnCheckGetUniqueName(ref bool IsUnique, string newName)
 		{
 			IsUnique = true;
-			foreach (TreeListNode node in FSheet.Nodes)
+			foreach (TreeListNode treeListNode in FSheet.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				if (metaFieldItem.FIeldType != enMetaFieldType.Folder && metaFieldItem.Description.Trim().ToLower() == newName.Trim().ToLower() && !treeListNode.Focused)
 				{
@@ -3326,9 +3318,8 @@ namespace IxriRia.Meta.UserControl
 
 		private void fnCheckGetUniqueNameSubNodes(TreeListNode pNd, ref bool IsUnique, string newName)
 		{
-			foreach (TreeListNode node in pNd.Nodes)
+			foreach (TreeListNode treeListNode in pNd.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				// Unlike the root check, this side compares newName as given, without trimming or
 				// lowering it.
@@ -3350,9 +3341,8 @@ namespace IxriRia.Meta.UserControl
 		private void fnCheckGetUniqueNameByParentNode(ref bool IsUnique, string newName, TreeListNode nParent, TreeListNode nNode)
 		{
 			IsUnique = true;
-			foreach (TreeListNode node in nParent.Nodes)
+			foreach (TreeListNode treeListNode in nParent.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = (MetaFieldItem)treeListNode.Tag;
 				if (metaFieldItem.FIeldType != enMetaFieldType.Folder && treeListNode != nNode && metaFieldItem.Description.Trim().ToLower() == newName.Trim().ToLower())
 				{
@@ -3368,19 +3358,19 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private string fnGetUniqueFieldDescriptionByParentNode(string newName, TreeListNode nParent, TreeListNode nNode)
 		{
-			int num = 0;
-			bool flag = true;
+			int suffix = 0;
+			bool duplicateFound = true;
 			string text = newName;
-			while (flag)
+			while (duplicateFound)
 			{
-				flag = false;
+				duplicateFound = false;
 				for (int i = 0; i < nParent.Nodes.Count; i++)
 				{
 					if (nParent.Nodes[i] != nNode && (nParent.Nodes[i].Tag as MetaFieldItem).Description == text)
 					{
-						num++;
-						text = newName + num;
-						flag = true;
+						suffix++;
+						text = newName + suffix;
+						duplicateFound = true;
 						break;
 					}
 				}
@@ -3427,7 +3417,7 @@ namespace IxriRia.Meta.UserControl
 						metaFieldItem.Name
 					}, -1);
 					treeListNode.Tag = metaFieldItem;
-					treeListNode.ImageIndex = 2;
+					treeListNode.ImageIndex = IMGIDX_FOLDER_CLOSE;
 					metaFieldItem = null;
 				}
 			}
@@ -3626,9 +3616,8 @@ namespace IxriRia.Meta.UserControl
 		private void SubFilter(TreeListNode parent)
 		{
 			string text = tbxSearch.Text.ToLower().Trim();
-			foreach (TreeListNode node in parent.Nodes)
+			foreach (TreeListNode treeListNode in parent.Nodes)
 			{
-				TreeListNode treeListNode = node as TreeListNode;
 				MetaFieldItem metaFieldItem = treeListNode.Tag as MetaFieldItem;
 				if (metaFieldItem == null)
 				{
