@@ -45,7 +45,7 @@ namespace MatrixShellLib
             // The connection point is found by interface id on the container passed to the
             // constructor.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pConnectionPoint);
-            this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)pConnectionPoint;
+            this.m_ConnectionPoint = pConnectionPoint;
             this.m_aEventSinkHelpers = new global::System.Collections.ArrayList();
         }
 
@@ -95,7 +95,7 @@ namespace MatrixShellLib
                         _IFolderFileListCtrlEvents_SinkHelper sinkHelper = (_IFolderFileListCtrlEvents_SinkHelper)this.m_aEventSinkHelpers[index];
                         // Delegate.Equals matches on target and method. A new delegate instance
                         // for the same method on the same object still matches.
-                        if (sinkHelper.m_OnItemClickDelegate != null && ((global::System.Delegate)sinkHelper.m_OnItemClickDelegate).Equals((object)pDelegate))
+                        if (sinkHelper.m_OnItemClickDelegate != null && sinkHelper.m_OnItemClickDelegate.Equals(pDelegate))
                         {
                             // Only the first matching sink is removed, so a handler added twice
                             // needs two removes.
@@ -107,8 +107,8 @@ namespace MatrixShellLib
                             if (count == 1)
                             {
                                 global::System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
-                                this.m_aEventSinkHelpers = (global::System.Collections.ArrayList)null;
+                                this.m_ConnectionPoint = null;
+                                this.m_aEventSinkHelpers = null;
                             }
                             // Returning here keeps each call to one removal. The loop bound still
                             // holds the old count, which is now one past the end of the list.
@@ -159,15 +159,15 @@ namespace MatrixShellLib
                     {
                         _IFolderFileListCtrlEvents_SinkHelper sinkHelper = (_IFolderFileListCtrlEvents_SinkHelper)this.m_aEventSinkHelpers[index];
                         // The null check skips sinks that were created for OnItemClick.
-                        if (sinkHelper.m_OnSelectionChangedDelegate != null && ((global::System.Delegate)sinkHelper.m_OnSelectionChangedDelegate).Equals((object)pDelegate))
+                        if (sinkHelper.m_OnSelectionChangedDelegate != null && sinkHelper.m_OnSelectionChangedDelegate.Equals(pDelegate))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                             if (count == 1)
                             {
                                 global::System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
-                                this.m_aEventSinkHelpers = (global::System.Collections.ArrayList)null;
+                                this.m_ConnectionPoint = null;
+                                this.m_aEventSinkHelpers = null;
                             }
                             return;
                         }
@@ -192,7 +192,7 @@ namespace MatrixShellLib
         public void Dispose()
         {
             this.Finalize();
-            global::System.GC.SuppressFinalize((object)this);
+            global::System.GC.SuppressFinalize(this);
         }
     }
 
@@ -229,7 +229,7 @@ namespace MatrixShellLib
                     194,
                     185});
             this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pConnectionPoint);
-            this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)pConnectionPoint;
+            this.m_ConnectionPoint = pConnectionPoint;
             this.m_aEventSinkHelpers = new global::System.Collections.ArrayList();
         }
 
@@ -241,7 +241,7 @@ namespace MatrixShellLib
         public void Dispose()
         {
             this.Finalize();
-            global::System.GC.SuppressFinalize((object)this);
+            global::System.GC.SuppressFinalize(this);
         }
     }
 
@@ -278,7 +278,7 @@ namespace MatrixShellLib
                     115,
                     231});
             this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pConnectionPoint);
-            this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)pConnectionPoint;
+            this.m_ConnectionPoint = pConnectionPoint;
             this.m_aEventSinkHelpers = new global::System.Collections.ArrayList();
         }
 
@@ -290,7 +290,7 @@ namespace MatrixShellLib
         public void Dispose()
         {
             this.Finalize();
-            global::System.GC.SuppressFinalize((object)this);
+            global::System.GC.SuppressFinalize(this);
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace MatrixShellLib
 {
-    [ClassInterface((short)0), Guid("E4000562-3527-40D5-999C-01556E5300B2"), TypeLibType(2)]
+    [ClassInterface(ClassInterfaceType.None), Guid("E4000562-3527-40D5-999C-01556E5300B2"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComSourceInterfaces("MatrixShellLib._IDialogsEvents\0\0")]
     [ComImport]
     public class DialogsClass : IDialogs, Dialogs, _IDialogsEvents_Event
@@ -25,7 +25,7 @@ namespace MatrixShellLib
         public virtual extern object GetNextItem();
     }
 
-    [ClassInterface((short)0), Guid("31664FFA-C683-4B61-9680-BD1554985186"), TypeLibType(0x22)]
+    [ClassInterface(ClassInterfaceType.None), Guid("31664FFA-C683-4B61-9680-BD1554985186"), TypeLibType(0x22)]
     [ComSourceInterfaces("MatrixShellLib._IFolderFileListCtrlEvents\0\0")]
     [ComImport]
     public class FolderFileListCtrlClass : IFolderFileListCtrl, FolderFileListCtrl, _IFolderFileListCtrlEvents_Event
@@ -48,7 +48,7 @@ namespace MatrixShellLib
         public virtual extern bool HitTest([In] int x, [In] int y, [MarshalAs(UnmanagedType.IDispatch)] out object pHitNode);
     }
 
-    [ClassInterface((short)0), Guid("32AA2A98-22CB-4511-B7F6-24D3A9873642"), TypeLibType(0x22)]
+    [ClassInterface(ClassInterfaceType.None), Guid("32AA2A98-22CB-4511-B7F6-24D3A9873642"), TypeLibType(0x22)]
     [ComSourceInterfaces("MatrixShellLib._IFolderTreeCtrlEvents\0\0")]
     [ComImport]
     public class FolderTreeCtrlClass : IFolderTreeCtrl, FolderTreeCtrl, _IFolderTreeCtrlEvents_Event
@@ -107,7 +107,7 @@ namespace MatrixShellLib
     /// A dispatch-only interface, so native events reach OnItemClick and OnSelectionChanged by
     /// DispId 1 and 2, not by method order.
     /// </summary>
-    [Guid("E597B7A7-DE21-4B8D-9485-634FB0297D3A"), TypeLibType(0x1000), InterfaceType(2)]
+    [Guid("E597B7A7-DE21-4B8D-9485-634FB0297D3A"), TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [ComImport]
     public interface _IFolderFileListCtrlEvents
     {

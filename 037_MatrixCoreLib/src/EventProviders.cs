@@ -20,7 +20,7 @@ namespace MatrixCoreLib
             // HRESULT surfaces as a COMException through the interop signature, and
             // m_ConnectionPoint then stays null.
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pconn);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pconn));
+            m_ConnectionPoint = pconn;
             // Each Init starts a new, empty helper list. That list pairs every advised sink with
             // the cookie that Unadvise later needs.
             m_aEventSinkHelpers = new System.Collections.ArrayList();
@@ -53,7 +53,7 @@ namespace MatrixCoreLib
             // This looks up the connection point for this IID. Failure surfaces as a COMException,
             // and m_ConnectionPoint stays null.
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pconn);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pconn));
+            m_ConnectionPoint = pconn;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         public void add_OnLoadComplete(_IDataLoaderEvents_OnLoadCompleteEventHandler handler)
@@ -168,7 +168,7 @@ namespace MatrixCoreLib
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pconn = null;
             System.Guid g = new System.Guid(0x3F716C68, 0x2130, 0x4F2C, 0x9C, 0xAD, 0x44, 0x99, 0xB7, 0x41, 0x0F, 0x0A);
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pconn);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pconn));
+            m_ConnectionPoint = pconn;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         public void add_OnExecuteComplete(_IConnectionEvents_OnExecuteCompleteEventHandler handler)
@@ -322,7 +322,7 @@ namespace MatrixCoreLib
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pconn = null;
             System.Guid g = new System.Guid(0x77283F66, 0x9A05, 0x4619, 0x96, 0x8F, 0x7C, 0x75, 0xEA, 0x73, 0xD6, 0xA6);
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pconn);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pconn));
+            m_ConnectionPoint = pconn;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         public void add_OnEvent(_IInterfaceBrokerEvents_OnEventEventHandler handler)
@@ -410,7 +410,7 @@ namespace MatrixCoreLib
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pconn = null;
             System.Guid g = new System.Guid(0x0DF7E9A8, 0x6607, 0x45EF, 0xA6, 0x38, 0xE4, 0xF5, 0x28, 0xFD, 0x1F, 0xFF);
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pconn);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pconn));
+            m_ConnectionPoint = pconn;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         public void add_OnExecuteComplete(_ILicenseComponentEvents_OnExecuteCompleteEventHandler handler)
@@ -502,7 +502,7 @@ namespace MatrixCoreLib
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pconn = null;
             System.Guid g = new System.Guid(0xF36ED955, 0x248C, 0x4E6F, 0xBC, 0x03, 0x04, 0x2C, 0xBE, 0x4A, 0xB1, 0x6F);
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pconn);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pconn));
+            m_ConnectionPoint = pconn;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         public void add_OnRefreshComplete(_IRefreshComponentEvents_OnRefreshCompleteEventHandler handler)

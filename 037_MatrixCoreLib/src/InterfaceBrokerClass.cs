@@ -8,7 +8,7 @@ namespace MatrixCoreLib
     /// Creatable COM class for the broker. Its events come through _IInterfaceBrokerEvents. The
     /// double NUL ends the source interface list, as ComSourceInterfaces requires.
     /// </summary>
-    [Guid("19C316B2-FBBC-4ECC-A9DC-D26AFE7988AA"), TypeLibType((short) 2)]
+    [Guid("19C316B2-FBBC-4ECC-A9DC-D26AFE7988AA"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("MatrixCoreLib._IInterfaceBrokerEvents\0\0"), ComImport]
     public class InterfaceBrokerClass : IInterfaceBroker, InterfaceBroker, _IInterfaceBrokerEvents_Event
     {

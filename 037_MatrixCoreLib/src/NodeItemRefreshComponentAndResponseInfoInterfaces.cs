@@ -25,10 +25,10 @@ namespace MatrixCoreLib
     }
     
     /// <summary>
-    /// Flags 4096 mark the interface only as Dispatchable, unlike the others that also carry Dual
+    /// The flags mark the interface only as Dispatchable, unlike the others that also carry Dual
     /// and NonExtensible.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4096)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     [System.Runtime.InteropServices.GuidAttribute("390FB846-E562-4D6D-846A-45AF1BDC6EC0")]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public interface IObjectBase

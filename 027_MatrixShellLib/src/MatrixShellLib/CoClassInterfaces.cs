@@ -21,27 +21,27 @@ namespace MatrixShellLib
     {
     }
 
-    [ComImport, Guid("C94A4810-A88F-4EBE-AC12-1292208473E7"), TypeLibType(0x1000), InterfaceType(2)]
+    [ComImport, Guid("C94A4810-A88F-4EBE-AC12-1292208473E7"), TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _IDialogsEvents
     {
     }
 
-    [ComImport, Guid("0847990A-5579-483D-8C08-4DFD6AD8C2B9"), TypeLibType(0x1000), InterfaceType(2)]
+    [ComImport, Guid("0847990A-5579-483D-8C08-4DFD6AD8C2B9"), TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _IFolderTreeCtrlEvents
     {
     }
 
-    [ComVisible(false), TypeLibType(0x10), ComEventInterface(typeof(_IDialogsEvents), typeof(_IDialogsEvents_EventProvider))]
+    [ComVisible(false), TypeLibType(TypeLibTypeFlags.FHidden), ComEventInterface(typeof(_IDialogsEvents), typeof(_IDialogsEvents_EventProvider))]
     public interface _IDialogsEvents_Event
     {
     }
 
-    [ComVisible(false), TypeLibType(0x10), ComEventInterface(typeof(_IFolderFileListCtrlEvents), typeof(_IFolderFileListCtrlEvents_EventProvider))]
+    [ComVisible(false), TypeLibType(TypeLibTypeFlags.FHidden), ComEventInterface(typeof(_IFolderFileListCtrlEvents), typeof(_IFolderFileListCtrlEvents_EventProvider))]
     public interface _IFolderFileListCtrlEvents_Event
     {
     }
 
-    [ComVisible(false), TypeLibType(0x10), ComEventInterface(typeof(_IFolderTreeCtrlEvents), typeof(_IFolderTreeCtrlEvents_EventProvider))]
+    [ComVisible(false), TypeLibType(TypeLibTypeFlags.FHidden), ComEventInterface(typeof(_IFolderTreeCtrlEvents), typeof(_IFolderTreeCtrlEvents_EventProvider))]
     public interface _IFolderTreeCtrlEvents_Event
     {
     }
