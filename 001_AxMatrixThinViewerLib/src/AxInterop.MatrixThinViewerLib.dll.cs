@@ -54,7 +54,7 @@ namespace AxMatrixThinViewerLib
                 // A null ocx means the control is not yet created or failed to attach. Throwing
                 // InvalidActiveXStateException gives callers the standard AxHost error instead of
                 // a NullReferenceException. The same guard repeats in every member below.
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("xlApplication", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
                 }
@@ -64,7 +64,7 @@ namespace AxMatrixThinViewerLib
             }
             set
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("xlApplication", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
                 }
@@ -79,7 +79,7 @@ namespace AxMatrixThinViewerLib
         {
             get
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("IsServerBusy", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
                 }
@@ -87,7 +87,7 @@ namespace AxMatrixThinViewerLib
             }
             set
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("IsServerBusy", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
                 }
@@ -102,7 +102,7 @@ namespace AxMatrixThinViewerLib
         {
             get
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("VisibleFomulabar", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
                 }
@@ -110,7 +110,7 @@ namespace AxMatrixThinViewerLib
             }
             set
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("VisibleFomulabar", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
                 }
@@ -125,7 +125,7 @@ namespace AxMatrixThinViewerLib
         {
             get
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("VisibleExcelMenu", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
                 }
@@ -133,7 +133,7 @@ namespace AxMatrixThinViewerLib
             }
             set
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("VisibleExcelMenu", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
                 }
@@ -148,7 +148,7 @@ namespace AxMatrixThinViewerLib
         {
             get
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("IsClose", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
                 }
@@ -156,7 +156,7 @@ namespace AxMatrixThinViewerLib
             }
             set
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("IsClose", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
                 }
@@ -175,7 +175,7 @@ namespace AxMatrixThinViewerLib
         {
             get
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("ParentWindow", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
                 }
@@ -183,7 +183,7 @@ namespace AxMatrixThinViewerLib
             }
             set
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("ParentWindow", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
                 }
@@ -198,7 +198,7 @@ namespace AxMatrixThinViewerLib
         {
             get
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("VisibleApplication", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
                 }
@@ -206,7 +206,7 @@ namespace AxMatrixThinViewerLib
             }
             set
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("VisibleApplication", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
                 }
@@ -224,7 +224,7 @@ namespace AxMatrixThinViewerLib
         {
             get
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("ExcelHWnd", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
                 }
@@ -232,7 +232,7 @@ namespace AxMatrixThinViewerLib
             }
             set
             {
-                if ((object) this.ocx == null)
+                if (this.ocx == null)
                 {
                     throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("ExcelHWnd", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
                 }
@@ -242,7 +242,7 @@ namespace AxMatrixThinViewerLib
 
         public virtual void AboutBox()
         {
-            if ((object) this.ocx == null)
+            if (this.ocx == null)
             {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("AboutBox", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
@@ -252,7 +252,7 @@ namespace AxMatrixThinViewerLib
     
         public virtual void PrintPreview()
         {
-            if ((object) this.ocx == null)
+            if (this.ocx == null)
             {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("PrintPreview", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
@@ -262,7 +262,7 @@ namespace AxMatrixThinViewerLib
     
         public virtual void ReAttach()
         {
-            if ((object) this.ocx == null)
+            if (this.ocx == null)
             {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("ReAttach", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
@@ -272,7 +272,7 @@ namespace AxMatrixThinViewerLib
     
         public virtual void AttachWindow(int hwnd)
         {
-            if ((object) this.ocx == null)
+            if (this.ocx == null)
             {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("AttachWindow", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
@@ -286,7 +286,7 @@ namespace AxMatrixThinViewerLib
         /// </summary>
         public virtual void ShowWindow(int hwnd, bool isClose)
         {
-            if ((object) this.ocx == null)
+            if (this.ocx == null)
             {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("ShowWindow", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
