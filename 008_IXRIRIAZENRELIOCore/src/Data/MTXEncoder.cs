@@ -249,7 +249,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             long   lng = 1;
             foreach(Byte b in Guid.NewGuid().ToByteArray())
             {
-                lng *= ((int)b + 1);
+                lng *= (b + 1);
             }
             s = string.Format("{0:x}", lng - DateTime.Now.Ticks);
 

@@ -159,7 +159,7 @@ namespace IXRIRIA.ZENRELIO.Core.Util
             byte[] arry = Guid.NewGuid().ToByteArray();
             foreach (byte num in arry)
             {
-                i *= ((int)num + 1);
+                i *= (num + 1);
             }
             str = string.Format("{0:x}", i - DateTime.Now.Ticks);
 

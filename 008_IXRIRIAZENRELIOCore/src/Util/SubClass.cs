@@ -55,8 +55,8 @@ namespace IXRIRIA.ZENRELIO.Core.Util
                 // The return value is the previous procedure, which NewWindowProc forwards to and
                 // Dispose restores.
                 _oldWndProc = IntPtr.Size == 8
-                    ? SetWindowLongPtr(_hwndHook, (int)-4, _newWndProc)
-                    : SetWindowLong(_hwndHook, (int)-4, _newWndProc);
+                    ? SetWindowLongPtr(_hwndHook, -4, _newWndProc)
+                    : SetWindowLong(_hwndHook, -4, _newWndProc);
             }
 
         }
@@ -65,8 +65,8 @@ namespace IXRIRIA.ZENRELIO.Core.Util
         {
             if (_hwndHook != IntPtr.Zero)
             {
-                if (IntPtr.Size == 8) SetWindowLongPtr(_hwndHook, (int)-4, _oldWndProc);
-                else SetWindowLong(_hwndHook, (int)-4, _oldWndProc);
+                if (IntPtr.Size == 8) SetWindowLongPtr(_hwndHook, -4, _oldWndProc);
+                else SetWindowLong(_hwndHook, -4, _oldWndProc);
                 // Zeroing the handle makes a second Dispose call do nothing.
                 _hwndHook = IntPtr.Zero;
             }

@@ -1571,7 +1571,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             req.Request.ContentType = "application/x-www-form-urlencoded";
 
             byte[] byteArray1 = Encoding.UTF8.GetBytes(postData);
-            req.Request.ContentLength = (long)byteArray1.Length;
+            req.Request.ContentLength = byteArray1.Length;
 
             req.RequestStream = req.Request.GetRequestStream();
             req.RequestStream.Write(byteArray1, 0, byteArray1.Length);
@@ -1647,7 +1647,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             req.Request.ContentType = "application/x-www-form-urlencoded";
 
             byte[] byteArray1 = Encoding.UTF8.GetBytes(postData);
-            req.Request.ContentLength = (long)byteArray1.Length;
+            req.Request.ContentLength = byteArray1.Length;
 
             req.RequestStream = req.Request.GetRequestStream();
             req.RequestStream.Write(byteArray1, 0, byteArray1.Length);
@@ -1722,7 +1722,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             req.Request.ContentType = "application/x-www-form-urlencoded";
 
             byte[] byteArray1 = Encoding.UTF8.GetBytes(postData);
-            req.Request.ContentLength = (long)byteArray1.Length;
+            req.Request.ContentLength = byteArray1.Length;
 
             req.RequestStream = req.Request.GetRequestStream();
             req.RequestStream.Write(byteArray1, 0, byteArray1.Length);
@@ -1800,7 +1800,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             req.Request.ContentType = "application/x-www-form-urlencoded";
 
             byte[] byteArray1 = Encoding.UTF8.GetBytes(postData);
-            req.Request.ContentLength = (long)byteArray1.Length;
+            req.Request.ContentLength = byteArray1.Length;
 
             req.RequestStream = req.Request.GetRequestStream();
             req.RequestStream.Write(byteArray1, 0, byteArray1.Length);
