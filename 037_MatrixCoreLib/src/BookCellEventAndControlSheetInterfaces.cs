@@ -7,7 +7,7 @@ namespace MatrixCoreLib
     /// TypeLibType 0x10c0 marks these as dispatch-capable, so every member is called through its
     /// DispId; changing a DispId breaks callers of the existing component.
     /// </summary>
-    [ComImport, TypeLibType((short) 0x10c0), Guid("C2D15931-1075-4EB2-AB30-C27CA7F7D866")]
+    [ComImport, TypeLibType(0x10c0), Guid("C2D15931-1075-4EB2-AB30-C27CA7F7D866")]
     public interface IBookProperty
     {
         [DispId(1)]
@@ -41,7 +41,7 @@ namespace MatrixCoreLib
     /// Enumeration is exposed through DISPID_NEWENUM (-4); the custom marshaler wraps the COM
     /// enumerator so foreach works, and the DispId must stay -4 for that to hold.
     /// </summary>
-    [ComImport, Guid("345946DB-B08B-4EFB-A2ED-E4CAAD7B6105"), TypeLibType((short) 0x10c0)]
+    [ComImport, Guid("345946DB-B08B-4EFB-A2ED-E4CAAD7B6105"), TypeLibType(0x10c0)]
     public interface ICellEventProperties : System.Collections.IEnumerable
     {
         [DispId(-4), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
@@ -65,7 +65,7 @@ namespace MatrixCoreLib
         bool CheckCellEvent([In] enEventType EventType, [In, MarshalAs(UnmanagedType.IDispatch)] object pdispTarget);
     }
 
-    [ComImport, Guid("72A1E340-DAD1-4EC1-9025-8FCB36287B22"), TypeLibType((short) 0x10c0)]
+    [ComImport, Guid("72A1E340-DAD1-4EC1-9025-8FCB36287B22"), TypeLibType(0x10c0)]
     public interface ICellEventProperty
     {
         [DispId(110), MethodImpl(MethodImplOptions.InternalCall)]
@@ -74,7 +74,7 @@ namespace MatrixCoreLib
         int EventAction([In, MarshalAs(UnmanagedType.IDispatch)] object pdispTarget);
     }
 
-    [ComImport, Guid("7C024C41-5040-4529-B299-EB057E778AA3"), TypeLibType((short) 0x10c0)]
+    [ComImport, Guid("7C024C41-5040-4529-B299-EB057E778AA3"), TypeLibType(0x10c0)]
     public interface IControlSheetProperty
     {
         [DispId(110), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)]

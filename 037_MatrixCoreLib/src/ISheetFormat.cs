@@ -10,7 +10,7 @@ namespace MatrixCoreLib
     /// name.
     /// </summary>
     [Guid("D5E80661-49B4-4965-B67C-344A40B620EA")]
-    [ComImport, TypeLibType((short) 0x10c0)]
+    [ComImport, TypeLibType(0x10c0)]
     public interface ISheetFormat
     {
         /// <summary>

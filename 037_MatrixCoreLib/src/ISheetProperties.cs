@@ -10,7 +10,7 @@ namespace MatrixCoreLib
     /// DISPID_NEWENUM.
     /// </summary>
     [Guid("6600D7B7-4230-4984-9424-D778819730FF")]
-    [ComImport, TypeLibType((short) 0x10c0)]
+    [ComImport, TypeLibType(0x10c0)]
     public interface ISheetProperties : IEnumerable
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace MatrixCoreLib
     /// Single sheet property that can be saved as a string, or read from and written to a sheet.
     /// </summary>
     [Guid("0008812B-F8A8-4E37-BCD8-CABEFD49F318")]
-    [ComImport, TypeLibType((short) 0x10c0)]
+    [ComImport, TypeLibType(0x10c0)]
     public interface ISheetProperty
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(110)]

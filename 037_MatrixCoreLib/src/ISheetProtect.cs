@@ -8,7 +8,7 @@ namespace MatrixCoreLib
     /// Sheet protection settings, kept as a string and applied through IDispatch.
     /// </summary>
     [Guid("A9A1262B-F83C-4CBA-B3DD-9F8F788C8F29")]
-    [ComImport, TypeLibType((short) 0x10c0)]
+    [ComImport, TypeLibType(0x10c0)]
     public interface ISheetProtect
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(110)]

@@ -8,7 +8,7 @@ namespace MatrixCoreLib
     /// Progress status control. Its DispIds start at 50 (0x32).
     /// </summary>
     [Guid("5BAD1D67-07C3-4D66-B061-DDD4A5D32C15")]
-    [ComImport, TypeLibType((short) 0x10c0)]
+    [ComImport, TypeLibType(0x10c0)]
     public interface IStatusInfo
     {
         /// <summary>

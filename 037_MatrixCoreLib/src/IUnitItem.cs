@@ -9,7 +9,7 @@ namespace MatrixCoreLib
     /// One unit entry with code, name and description stored as BSTRs.
     /// </summary>
     [Guid("B31A575C-9442-4B7E-916F-5FE30F9EF5FA")]
-    [ComImport, TypeLibType((short) 0x10c0)]
+    [ComImport, TypeLibType(0x10c0)]
     public interface IUnitItem
     {
         /// <summary>

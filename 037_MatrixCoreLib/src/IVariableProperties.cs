@@ -10,7 +10,7 @@ namespace MatrixCoreLib
     /// serialization.
     /// </summary>
     [Guid("F4BCD93D-5B53-4172-872D-A77E00DFADC3")]
-    [ComImport, TypeLibType((short) 0x10c0)]
+    [ComImport, TypeLibType(0x10c0)]
     public interface IVariableProperties : IEnumerable
     {
         /// <summary>

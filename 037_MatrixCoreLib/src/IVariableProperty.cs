@@ -5,7 +5,7 @@ namespace MatrixCoreLib
     using System.Runtime.InteropServices;
 
     [Guid("3B96DF39-AA18-4FFA-86AD-640958245F11")]
-    [ComImport, TypeLibType((short) 0x10c0)]
+    [ComImport, TypeLibType(0x10c0)]
     public interface IVariableProperty
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace MatrixCoreLib
     /// the runtime treats the interface as dual and calls go through the vtable after the IDispatch
     /// slots.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4288)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(4288)]
     [System.Runtime.InteropServices.GuidAttribute("94E68DB4-D883-47F7-A0C3-830290B5BA68")]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public interface INodeItem
@@ -52,7 +52,7 @@ namespace MatrixCoreLib
     /// COM interop does not lay out inherited interface members in the derived vtable. That is why
     /// IObjectBase's methods are redeclared with new as the first slots.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4288)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(4288)]
     [System.Runtime.InteropServices.GuidAttribute("5B9A87CD-AD71-4121-A208-806C2A50A1E5")]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public interface IRefreshComponent : IObjectBase
@@ -195,7 +195,7 @@ namespace MatrixCoreLib
     /// Flags 4288 again mark this interface as Dispatchable, NonExtensible and Dual, so its vtable
     /// follows the IDispatch slots.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4288)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(4288)]
     [System.Runtime.InteropServices.GuidAttribute("15040448-0BDB-407F-B34F-FA1A8555B6E3")]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public interface IResponseInfo

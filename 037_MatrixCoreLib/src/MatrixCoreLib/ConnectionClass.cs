@@ -342,7 +342,7 @@ namespace MatrixCoreLib
                 lParam = e.Status.ErrorMessage;
             }
             else
-                lParam = e.Stream != null && e.DataTable != null ? ToRecordset(e.DataTable) : (object)e.ResponseData;
+                lParam = e.Stream != null && e.DataTable != null ? ToRecordset(e.DataTable) : e.ResponseData;
             if (request.File != null)
                 request.File.Dispose();
             else if (e.Stream != null)
