@@ -353,7 +353,7 @@ namespace IXRIRIA.Service.Report
                                 PoolItem.CheckIsRunning();
                                 PoolItem.CheckApplicationEditing(true);
                             }
-                            CloseWindow((string)((object[])e.Params)[0]);
+                            CloseWindow((string)e.Params[0]);
                             break;
 
                         case "CloseActiveWindow":
@@ -370,7 +370,7 @@ namespace IXRIRIA.Service.Report
                             if (PoolItem != null)
                             {
                                 PoolItem.GetWindowImage(true);
-                                PoolItem.CloseReport((string)((object[])e.Params)[0], true);
+                                PoolItem.CloseReport((string)e.Params[0], true);
                             }
                             break;
                         case "GetWindowImage":
@@ -405,14 +405,14 @@ namespace IXRIRIA.Service.Report
                         case "Show":
                             if (PoolItem != null)
                             {
-                                PoolItem.Show(Convert.ToBoolean(((object[])e.Params)[0]), e.HostInfo);
+                                PoolItem.Show(Convert.ToBoolean(e.Params[0]), e.HostInfo);
                                 _hostinfo.UpdatePosiiton(e.HostInfo);
                                 _progress.UpdateHostInfo(_hostinfo);
                             }
                             break;
                         case "ShowWindow":
                             if (PoolItem != null)
-                                PoolItem.ShowWindow((string)((object[])e.Params)[0], Convert.ToBoolean(((object[])e.Params)[1]), e.HostInfo);
+                                PoolItem.ShowWindow((string)e.Params[0], Convert.ToBoolean(e.Params[1]), e.HostInfo);
                             break;
                         case "SetXLPropertyValue":
                             if (PoolItem != null)
@@ -422,7 +422,7 @@ namespace IXRIRIA.Service.Report
                             }
                             break;
                         case "EditReport":
-                            EditReport(e.Property, (object[])e.Params);
+                            EditReport(e.Property, e.Params);
                             break;
                         case "RefreshData":
                         case "ShowSaveDialog":

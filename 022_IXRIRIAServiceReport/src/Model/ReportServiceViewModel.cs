@@ -135,11 +135,11 @@ namespace IXRIRIA.Service.Report.Model
                        // the first open form's thread, where the bound Clients collection is
                        // changed.
                        if (System.Windows.Forms.Application.OpenForms.Count > 0)
-                           System.Windows.Forms.Application.OpenForms[0].BeginInvoke((Delegate)(new Action(() =>
+                           System.Windows.Forms.Application.OpenForms[0].BeginInvoke(new Action(() =>
                            {
                                _clients.Remove(rs);
                                RaisePropertyChanged("UsedItems");
-                           })));
+                           }));
                    });
                    //main windows에서 accedent excution 방지 (for .net win form)
                     _clients.Add(rs);

@@ -351,7 +351,7 @@ namespace IXRIRIA.Service.Report.Model
                 View.frmHost.Child = prev;
                 // Params must be an object[] with at least four elements; items 1 and 3 are passed
                 // as strings to the preview.
-                prev.Open(arg.Code, (string)((object[])arg.Params)[1], (string)((object[])arg.Params)[3]);
+                prev.Open(arg.Code, (string)arg.Params[1], (string)arg.Params[3]);
             }
 
             //wait until "OnOpenDocumentComplete"
@@ -374,7 +374,7 @@ namespace IXRIRIA.Service.Report.Model
                     worker.DoWork += (sender2, aworkarg) =>
                     {
                         if (!isPreview)
-                            XLModule.InvokeMethod(arg.Name, (object[])arg.Params);
+                            XLModule.InvokeMethod(arg.Name, arg.Params);
                         else
                         {
                             PreviewHandlerHost prev = View.frmHost.Child as PreviewHandlerHost;

@@ -488,7 +488,7 @@ namespace IXRIRIA.Service.Report.Pool
                 if (!emptyImage)
                 {
                     var encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
-                    encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create((System.Windows.Media.Imaging.BitmapSource)(ret as System.Windows.Media.Imaging.BitmapImage)));
+                    encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(ret as System.Windows.Media.Imaging.BitmapImage));
                     using (var memoryStream = new MemoryStream())
                     {
                         encoder.Save(memoryStream);

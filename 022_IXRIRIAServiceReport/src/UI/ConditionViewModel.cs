@@ -343,7 +343,7 @@ namespace IXRIRIA.Service.Report.UI
                     ds2.SQL = (string)InvokeHelper.InvokeMethod(XLViewModel, "BindSQLText", bind_sql, _vm.XLWindow.Parent, null, false, false, IsNVarchar);
                     ds2.ConnectionCode = ConnectionCode;
                     ds2.DataSourceType = ds.DataSourceType;
-                    action((IDataSource)ds2, tag, true, String.Empty);
+                    action(ds2, tag, true, String.Empty);
                     result = true;
                 }
 
@@ -384,7 +384,7 @@ namespace IXRIRIA.Service.Report.UI
                     ds2.ConnectionCode = ConnectionCode;
                     ds2.DataSourceType = ds.DataSourceType;
 
-                    action((IDataSource)ds2, tag, true, String.Empty);
+                    action(ds2, tag, true, String.Empty);
                 }
             }
             catch (Exception ex)

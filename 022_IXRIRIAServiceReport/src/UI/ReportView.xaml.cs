@@ -135,7 +135,7 @@ namespace IXRIRIA.Service.Report.UI
         /// </summary>
         public void AttchWindow(IntPtr hwndxl)
         {
-            uint lpdwNewLong = (uint)(IntPtr)XLHostHWnd;
+            uint lpdwNewLong = (uint)XLHostHWnd;
             if (hwndxl != IntPtr.Zero)
             {
                 if (ViewModel.XLWindow != null)
