@@ -260,8 +260,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
         public static string GetUniqueKey(string baseName)
         {
-            string sUniqueKey = baseName + GetUniqueKey();
-            return sUniqueKey;
+            return baseName + GetUniqueKey();
         }
 
         #region *** ZIP 지원함수들 ***

@@ -272,8 +272,7 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
         /// <returns>논리값</returns>
         public bool IsExistNameInFolder(string folderCode, string fileName, string moduleCode)
         {
-            bool retVal = false;
-            return retVal;
+            return false;
         }
 
         /// <summary>

@@ -514,8 +514,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             if (0 < idx)
                 url = String.Format("{0}servlet/Agentquery.maf?agentcd=AM", ServerURL.Substring(0, idx));
 
-            IAsyncResult iar = BeginPost(url, postData, enRequestType.reqExecute, tag, "application/x-www-form-urlencoded");
-            return iar;
+            return BeginPost(url, postData, enRequestType.reqExecute, tag, "application/x-www-form-urlencoded");
         }
 
         public static string GetQueryHashCode(string connID, string sqlText)
@@ -588,8 +587,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             {
                 postData += "&isNewDelimiter=true";
             }
-            IAsyncResult iar = BeginPost(ServerURL, postData, enRequestType.reqExecute, tag, "application/x-www-form-urlencoded");
-            return iar;
+            return BeginPost(ServerURL, postData, enRequestType.reqExecute, tag, "application/x-www-form-urlencoded");
         }
 
         public IAsyncResult Execute(string connID, string sqlText, object tag, long maxRecordCount, bool enableParent)
@@ -642,8 +640,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             {
                 postData += "&isNewDelimiter=true";
             }
-            IAsyncResult iar = BeginPost(ServerURL, postData, enRequestType.reqExecute, tag, "application/x-www-form-urlencoded");
-            return iar;
+            return BeginPost(ServerURL, postData, enRequestType.reqExecute, tag, "application/x-www-form-urlencoded");
         }
 
         /// <summary>
@@ -675,8 +672,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             xmlData += "</serviceArg>";
             xmlData += "</Execute></s:Body></s:Envelope>";
 
-            IAsyncResult iar = BeginPost(serverURL, xmlData, enRequestType.reqExecute, tag, "text/xml; charset=utf-8");
-            return iar;
+            return BeginPost(serverURL, xmlData, enRequestType.reqExecute, tag, "text/xml; charset=utf-8");
         }
 
         /// <summary>
@@ -732,8 +728,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             {
                 postData += "&isNewDelimiter=true";
             }
-            IAsyncResult iar = BeginPost(ServerURL, postData, enRequestType.reqExecute, tag, "application/x-www-form-urlencoded");
-            return iar;
+            return BeginPost(ServerURL, postData, enRequestType.reqExecute, tag, "application/x-www-form-urlencoded");
         }
 
         /// <summary>
@@ -780,8 +775,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 postData += "&newSqlType=E";
             }
 
-            IAsyncResult iar = BeginPost(ServerURL, postData, enRequestType.reqExecuteDML, tag, "application/x-www-form-urlencoded");
-            return iar;
+            return BeginPost(ServerURL, postData, enRequestType.reqExecuteDML, tag, "application/x-www-form-urlencoded");
         }
 
         /// <summary>
@@ -829,8 +823,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             this.RequestData = header.ToString();
 
-            IAsyncResult iar = BeginPost(serverURL, header.ToString(), enRequestType.reqMETAService, tag, "text/xml; charset=utf-8");
-            return iar;
+            return BeginPost(serverURL, header.ToString(), enRequestType.reqMETAService, tag, "text/xml; charset=utf-8");
         }
 
         #region send repository log
@@ -1301,8 +1294,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 requestArgs.Request.BeginGetResponse(new AsyncCallback(callback.Invoke), requestArgs);
             };
 
-            IAsyncResult iar = request.Request.BeginGetRequestStream(requestCallBack, request);
-            return iar;
+            return request.Request.BeginGetRequestStream(requestCallBack, request);
         }
 
         protected void GetSessionCallback(IAsyncResult asynchronousResult)

@@ -302,8 +302,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             prmData.Add(new PostParamArg("attr1", DataSourceBase.GetQueryHashCode(connID, sqlText)));
 
             string parameterContent = eArg.MakePostData(prmData);
-            IAsyncResult result = this.BeginPost(ServerURL, parameterContent, enRequestType.reqExport, tag, "application/x-www-form-urlencoded");
-            return result;
+            return this.BeginPost(ServerURL, parameterContent, enRequestType.reqExport, tag, "application/x-www-form-urlencoded");
         }
 
         /// <summary>

@@ -115,8 +115,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
         /// <returns></returns>
         public static string GetReportInfoSQL(string reportCode)
         {
-            string strSQL = string.Format("SELECT * FROM MTX_REPORT WHERE REPORT_CODE = '{0}'", EscapeLiteral(reportCode));
-            return strSQL;
+            return string.Format("SELECT * FROM MTX_REPORT WHERE REPORT_CODE = '{0}'", EscapeLiteral(reportCode));
         }
 
         public static string GetReportSaveSQL(enDBType dbType, FileUploadTag tag)

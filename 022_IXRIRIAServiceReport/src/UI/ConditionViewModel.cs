@@ -609,14 +609,12 @@ namespace IXRIRIA.Service.Report.UI
 
         public List<string> getExcelRangeNames()
         {
-            List<string> result = new List<string>();
-            return result;
+            return new List<string>();
         }
 
         public List<ExcelPivotField> getPivotFieldList()
         {
-            List<ExcelPivotField> result = new List<ExcelPivotField>();
-            return result;
+            return new List<ExcelPivotField>();
         }
 
         public string getBindSQL(string sql)
