@@ -25,14 +25,14 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             var sb = new StringBuilder();
             try
             {
-                string langSucction = "";
+                string langNameColumn = "";
                 string strSQL = string.Format(@"SELECT LANG_NAME_COLUMN FROM MTX_LANG
                                             WHERE LANG_CODE = '{0}'", EscapeLiteral(languageCode.ToUpper()));/*LANG_CODE 改為大寫*/
 
                 DataTable dt = conn.GetDataTable(RPTY_CONN, strSQL, 5000);
                 if (dt != null)
                 {
-                    langSucction = DataSourceBase.GetFieldValue(dt.Rows[0], "LANG_NAME_COLUMN", "");
+                    langNameColumn = DataSourceBase.GetFieldValue(dt.Rows[0], "LANG_NAME_COLUMN", "");
 
                     strSQL = string.Format(@" SELECT * FROM MTX_META_DICTIONARY 
                                             WHERE DICTIONARY_OBJECT_CODE = '{0}' 
@@ -43,12 +43,12 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                         sb.AppendFormat(@"  UPDATE MTX_META_DICTIONARY
                                      SET {0} = '{1}'
                                    WHERE DICTIONARY_OBJECT_CODE = '{2}'
-                                     AND OBJECT_CODE = 'R0'", langSucction, EscapeLiteral(reportName), EscapeLiteral(reportCode));
+                                     AND OBJECT_CODE = 'R0'", langNameColumn, EscapeLiteral(reportName), EscapeLiteral(reportCode));
                     }
                     else
                     {
                         sb.AppendFormat(@" INSERT INTO MTX_META_DICTIONARY
-                                            (DICTIONARY_OBJECT_CODE, OBJECT_CODE, OBJECT_NAME, OBJECT_DESCRIPTION, {0}, CREATE_DATE)", langSucction);
+                                            (DICTIONARY_OBJECT_CODE, OBJECT_CODE, OBJECT_NAME, OBJECT_DESCRIPTION, {0}, CREATE_DATE)", langNameColumn);
                         sb.AppendFormat(@" VALUES('{0}','R0','{1}','{1}','{1}', {2})", EscapeLiteral(reportCode), EscapeLiteral(reportName), GetDateFunction(conn.RepositoryDBType, ""));
                     }
                 }
@@ -167,7 +167,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                 result.AppendFormat(" WHERE REPORT_CODE ='{0}' ", EscapeLiteral(tag.ReportCode));
             }
 
-            /*LOG操作紀錄 CF-P-1065*/
+            /*LOG操作紀錄*/
             if (tag.IncludeLog)
             {
                 var action = "100";
