@@ -249,7 +249,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             long   lng = 1;
             foreach(Byte b in Guid.NewGuid().ToByteArray())
             {
-                lng *= ((int)b + 1);
+                lng *= (b + 1);
             }
             s = string.Format("{0:x}", lng - DateTime.Now.Ticks);
 
@@ -260,8 +260,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
         public static string GetUniqueKey(string baseName)
         {
-            string sUniqueKey = baseName + GetUniqueKey();
-            return sUniqueKey;
+            return baseName + GetUniqueKey();
         }
 
         #region *** ZIP 지원함수들 ***

@@ -343,7 +343,7 @@ namespace IXRIRIA.Service.Report.UI
                     ds2.SQL = (string)InvokeHelper.InvokeMethod(XLViewModel, "BindSQLText", bind_sql, _vm.XLWindow.Parent, null, false, false, IsNVarchar);
                     ds2.ConnectionCode = ConnectionCode;
                     ds2.DataSourceType = ds.DataSourceType;
-                    action((IDataSource)ds2, tag, true, String.Empty);
+                    action(ds2, tag, true, String.Empty);
                     result = true;
                 }
 
@@ -384,7 +384,7 @@ namespace IXRIRIA.Service.Report.UI
                     ds2.ConnectionCode = ConnectionCode;
                     ds2.DataSourceType = ds.DataSourceType;
 
-                    action((IDataSource)ds2, tag, true, String.Empty);
+                    action(ds2, tag, true, String.Empty);
                 }
             }
             catch (Exception ex)
@@ -609,14 +609,12 @@ namespace IXRIRIA.Service.Report.UI
 
         public List<string> getExcelRangeNames()
         {
-            List<string> result = new List<string>();
-            return result;
+            return new List<string>();
         }
 
         public List<ExcelPivotField> getPivotFieldList()
         {
-            List<ExcelPivotField> result = new List<ExcelPivotField>();
-            return result;
+            return new List<ExcelPivotField>();
         }
 
         public string getBindSQL(string sql)

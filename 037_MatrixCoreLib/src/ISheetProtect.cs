@@ -5,11 +5,11 @@ namespace MatrixCoreLib
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Single sheet property that can be saved as a string, or read from and written to a sheet.
+    /// Sheet protection settings, kept as a string and applied through IDispatch.
     /// </summary>
-    [Guid("0008812B-F8A8-4E37-BCD8-CABEFD49F318")]
-    [ComImport, TypeLibType((short) 0x10c0)]
-    public interface ISheetProperty
+    [Guid("A9A1262B-F83C-4CBA-B3DD-9F8F788C8F29")]
+    [ComImport, TypeLibType(0x10c0)]
+    public interface ISheetProtect
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(110)]
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -17,11 +17,12 @@ namespace MatrixCoreLib
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x6f)]
         int DeSerialize([In, MarshalAs(UnmanagedType.BStr)] string XMLString);
         /// <summary>
-        /// The sheet is passed as IDispatch, so any late-bound sheet object can be supplied.
+        /// Reads the protection state from the given sheet into this object. ProtectSheet applies
+        /// it back, so the usual order is read, then change, then write.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x70)]
-        int Read([In, MarshalAs(UnmanagedType.IDispatch)] object sh);
+        int GetSheetProtectInfo([In, MarshalAs(UnmanagedType.IDispatch)] object pdispSh);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x71)]
-        int Write([In, MarshalAs(UnmanagedType.IDispatch)] object sh);
+        int ProtectSheet([In, MarshalAs(UnmanagedType.IDispatch)] object pdispSh);
     }
 }

@@ -5,11 +5,11 @@ namespace MatrixCoreLib
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Sheet protection settings, kept as a string and applied through IDispatch.
+    /// Single sheet property that can be saved as a string, or read from and written to a sheet.
     /// </summary>
-    [Guid("A9A1262B-F83C-4CBA-B3DD-9F8F788C8F29")]
-    [ComImport, TypeLibType((short) 0x10c0)]
-    public interface ISheetProtect
+    [Guid("0008812B-F8A8-4E37-BCD8-CABEFD49F318")]
+    [ComImport, TypeLibType(0x10c0)]
+    public interface ISheetProperty
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(110)]
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -17,12 +17,11 @@ namespace MatrixCoreLib
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x6f)]
         int DeSerialize([In, MarshalAs(UnmanagedType.BStr)] string XMLString);
         /// <summary>
-        /// Reads the protection state from the given sheet into this object. ProtectSheet applies
-        /// it back, so the usual order is read, then change, then write.
+        /// The sheet is passed as IDispatch, so any late-bound sheet object can be supplied.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x70)]
-        int GetSheetProtectInfo([In, MarshalAs(UnmanagedType.IDispatch)] object pdispSh);
+        int Read([In, MarshalAs(UnmanagedType.IDispatch)] object sh);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x71)]
-        int ProtectSheet([In, MarshalAs(UnmanagedType.IDispatch)] object pdispSh);
+        int Write([In, MarshalAs(UnmanagedType.IDispatch)] object sh);
     }
 }
