@@ -124,7 +124,7 @@ namespace IXRIRIA.ZENRELIO.iPortal {
 						byte[] webBuffer = webClient.DownloadData(FaviconURL);
 
 						MemoryStream memoryStream = new MemoryStream(webBuffer);
-						System.Drawing.Icon icon = new System.Drawing.Icon((Stream)memoryStream);
+						System.Drawing.Icon icon = new System.Drawing.Icon(memoryStream);
 						this.Icon = icon;
 
 						this.Visible = false;

@@ -265,7 +265,7 @@ namespace MatrixReportEditor
                 iList.Sort(QueryView.StringLengthCompare);
                 foreach (QueryParamItem kitem in iList)
                 {
-                    QueryParamItem item = (QueryParamItem)kitem;
+                    QueryParamItem item = kitem;
                     if (item.IsFunction()) continue;
                     sql = bindQueryParam(sql, item.Key, item.Value, item.ParamType);
                 }
@@ -282,7 +282,7 @@ namespace MatrixReportEditor
                 iList.Sort(QueryView.StringLengthCompare);
                 foreach (QueryParamItem kitem in iList)
                 {
-                    QueryParamItem item = (QueryParamItem)kitem;
+                    QueryParamItem item = kitem;
                     if (item.IsFunction())
                     {
                         sql = bindQueryParam(sql, item.Key, item.Value, item.ParamType);

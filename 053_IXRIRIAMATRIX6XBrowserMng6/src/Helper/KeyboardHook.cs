@@ -168,7 +168,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Helper
                 IXRIRIA.ZENRELIO.Core.Util.MTXTrace.WriteLog("XBrowserMng6", IXRIRIA.ZENRELIO.Core.Util.MTXTrace.enDebugType.TailError, ex.ToString());
             }
 
-            return CallNextHookEx(_hookID, code, (Int32)wParam, ref lParam);
+            return CallNextHookEx(_hookID, code, wParam, ref lParam);
         }
 
     }

@@ -178,9 +178,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                         // SDI builds give each workbook its own window handle. Otherwise the
                         // single application handle is used.
                         if (Property.AppInfo.IsSDIVersion())
-                            hwndXL = Convert.ToInt32((object)InvokeHelper.GetPropertyValue(XLWindow, "HWnd"));
+                            hwndXL = Convert.ToInt32(InvokeHelper.GetPropertyValue(XLWindow, "HWnd"));
                         else
-                            hwndXL = Convert.ToInt32((object)InvokeHelper.GetPropertyValue(XLWindow.Application, "HWnd"));
+                            hwndXL = Convert.ToInt32(InvokeHelper.GetPropertyValue(XLWindow.Application, "HWnd"));
                         // A zero handle makes this getter focus the Excel host and send an Enter
                         // press and release. That call still returns zero, so a caller has to read
                         // the property again.

@@ -65,7 +65,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
 
             if (buf.ToString() == "EXCEL7")
             {
-                lParam = (int)hwndChild;
+                lParam = hwndChild;
                 return false;
             }
             else return true;
@@ -131,8 +131,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                 reqStream.Write(subDatas, 0, subDatas.Length);
             }
             HttpWebResponse httpResp = (HttpWebResponse)httpReq.GetResponse();
-            var loginResponse = new StreamReader(httpResp.GetResponseStream()).ReadToEnd().Replace("\r\n", string.Empty);
-            return loginResponse;
+            return new StreamReader(httpResp.GetResponseStream()).ReadToEnd().Replace("\r\n", string.Empty);
         }
     }
 }

@@ -156,7 +156,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     foreach (var key in CacheModel.Caches.Keys)
                     {
                         var item = CacheModel.Caches[key];
-                        this.RePortCacheList.Add(new ReportCacheItem(false, key, Path.GetFileNameWithoutExtension(((ReportCacheBase)item).Name), item.PhysicalPath));
+                        this.RePortCacheList.Add(new ReportCacheItem(false, key, Path.GetFileNameWithoutExtension(item.Name), item.PhysicalPath));
                     }
                 }
             }

@@ -268,8 +268,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
 
         private bool ViewerCommandCanExecute(object id)
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
 

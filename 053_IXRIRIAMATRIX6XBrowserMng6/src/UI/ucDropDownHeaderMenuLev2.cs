@@ -167,8 +167,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
 
         private bool ViewerCommandCanExecute(object id)
         {
-            bool commandIsAvailable = true;
-            return commandIsAvailable;
+            return true;
         }
 
         private string matrixReportImageUrl;

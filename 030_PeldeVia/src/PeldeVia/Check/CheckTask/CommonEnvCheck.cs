@@ -174,7 +174,7 @@ namespace PeldeVia.Check.CheckTask
                     // A missing EnableLUA value reads as 0 and is treated as off. The -1 sentinel
                     // survives only when the Policies\System key itself is absent.
                     enableLuaValue = (int)key.GetValue("EnableLUA", 0);
-                    if (enableLuaValue == (int)1)
+                    if (enableLuaValue == 1)
                         result = true;
                     else
                         result = false;
