@@ -102,7 +102,7 @@ namespace MatrixReportEditor
                                     // in both cases, so this loop walks the folder's children.
                                     foreach (TreeNode tn in nodeToMove.Parent.Nodes)
                                     {
-                                        node = (TreeNode)tn;
+                                        node = tn;
                                         destTag = node.Tag as NodeTag;
                                         kvSql.Add(destTag.Data);
                                     }
@@ -139,7 +139,7 @@ namespace MatrixReportEditor
                                     kvSql = new KeyValueCollection();
                                     foreach (TreeNode tn in nodeToMove.Parent.Nodes)
                                     {
-                                        node = (TreeNode)tn;
+                                        node = tn;
                                         destTag = node.Tag as NodeTag;
                                         kvSql.Add(destTag.Data);
                                     }
@@ -258,8 +258,7 @@ namespace MatrixReportEditor
 
         /// <summary>
         /// Item nodes get label editing turned on so their captions can be renamed, while folders
-        /// and forms do not. The image indexes match the IMG_ constants: 1 and 2 are a closed and
-        /// an open folder.
+        /// and forms do not.
         /// </summary>
         private void ReportTreeView_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
@@ -274,23 +273,23 @@ namespace MatrixReportEditor
                 case enNodeType.DocumentFolder:                    
                     // The folder icon follows the expanded state at the moment of the click.
                     if (e.Node.IsExpanded)
-                        e.Node.SelectedImageIndex = 2;
+                        e.Node.SelectedImageIndex = ReportTreeView.IMG_FOLDER_OPEN;
                     else
-                        e.Node.SelectedImageIndex = 1;
+                        e.Node.SelectedImageIndex = ReportTreeView.IMG_FOLDER;
                     this.LabelEdit = false;
                     break;
                 case enNodeType.ServerScript:
-                    e.Node.SelectedImageIndex = 3;
+                    e.Node.SelectedImageIndex = ReportTreeView.IMG_BIZ_SCRIPT;
                     this.LabelEdit = true;
                     break;
 
                 case enNodeType.ClientScript:
-                    e.Node.SelectedImageIndex = 0;
+                    e.Node.SelectedImageIndex = ReportTreeView.IMG_JSCRIPT;
                     this.LabelEdit = true;
                     break;
 
                 case enNodeType.SQL:
-                    e.Node.SelectedImageIndex = 4;
+                    e.Node.SelectedImageIndex = ReportTreeView.IMG_BIZ_SQL;
                     this.LabelEdit = true;
                     break;
 
@@ -347,11 +346,11 @@ namespace MatrixReportEditor
             if (mDocumentModel != null)
             {
                 TreeNode tNode = null;
-                tNode = Nodes.Add("Client", "Client Script", 1);                
+                tNode = Nodes.Add("Client", "Client Script", ReportTreeView.IMG_FOLDER);                
                 tNode.Tag = new NodeTag(enNodeType.ClientScriptFolder, null);
 
-                tNode.SelectedImageIndex = 1;
-                tNode.ImageIndex = 1;                
+                tNode.SelectedImageIndex = ReportTreeView.IMG_FOLDER;
+                tNode.ImageIndex = ReportTreeView.IMG_FOLDER;                
                 
                 tNode = tNode.Nodes.Add("JScript", "JScript", ReportTreeView.IMG_JSCRIPT);
                 // The client script is wrapped in a ServerScriptElement with the fixed key
@@ -362,11 +361,11 @@ namespace MatrixReportEditor
                 tNode.ImageIndex = ReportTreeView.IMG_JSCRIPT;                
                 tNode.Expand();
 
-                mServerScriptFolderNode = Nodes.Add("Server", "Server Script", 1);
+                mServerScriptFolderNode = Nodes.Add("Server", "Server Script", ReportTreeView.IMG_FOLDER);
                 mServerScriptFolderNode.Tag = new NodeTag(enNodeType.ServerScriptFolder, null);
 
-                mServerScriptFolderNode.SelectedImageIndex = 1;
-                mServerScriptFolderNode.ImageIndex = 1;
+                mServerScriptFolderNode.SelectedImageIndex = ReportTreeView.IMG_FOLDER;
+                mServerScriptFolderNode.ImageIndex = ReportTreeView.IMG_FOLDER;
 
                 KeyValueCollection scripts = mDocumentModel.getServerScripts();
                 if (scripts != null)
@@ -381,7 +380,7 @@ namespace MatrixReportEditor
                             }
                         }
 
-                        TreeNode scriptNode = mServerScriptFolderNode.Nodes.Add(element.Key, element.Caption, 3);
+                        TreeNode scriptNode = mServerScriptFolderNode.Nodes.Add(element.Key, element.Caption, ReportTreeView.IMG_BIZ_SCRIPT);
                         // The caption-change handler keeps the node text in sync with the model.
                         // It captures this particular node, so a handler attached in an earlier
                         // rebuild still points at a node that has since been removed from the
@@ -393,17 +392,17 @@ namespace MatrixReportEditor
                         };
                         scriptNode.Tag = new NodeTag(enNodeType.ServerScript, element);
 
-                        scriptNode.SelectedImageIndex = 3;
-                        scriptNode.ImageIndex = 3;
+                        scriptNode.SelectedImageIndex = ReportTreeView.IMG_BIZ_SCRIPT;
+                        scriptNode.ImageIndex = ReportTreeView.IMG_BIZ_SCRIPT;
                     }
                 }
                 mServerScriptFolderNode.Expand();
 
-                mDataBaseFolderNode = Nodes.Add("SQLFolder", "Data Source", 1);
+                mDataBaseFolderNode = Nodes.Add("SQLFolder", "Data Source", ReportTreeView.IMG_FOLDER);
                 mDataBaseFolderNode.Tag = new NodeTag(enNodeType.SQLFolder, null);
                 
-                mDataBaseFolderNode.SelectedImageIndex = 1;
-                mDataBaseFolderNode.ImageIndex = 1;
+                mDataBaseFolderNode.SelectedImageIndex = ReportTreeView.IMG_FOLDER;
+                mDataBaseFolderNode.ImageIndex = ReportTreeView.IMG_FOLDER;
 
                 if (mDocumentModel.DataSources != null)
                 {
@@ -417,7 +416,7 @@ namespace MatrixReportEditor
                             }
                         }
 
-                        TreeNode sqlNode = mDataBaseFolderNode.Nodes.Add(element.Key, element.Value, 4);
+                        TreeNode sqlNode = mDataBaseFolderNode.Nodes.Add(element.Key, element.Value, ReportTreeView.IMG_BIZ_SQL);
                         
                         element.OnTextPropertieChange += delegate(object sender3, TextPropertieChangeArgs e3)
                         {
@@ -426,17 +425,17 @@ namespace MatrixReportEditor
                         };
                         sqlNode.Tag = new NodeTag(enNodeType.SQL, element);
 
-                        sqlNode.SelectedImageIndex = 4;
-                        sqlNode.ImageIndex = 4;
+                        sqlNode.SelectedImageIndex = ReportTreeView.IMG_BIZ_SQL;
+                        sqlNode.ImageIndex = ReportTreeView.IMG_BIZ_SQL;
                     }
                 }
                 mDataBaseFolderNode.Expand();
                 
             
-                tNode = Nodes.Add("Document", "Document", 1);
+                tNode = Nodes.Add("Document", "Document", ReportTreeView.IMG_FOLDER);
                 tNode.Tag = new NodeTag(enNodeType.DocumentFolder, null);
-                tNode.SelectedImageIndex = 1;
-                tNode.ImageIndex = 1;
+                tNode.SelectedImageIndex = ReportTreeView.IMG_FOLDER;
+                tNode.ImageIndex = ReportTreeView.IMG_FOLDER;
 
                 TreeNode controlNode;
                 if (mDocumentModel.ControlList != null)
@@ -493,11 +492,11 @@ namespace MatrixReportEditor
                     // tNode is reassigned to the new folder here. Because of that, a "System
                     // Variables" folder added below is nested under this Variables folder whenever
                     // one was created.
-                    tNode = tNode.Nodes.Add("Variables", "Variables",  1);
+                    tNode = tNode.Nodes.Add("Variables", "Variables",  ReportTreeView.IMG_FOLDER);
                     tNode.Tag = new NodeTag(enNodeType.DocumentFolder, null);
 
-                    tNode.SelectedImageIndex = 1;
-                    tNode.ImageIndex = 1;
+                    tNode.SelectedImageIndex = ReportTreeView.IMG_FOLDER;
+                    tNode.ImageIndex = ReportTreeView.IMG_FOLDER;
 
                     foreach (string vName in mDocumentModel.Variables)
                     {
@@ -514,11 +513,11 @@ namespace MatrixReportEditor
                 mDocumentModel.CheckSessionVariables();
                 if (mDocumentModel.SessionVariables != null && mDocumentModel.SessionVariables.Count > 0)
                 {
-                    tNode = tNode.Nodes.Add("System Variables", "System Variables",  1);
+                    tNode = tNode.Nodes.Add("System Variables", "System Variables",  ReportTreeView.IMG_FOLDER);
                     tNode.Tag = new NodeTag(enNodeType.DocumentFolder, null);
 
-                    tNode.SelectedImageIndex = 1;
-                    tNode.ImageIndex = 1;
+                    tNode.SelectedImageIndex = ReportTreeView.IMG_FOLDER;
+                    tNode.ImageIndex = ReportTreeView.IMG_FOLDER;
 
                     foreach (string vName in mDocumentModel.SessionVariables)
                     {
@@ -665,7 +664,7 @@ namespace MatrixReportEditor
                     ServerScriptElement se = e.Data as ServerScriptElement;
                     // The node key comes from Data.Key, while its text comes from Caption,
                     // matching how Filter builds script nodes.
-                    TreeNode tNode = this.mServerScriptFolderNode.Nodes.Add(e.Data.Key, se.Caption, 3);                    
+                    TreeNode tNode = this.mServerScriptFolderNode.Nodes.Add(e.Data.Key, se.Caption, ReportTreeView.IMG_BIZ_SCRIPT);                    
 
                     se.OnTextPropertieChange += delegate(object sender3, TextPropertieChangeArgs e3)
                     {
@@ -674,15 +673,15 @@ namespace MatrixReportEditor
                     };
                     tNode.Tag = new NodeTag(e.NodeType, se);
 
-                    tNode.SelectedImageIndex = 3;
-                    tNode.ImageIndex = 3;
+                    tNode.SelectedImageIndex = ReportTreeView.IMG_BIZ_SCRIPT;
+                    tNode.ImageIndex = ReportTreeView.IMG_BIZ_SCRIPT;
 
                     this.mServerScriptFolderNode.Expand();
                 }
                 else if (e.NodeType == enNodeType.SQL)
                 {
                     DataSourceElement se = e.Data as DataSourceElement;
-                    TreeNode tNode = this.mDataBaseFolderNode.Nodes.Add(e.Data.Key, se.Caption, 4);
+                    TreeNode tNode = this.mDataBaseFolderNode.Nodes.Add(e.Data.Key, se.Caption, ReportTreeView.IMG_BIZ_SQL);
 
                     se.OnTextPropertieChange += delegate(object sender3, TextPropertieChangeArgs e3)
                     {
@@ -691,8 +690,8 @@ namespace MatrixReportEditor
                     };
                     tNode.Tag = new NodeTag(e.NodeType, se);
 
-                    tNode.SelectedImageIndex = 4;
-                    tNode.ImageIndex = 4;
+                    tNode.SelectedImageIndex = ReportTreeView.IMG_BIZ_SQL;
+                    tNode.ImageIndex = ReportTreeView.IMG_BIZ_SQL;
 
                     this.mDataBaseFolderNode.Expand();
                 }

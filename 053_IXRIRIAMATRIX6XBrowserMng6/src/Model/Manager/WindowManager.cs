@@ -64,9 +64,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model.Manager
                     if (0 < (exStyle & WS_EX_TOPMOST))
                         WinAPI.SetWindowPos(hWnd, new IntPtr(-2), 0, 0, 0, 0, WinAPI.SetWindowPosFlags.IgnoreMove | WinAPI.SetWindowPosFlags.IgnoreResize);
 
-                    // Index -8 is passed directly; only when that window long reads zero is the
+                    // Only when the window has no owner (GWL_HWNDPARENT reads zero) is the
                     // Excel window position prepared for opening.
-                    if (WinAPI.GetWindowLong(hWnd, -8) == 0)
+                    if (WinAPI.GetWindowLong(hWnd, WinAPI.GWL_HWNDPARENT) == 0)
                     {
                         if (_activeWindow != null && _activeWindow.SelectMainContent.ViewModel.XLModule != null)
                             IXRIRIA.MATRIX6.DesignerModule.Helper.XLPositionHelper.PrepareOpen(_vm.Property, _activeWindow.SelectMainContent.ViewModel.XLModule.ExcelApp);
