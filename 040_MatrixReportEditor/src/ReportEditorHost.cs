@@ -589,19 +589,19 @@ namespace MatrixReportEditor
         {
             switch (type)
             {
-                case 0:
+                case (int)enDebugType.env:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.env, key, value);
                     break;
-                case 1:
+                case (int)enDebugType.Performance:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Performance, key, value);
                     break;
-                case 2:
+                case (int)enDebugType.Error:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Error, key, value);
                     break;
-                case 4:
+                case (int)enDebugType.SQL:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.SQL, key, value);
                     break;
-                case 5:
+                case (int)enDebugType.ServerSQL:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.ServerSQL, mUserCode, key, value);
                     break;
                 default:

@@ -354,16 +354,16 @@ namespace MatrixScriptEditor
 
             switch (type)
             {
-                case 0:
+                case (int)enDebugType.env:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.env, key, value);
                     break;
-                case 1:
+                case (int)enDebugType.Performance:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Performance, key, value);
                     break;
-                case 2:
+                case (int)enDebugType.Error:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.Error, key, value);
                     break;
-                case 4:
+                case (int)enDebugType.SQL:
                     LogManager.WriteLog((iCANVAS.Common.enDebugType)enDebugType.SQL, key, value);
                     break;
                 default:
