@@ -28,8 +28,8 @@ namespace MCV.Controls
         {
             // Both bounds start at the full DateTime year range (1 to 9999); the MinDate setter
             // later raises anything under 1900.
-            mMinDate = (int)System.DateTime.MinValue.Year;
-            mMaxDate = (int)System.DateTime.MaxValue.Year;
+            mMinDate = System.DateTime.MinValue.Year;
+            mMaxDate = System.DateTime.MaxValue.Year;
 
             this.Width = 220;
             this.ContentAlignment = ContentAlignment.TopLeft;
@@ -38,8 +38,8 @@ namespace MCV.Controls
         public YearDatePickerBetweenModel(WorkSheet ws, IBaseControl ctl)
             : base(ws, ctl)
         {
-            mMinDate = (int)System.DateTime.MinValue.Year;
-            mMaxDate = (int)System.DateTime.MaxValue.Year;
+            mMinDate = System.DateTime.MinValue.Year;
+            mMaxDate = System.DateTime.MaxValue.Year;
 
             // Stays null when ctl is not a YearDatePickerBetween, so every member that touches the
             // control checks for null first.

@@ -358,10 +358,10 @@ namespace MCV.Controls
                     System.Windows.TextDecorationCollection decorations = new System.Windows.TextDecorationCollection();
 
                     if (style.StrikeLine)
-                        (decorations as TextDecorationCollection).Add(System.Windows.TextDecorations.Strikethrough);
+                        decorations.Add(System.Windows.TextDecorations.Strikethrough);
 
                     if (style.UnderLine)
-                        (decorations as TextDecorationCollection).Add(System.Windows.TextDecorations.Underline);
+                        decorations.Add(System.Windows.TextDecorations.Underline);
 
                     UnderLine = style.UnderLine;
                     StrikeLine = style.StrikeLine;

@@ -749,7 +749,7 @@ namespace MCV.UI
             if (ControlHost != null)
             {
                 DataSource ds;
-                IControlHostView host = (IControlHostView)ControlHost;
+                IControlHostView host = ControlHost;
                 var dss = host.getDataSourceList();
                 // Each host entry is copied field by field into a new DataSource, so later edits
                 // to the list do not touch the host's own objects.

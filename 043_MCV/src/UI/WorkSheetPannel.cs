@@ -103,7 +103,7 @@ namespace MCV.UI
             // same key.
             for (int i = mWorkSheetList.Count - 1; i >= 0; i--)
             {
-                worksheetUI = mWorkSheetList[i] as WorkSheetUI;
+                worksheetUI = mWorkSheetList[i];
 
                 if (!mModel.WorkSheets.ContainsKey(worksheetUI.WorkSheet.Key))
                 {

@@ -454,7 +454,7 @@ namespace MCV.UI
                     // sheet and clears the data of data-source controls.
                     uV.Document.WorkBookView.IsRuntimeDesign = true;
                     uV.Document.WorkBookView.propertyWPFWindow = uV.PropertyWPFWindow;
-                    ((System.Windows.Window)uV.PropertyWPFWindow).Closed += new EventHandler(PropertyWindow_WPFClosed);
+                    uV.PropertyWPFWindow.Closed += new EventHandler(PropertyWindow_WPFClosed);
                     Document doc = mWorkSheet.Parent;
                     foreach (WorkSheet ws in doc.WorkSheets)
                     {
@@ -755,7 +755,7 @@ namespace MCV.UI
             {
                 // The Closed handler restores run mode on every sheet when the window closes.
                 uV.ShowPropertyWindow(selectedObject);
-                ((System.Windows.Window)uV.PropertyWPFWindow).Closed += new EventHandler(PropertyWindow_WPFClosed);
+                uV.PropertyWPFWindow.Closed += new EventHandler(PropertyWindow_WPFClosed);
             }
 
         }

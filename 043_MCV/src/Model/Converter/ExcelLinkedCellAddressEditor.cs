@@ -66,7 +66,7 @@ namespace MCV.Model.Converter
                         // one of the two callbacks has run.
                         AutoResetEvent evt = new AutoResetEvent(false);
                         List<Collection.KeyValueItem> rangeValues = new List<Collection.KeyValueItem>();
-                        Document document = control.Parent.Parent as Document;
+                        Document document = control.Parent.Parent;
                         List<string> ranges = document.WorkBookView.ControlHost.getExcelRangeNames();
                         foreach (string item in ranges)
                         {

@@ -108,7 +108,7 @@ namespace MCV.Model.Converter
                 }
                 else
                 {
-                    result = (listBox.SelectedItem as KeyValueItem).Key as string;
+                    result = (listBox.SelectedItem as KeyValueItem).Key;
                 }
 
                 return result;

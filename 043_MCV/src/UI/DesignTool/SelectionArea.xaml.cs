@@ -38,8 +38,8 @@ namespace MCV.UI.DesignTool
             double top = Math.Round(Math.Max(0, Math.Min(a.Y, b.Y)));
             this.Width = width;
             this.Height = height;
-            base.SetValue(Canvas.LeftProperty, (double)left);
-            base.SetValue(Canvas.TopProperty, (double)top);
+            base.SetValue(Canvas.LeftProperty, left);
+            base.SetValue(Canvas.TopProperty, top);
             // The values are already rounded, so the int casts lose nothing. The rectangle matches
             // the placed control.
             mDisplayRectangle = new System.Drawing.Rectangle((int)left, (int)top, (int)width, (int)height);
