@@ -212,7 +212,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                                 window.evtAddAction = new evtAddAction(AddAction);
                                 // Setting the owner keeps the modal selector centred on and in
                                 // front of the main window.
-                                window.Owner = (Window)parentControl.MainUI.MainWindow;
+                                window.Owner = parentControl.MainUI.MainWindow;
                                 window.ShowDialog();
                             }
 

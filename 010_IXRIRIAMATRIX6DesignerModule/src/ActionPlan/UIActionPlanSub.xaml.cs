@@ -313,7 +313,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
         {
             string openTooltip = LanguageManager.lblButtonOpen;
             string saveTooltip = LanguageManager.lblSaveTemplate;
-            this.btnSave.ToolTip = (object)saveTooltip.Replace('\n', ' ');
+            this.btnSave.ToolTip = saveTooltip.Replace('\n', ' ');
             // Only developer users may save templates; everyone else has the Save button hidden.
             // MainUI must be set before the control loads, or this line throws.
             if (!Global.IsDeveloperGroup(MainUI.actionPlanModel.Property.UserRoll))

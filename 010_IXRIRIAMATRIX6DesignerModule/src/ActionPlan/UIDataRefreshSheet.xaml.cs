@@ -478,9 +478,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
 
                 if (btnRange.ContextMenu == null) btnRange.ContextMenu = this.BuildMenu();
 
-                this.txtDataSets.Text = (refreshAction as RefreshAction).DataSets;
+                this.txtDataSets.Text = refreshAction.DataSets;
 
-                string[] dataSets = (refreshAction as RefreshAction).DataSets.Split(((new System.Char[] { ',' })));
+                string[] dataSets = refreshAction.DataSets.Split(((new System.Char[] { ',' })));
 
                 // Marks are only set here, never cleared, so marks from the previous sheet stay
                 // until Button_Click or LostFocus resyncs them.

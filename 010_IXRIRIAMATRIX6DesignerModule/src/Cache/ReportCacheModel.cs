@@ -224,7 +224,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Cache
                 writer.WriteStartElement("ReportCaches");
                 foreach (var item in _caches)
                 {
-                    ReportCacheItem reportCache = (ReportCacheItem)item.Value;
+                    ReportCacheItem reportCache = item.Value;
                     reportCache.Serialize(writer);
                 }
                 writer.WriteEndElement();                

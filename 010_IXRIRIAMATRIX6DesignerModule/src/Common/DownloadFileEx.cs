@@ -392,7 +392,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
                             if (dlWin.WinStyle == DownloadWindowStyle.SaveStyle)
                             {
                                 String completeMessage = String.Format("'{0}'\r\n{1}", dlWin.FileName, LanguageManager.msgDownloadComplete);
-                                MessageBox.Show(((Window)dlWin).Owner, completeMessage, dlWin.WindowTitleString, MessageBoxButton.OK, MessageBoxImage.None);
+                                MessageBox.Show(dlWin.Owner, completeMessage, dlWin.WindowTitleString, MessageBoxButton.OK, MessageBoxImage.None);
                             }
                             else if (dlWin.WinStyle == DownloadWindowStyle.OpenStyle)
                             {
@@ -439,7 +439,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Common
                             }
                             dlWin.IsDownloadCompleted = true;
                         }
-                        ((Window)dlWin).Close();
+                        dlWin.Close();
                     }));
                 }
             }

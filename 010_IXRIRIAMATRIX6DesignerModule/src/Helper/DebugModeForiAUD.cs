@@ -77,7 +77,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
 
             try
             {
-                float dpbelvelia = (float)IXRIRIA.MATRIX6.DesignerModule.Util.ScreenInfo.GetDPBelveLia();
+                float dpbelvelia = IXRIRIA.MATRIX6.DesignerModule.Util.ScreenInfo.GetDPBelveLia();
 
                 int screenWhereVisible = IXRIRIA.MATRIX6.DesignerModule.Util.ScreenInfo.GetWindowVisibleScreenNumber(owner);
 

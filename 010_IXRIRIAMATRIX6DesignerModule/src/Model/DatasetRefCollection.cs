@@ -92,8 +92,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         {
             // For example, sheet Name "Sheet1" and Address "A1:B2" give "Sheet1!A1:B2". Both
             // properties are read by reflection and cast to string.
-            string address = (string)(object)InvokeHelper.GetPropertyValue(target, "Address");
-            string sheetName =(string)(object)InvokeHelper.GetPropertyValue(targetSheet, "Name");
+            string address = (string)InvokeHelper.GetPropertyValue(target, "Address");
+            string sheetName =(string)InvokeHelper.GetPropertyValue(targetSheet, "Name");
             string refString = string.Format("{0}!{1}", sheetName, address);
             return refString;
         }

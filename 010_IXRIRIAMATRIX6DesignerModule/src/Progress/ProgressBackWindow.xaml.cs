@@ -280,7 +280,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Progress
                     // Captures the screen area of rc from the desktop, so the backdrop shows what
                     // was on screen. On failure the error is logged as a warning and the image
                     // stays empty.
-                    BitmapSource bitmapSource = WinAPI.CaptureRegion((IntPtr)WinAPI.GetDesktopWindow(), rc.Left, rc.Top, rc.Width, rc.Height, true);
+                    BitmapSource bitmapSource = WinAPI.CaptureRegion(WinAPI.GetDesktopWindow(), rc.Left, rc.Top, rc.Width, rc.Height, true);
 
                     if (bitmapSource != null)
                     {

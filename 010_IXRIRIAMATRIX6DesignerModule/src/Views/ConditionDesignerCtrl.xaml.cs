@@ -90,8 +90,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
             // The viewer must exist before the close and save handlers below are wired, since they
             // call into it.
             _cvm = new belveLiaConditionViewer(_pluginModel);
-            cdesigner.Setting.MATRIXViewer = (IControlHostView)_cvm;
-            cdesigner.MATRIXViewer = (IControlHostView)_cvm;
+            cdesigner.Setting.MATRIXViewer = _cvm;
+            cdesigner.MATRIXViewer = _cvm;
             cdesigner.OwnerHandle = _pluginModel.HostHandle;
 
             // Stays false when there is no XML or the worksheet is absent, so a worksheet is then

@@ -158,7 +158,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow
             var windowHandle = new System.Windows.Interop.WindowInteropHelper((Window)sender).Handle;
             var currentValue = WinAPI.GetWindowLong(windowHandle, (int)WinAPI.WindowLongFlags.GWL_EXSTYLE);
             // Clears only the static-edge extended style bit, keeping all other extended styles.
-            WinAPI.SetWindowLong(windowHandle, (int)WinAPI.WindowLongFlags.GWL_EXSTYLE, (uint)(currentValue & ~(uint)WinAPI.ExtendedWindowStyles.WS_EX_STATICEDGE));
+            WinAPI.SetWindowLong(windowHandle, (int)WinAPI.WindowLongFlags.GWL_EXSTYLE, currentValue & ~(uint)WinAPI.ExtendedWindowStyles.WS_EX_STATICEDGE);
         }
 
         /// <summary>

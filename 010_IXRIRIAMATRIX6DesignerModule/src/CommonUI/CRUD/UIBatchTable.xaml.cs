@@ -526,7 +526,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
         /// </summary>
         public IEnumerable<System.Windows.Controls.DataGridRow> GetDataGridRows(System.Windows.Controls.DataGrid grid)
         {
-            var itemsSource = grid.ItemsSource as IEnumerable;
+            var itemsSource = grid.ItemsSource;
             if (null == itemsSource)
             {
                 yield return null;

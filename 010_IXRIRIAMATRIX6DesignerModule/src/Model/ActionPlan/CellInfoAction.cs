@@ -201,7 +201,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<CellInfoAction>((CellInfoAction)this);
+            String serial = Global.SerializeXML<CellInfoAction>(this);
             CellInfoAction action = Global.DeSerializeXML<CellInfoAction>(serial);
             return action;
         }

@@ -135,7 +135,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<ClearAction>((ClearAction)this);
+            String serial = Global.SerializeXML<ClearAction>(this);
             ClearAction action = Global.DeSerializeXML<ClearAction>(serial);
             return action;
         }

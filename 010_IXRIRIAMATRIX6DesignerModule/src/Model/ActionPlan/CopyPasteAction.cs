@@ -225,7 +225,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<CopyPasteAction>((CopyPasteAction)this);
+            String serial = Global.SerializeXML<CopyPasteAction>(this);
             CopyPasteAction action = Global.DeSerializeXML<CopyPasteAction>(serial);
             return action;
         }

@@ -116,7 +116,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<MacroCallAction>((MacroCallAction)this);
+            String serial = Global.SerializeXML<MacroCallAction>(this);
             MacroCallAction action = Global.DeSerializeXML<MacroCallAction>(serial);
             return action;
         }

@@ -578,7 +578,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<RefreshAction>((RefreshAction)this);
+            String serial = Global.SerializeXML<RefreshAction>(this);
             RefreshAction action = Global.DeSerializeXML<RefreshAction>(serial);
             return action;
         }

@@ -159,7 +159,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
 
                     for (int i = 0; i < lds.Count; i++)
                     {
-                        string name = lds[i] as string;
+                        string name = lds[i];
                         // Each part of an entry joined by '@' is compared on its own.
                         string[] parts = name.Split('@');
                         for (int j = 0; j < parts.Length; j++)

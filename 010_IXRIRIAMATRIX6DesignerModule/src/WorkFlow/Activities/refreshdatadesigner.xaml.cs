@@ -196,7 +196,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                     // then gives "A,B@,C".
                     ds = ds + item.Tag.ToString();
                 }
-                else if ((bool)item.IsChecked == true)
+                else if (item.IsChecked == true)
                 {
                     ds = ds + sep.ToString() + item.Tag.ToString();
                     // The leading comma is trimmed so the first pick gives "C", not ",C".

@@ -473,7 +473,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                 dynamic o = ai.Expression;
                 // Assumes the switch expression wraps a VisualBasicValue. Anything else throws and
                 // is caught by the caller.
-                nd.detail = ((dynamic)o).Expression.ExpressionText;
+                nd.detail = o.Expression.ExpressionText;
                 foreach (var c in ai.Cases)
                 {
                     nd.LinkText = c.Key;

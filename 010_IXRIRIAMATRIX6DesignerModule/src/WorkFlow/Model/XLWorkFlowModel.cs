@@ -321,7 +321,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                     {
                         foreach (DataRow row in e.DataTable.Rows)
                         {
-                            CurrentInstance.ReportVariables.Add((string)DataSourceBase.GetFieldValue(row, "PARAM_NAME", ""));
+                            CurrentInstance.ReportVariables.Add(DataSourceBase.GetFieldValue(row, "PARAM_NAME", ""));
                         }
                     }
                     else

@@ -385,7 +385,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
                         };
 
                         evt = new AutoResetEvent(false);
-                        conn.DownloadFile(Property.GetDownoadURLEx(result.FileCode, "", (ZENRELIO.Core.enLogType)enLogType.FormDesigner, "", ""), stm, null);
+                        conn.DownloadFile(Property.GetDownoadURLEx(result.FileCode, "", enLogType.FormDesigner, "", ""), stm, null);
 
                         // This blocks the calling thread until ExecuteCompleted fires; if the
                         // handler runs on this same thread, it never returns.

@@ -559,7 +559,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD.Controls
             ListBoxItem item = ItemsControl.ContainerFromElement(sender as ListBox, e.OriginalSource as DependencyObject) as ListBoxItem;
             if (item != null)
             {
-                FrameworkElement fe = item as FrameworkElement;
+                FrameworkElement fe = item;
                 TreeViewNode node = fe.Tag as TreeViewNode;
                 if (!node.HideCheckBox)
                 {

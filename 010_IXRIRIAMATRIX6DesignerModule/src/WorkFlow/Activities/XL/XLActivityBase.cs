@@ -168,7 +168,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
                 // arg.Expression.ToString() is used as the address text, which relies on the
                 // literal's string form being its value.
                 if (XLWorkFlowModel.ExcelApp != null)
-                    if (IsAddress(arg)) rng = (Microsoft.Office.Interop.Excel.Range)XLWorkFlowModel.ExcelApp.Range[arg.Expression.ToString()];
+                    if (IsAddress(arg)) rng = XLWorkFlowModel.ExcelApp.Range[arg.Expression.ToString()];
             }
             catch (Exception ex)
             {

@@ -85,10 +85,10 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
                 string FromAddress = From.Get<string>(context);
                 // An address with a sheet prefix resolves on that sheet; a bare address resolves
                 // on the active sheet.
-                Microsoft.Office.Interop.Excel.Range FromRange = (Microsoft.Office.Interop.Excel.Range)XLWorkFlowModel.ExcelApp.Range[FromAddress];
+                Microsoft.Office.Interop.Excel.Range FromRange = XLWorkFlowModel.ExcelApp.Range[FromAddress];
 
                 string ToAddress = To.Get<string>(context);
-                Microsoft.Office.Interop.Excel.Range ToRange = (Microsoft.Office.Interop.Excel.Range)XLWorkFlowModel.ExcelApp.Range[ToAddress];
+                Microsoft.Office.Interop.Excel.Range ToRange = XLWorkFlowModel.ExcelApp.Range[ToAddress];
 
 
 

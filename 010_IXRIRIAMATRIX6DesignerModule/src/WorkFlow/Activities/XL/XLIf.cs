@@ -149,7 +149,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
 
                     // The cell's current value is read at design time, so the tooltip shows the
                     // result against the workbook as it is now.
-                    value = GetExpressionText((dynamic)_rnglValue.Value);
+                    value = GetExpressionText(_rnglValue.Value);
 
                     if (!diagramText)
                     {
@@ -221,7 +221,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities.XL
                     case enValueType.Range:
                         // A Range source is evaluated at once against the live cell value; the
                         // Activity source instead waits for the child's completion callback.
-                        ExecuteExpressionBody((dynamic)_rnglValue.Value, context);
+                        ExecuteExpressionBody(_rnglValue.Value, context);
                         break;
                     case enValueType.Activity:
                         if (LValueActivity is Activity<string>)
