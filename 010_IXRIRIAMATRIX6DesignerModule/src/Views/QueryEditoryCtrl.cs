@@ -129,7 +129,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
 
                 // EnableFeature bit 128 turns favorite DBs on, and bit 2048 turns the query
                 // builder on.
-                if (0 < (property.EnableFeature & 128)) _editor.UseFavoriteDB = true;
+                if (0 < (property.EnableFeature & (int)enEnableFeature.FavoriteDB)) _editor.UseFavoriteDB = true;
 
                 // Each call to SetEditor adds these handlers again, so a second Model assignment
                 // would raise them twice.
@@ -138,16 +138,16 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
 
                 // DisableFeature bits 256 and 512 turn off the table form and data generation; bit
                 // 64 turns off the schema.
-                if (0 < (property.DisableFeature & 256)) _editor.UseTableForm = false;
-                if (0 < (property.DisableFeature & 512)) _editor.UseGenerateData = false;
+                if (0 < (property.DisableFeature & (int)enDisableFeature.TableForm)) _editor.UseTableForm = false;
+                if (0 < (property.DisableFeature & (int)enDisableFeature.GenerateData)) _editor.UseGenerateData = false;
 
                 _editor.WindowHandler = (IntPtr)_pluginModel.HostHandle;
 
-                if (0 < (property.EnableFeature & 2048)) _editor.UseQueryBuilder = true;
+                if (0 < (property.EnableFeature & (int)enEnableFeature.QueryBuilder)) _editor.UseQueryBuilder = true;
 
                 _editor.BindingKeyGesture(null);
 
-                if (0 < (_property.DisableFeature & 64)) _editor.UseSchema = false; else _editor.UseSchema = true;
+                if (0 < (_property.DisableFeature & (int)enDisableFeature.QueryEditorSchema)) _editor.UseSchema = false; else _editor.UseSchema = true;
 
                 DatasetCollection dsList = null;
 
