@@ -58,8 +58,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
                 _window.SetResource("MINP05", names);
             }
 
-            var cette = GetNames();
-            _window.SetResource("MINP06", cette);
+            _window.SetResource("MINP06", GetNames());
         }
 
         private List<string> GetNames()
