@@ -24,7 +24,6 @@ public class JsonHelper
         // The string is re-encoded as UTF-8, the same encoding JsonSerializer writes, so its
         // output round-trips.
         MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(jsonString));
-        T obj = (T)ser.ReadObject(ms);
-        return obj;
+        return (T)ser.ReadObject(ms);
     }
 }

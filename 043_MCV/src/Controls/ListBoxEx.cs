@@ -21,8 +21,7 @@ namespace MCV.Controls
 
         private DataTemplate initTemplate()
         {
-            DataTemplate item = new DataTemplate();
-            return item;
+            return new DataTemplate();
         }
 
         public ListBoxEx(BaseControlModel model)

@@ -660,8 +660,7 @@ namespace MCV.Controls
         /// </summary>
         public object GetControl(string strName)
         {
-            object ctl = this.TreeCombo.Template.FindName(strName, this.TreeCombo);
-            return ctl;
+            return this.TreeCombo.Template.FindName(strName, this.TreeCombo);
         }
 
         public void Release()

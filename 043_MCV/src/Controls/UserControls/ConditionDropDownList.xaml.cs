@@ -291,8 +291,7 @@ namespace MCV.Controls.UserControls
         {
             // Names are looked up in the ComboBox template, not this control's XAML, so this
             // returns null until that template is applied.
-            object findControl = this.MultiSelectCombo.Template.FindName(strName, this.MultiSelectCombo);
-            return findControl;
+            return this.MultiSelectCombo.Template.FindName(strName, this.MultiSelectCombo);
         }
 
         /// <summary>

@@ -376,8 +376,7 @@ namespace MCV.Controls.UserControls
         public object GetControl(string strName)
         {
             // FindName returns null for a name that the ComboBox template does not define.
-            object element = SelectCombo.Template.FindName(strName, SelectCombo);
-            return element;
+            return SelectCombo.Template.FindName(strName, SelectCombo);
         }
 
         /// <summary>

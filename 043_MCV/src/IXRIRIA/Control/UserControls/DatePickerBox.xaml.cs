@@ -246,8 +246,7 @@ namespace IXRIRIA.Control.UserControls
                     {
                         // en-US fixes the digits and separators no matter which culture the
                         // drop-down handlers have put on the thread.
-                        String selectedDt = this.Calendar.SelectedDate.Value.ToString(format, System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
-                        return selectedDt;
+                        return this.Calendar.SelectedDate.Value.ToString(format, System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
                     }
                     else
                     {
@@ -670,8 +669,7 @@ namespace IXRIRIA.Control.UserControls
         public object GetControl(string strName)
         {
             // Returns null when the name is not in the applied template.
-            var control = BIDataPicker.Template.FindName(strName, BIDataPicker);
-            return control;
+            return BIDataPicker.Template.FindName(strName, BIDataPicker);
         }
         #endregion set DataPicker Format
     }
