@@ -60,8 +60,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Cache
         {
             get
             {
-                string ret = string.Format("{0}\\{1}", CacheFolderPath, CACHE_FILE_NAME);
-                return ret;
+                return string.Format("{0}\\{1}", CacheFolderPath, CACHE_FILE_NAME);
             }
         }
 

@@ -198,8 +198,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Collection
                 sb.Append("]");
             }
 
-            string ret = sb.ToString();
-            return ret;
+            return sb.ToString();
         }
     }
 

@@ -201,8 +201,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
             {
                 MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Error, ex.ToString());
             }
-            IntPtr ptrRet = IntPtr.Zero;
-            return ptrRet;
+            return IntPtr.Zero;
         }
 
         protected virtual void ExecuteCommand(string cmd)

@@ -752,8 +752,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
         public DatasetModel GetDataset(string name)
         {
-            DatasetModel ds = _DataSets.GetDataSet(name);
-            return ds;
+            return _DataSets.GetDataSet(name);
         }
 
         public void AddDataset(DatasetModel ds)

@@ -155,8 +155,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
             get
             {
                 // Only enDBType.Oralce counts as NVARCHAR here.
-                bool r = (DBType == enDBType.Oralce);
-                return r;
+                return (DBType == enDBType.Oralce);
             }
         }
 
@@ -813,8 +812,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
         public bool IsDataSourceFormula(string formula)
         {
-            bool r = false;
-            return r;
+            return false;
         }
 
         public object[,] GetDataArray(bool includeHeader = false)

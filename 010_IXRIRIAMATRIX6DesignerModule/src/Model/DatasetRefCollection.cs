@@ -94,8 +94,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
             // properties are read by reflection and cast to string.
             string address = (string)InvokeHelper.GetPropertyValue(target, "Address");
             string sheetName =(string)InvokeHelper.GetPropertyValue(targetSheet, "Name");
-            string refString = string.Format("{0}!{1}", sheetName, address);
-            return refString;
+            return string.Format("{0}!{1}", sheetName, address);
         }
 
         /// <summary>

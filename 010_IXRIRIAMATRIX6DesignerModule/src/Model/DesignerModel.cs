@@ -190,8 +190,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         public override string ToString()
         {
             // This always returns an empty string.
-            string result = "";
-            return result;
+            return "";
         }
 
         /// <summary>
@@ -396,8 +395,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         {
             get
             {
-                string result = _outputRangeAddress;
-                return result;
+                return _outputRangeAddress;
             }
             set
             {

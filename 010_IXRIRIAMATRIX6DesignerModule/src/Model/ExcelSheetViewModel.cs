@@ -1949,8 +1949,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 		{
 			// The sheet name is quoted so that names containing spaces still form a valid
 			// reference, for example 'Sales Data'!A1.
-			string retValue = string.Format("'{0}'!{1}",sheetName,address);
-			return retValue;
+			return string.Format("'{0}'!{1}",sheetName,address);
 		}
 
 		/// <summary>

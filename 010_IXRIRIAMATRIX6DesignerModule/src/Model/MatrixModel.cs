@@ -121,8 +121,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
 
         public BookModel AddBook(Microsoft.Office.Interop.Excel.Workbook wbObj)
         {
-            BookModel book = this.GetBook(wbObj, true);          
-            return book;
+            return this.GetBook(wbObj, true);
         }
 
         /// <summary>

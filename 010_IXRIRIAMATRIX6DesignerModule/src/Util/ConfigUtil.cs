@@ -8,8 +8,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Util
     {
         public static string GetMatrixSetupPath()
         {
-            string m_configFilePath = DesignerModule.Model.MatrixProperty.AssemblyDirectory;
-            return m_configFilePath;
+            return DesignerModule.Model.MatrixProperty.AssemblyDirectory;
         }
 
         public static string ReadConfigValue(string _configFilePath, string _key)

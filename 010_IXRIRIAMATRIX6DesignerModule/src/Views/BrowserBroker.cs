@@ -447,8 +447,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
                     try
                     {
                         var type = Type.GetTypeFromProgID(pgmName);
-                        var instance = Activator.CreateInstance(type);
-                        return instance;
+                        return Activator.CreateInstance(type);
                     }
                     catch
                     {

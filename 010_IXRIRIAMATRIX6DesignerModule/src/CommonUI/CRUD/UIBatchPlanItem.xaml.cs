@@ -1067,8 +1067,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
         /// </summary>
         private string imgSave_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            string strParam = ExecutePlan.SerializeXML();
-            return strParam;
+            return ExecutePlan.SerializeXML();
         }
         #endregion
         #region CLOSE

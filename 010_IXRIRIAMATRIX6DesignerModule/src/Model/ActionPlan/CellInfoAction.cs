@@ -202,8 +202,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         {
             //ACTION複製
             String serial = Global.SerializeXML<CellInfoAction>(this);
-            CellInfoAction action = Global.DeSerializeXML<CellInfoAction>(serial);
-            return action;
+            return Global.DeSerializeXML<CellInfoAction>(serial);
         }
 
     }

@@ -136,8 +136,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         {
             //ACTION複製
             String serial = Global.SerializeXML<ClearAction>(this);
-            ClearAction action = Global.DeSerializeXML<ClearAction>(serial);
-            return action;
+            return Global.DeSerializeXML<ClearAction>(serial);
         }
 
     }

@@ -226,8 +226,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         {
             //ACTION複製
             String serial = Global.SerializeXML<CopyPasteAction>(this);
-            CopyPasteAction action = Global.DeSerializeXML<CopyPasteAction>(serial);
-            return action;
+            return Global.DeSerializeXML<CopyPasteAction>(serial);
         }
 
     }

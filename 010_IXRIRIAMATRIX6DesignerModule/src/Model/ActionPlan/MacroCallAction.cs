@@ -117,8 +117,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         {
             //ACTION複製
             String serial = Global.SerializeXML<MacroCallAction>(this);
-            MacroCallAction action = Global.DeSerializeXML<MacroCallAction>(serial);
-            return action;
+            return Global.DeSerializeXML<MacroCallAction>(serial);
         }
 
     }

@@ -579,8 +579,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         {
             //ACTION複製
             String serial = Global.SerializeXML<RefreshAction>(this);
-            RefreshAction action = Global.DeSerializeXML<RefreshAction>(serial);
-            return action;
+            return Global.DeSerializeXML<RefreshAction>(serial);
         }
         
         /// <summary>

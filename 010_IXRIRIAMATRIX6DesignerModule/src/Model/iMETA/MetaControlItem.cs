@@ -445,8 +445,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.iMETA
         {
             // Example: dataset "DS1" and variable "AREA" give "CTL_DS1_AREA". The "_TO" and
             // "_TO_Label" suffixes added for ranges are appended to this name.
-            string ret = string.Format("CTL_{0}_{1}", ds.Name, MetaItemBase.GetVariableName(item));
-            return ret;
+            return string.Format("CTL_{0}_{1}", ds.Name, MetaItemBase.GetVariableName(item));
         }
 
         /// <summary>

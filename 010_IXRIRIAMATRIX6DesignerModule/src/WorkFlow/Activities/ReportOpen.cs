@@ -38,8 +38,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Activities
         {
             get
             {
-                string tooltip = string.Format("{0}\nReportCode:{1}", Name, Code);
-                return tooltip;
+                return string.Format("{0}\nReportCode:{1}", Name, Code);
             }
         }
 

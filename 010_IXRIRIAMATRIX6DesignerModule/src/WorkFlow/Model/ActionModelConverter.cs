@@ -514,8 +514,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.WorkFlow.Model
         {
             get 
             {
-                string result = string.Format("{0} {1}",X,Y);
-                return result;
+                return string.Format("{0} {1}",X,Y);
             }
             set
             {
