@@ -373,8 +373,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                     if (newProcess)
                     {
                         pmodel.HostHandle = Plugin.PluginModel.HostMsgHandle;
-                        int selfHandle = this.Handle;
-                        pmodel.SendCommand("ReUseProcess", new object[] { selfHandle, _receiver.Handle });
+                        pmodel.SendCommand("ReUseProcess", new object[] { this.Handle, _receiver.Handle });
                     }
                 }
             }

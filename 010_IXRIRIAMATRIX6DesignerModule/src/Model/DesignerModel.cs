@@ -369,8 +369,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                         _targetAddress = InvokeHelper.GetPropertyValue(_target, "Address") as string;
                         if (string.IsNullOrEmpty(_targetAddress))
                             throw new Exception();
-                        string sheetname = TargetSheetName;
-                        result = string.Format("'{0}'!{1}", sheetname, _targetAddress); ;
+                        result = string.Format("'{0}'!{1}", TargetSheetName, _targetAddress); ;
                     }
                     catch
                     {

@@ -454,8 +454,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
                     break;
             }
             string mt = LanguageManager.MessageTitile;
-            int owner = hParent;
-            IntPtr myOwner = new IntPtr(owner);
+            IntPtr myOwner = new IntPtr(hParent);
             buttonClicked = WinAPI.MessageBox(myOwner, message, mt, iButton);
 
             return buttonClicked;
