@@ -75,17 +75,17 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
 
                 // Lookup by the sheet's default button code; the button is created only when
                 // absent, so repeated runs reuse one button per sheet.
-                ControlElement buJUtton = (ControlElement)wb.ActionModel.GetElement(wb.ActionModel.FLDObject.Childs, btnCode);
+                ControlElement refreshButton = (ControlElement)wb.ActionModel.GetElement(wb.ActionModel.FLDObject.Childs, btnCode);
 
-                if (buJUtton == null)
+                if (refreshButton == null)
                 {
                     // add refresh  button
-                    buJUtton = new ControlElement(btnCode, RefreshAction.GetDefaultButtonName(this.sheetName));
-                    buJUtton.ControlType = enControlType.RefreshButton;
+                    refreshButton = new ControlElement(btnCode, RefreshAction.GetDefaultButtonName(this.sheetName));
+                    refreshButton.ControlType = enControlType.RefreshButton;
                     
                     // The button is added to the children before the event lookup below, which
                     // searches the same collection again.
-                    wb.ActionModel.FLDObject.Childs.Add(buJUtton);
+                    wb.ActionModel.FLDObject.Childs.Add(refreshButton);
                 }
 
                 // get  RefreshButton 
