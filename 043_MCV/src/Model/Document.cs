@@ -243,8 +243,8 @@ namespace MCV.Model
                 settings.Indent = true;
                 settings.Encoding = Encoding.UTF8;
                 StringBuilder sb = new StringBuilder();
-                XmlWriter xoo = XmlWriter.Create(sb, settings);
-                s.Serialize(xoo, this);
+                XmlWriter writer = XmlWriter.Create(sb, settings);
+                s.Serialize(writer, this);
                 return sb.ToString();
             }
             catch (Exception ex)
