@@ -144,7 +144,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
                             IntPtr hWnd = interopHelper.Handle;
                             // Index -8 sets the window's owner to the host handle passed in as an
                             // int, which keeps the popup tied to the host window.
-                            WinAPI.SetWindowLong(hWnd, -8, (uint)ownerHwnd);
+                            WinAPI.SetWindowLong(hWnd, WinAPI.GWL_HWNDPARENT, (uint)ownerHwnd);
                         }
                         catch (Exception ex)
                         {

@@ -344,7 +344,7 @@ namespace MCV.Controls
                 WindowInteropHelper wih = new WindowInteropHelper(this);
                 // Index -8 is GWL_HWNDPARENT: it sets the Excel window as owner, so this dialog
                 // stays above the workbook and minimizes with it.
-                WinAPI.SetWindowLong(wih.Handle, -8, (UInt32)hWnd);
+                WinAPI.SetWindowLong(wih.Handle, WinAPI.GWL_HWNDPARENT, (UInt32)hWnd);
 
                 WinAPI.Win32Rect TEST = new WinAPI.Win32Rect();
                 WinAPI.GetWindowRect((IntPtr)hWnd, ref TEST);
