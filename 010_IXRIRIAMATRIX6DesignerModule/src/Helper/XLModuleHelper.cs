@@ -260,7 +260,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
             {
                 // The message goes through the module's XAPI object with code 30. Nothing is sent
                 // if XAPI is null.
-                UTIL.InvokeHelper.InvokeMethod(xapi, "MessageSend", 30, paramTemp);
+                UTIL.InvokeHelper.InvokeMethod(xapi, "MessageSend", (int)enCommand.cmdCallPopUp, paramTemp);
             }
         }
 
