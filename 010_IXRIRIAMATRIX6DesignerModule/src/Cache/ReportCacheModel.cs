@@ -60,8 +60,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Cache
         {
             get
             {
-                string ret = string.Format("{0}\\{1}", CacheFolderPath, CACHE_FILE_NAME);
-                return ret;
+                return string.Format("{0}\\{1}", CacheFolderPath, CACHE_FILE_NAME);
             }
         }
 
@@ -224,7 +223,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Cache
                 writer.WriteStartElement("ReportCaches");
                 foreach (var item in _caches)
                 {
-                    ReportCacheItem reportCache = (ReportCacheItem)item.Value;
+                    ReportCacheItem reportCache = item.Value;
                     reportCache.Serialize(writer);
                 }
                 writer.WriteEndElement();                

@@ -190,8 +190,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         public override string ToString()
         {
             // This always returns an empty string.
-            string result = "";
-            return result;
+            return "";
         }
 
         /// <summary>
@@ -370,8 +369,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                         _targetAddress = InvokeHelper.GetPropertyValue(_target, "Address") as string;
                         if (string.IsNullOrEmpty(_targetAddress))
                             throw new Exception();
-                        string sheetname = TargetSheetName;
-                        result = string.Format("'{0}'!{1}", sheetname, _targetAddress); ;
+                        result = string.Format("'{0}'!{1}", TargetSheetName, _targetAddress); ;
                     }
                     catch
                     {
@@ -396,8 +394,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         {
             get
             {
-                string result = _outputRangeAddress;
-                return result;
+                return _outputRangeAddress;
             }
             set
             {

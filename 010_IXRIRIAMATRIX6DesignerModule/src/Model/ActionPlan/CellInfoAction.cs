@@ -201,9 +201,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<CellInfoAction>((CellInfoAction)this);
-            CellInfoAction action = Global.DeSerializeXML<CellInfoAction>(serial);
-            return action;
+            String serial = Global.SerializeXML<CellInfoAction>(this);
+            return Global.DeSerializeXML<CellInfoAction>(serial);
         }
 
     }

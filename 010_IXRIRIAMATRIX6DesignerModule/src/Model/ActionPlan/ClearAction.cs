@@ -135,9 +135,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<ClearAction>((ClearAction)this);
-            ClearAction action = Global.DeSerializeXML<ClearAction>(serial);
-            return action;
+            String serial = Global.SerializeXML<ClearAction>(this);
+            return Global.DeSerializeXML<ClearAction>(serial);
         }
 
     }

@@ -225,9 +225,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<CopyPasteAction>((CopyPasteAction)this);
-            CopyPasteAction action = Global.DeSerializeXML<CopyPasteAction>(serial);
-            return action;
+            String serial = Global.SerializeXML<CopyPasteAction>(this);
+            return Global.DeSerializeXML<CopyPasteAction>(serial);
         }
 
     }

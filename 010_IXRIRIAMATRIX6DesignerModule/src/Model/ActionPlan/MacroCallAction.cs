@@ -116,9 +116,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<MacroCallAction>((MacroCallAction)this);
-            MacroCallAction action = Global.DeSerializeXML<MacroCallAction>(serial);
-            return action;
+            String serial = Global.SerializeXML<MacroCallAction>(this);
+            return Global.DeSerializeXML<MacroCallAction>(serial);
         }
 
     }

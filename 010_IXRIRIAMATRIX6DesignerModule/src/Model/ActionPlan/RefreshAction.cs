@@ -578,9 +578,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model.ActionPlan
         public override object Clone()
         {
             //ACTION複製
-            String serial = Global.SerializeXML<RefreshAction>((RefreshAction)this);
-            RefreshAction action = Global.DeSerializeXML<RefreshAction>(serial);
-            return action;
+            String serial = Global.SerializeXML<RefreshAction>(this);
+            return Global.DeSerializeXML<RefreshAction>(serial);
         }
         
         /// <summary>
