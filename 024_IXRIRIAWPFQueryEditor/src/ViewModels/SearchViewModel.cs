@@ -24,7 +24,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
             // The Model is set before the commands are built, because every property accessor
             // casts Model to SearchModel and would throw a NullReferenceException if it were
             // unset.
-            this.Model = new SearchModel() as SearchModel;
+            this.Model = new SearchModel();
 
             this.NextFindEditorCommand = new DelegateCommand(this.NextFindEditor, this.CanNextFindEditor);
             this.CloseEditorCommand = new DelegateCommand(this.CloseEditor, this.CanCloseEditor);

@@ -30,7 +30,7 @@ namespace IXRIRIA.WPF.QueryEditor.ViewModels
         {
             // The Model must be assigned before any property is read, because every accessor casts
             // it to TreeContextMenuModel.
-            this.Model = new TreeContextMenuModel() as TreeContextMenuModel;
+            this.Model = new TreeContextMenuModel();
 
             this.SelectAttrDetailViewItemCommand = new DelegateCommand(SelectAttrDetailViewItem, CanSelectAttrDetailViewItem);
             this.SelectDataViewItemCommand = new DelegateCommand(SelectDataViewItem, CanSelectDataViewItem);

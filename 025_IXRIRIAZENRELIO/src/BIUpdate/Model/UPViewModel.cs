@@ -1236,7 +1236,7 @@ namespace IXRIRIA.ZENRELIO.BIUpdate.Model
                         {
                             FileInfo fileInfo = new FileInfo(targetName);
                             if (Convert.ToDouble(fileInfo.LastWriteTime.ToString("yyyyMMddHHmmss")) !=
-                                (double)Convert.ToDouble(modifyTime))
+                                Convert.ToDouble(modifyTime))
                                 file_changed = true;
                         }
                     }

@@ -117,7 +117,7 @@ namespace iCanvasDesigner.Component.Editor
                 DBMSInfo Dbms = null;
                 if (DialogSetting.DBMSList.ContainsKey(DataSource.ConnectionCode))
                 {
-                    Dbms = DialogSetting.DBMSList[DataSource.ConnectionCode] as DBMSInfo;
+                    Dbms = DialogSetting.DBMSList[DataSource.ConnectionCode];
                 }
                 else
                 {
