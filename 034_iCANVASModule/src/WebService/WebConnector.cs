@@ -480,8 +480,7 @@ namespace iCANVAS.Module.WebService
 
                             zipStream.Flush();
                             zipStream.Dispose();
-                            string cData = Encoding.UTF8.GetString(res, 0, totalBufferSize);
-                            return cData;
+                            return Encoding.UTF8.GetString(res, 0, totalBufferSize);
                         }
                     }
                 }

@@ -50,8 +50,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.ActiproSyntaxEditor
             string path = Uri.UnescapeDataString(uri.Path);
             string workingDirectoryPath = Path.GetDirectoryName(path);
 
-            string xmlDirectoryPath = string.Format("{0}\\{1}", workingDirectoryPath, "XMLS");
-            return xmlDirectoryPath;
+            return string.Format("{0}\\{1}", workingDirectoryPath, "XMLS");
         }
 
         /// <summary>
@@ -64,8 +63,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.ActiproSyntaxEditor
                               xmlDirectoryPath + @"\Sql.casewhen.snippet"
                           };
 
-            ActiproSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.ICodeSnippetFolder folder = LoadCodeSnippetFolderFromResources(@"Root", filePaths);
-            return folder;
+            return LoadCodeSnippetFolderFromResources(@"Root", filePaths);
         }
 
         private static ActiproSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.ICodeSnippetFolder LoadCodeSnippetFolderFromResources(string folderName, string[] paths)

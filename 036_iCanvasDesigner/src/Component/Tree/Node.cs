@@ -357,8 +357,7 @@ namespace iCANVAS.Dialog.Controls.TreeControl
             {
                 string img_path = image_path_root + (IsExpanded ? ExpandImage : CollapsedImage);
 
-                var image = new BitmapImage(new Uri(img_path, UriKind.RelativeOrAbsolute));
-                return image;
+                return new BitmapImage(new Uri(img_path, UriKind.RelativeOrAbsolute));
             }
         }
       
@@ -368,8 +367,7 @@ namespace iCANVAS.Dialog.Controls.TreeControl
             {
                 string img_path = image_path_root + (IsExpanded ? "minus.png" : "plus.png");
 
-                var image = new BitmapImage(new Uri(img_path, UriKind.RelativeOrAbsolute));
-                return image;
+                return new BitmapImage(new Uri(img_path, UriKind.RelativeOrAbsolute));
             }
         }
         
@@ -391,8 +389,7 @@ namespace iCANVAS.Dialog.Controls.TreeControl
                     img_path += "CHECK_MIX.png";
                 }
 
-                var image = new BitmapImage(new Uri(img_path, UriKind.RelativeOrAbsolute));
-                return image;
+                return new BitmapImage(new Uri(img_path, UriKind.RelativeOrAbsolute));
             }
         }
 

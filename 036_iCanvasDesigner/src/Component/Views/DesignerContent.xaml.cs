@@ -312,11 +312,10 @@ namespace iCanvasDesigner.Component.Views
 
             try
             {
-                string result = iCANVAS.Common.Utility.ToString(
+                return iCANVAS.Common.Utility.ToString(
                     FBrowser.InvokeScript(WEB_METHOD_NAME, "getReportSaveXML", folderCode, reportCode
                     , reportName, description, userCode)
                     , "");
-                return result;
             }
             catch (Exception ex)
             {
