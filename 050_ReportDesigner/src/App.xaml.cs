@@ -28,8 +28,8 @@ namespace ReportDesigner
 			//HTML5에서 넘어온 arg[0] : polaris(포탈), designer(Designer), widget(위젯)     arg[1] : base64(공통 property)     arg[2] : base64(saas or onpremise), arg[3] : base64(html5 window url)
 
 			MatrixProperty property = null;
-			// This stays at enum value 0 when kind or report type matches no case.
-			PopupWindow.WINDOW_STYLE style = 0;
+			// This stays NONE when kind or report type matches no case.
+			PopupWindow.WINDOW_STYLE style = PopupWindow.WINDOW_STYLE.NONE;
 			Rectangle rect = new Rectangle();
 			string url = string.Empty, windowSpecs = string.Empty;
 			try
