@@ -677,7 +677,7 @@ namespace IXRIRIA.WPF.Common.Managers
             MTXTrace.enDebugType type = MTXTrace.enDebugType.Success;
             // Any nonzero status code counts as an error. The row count is logged only when a
             // DataTable came back.
-            if (e.Status.Code != 0)
+            if (e.Status.Code != enErrorCode.OK)
             {
                 result = string.Format("Result : Error\n{0}", e.Status.ErrorMessage);
                 type = MTXTrace.enDebugType.Error;

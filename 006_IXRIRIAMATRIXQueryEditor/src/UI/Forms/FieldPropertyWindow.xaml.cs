@@ -187,7 +187,7 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Forms
                 //QueryString에 바인딩될 변수가 포함되어 있으면 실행이 안될수도 있음
                 bool isNVarchar = false;
                 // String values are bound as NVARCHAR only for this DBMS type.
-                if (this.DataSet.DBMSType == 28)
+                if (this.DataSet.DBMSType == (int)enDBType.DBSQLServer2008N)
                     isNVarchar = true;
                 // Name-defined variables are filled in before running, because a query that still
                 // holds unbound variables may fail to execute.
