@@ -26,7 +26,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         /// Add-in workbook file names are matched by exact text, so a rename must happen here and
         /// on disk together.
         /// </summary>
-        public const string StyleModuleName = "iMTX_CSS.xlam";//UAT-1066
+        public const string StyleModuleName = "iMTX_CSS.xlam";
         public const string CommonModuleName = "iMTXModule.xlam";
         public const string CommonModuleName_JP = "iMTXModule_jp.xlam";
         public const string CacheOption = "_cacheoption_";
@@ -73,13 +73,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         public const int MSG_ENABLE_MENUBAR = 2031;
         public const int MSG_SYNC_ACTION = 2032;
         public const int MSG_ENABLE_ALLMENUBAR = 2033;
-        //UAT-451
         public const int MSG_EXCEL_DEACTIVATE = 2034;
 
-        //UAT-423
         public const int MSG_MENU_BTN_CLICK = 2035;
 
-        // UAT-630 : Check Excel module start up complete
+        // Check Excel module start up complete
         public const int MSG_INITIALIZE = 2036;
 
         ///
@@ -91,10 +89,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         /// </summary>
         public const string MTZExt = ".mtz";
 
-        //UAT-954
         public const int xlPivotTableVersion14 = 4;
 
-        #region UAT-630
+        #region
         // Get/Set global variable from Design dll
         public const string AUTO_REFRESH = "Auto_Refresh";
         /// <summary>
@@ -103,7 +100,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         /// </summary>
         public const string AUTO_REFRESH_BTN = "Refresh_Btn";
         #endregion
-        #region UAT-3361
+        #region
         /// <summary>
         /// Setting keys are read by exact name, so renaming one here loses values stored under the
         /// old name.
@@ -111,7 +108,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         public const string MTX_PRINT_HEADER = "MTX_PRINT_HEADER";
         public const string MTX_PRINT_FOOTER = "MTX_PRINT_FOOTER";
         #endregion
-        #region UAT-3321
+        #region
         /// <summary>
         /// Setting key for the base point, looked up by exact name.
         /// </summary>

@@ -391,7 +391,6 @@ namespace IXRIRIA.ZENRELIO.Core.Data
                     string.Format("UnzipStream start [{0}]",unzipPath));
                 while(theEntry!=null)
                 {
-                    //DB_BUG-181448
                     string entryName = theEntry.Name;
                     MTXTrace.WriteLog("i-MATRIX", MTXTrace.enDebugType.DBG,
                         string.Format("entryName [{0}]", entryName));

@@ -2651,7 +2651,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     }
                     _item = webItem;
                                         
-                    //#18557, 세션중간 설치 케이스 - /portal/empty/report/basic/report0002.jsp 저장된 이름 그대로 보여주고 있어서 세션 쿠키 저장값 갱신                                    
+                    //세션중간 설치 케이스 - /portal/empty/report/basic/report0002.jsp 저장된 이름 그대로 보여주고 있어서 세션 쿠키 저장값 갱신                                    
                     if(string.Compare(webItem.Code, Program.GetDefaultScreenInfo(Property, "ReportCode", false), true) == 0)
                     {
                         if (string.Compare(webItem.Name, Program.GetDefaultScreenInfo(Property, "ReportName", false), true) != 0)
