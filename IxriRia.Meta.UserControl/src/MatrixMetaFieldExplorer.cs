@@ -636,9 +636,9 @@ namespace IxriRia.Meta.UserControl
 								e.Effect = DragDropEffects.None;
 								return;
 							}
-							TreeListNode treeListNode2 = FSheet.Selection[0];
-							MetaFieldItem metaFieldItem2 = treeListNode2.Tag as MetaFieldItem;
-							if (metaFieldItem2.Category == enMetaFieldCategory.HIERARCHY_GROUP)
+							TreeListNode draggedNode = FSheet.Selection[0];
+							MetaFieldItem draggedItem = draggedNode.Tag as MetaFieldItem;
+							if (draggedItem.Category == enMetaFieldCategory.HIERARCHY_GROUP)
 							{
 								e.Effect = DragDropEffects.None;
 								return;
@@ -650,7 +650,7 @@ namespace IxriRia.Meta.UserControl
 								e.Effect = DragDropEffects.None;
 								return;
 							}
-							if (metaFieldItem2.FIeldType != enMetaFieldType.SysField && metaFieldItem2.FIeldType != enMetaFieldType.CalculationMeasure)
+							if (draggedItem.FIeldType != enMetaFieldType.SysField && draggedItem.FIeldType != enMetaFieldType.CalculationMeasure)
 							{
 								e.Effect = DragDropEffects.None;
 								return;
@@ -798,10 +798,10 @@ namespace IxriRia.Meta.UserControl
 						if (FSheet.FocusedNode != null && !Global.ConfigHelper.AutoCreateFolder)
 						{
 							TreeListNode focusedNode = FSheet.FocusedNode;
-							MetaFieldItem metaFieldItem2 = FSheet.FocusedNode.Tag as MetaFieldItem;
-							if (metaFieldItem2 != null && metaFieldItem2.FIeldType == enMetaFieldType.IndividualFolder)
+							MetaFieldItem focusedItem = FSheet.FocusedNode.Tag as MetaFieldItem;
+							if (focusedItem != null && focusedItem.FIeldType == enMetaFieldType.IndividualFolder)
 							{
-								metaFieldItem.ParentID = metaFieldItem2.Id;
+								metaFieldItem.ParentID = focusedItem.Id;
 								this.AppendNormalNode(metaFieldItem, FSheet.FocusedNode);
 								FSheet.FocusedNode = focusedNode;
 								if (!focusedNode.Expanded)
@@ -1115,7 +1115,7 @@ namespace IxriRia.Meta.UserControl
 		private TreeListNode fnGetMoveAbleParent(TreeListNode sourcNode, TreeListNode parentNode, ref bool isHierarChy)
 		{
 			MetaFieldItem metaFieldItem = parentNode.Tag as MetaFieldItem;
-			MetaFieldItem metaFieldItem2 = sourcNode.Tag as MetaFieldItem;
+			MetaFieldItem sourceItem = sourcNode.Tag as MetaFieldItem;
 			TreeListNode treeListNode = null;
 			switch (metaFieldItem.FIeldType)
 			{
@@ -1124,7 +1124,7 @@ namespace IxriRia.Meta.UserControl
 					return parentNode;
 				case enMetaFieldType.SysField:
 				case enMetaFieldType.CalculationMeasure:
-					if (metaFieldItem2.FIeldType != enMetaFieldType.SysField && metaFieldItem2.FIeldType != enMetaFieldType.CalculationMeasure)
+					if (sourceItem.FIeldType != enMetaFieldType.SysField && sourceItem.FIeldType != enMetaFieldType.CalculationMeasure)
 					{
 						for (treeListNode = parentNode; treeListNode != null; treeListNode = treeListNode.ParentNode)
 						{
@@ -1193,9 +1193,9 @@ namespace IxriRia.Meta.UserControl
 			TreeListNode treeListNode;
 			TreeListNode node;
 			int nextIndex = 0;
-			TreeListNode treeListNode2;
+			TreeListNode currentNode;
 			List<TreeListNode> list;
-			List<TreeListNode> list2;
+			List<TreeListNode> movedNodes;
 			try
 			{
 				if (e.Node.ParentNode == null)
@@ -1219,40 +1219,40 @@ namespace IxriRia.Meta.UserControl
 				// A folder target is itself the new parent.
 				if (metaFieldItem.FIeldType == enMetaFieldType.SysField || metaFieldItem.FIeldType == enMetaFieldType.CalculationMeasure)
 				{
-					treeListNode2 = treeListNode;
+					currentNode = treeListNode;
 				}
 				else
 				{
-					treeListNode2 = node;
+					currentNode = node;
 				}
-				while (treeListNode2 != null)
+				while (currentNode != null)
 				{
-					if (list.Contains(treeListNode2))
+					if (list.Contains(currentNode))
 					{
-						list.Remove(treeListNode2);
+						list.Remove(currentNode);
 					}
-					treeListNode2 = treeListNode2.ParentNode;
+					currentNode = currentNode.ParentNode;
 				}
 				for (int i = 0; i < list.Count; i++)
 				{
-					treeListNode2 = list[i];
+					currentNode = list[i];
 					// A selected node whose parent is also selected moves with that parent, so its
 					// own descendants are taken out of the selection.
-					if (treeListNode2.ParentNode != null && list.Contains(treeListNode2.ParentNode) && treeListNode2.HasChildren)
+					if (currentNode.ParentNode != null && list.Contains(currentNode.ParentNode) && currentNode.HasChildren)
 					{
-						fnRemoveSelection(treeListNode2);
+						fnRemoveSelection(currentNode);
 					}
 				}
-				list2 = new List<TreeListNode>();
+				movedNodes = new List<TreeListNode>();
 				for (int i = 0; i < list.Count; i++)
 				{
-					list2.Add(list[i]);
+					movedNodes.Add(list[i]);
 				}
 				bool isHierarChy = false;
 				TreeListNode moveAble = null;
 				// Stops at the first item that resolves into a hierarchy, so the whole batch goes
 				// to that leaf.
-				foreach (TreeListNode item in list2)
+				foreach (TreeListNode item in movedNodes)
 				{
 					moveAble = fnGetMoveAbleParent(item, node, ref isHierarChy);
 					if (isHierarChy)
@@ -1262,9 +1262,9 @@ namespace IxriRia.Meta.UserControl
 				}
 				if (moveAble == null && treeListNode == null)
 				{
-					for (int i = 0; i < list2.Count; i++)
+					for (int i = 0; i < movedNodes.Count; i++)
 					{
-						FSheet.MoveNode(list2[i], null);
+						FSheet.MoveNode(movedNodes[i], null);
 					}
 					node = null;
 				}
@@ -1285,34 +1285,34 @@ namespace IxriRia.Meta.UserControl
 						{
 							for (int i = nextIndex; i < treeListNode.Nodes.Count; i++)
 							{
-								if (!list2.Contains(treeListNode.Nodes[i]))
+								if (!movedNodes.Contains(treeListNode.Nodes[i]))
 								{
-									list2.Add(treeListNode.Nodes[i]);
+									movedNodes.Add(treeListNode.Nodes[i]);
 								}
 							}
 						}
 					}
-					for (int i = 0; i < list2.Count; i++)
+					for (int i = 0; i < movedNodes.Count; i++)
 					{
-						FSheet.MoveNode(list2[i], null);
+						FSheet.MoveNode(movedNodes[i], null);
 					}
-					for (int i = 0; i < list2.Count; i++)
+					for (int i = 0; i < movedNodes.Count; i++)
 					{
-						FSheet.MoveNode(list2[i], treeListNode);
+						FSheet.MoveNode(movedNodes[i], treeListNode);
 					}
 				}
 				else
 				{
-					for (int i = 0; i < list2.Count; i++)
+					for (int i = 0; i < movedNodes.Count; i++)
 					{
-						FSheet.MoveNode(list2[i], moveAble);
+						FSheet.MoveNode(movedNodes[i], moveAble);
 					}
 				}
 				fnChildrenPropertieChange(node);
 				NotifyOnDocumentModifyed();
-				if (list2 != null && list2.Count > 0)
+				if (movedNodes != null && movedNodes.Count > 0)
 				{
-					FSheet.FocusedNode = list2[0];
+					FSheet.FocusedNode = movedNodes[0];
 				}
 				FSheet.Selection.Clear();
 			}
@@ -1326,7 +1326,7 @@ namespace IxriRia.Meta.UserControl
 				treeListNode = null;
 				node = null;
 				list = null;
-				list2 = null;
+				movedNodes = null;
 				metaFieldItem = null;
 			}
 		}
@@ -2129,40 +2129,40 @@ namespace IxriRia.Meta.UserControl
 				List<TreeListNode> list = new List<TreeListNode>();
 				foreach (TreeListNode item in nodes)
 				{
-					TreeListNode treeListNode2 = item;
-					if (treeListNode2.ParentNode != null)
+					TreeListNode sourceNode = item;
+					if (sourceNode.ParentNode != null)
 					{
-						if (!treeListNode2.ParentNode.Selected)
+						if (!sourceNode.ParentNode.Selected)
 						{
-							list.Add(treeListNode2);
+							list.Add(sourceNode);
 						}
 					}
 					else
 					{
-						list.Add(treeListNode2);
+						list.Add(sourceNode);
 					}
 				}
 				FSheet.BeginUpdate();
 				FSheet.Selection.Clear();
-				foreach (TreeListNode item2 in list)
+				foreach (TreeListNode topNode in list)
 				{
-					TreeListNode treeListNode2 = item2;
-					treeListNode = copyNode(treeListNode2.Tag as MetaFieldItem, treeListNode2, null);
+					TreeListNode sourceNode = topNode;
+					treeListNode = copyNode(sourceNode.Tag as MetaFieldItem, sourceNode, null);
 					FSheet.Selection.Add(treeListNode);
-					if (!treeListNode2.HasChildren)
+					if (!sourceNode.HasChildren)
 					{
 						continue;
 					}
-					if ((treeListNode2.Tag as MetaFieldItem).FIeldType == enMetaFieldType.SysField || (treeListNode2.Tag as MetaFieldItem).FIeldType == enMetaFieldType.CalculationMeasure)
+					if ((sourceNode.Tag as MetaFieldItem).FIeldType == enMetaFieldType.SysField || (sourceNode.Tag as MetaFieldItem).FIeldType == enMetaFieldType.CalculationMeasure)
 					{
-						if ((treeListNode2.Tag as MetaFieldItem).Category == enMetaFieldCategory.HIERARCHY_GROUP)
+						if ((sourceNode.Tag as MetaFieldItem).Category == enMetaFieldCategory.HIERARCHY_GROUP)
 						{
-							copyRecuricive(treeListNode2, treeListNode);
+							copyRecuricive(sourceNode, treeListNode);
 						}
 					}
 					else
 					{
-						copyRecuricive(treeListNode2, treeListNode);
+						copyRecuricive(sourceNode, treeListNode);
 					}
 				}
 				if (FSheet.Selection.Count > 0)
@@ -2184,15 +2184,15 @@ namespace IxriRia.Meta.UserControl
 			MetaFieldItem metaFieldItem;
 			foreach (TreeListNode node in parent.Nodes)
 			{
-				TreeListNode treeListNode2 = node;
-				metaFieldItem = (treeListNode2.Tag as MetaFieldItem);
+				TreeListNode sourceNode = node;
+				metaFieldItem = (sourceNode.Tag as MetaFieldItem);
 				if (metaFieldItem != null)
 				{
-					TreeListNode treeListNode = copyNode(metaFieldItem, treeListNode2, copyParent);
+					TreeListNode treeListNode = copyNode(metaFieldItem, sourceNode, copyParent);
 					FSheet.Selection.Add(treeListNode);
-					if (treeListNode2.HasChildren)
+					if (sourceNode.HasChildren)
 					{
-						copyRecuricive(treeListNode2, treeListNode);
+						copyRecuricive(sourceNode, treeListNode);
 					}
 				}
 			}
@@ -2297,59 +2297,59 @@ namespace IxriRia.Meta.UserControl
 				}
 				FSheet.BeginUpdate();
 				// Temporary holder node. It is deleted once the moves are done.
-				TreeListNode treeListNode2 = FSheet.AppendNode(new object[2]
+				TreeListNode holderNode = FSheet.AppendNode(new object[2]
 				{
 					"dummy",
 					"jummy"
 				}, null);
-				TreeListNode treeListNode3 = null;
-				List<TreeListNode> list2 = new List<TreeListNode>();
-				List<TreeListNode> list3 = new List<TreeListNode>();
+				TreeListNode parentNode = null;
+				List<TreeListNode> movedNodes = new List<TreeListNode>();
+				List<TreeListNode> siblings = new List<TreeListNode>();
 				for (int index = list.Count - 1; index >= 0; index--)
 				{
 					TreeListNode treeListNode = list[index];
-					list2 = new List<TreeListNode>();
-					list3 = new List<TreeListNode>();
+					movedNodes = new List<TreeListNode>();
+					siblings = new List<TreeListNode>();
 					if (treeListNode.ParentNode != null)
 					{
 						foreach (TreeListNode node in treeListNode.ParentNode.Nodes)
 						{
-							list3.Add(node);
+							siblings.Add(node);
 						}
-						treeListNode3 = treeListNode.ParentNode;
+						parentNode = treeListNode.ParentNode;
 					}
 					else
 					{
-						foreach (TreeListNode node2 in FSheet.Nodes)
+						foreach (TreeListNode rootNode in FSheet.Nodes)
 						{
-							list3.Add(node2);
+							siblings.Add(rootNode);
 						}
-						treeListNode3 = null;
+						parentNode = null;
 					}
-					int nodeIndex = list3.IndexOf(treeListNode);
-					for (int i = 0; i < list3.Count; i++)
+					int nodeIndex = siblings.IndexOf(treeListNode);
+					for (int i = 0; i < siblings.Count; i++)
 					{
 						if (i >= nodeIndex)
 						{
-							FSheet.MoveNode(list3[i], treeListNode2);
-							list2.Add(list3[i]);
+							FSheet.MoveNode(siblings[i], holderNode);
+							movedNodes.Add(siblings[i]);
 						}
 					}
-					list2.Remove(treeListNode);
-					if (list2.Count > 1)
+					movedNodes.Remove(treeListNode);
+					if (movedNodes.Count > 1)
 					{
-						list2.Insert(1, treeListNode);
+						movedNodes.Insert(1, treeListNode);
 					}
 					else
 					{
-						list2.Add(treeListNode);
+						movedNodes.Add(treeListNode);
 					}
-					foreach (TreeListNode item4 in list2)
+					foreach (TreeListNode movedNode in movedNodes)
 					{
-						FSheet.MoveNode(item4, treeListNode3);
+						FSheet.MoveNode(movedNode, parentNode);
 					}
 				}
-				FSheet.DeleteNode(treeListNode2);
+				FSheet.DeleteNode(holderNode);
 				FSheet.EndUpdate();
 				NotifyOnDocumentModifyed();
 			}
@@ -2377,7 +2377,7 @@ namespace IxriRia.Meta.UserControl
 				}
 				List<TreeListNode> list = new List<TreeListNode>();
 				getSelectedNodes(FSheet.Nodes, list);
-				List<TreeListNode> list2 = new List<TreeListNode>();
+				List<TreeListNode> topNodes = new List<TreeListNode>();
 				foreach (TreeListNode item in list)
 				{
 					TreeListNode treeListNode = item;
@@ -2385,61 +2385,61 @@ namespace IxriRia.Meta.UserControl
 					{
 						if (!treeListNode.ParentNode.Selected)
 						{
-							list2.Add(treeListNode);
+							topNodes.Add(treeListNode);
 						}
 					}
 					else
 					{
-						list2.Add(treeListNode);
+						topNodes.Add(treeListNode);
 					}
 				}
 				FSheet.BeginUpdate();
-				TreeListNode treeListNode2 = FSheet.AppendNode(new object[2]
+				TreeListNode holderNode = FSheet.AppendNode(new object[2]
 				{
 					"dummy",
 					"jummy"
 				}, null);
-				TreeListNode treeListNode3 = null;
-				List<TreeListNode> list3 = new List<TreeListNode>();
-				List<TreeListNode> list4 = new List<TreeListNode>();
-				foreach (TreeListNode item2 in list2)
+				TreeListNode parentNode = null;
+				List<TreeListNode> movedNodes = new List<TreeListNode>();
+				List<TreeListNode> siblings = new List<TreeListNode>();
+				foreach (TreeListNode topNode in topNodes)
 				{
-					TreeListNode treeListNode = item2;
-					list3 = new List<TreeListNode>();
-					list4 = new List<TreeListNode>();
+					TreeListNode treeListNode = topNode;
+					movedNodes = new List<TreeListNode>();
+					siblings = new List<TreeListNode>();
 					if (treeListNode.ParentNode != null)
 					{
 						foreach (TreeListNode node in treeListNode.ParentNode.Nodes)
 						{
-							list4.Add(node);
+							siblings.Add(node);
 						}
-						treeListNode3 = treeListNode.ParentNode;
+						parentNode = treeListNode.ParentNode;
 					}
 					else
 					{
-						foreach (TreeListNode node2 in FSheet.Nodes)
+						foreach (TreeListNode rootNode in FSheet.Nodes)
 						{
-							list4.Add(node2);
+							siblings.Add(rootNode);
 						}
-						treeListNode3 = null;
+						parentNode = null;
 					}
-					int nodeIndex = list4.IndexOf(treeListNode);
-					for (int i = 0; i < list4.Count; i++)
+					int nodeIndex = siblings.IndexOf(treeListNode);
+					for (int i = 0; i < siblings.Count; i++)
 					{
 						if (i >= nodeIndex - 1)
 						{
-							FSheet.MoveNode(list4[i], treeListNode2);
-							list3.Add(list4[i]);
+							FSheet.MoveNode(siblings[i], holderNode);
+							movedNodes.Add(siblings[i]);
 						}
 					}
-					FSheet.MoveNode(treeListNode, treeListNode3);
-					list3.Remove(treeListNode);
-					foreach (TreeListNode item5 in list3)
+					FSheet.MoveNode(treeListNode, parentNode);
+					movedNodes.Remove(treeListNode);
+					foreach (TreeListNode movedNode in movedNodes)
 					{
-						FSheet.MoveNode(item5, treeListNode3);
+						FSheet.MoveNode(movedNode, parentNode);
 					}
 				}
-				FSheet.DeleteNode(treeListNode2);
+				FSheet.DeleteNode(holderNode);
 				FSheet.EndUpdate();
 				NotifyOnDocumentModifyed();
 			}
@@ -2453,7 +2453,7 @@ namespace IxriRia.Meta.UserControl
 
 		/// <summary>
 		/// Raises each selected node one level, to its grandparent's children, where it is appended
-		/// at the end. Selected root nodes are not in list2 and stay where they are.
+		/// at the end. Selected root nodes are not in topNodes and stay where they are.
 		/// </summary>
 		private void mc_MoveTop_Click(object sender, EventArgs e)
 		{
@@ -2465,7 +2465,7 @@ namespace IxriRia.Meta.UserControl
 				}
 				List<TreeListNode> list = new List<TreeListNode>();
 				getSelectedNodes(FSheet.Nodes, list);
-				List<TreeListNode> list2 = new List<TreeListNode>();
+				List<TreeListNode> topNodes = new List<TreeListNode>();
 				foreach (TreeListNode item in list)
 				{
 					TreeListNode treeListNode = item;
@@ -2473,14 +2473,14 @@ namespace IxriRia.Meta.UserControl
 					{
 						if (!treeListNode.ParentNode.Selected)
 						{
-							list2.Add(treeListNode);
+							topNodes.Add(treeListNode);
 						}
 					}
 				}
 				FSheet.BeginUpdate();
-				foreach (TreeListNode item2 in list2)
+				foreach (TreeListNode topNode in topNodes)
 				{
-					TreeListNode treeListNode = item2;
+					TreeListNode treeListNode = topNode;
 					if (treeListNode.ParentNode != null)
 					{
 						FSheet.MoveNode(treeListNode, treeListNode.ParentNode.ParentNode);
@@ -2534,14 +2534,14 @@ namespace IxriRia.Meta.UserControl
 						{
 							break;
 						}
-						TreeListNode treeListNode2 = list[j];
-						MetaFieldItem metaFieldItem2 = treeListNode2.Tag as MetaFieldItem;
-						if (metaFieldItem2 == null)
+						TreeListNode otherNode = list[j];
+						MetaFieldItem otherItem = otherNode.Tag as MetaFieldItem;
+						if (otherItem == null)
 						{
 							break;
 						}
 						// String.CompareTo follows the current culture.
-						if (metaFieldItem.Name.CompareTo(metaFieldItem2.Name) < 0)
+						if (metaFieldItem.Name.CompareTo(otherItem.Name) < 0)
 						{
 							TreeListNode value = list[i];
 							list[i] = list[j];
@@ -2549,20 +2549,20 @@ namespace IxriRia.Meta.UserControl
 						}
 					}
 				}
-				TreeListNode treeListNode3 = FSheet.AppendNode(new object[2]
+				TreeListNode holderNode = FSheet.AppendNode(new object[2]
 				{
 					"dummy",
 					"dummy"
 				}, null);
 				for (int i = 0; i < list.Count; i++)
 				{
-					FSheet.MoveNode(list[i], treeListNode3);
+					FSheet.MoveNode(list[i], holderNode);
 				}
 				for (int i = 0; i < list.Count; i++)
 				{
 					FSheet.MoveNode(list[i], FPopUpSelectedNode);
 				}
-				FSheet.DeleteNode(treeListNode3);
+				FSheet.DeleteNode(holderNode);
 				FSheet.EndUpdate();
 			}
 			catch (Exception ex)
@@ -2603,13 +2603,13 @@ namespace IxriRia.Meta.UserControl
 						{
 							break;
 						}
-						TreeListNode treeListNode2 = list[j];
-						MetaFieldItem metaFieldItem2 = treeListNode2.Tag as MetaFieldItem;
-						if (metaFieldItem2 == null)
+						TreeListNode otherNode = list[j];
+						MetaFieldItem otherItem = otherNode.Tag as MetaFieldItem;
+						if (otherItem == null)
 						{
 							break;
 						}
-						if (metaFieldItem.Name.CompareTo(metaFieldItem2.Name) > 0)
+						if (metaFieldItem.Name.CompareTo(otherItem.Name) > 0)
 						{
 							TreeListNode value = list[i];
 							list[i] = list[j];
@@ -2617,20 +2617,20 @@ namespace IxriRia.Meta.UserControl
 						}
 					}
 				}
-				TreeListNode treeListNode3 = FSheet.AppendNode(new object[2]
+				TreeListNode holderNode = FSheet.AppendNode(new object[2]
 				{
 					"dummy",
 					"dummy"
 				}, null);
 				for (int i = 0; i < list.Count; i++)
 				{
-					FSheet.MoveNode(list[i], treeListNode3);
+					FSheet.MoveNode(list[i], holderNode);
 				}
 				for (int i = 0; i < list.Count; i++)
 				{
 					FSheet.MoveNode(list[i], FPopUpSelectedNode);
 				}
-				FSheet.DeleteNode(treeListNode3);
+				FSheet.DeleteNode(holderNode);
 				FSheet.EndUpdate();
 			}
 			catch (Exception ex)
@@ -2755,8 +2755,8 @@ namespace IxriRia.Meta.UserControl
 				FSheet.BeginUpdate();
 				foreach (TreeListNode alltree in list)
 				{
-					TreeListNode item2 = alltree;
-					metaFieldItem = (item2.Tag as MetaFieldItem);
+					TreeListNode deletedNode = alltree;
+					metaFieldItem = (deletedNode.Tag as MetaFieldItem);
 
 					if (metaFieldItem != null)
 					{
@@ -2770,7 +2770,7 @@ namespace IxriRia.Meta.UserControl
 								break;
 						}
 						FMetaFieldDocument.MetaFieldCollection.RemoveKey(metaFieldItem.Id);
-						FSheet.DeleteNode(item2);
+						FSheet.DeleteNode(deletedNode);
 					}
 				}
 			}
@@ -3240,8 +3240,8 @@ namespace IxriRia.Meta.UserControl
 						{
 							if (treeListNode.ParentNode.Nodes[i] != treeListNode)
 							{
-								MetaFieldItem metaFieldItem2 = treeListNode.ParentNode.Nodes[i].Tag as MetaFieldItem;
-								if (metaFieldItem2.Description == newItem.Description)
+								MetaFieldItem siblingItem = treeListNode.ParentNode.Nodes[i].Tag as MetaFieldItem;
+								if (siblingItem.Description == newItem.Description)
 								{
 									suffix++;
 									newItem.Description = text + suffix;
