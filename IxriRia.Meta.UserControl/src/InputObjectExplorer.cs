@@ -520,14 +520,14 @@ namespace IxriRia.Meta.UserControl
             }
             if ((this.FPacketDataInfo != null))
             {
-                BizReturnType type2 = BizFactory.GetReturnPacket(code, tag, wParam, lParam, this.FPacketDataInfo, base.Global);
-                if ((type2 == BizReturnType.WithError))
+                BizReturnType dataReturnType = BizFactory.GetReturnPacket(code, tag, wParam, lParam, this.FPacketDataInfo, base.Global);
+                if ((dataReturnType == BizReturnType.WithError))
                 {
                     base.Global.ProgressBar.HideProgressBar();
                     MsgBox.Error(base.Global.ReourceHelper.GetString("ERROR_MSG_SERVER"), this.FPacketDataInfo.ErrorMessage, this);
                     return;
                 }
-                if ((type2 == BizReturnType.Success))
+                if ((dataReturnType == BizReturnType.Success))
                 {
                     this.fnBindDataListByNoWaitResponseEnd();
                     return;
@@ -535,13 +535,13 @@ namespace IxriRia.Meta.UserControl
             }
             if ((this.FPacketAuthInfo != null))
             {
-                BizReturnType type3 = BizFactory.GetReturnPacket(code, tag, wParam, lParam, this.FPacketAuthInfo, base.Global);
-                if ((type3 == BizReturnType.WithError))
+                BizReturnType authReturnType = BizFactory.GetReturnPacket(code, tag, wParam, lParam, this.FPacketAuthInfo, base.Global);
+                if ((authReturnType == BizReturnType.WithError))
                 {
                     base.Global.ProgressBar.HideProgressBar();
                     MsgBox.Error(base.Global.ReourceHelper.GetString("ERROR_MSG_SERVER"), this.FPacketAuthInfo.ErrorMessage, this);
                 }
-                else if ((type3 == BizReturnType.Success))
+                else if ((authReturnType == BizReturnType.Success))
                 {
                     this.fnBindAuthInfoByNoWaitResponseEnd();
                 }
@@ -602,12 +602,12 @@ namespace IxriRia.Meta.UserControl
                 main = new frmAuthMain(base.Global);
                 if ((main.ShowDialog(this) == DialogResult.OK))
                 {
-                    string str = "";
+                    string objectType = "";
                     switch (this._currentSchemaPacket.NodeTagType)
                     {
                         case enMetaType.Project:
                         case enMetaType.Folder:
-                            str = "MA";
+                            objectType = "MA";
                             break;
 
                         case enMetaType.SchemaTable:
@@ -616,14 +616,14 @@ namespace IxriRia.Meta.UserControl
                         case enMetaType.ProjectEntity:
                         case enMetaType.AggregateHierarchyEntity:
                         case enMetaType.AggregationEntity:
-                            str = "M0";
+                            objectType = "M0";
                             break;
 
                         case enMetaType.SchemaColumn:
                         case enMetaType.StageColumn:
                         case enMetaType.MiningColumn:
                         case enMetaType.WarehouseColumn:
-                            str = "F0";
+                            objectType = "F0";
                             break;
                     }
                     this._SheetAuth.__CurrentControl.BeginUpdate();
@@ -638,7 +638,7 @@ namespace IxriRia.Meta.UserControl
                             // name, object code, subject, object type, AUTHORITY_NO, ROWAUTH_CODE,
                             // READ, WRITE, HIDE, priority, filter, group. New rows start with READ
                             // only.
-                            this._SheetAuth.__CurrentDataSource.Rows.Add(new object[] { false, item.AuthSubjectCode, item.AuthSubjectName, this._currentSchemaPacket.EntityCode, item.SubjectCode, str, 0, 0, true, false, false, "", "", "" });
+                            this._SheetAuth.__CurrentDataSource.Rows.Add(new object[] { false, item.AuthSubjectCode, item.AuthSubjectName, this._currentSchemaPacket.EntityCode, item.SubjectCode, objectType, 0, 0, true, false, false, "", "", "" });
                             // The new row is located in the view by its subject code, which is
                             // unique in the grid. A row hidden by a filter has no view index.
                             int newRowIndex = this.fnFindAuthRowIndex(item.AuthSubjectCode + "");
@@ -1616,15 +1616,15 @@ namespace IxriRia.Meta.UserControl
                 // that number, and empty or zero gives "N" with 0. For example, "2" gives Y/2 and
                 // "0" gives N/0. Text that is not a number falls back to the stored flag and
                 // sequence.
-                string str = this._SheetColumns.__GetRowCellValueSTR(e.RowHandle, "ATTR_KEY_SEQ");
-                if (string.IsNullOrEmpty(str))
+                string keySeqText = this._SheetColumns.__GetRowCellValueSTR(e.RowHandle, "ATTR_KEY_SEQ");
+                if (string.IsNullOrEmpty(keySeqText))
                 {
                     packet.Columns.Add(new ColumnItem("ATTR_KEY_YESNO", "N", ColumnType.VarChar, false));
                     packet.Columns.Add(new ColumnItem("ATTR_KEY_SEQ", "0", ColumnType.Number, false));
                 }
                 else
                 {
-                    int keySeq = Convert.ToInt32(str);
+                    int keySeq = Convert.ToInt32(keySeqText);
                     if (keySeq > 0)
                     {
                         packet.Columns.Add(new ColumnItem("ATTR_KEY_YESNO", "Y", ColumnType.VarChar, false));
@@ -1837,8 +1837,8 @@ namespace IxriRia.Meta.UserControl
                         packet.WorkType = WorkType.Create;
                         packet.Columns.Add(new ColumnItem("ROWAUTH_CODE", uniqueValue, ColumnType.VarChar, true));
                         packet.Columns.Add(new ColumnItem("ENTITY_CODE", this._currentSchemaPacket.EntityCode, ColumnType.VarChar, true));
-                        string str2 = Convert.ToString(view["AUTH_PRIORITY"]);
-                        if (string.IsNullOrEmpty(str2))
+                        string priority = Convert.ToString(view["AUTH_PRIORITY"]);
+                        if (string.IsNullOrEmpty(priority))
                         {
                             // An empty priority is sent as the literal text NULL with a Number
                             // column type, rather than as an empty string.
@@ -1846,7 +1846,7 @@ namespace IxriRia.Meta.UserControl
                         }
                         else
                         {
-                            packet.Columns.Add(new ColumnItem("AUTH_PRIORITY", str2, ColumnType.Number, false));
+                            packet.Columns.Add(new ColumnItem("AUTH_PRIORITY", priority, ColumnType.Number, false));
                         }
                         // For a hidden row the filter text is blanked, but the group code is still
                         // sent.
@@ -1912,12 +1912,12 @@ namespace IxriRia.Meta.UserControl
                 }
                 // AcceptChanges marks the remaining rows as unchanged before the batch is sent.
                 this._SheetAuth.__CurrentDataSource.AcceptChanges();
-                ReturnPacket packet2 = BizFactory.GetBizObject(base.Global).ExecuteDataCollection(base.Global, this.transactionAuthInfoCollection);
-                if (!string.IsNullOrEmpty(packet2.ErrorMessage))
+                ReturnPacket result = BizFactory.GetBizObject(base.Global).ExecuteDataCollection(base.Global, this.transactionAuthInfoCollection);
+                if (!string.IsNullOrEmpty(result.ErrorMessage))
                 {
                     base.Global.ProgressBar.HideProgressBar();
                     this.transactionAuthInfoCollection.DataPcketCollection.Clear();
-                    MsgBox.Error(base.Global.ReourceHelper.GetString("ERROR_MSG_SERVER"), packet2.ErrorMessage, this);
+                    MsgBox.Error(base.Global.ReourceHelper.GetString("ERROR_MSG_SERVER"), result.ErrorMessage, this);
                     return false;
                 }
                 this.transactionAuthInfoCollection.DataPcketCollection.Clear();
@@ -1998,14 +1998,14 @@ namespace IxriRia.Meta.UserControl
                 {
                     this.transactionAuthInfoCollection = new QueryDataCollectionPacket();
                 }
-                string str2 = this._SheetAuth.__GetRowCellValueSTR(iRow, "AUTH_SUBJECT_CODE");
+                string subjectCode = this._SheetAuth.__GetRowCellValueSTR(iRow, "AUTH_SUBJECT_CODE");
                 // The subject code serves both as the packet id and as its key in the queue. The
                 // ContainsKey and RemoveKey lookups below depend on this.
-                QueryDataPacket packet = new QueryDataPacket(str2, str2) {
+                QueryDataPacket packet = new QueryDataPacket(subjectCode, subjectCode) {
                     TableName = "MTX_META_AUTHORITY",
                     WorkType = workType
                 };
-                packet.Columns.Add(new ColumnItem("AUTH_SUBJECT_CODE", str2, ColumnType.VarChar, true));
+                packet.Columns.Add(new ColumnItem("AUTH_SUBJECT_CODE", subjectCode, ColumnType.VarChar, true));
                 packet.Columns.Add(new ColumnItem("AUTH_OBJECT_CODE", this._currentSchemaPacket.EntityCode, ColumnType.VarChar, true));
                 packet.Columns.Add(new ColumnItem("SUBJECT_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "SUBJECT_CODE"), ColumnType.VarChar, false));
                 packet.Columns.Add(new ColumnItem("OBJECT_CODE", this._SheetAuth.__GetRowCellValueSTR(iRow, "OBJECT_CODE"), ColumnType.VarChar, false));
@@ -2103,9 +2103,9 @@ namespace IxriRia.Meta.UserControl
                     // the new grid row is a duplicate and is removed from the grid. When a Delete
                     // is pending for the subject, the delete and re-add collapse into one Update.
                     case WorkType.Create:
-                        if (this.transactionAuthInfoCollection.DataPcketCollection.ContainsKey(str2))
+                        if (this.transactionAuthInfoCollection.DataPcketCollection.ContainsKey(subjectCode))
                         {
-                            existing = this.transactionAuthInfoCollection.DataPcketCollection[str2] as QueryDataPacket;
+                            existing = this.transactionAuthInfoCollection.DataPcketCollection[subjectCode] as QueryDataPacket;
                             switch (existing.WorkType)
                             {
                                 case WorkType.NONE:
@@ -2117,13 +2117,13 @@ namespace IxriRia.Meta.UserControl
                                     break;
 
                                 case WorkType.Delete:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     packet.WorkType = WorkType.Update;
                                     this.transactionAuthInfoCollection.DataPcketCollection.Add(packet);
                                     break;
 
                                 case WorkType.Update:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     packet.WorkType = WorkType.Update;
                                     this.transactionAuthInfoCollection.DataPcketCollection.Add(packet);
                                     break;
@@ -2139,25 +2139,25 @@ namespace IxriRia.Meta.UserControl
                     // the pending Create, so nothing reaches the server. A second delete for the
                     // same subject is ignored.
                     case WorkType.Delete:
-                        if (this.transactionAuthInfoCollection.DataPcketCollection.ContainsKey(str2))
+                        if (this.transactionAuthInfoCollection.DataPcketCollection.ContainsKey(subjectCode))
                         {
-                            existing = this.transactionAuthInfoCollection.DataPcketCollection[str2] as QueryDataPacket;
+                            existing = this.transactionAuthInfoCollection.DataPcketCollection[subjectCode] as QueryDataPacket;
                             switch (existing.WorkType)
                             {
                                 case WorkType.NONE:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     this.transactionAuthInfoCollection.DataPcketCollection.Add(packet);
                                     break;
 
                                 case WorkType.Create:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     break;
 
                                 case WorkType.Delete:
                                     break;
 
                                 case WorkType.Update:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     this.transactionAuthInfoCollection.DataPcketCollection.Add(packet);
                                     break;
                             }
@@ -2169,13 +2169,13 @@ namespace IxriRia.Meta.UserControl
                         break;
 
                     case WorkType.Update:
-                        if (this.transactionAuthInfoCollection.DataPcketCollection.ContainsKey(str2))
+                        if (this.transactionAuthInfoCollection.DataPcketCollection.ContainsKey(subjectCode))
                         {
-                            existing = this.transactionAuthInfoCollection.DataPcketCollection[str2] as QueryDataPacket;
+                            existing = this.transactionAuthInfoCollection.DataPcketCollection[subjectCode] as QueryDataPacket;
                             switch (existing.WorkType)
                             {
                                 case WorkType.NONE:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     this.transactionAuthInfoCollection.DataPcketCollection.Add(packet);
                                     break;
 
@@ -2183,7 +2183,7 @@ namespace IxriRia.Meta.UserControl
                                 // the Create work type, so the row is still inserted rather than
                                 // updated.
                                 case WorkType.Create:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     packet.WorkType = WorkType.Create;
                                     this.transactionAuthInfoCollection.DataPcketCollection.Add(packet);
                                     break;
@@ -2191,12 +2191,12 @@ namespace IxriRia.Meta.UserControl
                                 // An edit after a pending Delete replaces it with an Update. After
                                 // the change, the row counts as existing.
                                 case WorkType.Delete:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     this.transactionAuthInfoCollection.DataPcketCollection.Add(packet);
                                     break;
 
                                 case WorkType.Update:
-                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(str2);
+                                    this.transactionAuthInfoCollection.DataPcketCollection.RemoveKey(subjectCode);
                                     this.transactionAuthInfoCollection.DataPcketCollection.Add(packet);
                                     break;
                             }
@@ -2227,11 +2227,11 @@ namespace IxriRia.Meta.UserControl
         {
             if ((((ColumnItem) packet.Columns["WORKFLAG"]).ColumnValue == "N"))
             {
-                foreach (QueryDataPacket packet2 in this.transactionColumnInfoCollection.DataPcketCollection)
+                foreach (QueryDataPacket pendingPacket in this.transactionColumnInfoCollection.DataPcketCollection)
                 {
-                    if (((packet2.WorkType != WorkType.NONE) && (((ColumnItem) packet2.Columns["ATTR_CODE"]).ColumnValue == ((ColumnItem) packet.Columns["ATTR_CODE"]).ColumnValue)))
+                    if (((pendingPacket.WorkType != WorkType.NONE) && (((ColumnItem) pendingPacket.Columns["ATTR_CODE"]).ColumnValue == ((ColumnItem) packet.Columns["ATTR_CODE"]).ColumnValue)))
                     {
-                        packet2.WorkType = WorkType.NONE;
+                        pendingPacket.WorkType = WorkType.NONE;
                         break;
                     }
                 }
@@ -2241,12 +2241,12 @@ namespace IxriRia.Meta.UserControl
             {
                 bool foundPending = false;
                 string columnValue = "";
-                foreach (QueryDataPacket packet3 in this.transactionColumnInfoCollection.DataPcketCollection)
+                foreach (QueryDataPacket pendingPacket in this.transactionColumnInfoCollection.DataPcketCollection)
                 {
-                    if (((packet3.WorkType != WorkType.NONE) && (((ColumnItem) packet3.Columns["ATTR_CODE"]).ColumnValue == ((ColumnItem) packet.Columns["ATTR_CODE"]).ColumnValue)))
+                    if (((pendingPacket.WorkType != WorkType.NONE) && (((ColumnItem) pendingPacket.Columns["ATTR_CODE"]).ColumnValue == ((ColumnItem) packet.Columns["ATTR_CODE"]).ColumnValue)))
                     {
                         foundPending = true;
-                        columnValue = ((ColumnItem) packet3.Columns["WORKFLAG"]).ColumnValue;
+                        columnValue = ((ColumnItem) pendingPacket.Columns["WORKFLAG"]).ColumnValue;
                         // A delete after a pending update is queued alongside it. A delete after a
                         // new record only cancels the new record, so nothing reaches the server
                         // for that attribute.
@@ -2256,7 +2256,7 @@ namespace IxriRia.Meta.UserControl
                         }
                         else
                         {
-                            packet3.WorkType = WorkType.NONE;
+                            pendingPacket.WorkType = WorkType.NONE;
                         }
                         break;
                     }
@@ -2269,21 +2269,21 @@ namespace IxriRia.Meta.UserControl
             if ((((ColumnItem) packet.Columns["WORKFLAG"]).ColumnValue == "U"))
             {
                 bool foundPending = false;
-                string str2 = "";
-                foreach (QueryDataPacket packet4 in this.transactionColumnInfoCollection.DataPcketCollection)
+                string pendingWorkFlag = "";
+                foreach (QueryDataPacket pendingPacket in this.transactionColumnInfoCollection.DataPcketCollection)
                 {
-                    if (((packet4.WorkType != WorkType.NONE) && (((ColumnItem) packet4.Columns["ATTR_CODE"]).ColumnValue == ((ColumnItem) packet.Columns["ATTR_CODE"]).ColumnValue)))
+                    if (((pendingPacket.WorkType != WorkType.NONE) && (((ColumnItem) pendingPacket.Columns["ATTR_CODE"]).ColumnValue == ((ColumnItem) packet.Columns["ATTR_CODE"]).ColumnValue)))
                     {
                         foundPending = true;
-                        str2 = ((ColumnItem) packet4.Columns["WORKFLAG"]).ColumnValue;
-                        if ((str2 == "U"))
+                        pendingWorkFlag = ((ColumnItem) pendingPacket.Columns["WORKFLAG"]).ColumnValue;
+                        if ((pendingWorkFlag == "U"))
                         {
-                            packet4.WorkType = WorkType.NONE;
+                            pendingPacket.WorkType = WorkType.NONE;
                             this.transactionColumnInfoCollection.DataPcketCollection.Add(packet);
                         }
                         else
                         {
-                            packet4.WorkType = WorkType.NONE;
+                            pendingPacket.WorkType = WorkType.NONE;
                             ((ColumnItem) packet.Columns["WORKFLAG"]).ColumnValue = "N";
                             this.transactionColumnInfoCollection.DataPcketCollection.Add(packet);
                         }
