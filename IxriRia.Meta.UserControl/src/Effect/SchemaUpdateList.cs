@@ -70,9 +70,9 @@ namespace IxriRia.Meta.UserControl.Effect
             {
                 fTreeList.BeginUpdate();
                 fTreeList.Nodes.Clear();
-                TreeListNode node = null;
-                TreeListNode node2 = null;
-                TreeListNode node3 = null;
+                TreeListNode workNode = null;
+                TreeListNode tableNode = null;
+                TreeListNode columnNode = null;
                 // Work items are keyed by WORK_CODE and tables by WORK_CODE + ENTITY_CODE, so rows
                 // that share those codes reuse the same parent node. A table changed under two
                 // work items therefore appears under each of them.
@@ -87,39 +87,39 @@ namespace IxriRia.Meta.UserControl.Effect
                         // The cell array follows the column order Name, Status. For a work item
                         // the second cell holds "CREATE_CODE/CREATE_DATE" instead of a status.
                         objArray = new object[] { tag.WORK_NAME, tag.CREATE_CODE + "/" + tag.CREATE_DATE };
-                        node = fTreeList.AppendNode(objArray, -1);
-                        node.Tag = tag;
-                        dictionary.Add(tag.WORK_CODE, node);
+                        workNode = fTreeList.AppendNode(objArray, -1);
+                        workNode.Tag = tag;
+                        dictionary.Add(tag.WORK_CODE, workNode);
                     }
                     else
                     {
-                        node = dictionary[tag.WORK_CODE];
+                        workNode = dictionary[tag.WORK_CODE];
                     }
                     tag = new WorkItemNode(enWorkItemNodeType.Table, view);
                     if (!dictionary.ContainsKey(tag.WORK_CODE + tag.ENTITY_CODE))
                     {
                         tag = new WorkItemNode(enWorkItemNodeType.Table, view);
                         objArray = new object[] { tag.OBJECT_NAME, tag.STATUS_CODE };
-                        node2 = fTreeList.AppendNode(objArray, node);
-                        node2.Tag = tag;
-                        dictionary.Add(tag.WORK_CODE + tag.ENTITY_CODE, node2);
+                        tableNode = fTreeList.AppendNode(objArray, workNode);
+                        tableNode.Tag = tag;
+                        dictionary.Add(tag.WORK_CODE + tag.ENTITY_CODE, tableNode);
                     }
                     else
                     {
-                        node2 = dictionary[tag.WORK_CODE + tag.ENTITY_CODE];
+                        tableNode = dictionary[tag.WORK_CODE + tag.ENTITY_CODE];
                     }
                     // An ATTR_CODE of "*" means the row describes the table itself, not a column.
                     // No column node is added for it, and only the table's Name cell is set again.
                     if ("*".Equals(tag.ATTR_CODE))
                     {
-                        node2.SetValue("Name", tag.OBJECT_NAME);
+                        tableNode.SetValue("Name", tag.OBJECT_NAME);
                     }
                     else
                     {
                         tag = new WorkItemNode(enWorkItemNodeType.Column, view);
                         objArray = new object[] { tag.OBJECT_NAME, tag.STATUS_CODE };
-                        node3 = fTreeList.AppendNode(objArray, node2);
-                        node3.Tag = tag;
+                        columnNode = fTreeList.AppendNode(objArray, tableNode);
+                        columnNode.Tag = tag;
                     }
                 }
                 // Reapplies the current keyword so a reload does not throw away the user's filter.
@@ -278,50 +278,50 @@ namespace IxriRia.Meta.UserControl.Effect
             {
                 WorkItemNode tag;
                 fTreeList.BeginUpdate();
-                string str = this.txtKeyWord.Text.Trim().ToLower();
-                bool hasKeyword = !string.IsNullOrEmpty(str);
+                string keyword = this.txtKeyWord.Text.Trim().ToLower();
+                bool hasKeyword = !string.IsNullOrEmpty(keyword);
                 for (int i = fTreeList.Nodes.Count - 1; i >= 0; i--)
                 {
-                    TreeListNode node = fTreeList.Nodes[i];
-                    node.Visible = true;
+                    TreeListNode workNode = fTreeList.Nodes[i];
+                    workNode.Visible = true;
                     bool anyTableVisible = false;
-                    for (int j = node.Nodes.Count - 1; j >= 0; j--)
+                    for (int j = workNode.Nodes.Count - 1; j >= 0; j--)
                     {
-                        TreeListNode node2 = node.Nodes[j];
-                        tag = node2.Tag as WorkItemNode;
-                        node2.Visible = true;
+                        TreeListNode tableNode = workNode.Nodes[j];
+                        tag = tableNode.Tag as WorkItemNode;
+                        tableNode.Visible = true;
                         bool anyColumnMatches = false;
                         // While a keyword is set, a table with no column children is always
                         // hidden, even if the table's own name matches.
                         if (hasKeyword)
                         {
-                            for (int k = node2.Nodes.Count - 1; k >= 0; k--)
+                            for (int k = tableNode.Nodes.Count - 1; k >= 0; k--)
                             {
-                                TreeListNode node3 = node2.Nodes[k];
-                                tag = node3.Tag as WorkItemNode;
-                                if (tag.OBJECT_NAME.ToLower().IndexOf(str) >= 0)
+                                TreeListNode columnNode = tableNode.Nodes[k];
+                                tag = columnNode.Tag as WorkItemNode;
+                                if (tag.OBJECT_NAME.ToLower().IndexOf(keyword) >= 0)
                                 {
-                                    node3.Visible = true;
+                                    columnNode.Visible = true;
                                     anyColumnMatches = true;
                                     anyTableVisible = true;
                                 }
                                 else
                                 {
-                                    node3.Visible = false;
+                                    columnNode.Visible = false;
                                 }
                             }
-                            node2.Visible = anyColumnMatches;
+                            tableNode.Visible = anyColumnMatches;
                             continue;
                         }
-                        node2.Visible = true;
-                        for (int m = node2.Nodes.Count - 1; m >= 0; m--)
+                        tableNode.Visible = true;
+                        for (int m = tableNode.Nodes.Count - 1; m >= 0; m--)
                         {
-                            TreeListNode node4 = node2.Nodes[m];
-                            node4.Visible = true;
+                            TreeListNode columnNode = tableNode.Nodes[m];
+                            columnNode.Visible = true;
                         }
                         anyTableVisible = true;
                     }
-                    node.Visible = anyTableVisible;
+                    workNode.Visible = anyTableVisible;
                 }
                 // Clears the focus because the focused node may have just been hidden.
                 fTreeList.FocusedNode = null;
