@@ -1932,13 +1932,13 @@ namespace IxriRia.Meta.UserControl
 			{
 				if (e.Node.Tag is MetaFieldItem)
 				{
-					string text = e.Value.ToString();
-					if (string.IsNullOrEmpty(text.Trim()))
+					string description = e.Value.ToString();
+					if (string.IsNullOrEmpty(description.Trim()))
 					{
-						text = "Field";
+						description = "Field";
 					}
-					((MetaFieldItem)e.Node.Tag).Description = text;
-					e.Node.SetValue(FColumnName, text);
+					((MetaFieldItem)e.Node.Tag).Description = description;
+					e.Node.SetValue(FColumnName, description);
 					NotifyOnDocumentModifyed();
 				}
 			}
@@ -2941,13 +2941,13 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private void fnSetSubNodes(TreeListNode ParentNode, DataTable dtSource, string pid, string removeField)
 		{
-			string text = "";
+			string code = "";
 			DataRow[] childRows = dtSource.Select("[PCODE] = '" + pid.Replace("'", "''") + "'  ");
 			for (int i = 0; i < childRows.Length; i++)
 			{
-				text = childRows[i]["CODE"].ToString();
-				MetaFieldItem metaFieldItem = FMetaFieldDocument.MetaFieldCollection[text] as MetaFieldItem;
-				if (FMatrixMetaFieldExplorerStyle != enMatrixMetaFieldExplorerStyle.UseMainWindow && text == removeField)
+				code = childRows[i]["CODE"].ToString();
+				MetaFieldItem metaFieldItem = FMetaFieldDocument.MetaFieldCollection[code] as MetaFieldItem;
+				if (FMatrixMetaFieldExplorerStyle != enMatrixMetaFieldExplorerStyle.UseMainWindow && code == removeField)
 				{
 					continue;
 				}
@@ -2973,7 +2973,7 @@ namespace IxriRia.Meta.UserControl
 						treeListNode.ImageIndex = ((metaFieldItem.Category == enMetaFieldCategory.DIMENSION) ? IMGIDX_ROOT_DIMENSION : IMGIDX_ROOT_MEASURE);
 						break;
 				}
-				fnSetSubNodes(treeListNode, dtSource, text, removeField);
+				fnSetSubNodes(treeListNode, dtSource, code, removeField);
 			}
 			childRows = null;
 		}
@@ -3095,14 +3095,14 @@ namespace IxriRia.Meta.UserControl
 		private string fnGetNewUniqueName(string header)
 		{
 			int suffix = 1;
-			string text = header;
+			string uniqueName = header;
 			bool nameTaken = false;
 			while (true)
 			{
 				nameTaken = false;
 				for (int i = 0; i < FMetaFieldDocument.MetaFieldCollection.Count; i++)
 				{
-					if ((FMetaFieldDocument.MetaFieldCollection[i] as MetaFieldItem).Name == text)
+					if ((FMetaFieldDocument.MetaFieldCollection[i] as MetaFieldItem).Name == uniqueName)
 					{
 						nameTaken = true;
 						break;
@@ -3112,10 +3112,10 @@ namespace IxriRia.Meta.UserControl
 				{
 					break;
 				}
-				text = header + suffix;
+				uniqueName = header + suffix;
 				suffix++;
 			}
-			return text;
+			return uniqueName;
 		}
 
 		/// <summary>
@@ -3230,7 +3230,7 @@ namespace IxriRia.Meta.UserControl
 			{
 				if (treeListNode.ParentNode != null)
 				{
-					string text = newItem.Description;
+					string baseDescription = newItem.Description;
 					int suffix = 0;
 					bool duplicateFound = true;
 					while (duplicateFound)
@@ -3244,7 +3244,7 @@ namespace IxriRia.Meta.UserControl
 								if (siblingItem.Description == newItem.Description)
 								{
 									suffix++;
-									newItem.Description = text + suffix;
+									newItem.Description = baseDescription + suffix;
 									treeListNode.Tag = newItem;
 									// SetValue("Name") refers to the column, whose field is
 									// Description.
@@ -3284,18 +3284,18 @@ namespace IxriRia.Meta.UserControl
 		{
 			int suffix = 0;
 			bool IsUnique = true;
-			string text = newName;
-			fnCheckGetUniqueName(ref IsUnique, text);
+			string uniqueDescription = newName;
+			fnCheckGetUniqueName(ref IsUnique, uniqueDescription);
 			if (!IsUnique)
 			{
 				while (!IsUnique)
 				{
 					suffix++;
-					text = newName + suffix;
-					fnCheckGetUniqueName(ref IsUnique, text);
+					uniqueDescription = newName + suffix;
+					fnCheckGetUniqueName(ref IsUnique, uniqueDescription);
 				}
 			}
-			return text;
+			return uniqueDescription;
 		}
 
 		private void fnCheckGetUniqueName(ref bool IsUnique, string newName)
@@ -3360,22 +3360,22 @@ namespace IxriRia.Meta.UserControl
 		{
 			int suffix = 0;
 			bool duplicateFound = true;
-			string text = newName;
+			string uniqueDescription = newName;
 			while (duplicateFound)
 			{
 				duplicateFound = false;
 				for (int i = 0; i < nParent.Nodes.Count; i++)
 				{
-					if (nParent.Nodes[i] != nNode && (nParent.Nodes[i].Tag as MetaFieldItem).Description == text)
+					if (nParent.Nodes[i] != nNode && (nParent.Nodes[i].Tag as MetaFieldItem).Description == uniqueDescription)
 					{
 						suffix++;
-						text = newName + suffix;
+						uniqueDescription = newName + suffix;
 						duplicateFound = true;
 						break;
 					}
 				}
 			}
-			return text;
+			return uniqueDescription;
 		}
 
 		/// <summary>
@@ -3586,7 +3586,7 @@ namespace IxriRia.Meta.UserControl
 		/// </summary>
 		private void Filter()
 		{
-			string text = tbxSearch.Text.ToLower().Trim();
+			string keyword = tbxSearch.Text.ToLower().Trim();
 			foreach (TreeListNode node in FSheet.Nodes)
 			{
 				TreeListNode treeListNode = node;
@@ -3597,7 +3597,7 @@ namespace IxriRia.Meta.UserControl
 				}
 				if (!treeListNode.HasChildren)
 				{
-					if ((metaFieldItem.Name != null && metaFieldItem.Name.ToLower().IndexOf(text) >= 0) || (metaFieldItem.Description != null && metaFieldItem.Description.ToLower().IndexOf(text) >= 0) || string.IsNullOrEmpty(text))
+					if ((metaFieldItem.Name != null && metaFieldItem.Name.ToLower().IndexOf(keyword) >= 0) || (metaFieldItem.Description != null && metaFieldItem.Description.ToLower().IndexOf(keyword) >= 0) || string.IsNullOrEmpty(keyword))
 					{
 						treeListNode.Visible = true;
 					}
@@ -3615,7 +3615,7 @@ namespace IxriRia.Meta.UserControl
 
 		private void SubFilter(TreeListNode parent)
 		{
-			string text = tbxSearch.Text.ToLower().Trim();
+			string keyword = tbxSearch.Text.ToLower().Trim();
 			foreach (TreeListNode treeListNode in parent.Nodes)
 			{
 				MetaFieldItem metaFieldItem = treeListNode.Tag as MetaFieldItem;
@@ -3626,7 +3626,7 @@ namespace IxriRia.Meta.UserControl
 				if (!treeListNode.HasChildren)
 				{
 					// Below the root, Formula is searched as well.
-					if ((metaFieldItem.Formula != null && metaFieldItem.Formula.ToLower().IndexOf(text) >= 0) || (metaFieldItem.Name != null && metaFieldItem.Name.ToLower().IndexOf(text) >= 0) || (metaFieldItem.Description != null && metaFieldItem.Description.ToLower().IndexOf(text) >= 0) || string.IsNullOrEmpty(text))
+					if ((metaFieldItem.Formula != null && metaFieldItem.Formula.ToLower().IndexOf(keyword) >= 0) || (metaFieldItem.Name != null && metaFieldItem.Name.ToLower().IndexOf(keyword) >= 0) || (metaFieldItem.Description != null && metaFieldItem.Description.ToLower().IndexOf(keyword) >= 0) || string.IsNullOrEmpty(keyword))
 					{
 						treeListNode.Visible = true;
 					}

@@ -1317,12 +1317,12 @@ namespace IxriRia.Meta.UserControl
         /// </summary>
         private static string ReadStringFromFile(string path, Encoding encoding)
         {
-            string text = "";
+            string content = "";
             StreamReader streamReader = new StreamReader(path, encoding);
-            text = streamReader.ReadToEnd();
+            content = streamReader.ReadToEnd();
             streamReader.Close();
             streamReader = null;
-            return text;
+            return content;
         }
         /// <summary>
         /// Writes content to path in the given encoding. The append flag is true, but the only
