@@ -631,8 +631,8 @@ namespace IxriRia.Meta.UserControl
                     {
                         // Single quotes are doubled, so a subject code containing a quote still
                         // forms a valid DataTable.Select filter.
-                        DataRow[] rowArray = this._SheetAuth.__CurrentDataSource.Select(string.Format("[{0}]='{1}' ", "AUTH_SUBJECT_CODE", (item.AuthSubjectCode + "").Replace("'", "''")));
-                        if ((rowArray.Length < 1))
+                        DataRow[] existingRows = this._SheetAuth.__CurrentDataSource.Select(string.Format("[{0}]='{1}' ", "AUTH_SUBJECT_CODE", (item.AuthSubjectCode + "").Replace("'", "''")));
+                        if ((existingRows.Length < 1))
                         {
                             // The values follow the auth grid's column order: CHECK, subject code,
                             // name, object code, subject, object type, AUTHORITY_NO, ROWAUTH_CODE,

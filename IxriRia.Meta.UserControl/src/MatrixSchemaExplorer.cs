@@ -1038,12 +1038,12 @@ namespace IxriRia.Meta.UserControl
                     // must match the code given to SchemaPacketItem.
                     drp = ((SchemaPacketItem)FSearchSchmaPacketCollection[entityCode]).SchemaPacket;
 
-                    Point point1 = FCurrentDiagramControl.GetStartingPoint();
+                    Point addPoint = FCurrentDiagramControl.GetStartingPoint();
                     SizeF msfS = FCurrentDiagramControl.Magnification;
                     // Magnification is forced to 100 before the point is computed and restored
                     // only after AddTable; for node types that do not add a table it stays at 100.
                     FCurrentDiagramControl.Magnification = new SizeF(100, 100);
-                    getAddPoint(ref point1);
+                    getAddPoint(ref addPoint);
 
 
                     switch (drp.NodeTagType)
@@ -1054,7 +1054,7 @@ namespace IxriRia.Meta.UserControl
                         case enMetaType.t5:
                         case enMetaType.t6:
                         case enMetaType.t33:
-                            FCurrentDiagramControl.AddTable(drp.SchemaInfo as TableInfo, point1);
+                            FCurrentDiagramControl.AddTable(drp.SchemaInfo as TableInfo, addPoint);
                             FCurrentDiagramControl.Magnification = msfS;
                             break;
                         case enMetaType.t4:
@@ -1201,12 +1201,12 @@ namespace IxriRia.Meta.UserControl
                     if (hhi.Node.Tag == null ||
                         !(hhi.Node.Tag is IxriRia.Meta.Biz.SchemaPacket)) return;
 
-                    Point point1 = FCurrentDiagramControl.GetStartingPoint();
+                    Point addPoint = FCurrentDiagramControl.GetStartingPoint();
                     SizeF msfS = FCurrentDiagramControl.Magnification;
                     // Same sequence as the search grid: force 100 percent, offset the point, and
                     // restore the saved magnification only on the branch that adds a table.
                     FCurrentDiagramControl.Magnification = new SizeF(100, 100);
-                    getAddPoint(ref point1);
+                    getAddPoint(ref addPoint);
 
 
                     drp = (IxriRia.Meta.Biz.SchemaPacket)hhi.Node.Tag;
@@ -1219,7 +1219,7 @@ namespace IxriRia.Meta.UserControl
                         case enMetaType.t5:
                         case enMetaType.t6:
                         case enMetaType.t33:
-                            FCurrentDiagramControl.AddTable(drp.SchemaInfo as TableInfo, point1);
+                            FCurrentDiagramControl.AddTable(drp.SchemaInfo as TableInfo, addPoint);
                             FCurrentDiagramControl.Magnification = msfS;
                             break;
                         case enMetaType.t4:

@@ -76,37 +76,37 @@ namespace IxriRia.Meta.UserControl.Effect
                 // Work items are keyed by WORK_CODE and tables by WORK_CODE + ENTITY_CODE, so rows
                 // that share those codes reuse the same parent node. A table changed under two
                 // work items therefore appears under each of them.
-                Dictionary<string, TreeListNode> dictionary = new Dictionary<string, TreeListNode>();
+                Dictionary<string, TreeListNode> nodesByKey = new Dictionary<string, TreeListNode>();
                 foreach (DataRowView view in table.DefaultView)
                 {
-                    object[] objArray;
+                    object[] cells;
                     WorkItemNode tag = new WorkItemNode(enWorkItemNodeType.WorkReport, view);
-                    if (!dictionary.ContainsKey(tag.WORK_CODE))
+                    if (!nodesByKey.ContainsKey(tag.WORK_CODE))
                     {
                         tag = new WorkItemNode(enWorkItemNodeType.WorkReport, view);
                         // The cell array follows the column order Name, Status. For a work item
                         // the second cell holds "CREATE_CODE/CREATE_DATE" instead of a status.
-                        objArray = new object[] { tag.WORK_NAME, tag.CREATE_CODE + "/" + tag.CREATE_DATE };
-                        workNode = fTreeList.AppendNode(objArray, -1);
+                        cells = new object[] { tag.WORK_NAME, tag.CREATE_CODE + "/" + tag.CREATE_DATE };
+                        workNode = fTreeList.AppendNode(cells, -1);
                         workNode.Tag = tag;
-                        dictionary.Add(tag.WORK_CODE, workNode);
+                        nodesByKey.Add(tag.WORK_CODE, workNode);
                     }
                     else
                     {
-                        workNode = dictionary[tag.WORK_CODE];
+                        workNode = nodesByKey[tag.WORK_CODE];
                     }
                     tag = new WorkItemNode(enWorkItemNodeType.Table, view);
-                    if (!dictionary.ContainsKey(tag.WORK_CODE + tag.ENTITY_CODE))
+                    if (!nodesByKey.ContainsKey(tag.WORK_CODE + tag.ENTITY_CODE))
                     {
                         tag = new WorkItemNode(enWorkItemNodeType.Table, view);
-                        objArray = new object[] { tag.OBJECT_NAME, tag.STATUS_CODE };
-                        tableNode = fTreeList.AppendNode(objArray, workNode);
+                        cells = new object[] { tag.OBJECT_NAME, tag.STATUS_CODE };
+                        tableNode = fTreeList.AppendNode(cells, workNode);
                         tableNode.Tag = tag;
-                        dictionary.Add(tag.WORK_CODE + tag.ENTITY_CODE, tableNode);
+                        nodesByKey.Add(tag.WORK_CODE + tag.ENTITY_CODE, tableNode);
                     }
                     else
                     {
-                        tableNode = dictionary[tag.WORK_CODE + tag.ENTITY_CODE];
+                        tableNode = nodesByKey[tag.WORK_CODE + tag.ENTITY_CODE];
                     }
                     // An ATTR_CODE of "*" means the row describes the table itself, not a column.
                     // No column node is added for it, and only the table's Name cell is set again.
@@ -117,8 +117,8 @@ namespace IxriRia.Meta.UserControl.Effect
                     else
                     {
                         tag = new WorkItemNode(enWorkItemNodeType.Column, view);
-                        objArray = new object[] { tag.OBJECT_NAME, tag.STATUS_CODE };
-                        columnNode = fTreeList.AppendNode(objArray, tableNode);
+                        cells = new object[] { tag.OBJECT_NAME, tag.STATUS_CODE };
+                        columnNode = fTreeList.AppendNode(cells, tableNode);
                         columnNode.Tag = tag;
                     }
                 }
