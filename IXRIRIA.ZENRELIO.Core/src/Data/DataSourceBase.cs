@@ -1562,11 +1562,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             req.Request.ContentType = "application/x-www-form-urlencoded";
 
-            byte[] byteArray1 = Encoding.UTF8.GetBytes(postData);
-            req.Request.ContentLength = byteArray1.Length;
+            byte[] postBytes = Encoding.UTF8.GetBytes(postData);
+            req.Request.ContentLength = postBytes.Length;
 
             req.RequestStream = req.Request.GetRequestStream();
-            req.RequestStream.Write(byteArray1, 0, byteArray1.Length);
+            req.RequestStream.Write(postBytes, 0, postBytes.Length);
             req.RequestStream.Close();
 
             WebResponse r = req.Request.GetResponse();
@@ -1638,11 +1638,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             req.Request.ContentType = "application/x-www-form-urlencoded";
 
-            byte[] byteArray1 = Encoding.UTF8.GetBytes(postData);
-            req.Request.ContentLength = byteArray1.Length;
+            byte[] postBytes = Encoding.UTF8.GetBytes(postData);
+            req.Request.ContentLength = postBytes.Length;
 
             req.RequestStream = req.Request.GetRequestStream();
-            req.RequestStream.Write(byteArray1, 0, byteArray1.Length);
+            req.RequestStream.Write(postBytes, 0, postBytes.Length);
             req.RequestStream.Close();
 
             WebResponse r = req.Request.GetResponse();
@@ -1713,11 +1713,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             req.Request.ContentType = "application/x-www-form-urlencoded";
 
-            byte[] byteArray1 = Encoding.UTF8.GetBytes(postData);
-            req.Request.ContentLength = byteArray1.Length;
+            byte[] postBytes = Encoding.UTF8.GetBytes(postData);
+            req.Request.ContentLength = postBytes.Length;
 
             req.RequestStream = req.Request.GetRequestStream();
-            req.RequestStream.Write(byteArray1, 0, byteArray1.Length);
+            req.RequestStream.Write(postBytes, 0, postBytes.Length);
             req.RequestStream.Close();
 
             WebResponse r = req.Request.GetResponse();
@@ -1791,11 +1791,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             req.Request.ContentType = "application/x-www-form-urlencoded";
 
-            byte[] byteArray1 = Encoding.UTF8.GetBytes(postData);
-            req.Request.ContentLength = byteArray1.Length;
+            byte[] postBytes = Encoding.UTF8.GetBytes(postData);
+            req.Request.ContentLength = postBytes.Length;
 
             req.RequestStream = req.Request.GetRequestStream();
-            req.RequestStream.Write(byteArray1, 0, byteArray1.Length);
+            req.RequestStream.Write(postBytes, 0, postBytes.Length);
             req.RequestStream.Close();
 
             WebResponse r = req.Request.GetResponse();
