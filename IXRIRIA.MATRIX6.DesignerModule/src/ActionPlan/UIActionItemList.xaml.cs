@@ -682,12 +682,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                 // directly under the cursor.
                 ShowGhostBorder(new Point(ghostPos.X + 10, ghostPos.Y), 1);
 
-                ActionItem item1 = control.DataContext as ActionItem;
+                ActionItem hoveredItem = control.DataContext as ActionItem;
                 // While hovering over one of the dragged items, the ghost turns dark gray and no
                 // drop target is recorded, because mHitTestItem was reset above.
                 foreach (ActionItem itemw in mSelectedList)
                 {
-                    if (itemw.Equals(item1))
+                    if (itemw.Equals(hoveredItem))
                     {
                         ghostBorder.Background = new SolidColorBrush(Colors.DarkGray);
                         return;
@@ -778,9 +778,9 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
 
                         // The dragged items are removed before the drop position is looked up, so
                         // the index below is counted in the list without them.
-                        foreach (ActionItem item1 in mSelectedList)
+                        foreach (ActionItem draggedItem in mSelectedList)
                         {
-                            mItems.Remove(item1);
+                            mItems.Remove(draggedItem);
                         }
 
                         // If the drop target is not in the list, the dragged items are appended at
@@ -804,18 +804,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.ActionPlan
                         }
                         else
                         {
-                            foreach (ActionItem item2 in mSelectedList)
+                            foreach (ActionItem draggedItem in mSelectedList)
                             {
-                                mItems.Add(item2);
+                                mItems.Add(draggedItem);
                             }
                         }
 
                         // The moved items are selected again so the selection follows them to
                         // their new place.
                         FActionItemListBox.SelectedItems.Clear();
-                        foreach (ActionItem item3 in mSelectedList)
+                        foreach (ActionItem draggedItem in mSelectedList)
                         {
-                            FActionItemListBox.SelectedItems.Add(item3);
+                            FActionItemListBox.SelectedItems.Add(draggedItem);
                         }
 
                         mSelectedList = null;
