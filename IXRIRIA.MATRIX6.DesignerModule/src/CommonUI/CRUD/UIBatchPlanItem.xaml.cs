@@ -315,8 +315,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
         private string ConvertPlanName(string strPlanName)
         {
             string strConvertName = "";
-            int num = 0;
-            if (CanConverted(strPlanName, ref num))
+            int counter = 0;
+            if (CanConverted(strPlanName, ref counter))
             {
                 int lastIndex_S = strPlanName.LastIndexOf('(');
 
@@ -324,7 +324,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
 
                 strPlanName = strPlanName.Replace(strNum, "");
 
-                strConvertName = string.Format("{0}({1})", strPlanName, ++num);
+                strConvertName = string.Format("{0}({1})", strPlanName, ++counter);
             }
             else
             {
@@ -900,12 +900,12 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI.CRUD
                     }
                     else
                     {
-                        TextBlock text1 = new TextBlock();
-                        text1.Text = text;
-                        text1.Margin = new Thickness(2, 0, 0, 0);
-                        contentStack.Children.Add(text1);
+                        TextBlock ghostText = new TextBlock();
+                        ghostText.Text = text;
+                        ghostText.Margin = new Thickness(2, 0, 0, 0);
+                        contentStack.Children.Add(ghostText);
 
-                        text1.IsHitTestVisible = false;
+                        ghostText.IsHitTestVisible = false;
                     }
 
                     ghostBorder.Child = contentStack;
