@@ -198,19 +198,19 @@ namespace MatrixReportEditor {
 								text = String.Format("{0}({1})", method.Name, pars);
 							}
 							else if (node.Tag is Event) {
-								Event e1 = node.Tag as Event;
+								Event apiEvent = node.Tag as Event;
 								// For an event named OnClick with parameters sender and args, the
 								// text is a block comment with one "[DataType] name" line per
 								// parameter, followed by "OnClick(sender, args);".
 								String pars = "/*\n";
-								if (e1.Params != null) {
-									for (int index = 0; index < e1.Params.Count; index++) {
+								if (apiEvent.Params != null) {
+									for (int index = 0; index < apiEvent.Params.Count; index++) {
 										if (index > 0) pars += "\n";
-										pars += String.Format("[{0}] {1}", e1.Params[index].DataType, e1.Params[index].Name);
+										pars += String.Format("[{0}] {1}", apiEvent.Params[index].DataType, apiEvent.Params[index].Name);
 									}
 								}
 								pars += "\n */";
-								text = String.Format("{0}\n{1}(sender, args);", pars, e1.Name);
+								text = String.Format("{0}\n{1}(sender, args);", pars, apiEvent.Name);
 							}
 							editor.setSelectedText(text);
 						}
