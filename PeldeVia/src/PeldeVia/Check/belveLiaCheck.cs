@@ -409,8 +409,8 @@ namespace PeldeVia.Check
 
             PeldeVia.Check.Model.CheckEventArgs checkEventArgs = new PeldeVia.Check.Model.CheckEventArgs();
             bool recoveryResult = false;
-            bool recoveryResult2 = false;
-            bool recoveryResult3 = false;
+            bool hkcuRecheckResult = false;
+            bool hklmRecheckResult = false;
             List<string[]> HKCUKeyArrays = new List<string[]>();
             List<string[]> HKLMKeyArrays = new List<string[]>();
             RegistryKey root = null;
@@ -469,7 +469,7 @@ namespace PeldeVia.Check
                 // enabled in this iteration.
                 foreach (string[] rs in HKCUKeyArrays)
                 {
-                    recoveryResult2 = false;
+                    hkcuRecheckResult = false;
                     root = null;
                     root = getSepKey(is64, rs[3], enRegRoot.HKCU);
                     if (root == null) continue;
@@ -478,8 +478,8 @@ namespace PeldeVia.Check
                     // only enabled add-ins were collected.
                     root.SetValue("LoadBehavior", Convert.ToInt32(rs[2]), RegistryValueKind.DWord);
 
-                    BasicMatrixCheck(ref checkEventArgs, ref recoveryResult2, true);
-                    if (!recoveryResult2)
+                    BasicMatrixCheck(ref checkEventArgs, ref hkcuRecheckResult, true);
+                    if (!hkcuRecheckResult)
                     {
                         ret[0] = true.ToString();
                         if (ret[2] == null) ret[2] = new List<string[]>();
@@ -493,15 +493,15 @@ namespace PeldeVia.Check
 
                 foreach (string[] rs in HKLMKeyArrays)
                 {
-                    recoveryResult3 = false;
+                    hklmRecheckResult = false;
                     root = null;
                     root = getSepKey(is64, rs[3], enRegRoot.HKLM);
                     if (root == null) continue;
 
                     root.SetValue("LoadBehavior", Convert.ToInt32(rs[2]), RegistryValueKind.DWord);
 
-                    BasicMatrixCheck(ref checkEventArgs, ref recoveryResult3, true);
-                    if (!recoveryResult3)
+                    BasicMatrixCheck(ref checkEventArgs, ref hklmRecheckResult, true);
+                    if (!hklmRecheckResult)
                     {
                         ret[0] = true.ToString();
                         if (ret[2] == null) ret[2] = new List<string[]>();
@@ -1067,8 +1067,8 @@ namespace PeldeVia.Check
                         object comAddInsMatrix = null;
                         object comAddInsObject = null;
                         object comAddInsProperty = null;
-                        object[] args2 = { "belveLia6.ExcelModule" };
-                        comAddInsMatrix = objComAddIns.GetType().InvokeMember("Item", BindingFlags.InvokeMethod, null, objComAddIns, args2);
+                        object[] itemArgs = { "belveLia6.ExcelModule" };
+                        comAddInsMatrix = objComAddIns.GetType().InvokeMember("Item", BindingFlags.InvokeMethod, null, objComAddIns, itemArgs);
                         if (comAddInsMatrix != null)
                         {
                             try
