@@ -678,33 +678,33 @@ namespace PeldeVia.Check.CheckTask
             if (!is64bitProcess)
                 return result;
             // 레지스트리를 읽기 전용으로 연다. 
-            RegistryKey keyUser1 = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Internet Explorer\\Main");
-            RegistryKey keyUser = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main");
+            RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Internet Explorer\\Main");
+            RegistryKey localMachineKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main");
             // 키에 접근
 
 
 
-            if (keyUser1 != null)
+            if (currentUserKey != null)
             {
-                if (keyUser1.GetValue("TabProcGrowth") != null)
+                if (currentUserKey.GetValue("TabProcGrowth") != null)
                 {
-                    args.Message += string.Format("(1). {0}, TabProcGrowth : {1}", keyUser1.ToString(), keyUser1.GetValue("TabProcGrowth").ToString());
+                    args.Message += string.Format("(1). {0}, TabProcGrowth : {1}", currentUserKey.ToString(), currentUserKey.GetValue("TabProcGrowth").ToString());
                     // A TabProcGrowth of 0 in either hive fails the check. A missing value, or any
                     // non-zero value, leaves the result true. Convert.ToInt32 throws on a
                     // non-numeric string value, and nothing catches that here, so the exception
                     // propagates to the catch in Check, which reports false.
-                    if (Convert.ToInt32(keyUser1.GetValue("TabProcGrowth")) == 0)
+                    if (Convert.ToInt32(currentUserKey.GetValue("TabProcGrowth")) == 0)
                     {
                         result = false;
                     }
                 }
             }
-            if (keyUser != null)
+            if (localMachineKey != null)
             {
-                if (keyUser.GetValue("TabProcGrowth") != null)
+                if (localMachineKey.GetValue("TabProcGrowth") != null)
                 {
-                    args.Message += string.Format("\n (2). {0}, TabProcGrowth : {1}", keyUser.ToString(), keyUser.GetValue("TabProcGrowth").ToString());
-                    if (Convert.ToInt32(keyUser.GetValue("TabProcGrowth")) == 0)
+                    args.Message += string.Format("\n (2). {0}, TabProcGrowth : {1}", localMachineKey.ToString(), localMachineKey.GetValue("TabProcGrowth").ToString());
+                    if (Convert.ToInt32(localMachineKey.GetValue("TabProcGrowth")) == 0)
                     {
                         result = false;
                     }
