@@ -219,7 +219,7 @@ namespace PeldeVia.Check.CheckTask
                         Type MTXT = Type.GetTypeFromCLSID(new Guid(MTXInstallerCLSID));
                         // A Silverlight control instance is created to confirm the ActiveX class
                         // actually activates, not just that it is registered.
-                        object obj6 = Activator.CreateInstance(MTXT, true);
+                        object agControl = Activator.CreateInstance(MTXT, true);
 
                         msg += "\n\n";
                         msg += String.Format(LanguageManager.MSG_CLIENT_OP_02_01, "5");
@@ -252,7 +252,7 @@ namespace PeldeVia.Check.CheckTask
 
                         string MTXInstallerCLSID = "{DFEAF541-F3E1-4c24-ACAC-99C30715084A}";
                         Type MTXT = Type.GetTypeFromCLSID(new Guid(MTXInstallerCLSID));
-                        object obj6 = Activator.CreateInstance(MTXT, true);
+                        object agControl = Activator.CreateInstance(MTXT, true);
 
                         msg += "\n\n";
                         msg += String.Format(LanguageManager.MSG_CLIENT_OP_02_01, "6");
