@@ -114,12 +114,12 @@ namespace PeldeVia.Check.CheckTask
             bool result = false;
             try
             {
-                object obj = null;
+                object installer = null;
                 string MTXInstallerCLSID = "{43D64D98-0246-4D2C-AFBE-4F0B86D2F6F9}";
                 Type MTXT = Type.GetTypeFromCLSID(new Guid(MTXInstallerCLSID));
                 // The created instance is not used or released; only whether creation succeeds
                 // matters.
-                obj = Activator.CreateInstance(MTXT, true);
+                installer = Activator.CreateInstance(MTXT, true);
 
                 result = true;
                 args.Message = LanguageManager.MSG_MATRIX_01_01;
@@ -140,10 +140,10 @@ namespace PeldeVia.Check.CheckTask
             bool result = false;
             try
             {
-                object obj = null;
+                object viewer = null;
                 string MTXInstallerCLSID = "{F2D9809D-8499-43A2-853E-F09DFF62D332}";
                 Type MTXT = Type.GetTypeFromCLSID(new Guid(MTXInstallerCLSID));
-                obj = Activator.CreateInstance(MTXT, true);
+                viewer = Activator.CreateInstance(MTXT, true);
 
                 result = true;
                 args.Message = string.Format("{0}", LanguageManager.MSG_MATRIX_02_01);
