@@ -67,9 +67,9 @@ namespace IXRIRIA.Trace
                     AppendFileVersion(file.FullName);
                 }
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
-                AppendInfo(enTraceType.ERR, "      Matrix Check NG : " + ex1.ToString());
+                AppendInfo(enTraceType.ERR, "      Matrix Check NG : " + ex.ToString());
             }
         }
 
