@@ -274,8 +274,8 @@ namespace IXRIRIA.Trace {
                         str = text.Substring(offset, pos - offset);
                     }
                     if (str != string.Empty) {
-                        MTXEncoder enc1 = new MTXEncoderClass();
-                        text = text.Replace(str, enc1.DecryptUTF8(str)).Replace("<DATA>", "").Replace("</DATA>", "");
+                        MTXEncoder encoder = new MTXEncoderClass();
+                        text = text.Replace(str, encoder.DecryptUTF8(str)).Replace("<DATA>", "").Replace("</DATA>", "");
                     }
                 }
             }
