@@ -165,53 +165,53 @@ namespace iCANVAS.Dialog.Controls {
                         }
                         nodeList = new List<ReportNode>();
 
-                        ReportNode node2;
+                        ReportNode backupNode;
                         foreach (System.Data.DataRowView drv in e.DataTable.DefaultView) {
 
-                            node2 = new ReportNode();
+                            backupNode = new ReportNode();
 
                             //모듈 코드
-                            node2.ModuleCode = CurrentNode.ModuleCode;
+                            backupNode.ModuleCode = CurrentNode.ModuleCode;
 
                             //파일 코드
-                            node2.FileCode = CurrentNode.FileCode;
+                            backupNode.FileCode = CurrentNode.FileCode;
 
                             //이름
-                            node2.FileName = Utility.ToString(drv["REPORT_NAME"], "");
+                            backupNode.FileName = Utility.ToString(drv["REPORT_NAME"], "");
 
                             //내문
-                            node2.FileDesc = Utility.ToString(drv["CM_DESC"], "");
+                            backupNode.FileDesc = Utility.ToString(drv["CM_DESC"], "");
 
                             //백업된 넘버
-                            node2.AuthorityNo = Utility.ToInt(drv["REPORT_VERSION"], 0);
+                            backupNode.AuthorityNo = Utility.ToInt(drv["REPORT_VERSION"], 0);
                             
                             //파읽 사이즈
-                            node2.FileSize = Utility.ToDouble(drv["REPORT_SIZE"], 0);
+                            backupNode.FileSize = Utility.ToDouble(drv["REPORT_SIZE"], 0);
 
                             // A size of zero or below, including a missing value that falls back
                             // to 0, is shown as blank instead of 0.
-                            if (node2.FileSize <= 0) {
-                                node2.FileSizeText = "";
+                            if (backupNode.FileSize <= 0) {
+                                backupNode.FileSizeText = "";
                             } else {
                                 // N0 adds thousands separators and no decimals, for example
                                 // 1234567 is shown as 1,234,567.
-                                node2.FileSizeText = string.Format("{0:N0}", node2.FileSize);
+                                backupNode.FileSizeText = string.Format("{0:N0}", backupNode.FileSize);
                             }
 
                             //작성자
-                            node2.Writer = Utility.ToString(drv["CREATE_USER"], "");
+                            backupNode.Writer = Utility.ToString(drv["CREATE_USER"], "");
 
                             //작성일
                             try {
                                 // If CREATE_DATE cannot be converted to a date, the raw value is
                                 // shown as text so the row still loads.
-                                node2.WriteDate = Convert.ToDateTime(drv["CREATE_DATE"]);
-                                node2.WriteDateText = node2.WriteDate.ToString();
+                                backupNode.WriteDate = Convert.ToDateTime(drv["CREATE_DATE"]);
+                                backupNode.WriteDateText = backupNode.WriteDate.ToString();
                             } catch (Exception) {
-                                node2.WriteDateText = Utility.ToString(drv["CREATE_DATE"], "");
+                                backupNode.WriteDateText = Utility.ToString(drv["CREATE_DATE"], "");
                             }
 
-                            nodeList.Add(node2);
+                            nodeList.Add(backupNode);
 
                         }
 
