@@ -2076,8 +2076,8 @@ namespace iCANVAS.Dialog
                     // reports ("R0").
                     if(node.FileCode.StartsWith("FLD")) desc = "F0";
                     else desc = "R0";
-                    string desc1 = Utility.getUrlEncode(desc);
-                    string desc64 = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(desc1));
+                    string encodedDesc = Utility.getUrlEncode(desc);
+                    string desc64 = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(encodedDesc));
 
                     IntPtr ptrWindowHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
                     string serviceURL = DialogSetting.getContextURL();
@@ -2332,16 +2332,16 @@ namespace iCANVAS.Dialog
                         WinAPI.COPYDATASTRUCT _COPYDATASTRUCT = (WinAPI.COPYDATASTRUCT)System.Runtime.InteropServices.Marshal.PtrToStructure(lParam, typeof(WinAPI.COPYDATASTRUCT));
                         //전달된 문자열이 한글일경우 바이트크기/2 를해야지 정상적인 문자열을 얻을수 있다.
 
-                        string strSplit1 = _COPYDATASTRUCT.lpData.Substring(0, (_COPYDATASTRUCT.cbData / 2));
-                        int Inx = strSplit1.IndexOf(";");
+                        string strMessage = _COPYDATASTRUCT.lpData.Substring(0, (_COPYDATASTRUCT.cbData / 2));
+                        int Inx = strMessage.IndexOf(";");
 
                         // An index of 0 or -1 means an empty command or no separator, and the
                         // message is dropped. "Close;" gives the command "Close" and one empty
                         // value, because the Split keeps empty entries.
                         if (0 < Inx)
                         {
-                            string strCommand = strSplit1.Substring(0, Inx);
-                            string[] strValue = strSplit1.Substring(Inx + 1).Split(new string[] { "<@p@>" }, StringSplitOptions.None);
+                            string strCommand = strMessage.Substring(0, Inx);
+                            string[] strValue = strMessage.Substring(Inx + 1).Split(new string[] { "<@p@>" }, StringSplitOptions.None);
 
                             ExecuteCommandArgs eArgs = new ExecuteCommandArgs(strCommand, strValue);
                             mRCPHelper.ExecuteCommand(eArgs);
