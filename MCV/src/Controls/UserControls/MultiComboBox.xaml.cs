@@ -438,9 +438,9 @@ namespace MCV.Controls.UserControls
                             // this point needs a non-empty confirmed display string.
                             foreach (var item in ItemsSource.Keys)
                             {
-                                MultiComboboxModel item2 = new MultiComboboxModel(item, ItemsSource[item].ToString());
+                                MultiComboboxModel leftItem = new MultiComboboxModel(item, ItemsSource[item].ToString());
 
-                                LeftItems.Add(item2);
+                                LeftItems.Add(leftItem);
 
                             }
 
@@ -448,12 +448,12 @@ namespace MCV.Controls.UserControls
 
                             foreach (string item in strSelectArr)
                             {
-                                foreach (var item2 in LeftItems)
+                                foreach (var leftItem in LeftItems)
                                 {
-                                    if (item2.Value == item)
+                                    if (leftItem.Value == item)
                                     {
-                                        item2.IsSelected = true;
-                                        this.RightItems.Add(item2);
+                                        leftItem.IsSelected = true;
+                                        this.RightItems.Add(leftItem);
                                     }
                                 }
                             }
@@ -563,9 +563,9 @@ namespace MCV.Controls.UserControls
                 if (this.RightItems == null)
                     return false;
 
-                foreach (var item2 in this.RightItems)
+                foreach (var rightItem in this.RightItems)
                 {
-                    if (item2.Key == title)
+                    if (rightItem.Key == title)
                         return true;
                 }
                 return false;
@@ -1190,15 +1190,15 @@ namespace MCV.Controls.UserControls
                         foreach (string item in strSelectArr)
                         {
                             if (this.LeftItems != null)
-                                foreach (MultiComboboxModel item2 in this.LeftItems)
+                                foreach (MultiComboboxModel leftItem in this.LeftItems)
                                 {
-                                    if (item2.Key == item)
+                                    if (leftItem.Key == item)
                                     {
-                                        item2.IsSelected = true;
+                                        leftItem.IsSelected = true;
                                         if (this.RightItems != null)
-                                            this.RightItems.Add(item2);
-                                        this.strSelectDisplayItems += item2.Value + ";";
-                                        this.strSelectItems += item2.Key + ";";
+                                            this.RightItems.Add(leftItem);
+                                        this.strSelectDisplayItems += leftItem.Value + ";";
+                                        this.strSelectItems += leftItem.Key + ";";
                                     }
                                 }
                         }
