@@ -227,10 +227,10 @@ namespace MCV.Controls.UserControls
         /// <param name="list"></param>
         public void SetItemSource(ObservableCollection<ConditionDropDownModel> list)
         {
-            ListBox list1 = (ListBox)GetControl("ItemsConLeft");
-            if (list1 != null)
+            ListBox leftListBox = (ListBox)GetControl("ItemsConLeft");
+            if (leftListBox != null)
             {
-                list1.ItemsSource = list;
+                leftListBox.ItemsSource = list;
             }
         }
 
@@ -246,9 +246,9 @@ namespace MCV.Controls.UserControls
         /// <summary>
         /// update ItemsSource;
         /// </summary>
-        private void DisplayInControl(bool bSearch, string strText = "", bool flag = true)
+        private void DisplayInControl(bool bSearch, string strText = "", bool bReset = true)
         {
-            if (flag)
+            if (bReset)
                 _nodeList.Clear();
 
             if (ItemsSource != null)
@@ -267,17 +267,17 @@ namespace MCV.Controls.UserControls
                     }
                     else
                     {
-                        if (flag)
+                        if (bReset)
                         {
                             ConditionDropDownModel model = new ConditionDropDownModel(node.Key);
                             _nodeList.Add(model);
                         }
                     }
                 }
-                ListBox list1 = (ListBox)GetControl("ItemsConLeft");
-                if (list1 != null)
+                ListBox leftListBox = (ListBox)GetControl("ItemsConLeft");
+                if (leftListBox != null)
                 {
-                    list1.ItemsSource = _nodeList;
+                    leftListBox.ItemsSource = _nodeList;
                 }
             }
         }
