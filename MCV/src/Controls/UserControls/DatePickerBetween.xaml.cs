@@ -449,8 +449,8 @@ namespace MCV.Controls.UserControls
                 else if (items.Length == 1)
                 {
                     var target = Utility.getDateWithFunction(items[0], ValueFormat);
-                    string value1 = target.Value.ToString(ValueFormat);
-                    SetDate(txtStartDate, CalenderFrom, value1);
+                    string from = target.Value.ToString(ValueFormat);
+                    SetDate(txtStartDate, CalenderFrom, from);
 
                     if (txtEndDate != null)
                         txtEndDate.MaskValue = "";
