@@ -221,11 +221,11 @@ namespace MCV
             WorkSheet sheet = null;
             if (Document != null && Document.WorkSheets != null)
             {
-                foreach (WorkSheet sheet1 in Document.WorkSheets)
+                foreach (WorkSheet workSheet in Document.WorkSheets)
                 {
-                    if (sheet1.Name == sheetName)
+                    if (workSheet.Name == sheetName)
                     {
-                        sheet = sheet1;
+                        sheet = workSheet;
                          
                         SetPropertyDispatcher(sheet, name, value);
                         break;
