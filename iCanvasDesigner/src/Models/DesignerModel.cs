@@ -83,11 +83,11 @@ namespace iCanvasDesigner.Models
             }
             // 1. file open dialog
             DialogSetting.FolderNameSpace = (int)(enFolderNameSpace.Report | enFolderNameSpace.File | enFolderNameSpace.Private);
-            FileDialogResult result2 = FileDialog.ShowOpenFileDialog("i-CANVAS 6 (*.mtsd)|*.mtsd");
-            if (result2 != null)
+            FileDialogResult fileDialogResult = FileDialog.ShowOpenFileDialog("i-CANVAS 6 (*.mtsd)|*.mtsd");
+            if (fileDialogResult != null)
             {
-                FileInfo = result2;
-                OpenDocument(result2);
+                FileInfo = fileDialogResult;
+                OpenDocument(fileDialogResult);
             }           
         }
 
