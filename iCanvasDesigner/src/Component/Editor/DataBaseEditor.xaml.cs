@@ -559,12 +559,12 @@ namespace iCanvasDesigner.Component.Editor
                         }
                         else way = "";
                         li = -1;
-                        int li1 = last.IndexOf("\n", 0);
-                        int li2 = last.IndexOf("\r", 0);
-                        if (li1 >= 0) li = li1;
-                        if (li2 >= 0)
+                        int lfIndex = last.IndexOf("\n", 0);
+                        int crIndex = last.IndexOf("\r", 0);
+                        if (lfIndex >= 0) li = lfIndex;
+                        if (crIndex >= 0)
                         {
-                            if (li >= 0) li = Math.Min(li, li2); else li = li2;
+                            if (li >= 0) li = Math.Min(li, crIndex); else li = crIndex;
                         }
                         // With no line break after the key, everything up to the end of the query
                         // is dropped.
