@@ -129,9 +129,9 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.Parser
 			bool hasEqualPercent = false;
 			bool hasPercentAndAt = false;
 			bool hasNameTable = false;
-			int length1 = 0;
-			int length2 = 0;
-			string s, s1, s2;
+			int prefixLength = 0;
+			int suffixLength = 0;
+			string s, beforeKey, afterKey;
 			bool hasMoney = false;
 
 			while (bindingPos < resultQuery.Length)
@@ -176,21 +176,21 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.Parser
 				}
 				catch (Exception) { }
 
-				length1 = 0;
-				length2 = 0;
-				if (hasPercentAndAt) length1++;
-				if (hasDoubleEqualPercent) length1++;
-				if (hasMoney) length1++;
-				if (hasEqualPercent) length2++;
+				prefixLength = 0;
+				suffixLength = 0;
+				if (hasPercentAndAt) prefixLength++;
+				if (hasDoubleEqualPercent) prefixLength++;
+				if (hasMoney) prefixLength++;
+				if (hasEqualPercent) suffixLength++;
 				if (hasNameTable)
 				{
-					length2++;
+					suffixLength++;
 				}
 
-				// For example, "LIKE %:VS_A%" with value ab has length1 1 and length2 1, and gives
-				// "LIKE '%ab%'".
-				s1 = resultQuery.Substring(0, bindingPos - length1);
-				s2 = resultQuery.Substring(bindingPos + key.Length + length2);
+				// For example, "LIKE %:VS_A%" with value ab has prefixLength 1 and suffixLength 1,
+				// and gives "LIKE '%ab%'".
+				beforeKey = resultQuery.Substring(0, bindingPos - prefixLength);
+				afterKey = resultQuery.Substring(bindingPos + key.Length + suffixLength);
 
 				if (string.IsNullOrEmpty(pValue) || pValue.Equals("''"))
 				{
@@ -198,24 +198,24 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.Parser
 					{
 						// With @ and an empty value, everything from the previous line break up to
 						// the next one is removed.
-						int idx = System.Math.Max(s1.LastIndexOf("\n"), s1.LastIndexOf("\r"));
+						int idx = System.Math.Max(beforeKey.LastIndexOf("\n"), beforeKey.LastIndexOf("\r"));
 						if (idx >= 0)
 						{
-							s1 = s1.Substring(0, idx);
+							beforeKey = beforeKey.Substring(0, idx);
 							// Scanning resumes at the cut, because the text after it has moved.
 							bindingPos = idx;
 						}
-						else s1 = "";
+						else beforeKey = "";
 						idx = -1;
-						int idx1 = s2.IndexOf("\n", 0);
-						int idx2 = s2.IndexOf("\r", 0);
-						if (idx1 >= 0) idx = idx1;
-						if (idx2 >= 0)
+						int lfIndex = afterKey.IndexOf("\n", 0);
+						int crIndex = afterKey.IndexOf("\r", 0);
+						if (lfIndex >= 0) idx = lfIndex;
+						if (crIndex >= 0)
 						{
-							if (idx >= 0) idx = System.Math.Min(idx, idx2); else idx = idx2;
+							if (idx >= 0) idx = System.Math.Min(idx, crIndex); else idx = crIndex;
 						}
-						if (idx >= 0) s2 = s2.Substring(idx); else s2 = "";
-						resultQuery = s1 + s2;
+						if (idx >= 0) afterKey = afterKey.Substring(idx); else afterKey = "";
+						resultQuery = beforeKey + afterKey;
 					}
 					else
 					{
@@ -229,40 +229,40 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.Parser
 							pValue += "'";
 							if (isNVarchar)
 							{
-								resultQuery = s1 + "N" + pValue + s2;
+								resultQuery = beforeKey + "N" + pValue + afterKey;
 							}
 							else
 							{
-								resultQuery = s1 + pValue + s2;
+								resultQuery = beforeKey + pValue + afterKey;
 							}
 						}
 						else
 						{
 							// This branch runs only for a null or empty value, so a Numeric
 							// variable is simply removed.
-							if (type == VariableType.Numeric) resultQuery = s1 + pValue + s2;
+							if (type == VariableType.Numeric) resultQuery = beforeKey + pValue + afterKey;
 							else
 							{
 								if (hasPercentAndAt) pValue = "%" + pValue;
 								if (hasEqualPercent) pValue = pValue + "%";
 								if (isNVarchar)
 								{
-									resultQuery = s1 + "N'" + pValue + "'" + s2;
+									resultQuery = beforeKey + "N'" + pValue + "'" + afterKey;
 								}
 								else
 								{
-									resultQuery = s1 + "'" + pValue + "'" + s2;
+									resultQuery = beforeKey + "'" + pValue + "'" + afterKey;
 								}
 							}
 						}
-						bindingPos = resultQuery.Length - s2.Length;
+						bindingPos = resultQuery.Length - afterKey.Length;
 					}
 				}
 				else
 				{
 					// Numeric values go in unquoted and unescaped; string values have each single
 					// quote doubled.
-					if (type == VariableType.Numeric) resultQuery = s1 + pValue + s2;
+					if (type == VariableType.Numeric) resultQuery = beforeKey + pValue + afterKey;
 					else
 					{
 						pValue = pValue.Replace("'", "''");
@@ -270,14 +270,14 @@ namespace IXRIRIA.MATRIX.QueryEditor.Helper.Parser
 						if (hasEqualPercent) pValue = pValue + "%";
 						if (isNVarchar)
 						{
-							resultQuery = s1 + "N'" + pValue + "'" + s2;
+							resultQuery = beforeKey + "N'" + pValue + "'" + afterKey;
 						}
 						else
 						{
-							resultQuery = s1 + "'" + pValue + "'" + s2;
+							resultQuery = beforeKey + "'" + pValue + "'" + afterKey;
 						}
 					}
-					bindingPos = resultQuery.Length - s2.Length;
+					bindingPos = resultQuery.Length - afterKey.Length;
 				}
 
 				// Stops when a pass leaves the query unchanged, so the loop cannot repeat forever
