@@ -688,7 +688,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
         {
             Workbook wb = null;
             Window win = null;
-            object sheet1 = null;
+            object activeSheet = null;
             Sheets sheets = null;
             Worksheet srcSheet = null;
             Application app = null;
@@ -703,7 +703,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     wb = (Workbook)wbobj;
                     app = (Application)wb.Parent;
 
-                    sheet1 = wb.ActiveSheet;
+                    activeSheet = wb.ActiveSheet;
 
                     sheets = wb.Worksheets;
                     enableEvents = app.EnableEvents;
@@ -746,7 +746,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                         win = null;
                     }
 
-                    InvokeHelper.InvokeMethod(sheet1, "Select");
+                    InvokeHelper.InvokeMethod(activeSheet, "Select");
 
 
 
@@ -767,8 +767,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
             {
                 if (app != null)
                     Marshal.ReleaseComObject(app);
-                if (sheet1 != null)
-                    Marshal.ReleaseComObject(sheet1);
+                if (activeSheet != null)
+                    Marshal.ReleaseComObject(activeSheet);
                 if (sheets != null)
                     Marshal.ReleaseComObject(sheets);
                 if (srcSheet != null)
