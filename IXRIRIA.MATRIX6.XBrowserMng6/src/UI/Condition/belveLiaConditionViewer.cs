@@ -557,8 +557,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI.Condition
             {
                 // While the module reports editing, the command is dropped with no retry and no
                 // message. A non-bool result fails the cast and is only logged.
-                var flag = _cvm.XLModule.InvokeMethod("CheckApplicationEditing_Ver6", null, false);
-                if ((bool)flag)
+                var isEditing = _cvm.XLModule.InvokeMethod("CheckApplicationEditing_Ver6", null, false);
+                if ((bool)isEditing)
                     return;
 
                 ExecuteCommand(type, value);
