@@ -316,9 +316,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                                     LeftControlBase.GetControl(ctrls, treeGridParent, typeof(WebBrowser));
 
                                     WebBrowser wb = null;
-                                    foreach (var item1 in ctrls)
+                                    foreach (var ctrl in ctrls)
                                     {
-                                        wb = item1 as WebBrowser;
+                                        wb = ctrl as WebBrowser;
                                         if (wb != null)
                                         {
                                             if (wb.ObjectForScripting != null)
