@@ -231,7 +231,7 @@ namespace iCanvasDesigner.Component.Views
                 // IsLoading stays true while the tree is cleared and refilled. The finally block
                 // sets it back even when an exception is only logged.
                 FTree.IsLoading = true;
-                Node temp, temp2, temp3;
+                Node temp, reportNode, folderNode;
                 TreeModel tree_model = FTree.Model;
                 // Runs for both model updates and saves. It rebuilds the whole tree from the
                 // document rather than patching it, so any expansion the user made below the fixed
@@ -244,23 +244,23 @@ namespace iCanvasDesigner.Component.Views
                 // keep the nodes from the previous build.
                 if (mModel.iCANVASDocument != null)
                 {
-                    temp2 = tree_model.Add(mModel.iCANVASDocument.ReportInfo.ReportCode, mModel.iCANVASDocument.ReportInfo.ReportName, null);
-                    temp2.IsExpanded = true;
+                    reportNode = tree_model.Add(mModel.iCANVASDocument.ReportInfo.ReportCode, mModel.iCANVASDocument.ReportInfo.ReportName, null);
+                    reportNode.IsExpanded = true;
 
                     //clientscript folder 
-                    temp = temp2.Add("#JScript#", LocalizationHelper.getString("ClientScriptText", "Client Script"));
+                    temp = reportNode.Add("#JScript#", LocalizationHelper.getString("ClientScriptText", "Client Script"));
                     temp.NodeType = enNodeType.ClientScript;
                     temp.ExpandImage = temp.CollapsedImage = "JScript.png";
                     temp.Visible = true;
 
                     //serverscript folder
-                    temp3 = temp2.Add("#SCRIPT_FOLDER#", LocalizationHelper.getString("ServerScriptFolderText", "Server Script"));
-                    temp3.NodeType = enNodeType.ScriptFolder;
-                    temp3.IsExpanded = true;
-                    temp3.Visible = true;
+                    folderNode = reportNode.Add("#SCRIPT_FOLDER#", LocalizationHelper.getString("ServerScriptFolderText", "Server Script"));
+                    folderNode.NodeType = enNodeType.ScriptFolder;
+                    folderNode.IsExpanded = true;
+                    folderNode.Visible = true;
                     // Kept so that create and delete events can add or remove single nodes without
                     // another full rebuild.
-                    ROOT_SCRIPT_FOLDER = temp3;
+                    ROOT_SCRIPT_FOLDER = folderNode;
 
 
                     if (doc_model.ServerScripts != null && doc_model.ServerScripts.Count > 0)
@@ -269,17 +269,17 @@ namespace iCanvasDesigner.Component.Views
                         {
                             temp = new ServerScriptNode(FTree.Model,item);
                             temp.Visible = true;
-                            temp3.Add(temp);
+                            folderNode.Add(temp);
                         }
                     }
 
 
                     //datasource folder
-                    temp3 = temp2.Add("#SQL_FOLDER#", LocalizationHelper.getString("DataSourceFolderText", "Data Source"));
-                    temp3.NodeType = enNodeType.SQLFolder;
-                    temp3.IsExpanded = true;
-                    temp3.Visible = true;
-                    ROOT_SQL_FOLDER = temp3;
+                    folderNode = reportNode.Add("#SQL_FOLDER#", LocalizationHelper.getString("DataSourceFolderText", "Data Source"));
+                    folderNode.NodeType = enNodeType.SQLFolder;
+                    folderNode.IsExpanded = true;
+                    folderNode.Visible = true;
+                    ROOT_SQL_FOLDER = folderNode;
 
                     if (doc_model.DataSources != null && doc_model.DataSources.Count > 0)
                     {
@@ -287,7 +287,7 @@ namespace iCanvasDesigner.Component.Views
                         {
                             temp = new SQLNode(FTree.Model, item);
                             temp.Visible = true;
-                            temp3.Add(temp);
+                            folderNode.Add(temp);
                             (temp as SQLNode).UpdateColumns();
 
                         }
@@ -296,12 +296,12 @@ namespace iCanvasDesigner.Component.Views
                     //variable folder
                     if (doc_model.Variables != null && doc_model.Variables.Count > 0)
                     {
-                        temp3 = FTree.Model.Add("#VARIABLES#", LocalizationHelper.getString("VariableFolderName", "Variables"), null);
-                        temp3.Visible = true;
+                        folderNode = FTree.Model.Add("#VARIABLES#", LocalizationHelper.getString("VariableFolderName", "Variables"), null);
+                        folderNode.Visible = true;
 
                         foreach (string item in doc_model.Variables)
                         {
-                            temp = temp3.Add(item, item);
+                            temp = folderNode.Add(item, item);
                             temp.NodeType = enNodeType.Variable;
                             temp.ExpandImage = temp.CollapsedImage = "variable.png";
                         }
@@ -309,8 +309,8 @@ namespace iCanvasDesigner.Component.Views
 
                     if (DialogSetting.SessionValues != null && DialogSetting.SessionValues.Count >0)
                     {
-                        temp3 = FTree.Model.Add("#SESSION_VARIABLES#", LocalizationHelper.getString("SystemVariableFolderName", "System Variables"), null);
-                        temp3.Visible = true;
+                        folderNode = FTree.Model.Add("#SESSION_VARIABLES#", LocalizationHelper.getString("SystemVariableFolderName", "System Variables"), null);
+                        folderNode.Visible = true;
 
                         foreach (string skey in DialogSetting.SessionValues.Keys)
                         {
@@ -318,7 +318,7 @@ namespace iCanvasDesigner.Component.Views
                             // shown. Every other session key is skipped.
                             if (skey.StartsWith("VS_") || skey.StartsWith("VN_"))
                             {
-                                temp = temp3.Add(skey, skey);
+                                temp = folderNode.Add(skey, skey);
                                 temp.NodeType = enNodeType.Variable;
                                 temp.ExpandImage = temp.CollapsedImage = "variable.png";
                             }
@@ -332,7 +332,7 @@ namespace iCanvasDesigner.Component.Views
                                     case "IP_ADDR":
                                     case "LANG_CODE":
                                     case "LANG_IDX":
-                                        temp = temp3.Add(skey, skey);
+                                        temp = folderNode.Add(skey, skey);
                                         temp.NodeType = enNodeType.Variable;
                                         temp.ExpandImage = temp.CollapsedImage = "variable.png";
                                         break;
@@ -345,8 +345,8 @@ namespace iCanvasDesigner.Component.Views
                     }
 
                     //layout folder
-                    temp3 = FTree.Model.Add("#LAYOUT_ROOT#", LocalizationHelper.getString("DocumentLayoutFolderText", "Document Layout"), null);
-                    temp3.Visible = true;
+                    folderNode = FTree.Model.Add("#LAYOUT_ROOT#", LocalizationHelper.getString("DocumentLayoutFolderText", "Document Layout"), null);
+                    folderNode.Visible = true;
                     if (doc_model.ControlList != null)
                     {
                         KeyValueCollection control_tree = doc_model.getHierarchyControlTree();
@@ -360,13 +360,13 @@ namespace iCanvasDesigner.Component.Views
                                 if (item.ControlElement == null)
                                 {
                                     temp = new ControlNode(FTree.Model, item.Key, "Form");
-                                    temp3.Add(temp);
+                                    folderNode.Add(temp);
                                     createControlSubNodes(temp, item);
                                 }
                                 else
                                 {
                                     temp = new ControlNode(FTree.Model, item.Key, item.ControlElement.ICon);
-                                    temp3.Add(temp);
+                                    folderNode.Add(temp);
                                 }
                             }
                         }
