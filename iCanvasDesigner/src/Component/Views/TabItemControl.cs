@@ -83,9 +83,9 @@ namespace iCanvasDesigner.Component.Views
         {
             HeaderGrid = new Grid();
             // Column 0-1
-            ColumnDefinition c1 = new ColumnDefinition();
-            c1.Width = new GridLength(18, GridUnitType.Pixel);
-            HeaderGrid.ColumnDefinitions.Add(c1);
+            ColumnDefinition column = new ColumnDefinition();
+            column.Width = new GridLength(18, GridUnitType.Pixel);
+            HeaderGrid.ColumnDefinitions.Add(column);
             // IconImageControl
             iConImageControl = new Image();
             iConImageControl.Width = 16;
@@ -111,15 +111,15 @@ namespace iCanvasDesigner.Component.Views
             }
 
             // Column 1-1
-            c1 = new ColumnDefinition();
-            c1.Width = new GridLength(1, GridUnitType.Star);
-            HeaderGrid.ColumnDefinitions.Add(c1);
+            column = new ColumnDefinition();
+            column.Width = new GridLength(1, GridUnitType.Star);
+            HeaderGrid.ColumnDefinitions.Add(column);
             // Column 1-2
-            c1 = new ColumnDefinition();
+            column = new ColumnDefinition();
             // Reserves 20 px for the close icon; it is collapsed to 0 below when the icon is
             // hidden.
-            c1.Width = new GridLength(20, GridUnitType.Pixel);
-            HeaderGrid.ColumnDefinitions.Add(c1);
+            column.Width = new GridLength(20, GridUnitType.Pixel);
+            HeaderGrid.ColumnDefinitions.Add(column);
 
             LabalElement = new TextBlock();
             LabalElement.VerticalAlignment = VerticalAlignment.Center;
