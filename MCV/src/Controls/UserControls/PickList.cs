@@ -321,8 +321,8 @@ namespace MCV.Controls.UserControls
                     txtContent.Text = strContent;
 
                     //テキストを表示するを選択ボタンに改行します。
-                    string[] split2 = txtContent.Text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
-                    if (split2.Length != 0)
+                    string[] fileLines = txtContent.Text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
+                    if (fileLines.Length != 0)
                     {
                         ContentControl toggle = (ContentControl)GetControl("ToggleButton");
                         if (toggle == null) return;
@@ -330,13 +330,13 @@ namespace MCV.Controls.UserControls
                         TextBlock txtSelect = (TextBlock)toggle.Template.FindName("txtSelect", toggle);
                         // Unlike SelectCombo_DropDownClosed, empty lines are kept here, so a file
                         // starting with a blank line gives the caption "(+)".
-                        txtSelect.Text = "(+)" + split2[0];
+                        txtSelect.Text = "(+)" + fileLines[0];
 
                         //リストのアイテムを取得(改行区文字切)
                         strSelectedItem = string.Empty;
 
                         // Empty lines become empty entries: "A\n\nB" gives "A;;B".
-                        foreach (string strItemName in split2)
+                        foreach (string strItemName in fileLines)
                         {
                             strSelectedItem = strSelectedItem + strItemName + ";";
                         }
