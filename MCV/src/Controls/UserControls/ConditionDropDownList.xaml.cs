@@ -56,10 +56,10 @@ namespace MCV.Controls.UserControls
                 ToggleButton ico = (ToggleButton)GetControl("ToggleButton");
                 if (ico != null)
                 {
-                    Image ico2 = (Image)ico.Template.FindName("image1", ico);
-                    if (ico2 != null)
+                    Image iconImage = (Image)ico.Template.FindName("image1", ico);
+                    if (iconImage != null)
                     {
-                        ico2.Source = value;
+                        iconImage.Source = value;
                     }
                 }
             }
