@@ -456,8 +456,8 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                 // the stored ReportName.
                 if (reportCode.StartsWith("REP"))
                 {
-                    ShellItem ret2 = _vm.GetFileInfo(reportCode, false);
-                    ret = ret2.Name;
+                    ShellItem fileItem = _vm.GetFileInfo(reportCode, false);
+                    ret = fileItem.Name;
                 }
             }
             catch (Exception ex)
@@ -486,9 +486,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                     {
                         isDefaultScreenItem = true;
                     }
-                    MenuItem mi1 = new MenuItem();
-                    mi1.Header = LanguageManager.lblStartScreenSetting;
-                    mi1.Click += (a, d) =>
+                    MenuItem setStartScreenItem = new MenuItem();
+                    setStartScreenItem.Header = LanguageManager.lblStartScreenSetting;
+                    setStartScreenItem.Click += (a, d) =>
                     {
                         // The dialog is modal to the active viewer window through its handle.
                         WinAPI.MessageBoxResult chk = _vm.ModalMessageBox(string.Format(LanguageManager.msgStartScreenSettingComplete, item.Name)
@@ -536,11 +536,11 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                             _vm.Property.InitUrl = item.Code;
                         }
                     };
-                    MenuItem mi2 = new MenuItem();
+                    MenuItem removeStartScreenItem = new MenuItem();
                     // Removal is only offered on the item that is currently the start screen.
-                    mi2.IsEnabled = isDefaultScreenItem;
-                    mi2.Header = LanguageManager.lblStartScreenRemove;
-                    mi2.Click += (a, d) =>
+                    removeStartScreenItem.IsEnabled = isDefaultScreenItem;
+                    removeStartScreenItem.Header = LanguageManager.lblStartScreenRemove;
+                    removeStartScreenItem.Click += (a, d) =>
                     {
                         MessageBoxResult result = System.Windows.MessageBox.Show(LanguageManager.msgStartSreenQuestion
                         , LanguageManager.lblStartScreenCancel, MessageBoxButton.YesNo, MessageBoxImage.Question);
@@ -566,20 +566,20 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                             _vm.Property.InitUrl = _vm.PortalProperty.InitUrl;
                         }
                     };
-                    cm.Items.Add(mi1);
-                    cm.Items.Add(mi2);
+                    cm.Items.Add(setStartScreenItem);
+                    cm.Items.Add(removeStartScreenItem);
 
                     /// 패널서비스
                     if (_model.Property.UsePortalTab == true)
                     {
                         /// Tab 윈도우에 하위 START
-                        MenuItem mi3 = new MenuItem();
-                        mi3.Header = LanguageManager.lblAddTab;
-                        mi3.Click += (a, d) =>
+                        MenuItem addTabItem = new MenuItem();
+                        addTabItem.Header = LanguageManager.lblAddTab;
+                        addTabItem.Click += (a, d) =>
                         {
                             _model._vm.ActiveWindow.OpenFileItemAddTab(item);
                         };
-                        cm.Items.Add(mi3);
+                        cm.Items.Add(addTabItem);
                         /// Tab 윈도우에 하위 END
                     }
                     // The menu is built and opened in code on every right click. Nothing is
