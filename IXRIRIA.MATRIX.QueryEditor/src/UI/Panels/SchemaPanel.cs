@@ -759,30 +759,30 @@ namespace IXRIRIA.MATRIX.QueryEditor.UI.Panels
             {
                 ContextMenu noteContextMenu = new ContextMenu();
 
-                MenuItem cmdItem1 = new MenuItem();
-                cmdItem1.Header = ViewModel.SPTableDetailView;
-                cmdItem1.Tag = "cmdTableDetailView";
-                cmdItem1.Click += MenuItemClick;
+                MenuItem tableDetailViewItem = new MenuItem();
+                tableDetailViewItem.Header = ViewModel.SPTableDetailView;
+                tableDetailViewItem.Tag = "cmdTableDetailView";
+                tableDetailViewItem.Click += MenuItemClick;
 
-                MenuItem cmdItem2 = new MenuItem();
-                cmdItem2.Header = ViewModel.SPTableDataView;
-                cmdItem2.Tag = "cmdTableDataPreveal";
-                cmdItem2.Click += MenuItemClick;
+                MenuItem tableDataViewItem = new MenuItem();
+                tableDataViewItem.Header = ViewModel.SPTableDataView;
+                tableDataViewItem.Tag = "cmdTableDataPreveal";
+                tableDataViewItem.Click += MenuItemClick;
                 
-                MenuItem cmdItem3 = new MenuItem();
-                cmdItem3.Header = ViewModel.SPTableSpecification;
-                cmdItem3.Tag = "cmdTableDefinition";
-                cmdItem3.Click += MenuItemClick;
+                MenuItem tableSpecificationItem = new MenuItem();
+                tableSpecificationItem.Header = ViewModel.SPTableSpecification;
+                tableSpecificationItem.Tag = "cmdTableDefinition";
+                tableSpecificationItem.Click += MenuItemClick;
                 
-                MenuItem cmdItem4 = new MenuItem();
-                cmdItem4.Header = ViewModel.SPTableCRUD;
-                cmdItem4.Tag = "cmdInputScreen";
-                cmdItem4.Click += MenuItemClick;
+                MenuItem tableCrudItem = new MenuItem();
+                tableCrudItem.Header = ViewModel.SPTableCRUD;
+                tableCrudItem.Tag = "cmdInputScreen";
+                tableCrudItem.Click += MenuItemClick;
 
-                noteContextMenu.Items.Add(cmdItem1);
-                noteContextMenu.Items.Add(cmdItem2);
-                noteContextMenu.Items.Add(cmdItem3);
-                noteContextMenu.Items.Add(cmdItem4);
+                noteContextMenu.Items.Add(tableDetailViewItem);
+                noteContextMenu.Items.Add(tableDataViewItem);
+                noteContextMenu.Items.Add(tableSpecificationItem);
+                noteContextMenu.Items.Add(tableCrudItem);
 
                 Setter setter = new Setter();
                 setter.Property = System.Windows.Controls.ContextMenuService.ContextMenuProperty;
