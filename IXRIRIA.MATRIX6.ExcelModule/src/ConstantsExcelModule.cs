@@ -91,7 +91,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
 
         public const int xlPivotTableVersion14 = 4;
 
-        #region
+        #region Design global variables
         // Get/Set global variable from Design dll
         public const string AUTO_REFRESH = "Auto_Refresh";
         /// <summary>
@@ -100,7 +100,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         /// </summary>
         public const string AUTO_REFRESH_BTN = "Refresh_Btn";
         #endregion
-        #region
+        #region Print header and footer settings
         /// <summary>
         /// Setting keys are read by exact name, so renaming one here loses values stored under the
         /// old name.
@@ -108,7 +108,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule
         public const string MTX_PRINT_HEADER = "MTX_PRINT_HEADER";
         public const string MTX_PRINT_FOOTER = "MTX_PRINT_FOOTER";
         #endregion
-        #region
+        #region Base point setting
         /// <summary>
         /// Setting key for the base point, looked up by exact name.
         /// </summary>
