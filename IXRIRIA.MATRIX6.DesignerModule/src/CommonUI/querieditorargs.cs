@@ -382,8 +382,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.CommonUI
                 {
                     case WinAPI.MessageBoxResult.Yes:
                         // _pluginModelReceiver is only assigned once SetEditorComplete has been
-                        // received.
-                        _pluginModelReceiver.SendCommand("OnSave");
+                        // received; before that no editor takes OnSave and the window closes as with No.
+                        if (_pluginModelReceiver != null) _pluginModelReceiver.SendCommand("OnSave");
                         break;
                     case WinAPI.MessageBoxResult.No:
                         break;
