@@ -163,7 +163,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helper
         /// <summary>
         /// 파일 내보내기 전
         /// </summary>
-        public void OnExportFileBefore(object args,bool Cancel)
+        public void OnExportFileBefore(object args,ref bool Cancel)
         {
             RaiseOnEvent(new XLModuleEventArgs("OnExportFileBefore", args));
         }

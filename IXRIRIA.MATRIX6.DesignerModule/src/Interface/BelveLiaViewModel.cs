@@ -159,7 +159,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Interface
         /// 다른 포맷 내보내기 직전 발생됨
         /// </summary>
         /// <param name="args"></param>
-        void OnExportFileBefore(object args, bool Cancel);
+        void OnExportFileBefore(object args, ref bool Cancel);
 
         /// <summary>
         /// 다른 포맷 내보내기 완료 직후 발생됨
