@@ -269,7 +269,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         /// </summary>
         /// <param name="args"></param>
         [DispId(6)]
-        void OnExportFileBefore(MatrixFileArgs args, bool Cancel);
+        void OnExportFileBefore(MatrixFileArgs args, ref bool Cancel);
 
         /// <summary>
         /// 다른 포맷 내보내기 완료 직후 발생됨
