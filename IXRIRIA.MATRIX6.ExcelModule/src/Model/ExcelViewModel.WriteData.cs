@@ -46,16 +46,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             {
                 AppSetting(false, true, false);
 
-                rngTarget = GetNameRange(targetAddress);
-                rngRegion = rngTarget.CurrentRegion as Excel.Range;
-                // The whole contiguous block around the target is cleared before the query runs,
-                // so stale rows from a longer earlier result do not remain under a shorter new
-                // one.
-                rngRegion.Clear();
-
                 // finalAction owns the cleanup for both paths: the completion handler calls it
                 // after the write, and the outer catch calls it only when setup fails. It is
-                // assigned before the handler is attached, so either path finds it set.
+                // assigned before the target is resolved and cleared, so either path finds it set.
                 finalAction = () =>
                 {
                     // Each field is nulled after disposal so a second call of finalAction skips
@@ -80,6 +73,13 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     RaiseOnRefreshDataComplete(wb.GetFileArgs());
                     AppSetting(true, true, false);
                 };
+
+                rngTarget = GetNameRange(targetAddress);
+                rngRegion = rngTarget.CurrentRegion as Excel.Range;
+                // The whole contiguous block around the target is cleared before the query runs,
+                // so stale rows from a longer earlier result do not remain under a shorter new
+                // one.
+                rngRegion.Clear();
 
                 // The connection object comes from an empty code; the actual connection is chosen
                 // by the connectionCode passed to Execute below.
