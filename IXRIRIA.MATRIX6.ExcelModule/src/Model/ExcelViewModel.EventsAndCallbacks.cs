@@ -442,19 +442,20 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         {
             try
             {
-                // The first call runs synchronously on the calling thread and pumps pending
-                // messages. A failure is swallowed without logging.
+                // The call runs synchronously on the calling thread and pumps pending messages.
+                // A failure is swallowed without logging, and the thread below delivers instead.
                 if (OnHookMessage != null) OnHookMessage(args);
 
                 // 메세지 처리가 모두 완료될 때까지 기다립니다.
                 UIThread.DoEvents();
+                return;
             }
             catch
             {
             }
 
-            // Listeners are called a second time on a new background thread. Handlers therefore
-            // see each hook message twice and must tolerate calls from a non-UI thread.
+            // Only when the synchronous call failed are listeners called on a new background
+            // thread, so they must tolerate calls from a non-UI thread.
             Thread thread = new Thread(() =>
             {
                 try
