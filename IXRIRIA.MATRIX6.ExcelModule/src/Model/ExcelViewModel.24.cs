@@ -706,6 +706,18 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                             {
                                 try
                                 {
+                                    // The files are deleted once the upload has answered, not
+                                    // before the login callback has read and sent them. The local
+                                    // book file is deleted whatever the path type.
+                                    Common.CommonAction.Retry(() =>
+                                    {
+                                        if (string.IsNullOrEmpty(tmpfile) == false)
+                                        {
+                                            File.Delete(tmpfile);
+                                            File.Delete(bookfile);
+                                            File.Delete(xmlfile);
+                                        }
+                                    });
                                     if (finalAction != null)
                                     {
                                         finalAction();
@@ -771,18 +783,6 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
 
             evt2.Set();
-
-            // Cleanup is not tied to the login callback. The local book file is deleted here
-            // whatever the path type.
-            Common.CommonAction.Retry(() =>
-            {
-                if (string.IsNullOrEmpty(tmpfile) == false)
-                {
-                    File.Delete(tmpfile);
-                    File.Delete(bookfile);
-                    File.Delete(xmlfile);
-                }
-            });
         }
 
 
