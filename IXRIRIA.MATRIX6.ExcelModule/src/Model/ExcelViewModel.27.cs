@@ -238,12 +238,15 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// </summary>
         public void HostReport(DesignerModule.Model.ActionPlan.HyperLinkAction ha)
         {
-            EventHandler<XLModuleEventArgs> hosthandler = (s, e) =>
+            EventHandler<XLModuleEventArgs> hosthandler = null;
+            hosthandler = (s, e) =>
             {
                 string eventName = e.EventName;
                 switch (eventName)
                 {
                     case "OnOpenDocumentComplete":
+                        // Each call subscribes its own handler, so it leaves once its report opened.
+                        this._xlviewer.OnEvent -= hosthandler;
                         ShowProgress(false, "", "", true);
                         XLPositionHelper.SetFocus(this._xlviewer.HWndExcel);
                         // The window is positioned only after the document finishes opening, not
@@ -296,15 +299,20 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             if (string.IsNullOrEmpty(ha.ReportCode))
                 return;
             ShowProgress(true, "", "", true);
+            this._xlviewer.OnEvent += hosthandler;
             ReportService svc = (ReportService)ModuleMain._cmd.GetReportService();
-            // The worker waits for the folder and download setup replies, signalled through evt,
-            // before asking for report info, so the requests run in order.
+            // The worker posts the folder and download setup, then waits for the report-info
+            // reply, signalled through evt, before the open requests, so the requests run in order.
             Thread thrd = new Thread(delegate()
             {
                 ModuleMain.Monitor.WaitAsyncRequest();
 
                 ModuleMain.Monitor.PostAsyncRequest(PostType.ONLY_SET_FOLDER_TYPE, MatrixModel.enumMatrixModelSetPathType.ModelSetPath);
                 ModuleMain.Monitor.PostAsyncRequest(PostType.GET_DOWNLOAD_REPORT_CA, ha.ReportCode);
+                // The report-info reply reaches handler, which opens the report and sets evt.
+                DataSourceBase conn = Property.GetConnection("");
+                conn.ExecuteCompleted += handler;
+                conn.Execute("MTXRPTY", ReservedSQLHelper.GetReportInfoSQL(ha.ReportCode), null, 0);
                 evt.WaitOne();
                 evt.Reset();
                 ModuleMain.Monitor.PostAsyncRequest(PostType.SET_HOST_APP_MESSAGE_OPEN, true);
