@@ -223,8 +223,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                     return;
                 }
 
-                // _isSave is never set to true in this class, so the unsaved-changes check runs on
-                // every close unless another member sets it.
+                // _isSave is set when the save or cancel button closes the window, so the
+                // unsaved-changes check runs only on other closes.
                 if (!this._isSave)
                 {
                     // A Yes answer commits the editor list to the workbook, the same way the save
@@ -405,9 +405,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                     }
                 }
 
-                // Close still raises Window_Closing. After a save the list usually matches the
-                // workbook state that the snapshot compares against only if nothing changed, so
-                // the close prompt can still appear.
+                // Close still raises Window_Closing; _isSave keeps it from asking again about the
+                // edits this button has just saved or cancelled.
+                _isSave = true;
                 this.Close();
             }
             catch (Exception ex)
