@@ -282,11 +282,11 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             }
         }
 
-        public void RaiseOnExportFileBefore(object arg, bool bCancel)
+        public void RaiseOnExportFileBefore(object arg, ref bool bCancel)
         {
             try
             {
-                if (OnExportFileBefore != null) OnExportFileBefore(arg, bCancel);
+                if (OnExportFileBefore != null) OnExportFileBefore(arg, ref bCancel);
             }
             catch (Exception ex)
             {

@@ -904,7 +904,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
         /// <summary>
         ///     Represents the event delegate for the OnExporatFileBefore event procedure. 
         /// </summary>
-        public delegate void OnExportFileBeforeDel(object args, bool cancel);
+        public delegate void OnExportFileBeforeDel(object args, ref bool cancel);
         /// <summary>
         ///     OnExporatFileBefore event. It occurs when this class's internal processing is completed. 
         /// </summary>
