@@ -1,12 +1,19 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace IXRIRIA.ZENRELIO.Core.Data
 {
     public static class SQLHelper
     {
+        /// <summary>
+        /// userDepts is a comma-separated list of department codes, bare or quoted (e.g. 'O1','O2');
+        /// each code is sent as a parameter, appended after "&lt;@t@&gt;" as ReservedSQLHelper.MakeSQL does.
+        /// </summary>
         public static string getConnectionList(string userCode, string userDepts)
         {
             var sb = new StringBuilder(250);
+            var depts = new List<string>();
             sb.Append(" SELECT  AUTH_OBJECTS.DBMS_CODE  , AUTH_OBJECTS.DBMS_ALIAS_NAME   ");
             sb.Append("       , AUTH_OBJECTS.DBMS_SID   , AUTH_OBJECTS.PRODUCT_NO        ");
             sb.Append("       , AUTH_OBJECTS.DBMS_OID   , AUTH_OBJECTS.DBMS_DESC         ");
@@ -17,16 +24,17 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             sb.Append("   INNER JOIN(  ");
 
-            sb.Append(getAuthoritySQL(userCode, userDepts));
+            sb.Append(getAuthoritySQL(userCode, userDepts, depts));
 
             sb.Append("  ) AUTH_SUBJECTS  ");
             sb.Append("  ON AUTH_OBJECTS.DBMS_CODE = AUTH_SUBJECTS.AUTH_OBJECT_CODE ");
             sb.Append("    AND AUTH_SUBJECTS.AUTHORITY_NO > 0 ");
+            foreach (string dept in depts) sb.Append("<@t@>").Append(dept);
 
             return sb.ToString();
         }
 
-        private static string getAuthoritySQL(string userCode, string userDepts)
+        private static string getAuthoritySQL(string userCode, string userDepts, List<string> depts)
         {
             var sb = new StringBuilder(250);
 
@@ -48,10 +56,11 @@ namespace IXRIRIA.ZENRELIO.Core.Data
 
             if (string.IsNullOrEmpty(userDepts) == false)
             {
+                depts.AddRange(userDepts.Split(',').Select(code => code.Trim().Trim('\'')));
                 sb.Append(" \t\t\t\tUNION ALL ");
                 sb.Append(" \t\t\t\tSELECT * FROM MTX_AUTHORITY ");
                 sb.Append(" \t\t\t\tWHERE SUBJECT_CODE = 'O0'  ");
-                sb.AppendFormat(" \t          AND AUTH_SUBJECT_CODE IN( {0} )   ", userDepts);
+                sb.AppendFormat(" \t          AND AUTH_SUBJECT_CODE IN( {0} )   ", string.Join(", ", depts.Select(code => "?").ToArray()));
             }
 
             sb.Append(" \t\t\t\t) AUTH  ");

@@ -32,6 +32,11 @@ namespace IXRIRIA.Tests.Core
             shell.Arguments.AddRange(new[] { "u1", "'','O2'", "F1" });
             string sql = shell.MakeSQL("R204", enDBType.DBMaria, "u1");
             Assert.EndsWith("IN (?, ?))) WHERE F.PARENT_FOLDER_CODE = ?<@t@>u1<@t@>u1<@t@><@t@>O2<@t@>F1", sql);
+
+            // So does the department list of the connection list's authority query.
+            string connections = SQLHelper.getConnectionList("u1", "'O1','O2'");
+            Assert.Contains("AND AUTH_SUBJECT_CODE IN( ?, ? )", connections);
+            Assert.EndsWith("AUTHORITY_NO > 0 <@t@>O1<@t@>O2", connections);
         }
     }
 }
