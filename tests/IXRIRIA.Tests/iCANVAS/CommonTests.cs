@@ -37,6 +37,20 @@ namespace IXRIRIA.Tests.iCANVAS
             Directory.Delete(dir, true);
         }
 
+        [Fact]
+        public void RemovingTheSelectedServerSelectsTheFirstOneLeft()
+        {
+            ConfigManager cm = new ConfigManager();
+            cm.addConfigItem(new ServerInfo() { ContextURL = "http://127.0.0.1:1/matrix", Name = "first", Tag = "ServerInfo" });
+            cm.addConfigItem(new ServerInfo() { ContextURL = "http://127.0.0.1:2/matrix", Name = "second", Tag = "ServerInfo" });
+            cm.LastSelectedServer = cm.ServerList[0];
+
+            cm.removeCofingItem(cm.ServerList[0]);
+            Assert.Equal("second", cm.LastSelectedServer.Name);
+            cm.removeCofingItem(cm.ServerList[0]);
+            Assert.Null(cm.LastSelectedServer);
+        }
+
         class Lines : TraceListener
         {
             public readonly List<string> Written = new List<string>();

@@ -311,8 +311,8 @@ namespace iCANVAS.Common
         }
 
         /// <summary>
-        /// Picks ServerList[0] before removing, so if the removed item is first it stays the last
-        /// selected server.
+        /// Removing the last selected server selects the first one left, or none when the list is
+        /// empty.
         /// </summary>
         public void removeCofingItem(ServerInfo sitem)
         {
@@ -323,6 +323,7 @@ namespace iCANVAS.Common
                     case "ServerInfo":
                         if (IsContainItem(ServerList, sitem))
                         {
+                            ServerList.Remove(sitem);
                             // Reference comparison: a loaded LastSelectedServer is a separate
                             // object from the list entries, so this only matches an item selected
                             // in this session.
@@ -332,8 +333,11 @@ namespace iCANVAS.Common
                                 {
                                     LastSelectedServer = ServerList[0];
                                 }
+                                else
+                                {
+                                    LastSelectedServer = null;
+                                }
                             }
-                            ServerList.Remove(sitem);
                         }
                         break;
                 }
