@@ -35,8 +35,8 @@ namespace IXRIRIA.ZENRELIO.Core.Util
         }
 
         /// <summary>
-        /// Stores only pieces that end at a separator. Text after the last separator is neither
-        /// stored nor counted, so "a,b,c" gives 2 ("a", "b") and a value with no separator gives 0.
+        /// Like the other overloads, the text after the last separator is stored too, so "a,b,c"
+        /// gives 3 and a value with no separator gives 1.
         /// </summary>
         public int Split(string value, char separator)
         {
@@ -51,6 +51,9 @@ namespace IXRIRIA.ZENRELIO.Core.Util
                 ++bufferIndex;
                 index = end + 1;
             }
+
+            buffer[bufferIndex] = value.Substring(index, value.Length - index);
+            ++bufferIndex;
 
             return bufferIndex; //(highest index)'0' + 1
         }
