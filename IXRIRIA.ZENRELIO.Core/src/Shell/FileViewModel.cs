@@ -21,11 +21,18 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
 
         public FolderFileItem DefaultItem { get; set; }
 
+        /// <summary>
+        /// The namespaces the dialog offers, rebuilt on each read: the history, the local computer
+        /// and the repository, the three that FolderFileItem has an icon for.
+        /// </summary>
         public List<FolderFileItem> NameSpaces
         {
             get
             {
                 _namespace.Clear();
+                _namespace.Add(new FolderFileItem("History", enFolderNamespace.nsHistory, enResourceType.resNone));
+                _namespace.Add(new FolderFileItem("My Computer", enFolderNamespace.nsLocalMyComputer, enResourceType.resNone));
+                _namespace.Add(new FolderFileItem("Repository", enFolderNamespace.nsRepository, enResourceType.resNone));
                 return _namespace;
             }
         }
