@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -14,6 +15,11 @@ namespace IxriRia.Meta.Util
             else if (ch == '_') return true;
             else if (ch == '$') return true ;
             return char.IsLetterOrDigit(ch);
+        }
+        static bool isNumber(string value)
+        {
+            decimal number;
+            return decimal.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
         }
         public static string removeQueryComment(string query)
         {
@@ -473,7 +479,9 @@ namespace IxriRia.Meta.Util
                 }
                 else
                 {
-                    if (type == enQueryParamType.Numeric) query = beforeSql + Valuestr + afterSql;
+                    // A numeric parameter's value goes in bare only when it is a number; any
+                    // other text is bound as a string, quoted as below.
+                    if (type == enQueryParamType.Numeric && isNumber(Valuestr)) query = beforeSql + Valuestr + afterSql;
                     else
                     {
                         Valuestr = Valuestr.Replace("'", "''");

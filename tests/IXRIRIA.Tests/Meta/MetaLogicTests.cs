@@ -87,6 +87,8 @@ namespace IXRIRIA.Tests.Meta
 
             string bound = SQLParsor.ExecuteSQL(sql + " -- :vs_skip", new Dictionary<string, string> { { ":vs_name", "Kim" }, { ":vs_name2", "Lee" }, { ":vn_id", "7" } });
             Assert.Equal("SELECT * FROM T WHERE NAME = 'Kim' AND N2 = 'Lee' AND ID = 7", bound.Trim());
+            // A value of a numeric parameter that is no number is bound as a string.
+            Assert.Equal("SELECT * FROM T WHERE ID = 'A-7'", SQLParsor.ExecuteSQL("SELECT * FROM T WHERE ID = :vn_id", new Dictionary<string, string> { { ":vn_id", "A-7" } }));
         }
 
         [Fact]
