@@ -676,13 +676,13 @@ namespace QueryBuilder.Diagram.Core
                         {
                             // When this table is the link's To side, the stored operator is
                             // mirrored so it reads from this table's point of view; for example a
-                            // stored ">=" is shown as "<=". Only the first of '>' or '<' found is
-                            // swapped, so "<>" is shown as "><".
+                            // stored ">=" is shown as "<=". "<>", which holds both, reads the same
+                            // from either side and is shown as stored.
                             string oper = linFo.Operator;
 
-                            if (!(linFo.Operator.IndexOf('>') < 0))
+                            if (!(linFo.Operator.IndexOf('>') < 0) && linFo.Operator.IndexOf('<') < 0)
                                 oper = oper.Replace('>', '<');
-                            else if (!(linFo.Operator.IndexOf('<') < 0))
+                            else if (!(linFo.Operator.IndexOf('<') < 0) && linFo.Operator.IndexOf('>') < 0)
                                 oper = oper.Replace('<', '>');
 
                             cboKeyOperator.EditValue = oper;

@@ -167,5 +167,23 @@ namespace IXRIRIA.Tests.Diagram
             Assert.Contains(emp.Shape, diagram.Document.Model.Paintables);
             form.Dispose();
         }
+
+        [Fact]
+        public void TheTablePropertiesShowANotEqualJoinFromItsToTableAsStored()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "DEPT_ID", "NAME");
+            TableInfo dept = Tables.Table("DEPT", "DEPT_ID");
+            diagram.AddTable(emp, new Point(40, 40));
+            diagram.AddTable(dept, new Point(400, 40));
+            diagram.AddLink(emp.Fields["HR.EMP.DEPT_ID"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.inner, false).Operator = "<>";
+
+            FormTableProperty properties = new FormTableProperty(diagram, dept.Shape, diagram.Document.Tables, false);
+            object keyOperator = typeof(FormTableProperty).GetField("cboKeyOperator", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(properties);
+            Assert.Equal("<>", ((DevExpress.XtraEditors.ImageComboBoxEdit)keyOperator).EditValue);
+            properties.Dispose();
+            form.Dispose();
+        }
     }
 }
