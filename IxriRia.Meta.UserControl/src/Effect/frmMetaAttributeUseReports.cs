@@ -231,11 +231,9 @@ namespace IxriRia.Meta.UserControl.Effect
                     if (item.Parent==null)
                     {
                         parentNode = _Tree.AppendNode(new object[] { item.Name, item.Id }, -1);
+                        item.Tag = parentNode;
                         if (item.Childrens != null)
                         {
-                            // A root folder with no children gets no Tag, so a report placed in it
-                            // is appended with a null parent node.
-                            item.Tag = parentNode;
                             makeSubFolders(item, parentNode);
                         }
                     }

@@ -4,6 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using IxriRia.Meta.Base;
 using IxriRia.Meta.UserControl;
+using IxriRia.Meta.UserControl.Effect;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 using IxriRia.Meta.UserControl.Forms;
 using IXRIRIA.Tests.MatrixServer;
 using MySqlConnector;
@@ -80,6 +83,19 @@ namespace IXRIRIA.Tests.MetaUI
             reports.__CurrentControl.ExportToXls(path);
             Assert.Contains("Orders meta report", File.ReadAllText(path));
             File.Delete(path);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void TheReportsThatUseAMetaReportHangUnderTheirFolder()
+        {
+            BaseGlobal global = MetaUI.Login(server);
+            frmMetaAttributeUseReports form = new frmMetaAttributeUseReports(global) { EntityList = new BaseItemCollection { new BaseItem("MR1", "Orders meta report") }, EffectCheckCategory = enEffectCheckCategory.MetaReport };
+            form.Show();
+            // Sales is a root folder without subfolders.
+            TreeListNode sales = Assert.Single(MetaUI.Field<TreeList>(form, "_Tree").Nodes);
+            Assert.Equal("Sales", sales.GetValue(0));
+            Assert.Equal("Orders sheet", Assert.Single(sales.Nodes).GetValue(0));
             form.Dispose();
         }
     }
