@@ -391,10 +391,10 @@ namespace QueryBuilderControl
                                 }
                                 else if (ConnectionSetting.SchemaServiceType == enSchemaMethod.ByMatrixService)
                                 {
-                                    // With ByMatrixService, the field code is the OWNER column
-                                    // alone. Fields are keyed by Code, so the key depends on that
-                                    // column.
-                                    field.Code = node.getString("OWNER");
+                                    // With ByMatrixService, the field code is the attribute's
+                                    // ATTR_CODE (the repository's attribute list); fields are
+                                    // keyed by Code.
+                                    field.Code = node.getString("ATTR_CODE");
                                     field.PhysicalCode = node.getString("ATTR_SOURCE");
                                     field.DataTypeDesc = node.getString("DATA_TYPE_DESC");
                                     field.Type = (enMetaType)node.getInt("TYPE_NO");

@@ -77,7 +77,8 @@ namespace IXRIRIA.Tests.QueryBuilder
         {
             server.Run(server.Database, string.Format(@"INSERT IGNORE INTO MTX_META_OBJECT (ENTITY_CODE, TYPE_NO, SCHEMA_NAME, DBMS_SID, DBMS_CODE, ENTITY_SOURCE, ENTITY_LOGICALNAME, ENTITY_COMMENTS)
                 VALUES ('E_ORDERS', 1, 'SALESDB', '{0}', 'SALES', 'ORDERS', 'ORDERS', 'order lines'), ('E_CUSTOMERS', 1, 'SALESDB', '{0}', 'SALES', 'CUSTOMERS', 'CUSTOMERS', '');
-                INSERT IGNORE INTO MTX_META_AUTHORITY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE, SUBJECT_CODE, AUTHORITY_NO) VALUES ('admin', 'E_ORDERS', 'U0', 1), ('admin', 'E_CUSTOMERS', 'U0', 1);", server.SalesDatabase));
+                INSERT IGNORE INTO MTX_META_AUTHORITY (AUTH_SUBJECT_CODE, AUTH_OBJECT_CODE, SUBJECT_CODE, AUTHORITY_NO) VALUES ('admin', 'E_ORDERS', 'U0', 1), ('admin', 'E_CUSTOMERS', 'U0', 1);
+                INSERT IGNORE INTO MTX_META_ATTR (ATTR_CODE, ENTITY_CODE, ATTR_SOURCE, TYPE_NO, ATTR_NAME, ATTR_SEQ, ATTR_TYPE) VALUES ('A_ID', 'E_ORDERS', 'ID', 12, 'ID', 1, 'INT'), ('A_NAME', 'E_ORDERS', 'NAME', 12, 'NAME', 2, 'VARCHAR');", server.SalesDatabase));
             MainForm form = Builder.Show(server, enSchemaMethod.IXRIRIA);
             TreeView search = Builder.Get<TreeView>(Builder.Main(form), "treeSchemaSearchView");
             Builder.Get<TextBox>(Builder.Main(form), "txtKeyword").Text = "ORD";
@@ -90,6 +91,9 @@ namespace IXRIRIA.Tests.QueryBuilder
             SchemaNode orders = Assert.Single(tables.Nodes.Cast<SchemaNode>());
             Assert.Equal("ORDERS (order lines)", orders.Text);
             Assert.Equal("ORDERS", orders.TableInfo.Name);
+            // Its columns are the repository's attributes, each keyed by its own code.
+            Builder.Click(search, orders);
+            Assert.Equal(new[] { "A_ID", "A_NAME" }, orders.TableInfo.Fields.Select(f => f.Code));
             form.Dispose();
         }
 
