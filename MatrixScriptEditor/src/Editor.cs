@@ -491,7 +491,7 @@ namespace MatrixScriptEditor
             {
                 try
                 {
-                    req = System.Net.WebRequest.Create(url);
+                    req = System.Net.WebRequest.Create(MatrixReportEditor.WebClient.WebURL(url));
                     rsp = req.GetResponse();
                     using (Stream stream = rsp.GetResponseStream())
                     {
@@ -615,7 +615,7 @@ namespace MatrixScriptEditor
             {
                 System.Xml.XmlDocument xmlDom = new XmlDocument();
                 xmlDom.XmlResolver = null;
-                xmlDom.Load(url);
+                xmlDom.Load(MatrixReportEditor.WebClient.WebURL(url).AbsoluteUri);
 
                 using (System.IO.MemoryStream stream = new MemoryStream())
                 {

@@ -79,5 +79,22 @@ namespace IXRIRIA.Tests.Editors
                 Assert.Equal(new[] { "getObject(name)", "alert(message)" }, text.IntelliPrompt.MemberList.Select(i => i.Text));
             }
         }
+
+        /// <summary>A page scripts both editors: the API catalogues they read come from http(s) URLs, not from the user's files.</summary>
+        [Fact]
+        public void ApiCataloguesAreReadFromWebUrlsOnly()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, ReportEditorHostExample.ClientAPI().SerializeXML());
+            string url = new System.Uri(file).AbsoluteUri;
+            Assert.Throws<System.NotSupportedException>(() => MatrixReportEditor.WebClient.ReadServerXML(url));
+            using (Form page = new Form())
+            {
+                Editor editor = Show(page);
+                editor.setLanguage("javascript");
+                editor.setDocument(url, ReportEditorHostExample.Document("admin", "SALES"));
+                Assert.Equal("", editor.getScript());
+            }
+        }
     }
 }

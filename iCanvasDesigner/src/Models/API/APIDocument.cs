@@ -597,7 +597,7 @@ namespace iCanvasDesigner.Models.API
         public string API_ROOT_PATH { get; set; }
 
         /// <summary>
-        /// Loads the API catalogue from the URL (an http address or a local file) and the report
+        /// Loads the API catalogue from the URL (an http or https address) and the report
         /// document XML into DocumentModel. A failure is logged and leaves the catalogue as it was.
         /// </summary>
         public virtual void LoadDocument(string url, string data)
