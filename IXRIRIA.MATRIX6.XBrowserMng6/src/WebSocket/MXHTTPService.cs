@@ -14,7 +14,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.WebSocket
     /// <summary>
     /// The plain HTTP side of the local bridge: a page posts a JSON RFBArgument (or sends it as the query text), the
     /// shell handles it in OnRequest and answers with Send (JSON). A request that carries no argument gets the file of
-    /// that path under WebRootPath.
+    /// that path under WebRootPath (none outside it).
     /// </summary>
     public class MXHTTPService : IService
     {
@@ -56,10 +56,18 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.WebSocket
                 return;
 
             string file = Path.Combine(WebRootPath ?? "", HttpUtility.UrlDecode(0 <= query ? path.Substring(0, query) : path).TrimStart('/'));
-            if (arg == null && File.Exists(file))
+            if (arg == null && IsInside(file, WebRootPath) && File.Exists(file))
                 Write("200 OK", MimeMapping.GetMimeMapping(file), File.ReadAllBytes(file));
             else
                 Write("404 Not Found", "text/plain", new byte[0]);
+        }
+
+        /// <summary>Whether the path lies inside the folder once "..", "." and rooted parts are resolved.</summary>
+        public static bool IsInside(string path, string folder)
+        {
+            if (string.IsNullOrEmpty(folder)) return false;
+            string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>Answers the request with the value as JSON.</summary>

@@ -150,5 +150,32 @@ namespace IXRIRIA.Tests.Portal
                 Assert.Equal("REP0001", pushed["Message"]);
             }
         }
+
+        /// <summary>The bridge's plain HTTP side answers a request without an argument with a file of its web root, and none from outside it.</summary>
+        [Fact]
+        public void BridgeServesFilesOfItsWebRootOnly()
+        {
+            int port = FreePort();
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            string outside = Path.Combine(Directory.GetParent(root.TrimEnd(Path.DirectorySeparatorChar)).FullName, "bridge-outside.txt");
+            File.WriteAllText(Path.Combine(root, "bridge-inside.txt"), "inside");
+            File.WriteAllText(outside, "outside");
+            using (var server = new WebSocketServerHelper())
+            {
+                server.Listen(port);
+                Func<string, string> get = path =>
+                {
+                    using (var tcp = new TcpClient("127.0.0.1", port))
+                    {
+                        byte[] request = Encoding.ASCII.GetBytes("GET " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+                        tcp.GetStream().Write(request, 0, request.Length);
+                        return new StreamReader(tcp.GetStream()).ReadToEnd();
+                    }
+                };
+                Assert.EndsWith("\r\n\r\ninside", get("/bridge-inside.txt"));
+                Assert.StartsWith("HTTP/1.1 404", get("/../bridge-outside.txt"));
+            }
+            File.Delete(outside);
+        }
     }
 }
