@@ -63,7 +63,7 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.WebSocket
         }
 
         /// <summary>Whether the path lies inside the folder once "..", "." and rooted parts are resolved.</summary>
-        public static bool IsInside(string path, string folder)
+        private static bool IsInside(string path, string folder)
         {
             if (string.IsNullOrEmpty(folder)) return false;
             string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;

@@ -127,7 +127,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             return number <= Arguments.Count ? Arguments[number - 1] ?? "" : "";
         }
 
-        private static string Statement(string sql, params string[] values)
+        internal static string Statement(string sql, params string[] values)
         {
             var sb = new StringBuilder(sql);
             foreach (string value in values) sb.Append("<@t@>").Append(value);

@@ -8,7 +8,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
     {
         /// <summary>
         /// userDepts is a comma-separated list of department codes, bare or quoted (e.g. 'O1','O2');
-        /// each code is sent as a parameter, appended after "&lt;@t@&gt;" as ReservedSQLHelper.MakeSQL does.
+        /// each code is sent as a parameter, appended after "&lt;@t@&gt;" by ReservedSQLHelper.Statement.
         /// </summary>
         public static string getConnectionList(string userCode, string userDepts)
         {
@@ -29,9 +29,7 @@ namespace IXRIRIA.ZENRELIO.Core.Data
             sb.Append("  ) AUTH_SUBJECTS  ");
             sb.Append("  ON AUTH_OBJECTS.DBMS_CODE = AUTH_SUBJECTS.AUTH_OBJECT_CODE ");
             sb.Append("    AND AUTH_SUBJECTS.AUTHORITY_NO > 0 ");
-            foreach (string dept in depts) sb.Append("<@t@>").Append(dept);
-
-            return sb.ToString();
+            return ReservedSQLHelper.Statement(sb.ToString(), depts.ToArray());
         }
 
         private static string getAuthoritySQL(string userCode, string userDepts, List<string> depts)

@@ -176,6 +176,7 @@ namespace IXRIRIA.Tests.Portal
                 Assert.StartsWith("HTTP/1.1 404", get("/../bridge-outside.txt"));
             }
             File.Delete(outside);
+            File.Delete(Path.Combine(root, "bridge-inside.txt"));
         }
     }
 }
