@@ -251,7 +251,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
 
                         shprotect.Password = Property.SheetProtectPassword;
                         // The sheet must be unprotected before values are pasted and named ranges
-                        // are cleared.
+                        // are cleared; the finally block below protects it again.
                         shprotect.Unprotect();
 
                         Dictionary<string, string> nm = BookViewModel.GetNames(ref shobj, true);
@@ -496,7 +496,7 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     #endregion
 
                     #region "블럭 내 변수 해제"
-                    finally { if (!isPreview) finalAction(); }
+                    finally { if (!isPreview) finalAction(); if (shprotect != null) shprotect.Protect(); }
                     #endregion
                 }
 
