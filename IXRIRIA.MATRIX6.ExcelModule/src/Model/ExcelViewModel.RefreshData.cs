@@ -782,13 +782,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                     if (isNew || refItem == null)
                     {
                         // While the dataset manager window is open the cell is set to null, so the
-                        // address call below throws and the method returns null.
+                        // address call below throws before the new reference is registered, and the
+                        // method returns null.
                         if (Module.dsManager != null && Module.dsManager.IsVisible == true) cell = null;
                         retRef = new DatasetRef(shobj, cell, Model.DefaultOutputProperty.Clone());
                         retRef.OutputProperty.OutputType = enOutputType.Area;
-                        wb.DatasetRefs.AddReference(ds, refItem);
                         retRef.TargetAddress = cell.get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
                         retRef.TargetSheetName = shobj.Name;
+                        wb.DatasetRefs.AddReference(ds, retRef);
                     }
                     else
                     {
