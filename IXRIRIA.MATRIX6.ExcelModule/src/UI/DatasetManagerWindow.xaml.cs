@@ -288,12 +288,14 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                         else if (result == MessageBoxResult.Cancel)
                         {
                             e.Cancel = true;
+                            return;
                         }
                     }
                 }
 
                 // These run on every close, including after a declined save. They are skipped only
-                // when the rename-edit check returns early or an exception is thrown.
+                // when the rename-edit check or a Cancel answer keeps the window open, or an
+                // exception is thrown.
                 ExcelViewModel.DSViewModel.CloseQueryMonitor();
                 ExcelViewModel.DSViewModel.MetaWindowClosed -= MetaWindowClosedEvent;
             }
