@@ -60,6 +60,11 @@ namespace iCANVAS.Dialog
         private string mFileSearchFilterText = null;
         private DirectoryInfo mFileSearchRootFolder = null;
         private ObservableCollection<ReportNode> mFileSearchResult = null;
+        /// <summary>
+        /// Set when a search is asked for while the cancelled one still runs; that run's
+        /// completion starts it.
+        /// </summary>
+        private bool mFileSearchRestart = false;
         private ReportServiceClient mReportServiceClient = null;
         private Node mLastSelectedNode = null;
         /// <summary>
@@ -920,6 +925,8 @@ namespace iCANVAS.Dialog
                                         });
                                         mFileSearchWorker.ProgressChanged += new ProgressChangedEventHandler((object sender, ProgressChangedEventArgs e) =>
                                         {
+                                            // A result of a cancelled run is not added to the next search's list.
+                                            if (mFileSearchWorker.CancellationPending) return;
                                             this.Dispatcher.BeginInvoke(new Action(() =>
                                             {
                                                 ReportNode node = e.UserState as ReportNode;
@@ -932,6 +939,12 @@ namespace iCANVAS.Dialog
 
                                         mFileSearchWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler((object sender, RunWorkerCompletedEventArgs e) =>
                                         {
+                                            if (mFileSearchRestart)
+                                            {
+                                                mFileSearchRestart = false;
+                                                mFileSearchWorker.RunWorkerAsync();
+                                                return;
+                                            }
                                             this.Dispatcher.BeginInvoke(new Action(() =>
                                             {
                                                 // The empty box replaces the grid only when the
@@ -963,7 +976,11 @@ namespace iCANVAS.Dialog
                                     FSearchResult.ItemsSource = mFileSearchResult;
                                     mFileSearchFilter = FFileFilter.SelectedValue as FileFilterNode;
                                     mFileSearchRootFolder = dirInfo;
-                                    mFileSearchWorker.RunWorkerAsync();
+                                    // A worker that is still stopping runs this search when it ends.
+                                    if (mFileSearchWorker.IsBusy)
+                                        mFileSearchRestart = true;
+                                    else
+                                        mFileSearchWorker.RunWorkerAsync();
                                 }
                             }
                             catch (Exception)
@@ -1367,7 +1384,8 @@ namespace iCANVAS.Dialog
             {
                 try
                 {
-                    // Choosing another folder cancels a running local search.
+                    // Choosing another folder cancels a running local search, and one waiting to run.
+                    mFileSearchRestart = false;
                     mFileSearchWorker.CancelAsync();
                 }
                 catch (Exception)
