@@ -1372,6 +1372,9 @@ namespace iCANVAS.Dialog
             FReportList.Visibility = Visibility.Visible;
             FSearchResult.Visibility = Visibility.Hidden;
             FSearchResultEmptyBox.Visibility = Visibility.Hidden;
+            // A server reply still on its way is for a folder left now; a server folder sets its
+            // own key below.
+            mExecutionKey = null;
 
 
             if (e.Node == null)
