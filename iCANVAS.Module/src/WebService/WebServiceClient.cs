@@ -119,7 +119,7 @@ namespace iCANVAS.Module.WebService
         public void Execute(string serverURL, string connID, string sqlText, long maxRecordCount, WebServiceClientArgs arg)
         {
             Connect();
-            mConnection.ExecuteDML(connID, sqlText, arg);
+            mConnection.Execute(serverURL, connID, sqlText, arg, maxRecordCount, enCacheOption.none, enDBType.Base64);
         }
 
         /// <summary>
