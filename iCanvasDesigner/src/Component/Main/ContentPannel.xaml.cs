@@ -144,12 +144,11 @@ namespace iCanvasDesigner.Component.Main
             {
                 mModel = value;                
                 DesignerView.Model = value;
-                // This subscription runs before the null check below, so assigning a null model
-                // throws here. Setting the model again adds another handler each time.
-                this.mModel.Document.OnSelectionChanged += new EventHandler<DocumentElementEventArgs>(Document_OnSelectionChanged);
 
+                // Setting the model again adds another handler each time.
                 if (mModel != null && mModel.Document != null)
                 {
+                    this.mModel.Document.OnSelectionChanged += new EventHandler<DocumentElementEventArgs>(Document_OnSelectionChanged);
                     this.mModel.Document.OnModelUpdated += new EventHandler<UpdatedEventArgs>(Document_OnModelUpdated);
                     this.mModel.Document.OnDeleteElement += new EventHandler<DocumentElementEventArgs>(Document_OnDeleteElement);
                     this.mModel.Document.OnCreateElement += new EventHandler<DocumentElementEventArgs>(Document_OnCreateElement);
