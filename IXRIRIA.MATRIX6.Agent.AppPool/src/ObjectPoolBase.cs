@@ -194,14 +194,18 @@ namespace IXRIRIA.MATRIX6.Agent.AppPool
             PoolItemBase result = null;
             try
             {
-                while (0 < _objects.Count)
+                // The queue is walked under the lock that ReducePool takes on the timer's thread.
+                lock (AllObjects)
                 {
-                    result = _objects.Dequeue();
-                    if (result.Validate()) break;
-                    else
+                    while (0 < _objects.Count)
                     {
-                        AllObjects.Remove(result);
-                        result = null;
+                        result = _objects.Dequeue();
+                        if (result.Validate()) break;
+                        else
+                        {
+                            AllObjects.Remove(result);
+                            result = null;
+                        }
                     }
                 }
                 lock (AllObjects)
@@ -241,34 +245,37 @@ namespace IXRIRIA.MATRIX6.Agent.AppPool
             try
             {
                 List<PoolItemBase> svTmpObjs = new List<PoolItemBase>();
-                while (0 < _objects.Count)
+                lock (AllObjects)
                 {
-                    result = _objects.Dequeue();
-                    if (result.Validate()) 
+                    while (0 < _objects.Count)
                     {
-                        // An item with an empty Key is treated as a match for any key; only valid
-                        // items with a different key are set aside.
-                        if (result.Key == key || string.IsNullOrEmpty(result.Key))
+                        result = _objects.Dequeue();
+                        if (result.Validate()) 
                         {
-                            break;
+                            // An item with an empty Key is treated as a match for any key; only valid
+                            // items with a different key are set aside.
+                            if (result.Key == key || string.IsNullOrEmpty(result.Key))
+                            {
+                                break;
+                            }
+                            else
+                            {
+                                svTmpObjs.Add(result);
+                                result = null;
+                            }
                         }
                         else
                         {
-                            svTmpObjs.Add(result);
+                            AllObjects.Remove(result);
                             result = null;
                         }
                     }
-                    else
-                    {
-                        AllObjects.Remove(result);
-                        result = null;
+                    // Set-aside items go back at the tail, so once a match is found they end up behind
+                    // any items still queued.
+                    foreach (var tmpObj in svTmpObjs)
+                    { 
+                        _objects.Enqueue(tmpObj);
                     }
-                }
-                // Set-aside items go back at the tail, so once a match is found they end up behind
-                // any items still queued.
-                foreach (var tmpObj in svTmpObjs)
-                { 
-                    _objects.Enqueue(tmpObj);
                 }
                 lock (AllObjects)
                 {
@@ -297,10 +304,13 @@ namespace IXRIRIA.MATRIX6.Agent.AppPool
                 // The item is cleared before validation, so an item that fails is dropped from
                 // AllObjects instead of going back to the queue.
                 item.Clear();
-                if (item.Validate()) _objects.Enqueue(item);
-                else
+                lock (AllObjects)
                 {
-                    AllObjects.Remove(item);
+                    if (item.Validate()) _objects.Enqueue(item);
+                    else
+                    {
+                        AllObjects.Remove(item);
+                    }
                 }
                 RaiseOnStatusChanged();
                 RaisePropertyChanged("InfoText");
@@ -335,9 +345,12 @@ namespace IXRIRIA.MATRIX6.Agent.AppPool
             try
             {
                 // Every tracked item is disposed, including items handed out and not yet returned.
-                foreach (var item in AllObjects) item.Dispose();
-                _objects.Clear();
-                AllObjects.Clear();
+                lock (AllObjects)
+                {
+                    foreach (var item in AllObjects) item.Dispose();
+                    _objects.Clear();
+                    AllObjects.Clear();
+                }
                 // Auto-release stops because the pool is now empty.
                 _autoRelease.Stop();
                 RaiseOnStatusChanged();

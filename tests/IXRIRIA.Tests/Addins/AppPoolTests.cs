@@ -1,5 +1,7 @@
 using IXRIRIA.MATRIX6.Agent.AppPool;
 using IXRIRIA.MATRIX6.Agent.AppPool.Common;
+using System;
+using System.Threading;
 using Xunit;
 
 namespace IXRIRIA.Tests.Addins
@@ -12,7 +14,8 @@ namespace IXRIRIA.Tests.Addins
             public bool Alive = true;
             public int Cleared;
             public bool Disposed;
-            public override bool Validate() { return Alive; }
+            public Action Validating;
+            public override bool Validate() { if (Validating != null) Validating(); return Alive; }
             public override void Clear() { base.Clear(); Cleared++; }
             public override void Dispose() { Disposed = true; }
         }
@@ -61,6 +64,34 @@ namespace IXRIRIA.Tests.Addins
 
             var b = pool.GetObject();
             Assert.NotSame(a, b);
+        }
+
+        [Fact]
+        public void ReduceWaitsWhileALeaseWalksTheQueue()
+        {
+            // The reduce timer runs on its own thread: while a lease looks at the first waiting item (set aside
+            // for its other key, or dropped as dead), the next one, which the lease takes, must not be released.
+            foreach (bool byKey in new[] { true, false })
+            {
+                var pool = new ObjectPoolBase(() => new Item(), 0, 3, 3600);
+                var a = (Item)pool.GetObject();
+                var b = (Item)pool.GetObject();
+                pool.PutObject(a);
+                pool.PutObject(b);
+                a.Key = "http://a";
+                b.Key = "http://b";
+                a.Alive = byKey;
+                var validating = new ManualResetEventSlim();
+                var reduced = new ManualResetEventSlim();
+                a.Validating = () => { validating.Set(); reduced.Wait(500); };
+                var timer = new Thread(() => { validating.Wait(); pool.ReducePool(); reduced.Set(); });
+                timer.Start();
+
+                var leased = byKey ? pool.GetObjectFromKey("http://b") : pool.GetObject();
+                timer.Join();
+                Assert.Same(b, leased);
+                Assert.False(b.Disposed);
+            }
         }
     }
 }
