@@ -576,10 +576,12 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.Model
                     Model.IsRunning = true;
 
                     // The owner window is set now only if the host already has a handle. Otherwise
-                    // the thread blocks on the event before opening.
+                    // the thread blocks on the event until the UI thread has laid out the tab
+                    // (Loaded priority), then opens.
                     if (_control.hWnd == IntPtr.Zero)
                     {
                         autoResetEvent = new AutoResetEvent(false);
+                        _control.Dispatcher.BeginInvoke(new Action(() => autoResetEvent.Set()), System.Windows.Threading.DispatcherPriority.Loaded);
                     }
                     else
                         SetOwnerInfo((int)_control.hWnd, _control.XLHostSize, true);
