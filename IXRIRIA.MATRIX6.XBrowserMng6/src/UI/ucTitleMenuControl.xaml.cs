@@ -82,17 +82,19 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                }
 
                mnuSave.Header = LanguageManager.lblCache + " " + LanguageManager.lblButtonSave.Replace("\n", "");
-                mnuSave.Click += (s, ee) =>
-                {
-                    if (!BookModel.IsEnableCache)
+                // Subscribed on the first load only: Loaded fires again when the control is re-hosted.
+                if (!InitLoad)
+                    mnuSave.Click += (s, ee) =>
                     {
-                        model._vm.ActiveWindow.MenuControl(enPopupTopMenu.DisabledCache.ToString());
-                    }
-                    else
-                    {
-                        model._vm.ActiveWindow.MenuControl(enPopupTopMenu.EnabledCache.ToString());
-                    }
-                };
+                        if (!BookModel.IsEnableCache)
+                        {
+                            model._vm.ActiveWindow.MenuControl(enPopupTopMenu.DisabledCache.ToString());
+                        }
+                        else
+                        {
+                            model._vm.ActiveWindow.MenuControl(enPopupTopMenu.EnabledCache.ToString());
+                        }
+                    };
                 InitLoad = true;
             }
             catch (Exception ex)
