@@ -3,6 +3,7 @@ using System.Linq;
 using System.Data;
 using IXRIRIA.MATRIX6.DesignerModule.Common;
 using IXRIRIA.MATRIX6.DesignerModule.Model;
+using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
 using IXRIRIA.ZENRELIO.Core.Util;
 using Newtonsoft.Json.Linq;
@@ -131,14 +132,18 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Helpe
                 ds.AddParam("hashcode", HashCode);
                 ds.UploadURL = _property.DataSetURL;
                 MemoryStream ms = new MemoryStream();
-                ds.UploadFile("", "", ms, null);
+                // UploadFile logs its own failure and gives null; no ExecuteCompleted follows then.
+                if (ds.UploadFile("", "", ms, null) == null)
+                    throw new MTXException(enErrorCode.errUploadFail, string.Format("Upload to '{0}' failed", ds.UploadURL));
                 // Blocks the calling thread until ExecuteCompleted fires. If the upload throws,
-                // the wait is skipped and an empty result is returned.
+                // the wait is skipped and the result carries the upload failure.
                 evt.WaitOne();
             }
             catch(Exception err)
             {
                 MTXTrace.WriteLog("i-MATRIX.DesignerModule", err);
+                rset.Code = (int)enErrorCode.errUploadFail;
+                rset.Message = err.Message;
             }
             return rset;
         }

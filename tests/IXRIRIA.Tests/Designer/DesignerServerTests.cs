@@ -85,6 +85,15 @@ namespace IXRIRIA.Tests.Designer
         }
 
         [Fact]
+        public void ServerScriptWithoutADataSetUrlReturnsAFailure()
+        {
+            var script = new ServerScriptHelper(new MatrixProperty { ServerURL = _server.ServerURL, UserCode = "admin" });
+            var run = System.Threading.Tasks.Task.Run(() => script.Execute("R001", "TOTAL"));
+            Assert.True(run.Wait(30000));
+            Assert.NotEqual(0, run.Result.Code);
+        }
+
+        [Fact]
         public void ReportExportStreamsTheResourceIntoALocalFile()
         {
             // DownloadFileEx.Download posts this form from its download window (WPF, which Mono lacks);
