@@ -43,8 +43,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         /// <returns>DataSetCollection</returns>
         public static DatasetCollection Deserialize(string xmltext,MatrixModel model=null )
         {
-            // Null or empty text gives an empty collection. On any error the datasets added so far
-            // are returned and the rest are dropped.
+            // Null or empty text gives an empty collection. Any error is logged and thrown on to
+            // the caller, so no partly read collection is returned.
             DatasetCollection datasets = new DatasetCollection();
 
             try
@@ -67,7 +67,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                         if (string.IsNullOrEmpty(dataset.Code))
                             dataset.Code = MTXEncoder.GetUniqueKey("DS");
                         // Type must be an enDataSourceType member name; an unknown name throws and
-                        // stops loading at this dataset.
+                        // fails the load.
                         dataset.SourceType = (enDataSourceType)Enum.Parse(typeof(enDataSourceType), eleDataset.Attribute("Type").Value);
                         dataset.Name = eleDataset.Attribute("Name").Value;
                         dataset.ConnectionCode = eleDataset.Attribute("Connection").Value;
@@ -140,8 +140,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
                             }
                         }
                         #endregion
-                        // A duplicate Code makes Add throw, which ends loading; datasets added
-                        // earlier are kept.
+                        // A duplicate Code makes Add throw, which fails the load.
                         datasets.Add(dataset.Code, dataset);
                     }
                 }
@@ -149,6 +148,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
             catch (Exception ex)
             {
                 MTXTrace.WriteLog("i-MATRIX.DesignerModule", MTXTrace.enDebugType.Exception, ex.ToString());
+                throw;
             }
             return datasets;
         }
@@ -160,8 +160,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Model
         /// <returns>DatasetCollection</returns>
         public static DatasetCollection Deserialize(XmlReader reader, MatrixModel model = null)
         {
-            // Unlike the string overload, this has no catch, so parse errors and duplicate codes
-            // reach the caller.
+            // As with the string overload, parse errors and duplicate codes reach the caller; this
+            // one does not log them.
             DatasetCollection datasets = new DatasetCollection();
             while (reader.Read())
             {

@@ -149,7 +149,7 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
 
                 if (0 < (_property.DisableFeature & (int)enDisableFeature.QueryEditorSchema)) _editor.UseSchema = false; else _editor.UseSchema = true;
 
-                DatasetCollection dsList = null;
+                DatasetCollection dsList = new DatasetCollection();
 
                 List<string> dsNameList = new List<string>();
                 #region DataSource MakeMatrix
@@ -188,8 +188,8 @@ namespace IXRIRIA.MATRIX6.DesignerModule.Views
                 }
                 else
                 {
-                    // dsList stays null when XMLText is empty or fails to deserialize, so this
-                    // call depends on the GetNewDatasetName extension accepting a null collection.
+                    // dsList stays empty when XMLText is empty or fails to deserialize, so the
+                    // new name is then the plain empty-dataset label.
                     string newDSName = dsList.GetNewDatasetName(LanguageManager.lblEmptyDatasetName, 1000);
                     if (!string.IsNullOrEmpty(_pluginModel.LastDatasetXML))
                     {
