@@ -261,8 +261,11 @@ namespace IXRIRIA.MATRIX4.ExcelModule
         // The CBT hook is installed only for version 15 and later.
         if (15 <= _appInfo.Version)
         {
+          // OnHookEvent is static: the hook and handler of an earlier call are released first, so
+          // calling again leaves one hook and one handler.
+          if (_hookCBT != null) _hookCBT.Dispose();
           _hookCBT = new HookEx(HookEx.HookType.WH_CBT);
-          // OnHookEvent is static, so every call here adds one more handler to the shared event.
+          HookEx.OnHookEvent -= HookEx_OnHookEvent;
           HookEx.OnHookEvent += new EventHandler<HookEventArgs>(HookEx_OnHookEvent);
         }
 
@@ -339,7 +342,9 @@ namespace IXRIRIA.MATRIX4.ExcelModule
       if (15 <= _appInfo.Version)
       {
         // HookCBT
+        if (_hookCBT != null) _hookCBT.Dispose();
         _hookCBT = new HookEx(HookEx.HookType.WH_CBT);
+        HookEx.OnHookEvent -= HookEx_OnHookEvent;
         HookEx.OnHookEvent += new EventHandler<HookEventArgs>(HookEx_OnHookEvent);
 
         _controller = new ExcelWindowController(this, _appInfo, this.ExcelApp, IntPtr.Zero);
@@ -356,10 +361,13 @@ namespace IXRIRIA.MATRIX4.ExcelModule
 
     /// <summary>
     /// Collecting twice with finalizers in between lets COM wrappers freed by the first pass be
-    /// finalized so their references to the application are released before shutdown.
+    /// finalized so their references to the application are released before shutdown. The CBT
+    /// hook and its handler are released first.
     /// </summary>
     private void AddinModule_AddinBeginShutdown(object sender, EventArgs e)
     {
+      if (_hookCBT != null) _hookCBT.Dispose();
+      HookEx.OnHookEvent -= HookEx_OnHookEvent;
       GC.Collect();
       GC.WaitForPendingFinalizers();
       GC.Collect();
