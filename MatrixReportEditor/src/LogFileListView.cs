@@ -92,8 +92,9 @@ namespace MatrixReportEditor
                 au.SaveServerLog(this, _ContextMenuLogTag, ServiceURL);
                 au = null;
 			}
-			catch (System.Exception)
+			catch (System.Exception ax)
 			{
+                MessageBoxEx.Show(ax.ToString());
 			}			
         }
 

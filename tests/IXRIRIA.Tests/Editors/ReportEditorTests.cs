@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -152,7 +153,7 @@ namespace IXRIRIA.Tests.Editors
         }
 
         [Fact]
-        public void ServerLogFilesAreListedAndReadIntoALogTab()
+        public void ServerLogFilesAreListedAndReadIntoALogTabAndAFailedSaveAsIsShown()
         {
             Directory.CreateDirectory(Path.Combine(server.FilePath, "logs", "app"));
             File.WriteAllLines(Path.Combine(server.FilePath, "logs", "app", "editor.log"), new[] { "started", "ERROR boom" });
@@ -162,6 +163,22 @@ namespace IXRIRIA.Tests.Editors
             Call(logs, "ReadServerLogFile", app.Nodes.Cast<TreeNode>().Single(n => n.Text == "editor.log").Tag);
             LogView view = (LogView)Builder.Get<TabControl>(form, "FTabView").SelectedTab.Controls[0];
             Assert.Equal("started\nERROR boom", view.DocumentText);
+
+            // Save As (right-click menu) into a folder that does not exist: the write fails, and the user is told.
+            logs.ExpandAll();
+            Rectangle bounds = app.Nodes[0].Bounds;
+            Call(logs, "LogFileListView_MouseDown", logs, new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + 2, 0));
+            string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "editor.txt");
+            List<string> shown = null;
+            Answer(dialog =>
+            {
+                Builder.All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = missing;
+                Builder.All(dialog).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                shown = Answer();
+            });
+            Call(logs, "SaveAsServerLog");
+            Assert.Single(shown);
+            Assert.False(File.Exists(missing));
         }
 
         [Fact]

@@ -283,8 +283,8 @@ namespace IXRIRIA.Trace
 
         /// <summary>
         /// Saves one server log to a local file the user picks, then opens Explorer on it. An
-        /// existing file at that path is deleted first. Errors end the save with nothing reported
-        /// to the caller.
+        /// existing file at that path is deleted first. A write error is thrown to the caller; only
+        /// a failure to start Explorer is ignored.
         /// </summary>
         public void SaveServerLog(TreeView tree, LogModelNode tag, string baseURL)
         {
@@ -311,7 +311,7 @@ namespace IXRIRIA.Trace
 
                 fileSaver = null;
             }
-            catch (Exception)
+            catch (System.ComponentModel.Win32Exception)
             { }
         }
 
