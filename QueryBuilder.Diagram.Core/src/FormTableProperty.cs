@@ -201,17 +201,17 @@ namespace QueryBuilder.Diagram.Core
                           dr["FROM_FIELD_NAME"] = link.To.ToString();
                           dr["TO_TABLE_NAME"] = link.From.Parent.ToString();
                           dr["TO_FIELD_NAME"] = link.From.ToString();
-                          // The join type is written by name unchanged even though the sides are
-                          // swapped. Any enJoinType value outside these three cases leaves
-                          // JOIN_TYPE empty.
+                          // The sides are swapped, so an outer join type is mirrored with them.
+                          // Any enJoinType value outside these three cases leaves JOIN_TYPE
+                          // empty.
                           switch (link.JoinType)
                           {
                                 case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     dr["JOIN_TYPE"] = "inner"; break;
                                 case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
-                                  dr["JOIN_TYPE"] = "rightOuter"; break;
-                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                   dr["JOIN_TYPE"] = "leftOuter"; break;
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
+                                  dr["JOIN_TYPE"] = "rightOuter"; break;
                             }
                           dr["FROM_TABLE_CODE"] = link.To.Parent.Code;
                           dr["FROM_FIELD_CODE"] = link.To.Code;
@@ -687,14 +687,16 @@ namespace QueryBuilder.Diagram.Core
 
                             cboKeyOperator.EditValue = oper;
 
+                            // The outer join is mirrored the same way, so that Edit, which adds
+                            // the link from this table, keeps the outer side.
                             switch (linFo.JoinType)
                             {
                                 case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     cboJoinType.EditValue = "inner"; break;
                                 case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
-                                    cboJoinType.EditValue = "rightOuter"; break;
-                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                     cboJoinType.EditValue = "leftOuter"; break;
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
+                                    cboJoinType.EditValue = "rightOuter"; break;
                             }
                             foreach (TableInfo tableinfo in cbxForeignKeyTables.Properties.Items)
                             {
@@ -838,9 +840,9 @@ namespace QueryBuilder.Diagram.Core
                                 case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     dr["JOIN_TYPE"] = "inner"; break;
                                 case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
-                                    dr["JOIN_TYPE"] = "rightOuter"; break;
-                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                     dr["JOIN_TYPE"] = "leftOuter"; break;
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
+                                    dr["JOIN_TYPE"] = "rightOuter"; break;
                             }
                             dr["FROM_TABLE_CODE"] = link.To.Parent.Code;
                             dr["FROM_FIELD_CODE"] = link.To.Code;

@@ -185,5 +185,27 @@ namespace IXRIRIA.Tests.Diagram
             properties.Dispose();
             form.Dispose();
         }
+
+        [Fact]
+        public void EditFromTheToTableKeepsTheOuterSideOfTheJoin()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "DEPT_ID", "NAME");
+            TableInfo dept = Tables.Table("DEPT", "DEPT_ID");
+            diagram.AddTable(emp, new Point(40, 40));
+            diagram.AddTable(dept, new Point(400, 40));
+            diagram.AddLink(emp.Fields["HR.EMP.DEPT_ID"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.leftOuter, true);
+
+            FormTableProperty properties = new FormTableProperty(diagram, dept.Shape, diagram.Document.Tables, false);
+            Assert.Equal("rightOuter", MetaUI.MetaUI.Field<DevExpress.XtraEditors.ImageComboBoxEdit>(properties, "cboJoinType").EditValue);
+            MetaUI.MetaUI.Call(properties, "btnNewLink_Click", null, EventArgs.Empty);
+            // Rebuilt from DEPT's side, the link still keeps every EMP row.
+            LinkInfo link = Assert.Single(diagram.Document.Links);
+            Assert.Equal("HR.DEPT", link.FromTableCode);
+            Assert.Equal(enJoinType.rightOuter, link.JoinType);
+            properties.Dispose();
+            form.Dispose();
+        }
     }
 }
