@@ -867,12 +867,15 @@ namespace QueryBuilder.Diagram.Core
 
         private void btnNewLink_Click(object sender, EventArgs e)
         {
-            if (grdViewContraintList.GetSelectedRows().Length < 1) return;
+            // Without a field selected in both lists there is nothing to rebuild, so the old link
+            // is left as it is.
+            if (grdViewContraintList.GetSelectedRows().Length < 1 || !(listPrimaryKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo && listForeginKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo)) return;
             string joinType = Convert.ToString(cboJoinType.EditValue);
             QueryBuilder.Diagram.Info.enJoinType type = ((QueryBuilder.Diagram.Info.enJoinType)Enum.Parse(typeof(QueryBuilder.Diagram.Info.enJoinType), joinType));
 
             // Edit is done as delete plus add: the old link is removed with an undoable command,
-            // then a new one is built from the current editors.
+            // then a new one is built from the current editors; if AddLink refuses the new one,
+            // the removal is undone.
             string LinkCode = Convert.ToString(grdViewContraintList.GetDataRow(grdViewContraintList.GetSelectedRows()[0])["CODE"]);
 
             #region 지우기
@@ -916,6 +919,13 @@ namespace QueryBuilder.Diagram.Core
                     bindLinkInfos();
                     fnMakeContraintList();
                     fnSelectLinkInfo(foreignKeyField);
+                }
+                else
+                {
+                    diagramControl.Controller.UndoManager.Undo();
+                    tableShape.UpdateLinks();
+                    bindLinkInfos();
+                    XtraMessageBox.Show(diagramControl.getResourceString("SamLinkInfo", "The same Link information is already registered."), "MATRIX", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             #endregion 

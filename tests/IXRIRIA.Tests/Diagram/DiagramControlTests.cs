@@ -207,5 +207,42 @@ namespace IXRIRIA.Tests.Diagram
             properties.Dispose();
             form.Dispose();
         }
+
+        [Fact]
+        public void EditKeepsTheLinkWhenAFieldListHasNoSelectionOrTheFieldsAreLinkedAlready()
+        {
+            Form form;
+            DiagramControl diagram = Tables.ShowDiagram(out form);
+            TableInfo emp = Tables.Table("EMP", "DEPT_ID", "NAME");
+            TableInfo dept = Tables.Table("DEPT", "DEPT_ID", "DNAME");
+            diagram.AddTable(emp, new Point(40, 40));
+            diagram.AddTable(dept, new Point(400, 40));
+            LinkInfo byId = diagram.AddLink(emp.Fields["HR.EMP.DEPT_ID"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.inner, true);
+
+            FormTableProperty properties = new FormTableProperty(diagram, emp.Shape, diagram.Document.Tables, false);
+            MetaUI.MetaUI.Field<ListBox>(properties, "listPrimaryKeyField").SelectedIndex = -1;
+            MetaUI.MetaUI.Call(properties, "btnNewLink_Click", null, EventArgs.Empty);
+            Assert.Same(byId, Assert.Single(diagram.Document.Links));
+            properties.Dispose();
+
+            // With a second link, Edit on one of them with the other's fields: AddLink refuses the pair, so the
+            // edited link is put back and the user told.
+            LinkInfo byName = diagram.AddLink(emp.Fields["HR.EMP.NAME"], dept.Fields["HR.DEPT.DNAME"], enJoinType.inner, true);
+            properties = new FormTableProperty(diagram, emp.Shape, diagram.Document.Tables, false);
+            DevExpress.XtraGrid.Views.Grid.GridView grid = MetaUI.MetaUI.Field<DevExpress.XtraGrid.Views.Grid.GridView>(properties, "grdViewContraintList");
+            LinkInfo other = Convert.ToString(grid.GetDataRow(grid.GetSelectedRows()[0])["CODE"]) == byId.Code ? byName : byId;
+            bool told = false;
+            using (MetaUI.MetaUI.WatchMessageBoxes())
+            {
+                MetaUI.MetaUI.Field<ListBox>(properties, "listPrimaryKeyField").SelectedItem = other.From;
+                MetaUI.MetaUI.Field<ListBox>(properties, "listForeginKeyField").SelectedItem = other.To;
+                MetaUI.MetaUI.OnDialog<Form>(box => { told = true; box.DialogResult = DialogResult.OK; }, box => box.GetType().Name == "MessageBoxForm");
+                MetaUI.MetaUI.Call(properties, "btnNewLink_Click", null, EventArgs.Empty);
+            }
+            Assert.True(told);
+            Assert.Equal(2, diagram.Document.Links.Count);
+            properties.Dispose();
+            form.Dispose();
+        }
     }
 }
