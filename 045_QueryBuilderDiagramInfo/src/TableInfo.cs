@@ -397,10 +397,12 @@ namespace QueryBuilder.Diagram.Info
                 {
                     string formula = field.Formula;
                     bool formulaChanged = true;
+                    int pass = 0;
 
                     // Repeats until a pass changes nothing, so calc fields that use other calc
                     // fields are fully expanded. For example [B] with B = [A]+1 and A = X*2 turns
-                    // into (([A]+1)) and then ((X*2)+1).
+                    // into (([A]+1)) and then ((X*2)+1). Formulas that refer to each other stop
+                    // once the passes outnumber the calc fields.
                     while (formulaChanged)
                     {
                         string lastFormula = formula;
@@ -414,7 +416,7 @@ namespace QueryBuilder.Diagram.Info
                         }
 
                         // 변경이 없을 때 까지 replace
-                        if (lastFormula == formula) break;
+                        if (lastFormula == formula || ++pass > fields.Count) break;
                     }
 
 
