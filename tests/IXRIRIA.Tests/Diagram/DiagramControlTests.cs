@@ -190,11 +190,8 @@ namespace IXRIRIA.Tests.Diagram
         public void EditFromTheToTableKeepsTheOuterSideOfTheJoin()
         {
             Form form;
-            DiagramControl diagram = Tables.ShowDiagram(out form);
-            TableInfo emp = Tables.Table("EMP", "DEPT_ID", "NAME");
-            TableInfo dept = Tables.Table("DEPT", "DEPT_ID");
-            diagram.AddTable(emp, new Point(40, 40));
-            diagram.AddTable(dept, new Point(400, 40));
+            TableInfo emp, dept;
+            DiagramControl diagram = Tables.ShowEmpAndDept(out form, out emp, out dept);
             diagram.AddLink(emp.Fields["HR.EMP.DEPT_ID"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.leftOuter, true);
 
             FormTableProperty properties = new FormTableProperty(diagram, dept.Shape, diagram.Document.Tables, false);
@@ -212,11 +209,8 @@ namespace IXRIRIA.Tests.Diagram
         public void EditKeepsTheLinkWhenAFieldListHasNoSelectionOrTheFieldsAreLinkedAlready()
         {
             Form form;
-            DiagramControl diagram = Tables.ShowDiagram(out form);
-            TableInfo emp = Tables.Table("EMP", "DEPT_ID", "NAME");
-            TableInfo dept = Tables.Table("DEPT", "DEPT_ID", "DNAME");
-            diagram.AddTable(emp, new Point(40, 40));
-            diagram.AddTable(dept, new Point(400, 40));
+            TableInfo emp, dept;
+            DiagramControl diagram = Tables.ShowEmpAndDept(out form, out emp, out dept);
             LinkInfo byId = diagram.AddLink(emp.Fields["HR.EMP.DEPT_ID"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.inner, true);
 
             FormTableProperty properties = new FormTableProperty(diagram, emp.Shape, diagram.Document.Tables, false);

@@ -31,5 +31,16 @@ namespace IXRIRIA.Tests.Diagram
             Application.DoEvents();
             return diagram;
         }
+
+        /// <summary>EMP (DEPT_ID, NAME) and DEPT (DEPT_ID, DNAME) side by side on a shown diagram.</summary>
+        public static DiagramControl ShowEmpAndDept(out Form form, out TableInfo emp, out TableInfo dept)
+        {
+            DiagramControl diagram = ShowDiagram(out form);
+            emp = Table("EMP", "DEPT_ID", "NAME");
+            dept = Table("DEPT", "DEPT_ID", "DNAME");
+            diagram.AddTable(emp, new Point(40, 40));
+            diagram.AddTable(dept, new Point(400, 40));
+            return diagram;
+        }
     }
 }
