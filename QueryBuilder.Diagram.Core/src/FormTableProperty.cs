@@ -201,17 +201,17 @@ namespace QueryBuilder.Diagram.Core
                           dr["FROM_FIELD_NAME"] = link.To.ToString();
                           dr["TO_TABLE_NAME"] = link.From.Parent.ToString();
                           dr["TO_FIELD_NAME"] = link.From.ToString();
-                          // The join type is written by name unchanged even though the sides are
-                          // swapped. Any enJoinType value outside these three cases leaves
-                          // JOIN_TYPE empty.
+                          // The sides are swapped, so an outer join type is mirrored with them.
+                          // Any enJoinType value outside these three cases leaves JOIN_TYPE
+                          // empty.
                           switch (link.JoinType)
                           {
                                 case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     dr["JOIN_TYPE"] = "inner"; break;
                                 case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
-                                  dr["JOIN_TYPE"] = "rightOuter"; break;
-                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                   dr["JOIN_TYPE"] = "leftOuter"; break;
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
+                                  dr["JOIN_TYPE"] = "rightOuter"; break;
                             }
                           dr["FROM_TABLE_CODE"] = link.To.Parent.Code;
                           dr["FROM_FIELD_CODE"] = link.To.Code;
@@ -687,14 +687,16 @@ namespace QueryBuilder.Diagram.Core
 
                             cboKeyOperator.EditValue = oper;
 
+                            // The outer join is mirrored the same way, so that Edit, which adds
+                            // the link from this table, keeps the outer side.
                             switch (linFo.JoinType)
                             {
                                 case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     cboJoinType.EditValue = "inner"; break;
                                 case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
-                                    cboJoinType.EditValue = "rightOuter"; break;
-                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                     cboJoinType.EditValue = "leftOuter"; break;
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
+                                    cboJoinType.EditValue = "rightOuter"; break;
                             }
                             foreach (TableInfo tableinfo in cbxForeignKeyTables.Properties.Items)
                             {
@@ -838,9 +840,9 @@ namespace QueryBuilder.Diagram.Core
                                 case QueryBuilder.Diagram.Info.enJoinType.inner:
                                     dr["JOIN_TYPE"] = "inner"; break;
                                 case QueryBuilder.Diagram.Info.enJoinType.rightOuter:
-                                    dr["JOIN_TYPE"] = "rightOuter"; break;
-                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
                                     dr["JOIN_TYPE"] = "leftOuter"; break;
+                                case QueryBuilder.Diagram.Info.enJoinType.leftOuter:
+                                    dr["JOIN_TYPE"] = "rightOuter"; break;
                             }
                             dr["FROM_TABLE_CODE"] = link.To.Parent.Code;
                             dr["FROM_FIELD_CODE"] = link.To.Code;
@@ -865,12 +867,15 @@ namespace QueryBuilder.Diagram.Core
 
         private void btnNewLink_Click(object sender, EventArgs e)
         {
-            if (grdViewContraintList.GetSelectedRows().Length < 1) return;
+            // Without a field selected in both lists there is nothing to rebuild, so the old link
+            // is left as it is.
+            if (grdViewContraintList.GetSelectedRows().Length < 1 || !(listPrimaryKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo && listForeginKeyField.SelectedItem is QueryBuilder.Diagram.Info.TableFieldInfo)) return;
             string joinType = Convert.ToString(cboJoinType.EditValue);
             QueryBuilder.Diagram.Info.enJoinType type = ((QueryBuilder.Diagram.Info.enJoinType)Enum.Parse(typeof(QueryBuilder.Diagram.Info.enJoinType), joinType));
 
             // Edit is done as delete plus add: the old link is removed with an undoable command,
-            // then a new one is built from the current editors.
+            // then a new one is built from the current editors; if AddLink refuses the new one,
+            // the removal is undone.
             string LinkCode = Convert.ToString(grdViewContraintList.GetDataRow(grdViewContraintList.GetSelectedRows()[0])["CODE"]);
 
             #region 지우기
@@ -914,6 +919,13 @@ namespace QueryBuilder.Diagram.Core
                     bindLinkInfos();
                     fnMakeContraintList();
                     fnSelectLinkInfo(foreignKeyField);
+                }
+                else
+                {
+                    diagramControl.Controller.UndoManager.Undo();
+                    tableShape.UpdateLinks();
+                    bindLinkInfos();
+                    XtraMessageBox.Show(diagramControl.getResourceString("SamLinkInfo", "The same Link information is already registered."), "MATRIX", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             #endregion 

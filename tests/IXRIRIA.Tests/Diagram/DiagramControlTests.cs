@@ -185,5 +185,58 @@ namespace IXRIRIA.Tests.Diagram
             properties.Dispose();
             form.Dispose();
         }
+
+        [Fact]
+        public void EditFromTheToTableKeepsTheOuterSideOfTheJoin()
+        {
+            Form form;
+            TableInfo emp, dept;
+            DiagramControl diagram = Tables.ShowEmpAndDept(out form, out emp, out dept);
+            diagram.AddLink(emp.Fields["HR.EMP.DEPT_ID"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.leftOuter, true);
+
+            FormTableProperty properties = new FormTableProperty(diagram, dept.Shape, diagram.Document.Tables, false);
+            Assert.Equal("rightOuter", MetaUI.MetaUI.Field<DevExpress.XtraEditors.ImageComboBoxEdit>(properties, "cboJoinType").EditValue);
+            MetaUI.MetaUI.Call(properties, "btnNewLink_Click", null, EventArgs.Empty);
+            // Rebuilt from DEPT's side, the link still keeps every EMP row.
+            LinkInfo link = Assert.Single(diagram.Document.Links);
+            Assert.Equal("HR.DEPT", link.FromTableCode);
+            Assert.Equal(enJoinType.rightOuter, link.JoinType);
+            properties.Dispose();
+            form.Dispose();
+        }
+
+        [Fact]
+        public void EditKeepsTheLinkWhenAFieldListHasNoSelectionOrTheFieldsAreLinkedAlready()
+        {
+            Form form;
+            TableInfo emp, dept;
+            DiagramControl diagram = Tables.ShowEmpAndDept(out form, out emp, out dept);
+            LinkInfo byId = diagram.AddLink(emp.Fields["HR.EMP.DEPT_ID"], dept.Fields["HR.DEPT.DEPT_ID"], enJoinType.inner, true);
+
+            FormTableProperty properties = new FormTableProperty(diagram, emp.Shape, diagram.Document.Tables, false);
+            MetaUI.MetaUI.Field<ListBox>(properties, "listPrimaryKeyField").SelectedIndex = -1;
+            MetaUI.MetaUI.Call(properties, "btnNewLink_Click", null, EventArgs.Empty);
+            Assert.Same(byId, Assert.Single(diagram.Document.Links));
+            properties.Dispose();
+
+            // With a second link, Edit on one of them with the other's fields: AddLink refuses the pair, so the
+            // edited link is put back and the user told.
+            LinkInfo byName = diagram.AddLink(emp.Fields["HR.EMP.NAME"], dept.Fields["HR.DEPT.DNAME"], enJoinType.inner, true);
+            properties = new FormTableProperty(diagram, emp.Shape, diagram.Document.Tables, false);
+            DevExpress.XtraGrid.Views.Grid.GridView grid = MetaUI.MetaUI.Field<DevExpress.XtraGrid.Views.Grid.GridView>(properties, "grdViewContraintList");
+            LinkInfo other = Convert.ToString(grid.GetDataRow(grid.GetSelectedRows()[0])["CODE"]) == byId.Code ? byName : byId;
+            bool told = false;
+            using (MetaUI.MetaUI.WatchMessageBoxes())
+            {
+                MetaUI.MetaUI.Field<ListBox>(properties, "listPrimaryKeyField").SelectedItem = other.From;
+                MetaUI.MetaUI.Field<ListBox>(properties, "listForeginKeyField").SelectedItem = other.To;
+                MetaUI.MetaUI.OnDialog<Form>(box => { told = true; box.DialogResult = DialogResult.OK; }, box => box.GetType().Name == "MessageBoxForm");
+                MetaUI.MetaUI.Call(properties, "btnNewLink_Click", null, EventArgs.Empty);
+            }
+            Assert.True(told);
+            Assert.Equal(2, diagram.Document.Links.Count);
+            properties.Dispose();
+            form.Dispose();
+        }
     }
 }
