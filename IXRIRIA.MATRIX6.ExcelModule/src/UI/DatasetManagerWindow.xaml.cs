@@ -952,6 +952,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                 if (bOriginModel) //Origin == true : SimpleDataset -> DatasetModel
                 {
                     DatasetCollection _Datasets = this.ActiveBookModel.DataSets;
+                    // The collection is updated in place, so it is returned even when a later
+                    // step throws; the caller then keeps the book's datasets instead of null.
+                    retDataset = _Datasets;
 
                     ObservableCollection<SimpleDataset> srcList = MainFrameViewModel.DatasetItems;
 
@@ -1187,8 +1190,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             {
             }
 
-            // Returns null when any step throws, so a caller that casts the result must expect
-            // null rather than an empty collection.
+            // With bOriginModel false it returns null when any step throws, so a caller that
+            // casts the result must expect null rather than an empty collection; with true it
+            // returns the book's collection as far as it was updated.
             return retDataset;
         }
 
