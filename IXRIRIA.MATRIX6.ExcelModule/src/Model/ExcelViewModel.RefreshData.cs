@@ -734,6 +734,21 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
             catch (Exception e)
             {
                 MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR, e.ToString());
+                // A failure before the restore ran protects the sheet again and clears the flags,
+                // so later refreshes and previews are not skipped.
+                if (IsPrintPreview)
+                {
+                    IsRunning = false;
+                    IsPrintPreview = false;
+                    try
+                    {
+                        if (_shProtect != null) _shProtect.Protect();
+                    }
+                    catch (Exception ex)
+                    {
+                        MTXTrace.WriteLog("i-MATRIX.ExcelModule", MTXTrace.enDebugType.ERROR, ex.ToString());
+                    }
+                }
             }
             finally
             {
