@@ -459,6 +459,33 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 }
             };
             #endregion
+
+            #region [ Run ]
+            try
+            {
+                conn = this.Property.GetConnection("");
+                lock (this._conns)
+                {
+                    this._conns.Add(conn);
+                }
+                conn.ExecuteCompleted += executeCompleteAction;
+
+                // A dataset with a meta layout gets its SQL from the metadata server first, on a
+                // connection of its own, and runs once that answer is in.
+                if (null != ds.MetaLayout && !string.IsNullOrEmpty(this.Property.METAServiceURL))
+                {
+                    DataSourceBase metaConn = this.Property.GetConnection("");
+                    metaConn.ExecuteCompleted += makeMetaSQLCompleteAction;
+                    metaConn.MakeMetaSQL(this.Property.METAServiceURL, ds.MetaLayout.Serialize(true), ds.MetaLayout.DistinctRecord, "", true, 0, this);
+                }
+                else executeAction();
+            }
+            catch (Exception ex)
+            {
+                MTXTrace.WriteLog(AppConst.LOG_SOURCENAME, MTXTrace.enDebugType.Error, ex.ToString());
+                exceptionAction(ex);
+            }
+            #endregion
         }
 
         private void GetParsedQuery(int sync,
