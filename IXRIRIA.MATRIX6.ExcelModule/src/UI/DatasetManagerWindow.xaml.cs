@@ -645,7 +645,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                 SimpleDataset NewDatasetL = 
                     (SimpleDataset)this.MigrationDatasetSingle(_NewDataset, false);
 
-                this.MainFrameViewModel.DatasetItems.Add(NewDatasetL);
+                // A name that is not in the book copies nothing, and its conversion gives null.
+                if (NewDatasetL != null) this.MainFrameViewModel.DatasetItems.Add(NewDatasetL);
             }
             catch (Exception ex)
             {
