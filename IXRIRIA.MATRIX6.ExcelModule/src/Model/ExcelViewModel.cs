@@ -673,15 +673,17 @@ namespace IXRIRIA.MATRIX6.ExcelModule.Model
                 if (hwndxl != 0)
                 {
                     // Polls every 10 ms, setting focus each tick until the repositioned window is
-                    // the foreground window; the timer disposes itself once that is seen. The
-                    // focus call still runs on the tick that stops the timer. The timer raises
-                    // Elapsed on a thread-pool thread, not on the UI thread.
+                    // the foreground window, or for 100 ticks (about a second) when it never gets
+                    // there, e.g. the user has moved to another application; the timer disposes
+                    // itself then. The focus call still runs on the tick that stops the timer. The
+                    // timer raises Elapsed on a thread-pool thread, not on the UI thread.
+                    int ticks = 0;
                     System.Timers.Timer tmr = new System.Timers.Timer(10);
                     tmr.Elapsed += (object s, System.Timers.ElapsedEventArgs e) =>
                     {
                         int h = (int)WinAPI.GetForegroundWindow();
 
-                        if (h == hwndxl)
+                        if (h == hwndxl || Interlocked.Increment(ref ticks) >= 100)
                         {
                             tmr.Stop();
                             tmr.Dispose();
