@@ -645,7 +645,8 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                 SimpleDataset NewDatasetL = 
                     (SimpleDataset)this.MigrationDatasetSingle(_NewDataset, false);
 
-                this.MainFrameViewModel.DatasetItems.Add(NewDatasetL);
+                // A name that is not in the book copies nothing, and its conversion gives null.
+                if (NewDatasetL != null) this.MainFrameViewModel.DatasetItems.Add(NewDatasetL);
             }
             catch (Exception ex)
             {
@@ -952,6 +953,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
                 if (bOriginModel) //Origin == true : SimpleDataset -> DatasetModel
                 {
                     DatasetCollection _Datasets = this.ActiveBookModel.DataSets;
+                    // The collection is updated in place, so it is returned even when a later
+                    // step throws; the caller then keeps the book's datasets instead of null.
+                    retDataset = _Datasets;
 
                     ObservableCollection<SimpleDataset> srcList = MainFrameViewModel.DatasetItems;
 
@@ -1187,8 +1191,9 @@ namespace IXRIRIA.MATRIX6.ExcelModule.UI
             {
             }
 
-            // Returns null when any step throws, so a caller that casts the result must expect
-            // null rather than an empty collection.
+            // With bOriginModel false it returns null when any step throws, so a caller that
+            // casts the result must expect null rather than an empty collection; with true it
+            // returns the book's collection as far as it was updated.
             return retDataset;
         }
 
