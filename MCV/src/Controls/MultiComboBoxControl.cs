@@ -64,12 +64,13 @@ namespace MCV.Controls
         }
 
         /// <summary>
-        /// Callback from UpdateDataSourceDistinct; the query runs only on success, against the meta
+        /// Callback from UpdateDataSourceDistinct; the query runs only on success and when a
+        /// connection exists (none is made while the document has no Setting), against the meta
         /// database, and the result arrives in mConnection_ExecuteCompleted.
         /// </summary>
         private void executeQuery(MCV.MATRIX.IDataSource ds, object tag, bool success, string err)
         {
-            if (success)
+            if (success && mConnection != null)
             {
                 this.mConnection.Execute(ds.ConnectionCode, ds.SQL, this, 0L, default(enCacheOption), enDBType.Default);
             }

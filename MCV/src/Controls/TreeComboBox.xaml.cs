@@ -603,12 +603,13 @@ namespace MCV.Controls
         }
 
         /// <summary>
-        /// Callback for UpdateDataSourceDistinct. On failure no query is sent and the table stays
-        /// empty from ExecuteAllItems.
+        /// Callback for UpdateDataSourceDistinct. On failure, or with no connection (none is made
+        /// while the document has no Setting), no query is sent and the table stays empty from
+        /// ExecuteAllItems.
         /// </summary>
         void executeQuery(MATRIX.IDataSource ds, object tag, bool success, String err)
         {
-            if (success == false)
+            if (success == false || mConnection == null)
                 return;
 
             mConnection.Execute(ds.ConnectionCode, ds.SQL,
