@@ -465,8 +465,8 @@ namespace MCV.Controls
         }
 
         /// <summary>
-        /// Restores a saved condition. The stored value goes to the control and the display text
-        /// goes to the action, and the action always runs.
+        /// Restores a saved condition. The stored value goes to the control, ControlValue takes the
+        /// control's value in DataFormat, and the action always runs with it.
         /// </summary>
         public override void setUserCondition(UserConditionModel model)
         {
@@ -475,7 +475,8 @@ namespace MCV.Controls
                 if (mCalendarControl != null)
                 {
                     mCalendarControl.setUserCondition(model.VALUES[0]);
-                    ExcuteDefaultAction(model.DISPVALUE);
+                    ControlValue = mCalendarControl.GetValue();
+                    ExcuteDefaultAction(ControlValue);
                 }
             }
         }
