@@ -327,12 +327,12 @@ namespace IXRIRIA.Control.UserControls
                 MTXTrace.WriteLog(LogManager.ModuleName, MTXTrace.enDebugType.DEBUG, "DatePicker Calendar_SelectedDatesChanged");
                 string showFormat = ConvertSelectDateDateToString("V");
                 MaskTextBox.MaskValue = showFormat;
+                string valueFormat = ConvertSelectDateDateToString("D");
+                // SelectedDate is stored in ValueFormat, like the text box, whether or not a
+                // listener is attached.
+                this.SelectedDate = valueFormat;
                 if (evtDataPickerSelect != null)
                 {
-                    string valueFormat = ConvertSelectDateDateToString("D");
-                    // SelectedDate is stored in ValueFormat, and only when a listener is attached.
-                    // The text box is updated either way.
-                    this.SelectedDate = valueFormat;
                     evtDataPickerSelect(valueFormat);
                 }
                 // The popup closes after every pick.

@@ -161,12 +161,12 @@ namespace IXRIRIA.Control.UserControls
         {
             try
             {
-                // The text always shows the picked week. SelectedDate and listeners are updated
-                // only when a listener is set; otherwise SelectedDate keeps its old value.
+                // The text and SelectedDate always take the picked week; listeners are told when
+                // one is set.
                 this.MaskTextBox.MaskValue = viewValue;
+                this.SelectedDate = Value;
                 if (null != evtDataPickerSelect)
                 {
-                    this.SelectedDate = Value;
                     evtDataPickerSelect(this.SelectedDate);
                 }
                 BIDataPicker.IsDropDownOpen = false;
