@@ -490,9 +490,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                     case "btnQNA":
                         {
                             var shellItem = new ShellItem("REPIQNA", LanguageManager.lblQandA);
-                            shellItem.FullPath = "/portal/board/board_10010.jsp?board_code=NOTICE";
+                            shellItem.FullPath = "/portal/board/board_10011.jsp?board_code=QNA";
                             shellItem.ItemType = IXRIRIA.ZENRELIO.Core.Shell.enResourceType.BOARD;
-                            shellItem.Description = LanguageManager.lblNotice;
+                            shellItem.Description = LanguageManager.lblQandA;
                             widgetModel._vm.ActiveWindow.OpenFileItem(shellItem);
                             break;
                         }
