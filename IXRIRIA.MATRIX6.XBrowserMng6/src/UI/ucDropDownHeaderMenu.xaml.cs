@@ -499,9 +499,9 @@ namespace IXRIRIA.MATRIX6.XBrowserMng6.UI
                     case "btnFAQ":
                         {
                             var shellItem = new ShellItem("REPIFAQ", LanguageManager.lblFAQ);
-                            shellItem.FullPath = "/portal/board/board_10010.jsp?board_code=NOTICE";
+                            shellItem.FullPath = "/portal/board/board_20010.jsp?board_code=FAQ";
                             shellItem.ItemType = IXRIRIA.ZENRELIO.Core.Shell.enResourceType.BOARD;
-                            shellItem.Description = LanguageManager.lblNotice;
+                            shellItem.Description = LanguageManager.lblFAQ;
                             widgetModel._vm.ActiveWindow.OpenFileItem(shellItem);
                             break;
                         }
