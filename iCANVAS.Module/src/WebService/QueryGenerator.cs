@@ -155,8 +155,9 @@ namespace iCANVAS.Module.WebService
 		}
 
 		/// <summary>
-		/// Builds " WHERE k1 = v1 AND k2 = v2" from primary key columns only. With no primary key
-		/// the result is empty, and the DELETE or UPDATE then affects every row.
+		/// Builds " WHERE k1 = v1 AND k2 = v2" from the stored values of the primary key columns only,
+		/// so an edited key still finds its row. With no primary key the result is empty, and the
+		/// DELETE or UPDATE then affects every row.
 		/// </summary>
 		private string getWhere(System.Data.DataRow row, List<DataColumn> colummns)
 		{
@@ -166,7 +167,7 @@ namespace iCANVAS.Module.WebService
 			{
 				if (column.KeyType == enKeyType.Primary)
 				{
-					object colValue = getColumnValue(row, column.Name);
+					object colValue = row[column.Name, DataRowVersion.Original];
 					string value = getQueryValue(colValue, column, row.RowState);
 					if (where.Length == 0)
 						where.AppendFormat(" WHERE {0} = {1}", column.Name, value);
