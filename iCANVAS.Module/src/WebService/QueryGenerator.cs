@@ -348,7 +348,7 @@ namespace iCANVAS.Module.WebService
 		/// is a marker that TransPacket turns into IsNull. An empty non-nullable DateTime8 becomes
 		/// "0" here.
 		/// </summary>
-		private string getDataRowValue(object colValue, DataColumn fld)
+		private string getDataRowValue(object colValue, DataColumn fld, DataRowState rState)
 		{
 			switch (fld.DataType)
 			{
@@ -402,8 +402,8 @@ namespace iCANVAS.Module.WebService
 						return Utility.ToString(colValue, "");
 					}
 				case enDataType.UserCode:
-					// The current user is always written, even for existing keys, unlike the SQL
-					// path.
+					if (fld.KeyType == enKeyType.Primary && rState != DataRowState.Added)
+						return Utility.ToString(colValue, "");
 					return this.UserCode;
 			}
 			return "";
@@ -510,7 +510,7 @@ namespace iCANVAS.Module.WebService
 						// then shows it as IsNull only when the column is NullAble.
 						if (drRow.Table.Columns.Contains(column.Name))
 						{
-							resultRow.Datas[idx] = getDataRowValue(getColumnValue(drRow, column.Name), column);
+							resultRow.Datas[idx] = getDataRowValue(getColumnValue(drRow, column.Name), column, drRow.RowState);
 						}
 						else
 						{
