@@ -57,9 +57,10 @@ namespace iCANVAS.Module.WebService
 					{
 						if (Utility.IsNullOrEmpty(colValue) == true)
 						{
-							// An empty DateTime8 value becomes an empty string with no NULL or
-							// quotes, which leaves a bare gap in the statement.
-							return "";
+							if (column.KeyType == enKeyType.NullAble)
+								return "NULL";
+							else
+								return "0";
 						}
 						else
 						{
@@ -345,8 +346,7 @@ namespace iCANVAS.Module.WebService
 
 		/// <summary>
 		/// Same rules as getQueryValue, but gives raw text for the packet with no quoting. "NULL"
-		/// is a marker that TransPacket turns into IsNull. An empty non-nullable DateTime8 becomes
-		/// "0" here.
+		/// is a marker that TransPacket turns into IsNull.
 		/// </summary>
 		private string getDataRowValue(object colValue, DataColumn fld, DataRowState rState)
 		{
