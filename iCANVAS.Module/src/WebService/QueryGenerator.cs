@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Text;
 
 using IXRIRIA.ZENRELIO.Core;
@@ -94,10 +95,8 @@ namespace iCANVAS.Module.WebService
 						}
 
 						double dVal = Utility.ToDouble(colValue, Double.NaN);
-						// The value is formatted with the current culture, so a comma decimal
-						// separator would appear inside the SQL.
 						if (!Double.IsNaN(dVal))
-							return dVal.ToString();
+							return dVal.ToString(CultureInfo.InvariantCulture);
 						return toSqlLiteral(Utility.ToString(colValue, ""));
 					}
 				case enDataType.String:
@@ -386,7 +385,7 @@ namespace iCANVAS.Module.WebService
 
 						double dVal = Utility.ToDouble(colValue, Double.NaN);
 						if (!Double.IsNaN(dVal))
-							return dVal.ToString();
+							return dVal.ToString(CultureInfo.InvariantCulture);
 						return Utility.ToString(colValue, "");
 					}
 				case enDataType.String:

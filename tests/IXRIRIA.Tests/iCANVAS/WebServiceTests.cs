@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Xml.Linq;
 using ICSharpCode.SharpZipLib.GZip;
 using iCANVAS.Module.WebService;
@@ -49,6 +51,40 @@ namespace IXRIRIA.Tests.iCANVAS
                 "DELETE FROM T  WHERE ID = 2",
                 "INSERT INTO T (ID,NAME,EDITOR) VALUES (3,NULL,'admin')",
                 "UPDATE T SET  NAME = 'O''Neil' , EDITOR = 'admin'  WHERE ID = 1 " }, sql);
+        }
+
+        [Fact]
+        public void EditedRowKeepsItsStoredKeysAndWritesFractionsAndEmptyDatesPlainly()
+        {
+            System.Data.DataTable table = new System.Data.DataTable();
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("OWNER", typeof(string));
+            table.Columns.Add("RATE", typeof(double));
+            table.Columns.Add("DAY", typeof(string));
+            table.Rows.Add(1, "kim", 0.0, "20240105");
+            table.AcceptChanges();
+            table.Rows[0]["ID"] = 7;
+            table.Rows[0]["RATE"] = 1.5;
+            table.Rows[0]["DAY"] = "";
+            List<DataColumn> columns = new List<DataColumn>()
+            {
+                new DataColumn() { Name = "ID", KeyType = enKeyType.Primary, DataType = enDataType.Numeric },
+                new DataColumn() { Name = "OWNER", KeyType = enKeyType.Primary, DataType = enDataType.UserCode },
+                new DataColumn() { Name = "RATE", KeyType = enKeyType.NotNull, DataType = enDataType.Numeric },
+                new DataColumn() { Name = "DAY", KeyType = enKeyType.NullAble, DataType = enDataType.DateTime8 },
+            };
+            QueryGenerator gen = new QueryGenerator(table) { UserCode = "admin" };
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("UPDATE T SET  RATE = 1.5 , DAY = NULL  WHERE ID = 1 AND OWNER = 'kim' ", gen.getDMLCommand(columns, "T"));
+                Assert.Equal(new[] { "7", "kim", "1.5", "NULL" }, gen.getPacketDataRow(columns, table.GetChanges().Rows[0], enRowState.Updated).Datas);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
