@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Text;
 
 using IXRIRIA.ZENRELIO.Core;
@@ -57,9 +58,10 @@ namespace iCANVAS.Module.WebService
 					{
 						if (Utility.IsNullOrEmpty(colValue) == true)
 						{
-							// An empty DateTime8 value becomes an empty string with no NULL or
-							// quotes, which leaves a bare gap in the statement.
-							return "";
+							if (column.KeyType == enKeyType.NullAble)
+								return "NULL";
+							else
+								return "0";
 						}
 						else
 						{
@@ -93,10 +95,8 @@ namespace iCANVAS.Module.WebService
 						}
 
 						double dVal = Utility.ToDouble(colValue, Double.NaN);
-						// The value is formatted with the current culture, so a comma decimal
-						// separator would appear inside the SQL.
 						if (!Double.IsNaN(dVal))
-							return dVal.ToString();
+							return dVal.ToString(CultureInfo.InvariantCulture);
 						return toSqlLiteral(Utility.ToString(colValue, ""));
 					}
 				case enDataType.String:
@@ -155,8 +155,9 @@ namespace iCANVAS.Module.WebService
 		}
 
 		/// <summary>
-		/// Builds " WHERE k1 = v1 AND k2 = v2" from primary key columns only. With no primary key
-		/// the result is empty, and the DELETE or UPDATE then affects every row.
+		/// Builds " WHERE k1 = v1 AND k2 = v2" from the stored values of the primary key columns only,
+		/// so an edited key still finds its row. With no primary key the result is empty, and the
+		/// DELETE or UPDATE then affects every row.
 		/// </summary>
 		private string getWhere(System.Data.DataRow row, List<DataColumn> colummns)
 		{
@@ -166,7 +167,7 @@ namespace iCANVAS.Module.WebService
 			{
 				if (column.KeyType == enKeyType.Primary)
 				{
-					object colValue = getColumnValue(row, column.Name);
+					object colValue = row[column.Name, DataRowVersion.Original];
 					string value = getQueryValue(colValue, column, row.RowState);
 					if (where.Length == 0)
 						where.AppendFormat(" WHERE {0} = {1}", column.Name, value);
@@ -344,10 +345,9 @@ namespace iCANVAS.Module.WebService
 
 		/// <summary>
 		/// Same rules as getQueryValue, but gives raw text for the packet with no quoting. "NULL"
-		/// is a marker that TransPacket turns into IsNull. An empty non-nullable DateTime8 becomes
-		/// "0" here.
+		/// is a marker that TransPacket turns into IsNull.
 		/// </summary>
-		private string getDataRowValue(object colValue, DataColumn fld)
+		private string getDataRowValue(object colValue, DataColumn fld, DataRowState rState)
 		{
 			switch (fld.DataType)
 			{
@@ -385,7 +385,7 @@ namespace iCANVAS.Module.WebService
 
 						double dVal = Utility.ToDouble(colValue, Double.NaN);
 						if (!Double.IsNaN(dVal))
-							return dVal.ToString();
+							return dVal.ToString(CultureInfo.InvariantCulture);
 						return Utility.ToString(colValue, "");
 					}
 				case enDataType.String:
@@ -401,8 +401,8 @@ namespace iCANVAS.Module.WebService
 						return Utility.ToString(colValue, "");
 					}
 				case enDataType.UserCode:
-					// The current user is always written, even for existing keys, unlike the SQL
-					// path.
+					if (fld.KeyType == enKeyType.Primary && rState != DataRowState.Added)
+						return Utility.ToString(colValue, "");
 					return this.UserCode;
 			}
 			return "";
@@ -509,7 +509,7 @@ namespace iCANVAS.Module.WebService
 						// then shows it as IsNull only when the column is NullAble.
 						if (drRow.Table.Columns.Contains(column.Name))
 						{
-							resultRow.Datas[idx] = getDataRowValue(getColumnValue(drRow, column.Name), column);
+							resultRow.Datas[idx] = getDataRowValue(getColumnValue(drRow, column.Name), column, drRow.RowState);
 						}
 						else
 						{
