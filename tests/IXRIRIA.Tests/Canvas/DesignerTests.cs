@@ -43,6 +43,9 @@ namespace IXRIRIA.Tests.Canvas
             Assert.Equal("btnSearch.Click = function() {};", api.JScript);
             Assert.Equal("istudio.control.Button", api.getControlClass("btnSearch").Name);
             Assert.Null(api.getControlClass("btnOther"));
+            // A member typed as an array of that class resolves as an array; the control's class stays plain.
+            Assert.True(api.getClass("istudio.control.Button[]", null).IsArray);
+            Assert.False(api.getControlClass("btnSearch").IsArray);
         }
 
         /// <summary>

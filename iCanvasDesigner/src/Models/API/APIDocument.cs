@@ -183,8 +183,8 @@ namespace iCanvasDesigner.Models.API
         /// <summary>
         /// With a parent class, the name is a member whose return type name is resolved instead.
         /// "DataSet" and "DataTable" first try two fixed full names and then fall back to a plain
-        /// name search. A match on "Name[]" marks the shared Class instance as an array for every
-        /// later user.
+        /// name search. A match on "Name[]" in that search gives a copy of the class marked as an
+        /// array; the shared Class instance stays plain.
         /// </summary>
         public virtual Class getClass(string name, Class parentClass)
         {
@@ -245,8 +245,8 @@ namespace iCanvasDesigner.Models.API
                     if (cls.Name.Equals(name)) return cls;
                     if (cls.Name + "[]" == name)
                     {
-                        cls.IsArray = true;
-                        return cls;
+                        // The array form gets its own copy, so the shared class stays plain.
+                        return new Class() { Name = cls.Name, Version = cls.Version, Caption = cls.Caption, Description = cls.Description, SuperClass = cls.SuperClass, Properties = cls.Properties, Methods = cls.Methods, Events = cls.Events, IsArray = true };
                     }
 
                 }
