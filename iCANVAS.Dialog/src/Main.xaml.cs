@@ -446,8 +446,9 @@ namespace iCANVAS.Dialog
                         else//Save , SaveAs
                         {
                             // When saving, the selected filter's extension is added to the
-                            // returned name.
+                            // returned name, and the path that is checked and returned names that file.
                             DialogResultInfo.FileName = setFileExtention(FFileName.Text);
+                            DialogResultInfo.FileCode = newPath = System.IO.Path.Combine(selectedReportNode.ParentFolderCode, DialogResultInfo.FileName);
                             if (!File.Exists(newPath))
                             {
                                 closeDialog(true);
