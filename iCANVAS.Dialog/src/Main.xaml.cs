@@ -1513,7 +1513,17 @@ namespace iCANVAS.Dialog
 
                     if (dirInfo != null)
                     {
-                        DirectoryInfo[] directoryInfos = dirInfo.GetDirectories();
+                        DirectoryInfo[] directoryInfos;
+                        // A folder that cannot be read, such as one without read access, shows no
+                        // subfolders, and its loading placeholder is still cleared.
+                        try
+                        {
+                            directoryInfos = dirInfo.GetDirectories();
+                        }
+                        catch (Exception)
+                        {
+                            directoryInfos = new DirectoryInfo[0];
+                        }
 
                         pNode.Clear();
                         foreach (DirectoryInfo directoryInfo in directoryInfos)
