@@ -446,8 +446,9 @@ namespace iCANVAS.Dialog
                         else//Save , SaveAs
                         {
                             // When saving, the selected filter's extension is added to the
-                            // returned name.
+                            // returned name, and the path that is checked and returned names that file.
                             DialogResultInfo.FileName = setFileExtention(FFileName.Text);
+                            DialogResultInfo.FileCode = newPath = System.IO.Path.Combine(selectedReportNode.ParentFolderCode, DialogResultInfo.FileName);
                             if (!File.Exists(newPath))
                             {
                                 closeDialog(true);
@@ -1512,7 +1513,17 @@ namespace iCANVAS.Dialog
 
                     if (dirInfo != null)
                     {
-                        DirectoryInfo[] directoryInfos = dirInfo.GetDirectories();
+                        DirectoryInfo[] directoryInfos;
+                        // A folder that cannot be read, such as one without read access, shows no
+                        // subfolders, and its loading placeholder is still cleared.
+                        try
+                        {
+                            directoryInfos = dirInfo.GetDirectories();
+                        }
+                        catch (Exception)
+                        {
+                            directoryInfos = new DirectoryInfo[0];
+                        }
 
                         pNode.Clear();
                         foreach (DirectoryInfo directoryInfo in directoryInfos)
