@@ -541,8 +541,10 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
         /// </summary>
         /// <param name="code">대상 파일 코드</param>
         /// <param name="stm">메모리 스트림</param>
-        public void DownloadFile(string code, Stream stm)
+        /// <returns>성공여부</returns>
+        public bool DownloadFile(string code, Stream stm)
         {
+            bool retVal = false;
             AutoResetEvent evt = new AutoResetEvent(false);
             try
             {
@@ -554,6 +556,7 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
                     try
                     {
                         if (e.Status.Code != enErrorCode.errNone) throw new Exception(e.Status.ErrorMessage);
+                        retVal = true;
                         // On success the stream is rewound, so the caller can read the downloaded
                         // data from the start.
                         if (stm != null)
@@ -566,8 +569,8 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
                     finally
                     {
                         // The event is set in finally, so a failed download still releases
-                        // WaitOne. The error is only logged, and the stream may then hold partial
-                        // or no data.
+                        // WaitOne. The error is logged and false is returned; the stream may then
+                        // hold partial or no data.
                         evt.Set();
                     }
                 };
@@ -578,10 +581,12 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
             {
                 MTXTrace.WriteLog("Shell", MTXTrace.enDebugType.ERR, ex.ToString());
             }
+            return retVal;
         }
 
-        public void DownloadFile(string code, Stream stm, long offset, long length)
+        public bool DownloadFile(string code, Stream stm, long offset, long length)
         {
+            bool retVal = false;
             AutoResetEvent evt = new AutoResetEvent(false);
             try
             {
@@ -600,6 +605,7 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
                     try
                     {
                         if (e.Status.Code != enErrorCode.errNone) throw new Exception(e.Status.ErrorMessage);
+                        retVal = true;
                         if (stm != null)
                             stm.Seek(0, SeekOrigin.Begin);
                     }
@@ -619,6 +625,7 @@ namespace IXRIRIA.ZENRELIO.Core.Shell
             {
                 MTXTrace.WriteLog("Shell", MTXTrace.enDebugType.ERR, ex.ToString());
             }
+            return retVal;
         }
 
         public RequestArgs GetDownloadRequest(string code)

@@ -1,5 +1,11 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using IXRIRIA.ZENRELIO.Core;
 using IXRIRIA.ZENRELIO.Core.Data;
+using IXRIRIA.ZENRELIO.Core.Shell;
 using Xunit;
 
 namespace IXRIRIA.Tests.Core
@@ -15,6 +21,46 @@ namespace IXRIRIA.Tests.Core
             // The constructor asks winhttp (libwinhttp.so here) for the IE proxy, which is unset.
             var source = new DataSourceBase();
             Assert.False(source.EnableProxy);
+        }
+
+        [Fact]
+        public void AShellDownloadTellsWhetherTheServerSentTheFile()
+        {
+            // A download service that has DOC1 only and answers any other request with 404.
+            string url;
+            using (Serve(c =>
+            {
+                if (c.Request.QueryString["resourceno"] == "DOC1") c.Response.OutputStream.Write(new byte[] { 1, 2 }, 0, 2);
+                else c.Response.StatusCode = 404;
+                c.Response.Close();
+            }, out url))
+            {
+                var shell = new ShellModel(url + "Webquery.maf", "admin", "SH") { DownloadURL = url + "Download.maf" };
+                var downloaded = new MemoryStream();
+                Assert.True(shell.DownloadFile("DOC1", downloaded));
+                Assert.Equal(new byte[] { 1, 2 }, downloaded.ToArray());
+                Assert.False(shell.DownloadFile("DOC2", new MemoryStream()));
+            }
+        }
+
+        /// <summary>A web server on a free port of this machine that answers each request with answer, until it is disposed.</summary>
+        internal static IDisposable Serve(Action<HttpListenerContext> answer, out string url)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            var web = new HttpListener { Prefixes = { url } };
+            web.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true) answer(web.GetContext());
+                }
+                catch (Exception) { } // the listener is closed
+            }) { IsBackground = true }.Start();
+            return web;
         }
 
         [Fact]
