@@ -1157,10 +1157,10 @@ namespace IxriRia.ComLib
             int i = 0;
             foreach (string key in dicParam.Keys)
             {
-                // Only spaces in values become '+'. No other character is escaped, keys are used
-                // as given, and a null value throws. Parameters appear in the dictionary's
-                // enumeration order.
-                param.Append((i > 0 ? "&" : "") + key + "=" + dicParam[key].Replace(' ', '+'));
+                // Values are URL-encoded in the body's encoding (a space becomes '+'), so '&', '=',
+                // '%' and '+' reach the server as part of the value; keys are used as given, and a
+                // null value is sent empty. Parameters appear in the dictionary's enumeration order.
+                param.Append((i > 0 ? "&" : "") + key + "=" + System.Web.HttpUtility.UrlEncode(dicParam[key], System.Text.Encoding.Default));
                 i++;
             }
 

@@ -1,6 +1,11 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using IXRIRIA.Tests.Core;
 using IxriRia.ComLib;
 using Xunit;
 
@@ -57,6 +62,24 @@ namespace IXRIRIA.Tests.MetaUI
             // A file without the History node: the error message comes back.
             File.WriteAllText(path, "<Other/>");
             Assert.NotEqual("", new SQLHistory(path).SetSQLHistoryNode(new SQLHistoryNode("q", "d", "t", "c", "s")));
+        }
+
+        [Fact]
+        public void AFormPostKeepsAmpersandsEqualsPercentAndPlusInItsValues()
+        {
+            // The server answers with the fields as it reads them from the form body, one a line.
+            string url;
+            using (DataSourceTests.Serve(c =>
+            {
+                string form = new StreamReader(c.Request.InputStream).ReadToEnd();
+                byte[] fields = Encoding.UTF8.GetBytes(string.Join("\n", form.Split('&').Select(WebUtility.UrlDecode)));
+                c.Response.OutputStream.Write(fields, 0, fields.Length);
+                c.Response.Close();
+            }, out url))
+            {
+                Assert.Equal("name=R&D = 50% + tax\nuser=admin",
+                    CommonFun.GetWebReQuest(url, new Dictionary<string, string> { { "name", "R&D = 50% + tax" }, { "user", "admin" } }));
+            }
         }
 
         [Fact]
