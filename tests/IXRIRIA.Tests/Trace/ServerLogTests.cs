@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using IXRIRIA.Tests.MatrixServer;
 using IXRIRIA.Trace;
@@ -113,14 +111,8 @@ namespace IXRIRIA.Tests.Trace
         public void TheServerSqlLogShowsTheErrorOfAServerThatAnswersWithAnError()
         {
             // A web server that is no MATRIX server: it answers the request with 404.
-            var port = new TcpListener(IPAddress.Loopback, 0);
-            port.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
-            port.Stop();
-            var web = new HttpListener();
-            web.Prefixes.Add(url);
-            web.Start();
-            web.BeginGetContext(ar => { HttpListenerContext c = web.EndGetContext(ar); c.Response.StatusCode = 404; c.Response.Close(); }, null);
+            string url;
+            using (Core.DataSourceTests.Serve(c => { c.Response.StatusCode = 404; c.Response.Close(); }, out url))
             using (TraceWindow window = Open())
             {
                 window.Get<TextBox>("tbxServiceURL").Text = url + "matrix/";
@@ -128,7 +120,6 @@ namespace IXRIRIA.Tests.Trace
                 window.ClickText("Server SQL");
                 Assert.True(TraceWindow.WaitFor(() => content.Text.Contains("404")), content.Text);
             }
-            web.Close();
         }
     }
 }
